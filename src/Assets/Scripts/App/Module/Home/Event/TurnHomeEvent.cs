@@ -1,0 +1,26 @@
+using System;
+using Assets.Scripts.Utils.BaseRequest;
+
+namespace Assets.Scripts.App.Module.Home.Event
+{
+  /// <summary>
+  /// Mapped in HomeConfig to TurnHomeCommand.
+  /// </summary>
+  class TurnHomeEvent : BaseEvent
+  {
+    public TurnHomeEvent(Enum type)
+    : base(type)
+    {
+      
+    }
+
+    public enum Type
+    {
+      /// <summary>
+      /// This is the key HomeConfig maps to TurnHomeCommand.
+      /// </summary>
+      TURNHOME
+    }
+
+  }
+}

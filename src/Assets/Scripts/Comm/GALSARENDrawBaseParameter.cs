@@ -1,0 +1,32 @@
+namespace Assets.Scripts.Comm
+{
+    /// <summary>
+    /// Command data for drawing a part, with the sash type and foldable options.
+    /// </summary>
+    public class GALSARENDrawBaseParameter : AnyBaseParameter
+    {
+        public int OwnID;
+        public UnityEngine.Vector3 MousePos;
+        public Vector3d WorldPosVector;
+        public string SashType;
+        public int[] FoldableOptions;
+
+        public GALSARENDrawBaseParameter()
+        {
+            this.TypeName = base.GetType().Name;
+        }
+
+        /// <summary>
+        /// FoldableOptions is not copied, so the copy holds null there.
+        /// </summary>
+        public GALSARENDrawBaseParameter(GALSARENDrawBaseParameter galsaRenDrawBaseParameter)
+        {
+            this.TypeName = base.GetType().Name;
+            this.cmdType = galsaRenDrawBaseParameter.cmdType;
+            this.OwnID = galsaRenDrawBaseParameter.OwnID;
+            this.MousePos = galsaRenDrawBaseParameter.MousePos;
+            this.WorldPosVector = galsaRenDrawBaseParameter.WorldPosVector;
+            this.SashType = galsaRenDrawBaseParameter.SashType;
+        }
+    }
+}

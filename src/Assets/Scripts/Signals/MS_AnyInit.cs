@@ -1,0 +1,11 @@
+namespace Assets.Scripts.Signals
+{
+    /// <summary>
+    /// A signal with no payload, dispatched through StrangeIoC.
+    /// </summary>
+    public class MS_AnyInit : strange.extensions.signal.impl.Signal
+    {
+        public MS_AnyInit() : base()
+        { }      
+    }
+}

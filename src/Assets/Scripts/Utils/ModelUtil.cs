@@ -1,0 +1,21 @@
+using Assets.House.Scripe.DataSys.DataLoader;
+using Assets.House.Scripe.DataSys.DataProvider;
+using Assets.House.Scripts.Base;
+using Assets.House.Scripts.Utils;
+using Assets.Scripts.Comm;
+using FairyGUI;
+using UnityEngine;
+
+namespace Assets.Scripts.Utils
+{
+    /// <summary>
+    /// Has no state or behaviour; constructing it does nothing.
+    /// </summary>
+    class ModelUtil
+    {
+        public ModelUtil()
+        {
+            
+        }
+    }
+}

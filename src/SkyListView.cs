@@ -1,0 +1,102 @@
+using System;
+using UnityEngine;
+using Design;
+using FairyGUI;
+using RLCore.MVCS;
+using Assets.Scripts.App.Core;
+using DG.Tweening;
+using GameVector;
+using SunHouse.Bean;
+using Assets.Scripts.App.Core.Data.PartStore;
+using Description;
+using Assets.Scripts.App.Core.DataModel;
+using Framework.Data;
+using Newtonsoft.Json;
+using NewtonsoftBean;
+using Framework;
+using System.Text;
+using Net;
+using Assets.House.Scripts.App.Module.SunHouse.Bean;
+
+/// <summary>
+/// Sky picker: a virtual list of sky thumbnails. Clicking an entry changes the current house's sky.
+/// </summary>
+public class SkyListView : BaseView
+{
+    public UISkyView _view;
+
+    private GList skyList;
+
+    private Texture[] imgSky;
+
+    private TextAsset textAssets;
+
+    private string[] skyNames;
+
+    public Material[] skyBox;
+
+    public SkyBean skyBean;
+
+    protected override void Awake()
+    {
+        UIPackage.AddPackage("UI/Design");
+
+        DesignBinder.BindAll();
+
+        _view = UISkyView.CreateInstance();
+
+        GRoot.inst.AddChild(_view);
+
+        imgSky = Resources.LoadAll<Texture>("Image/SekaList/SkyBox");
+
+        textAssets = Resources.Load<TextAsset>("Txt/skyNames");
+
+        // Names are read one per line and any carriage returns are removed, so files with CRLF
+        // line endings give clean names.
+        string TxtString = Encoding.UTF8.GetString(textAssets.bytes);
+
+        skyNames = TxtString.Split('\n');
+        for (int i = 0; i < skyNames.Length; i++)
+        {
+            skyNames[i] = skyNames[i].Replace("\r", string.Empty);
+        }
+        GList list = _view._list;
+
+        list.SetVirtual();
+
+        list.itemRenderer = new ListItemRenderer(ItemRenderer);
+
+        this.skyList = list;
+
+        // The item count comes from the number of textures, so the names file needs at least as
+        // many lines. Both lists are matched by position.
+        this.skyList.numItems = imgSky.Length;
+
+        AddMask(0, true);
+        base.Awake();
+    }
+
+    private void ItemRenderer(int index, GObject item)
+    {
+        // The list is virtual, so items are reused. Each render adds another click handler to the
+        // reused button.
+        UIButtonSkyListItem skyBtn = (UIButtonSkyListItem)item;
+
+        skyBtn._img.texture = new NTexture(imgSky[index]);
+
+        skyBtn._txt.text = skyNames[index];
+
+        skyBtn.onClick.Add(() =>
+        {
+            // The current sky is unloaded before the new SkyBean is applied.
+            SkyFactory.UnLoad();
+            skyBean = new SkyBean(skyNames[index]);
+            SunHouseBean.Cur().ChangeSky(skyBean);
+        });
+    }
+
+    protected override GComponent GetUIInstance()
+    {
+        return _view;
+    }
+}

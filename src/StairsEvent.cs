@@ -1,0 +1,33 @@
+using CallaRen.Core;
+using SunHouse.Bean;
+using System;
+using Assets.UserSolution.Model.ValueObject;
+using Assets.Scripts.Render;
+using CallaRen.Extensions;
+using strange.extensions.command.impl;
+using Assets.UserSolution.Controller.Controller.Shape;
+using Object = System.Object;
+
+/// <summary>
+/// Carries the stair bean that the event refers to; receivers compare it by reference to find their
+/// own stair.
+/// </summary>
+public class StairsEvent : BaseEvent
+{
+    public enum Type
+    {
+        Create,
+        Update,
+        Remove,
+        Add2Root,
+        ChangeMat,
+        Flip
+    }
+
+    public StairsBean StairsBean;
+
+    public StairsEvent(Enum type, StairsBean stairsBean) : base(type)
+    {
+        StairsBean = stairsBean;
+    }
+}

@@ -1,0 +1,27 @@
+using SunHouse.Bean;
+using SunHouse.Event;
+using UnityEngine;
+using SunHouse.View;
+using HouseDesign.Bean;
+
+namespace SunHouse.Commnad
+{
+	/// <summary>
+	/// A MonoBehaviour with no behaviour; it performs no deletion.
+	/// </summary>
+	public class DeletePlaneCommand : MonoBehaviour
+	{
+		public DeletePlaneCommand()
+		{
+		}
+
+		void Start()
+		{
+		}
+
+		void Update()
+		{
+
+		}
+	}
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+namespace SunHouse.Event
+{
+    public class AddWall2RootEvent:MonoBehaviour
+    {
+        // Use this for initialization
+        void Start()
+        {
+
+        }
+
+        // Update is called once per frame
+        void Update()
+        {
+
+        }
+      
+
+
+    }
+}

@@ -1,0 +1,26 @@
+using Assets.Scripts.App.Container;
+using Assets.Scripts.App.Core.Disposal;
+using Design;
+using strange.extensions.context.impl;
+using SunHouse.Databinding;
+using UnityEngine;
+
+/// <summary>
+/// Registers AttributeView with StrangeIoC so AttributeMediator is attached whenever the view is
+/// created.
+/// </summary>
+public class SunHouseAttributeConfig : BaseConfig
+{
+  public SunHouseAttributeConfig()
+    : base()
+  {
+
+  }
+  public override void Configure()
+  {
+    base.Configure();
+
+    // Mapping happens after base.Configure so the base bindings already exist.
+    mediatorMap.Map<AttributeView>().ToMediator<AttributeMediator>();
+  }
+}

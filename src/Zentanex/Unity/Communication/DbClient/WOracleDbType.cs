@@ -1,0 +1,6 @@
+namespace Zentanex.Unity.Communication.DbClient
+{
+    class WOracleDbType
+    {
+    }
+}

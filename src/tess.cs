@@ -1,0 +1,22 @@
+using UnityEngine;
+using Assets.Comm.Scripts.DestAPI;
+using LitJson;
+using System.Net.Mail;
+using Assets.Comm.Scripts;
+using Newtonsoft.Json;
+
+public class tess : MonoBehaviour
+{
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+    }
+
+  
+}
