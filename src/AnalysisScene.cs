@@ -2,7 +2,6 @@ using UnityEngine;
 using Assets.Scripts.Comm;
 using Aliyun.OSS;
 using UnityEngine.SceneManagement;
-using Poly2Tri;
 
 /// <summary>
 /// Scene component with one public string; Start, Update and ExitScene have empty bodies.

@@ -1,7 +1,6 @@
 using Assets.Scripts.App.Core;
 using Design;
 using FairyGUI;
-using System.Runtime.Remoting.Channels;
 using Assets.Scripts.App.Module.Design;
 using UnityEngine;
 using MathNet.Numerics.LinearAlgebra.Complex;

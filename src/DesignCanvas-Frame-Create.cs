@@ -6,7 +6,6 @@ using Assets.Scripts.Enum;
 using Assets.Scripts.Interface;
 using Assets.Scripts.Model;
 using Assets.Scripts.Seri;
-using com.ootii.Messages;
 using DestMath;
 using FairyGUI;
 using Newtonsoft.Json;

@@ -4,18 +4,13 @@ using UnityEngine.UI;
 using Assets.Scripts.Comm;
 using Assets.Scripts.Draw;
 using Assets.Scripts.Interface;
-using Poly2Tri;
 using Vectrosity;
 using System.Linq;
 using UnityEngine.SceneManagement;
 using Assets;
 using Assets.Scripts.Draw.ConstraintDrawing;
-using fastJSON;
-using RestSharp;
-using ICSharpCode.SharpZipLib.Zip;
 using DG.Tweening;
 using Newtonsoft.Json;
-using UnityEngine.UI.Extensions;
 using UnityEngine.Networking;
 
 internal partial class DesignCanvas : MonoBehaviour

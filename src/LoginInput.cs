@@ -1,6 +1,5 @@
 using System;
 using FairyGUI;
-using LitJson;
 using Assets.Scripts.App.Models;
 using Assets.Scripts.App.Core;
 using Newtonsoft.Json;

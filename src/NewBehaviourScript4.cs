@@ -4,7 +4,6 @@ using Assets.Scripts.App.Module.Design;
 using Assets.Scripts.UI;
 using Assets.Scripts.Utils;
 using FairyGUI;
-using FairyGUI.Dest.Controller;
 using Sabresaurus.SabreCSG;
 using UndoMethods;
 using UnityEngine;

@@ -1,5 +1,6 @@
 using Assets.Comm.Scripts;
 using Assets.Scripts.Comm;
+using Assets.Scripts;
 using System;
 using System.Collections;
 using System.Collections.Generic;

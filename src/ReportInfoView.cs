@@ -4,7 +4,6 @@ using Assets.Scripts.Model;
 using BestHTTP;
 using DG.Tweening;
 using FairyGUI;
-using RockVR.Video;
 using Design;
 using Assets.Scripts.App.Core;
 using FairyGUI.Utils;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Sabresaurus.SabreCSG;
-using Sabresaurus.SabreCSG.PluginFramework;
 using UnityEngine;
 using Vectrosity;
 using Assets.Comm.Scripts;

@@ -1,7 +1,6 @@
 using Assets.Scripts.App.Core;
 using Assets.Scripts.Extensions;
 using FairyGUI;
-using mattatz.CSGModel;
 using SunHouse.Bean;
 using System.Collections.Generic;
 using UnityEngine;

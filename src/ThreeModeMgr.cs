@@ -1,4 +1,5 @@
 using Assets.Scripts.Comm;
+using Assets.Scripts;
 using DG.Tweening;
 using UnityEngine;
 

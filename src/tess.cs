@@ -1,6 +1,5 @@
 using UnityEngine;
 using Assets.Comm.Scripts.DestAPI;
-using LitJson;
 using System.Net.Mail;
 using Assets.Comm.Scripts;
 using Newtonsoft.Json;

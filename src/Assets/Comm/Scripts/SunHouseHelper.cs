@@ -1,9 +1,6 @@
 using Assets.Scripts.Comm;
 using Assets.Scripts.Views;
 using BestHTTP;
-using BestHTTP.Cookies;
-using com.ootii.Messages;
-using LitJson;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -212,13 +212,13 @@ namespace Assets.Scripts.Comm
       if (_mullionBar != null)
       {
         _mullionBar.OwnFrame = (FrameBase) this;
-        _mullionBar.OwnElement = (IElement) _mullionBar;
+        _mullionBar.OwnElement = _mullionBar;
       }
       // The returned relation list holds the two bars the mullion ends on, in min then max order.
       List<GALSARENDrawBase> _releationList = new List<GALSARENDrawBase>();
       _releationList.Add((GALSARENDrawBase) _minBar);
       _releationList.Add((GALSARENDrawBase) _maxBar);
-      return new GALSARENBaseStruct((object) _mullionBar, _releationList);
+      return new GALSARENBaseStruct(_mullionBar, _releationList);
     }
 
     /// <summary>
@@ -248,8 +248,8 @@ namespace Assets.Scripts.Comm
       List<BarBase> barList = hole.BarList;
       barList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
       _mccdrawBase.OwnFrame = (FrameBase) this;
-      _mccdrawBase.OwnElement = (IElement) _mccdrawBase;
-      return new GALSARENBaseStruct((object) _mccdrawBase, _releationList);
+      _mccdrawBase.OwnElement = _mccdrawBase;
+      return new GALSARENBaseStruct(_mccdrawBase, _releationList);
     }
 
     /// <summary>
@@ -288,8 +288,8 @@ namespace Assets.Scripts.Comm
         List<BarBase> barList = hole.BarList;
         barList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
         _mccdrawBase.OwnFrame = (FrameBase) this;
-        _mccdrawBase.OwnElement = (IElement) _mccdrawBase;
-        return new GALSARENBaseStruct((object) _mccdrawBase, _releationList);
+        _mccdrawBase.OwnElement = _mccdrawBase;
+        return new GALSARENBaseStruct(_mccdrawBase, _releationList);
       }
       return (GALSARENBaseStruct) null;
     }
@@ -329,8 +329,8 @@ namespace Assets.Scripts.Comm
         List<BarBase> barList = hole.BarList;
         barList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
         _mccdrawBase.OwnFrame = (FrameBase) this;
-        _mccdrawBase.OwnElement = (IElement) _mccdrawBase;
-        return new GALSARENBaseStruct((object) _mccdrawBase, _releationList);
+        _mccdrawBase.OwnElement = _mccdrawBase;
+        return new GALSARENBaseStruct(_mccdrawBase, _releationList);
       }
       return (GALSARENBaseStruct) null;
     }
@@ -368,8 +368,8 @@ namespace Assets.Scripts.Comm
         List<BarBase> barList = hole.BarList;
         barList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
         _mccdrawBase.OwnFrame = (FrameBase) this;
-        _mccdrawBase.OwnElement = (IElement) _mccdrawBase;
-        return new GALSARENBaseStruct((object) _mccdrawBase, _releationList);
+        _mccdrawBase.OwnElement = _mccdrawBase;
+        return new GALSARENBaseStruct(_mccdrawBase, _releationList);
       }
       return (GALSARENBaseStruct) null;
     }
@@ -389,8 +389,8 @@ namespace Assets.Scripts.Comm
       List<BarBase> barList = hole.BarList;
       barList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
       _mccdrawBase.OwnFrame = (FrameBase) this;
-      _mccdrawBase.OwnElement = (IElement) _mccdrawBase;
-      return new GALSARENBaseStruct((object) _mccdrawBase, _releationList);
+      _mccdrawBase.OwnElement = _mccdrawBase;
+      return new GALSARENBaseStruct(_mccdrawBase, _releationList);
     }
 
     /// <summary>
@@ -411,8 +411,8 @@ namespace Assets.Scripts.Comm
       List<BarBase> barList = hole.BarList;
       barList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
       _mccdrawBase.OwnFrame = (FrameBase) this;
-      _mccdrawBase.OwnElement = (IElement) _mccdrawBase;
-      return new GALSARENBaseStruct((object) _mccdrawBase, _releationList);
+      _mccdrawBase.OwnElement = _mccdrawBase;
+      return new GALSARENBaseStruct(_mccdrawBase, _releationList);
     }
 
     /// <summary>
@@ -463,8 +463,8 @@ namespace Assets.Scripts.Comm
       List<BarBase> barList = hole.BarList;
       barList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
       _mccdrawBase.OwnFrame = (FrameBase) this;
-      _mccdrawBase.OwnElement = (IElement) _mccdrawBase;
-      return new GALSARENBaseStruct((object) _mccdrawBase, _releationList);
+      _mccdrawBase.OwnElement = _mccdrawBase;
+      return new GALSARENBaseStruct(_mccdrawBase, _releationList);
     }
 
     /// <summary>
@@ -496,8 +496,8 @@ namespace Assets.Scripts.Comm
         List<BarBase> barList = hole.BarList;
         barList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
         _mccdrawBase.OwnFrame = (FrameBase) this;
-        _mccdrawBase.OwnElement = (IElement) _mccdrawBase;
-        return new GALSARENBaseStruct((object) _mccdrawBase, _releationList);
+        _mccdrawBase.OwnElement = _mccdrawBase;
+        return new GALSARENBaseStruct(_mccdrawBase, _releationList);
       }
       return (GALSARENBaseStruct) null;
     }
@@ -569,8 +569,8 @@ namespace Assets.Scripts.Comm
       List<BarBase> barList = hole.BarList;
       barList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
       _mccdrawBase.OwnFrame = (FrameBase) this;
-      _mccdrawBase.OwnElement = (IElement) _mccdrawBase;
-      return new GALSARENBaseStruct((object) _mccdrawBase, _releationList);
+      _mccdrawBase.OwnElement = _mccdrawBase;
+      return new GALSARENBaseStruct(_mccdrawBase, _releationList);
     }
 
     /// <summary>
@@ -591,8 +591,8 @@ namespace Assets.Scripts.Comm
       List<BarBase> barList = hole.BarList;
       barList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
       _mccdrawBase.OwnFrame = (FrameBase) this;
-      _mccdrawBase.OwnElement = (IElement) _mccdrawBase;
-      return new GALSARENBaseStruct((object) _mccdrawBase, _releationList);
+      _mccdrawBase.OwnElement = _mccdrawBase;
+      return new GALSARENBaseStruct(_mccdrawBase, _releationList);
     }
 
     private void CalInfoLabel() => this.ReCalInfoLabel();

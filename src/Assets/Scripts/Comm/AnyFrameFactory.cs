@@ -1,5 +1,4 @@
 using System.Xml.Schema;
-using DG.Tweening.Plugins;
 using UnityEngine;
 
 namespace Assets.Scripts.Comm

@@ -394,8 +394,8 @@ namespace Assets.Scripts.Comm
     [System.Serializable]
     public class UIGlassLeafParameter : BaseParameter
     {
-        [SerializeField] public UIGlassLeafParaDetile PreData;
-        [SerializeField] public UIGlassLeafParaDetile CurrentData;
+        [SerializeField] public LeafUIParameter PreData;
+        [SerializeField] public LeafUIParameter CurrentData;
         /// <summary>
         /// The field is typed Leaf though it is named GlassLeaf.
         /// </summary>

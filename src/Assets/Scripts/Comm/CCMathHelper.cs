@@ -826,7 +826,7 @@ namespace Assets.Scripts.Comm
 
         #region 数值类型转化
         // Vector3d[] 转 Vector3[]
-        public static Vector3[] TransVectorDToVectorArray( Vector3d[] _vector3Array )
+        public static Vector3[] TransVectorDToVectorArray( this Vector3d[] _vector3Array )
         {
             // A null array gives null; each component is narrowed to float and may lose precision.
             if( _vector3Array == null )
@@ -844,7 +844,7 @@ namespace Assets.Scripts.Comm
         }
 
         // Vector2d[] 转 Vector2[]
-        public static Vector2[] TransVectorDToVectorArray( Vector2d[] _vector2Array )
+        public static Vector2[] TransVectorDToVectorArray( this Vector2d[] _vector2Array )
         {
             if( _vector2Array == null )
             {
@@ -865,6 +865,30 @@ namespace Assets.Scripts.Comm
             // Works only when the lambda body is a plain member access such as s => obj.Field; any
             // other body throws on the cast.
             return ( (MemberExpression)exp.Body ).Member.Name;
+        }
+
+        /// <summary>
+        /// 取 lambda 所指成员的名字(如 p => para.WidthM 得 "WidthM")，标注用它记下所标的参数名
+        /// </summary>
+        public static string GetVarName<T1, T2>( Expression<Func<T1, T2>> exp )
+        {
+            return GetMemberName( exp.Body );
+        }
+
+        public static string GetVarName<T>( Expression<Func<string, T>> exp )
+        {
+            return GetMemberName( exp.Body );
+        }
+
+        // 值类型成员会被包在 Convert 里，先剥掉
+        private static string GetMemberName( Expression body )
+        {
+            var unary = body as UnaryExpression;
+            if( unary != null && unary.NodeType == ExpressionType.Convert )
+            {
+                body = unary.Operand;
+            }
+            return ( (MemberExpression)body ).Member.Name;
         }
 
         /// <summary>
@@ -907,6 +931,47 @@ namespace Assets.Scripts.Comm
             }
 
             return ptOut;
+        }
+
+        /// <summary>
+        /// 把多个外框的外圈点合成一个外轮廓：取全部点的凸包，逆时针排列，共线点不保留。
+        /// 少于 3 个不同的点时原样去重返回。
+        /// </summary>
+        public static List<Vector2d> GetPtOutList( List<Vector2d> oriPtList )
+        {
+            List<Vector2d> pts = new List<Vector2d>( );
+            foreach( var pt in oriPtList.OrderBy( item => item.x ).ThenBy( item => item.y ) )
+            {
+                AddPoint( ref pts, pt );
+            }
+            if( pts.Count < 3 )
+            {
+                return pts;
+            }
+
+            // Andrew 单调链：先下链后上链
+            List<Vector2d> hull = new List<Vector2d>( );
+            for( int pass = 0; pass < 2; ++pass )
+            {
+                int start = hull.Count;
+                for( int i = 0; i < pts.Count; ++i )
+                {
+                    Vector2d pt = pass == 0 ? pts[i] : pts[pts.Count - 1 - i];
+                    while( hull.Count >= start + 2 && Cross( hull[hull.Count - 2], hull[hull.Count - 1], pt ) <= epsilon )
+                    {
+                        hull.RemoveAt( hull.Count - 1 );
+                    }
+                    hull.Add( pt );
+                }
+                hull.RemoveAt( hull.Count - 1 );
+            }
+            return hull;
+        }
+
+        // (a→b)×(a→c)，正值表示 c 在 a→b 左侧
+        private static double Cross( Vector2d a, Vector2d b, Vector2d c )
+        {
+            return ( b.x - a.x ) * ( c.y - a.y ) - ( b.y - a.y ) * ( c.x - a.x );
         }
 
         // 计算当前点向外侧移动后的坐标值

@@ -154,7 +154,17 @@ namespace Assets.Scripts.Comm
 
         VerticalRight,
 
-        Any
+        Any,
+
+        /// <summary>
+        /// 默认方向：不额外指定标注位置
+        /// </summary>
+        Default,
+
+        /// <summary>
+        /// 不显示标注
+        /// </summary>
+        None
     }
 
     public enum AnyInfoLabelType
@@ -271,7 +281,52 @@ namespace Assets.Scripts.Comm
         /// <summary>
         /// new-defined 横通带盖角 竖梃 角部梃料竖通，且竖梃预留绘制横梃时向两侧扩大的面积   横梃角部斜接
         /// </summary>
-        StraightUHDV = 6 //新增
+        StraightUHDV = 6, //新增
+
+        /// <summary>
+        /// 无连接方式（按直切处理）
+        /// </summary>
+        None,
+
+        /// <summary>
+        /// 横通（型材算量用）
+        /// </summary>
+        HStraight,
+
+        /// <summary>
+        /// 横向 L 型 90 度直切
+        /// </summary>
+        HL90,
+
+        /// <summary>
+        /// 直通
+        /// </summary>
+        Straight,
+
+        /// <summary>
+        /// 栓接（三角顶框）
+        /// </summary>
+        Boltism,
+
+        /// <summary>
+        /// 垂直直切
+        /// </summary>
+        Cut90,
+
+        /// <summary>
+        /// 分段弧框直切
+        /// </summary>
+        S,
+
+        /// <summary>
+        /// 紧贴横通（弧框）
+        /// </summary>
+        ExTightH,
+
+        /// <summary>
+        /// 弧形直切
+        /// </summary>
+        ArcC
     }
 
     /// <summary>
@@ -315,7 +370,12 @@ namespace Assets.Scripts.Comm
 
         [Description("欧标")] EuropeanStandard, //欧盟标准
 
-        [Description("示例门窗")] TORRIVOStandard
+        [Description("示例门窗")] TORRIVOStandard,
+
+        /// <summary>
+        /// 媒体窗默认标准（SunHouseParaConfig 的初值）
+        /// </summary>
+        YSBTStandard
     }
 
     /// <summary>
@@ -646,20 +706,6 @@ namespace Assets.Scripts.Comm
     }
 
     /// <summary>
-    /// Null is the default value.
-    /// </summary>
-    public enum FrameGroupEnum
-    {
-        Null,
-        FrameThree,
-        FrameFour,
-        FrameFive,
-        FrameSix,
-        FrameArc,
-        FrameOther
-    }
-
-    /// <summary>
     /// Null is the default value, so an unset join position has no side.
     /// </summary>
     public enum FrameJoinPos
@@ -752,7 +798,17 @@ namespace Assets.Scripts.Comm
         /// <summary>
         /// left
         /// </summary>
-        Left
+        Left,
+
+        /// <summary>
+        /// 不显示
+        /// </summary>
+        None,
+
+        /// <summary>
+        /// 关闭（隐藏横梃标注）
+        /// </summary>
+        Close
     }
 
     /// <summary>
@@ -882,7 +938,18 @@ namespace Assets.Scripts.Comm
         /// UpDownPush.
         /// </summary>
         [Description("外倒")] OutwardDown, //外倒 直接
-        [Description("内悬")] InwardUp //内悬
+        [Description("内悬")] InwardUp, //内悬
+
+        /// <summary>
+        /// The members below come after the old list, so the stored numbers of the members above
+        /// stay as they were.
+        /// </summary>
+        [Description("空")] Null,
+        [Description("不开启")] FixNoOpen, //不开启
+        [Description("左固定")] FixedLeft,
+        [Description("居中")] Center,
+        [Description("无开启线")] NoOpenWay,
+        [Description("下固定")] BottomFixed //从此值起画全线框
     }
 
     /// <summary>
@@ -932,7 +999,12 @@ namespace Assets.Scripts.Comm
         /// <summary>
         /// 低点平切
         /// </summary>
-        [Description("低点平切")] StraightLowCut
+        [Description("低点平切")] StraightLowCut,
+
+        /// <summary>
+        /// 横通（型材算量用）
+        /// </summary>
+        [Description("横通")] HStraight
     }
 
     public enum RefBarPos

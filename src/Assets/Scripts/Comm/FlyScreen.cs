@@ -1,6 +1,5 @@
 using Assets.Scripts.BluePrint;
 using Assets.Scripts.Interface;
-using SubjectNerd.Utilities;
 using UnityEngine;
 
 namespace Assets.Scripts.Comm

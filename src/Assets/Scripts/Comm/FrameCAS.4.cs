@@ -510,7 +510,7 @@ namespace Assets.Scripts.Comm
             var left = inLeftBar;
             var right = inRightBar;
 
-            var up = arcInBar;
+            Bar up = arcInBar;
             var down = bottomBar;
 
 

@@ -5,7 +5,6 @@ using Assets.Scripts.Bussiness;
 using Assets.Scripts.Helper;
 using UnityEngine.SceneManagement;
 using System.IO.Compression;
-using RestSharp;
 using Vectrosity;
 using DG.Tweening;
 using Assets.Scripts.Models;

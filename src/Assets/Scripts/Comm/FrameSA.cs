@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PathologicalGames;
 using UnityEngine;
 using DG.Tweening;
 using FairyGUI;
 using Vectrosity;
-using ICSharpCode.SharpZipLib.Zip;
 using Newtonsoft.Json.Linq;
 using UnityEngine.UI;
 using UniRx;

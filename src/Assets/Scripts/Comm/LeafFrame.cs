@@ -1,6 +1,5 @@
 using Assets.Scripts.Interface;
 using DestMath;
-using ICSharpCode.SharpZipLib.Zip;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -22,8 +22,8 @@ namespace Assets.Scripts.Comm
 	[System.Serializable]
 	public class UILeafInLeafParameter : BaseParameter
 	{
-	    public UILeafInLeafParaDetile PreData;
-	    public UILeafInLeafParaDetile CurrentData;
+	    public LeafInLeafUIParameter PreData;
+	    public LeafInLeafUIParameter CurrentData;
 	    [System.NonSerialized]
 	    public LeafInLeaf LeafInLeaf;
 	    public int TargetID;
@@ -32,8 +32,8 @@ namespace Assets.Scripts.Comm
 	[System.Serializable]
 	public class UIDoubleLeafParameter : BaseParameter
 	{
-	    public UIDoubleLeafParaDetile PreData;
-	    public UIDoubleLeafParaDetile CurrentData;
+	    public DoubleLeafUIParameter PreData;
+	    public DoubleLeafUIParameter CurrentData;
 	    [System.NonSerialized]
 	    public DoubleLeaf DoubleLeaf;
 	    public int TargetID;

@@ -1117,6 +1117,14 @@ public static class VirtualCCHelper
     /// </summary>
     public static float FloatEpsilon = 0.00001f;
 
+    /// <summary>
+    /// 两数之差小于 FloatEpsilon 即视为相等
+    /// </summary>
+    public static bool FloatEqual(float a, float b)
+    {
+        return Math.Abs(a - b) < FloatEpsilon;
+    }
+
 
     #endregion
 

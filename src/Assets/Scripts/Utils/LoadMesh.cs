@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 using UnityEngine;
-using ICSharpCode.SharpZipLib.Zip;
 using System.Text;
 
 namespace Assets.Scripts.Utils

@@ -9,7 +9,6 @@ using Assets.Scripts.Configs.BaseData;
 using DG.Tweening;
 using UnityEngine.UI;
 using Assets.Scripts.Comm;
-using ICSharpCode.SharpZipLib.GZip;
 using Assets.Scripts.Enum;
 using Assets.Scripts.Interface;
 

@@ -1,7 +1,6 @@
 using Assets.Scripts.Comm;
 using FairyGUI;
 using Newtonsoft.Json;
-using RestSharp;
 using System;
 using System.Collections.Generic;
 using System.IO;

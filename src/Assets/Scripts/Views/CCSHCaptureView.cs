@@ -8,7 +8,6 @@ using System.Linq;
 using Scripts;
 using Assets.Scripts.Model;
 using DG.Tweening;
-using Assets.Scripts.ClipperLib;
 
 namespace Assets.Scripts.Views
 {

@@ -34,7 +34,7 @@ namespace Assets.Scripts.Views
         private Button _cancelButtom;
         private Button _sashOpenButton;
         private BaseSash _baseSash;
-        private SashLeafUIParameter baseSashParameter;
+        private UIBaseSashParaDetile baseSashParameter;
         private ScreenLeaf _leaf;
         private UnityEngine.Object _barPrefab;
         private UnityEngine.Object _GlassSashLeafPrefab;

@@ -2,7 +2,6 @@ using Assets.Scripts.Comm;
 using Assets.Scripts.Interface;
 using Assets.Scripts.Utils;
 using Assets.Scripts.Signals;
-using Assets.Scripts.Utils.clipper;
 using UnityEngine;
 using strange.extensions.mediation.impl;
 using UnityEngine.Profiling;

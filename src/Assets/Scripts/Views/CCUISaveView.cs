@@ -1,5 +1,4 @@
 using Assets.Scripts.Comm;
-using LitJson;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,6 +1,5 @@
 using Assets.Scripts.Comm;
 using BestHTTP;
-using LitJson;
 using System;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using Assets.Scripts.Comm;
 using BestHTTP;
-using RestSharp;
 using strange.extensions.mediation.impl;
 using strange.extensions.signal.impl;
 using System;

@@ -1,6 +1,5 @@
 using BestHTTP;
 using FairyGUI;
-using Poly2Tri;
 using Record;
 using SunHouse.Bean;
 using System;

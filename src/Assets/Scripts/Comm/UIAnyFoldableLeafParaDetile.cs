@@ -1,0 +1,13 @@
+using System;
+
+namespace Assets.Scripts.Comm
+{
+    /// <summary>
+    /// 任意外框折叠扇参数。界面提交时写入 CurrentData，撤销时用 PreData 还原。
+    /// </summary>
+    [Serializable]
+    public struct UIAnyFoldableLeafParaDetile
+    {
+        public LeafOpenMethod leafOpenMethod;
+    }
+}

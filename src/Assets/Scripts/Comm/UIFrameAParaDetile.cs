@@ -1,0 +1,19 @@
+using System;
+using UnityEngine;
+
+namespace Assets.Scripts.Comm
+{
+    /// <summary>
+    /// 圆弧窗外框参数。界面提交时写入 CurrentData，撤销时用 PreData 还原。
+    /// </summary>
+    [Serializable]
+    public struct UIFrameAParaDetile
+    {
+        public Vector2 P1MM;
+        public Vector2 P2MM;
+        public int ArcCount;
+        public bool SecondArc;
+        public float SArcWidthMM;
+        public float SArcHeightMM;
+    }
+}

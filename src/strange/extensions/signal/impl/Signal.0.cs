@@ -1,0 +1,63 @@
+// Stand-in for part of StrangeIoC (Signal with 0 type arguments), which src/strange only partly holds; compiled into Assembly-CSharp beside the present pieces.
+using System;
+using System.Collections.Generic;
+using strange.extensions.signal.api;
+
+namespace strange.extensions.signal.impl
+{
+    /// <summary>
+    /// Same rules as Signal&lt;T, U, V, W&gt;: regular listeners run before once listeners, once listeners fire for
+    /// one dispatch only, then the base signal receives the arguments as an array.
+    /// </summary>
+    public class Signal : BaseSignal
+    {
+        public event System.Action Listener = delegate { };
+
+        /// <summary>
+        ///  Once回调列表
+        /// </summary>
+        public event System.Action OnceListener = delegate { };
+
+        public Signal()
+        {
+        }
+
+        public void AddListener(System.Action callback)
+        {
+            Listener += callback;
+        }
+
+        /// <summary>
+        /// Once回调只会触发一次
+        /// </summary>
+        public void AddOnce(System.Action callback)
+        {
+            OnceListener += callback;
+        }
+
+        public void RemoveListener(System.Action callback)
+        {
+            Listener -= callback;
+            OnceListener -= callback;
+        }
+
+        public void RemoveAllListeners()
+        {
+            Listener = delegate { };
+            OnceListener = delegate { };
+        }
+
+        public override List<Type> GetTypes()
+        {
+            return new List<Type> {};
+        }
+
+        public void Dispatch()
+        {
+            Listener();
+            OnceListener();
+            OnceListener = delegate { };
+            Dispatch(new object[] {});
+        }
+    }
+}

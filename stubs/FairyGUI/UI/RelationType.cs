@@ -1,0 +1,14 @@
+// Stand-in for FairyGUI's RelationType (the FairyGUI plug-in isn't in the repository).
+namespace FairyGUI
+{
+    /// <summary>How an object follows the object it is related to.</summary>
+    public enum RelationType
+    {
+        /// <summary>Its width changes as much as the target's.</summary>
+        Width,
+        /// <summary>Its height changes as much as the target's.</summary>
+        Height,
+        /// <summary>Both.</summary>
+        Size
+    }
+}

@@ -1,0 +1,85 @@
+// The start (stands in for the Unity player's host): it makes what the boot scene holds for AppEnter and runs the frame loop.
+//
+//   dotnet run --project stubs/Player -- [frames] [dataFolder]
+//
+// frames: how many frames to run (none or 0: until the program quits); dataFolder: the folder under which
+// Application.persistentDataPath and the other paths lie (default: <temp>/SunHouse-Player). The log goes to stdout.
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+
+namespace Player
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            int frames = 0;
+            if (args.Length > 0 && !int.TryParse(args[0], out frames))
+            {
+                Console.Error.WriteLine("usage: Player [frames] [dataFolder]");
+                return 2;
+            }
+            EngineLoop.DataRoot = args.Length > 1 ? Path.GetFullPath(args[1]) : Path.Combine(Path.GetTempPath(), "SunHouse-Player");
+            Directory.CreateDirectory(EngineLoop.DataRoot);
+
+            BuildBootScene();
+
+            Stopwatch clock = Stopwatch.StartNew();
+            double frameSeconds = EngineLoop.FrameDeltaTime;
+            for (int i = 0; (frames <= 0 || i < frames) && !EngineLoop.QuitRequested; i++)
+            {
+                EngineLoop.Tick();
+                // keep simulated time with real time, so that waits and network replies line up as in the player
+                double ahead = (i + 1) * frameSeconds - clock.Elapsed.TotalSeconds;
+                if (ahead > 0) Thread.Sleep(TimeSpan.FromSeconds(ahead));
+            }
+            EngineLoop.Shutdown();
+            return 0;
+        }
+
+        /// <summary>
+        /// The boot scene's objects: "ShareSdk" (CCShareSDK, with the ShareSDK plug-in component it looks up beside it),
+        /// "AppEnter" (AppEnter, handed the ShareSdk object) and FairyGUI's "Stage". As in a scene load, every object
+        /// exists with its fields set before the first Awake.
+        /// </summary>
+        static void BuildBootScene()
+        {
+            GameObject shareSdk = new GameObject("ShareSdk");
+            shareSdk.SetActive(false);
+            AddByName(shareSdk, "cn.sharesdk.unity3d.ShareSDK, Assembly-CSharp");
+            AddByName(shareSdk, "CCShareSDK, Assembly-CSharp");
+
+            GameObject appEnter = new GameObject("AppEnter");
+            appEnter.SetActive(false);
+            Component enter = AddByName(appEnter, "AppEnter, Assembly-CSharp");
+            if (enter != null)
+            {
+                var field = enter.GetType().GetField("ShareSdk");
+                if (field != null) field.SetValue(enter, shareSdk);
+                else UnityEngine.Debug.LogError("Player: AppEnter has no ShareSdk field to hand the ShareSdk object to");
+            }
+
+            GameObject stage = new GameObject("Stage");
+            UnityEngine.Object.DontDestroyOnLoad(stage);
+            FairyGUI.Stage.inst.ToString();
+
+            shareSdk.SetActive(true);
+            appEnter.SetActive(true);
+        }
+
+        // AppEnter and CCShareSDK may still be left out of the build: then they are looked up by name and reported missing.
+        static Component AddByName(GameObject go, string typeName)
+        {
+            Type t = Type.GetType(typeName);
+            if (t == null)
+            {
+                UnityEngine.Debug.LogWarning("Player: " + typeName.Split(',')[0] + " is not in the build; " + go.name + " goes without it");
+                return null;
+            }
+            return go.AddComponent(t);
+        }
+    }
+}

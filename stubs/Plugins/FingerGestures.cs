@@ -1,0 +1,183 @@
+// Stand-in for the FingerGestures plug-in (gestures, recognizers and the TB* camera toolbox) (the plug-in can't be had here).
+using System.Collections.Generic;
+using UnityEngine;
+
+public enum ContinuousGesturePhase
+{
+    None,
+    Started,
+    Updated,
+    Ended
+}
+
+public class FingerGestures : MonoBehaviour
+{
+    /// <summary>A finger (here the mouse pointer) and where it is and was in the last frame.</summary>
+    public class Finger
+    {
+        public Vector2 Position { get; internal set; }
+        public Vector2 PreviousPosition { get; internal set; }
+    }
+
+    /// <summary>The one finger the mouse pointer stands for.</summary>
+    internal static readonly Finger Mouse = new Finger();
+}
+
+public static class FingerGesturesExtensions
+{
+    /// <summary>A screen distance in pixels as centimetres (taking 96 pixels per inch).</summary>
+    public static float Centimeters(this float pixels)
+    {
+        return pixels / 96f * 2.54f;
+    }
+}
+
+public class DragGesture
+{
+    public ContinuousGesturePhase Phase { get; internal set; }
+    public List<FingerGestures.Finger> Fingers { get; internal set; }
+    public Vector2 Position { get; internal set; }
+    public Vector2 DeltaMove { get; internal set; }
+}
+
+public class PinchGesture
+{
+    public ContinuousGesturePhase Phase { get; internal set; }
+    /// <summary>Change of the gap between the fingers since the last event, in pixels.</summary>
+    public float Delta { get; internal set; }
+}
+
+/// <summary>
+/// Sends "OnDrag" (a DragGesture) to its object while the left mouse button drags: Started
+/// once the pointer has moved 5 pixels, Updated while it moves, Ended on release.
+/// </summary>
+public class DragRecognizer : MonoBehaviour
+{
+    private const float MoveTolerance = 5f;
+    private bool pressed;
+    private bool dragging;
+    private Vector2 pressPosition;
+    private Vector2 lastPosition;
+
+    private void Update()
+    {
+        Vector2 position = Input.mousePosition;
+        if (Input.GetMouseButtonDown(0))
+        {
+            pressed = true;
+            dragging = false;
+            pressPosition = position;
+            lastPosition = position;
+        }
+        if (!pressed)
+        {
+            return;
+        }
+        FingerGestures.Mouse.PreviousPosition = lastPosition;
+        FingerGestures.Mouse.Position = position;
+        if (Input.GetMouseButtonUp(0) || !Input.GetMouseButton(0))
+        {
+            pressed = false;
+            if (dragging)
+            {
+                dragging = false;
+                Send(ContinuousGesturePhase.Ended, position, position - lastPosition);
+            }
+            return;
+        }
+        if (!dragging)
+        {
+            if ((position - pressPosition).magnitude >= MoveTolerance)
+            {
+                dragging = true;
+                Send(ContinuousGesturePhase.Started, position, position - lastPosition);
+                lastPosition = position;
+            }
+            return;
+        }
+        if (position != lastPosition)
+        {
+            Send(ContinuousGesturePhase.Updated, position, position - lastPosition);
+            lastPosition = position;
+        }
+    }
+
+    private void Send(ContinuousGesturePhase phase, Vector2 position, Vector2 delta)
+    {
+        DragGesture gesture = new DragGesture
+        {
+            Phase = phase,
+            Fingers = new List<FingerGestures.Finger> { FingerGestures.Mouse },
+            Position = position,
+            DeltaMove = delta,
+        };
+        gameObject.SendMessage("OnDrag", gesture, SendMessageOptions.DontRequireReceiver);
+    }
+}
+
+/// <summary>
+/// Sends "OnPinch" (a PinchGesture) to its object when the mouse wheel turns, as the plug-in
+/// does on a desktop: a wheel step counts as a pinch of 100 pixels.
+/// </summary>
+public class PinchRecognizer : MonoBehaviour
+{
+    private void Update()
+    {
+        float wheel = Input.GetAxis("Mouse ScrollWheel");
+        if (wheel != 0f)
+        {
+            PinchGesture gesture = new PinchGesture { Phase = ContinuousGesturePhase.Updated, Delta = wheel * 100f };
+            gameObject.SendMessage("OnPinch", gesture, SendMessageOptions.DontRequireReceiver);
+        }
+    }
+}
+
+/// <summary>Orbits its camera round the target on drags, keeping the distance it had at the first frame.</summary>
+public class TBOrbit : MonoBehaviour
+{
+    public Transform target;
+    public float minPitch = -20f;
+    public float maxPitch = 80f;
+    public float yawSensitivity = 0.2f;
+    public float pitchSensitivity = 0.2f;
+
+    private float yaw;
+    private float pitch;
+    private float distance = -1f;
+
+    private void OnDrag(DragGesture gesture)
+    {
+        if (!enabled || target == null)
+        {
+            return;
+        }
+        if (distance < 0f)
+        {
+            Begin();
+        }
+        yaw += gesture.DeltaMove.x * yawSensitivity;
+        pitch = Mathf.Clamp(pitch - gesture.DeltaMove.y * pitchSensitivity, minPitch, maxPitch);
+        Quaternion rotation = Quaternion.Euler(pitch, yaw, 0f);
+        transform.position = target.position + rotation * new Vector3(0f, 0f, -distance);
+        transform.rotation = rotation;
+    }
+
+    private void Begin()
+    {
+        Vector3 offset = transform.position - target.position;
+        distance = offset.magnitude;
+        Vector3 angles = Quaternion.LookRotation(-offset).eulerAngles;
+        yaw = angles.y;
+        pitch = angles.x > 180f ? angles.x - 360f : angles.x;
+    }
+}
+
+/// <summary>The toolbox's drag-to-move behaviour; the project only adds it.</summary>
+public class TBDragToMove : MonoBehaviour
+{
+}
+
+/// <summary>The toolbox's pinch-to-zoom behaviour; the project only adds it.</summary>
+public class TBPinchZoom : MonoBehaviour
+{
+}

@@ -1,0 +1,95 @@
+// Stand-in for UnityEngine's MonoBehaviour (the engine can't be had here): coroutines, Invoke, print; its messages come from EngineLoop.
+using System;
+using System.Collections;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public class MonoBehaviour : Behaviour
+    {
+        // lifecycle state, kept by Lifecycle/EngineLoop
+        internal bool m_Awoken;
+        internal bool m_Started;
+        internal bool m_EnableCalled;
+
+        public bool useGUILayout { get; set; } = true;
+
+        public bool runInEditMode { get; set; }
+
+        public static void print(object message)
+        {
+            Debug.Log(message);
+        }
+
+        // ---- coroutines ----
+
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            if (routine == null) throw new NullReferenceException("routine is null");
+            if ((object)m_GameObject == null || !m_GameObject.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                return null;
+            }
+            return EngineLoop.StartCoroutine(this, routine, null);
+        }
+
+        public Coroutine StartCoroutine(string methodName)
+        {
+            return StartCoroutine(methodName, null);
+        }
+
+        public Coroutine StartCoroutine(string methodName, object value)
+        {
+            MethodInfo m = Lifecycle.FindMethod(GetType(), methodName, value == null ? 0 : 1);
+            if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
+            {
+                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+                return null;
+            }
+            IEnumerator routine = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value });
+            if ((object)m_GameObject == null || !m_GameObject.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                return null;
+            }
+            return EngineLoop.StartCoroutine(this, routine, methodName);
+        }
+
+        [Obsolete("StartCoroutine_Auto has been deprecated. Use StartCoroutine instead")]
+        public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
+
+        public void StopCoroutine(IEnumerator routine) { EngineLoop.StopCoroutines(this, c => c.Routine == routine); }
+
+        public void StopCoroutine(Coroutine routine) { EngineLoop.StopCoroutines(this, c => c == routine); }
+
+        public void StopCoroutine(string methodName) { EngineLoop.StopCoroutines(this, c => c.MethodName == methodName); }
+
+        public void StopAllCoroutines() { EngineLoop.StopCoroutines(this, c => true); }
+
+        // ---- Invoke ----
+
+        public void Invoke(string methodName, float time) { EngineLoop.AddInvoke(this, methodName, time, -1f); }
+
+        public void InvokeRepeating(string methodName, float time, float repeatRate)
+        {
+            if (repeatRate <= 0.00001f && repeatRate != 0f) throw new UnityException("Invoke repeat rate has to be larger than 0.00001F");
+            EngineLoop.AddInvoke(this, methodName, time, repeatRate);
+        }
+
+        public void CancelInvoke() { EngineLoop.CancelInvoke(this, null); }
+
+        public void CancelInvoke(string methodName) { EngineLoop.CancelInvoke(this, methodName); }
+
+        public bool IsInvoking() { return EngineLoop.IsInvoking(this, null); }
+
+        public bool IsInvoking(string methodName) { return EngineLoop.IsInvoking(this, methodName); }
+    }
+
+    public class UnityException : Exception
+    {
+        public UnityException() { }
+        public UnityException(string message) : base(message) { }
+        public UnityException(string message, Exception innerException) : base(message, innerException) { }
+    }
+}
