@@ -1,4 +1,3 @@
-using SunHouse.Job;
 
 public class CameraConfig : BaseConfig
 {

@@ -1,10 +1,8 @@
 using Assets.Scripts.App.Core;
 using Assets.Scripts.Extensions;
-using Assets.Scripts.View.Items;
 using DG.Tweening;
 using FairyGUI;
 using SunHouse.Bean;
-using SunHouse.Config;
 using System;
 using System.Collections.Generic;
 using System.Linq;

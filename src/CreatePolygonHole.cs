@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.House.Scripts.Utils;
-using Assets.Scripts.DataAccess.Rest;
 using Assets.Scripts.LanreRel.House;
 using Assets.Scripts.Utils;
 using Dest.Math;

@@ -1,10 +1,7 @@
-using Assets.Scripts.Equipment;
 using System;
 using System.Collections.Generic;
 using SunHouse.Bean;
 using UnityEngine;
-using Assets.Scripts.Command.Core.Base;
-using Assets.Scripts.Bean;
 using System.Linq;
 using Assets.Scripts.App.Core;
 

@@ -3,7 +3,6 @@ using SunHouse.Event;
 using strange.extensions.mediation.api;
 using strange.extensions.mediation.impl;
 using UnityEngine;
-using Assets.House.Scripts.App.Module.Design.View;
 
 public class CreateStairsCommand : BaseCommand
 {

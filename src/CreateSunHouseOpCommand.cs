@@ -3,7 +3,6 @@ using SunHouse.Bean;
 using SunHouse.View;
 using UnityEngine;
 using SunHouse.Event;
-using Design.App;
 
 /// <summary>
 /// Handles CreateSunHouseOp. It creates the host object, and SunHouseOpConfig maps that view to its

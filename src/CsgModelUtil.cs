@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.Extensions;
-using Assets.Scripts.Extentions;
 using Assets.Scripts.LanreRel.House.SweepModel;
 using FairyGUI;
 using NCalc;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using strange.extensions.mediation.impl;
-using SunHouse.Model.Event;
 
 /// <summary>
 /// Each view gets its own mediator, so every handler first checks that the event's bean is this

@@ -1,4 +1,3 @@
-using Assets.House.Scripts.App.Module.Design;
 using Assets.Scripts.App.Core;
 using Design;
 using FairyGUI;

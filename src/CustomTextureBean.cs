@@ -49,6 +49,22 @@ public class CustomTextureBean
         return string.Format("{0}?x-oss-process=image/resize,m_lfit,h_{1},w_{2}", url, height, width);
     }
 
+    /// <summary>
+    /// 以本贴图为模板复制一个新贴图（名称、地址、位置、角度、大小、法线、是否自定义），未选中。
+    /// </summary>
+    public CustomTextureBean CloneModel()
+    {
+        CustomTextureBean bean = new CustomTextureBean();
+        bean.Name = Name;
+        bean.Url = Url;
+        bean.Position = Position;
+        bean.Rotation = Rotation;
+        bean.Scale = Scale;
+        bean.Normal = Normal;
+        bean.IsCustom = IsCustom;
+        return bean;
+    }
+
     public CustomTextureBean SetIsCustom(bool v)
     {
         IsCustom = v;

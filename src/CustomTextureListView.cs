@@ -1,7 +1,6 @@
 using Assets.Comm.Scripts;
 using Assets.House.Scripts.App.Data;
 using Assets.Scripts.App.Core;
-using Assets.Scripts.App.Module.House;
 using Design;
 using FairyGUI;
 using System;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using strange.extensions.mediation.impl;
-using SunHouse.Model.Event;
 using SunHouse.Event;
 
 /// <summary>

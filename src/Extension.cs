@@ -1,5 +1,4 @@
 using Assets.Scripts.Extensions;
-using Assets.Test;
 using DestMath;
 using Leans;
 using Sabresaurus.SabreCSG;

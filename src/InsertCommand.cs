@@ -1,10 +1,7 @@
-using Assets.Scripts.Equipment;
 using System;
 using System.Collections.Generic;
 using SunHouse.Bean;
 using UnityEngine;
-using Assets.Scripts.Command.Core.Base;
-using Assets.Scripts.Bean;
 /// <summary>
 /// Insets a face: type 0 scales it toward its centre with side faces as a ring, and any other scale
 /// type offsets it by a distance.
@@ -23,7 +20,7 @@ public class InsertCommand : BaseCommand
         // CreateRoofCommand.
         switch ((InsertEvent.Type)insertEvent.type)
         {
-            case InsertEvent.Type.Insert:
+            case InsertEvent.Type.ScalePlane:
                 Insert();
                 break;
         }

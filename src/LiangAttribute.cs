@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using SunHouse.Event;
 using Assets.Scripts.App.Core;
-using Assets.Scripts.App.Module.NORLETIA.Http.Bean;
-using Assets.Scripts.App.Core.Enum;
 using Newtonsoft.Json;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using SunHouseLiang;
 using UnityEngine;
 
 /// <summary>

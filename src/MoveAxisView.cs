@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using FairyGUI;
 using UnityEngine;
 using Assets.Scripts.App.Core;
-using Assets.Scripts.Manager;
 using SunHouse.Bean;
 
 /// <summary>

@@ -3,7 +3,7 @@ using SunHouse.Bean;
 using System.Collections;
 using System.Collections.Generic;
 using SunHouse.Event;
-using SunHouse.Ui;
+using SunHouse.View;
 using UndoMethods;
 using UnityEngine;
 

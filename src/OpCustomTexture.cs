@@ -6,7 +6,6 @@ using Assets.Scripts.App.Core;
 using Assets.Scripts.Extensions;
 using SunHouse.Bean;
 using SunHouse.Event;
-using SunHouse.Ui;
 
 /// <summary>
 /// Places a copy of the chosen texture on a clicked plane, or selects an existing texture.

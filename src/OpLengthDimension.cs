@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using SunHouse.Bean;
-using SunHouse.Enums;
 using Assets.Scripts.UI.Dimension;
 
 /// <summary>

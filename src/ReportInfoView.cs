@@ -1,6 +1,5 @@
 using System;
 using Assets.Comm.Scripts;
-using Assets.Scripts.Model;
 using BestHTTP;
 using DG.Tweening;
 using FairyGUI;

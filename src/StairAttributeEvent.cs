@@ -1,4 +1,3 @@
-using Stair;
 using UnityEngine;
 
 /// <summary>

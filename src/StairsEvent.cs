@@ -1,11 +1,8 @@
 using CallaRen.Core;
 using SunHouse.Bean;
 using System;
-using Assets.UserSolution.Model.ValueObject;
-using Assets.Scripts.Render;
 using CallaRen.Extensions;
 using strange.extensions.command.impl;
-using Assets.UserSolution.Controller.Controller.Shape;
 using Object = System.Object;
 
 /// <summary>

@@ -1,8 +1,5 @@
-using Assets.Scripts.App.Container;
-using Assets.Scripts.App.Core.Disposal;
 using Design;
 using strange.extensions.context.impl;
-using SunHouse.Databinding;
 using UnityEngine;
 
 /// <summary>

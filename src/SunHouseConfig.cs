@@ -1,5 +1,5 @@
 using Assets.Scripts.App.Core;
-using Assets.Scripts.App.Core.AppConstant;
+using static Assets.Scripts.App.Core.AppConstant;
 using SunHouse.Commnad;
 using SunHouse.Event;
 using SunHouse.Mediator;

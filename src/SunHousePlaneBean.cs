@@ -1928,10 +1928,10 @@ public class SunHousePlaneBean : SunHouseBaseBean
     /// 填充墙体
     /// </summary>
     /// <param name="onFillComplete"></param>
-    /// <param name="wallType"></param>
-    public void FillWallModel(Action onFillComplete = null,WallType wallType=WallType.ZhuanQiang)
+    /// <param name="type"></param>
+    public void FillWallModel(Action onFillComplete = null,WallType type=WallType.ZhuanQiang)
     {
-        WallTp = wallType;
+        WallTp = type;
         // FillWall is true only for wall fills. Every other fill and OpenCC reset it.
         FillWall = true;
         QuickFillCCModel("wall",onFillComplete);
@@ -1941,7 +1941,7 @@ public class SunHousePlaneBean : SunHouseBaseBean
     /// 填充地板
     /// </summary>
     /// <param name="onFillComplete"></param>
-    public void FillFloorModel(Action onFillComplete)
+    public void FillFloorModel(Action onFillComplete = null)
     {
         FillWall = false;
         QuickFillCCModel("floor",onFillComplete);

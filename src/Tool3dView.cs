@@ -1,6 +1,5 @@
 using DG.Tweening;
 using FairyGUI;
-using SunHouse.lighting;
 using UnityEngine;
 using UnityEngine.UI;
 

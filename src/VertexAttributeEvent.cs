@@ -1,5 +1,4 @@
 using SunHouse.Bean;
-using SunHouseRoomDesgin;
 using UnityEngine;
 
 /// <summary>

@@ -2,7 +2,6 @@ using DestMath;
 using FairyGUI;
 using UnityEngine;
 using Assets.Scripts.App.Core;
-using Assets.Scripts.App.Module.House;
 using Design;
 
 

@@ -16,6 +16,9 @@ namespace BestHTTP
     /// </summary>
     public class HTTPRequest
     {
+        private readonly Uri uri;
+        private readonly HTTPMethods methodType;
+        private readonly OnHttpResponseDelegate callback;
         private readonly List<KeyValuePair<string, string>> headers = new List<KeyValuePair<string, string>>();
         private List<KeyValuePair<string, string>> fields;
 
@@ -31,23 +34,14 @@ namespace BestHTTP
 
         public HTTPRequest(Uri uri, HTTPMethods methodType, OnHttpResponseDelegate callback)
         {
-            Uri = uri;
-            MethodType = methodType;
-            Callback = callback;
+            this.uri = uri;
+            this.methodType = methodType;
+            this.callback = callback;
             Timeout = TimeSpan.FromSeconds(60);
         }
 
-        public Uri Uri { get; private set; }
-
-        public HTTPMethods MethodType { get; private set; }
-
-        public OnHttpResponseDelegate Callback { get; set; }
-
         /// <summary>Time allowed for the whole request, from sending to the last byte of the answer.</summary>
         public TimeSpan Timeout { get; set; }
-
-        /// <summary>The answer, once the request has ended with one.</summary>
-        public HTTPResponse Response { get; private set; }
 
         /// <summary>Sets a header, replacing an earlier value of the same name.</summary>
         public void SetHeader(string name, string value)
@@ -75,7 +69,7 @@ namespace BestHTTP
 
         private HttpRequestMessage BuildMessage()
         {
-            HttpRequestMessage message = new HttpRequestMessage(ToHttpMethod(MethodType), Uri);
+            HttpRequestMessage message = new HttpRequestMessage(ToHttpMethod(methodType), uri);
             string contentType = null;
             foreach (KeyValuePair<string, string> header in headers)
             {
@@ -92,7 +86,7 @@ namespace BestHTTP
             {
                 message.Content = new FormUrlEncodedContent(fields);
             }
-            else if (contentType != null && (MethodType == HTTPMethods.Post || MethodType == HTTPMethods.Patch))
+            else if (contentType != null && (methodType == HTTPMethods.Post || methodType == HTTPMethods.Patch))
             {
                 message.Content = new ByteArrayContent(new byte[0]);
                 message.Content.Headers.TryAddWithoutValidation("Content-Type", contentType);
@@ -114,18 +108,17 @@ namespace BestHTTP
             }
             catch (Exception ex)
             {
-                UnityEngine.Debug.Log("HTTPRequest " + MethodType + " " + Uri + " failed: " + ex.Message);
+                UnityEngine.Debug.Log("HTTPRequest " + methodType + " " + uri + " failed: " + ex.Message);
             }
             finally
             {
                 message.Dispose();
             }
-            Response = response;
             HTTPManager.Enqueue(() =>
             {
-                if (Callback != null)
+                if (callback != null)
                 {
-                    Callback(this, response);
+                    callback(this, response);
                 }
             });
         }

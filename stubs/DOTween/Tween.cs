@@ -17,7 +17,6 @@ namespace DG.Tweening
 
     public enum LoopType
     {
-        Restart,
         Yoyo
     }
 

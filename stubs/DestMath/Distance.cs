@@ -39,7 +39,8 @@ namespace Dest.Math
 
     public static class Vector3ex
     {
-        public static float Length(Vector3 vector)
+        /// <summary>The vector's length (also usable as an extension method).</summary>
+        public static float Length(this Vector3 vector)
         {
             return vector.magnitude;
         }

@@ -16,7 +16,6 @@ namespace Aliyun.OSS
 
     public class PutObjectResult
     {
-        public HttpStatusCode HttpStatusCode { get; internal set; }
     }
 
     /// <summary>
@@ -70,7 +69,7 @@ namespace Aliyun.OSS
             using (HttpResponseMessage answer = Send(HttpMethod.Put, BucketUri(bucketName, key), data, metadata))
             {
                 Check(answer);
-                return new PutObjectResult { HttpStatusCode = answer.StatusCode };
+                return new PutObjectResult();
             }
         }
 

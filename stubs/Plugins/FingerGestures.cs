@@ -4,7 +4,6 @@ using UnityEngine;
 
 public enum ContinuousGesturePhase
 {
-    None,
     Started,
     Updated,
     Ended
@@ -42,7 +41,6 @@ public class DragGesture
 
 public class PinchGesture
 {
-    public ContinuousGesturePhase Phase { get; internal set; }
     /// <summary>Change of the gap between the fingers since the last event, in pixels.</summary>
     public float Delta { get; internal set; }
 }
@@ -126,7 +124,7 @@ public class PinchRecognizer : MonoBehaviour
         float wheel = Input.GetAxis("Mouse ScrollWheel");
         if (wheel != 0f)
         {
-            PinchGesture gesture = new PinchGesture { Phase = ContinuousGesturePhase.Updated, Delta = wheel * 100f };
+            PinchGesture gesture = new PinchGesture { Delta = wheel * 100f };
             gameObject.SendMessage("OnPinch", gesture, SendMessageOptions.DontRequireReceiver);
         }
     }
@@ -137,9 +135,9 @@ public class TBOrbit : MonoBehaviour
 {
     public Transform target;
     public float minPitch = -20f;
-    public float maxPitch = 80f;
-    public float yawSensitivity = 0.2f;
-    public float pitchSensitivity = 0.2f;
+    private const float maxPitch = 80f;
+    private const float yawSensitivity = 0.2f;
+    private const float pitchSensitivity = 0.2f;
 
     private float yaw;
     private float pitch;

@@ -29,17 +29,17 @@ namespace cn.sharesdk.unity3d
 
     public class ShareContent
     {
-        public string ImagePath { get; private set; }
-        public ContentType ShareType { get; private set; }
+        private string imagePath;
+        private ContentType shareType;
 
         public void SetImagePath(string imagePath)
         {
-            ImagePath = imagePath;
+            this.imagePath = imagePath;
         }
 
         public void SetShareType(ContentType shareType)
         {
-            ShareType = shareType;
+            this.shareType = shareType;
         }
     }
 

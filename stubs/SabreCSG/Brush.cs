@@ -35,7 +35,7 @@ namespace Sabresaurus.SabreCSG
             return polygons;
         }
 
-        public void SetPolygons(Polygon[] newPolygons)
+        internal void SetPolygons(Polygon[] newPolygons)
         {
             polygons = newPolygons ?? new Polygon[0];
         }
@@ -48,6 +48,6 @@ namespace Sabresaurus.SabreCSG
 
     public class PrimitiveBrush : Brush
     {
-        public PrimitiveBrushType BrushType = PrimitiveBrushType.Custom;
+        internal PrimitiveBrushType BrushType = PrimitiveBrushType.Custom;
     }
 }

@@ -202,14 +202,10 @@ namespace Sabresaurus.SabreCSG
                     polygonEntries.Add(new PolygonEntry
                     {
                         Positions = polygon.GetPositions(),
-                        Normals = polygon.GetNormals(),
                         UV = polygon.GetUVs(),
-                        Triangles = polygonTriangles,
-                        Material = polygon.Material,
                         UniqueIndex = polygon.UniqueIndex,
                         BuiltMesh = mesh,
                         BuiltVertexOffset = offset,
-                        BuiltTriangleOffset = triangles.Count,
                     });
                 }
                 positions.AddRange(polygon.GetPositions());

@@ -56,11 +56,6 @@ namespace Sabresaurus.SabreCSG
             set { uniqueIndex = value; }
         }
 
-        public bool ExcludeFromFinal
-        {
-            get { return excludeFromFinal; }
-        }
-
         public Plane Plane
         {
             get
@@ -85,7 +80,7 @@ namespace Sabresaurus.SabreCSG
         /// or a slightly bent outline still give the best fitting plane; its normal has the
         /// direction of Cross(v1 - v0, v2 - v0) for a convex outline.
         /// </summary>
-        public void CalculatePlane()
+        internal void CalculatePlane()
         {
             if (vertices == null || vertices.Length == 0)
             {

@@ -10,14 +10,10 @@ namespace Sabresaurus.SabreCSG
     public class PolygonEntry
     {
         public Vector3[] Positions;
-        public Vector3[] Normals;
         public Vector2[] UV;
-        public int[] Triangles;
-        public Material Material;
-        public int UniqueIndex;
         public Mesh BuiltMesh;
         public int BuiltVertexOffset;
-        public int BuiltTriangleOffset;
+        internal int UniqueIndex;
 
         public static bool IsValidAndBuilt(PolygonEntry entry)
         {

@@ -10,10 +10,6 @@ namespace Sabresaurus.SabreCSG
         public Vector3 Normal;
         public Vector2 UV;
 
-        public Vertex()
-        {
-        }
-
         public Vertex(Vector3 position, Vector3 normal, Vector2 uv)
         {
             Position = position;

@@ -18,19 +18,16 @@ namespace Vectrosity
 
     public enum EndCap
     {
-        None,
         Back
     }
 
     /// <summary>
     /// A line through points, owned by a GameObject of the line's name. Drawing is a plain
-    /// stand-in: Draw, Draw3D and Draw3DAuto keep the settings and the points, nothing is rendered.
+    /// stand-in: the line keeps its points and settings (line type, joins, end caps, camera
+    /// are taken and not used), and nothing is rendered.
     /// </summary>
     public class VectorLine
     {
-        private static Camera camera3D;
-        private static readonly Dictionary<string, EndCap> endCaps = new Dictionary<string, EndCap>();
-
         private readonly GameObject lineObject;
         private Material lineMaterial;
 
@@ -49,8 +46,6 @@ namespace Vectrosity
             lineObject = new GameObject(name, typeof(RectTransform));
             this.points3 = points;
             this.lineWidth = width;
-            this.lineType = lineType;
-            this.joins = joins;
             color = Color.white;
         }
 
@@ -59,18 +54,12 @@ namespace Vectrosity
             lineObject = new GameObject(name, typeof(RectTransform));
             this.points2 = points;
             this.lineWidth = width;
-            this.lineType = lineType;
-            this.joins = Joins.None;
             color = Color.white;
         }
 
         public List<Vector3> points3 { get; set; }
 
         public List<Vector2> points2 { get; set; }
-
-        public LineType lineType { get; private set; }
-
-        public Joins joins { get; private set; }
 
         public float lineWidth { get; set; }
 
@@ -79,9 +68,6 @@ namespace Vectrosity
         public Texture texture { get; set; }
 
         public string endCap { get; set; }
-
-        /// <summary>Whether Draw3DAuto was called: the line then follows its points every frame.</summary>
-        public bool isAutoDrawing { get; private set; }
 
         public RectTransform rectTransform
         {
@@ -117,25 +103,17 @@ namespace Vectrosity
         {
         }
 
-        public void Draw3D()
-        {
-        }
-
         public void Draw3DAuto()
         {
-            isAutoDrawing = true;
         }
 
         public static void SetCamera3D(Camera camera)
         {
-            camera3D = camera;
         }
 
-        /// <summary>Registers an end cap style under a name, for lines whose endCap names it.</summary>
         public static void SetEndCap(string name, EndCap capType, float offsetFront, float offsetBack, float scaleFront, float scaleBack,
             Texture2D lineTexture, params Texture2D[] capTextures)
         {
-            endCaps[name] = capType;
         }
 
         public static void Destroy(ref VectorLine line)

@@ -8,9 +8,7 @@ using UndoMethods;
 using Assets.House.Scripts.App.Module.SunHouse.Bean;
 using Assets.Scripts.App.Core;
 using Assets.Comm.Scripts;
-using Assets.Scripts.UI.CustomerProject;
 using SunHouse.Event;
-using SunHouse.SaveComponent;
 using System.IO;
 using System.Linq;
 

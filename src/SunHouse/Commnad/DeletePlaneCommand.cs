@@ -2,7 +2,6 @@ using SunHouse.Bean;
 using SunHouse.Event;
 using UnityEngine;
 using SunHouse.View;
-using HouseDesign.Bean;
 
 namespace SunHouse.Commnad
 {

@@ -1,5 +1,4 @@
 using SunHouse.Bean;
-using SunHouse.Math;
 using SunHouse.View;
 using System;
 using UnityEngine;

@@ -49,7 +49,7 @@ namespace SunHouse.Event
         /// <summary>
         /// Sets only the bean; VertexView stays null.
         /// </summary>
-        public VertexEvent(Enum type,SunHouseVertexBean vertexBean) : base(type)
+        public VertexEvent(Enum type,SunHouseVertexBean vertexBean = null) : base(type)
         {
             this.vertexBean = vertexBean;
         }

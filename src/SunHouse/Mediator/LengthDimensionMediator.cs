@@ -3,7 +3,6 @@ using SunHouse.Event;
 using SunHouse.Bean;
 using DG.Tweening;
 using Assets.Scripts.App.Data;
-using Assets.Scripts.Commands.UI;
 using strange.extensions.mediation.impl;
 
 namespace SunHouse.Mediator

@@ -1,6 +1,5 @@
 using DestEvents;
 using SunHouse.Bean;
-using SunHouse.Enums;
 using SunHouse.Event;
 using SunHouse.View;
 using UnityEngine;

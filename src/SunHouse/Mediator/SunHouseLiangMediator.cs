@@ -1,7 +1,6 @@
 using System;
 using DestEvents;
 using SunHouse.Bean;
-using SunHouse.Enums;
 using SunHouse.Event;
 using SunHouse.View;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using SunHouse.Enums;
 using SunHouse.Event;
 using SunHouse.View;
 

@@ -14,8 +14,8 @@ namespace FairyGUI
         readonly List<Delegate> _callbacks = new List<Delegate>();
 
         /// <summary>
-        /// The owner's own reaction (a check button toggling, a list selecting its item). It runs
-        /// before the added handlers and Clear/Set leave it in place.
+        /// The owner's own reaction (a check button toggling, a list reporting a click on its item).
+        /// It runs before the added handlers, and Clear/Set leave it in place.
         /// </summary>
         internal EventCallback1 ownCallback;
 

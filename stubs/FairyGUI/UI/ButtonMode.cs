@@ -7,8 +7,6 @@ namespace FairyGUI
         /// <summary>Nothing.</summary>
         Common,
         /// <summary>Toggles it.</summary>
-        Check,
-        /// <summary>Sets it.</summary>
-        Radio
+        Check
     }
 }

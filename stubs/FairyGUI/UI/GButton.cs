@@ -6,7 +6,7 @@ namespace FairyGUI
 {
     /// <summary>
     /// A button: a title and an icon (kept in its "title" and "icon" children when it has them),
-    /// and a selected state that a click toggles (Check) or sets (Radio).
+    /// and a selected state that a click toggles when it is a check button.
     /// </summary>
     public class GButton : GComponent
     {
@@ -78,8 +78,6 @@ namespace FairyGUI
         {
             if (mode == ButtonMode.Check)
                 selected = !selected;
-            else if (mode == ButtonMode.Radio)
-                selected = true;
         }
 
         internal override void Setup(XML xml, UIPackage pkg)

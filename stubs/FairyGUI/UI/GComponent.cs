@@ -29,10 +29,8 @@ namespace FairyGUI
             get { return (Container)displayObject; }
         }
 
-        /// <summary>The scrolling of the component; only lists and scrolling components have one.</summary>
+        /// <summary>The scrolling of the component; only lists have one here.</summary>
         public ScrollPane scrollPane { get; internal set; }
-
-        // 子对象
 
         public int numChildren
         {
@@ -124,8 +122,6 @@ namespace FairyGUI
             container.AddChildAt(child.displayObject, index);
         }
 
-        // 控制器与动效
-
         public Controller GetControllerAt(int index)
         {
             return _controllers[index];
@@ -146,8 +142,6 @@ namespace FairyGUI
         {
             return _transitions[index];
         }
-
-        // 构造
 
         /// <summary>
         /// Called once the children, controllers and transitions are in place, with the package

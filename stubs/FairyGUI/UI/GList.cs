@@ -14,9 +14,9 @@ namespace FairyGUI
     /// </summary>
     public class GList : GComponent
     {
-        readonly Dictionary<string, Queue<GObject>> _pool = new Dictionary<string, Queue<GObject>>();
+        readonly Queue<GObject> _pool = new Queue<GObject>();
         int _numItems;
-        int _selectedIndex = -1;
+        bool _isVirtual;
         EventListener _onClickItem;
 
         public GList()
@@ -24,12 +24,10 @@ namespace FairyGUI
             scrollPane = new ScrollPane();
         }
 
-        /// <summary>The "ui://" URL of the component items are made from.</summary>
+        /// <summary>The "ui://" URL of the component items are made from (a plain button when there is none).</summary>
         internal string defaultItem { get; private set; }
 
         public ListItemRenderer itemRenderer { get; set; }
-
-        bool isVirtual;
 
         /// <summary>Fired when an item is clicked, with the item as the data.</summary>
         public EventListener onClickItem
@@ -39,7 +37,7 @@ namespace FairyGUI
 
         public void SetVirtual()
         {
-            isVirtual = true;
+            _isVirtual = true;
         }
 
         /// <summary>
@@ -48,22 +46,20 @@ namespace FairyGUI
         /// </summary>
         public int numItems
         {
-            get { return isVirtual ? _numItems : numChildren; }
+            get { return _isVirtual ? _numItems : numChildren; }
             set
             {
                 if (value < 0)
                     value = 0;
                 _numItems = value;
-                int count = numChildren;
-                if (value < count)
-                    RemoveChildrenToPool(value, -1);
-                else
+                while (numChildren > value)
                 {
-                    for (int i = count; i < value; i++)
-                        AddItemFromPool(null);
+                    GObject extra = GetChildAt(numChildren - 1);
+                    RemoveChild(extra);
+                    _pool.Enqueue(extra);
                 }
-                if (_selectedIndex >= value)
-                    _selectedIndex = -1;
+                while (numChildren < value)
+                    AddChild(_pool.Count > 0 ? _pool.Dequeue() : NewItem());
                 if (itemRenderer != null)
                 {
                     for (int i = 0; i < value; i++)
@@ -78,71 +74,17 @@ namespace FairyGUI
             numItems = _numItems;
         }
 
-        // 对象池
-
-        /// <summary>An object of that item (the default item when url is null), from the pool if it has one.</summary>
-        GObject GetFromPool(string url)
+        GObject NewItem()
         {
-            if (string.IsNullOrEmpty(url))
-                url = defaultItem;
-            Queue<GObject> queue;
-            if (url != null && _pool.TryGetValue(url, out queue) && queue.Count > 0)
-                return queue.Dequeue();
-            GObject obj = string.IsNullOrEmpty(url) ? new GButton() : UIPackage.CreateObjectFromURL(url);
-            if (obj == null)
-                throw new System.InvalidOperationException("GList " + name + ": no item " + url);
-            return obj;
+            if (defaultItem == null)
+                return new GButton();
+            GObject item = UIPackage.CreateObjectFromURL(defaultItem);
+            if (item == null)
+                throw new System.InvalidOperationException("GList " + name + ": no item " + defaultItem);
+            return item;
         }
 
-        void ReturnToPool(GObject obj)
-        {
-            string url = obj.resourceURL ?? defaultItem ?? string.Empty;
-            Queue<GObject> queue;
-            if (!_pool.TryGetValue(url, out queue))
-                _pool[url] = queue = new Queue<GObject>();
-            queue.Enqueue(obj);
-        }
-
-        GObject AddItemFromPool(string url)
-        {
-            return AddChild(GetFromPool(url));
-        }
-
-        void RemoveChildToPool(GObject child)
-        {
-            RemoveChild(child);
-            ReturnToPool(child);
-        }
-
-        void RemoveChildrenToPool(int beginIndex, int endIndex)
-        {
-            if (endIndex < 0 || endIndex >= numChildren)
-                endIndex = numChildren - 1;
-            for (int i = beginIndex; i <= endIndex; ++i)
-                RemoveChildToPool(GetChildAt(beginIndex));
-        }
-
-        // 选择
-
-        /// <summary>The selected item's index (-1: none). Selecting a button item selects it and unselects the others.</summary>
-        public int selectedIndex
-        {
-            get { return _selectedIndex; }
-            set
-            {
-                _selectedIndex = value >= 0 && value < numChildren ? value : -1;
-                for (int i = 0; i < numChildren; i++)
-                {
-                    GButton button = GetChildAt(i) as GButton;
-                    if (button != null)
-                        button.selected = i == _selectedIndex;
-                }
-            }
-        }
-
-        // 子对象
-
-        /// <summary>A child added to the list becomes an item: clicking it selects it and fires onClickItem.</summary>
+        /// <summary>A child added to the list becomes an item: clicking it fires onClickItem.</summary>
         public override GObject AddChildAt(GObject child, int index)
         {
             bool isNew = child.parent != this;
@@ -161,9 +103,7 @@ namespace FairyGUI
 
         void OnClickItem(EventContext context)
         {
-            GObject item = (GObject)context.sender;
-            selectedIndex = GetChildIndex(item);
-            onClickItem.Call(item);
+            onClickItem.Call(context.sender);
         }
 
         /// <summary>Reads the default item and the footer's component; items listed inline are added as children.</summary>
@@ -180,11 +120,8 @@ namespace FairyGUI
         {
             if (isDisposed)
                 return;
-            foreach (Queue<GObject> queue in _pool.Values)
-            {
-                foreach (GObject obj in queue)
-                    obj.Dispose();
-            }
+            foreach (GObject item in _pool)
+                item.Dispose();
             _pool.Clear();
             if (scrollPane.footer != null)
                 scrollPane.footer.Dispose();

@@ -44,12 +44,6 @@ namespace FairyGUI
 
         internal PackageItem packageItem { get; set; }
 
-        /// <summary>The "ui://packageIdItemId" address of the package item it was made from.</summary>
-        internal string resourceURL
-        {
-            get { return packageItem != null ? "ui://" + packageItem.owner.id + packageItem.id : null; }
-        }
-
         public string name
         {
             get { return _name; }
@@ -64,29 +58,10 @@ namespace FairyGUI
 
         internal bool isDisposed { get; private set; }
 
-        // 位置与尺寸
-
-        public float x
-        {
-            get { return _x; }
-            set { SetPosition(value, _y, _z); }
-        }
-
-        public float y
-        {
-            get { return _y; }
-            set { SetPosition(_x, value, _z); }
-        }
-
         public Vector3 position
         {
             get { return new Vector3(_x, _y, _z); }
             set { SetPosition(value.x, value.y, value.z); }
-        }
-
-        void SetXY(float xv, float yv)
-        {
-            SetPosition(xv, yv, _z);
         }
 
         public void SetPosition(float xv, float yv, float zv)
@@ -124,13 +99,8 @@ namespace FairyGUI
             get { return _height * _scaleY; }
         }
 
-        public void SetSize(float wv, float hv)
-        {
-            SetSize(wv, hv, false);
-        }
-
         /// <summary>Resizes it; the objects related to it by size change as much.</summary>
-        public void SetSize(float wv, float hv, bool ignorePivot)
+        public void SetSize(float wv, float hv)
         {
             if (wv < 0)
                 wv = 0;
@@ -173,20 +143,11 @@ namespace FairyGUI
             _scaleY = sy;
         }
 
-        /// <summary>Centers it in its parent (or in GRoot when it has none).</summary>
-        public void Center()
-        {
-            GComponent r = parent != null ? parent : GRoot.inst;
-            SetXY((int)((r.width - _width) / 2), (int)((r.height - _height) / 2));
-        }
-
         /// <summary>Covers the whole screen.</summary>
         public void MakeFullScreen()
         {
             SetSize(GRoot.inst.width, GRoot.inst.height);
         }
-
-        // 关联
 
         /// <summary>From now on its size follows the target's size changes.</summary>
         public void AddRelation(GObject target, RelationType relationType)
@@ -196,8 +157,6 @@ namespace FairyGUI
             target._dependents.Add(new KeyValuePair<GObject, RelationType>(this, relationType));
             _relationTargets.Add(target);
         }
-
-        // 状态
 
         public bool visible
         {
@@ -232,14 +191,12 @@ namespace FairyGUI
             set { }
         }
 
-        // 事件
-
         public EventListener onClick
         {
             get { return _onClick ?? (_onClick = new EventListener(this, "onClick")); }
         }
 
-        public EventListener onKeyDown
+        internal EventListener onKeyDown
         {
             get { return _onKeyDown ?? (_onKeyDown = new EventListener(this, "onKeyDown")); }
         }
@@ -260,8 +217,6 @@ namespace FairyGUI
         {
             Stage.inst.SetFocus(displayObject);
         }
-
-        // 树
 
         internal void RemoveFromParent()
         {
@@ -298,8 +253,6 @@ namespace FairyGUI
             if (xml.HasAttribute("width") || xml.HasAttribute("height"))
                 SetSourceSize(xml.GetAttributeFloat("width", _width), xml.GetAttributeFloat("height", _height));
         }
-
-        // 类型转换
 
         public GButton asButton { get { return this as GButton; } }
         public GLabel asLabel { get { return this as GLabel; } }

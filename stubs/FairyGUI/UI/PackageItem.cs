@@ -21,7 +21,7 @@ namespace FairyGUI
 
         internal string name { get; private set; }
 
-        /// <summary>The kind of component (Button, Label, ComboBox, Slider, ScrollBar), or null for a plain one.</summary>
+        /// <summary>The kind of component (Button, Label, ScrollBar), or null for a plain one.</summary>
         internal string extension { get; private set; }
 
         internal XML xml { get; private set; }

@@ -31,10 +31,6 @@ namespace FairyGUI
                     return new GButton();
                 case "Label":
                     return new GLabel();
-                case "ComboBox":
-                    return new GComboBox();
-                case "Slider":
-                    return new GSlider();
                 case "ScrollBar":
                     return new GScrollBar();
                 default:
@@ -55,7 +51,6 @@ namespace FairyGUI
                 case "GScrollBar": return new GScrollBar();
                 case "GList": return new GList();
                 case "GTextField": return new GTextField();
-                case "GRichTextField": return new GRichTextField();
                 case "GTextInput": return new GTextInput();
                 case "GLoader": return new GLoader();
                 case "GGraph": return new GGraph();

@@ -54,13 +54,16 @@ namespace FairyGUI
             return pkg;
         }
 
-        /// <summary>Removes the package of that id, name or resource path; objects made from it stay.</summary>
+        /// <summary>
+        /// Removes the package of that id, name or resource path (an error is logged when there is
+        /// none); objects made from it stay.
+        /// </summary>
         public static void RemovePackage(string packageIdOrName)
         {
             int removed = _packages.RemoveAll(p => p.id == packageIdOrName || p.name == packageIdOrName
                 || p.assetPath == packageIdOrName);
             if (removed == 0)
-                throw new Exception("FairyGUI: invalid package name or id: " + packageIdOrName);
+                Debug.LogError("FairyGUI: invalid package name or id: " + packageIdOrName);
         }
 
         internal static UIPackage GetById(string id)

@@ -32,9 +32,6 @@ namespace FairyGUI
             }
         }
 
-        int _sortingOrder;
-        HitTestMode _hitTestMode;
-
         public void CreateUI()
         {
             if (_ui != null)
@@ -57,14 +54,14 @@ namespace FairyGUI
             }
         }
 
+        /// <summary>Draw order among panels; nothing is drawn here.</summary>
         public void SetSortingOrder(int value, bool apply)
         {
-            _sortingOrder = value;
         }
 
+        /// <summary>How the pointer hits the panel; there is no pointer input here.</summary>
         public void SetHitTestMode(HitTestMode value)
         {
-            _hitTestMode = value;
         }
 
         void OnDestroy()

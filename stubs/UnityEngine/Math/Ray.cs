@@ -6,8 +6,8 @@ namespace UnityEngine
     [Serializable]
     public struct Ray
     {
-        private Vector3 m_Origin;
-        private Vector3 m_Direction;
+        [SerializeField] private Vector3 m_Origin;
+        [SerializeField] private Vector3 m_Direction;
 
         public Ray(Vector3 origin, Vector3 direction)
         {

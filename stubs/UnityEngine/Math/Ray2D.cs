@@ -6,8 +6,8 @@ namespace UnityEngine
     [Serializable]
     public struct Ray2D
     {
-        private Vector2 m_Origin;
-        private Vector2 m_Direction;
+        [SerializeField] private Vector2 m_Origin;
+        [SerializeField] private Vector2 m_Direction;
 
         public Ray2D(Vector2 origin, Vector2 direction)
         {

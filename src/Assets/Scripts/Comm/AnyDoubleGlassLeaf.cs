@@ -1,6 +1,5 @@
 using UnityEngine;
 using DestMath;
-using Assets.Scripts.CommLoader;
 
 namespace Assets.Scripts.Comm
 {

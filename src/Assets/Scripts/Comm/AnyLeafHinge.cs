@@ -28,12 +28,6 @@ namespace Assets.Scripts.Comm
             Cal();
         }
 
-        /// <summary>合页中心世界坐标</summary>
-        public Vector3d HingeCenterWorld
-        {
-            get { return hingeCenter; }
-        }
-
         /// <summary>绘制中心：略微浮在扇面之前</summary>
         public override Vector3d DrawCenterPt3
         {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityngineExtension;
 
 namespace Assets.Scripts.Comm
 {

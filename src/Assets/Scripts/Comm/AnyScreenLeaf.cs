@@ -1,5 +1,3 @@
-using Assets.Scripts.Common;
-using Assets.Scripts.SettingForm.Measure.Leaf;
 using UnityEngine;
 using DestMath;
 

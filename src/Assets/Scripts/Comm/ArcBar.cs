@@ -15,7 +15,6 @@ namespace Assets.Scripts.Comm
         /// <summary>弧分段数</summary>
         private const int arcSegments = 32;
 
-        private ArcBarType arcBarType;
         /// <summary>拱高(m)</summary>
         private float arcHeightM;
         /// <summary>内弧左端的偏移(m)</summary>
@@ -52,7 +51,6 @@ namespace Assets.Scripts.Comm
             _barCutType = BarCutType.CutAny;
             _barType = BarType.Arc;
             this._barWidthM = barWidthM;
-            arcBarType = _arcBarType;
             arcHeightM = _arcHeightM;
             leftInOffsetM = _leftInOffsetM;
             rightInOffsetM = _rightInOffsetM;
@@ -62,11 +60,6 @@ namespace Assets.Scripts.Comm
         }
 
         #region 属性
-        public ArcBarType ArcBarType
-        {
-            get { return arcBarType; }
-        }
-
         /// <summary>拱高(m)；设置后需 ReCal</summary>
         public float ArcHeightM
         {
@@ -125,13 +118,6 @@ namespace Assets.Scripts.Comm
             P1M = _p1;
             P2M = _p2;
             CalVertices();
-        }
-
-        public void UpdateBar(Vector2 _p1, Vector2 _p2, float _barWidthM, float _arcHeightM)
-        {
-            this._barWidthM = _barWidthM;
-            arcHeightM = _arcHeightM;
-            UpdateBar(_p1, _p2);
         }
 
         public override void UpdateBar(BarPosition barPosition, BarCutType barCutType, Vector2 _p1, Vector2 _p2)

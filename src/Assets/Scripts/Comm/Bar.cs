@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Scripts.M;
 using Assets.Scripts.Interface;
 using UnityEngine;
 

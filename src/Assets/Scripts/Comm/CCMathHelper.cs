@@ -6,7 +6,6 @@ using UnityEngine;
 using System.Linq.Expressions;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
-using ArcCanvasEditor;
 
 namespace Assets.Scripts.Comm
 {

@@ -16,16 +16,6 @@ namespace DestMath
             this.radius = radius;
         }
 
-        public UnitPoint Center
-        {
-            get { return center; }
-        }
-
-        public double Radius
-        {
-            get { return radius; }
-        }
-
         /// <summary>
         /// 圆与直线(无限延长)的交点，沿直线方向 P1→P2 先 p1 后 p2。相切时两点相同；
         /// 不相交时两点都取圆心在直线上的垂足(离圆最近的点)。

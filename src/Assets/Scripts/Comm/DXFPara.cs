@@ -2,7 +2,8 @@ namespace Assets.Scripts.Comm
 {
     /// <summary>
     /// 型材截面(DXF)参数：外框、中梃、扇、玻璃的宽、厚、厚度方向偏移与下料加长。
-    /// 以毫米设置，以米读取(M = MM / 1000)。是值类型，外框直接在自己的字段上逐项设置。
+    /// 以毫米设置，以米读取(M = MM / 1000)。是值类型，外框直接在自己的字段上逐项设置；
+    /// 第 3、4 轨扇的偏移没有设置处，恒为 0。
     /// </summary>
     public struct DXFPara
     {
@@ -90,11 +91,6 @@ namespace Assets.Scripts.Comm
         {
             get { return mullionDepthOffsetMM; }
             set { mullionDepthOffsetMM = value; }
-        }
-        /// <summary>中梃厚度方向偏移(m)</summary>
-        public float MullionDepthOffsetM
-        {
-            get { return mullionDepthOffsetMM * 0.001f; }
         }
 
         private float leafDepthOffsetMM;
@@ -247,11 +243,6 @@ namespace Assets.Scripts.Comm
             get { return addLeafMullionLengthMM; }
             set { addLeafMullionLengthMM = value; }
         }
-        /// <summary>扇插中梃加长(m)</summary>
-        public float AddLeafMullionLengthM
-        {
-            get { return addLeafMullionLengthMM * 0.001f; }
-        }
 
         private float addGlassLeafLengthMM;
         /// <summary>扇玻璃加长(mm)</summary>
@@ -306,12 +297,6 @@ namespace Assets.Scripts.Comm
         }
 
         private float leaf2WayDepthOffsetMM;
-        /// <summary>第 3 轨扇厚度方向偏移(mm)</summary>
-        public float Leaf2WayDepthOffsetMM
-        {
-            get { return leaf2WayDepthOffsetMM; }
-            set { leaf2WayDepthOffsetMM = value; }
-        }
         /// <summary>第 3 轨扇厚度方向偏移(m)</summary>
         public float Leaf2WayDepthOffsetM
         {
@@ -319,12 +304,6 @@ namespace Assets.Scripts.Comm
         }
 
         private float leaf3WayDepthOffsetMM;
-        /// <summary>第 4 轨扇厚度方向偏移(mm)</summary>
-        public float Leaf3WayDepthOffsetMM
-        {
-            get { return leaf3WayDepthOffsetMM; }
-            set { leaf3WayDepthOffsetMM = value; }
-        }
         /// <summary>第 4 轨扇厚度方向偏移(m)</summary>
         public float Leaf3WayDepthOffsetM
         {

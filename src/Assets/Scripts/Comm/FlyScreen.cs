@@ -1,4 +1,3 @@
-using Assets.Scripts.BluePrint;
 using Assets.Scripts.Interface;
 using UnityEngine;
 

@@ -42,14 +42,14 @@ namespace Assets.Scripts.Comm
         public int LeftCount
         {
             get { return leftCount; }
-            set { leftCount = Mathf.Max(0, value); }
+            set { leftCount = System.Math.Max(0, value); }
         }
 
         /// <summary>右组扇数(可为 0)</summary>
         public int RightCount
         {
             get { return rightCount; }
-            set { rightCount = Mathf.Max(0, value); }
+            set { rightCount = System.Math.Max(0, value); }
         }
 
         /// <summary>左右两组之间是否有连接梃(随参数保存，用于型材统计)</summary>

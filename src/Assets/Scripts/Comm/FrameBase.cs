@@ -102,11 +102,6 @@ namespace Assets.Scripts.Comm
             get { return ptVectorGroup.Count; }
         }
 
-        public List<Vector3d> PtVectorGroup
-        {
-            get { return ptVectorGroup; }
-        }
-
         public List<Vector3d> PtOutGroup
         {
             get { return ptOutGroup; }
@@ -284,6 +279,23 @@ namespace Assets.Scripts.Comm
         {
             return holeInfoGroup.FindIndex(item => item.PtList != null && item.PtList.Count > 2
                 && VirtualSunHouseHelper.IsInPolygon(_mousePos, VirtualSunHouseHelper.WorldToScrren(item.PtList)));
+        }
+
+        /// <summary>屏幕坐标(鼠标位置)是否落在外框外圈以内</summary>
+        public override bool CheckIn(Vector3d mousePt)
+        {
+            if (ptOutGroup.Count < 3)
+            {
+                return false;
+            }
+            List<Vector2d> outLine = ptOutGroup.Select(item => (Vector2d)item).ToList();
+            return VirtualSunHouseHelper.IsInPolygon((Vector2d)mousePt, VirtualSunHouseHelper.WorldToScrren(outLine));
+        }
+
+        /// <summary>放构件的命令：屏幕坐标(鼠标位置)须落在某个洞口内</summary>
+        public override bool CheckIn(Vector3d mousePt, SHCommandType commandType)
+        {
+            return GetHoleIndexByMousePos((Vector2d)mousePt) >= 0;
         }
 
         /// <summary>中梃移动后：先重算洞口，再按新洞口重算洞口里的构件</summary>

@@ -1,13 +1,10 @@
 using System;
 
 using System.Collections.Generic;
-using Assets.Scripts.ModelAssets;
 
 using UnityEngine;
 using Vectrosity;
 
-using Assets.Scripts.DWObject;
-using Assets.Scripts.Const;
 using Assets.Scripts.Interface;
 using DestMath;
 

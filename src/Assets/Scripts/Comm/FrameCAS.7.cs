@@ -1,13 +1,10 @@
 using FairyGUI;
 using UnityEngine;
 using Assets.Scripts.Comm;
-using Assets.Scripts.Bussiness;
-using Assets.Scripts.Helper;
 using UnityEngine.SceneManagement;
 using System.IO.Compression;
 using Vectrosity;
 using DG.Tweening;
-using Assets.Scripts.Models;
 using Assets.Scripts.Interface;
 
 

@@ -8,12 +8,8 @@ using Vectrosity;
 using Newtonsoft.Json.Linq;
 using UnityEngine.UI;
 using UniRx;
-using mz;
-using mz.Core;
-using mz.Core.Abstract;
 using DestMath;
 using Assets.Scripts.Interface;
-using static FilterFaceSelecter;
 
 namespace Assets.Scripts.Comm
 {

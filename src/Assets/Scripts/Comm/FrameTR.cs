@@ -2,10 +2,8 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using Assets.Scripts.Comm;
-using Assets.Scripts.Form.Info;
 using Assets.Scripts.Interface;
 using UnityEngine;
-using Util;
 
 namespace Assets.Scripts.Comm
 {

@@ -1,8 +1,6 @@
-using Assets.Scripts.BaseFunc.GeomBase;
 using DestMath;
 using System;
 using UnityEngine;
-using UnityngineExtension;
 
 namespace Assets.Scripts.Comm
 {

@@ -1,7 +1,5 @@
 using UnityEngine;
-using Assets.Scripts.BaseFunc.GeomBase;
 using DestMath;
-using UnityngineExtension;
 
 namespace Assets.Scripts.Comm
 {

@@ -1,4 +1,3 @@
-using Assets.Scripts.Gui.Setting;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

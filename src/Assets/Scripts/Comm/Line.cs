@@ -34,23 +34,6 @@ namespace DestMath
         {
         }
 
-        public Line(Vector3d p1, Vector3d p2)
-            : this(new UnitPoint(p1.x, p1.y), new UnitPoint(p2.x, p2.y))
-        {
-        }
-
-        /// <summary>起点</summary>
-        public UnitPoint P1
-        {
-            get { return p1; }
-        }
-
-        /// <summary>终点</summary>
-        public UnitPoint P2
-        {
-            get { return p2; }
-        }
-
         /// <summary>单位方向向量 P1→P2；两点重合时为零向量</summary>
         public Vector2d Direction
         {

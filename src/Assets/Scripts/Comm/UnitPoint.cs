@@ -59,9 +59,5 @@ namespace DestMath
             return new Vector2d(X, Y);
         }
 
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "{{X={0}, Y={1}}}", X, Y);
-        }
     }
 }

@@ -32,28 +32,6 @@ namespace Assets.Scripts.Comm
 
         #region 属性
 
-        public double this[int index]
-        {
-            get
-            {
-                switch (index)
-                {
-                    case 0: return x;
-                    case 1: return y;
-                    default: throw new IndexOutOfRangeException("Invalid Vector2d index!");
-                }
-            }
-            set
-            {
-                switch (index)
-                {
-                    case 0: x = value; break;
-                    case 1: y = value; break;
-                    default: throw new IndexOutOfRangeException("Invalid Vector2d index!");
-                }
-            }
-        }
-
         /// <summary>长度</summary>
         public double magnitude
         {
@@ -78,11 +56,6 @@ namespace Assets.Scripts.Comm
         }
 
         public static Vector2d zero { get { return new Vector2d(0.0, 0.0); } }
-        public static Vector2d one { get { return new Vector2d(1.0, 1.0); } }
-        public static Vector2d up { get { return new Vector2d(0.0, 1.0); } }
-        public static Vector2d down { get { return new Vector2d(0.0, -1.0); } }
-        public static Vector2d left { get { return new Vector2d(-1.0, 0.0); } }
-        public static Vector2d right { get { return new Vector2d(1.0, 0.0); } }
 
         #endregion
 
@@ -104,63 +77,14 @@ namespace Assets.Scripts.Comm
             }
         }
 
-        public void Set(double newX, double newY)
-        {
-            x = newX;
-            y = newY;
-        }
-
         public Vector2 ToVector2()
         {
             return new Vector2((float)x, (float)y);
         }
 
-        public Vector3 ToVector3()
-        {
-            return new Vector3((float)x, (float)y, 0f);
-        }
-
         public static double Distance(Vector2d a, Vector2d b)
         {
             return (a - b).magnitude;
-        }
-
-        public static double Dot(Vector2d lhs, Vector2d rhs)
-        {
-            return lhs.x * rhs.x + lhs.y * rhs.y;
-        }
-
-        /// <summary>两向量夹角(度, 0~180)</summary>
-        public static double Angle(Vector2d from, Vector2d to)
-        {
-            double denominator = Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
-            if (denominator < 1E-15)
-            {
-                return 0.0;
-            }
-            double cos = Math.Max(-1.0, Math.Min(1.0, Dot(from, to) / denominator));
-            return Math.Acos(cos) * 180.0 / Math.PI;
-        }
-
-        public static Vector2d Lerp(Vector2d a, Vector2d b, double t)
-        {
-            t = Math.Max(0.0, Math.Min(1.0, t));
-            return new Vector2d(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
-        }
-
-        public static Vector2d Scale(Vector2d a, Vector2d b)
-        {
-            return new Vector2d(a.x * b.x, a.y * b.y);
-        }
-
-        public static Vector2d Min(Vector2d lhs, Vector2d rhs)
-        {
-            return new Vector2d(Math.Min(lhs.x, rhs.x), Math.Min(lhs.y, rhs.y));
-        }
-
-        public static Vector2d Max(Vector2d lhs, Vector2d rhs)
-        {
-            return new Vector2d(Math.Max(lhs.x, rhs.x), Math.Max(lhs.y, rhs.y));
         }
 
         #endregion
@@ -214,16 +138,6 @@ namespace Assets.Scripts.Comm
         }
 
         public static implicit operator Vector2d(Vector2 v)
-        {
-            return new Vector2d(v.x, v.y);
-        }
-
-        public static explicit operator Vector3(Vector2d v)
-        {
-            return new Vector3((float)v.x, (float)v.y, 0f);
-        }
-
-        public static explicit operator Vector2d(Vector3 v)
         {
             return new Vector2d(v.x, v.y);
         }

@@ -61,19 +61,7 @@ namespace Assets.Scripts.Comm
             get { return x * x + y * y + z * z; }
         }
 
-        /// <summary>单位向量；长度近似为 0 时为零向量</summary>
-        public Vector3d normalized
-        {
-            get
-            {
-                Vector3d result = this;
-                result.Normalize();
-                return result;
-            }
-        }
-
         public static Vector3d zero { get { return new Vector3d(0.0, 0.0, 0.0); } }
-        public static Vector3d one { get { return new Vector3d(1.0, 1.0, 1.0); } }
         public static Vector3d up { get { return new Vector3d(0.0, 1.0, 0.0); } }
         public static Vector3d down { get { return new Vector3d(0.0, -1.0, 0.0); } }
         public static Vector3d left { get { return new Vector3d(-1.0, 0.0, 0.0); } }
@@ -84,34 +72,6 @@ namespace Assets.Scripts.Comm
         #endregion
 
         #region 方法
-
-        /// <summary>化为单位向量；长度近似为 0 时置为零向量</summary>
-        public void Normalize()
-        {
-            double length = magnitude;
-            if (length > kEpsilon)
-            {
-                x /= length;
-                y /= length;
-                z /= length;
-            }
-            else
-            {
-                x = 0.0;
-                y = 0.0;
-                z = 0.0;
-            }
-        }
-
-        public Vector3 ToVector3()
-        {
-            return new Vector3((float)x, (float)y, (float)z);
-        }
-
-        public Vector2d ToVector2d()
-        {
-            return new Vector2d(x, y);
-        }
 
         public static double Distance(Vector3d a, Vector3d b)
         {
@@ -128,18 +88,6 @@ namespace Assets.Scripts.Comm
             return new Vector3d(lhs.y * rhs.z - lhs.z * rhs.y,
                                 lhs.z * rhs.x - lhs.x * rhs.z,
                                 lhs.x * rhs.y - lhs.y * rhs.x);
-        }
-
-        /// <summary>两向量夹角(度, 0~180)</summary>
-        public static double Angle(Vector3d from, Vector3d to)
-        {
-            double denominator = Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
-            if (denominator < 1E-15)
-            {
-                return 0.0;
-            }
-            double cos = Math.Max(-1.0, Math.Min(1.0, Dot(from, to) / denominator));
-            return Math.Acos(cos) * 180.0 / Math.PI;
         }
 
         #endregion
@@ -229,12 +177,6 @@ namespace Assets.Scripts.Comm
             return new Vector3d(v.x, v.y, v.z);
         }
 
-        /// <summary>舍去 z</summary>
-        public static explicit operator Vector2(Vector3d v)
-        {
-            return new Vector2((float)v.x, (float)v.y);
-        }
-
         #endregion
 
         public override bool Equals(object other)
@@ -257,9 +199,5 @@ namespace Assets.Scripts.Comm
             return string.Format(CultureInfo.InvariantCulture, "({0:F5}, {1:F5}, {2:F5})", x, y, z);
         }
 
-        public string ToString(string format)
-        {
-            return string.Format("({0}, {1}, {2})", x.ToString(format, CultureInfo.InvariantCulture), y.ToString(format, CultureInfo.InvariantCulture), z.ToString(format, CultureInfo.InvariantCulture));
-        }
     }
 }

@@ -1,14 +1,10 @@
 using Assets.Scripts;
 using Assets.Scripts.Comm;
 using Assets.Scripts.Interface;
-using Assets.Utility;
-using Assets.Utility.DotweenExtension;
 using Dest.Math;
 using DG.Tweening;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
-using ProceduralLibrary;
-using ProceduralLibrary.Geometry;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -19,7 +15,6 @@ using System.Text;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Point = ProceduralLibrary.Geometry.Point;
 
 namespace Assets.Scripts.Comm
 {

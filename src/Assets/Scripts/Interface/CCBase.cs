@@ -371,21 +371,21 @@ namespace Assets.Scripts.Interface
         }
 
         /// <summary>
-        /// 竖向构件按新的中部高度(m)调整长度：底点不动，顶点移到底点之上 len 处。只改尺寸，
-        /// 渲染由随后的 Render 完成。
+        /// 竖向构件按新的中部高度(m)调整长度：底点不动，顶点移到底点之上 len 处。经 UpdateSize
+        /// 交给各构件自己的尺寸更新；渲染由随后的 Render 完成。
         /// </summary>
         public virtual void UpdateMidHorLenM(float len)
         {
-            P2M = new Vector2(P2M.x, P1M.y + len);
+            UpdateSize(P1M, new Vector2(P2M.x, P1M.y + len));
         }
 
         /// <summary>
-        /// 构件(扇、玻璃)按新的高度(m)调整：底边不动，顶边移到底边之上 height 处。只改尺寸，
-        /// 渲染由随后的 Render 完成。
+        /// 构件(扇、玻璃)按新的高度(m)调整：底边不动，顶边移到底边之上 height 处。经 UpdateSize
+        /// 交给各构件自己的尺寸更新；渲染由随后的 Render 完成。
         /// </summary>
         public virtual void UpdateHeart(float height)
         {
-            P2M = new Vector2(P2M.x, P1M.y + height);
+            UpdateSize(P1M, new Vector2(P2M.x, P1M.y + height));
         }
 
         /// <summary>

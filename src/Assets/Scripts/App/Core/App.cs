@@ -213,6 +213,7 @@ namespace Assets.Scripts.App.Core
             public static string X3 = "luomaozhu";
             public static string X1 = "x1luomazhu";
             public static string Aizoom = "Aizoom";
+            public static string Calsarel = Aizoom;
         }
     }
 
