@@ -7,9 +7,10 @@ using UnityEngine;
 public static class AdsorptionUtil
 {
     /// <summary>
-    /// 在候选值中取离 value 最近、且与 value 不同的一个；没有这样的候选时返回 value 本身。
-    /// 候选里可以包含 value 自己（CanvasBean 会放进去），它不会挡住吸附。
-    /// 例如 value = 1.05，候选 {1.05, 1.0, 1.2} 得 1.0。
+    /// 在候选值中取离 value 最近的一个；候选为空时返回 value。
+    /// 候选里等于 value 的第一个值是调用方放进去的原始值（CanvasBean 把原值放在列表里），不参与比较；
+    /// 再有等于 value 的候选（正好对齐的顶点）则距离为 0，返回 value。
+    /// 例如 value = 1.05，候选 {1.05, 1.0, 1.2} 得 1.0；候选 {1.05, 1.05, 1.0} 得 1.05。
     /// </summary>
     public static float GetAdsorption(float value, List<float> candidates)
     {
@@ -19,11 +20,13 @@ public static class AdsorptionUtil
         }
         float result = value;
         float minDistance = float.MaxValue;
+        bool skippedRaw = false;
         for (int i = 0; i < candidates.Count; i++)
         {
             float candidate = candidates[i];
-            if (candidate == value)
+            if (candidate == value && !skippedRaw)
             {
+                skippedRaw = true;
                 continue;
             }
             float distance = Mathf.Abs(candidate - value);

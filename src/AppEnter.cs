@@ -1,9 +1,6 @@
 using Assets.Scripts.Comm;
 using Assets.Scripts.App.Core;
 using Assets.Scripts.App.Module.Home;
-using Assets.Scripts.App.Net;
-using Assets.Scripts.App.Utils;
-using GameCore.Loader;
 using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.SceneManagement;

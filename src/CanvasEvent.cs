@@ -28,7 +28,7 @@ public class CanvasEvent : BaseEvent
 	{
 	}
 
-	public CanvasEvent(Enum type, Vector3 point, bool showPoint = true, List<Vector3> points = null) : base(type)
+	public CanvasEvent(Enum type, Vector3 point, bool showPoint, List<Vector3> points) : base(type)
 	{
 		this.TipPoint = point;
 		this.ShowPoint = showPoint;

@@ -130,6 +130,11 @@ public static class ComObjExport
 
     private static string F(float value)
     {
+        // -0 写成 0
+        if (value == 0)
+        {
+            value = 0;
+        }
         return value.ToString("0.######", CultureInfo.InvariantCulture);
     }
 }

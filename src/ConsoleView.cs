@@ -1,5 +1,4 @@
 using System;
-using Assets.Scripts.App.Module.Services;
 using Assets.Scripts.App.Scene;
 using FairyGUI;
 using Tips;

@@ -1,4 +1,3 @@
-using Assets.Scripts.App.Utils;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;

@@ -1,12 +1,10 @@
 using System;
 using FairyGUI;
-using Assets.Scripts.App.Models;
 using Assets.Scripts.App.Core;
 using Newtonsoft.Json;
 using UnityEngine;
 using DestMath;
 using UnityEngine.Networking;
-using Assets.Scripts.Net;
 using Newtonsoft.Json.Linq;
 using Object = System.Object;
 

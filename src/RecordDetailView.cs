@@ -5,12 +5,9 @@ using Assets.Comm.Scripts;
 using Assets.House.Scripts.Net;
 using Assets.Scripts.App.Core;
 using Assets.Scripts.App.Module.Home;
-using Assets.Scripts.App.Module.House;
-using Assets.Scripts.App.Module.Main;
 using BestHTTP;
 using FairyGUI;
 using RecordDetail;
-using ServerRecordData = RecordDetail.ServerRecordData;
 using UnityEngine;
 
 /// <summary>

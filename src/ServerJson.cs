@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Assets.Scripts.App.Module.ShareDesign.Bean;
 
 public class ServerPageData<T> {
     public int current_page { get; set; }

@@ -1,7 +1,5 @@
-using CallaRen.Core;
 using System;
 using UnityEngine;
-using CallaRen.Extensions;
 using strange.extensions.command.impl;
 using Object = System.Object;
 

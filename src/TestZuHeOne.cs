@@ -1,7 +1,4 @@
 using Assets.Scripts.App.Module.Design;
-using Assets.Scripts.App.Module.Design.Offer;
-using Assets.Scripts.App.Module.Design.Offer.Structure;
-using Assets.Scripts.Data;
 using Assets.Scripts.UI;
 using FairyGUI;
 using Sabresaurus.SabreCSG;

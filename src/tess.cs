@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.Comm.Scripts.DestAPI;
 using System.Net.Mail;
 using Assets.Comm.Scripts;
 using Newtonsoft.Json;

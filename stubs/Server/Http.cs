@@ -103,6 +103,7 @@ namespace SunHouse.Server
         /// <summary>
         /// One page (of 15, Laravel's default) of a list, with the page links the client follows
         /// (next_page_url while to &lt; total). The page number is the query's page, 1 by default.
+        /// An empty page has from and to 0 (the client's classes hold them as int).
         /// </summary>
         public Paged<T> Page<T>(IList<T> all, int perPage = 15)
         {
@@ -120,14 +121,14 @@ namespace SunHouse.Server
                 current_page = page,
                 data = items,
                 first_page_url = PageUrl(path, 1),
-                from = items.Count == 0 ? (int?)null : (page - 1) * perPage + 1,
+                from = items.Count == 0 ? 0 : (page - 1) * perPage + 1,
                 last_page = last,
                 last_page_url = PageUrl(path, last),
                 next_page_url = page < last ? PageUrl(path, page + 1) : null,
                 path = path,
                 per_page = perPage,
                 prev_page_url = page > 1 ? PageUrl(path, page - 1) : null,
-                to = items.Count == 0 ? (int?)null : (page - 1) * perPage + items.Count,
+                to = items.Count == 0 ? 0 : (page - 1) * perPage + items.Count,
                 total = total,
             };
             return p;
@@ -160,14 +161,14 @@ namespace SunHouse.Server
         public int current_page { get; set; }
         public List<T> data { get; set; }
         public string first_page_url { get; set; }
-        public int? from { get; set; }
+        public int from { get; set; }
         public int last_page { get; set; }
         public string last_page_url { get; set; }
         public string next_page_url { get; set; }
         public string path { get; set; }
         public int per_page { get; set; }
         public string prev_page_url { get; set; }
-        public int? to { get; set; }
+        public int to { get; set; }
         public int total { get; set; }
     }
 

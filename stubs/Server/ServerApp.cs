@@ -26,7 +26,8 @@ namespace SunHouse.Server
     /// order server (any host on port 8089) and the host application the CC designer reports its
     /// exports to (http://127.0.0.1:9527/?path=...). For the last two it also listens on
     /// 127.0.0.1:8089 and 127.0.0.1:9527 itself, since clients bypass the proxy for loopback
-    /// addresses.
+    /// addresses. An https host (the account server) is reached through HTTPS_PROXY pointing at
+    /// the same port: see TlsTunnel.
     /// </summary>
     public sealed class ServerApp : IDisposable
     {
@@ -42,6 +43,8 @@ namespace SunHouse.Server
 
         private readonly WebApplication app;
         private readonly bool loopbackPorts;
+        private readonly TlsTunnel tunnel;
+        private readonly bool ownCaFile;
         private readonly Router api;
         private readonly Router account;
         private readonly Router vendor;
@@ -53,10 +56,15 @@ namespace SunHouse.Server
         /// <summary>The proxy port actually bound (useful when started on port 0).</summary>
         public int Port { get; private set; }
 
-        private ServerApp(Store store, int port, bool loopbackPorts)
+        /// <summary>The PEM file of the authority the https hosts' certificates are signed by (for SSL_CERT_FILE).</summary>
+        public string CaFile { get { return tunnel.CaFile; } }
+
+        private ServerApp(Store store, int port, bool loopbackPorts, string caFile)
         {
             Store = store;
             this.loopbackPorts = loopbackPorts;
+            ownCaFile = caFile == null;
+            tunnel = new TlsTunnel(caFile ?? Path.Combine(Path.GetTempPath(), "sunhouse-backend-ca-" + Guid.NewGuid().ToString("N") + ".pem"));
             api = SunroomApi.Routes();
             account = AccountServer.Routes();
             vendor = AccountServer.VendorRoutes();
@@ -67,7 +75,7 @@ namespace SunHouse.Server
             builder.Logging.ClearProviders();
             builder.WebHost.ConfigureKestrel(k =>
             {
-                k.Listen(IPAddress.Loopback, port);
+                k.Listen(IPAddress.Loopback, port, listen => listen.Use(next => c => tunnel.Run(c, next)));
                 if (loopbackPorts)
                 {
                     k.Listen(IPAddress.Loopback, OrderServerPort);
@@ -82,19 +90,20 @@ namespace SunHouse.Server
         /// <summary>Starts the server on 127.0.0.1:port with the seed beside the program.</summary>
         public static ServerApp Start(int port)
         {
-            return Start(port, false, null);
+            return Start(port, false, null, null);
         }
 
         /// <summary>
         /// Starts the server on 127.0.0.1:port (0 picks a free port), and on 127.0.0.1:8089 and
         /// 127.0.0.1:9527 when loopbackPorts is set. seedDir holds seed.json and files/; null
-        /// means the program's folder.
+        /// means the program's folder. caFile is where the https authority's PEM goes; null means
+        /// a fresh temporary file, removed on Dispose.
         /// </summary>
-        public static ServerApp Start(int port, bool loopbackPorts, string seedDir)
+        public static ServerApp Start(int port, bool loopbackPorts, string seedDir, string caFile)
         {
             string dir = seedDir ?? AppContext.BaseDirectory;
             Store store = Store.Load(Path.Combine(dir, "seed.json"), Path.Combine(dir, "files"));
-            ServerApp s = new ServerApp(store, port, loopbackPorts);
+            ServerApp s = new ServerApp(store, port, loopbackPorts, caFile);
             s.app.StartAsync().GetAwaiter().GetResult();
             IServerAddressesFeature addresses = s.app.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>();
             s.Port = addresses.Addresses.Select(a => new Uri(a).Port).FirstOrDefault(p => p != OrderServerPort && p != ExportPort);
@@ -110,6 +119,10 @@ namespace SunHouse.Server
         {
             app.StopAsync().GetAwaiter().GetResult();
             ((IDisposable)app).Dispose();
+            if (ownCaFile)
+            {
+                File.Delete(CaFile);
+            }
         }
 
         /// <summary>

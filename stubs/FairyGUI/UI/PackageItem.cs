@@ -3,19 +3,26 @@ using FairyGUI.Utils;
 
 namespace FairyGUI
 {
-    /// <summary>One component of a package: its id, its name and the element describing it.</summary>
+    /// <summary>
+    /// One item of a package (a component or an image): its id, its name and the element
+    /// describing it.
+    /// </summary>
     internal class PackageItem
     {
         internal PackageItem(UIPackage owner, XML xml)
         {
             this.owner = owner;
             this.xml = xml;
+            type = xml.name;
             id = xml.GetAttribute("id");
             name = xml.GetAttribute("name");
             extension = xml.GetAttribute("extension");
         }
 
         internal UIPackage owner { get; private set; }
+
+        /// <summary>"component" or "image".</summary>
+        internal string type { get; private set; }
 
         internal string id { get; private set; }
 

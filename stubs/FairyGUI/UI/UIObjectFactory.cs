@@ -25,6 +25,8 @@ namespace FairyGUI
             Type type;
             if (_extensions.TryGetValue("ui://" + item.owner.id + item.id, out type))
                 return (GObject)Activator.CreateInstance(type);
+            if (item.type == "image")
+                return new GImage();
             switch (item.extension)
             {
                 case "Button":

@@ -7,8 +7,8 @@ using UnityEngine;
 namespace FairyGUI
 {
     /// <summary>
-    /// A UI package: the components one package description lists, each by id and name. AddPackage
-    /// reads the description from the resources ("UI/Login" reads UI/Login_fui).
+    /// A UI package: the components (and images) one package description lists, each by id and
+    /// name. AddPackage reads the description from the resources ("UI/Login" reads UI/Login_fui).
     /// </summary>
     public class UIPackage
     {
@@ -22,7 +22,7 @@ namespace FairyGUI
             this.assetPath = assetPath;
             id = xml.GetAttribute("id");
             name = xml.GetAttribute("name");
-            foreach (XML node in xml.Elements("component"))
+            foreach (XML node in xml.Elements())
             {
                 PackageItem item = new PackageItem(this, node);
                 _itemsById[item.id] = item;
@@ -89,6 +89,17 @@ namespace FairyGUI
                 return null;
             }
             return pkg.CreateObject(resName);
+        }
+
+        /// <summary>
+        /// The "ui://packageIdItemId" address of the item of that name in the package of that name
+        /// (what a loader or an icon shows), or null when there is no such item.
+        /// </summary>
+        public static string GetItemURL(string pkgName, string resName)
+        {
+            UIPackage pkg = GetByName(pkgName);
+            PackageItem item = pkg != null ? pkg.GetItemByName(resName) : null;
+            return item != null ? "ui://" + pkg.id + item.id : null;
         }
 
         /// <summary>Makes the component at a "ui://packageIdItemId" address, or null.</summary>

@@ -280,7 +280,7 @@ namespace Assets.Comm.Scripts
             return versionInfo;
         }
 
-        public static HTTPRequest Request(string uri, OnHttpResponseDelegate OnRequestFinish, HTTPMethods methods)
+        public static HTTPRequest Request(string uri, OnHttpResponseDelegate OnRequestFinish, HTTPMethods methods = HTTPMethods.Post)
         {
             HTTPRequest HttpRequest = new HTTPRequest(new Uri(uri), methods, OnRequestFinish);
             HttpRequest.SetHeader("Content-Type", "application/json; charset=UTF-8");

@@ -41,7 +41,7 @@ namespace Assets.Scripts.Rpc
             {
                 // This blocks until a client connects; OnApplicationQuit stops the listener to
                 // break out of the wait.
-                TcpClient s = listener.AcceptTcpClient();
+                TcpClient s; try { s = listener.AcceptTcpClient(); } catch (SocketException) { return; }
                 HttpProcessor processor = new HttpProcessor(s, this);
                 Thread thread = new Thread(new ThreadStart(processor.process));
                 thread.Start();
@@ -93,7 +93,7 @@ namespace Assets.Scripts.Rpc
             // aborted.
             is_active = false;
             listener.Stop();
-            _thread.Abort();
+            _thread.Join();
         }
         //事件委托
         public delegate void EventHandler(string param);

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Assets.Scripts.Data;
 using Assets.Scripts.LanreRel.House;
 using Dest.Math;
 using UnityEngine;

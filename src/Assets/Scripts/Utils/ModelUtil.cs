@@ -1,6 +1,3 @@
-using Assets.House.Scripe.DataSys.DataLoader;
-using Assets.House.Scripe.DataSys.DataProvider;
-using Assets.House.Scripts.Base;
 using Assets.House.Scripts.Utils;
 using Assets.Scripts.Comm;
 using FairyGUI;

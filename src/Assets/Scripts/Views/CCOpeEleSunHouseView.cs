@@ -5,8 +5,6 @@ using UnityEngine;
 using Assets.Comm.Scripts;
 using Assets.Scripts.Comm;
 using System.Linq;
-using Scripts;
-using Assets.Scripts.Model;
 using DG.Tweening;
 
 namespace Assets.Scripts.Views

@@ -9,7 +9,6 @@ using System.IO;
 using System.Text;
 using UnityEngine.SceneManagement;
 using System.Linq;
-using GraphTraverse;
 using BestHTTP;
 using Newtonsoft.Json;
 

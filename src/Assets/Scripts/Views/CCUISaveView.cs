@@ -610,7 +610,7 @@ namespace Assets.Scripts.Views
                 RtnJson rtnJson = JsonUtility.FromJson<RtnJson>(result);
                 // Any reply whose rtnInfo lacks "success" leaves every order in the batch with its
                 // current status, so those designs are picked up again by the next send.
-                CCOrderStatus status = (rtnJson.rtnInfo.Contains("success") ? CCOrderStatus.SendSuccess : CCOrderStatus.SendFailed);
+                CCOrderStatus status = (rtnJson.rtnInfo.Contains("success") ? CCOrderStatus.SendSuccess : CCOrderStatus.SendFail);
                 if (status != CCOrderStatus.SendSuccess)
                 {
                     return;

@@ -139,7 +139,7 @@ namespace Assets.Scripts.App.Core
         }
 
         //弹窗口
-        public static void ShowDilog(string content, Action onConfirm, Action OnCancel, string title = "提示",int index = 0)
+        public static void ShowDilog(string content, Action onConfirm = null, Action OnCancel = null, string title = "提示",int index = 0)
         {
             // The dialog view is shared, so a second call reuses the dialog that is already open.
             var v = UIManager<Assets.Scripts.App.Module.Tips.DialogView>.ShowView();

@@ -3,7 +3,6 @@ using Assets.Scripts.App.Core;
 using Assets.Scripts.App.Data;
 using UnityEngine;
 using UnityEngine.Networking;
-using Assets.Scripts.App.Utils;
 
 namespace Assets.Scripts.App.Core
 {

@@ -1,11 +1,8 @@
-using LevelEditor.ThreeDimenSions.EditorPanel;
 using System;
 using System.IO;
 using SunHouse.Bean;
-using SunHouse.Manager;
 using Assets.Scripts.App.Core;
 using Assets.Scripts.App.Module.Design;
-using Assets.Scripts.App.Service;
 using FairyGUI;
 using UnityEngine;
 using UndoMethods;

@@ -6,7 +6,6 @@ using Assets.Scripts.App.Module.Home.Event;
 using Assets.Scripts.App.Scene;
 using DG.Tweening;
 using FairyGUI;
-using ShortcutRecord;
 using UnityEngine;
 
 namespace Assets.Scripts.App.Module.Design

@@ -3,12 +3,8 @@ using System.Reflection;
 
 using Assets.Scripts.App.Module.Design;
 using UnityEngine;
-using Assets.Scripts.Utils.BaseRequest;
 using Assets.Scripts.App.Core;
-using Assets.Scripts.App.Module.Design.Event;
 using Assets.Scripts.App.Module.Home.Event;
-using Assets.Scripts.App.Module.Login;
-using Assets.Scripts.App.Module.WorkPlace.Event;
 
 namespace Assets.Scripts.App.Module.Home
 {

@@ -2,12 +2,9 @@ using System;
 using System.IO;
 using Assets.Comm.Scripts;
 using Assets.Scripts.App.Module.Home;
-using Assets.Scripts.App.Module.Woodshop;
 using BestHTTP;
-using Assets.Scripts.App.Module.Main;
 using Newtonsoft.Json;
 using FairyGUI;
-using Assets.Scripts.App.Module.House;
 
 namespace Assets.Scripts.App.Module.Home
 {

@@ -11,6 +11,7 @@ using FairyGUI;
 
 namespace Assets.Scripts.App.Module.Home
 {
+    using App = Assets.Scripts.App.Core.App;
     /// <summary>
     /// Settings panel. Each control writes straight to App.Data.SettingData when it changes, and
     /// UpdateView reads the stored values back into the controls.

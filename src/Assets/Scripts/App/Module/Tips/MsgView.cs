@@ -1,4 +1,3 @@
-using Assets.House.Scripts.App.Service.Cache;
 using Assets.Scripts.App.Core;
 using FairyGUI;
 using Tips;

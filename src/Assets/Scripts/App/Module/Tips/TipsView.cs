@@ -1,5 +1,4 @@
 using System;
-using Assets.House.Scripts.App.Service.Cache;
 using Assets.Scripts.App.Core;
 using FairyGUI;
 using Tips;

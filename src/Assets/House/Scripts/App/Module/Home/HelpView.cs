@@ -4,6 +4,7 @@ using UnityEngine;
 
 namespace Assets.House.Scripts.App.Module.Home
 {
+  using App = Assets.Scripts.App.Core.App;
   class HelpView : BaseView
   {
     /// <summary>

@@ -1,9 +1,6 @@
-using Assets.House.Scripts.App.Core;
-using Assets.House.Scripts.App.Module.Sunhouse.Event;
 using Assets.Scripts.App.Core;
 using Assets.Scripts.App.Module.Design;
 using Assets.Scripts.App.Module.Home.Event;
-using Assets.Scripts.App.Module.Sunhouse.Event;
 using Assets.Scripts.Utils;
 
 namespace Assets.Scripts.App.Module.Home.Command

@@ -1,5 +1,4 @@
 using System;
-using Assets.Scripts.Utils.BaseRequest;
 
 namespace Assets.Scripts.App.Module.Home.Event
 {

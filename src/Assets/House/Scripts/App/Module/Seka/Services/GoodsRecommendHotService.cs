@@ -1,7 +1,6 @@
 namespace Assets.House.Scripts.App.Module.Seka.Services
 {
     using System.Collections.Generic;
-    using CallaRen.Unity;
 
     /// <summary>
     /// One recommended-goods entry as returned by the web service; property names match its JSON

@@ -3,7 +3,7 @@ namespace DXFReader
     /// <summary>
     /// TABLES 段中表项（VPORT、VIEW、DIMSTYLE 等）的基类。
     /// 与 Entity 一样读到下一个组码 0 为止，那个属性留在 LastProperty。
-    /// (Its subclasses sit in TABLESonBase.cs, so this file takes the next free name.)
+    /// 子类 DIMSTYLE、VIEW、VPORT 在 TABLESonBase.cs 中，本类因此放在 TABLESonBase-Base.cs。
     /// </summary>
     public class TABLESonBase
     {
