@@ -1,20 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Scripts.App.Configs;
 using Assets.Scripts.App.Core;
-using Assets.Scripts.CCMod;
-using Assets.Scripts.Core;
-using Assets.Scripts.Core.CoreObjects.Components;
-using Assets.Scripts.gclass;
-using Assets.Scripts.Sunhouse.Scripts.Event;
-using Assets.Scripts.Util.Configs;
-using Assets.Scripts.Util.Tool;
 using FairyGUI;
 using strange.extensions.mediation.impl;
 using SunHouse.Bean;
 using SunHouse.Event;
 using SunHouse.View;
-using Test;
 using UnityEngine;
 
 /// <summary>

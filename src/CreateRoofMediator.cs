@@ -1,4 +1,3 @@
-using Bootstrap.Mvcs;
 
 /// <summary>
 /// Forwards each roof creation event from the view to the context, where DesignConfig maps it to

@@ -6,7 +6,6 @@ using UnityEngine;
 using MathNet.Numerics.LinearAlgebra.Complex;
 using MathNet.Numerics.LinearAlgebra.Double;
 using SunHouse.Bean;
-using Bootstrap.Mvcs;
 
 /// <summary>
 /// Roof parameter dialog: the roof type controller index picks the form, and Submit checks the

@@ -1,11 +1,6 @@
 using Assets.Scripts;
 using Assets.Scripts.Comm;
-using Assets.Scripts.Comm.Model;
-using Assets.Scripts.Db.Dao.Sqlite;
-using Assets.Scripts.Enum;
 using Assets.Scripts.Interface;
-using Assets.Scripts.Model;
-using Assets.Scripts.Seri;
 using DestMath;
 using FairyGUI;
 using Newtonsoft.Json;

@@ -592,7 +592,7 @@ internal partial class DesignCanvas : MonoBehaviour
                 screenLeaf.AttachObject = dg;
                 // Rotation is applied last, after all children and their positions are set, so the
                 // whole leaf turns as one unit.
-                VirtualCCHelper.SetLeafRotation(dg, screenLeaf.LeafOpenWay);
+                VirtualCCHelper.SetLeafRotation(dg, screenLeaf.LeafOpenWay, screenLeaf.Angle);
             }
             doubleGlassLeaf.transform.SetParent(frameObj.AttachObject.transform);
             var frameTree = new BoTree<int>();

@@ -184,13 +184,13 @@ partial class DesignCanvas : MonoBehaviour {
 					// depth VirtualCCHelper gives for this object's name.
 					childObject.transform.localPosition = new Vector3(childObject.transform.localPosition.z, childObject.transform.localPosition.y, VirtualCCHelper.GetZValue(childObject.name));
 
-					MeshFilter mesh = childObject.GetComponent<MeshFilter>();
+					MeshFilter openWayMesh = childObject.GetComponent<MeshFilter>();
 					Mesh mh = new Mesh();
 					mh.vertices = leaf.OpenWayFrameVertices;
 				
 					mh.triangles= leaf.OpenWayTriangles;
 				
-					mesh.mesh = mh;
+					openWayMesh.mesh = mh;
 					SelfManager selfManager=childObject.GetComponent<SelfManager>();
 
 					selfManager.Vertices4World = leaf.OpenWayVertices4World;

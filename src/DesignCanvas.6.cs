@@ -4,17 +4,8 @@ using Assets.Scripts.Comm;
 using Assets.Scripts.Interface;
 using System.Collections.Generic;
 
-using Assets.Scripts.DesignUI.GameTask;
-using Assets.Scripts.DesignUI.SQLiteConst;
-using Assets.Scripts.AppCenter;
 using Vectrosity;
-using Assets.Scripts.AppLogic;
-using Assets.Scripts.DesignUI.CustomFurniture;
-using Assets.Scripts.DesignUI.Model;
 using UnityEngine.UI;
-using Assets.Scripts.DesignUI;
-using Assets.Scripts.DesignUI.ViewManager;
-using XianXing;
 using System.Linq;
 
 internal partial class DesignCanvas : MonoBehaviour

@@ -8,12 +8,9 @@ using UnityEngine.UI;
 using System.Linq;
 using Newtonsoft.Json;
 using Assets.Scripts;
-using Assets.Scripts.Utility;
 using DG.Tweening;
 using Vectrosity;
-using Assets.Scripts.Net;
 using UnityEngine.Sprites;
-using Assets.Scripts.Enums;
 using Object = UnityEngine.Object;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Bootstrap.Mvcs;
 using SunHouse.Bean;
 
 /// <summary>

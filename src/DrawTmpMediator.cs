@@ -1,4 +1,3 @@
-using Bootstrap.Mvcs;
 
 /// <summary>
 /// Forwards every outline preset event from the view unchanged; a type not listed here never

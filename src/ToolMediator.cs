@@ -1,4 +1,3 @@
-using Bootstrap.Mvcs;
 using SunHouse.Event;
 
 public class ToolMediator : BaseMediator

@@ -126,9 +126,13 @@ namespace Assets.Scripts.Comm
             UpdateBar(_p1, _p2);
         }
 
+        /// <summary>
+        /// 外框重算时按顶梃的调用方式更新：弧梃在斜度一位收到的是拱高(FrameCA 传 _arcHeightM)。
+        /// </summary>
         public override void UpdateBar(BarPosition barPosition, BarCutType barCutType, Vector2 _p1, Vector2 _p2, float topslope, QuaDrangleBarJoinType quaDrangleBarJoinType = QuaDrangleBarJoinType.StraightInclined)
         {
             _barPosition = barPosition;
+            arcHeightM = topslope;
             _quaDrangleBarJoinType = quaDrangleBarJoinType;
             UpdateBar(_p1, _p2);
         }

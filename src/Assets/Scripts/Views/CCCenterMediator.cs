@@ -3,9 +3,6 @@ using UnityEngine;
 using strange.extensions.mediation.impl;
 using Assets.Scripts.Comm;
 using UnityEngine.UI;
-using Assets.Scripts.UIHandle;
-using Scripts.Comm;
-using Scripts.Model;
 
 namespace Assets.Scripts.Views
 {
