@@ -3,7 +3,6 @@ using Assets.Scripts.App.Core;
 using FairyGUI;
 using UnityEngine;
 using SunHouse.Bean;
-using Geometry;
 using Design;
 using System;
 using DestMath;

@@ -1,7 +1,6 @@
 using Assets.Scripts.App.Core;
 using Dest.Math;
 using FairyGUI;
-using SkyShopUtil;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -2,7 +2,6 @@ using System;
 using DestMath;
 
 using FairyGUI;
-using Geometry;
 using SunHouse.Bean;
 using SunHouse.Event;
 

@@ -1,6 +1,5 @@
 using System;
 using DG.Tweening;
-using TFW;
 using UnityEngine;
 /// <summary>
 /// 设计方案提交的时候确认窗口

@@ -1,6 +1,5 @@
 using DG.Tweening;
 using FairyGUI;
-using Geometry;
 using SunHouse.Bean;
 using UnityEngine;
 using Assets.Scripts.App.Core;

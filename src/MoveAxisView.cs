@@ -1,5 +1,4 @@
 using System;
-using CallaRen.Communication;
 using DG.Tweening;
 using System.Collections;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Assets.Comm.Scripts;
 using DG.Tweening;
-using Assets.Comm.Scripts.DestAPI;
 
 public class SHParaWall : MonoBehaviour
 {

@@ -2,18 +2,11 @@ using System;
 using UnityEngine;
 using Design;
 using FairyGUI;
-using RLCore.MVCS;
 using Assets.Scripts.App.Core;
 using DG.Tweening;
-using GameVector;
 using SunHouse.Bean;
-using Description;
-using Framework.Data;
 using Newtonsoft.Json;
-using NewtonsoftBean;
-using Framework;
 using System.Text;
-using Net;
 using Assets.House.Scripts.App.Module.SunHouse.Bean;
 
 /// <summary>

@@ -1,7 +1,5 @@
-using CallaRen.Core;
 using SunHouse.Bean;
 using System;
-using CallaRen.Extensions;
 using strange.extensions.command.impl;
 using Object = System.Object;
 

@@ -1,5 +1,4 @@
 using Assets.Scripts.App.Core;
-using CallaRen.Core;
 using SunHouse.Bean;
 using SunHouse.Event;
 using strange.extensions.mediation.impl;

@@ -7,7 +7,6 @@ using Assets.Scripts.App.Core;
 using Assets.Comm.Scripts;
 
 using UnityEngine;
-using SUI;
 
 public class SunHouseLiangView : BaseView, IDisposable
 {

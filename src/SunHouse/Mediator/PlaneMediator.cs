@@ -1,4 +1,3 @@
-using DestEvents;
 using SunHouse.Bean;
 using SunHouse.Event;
 using SunHouse.View;

@@ -1,5 +1,4 @@
 using System;
-using DestEvents;
 using SunHouse.Bean;
 using SunHouse.Event;
 using SunHouse.View;

@@ -1,5 +1,4 @@
 using FairyGUI;
-using GameVector;
 using SunHouse.Bean;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using GameVector;
 using SunHouse.Bean;
 using System;
 using System.Collections.Generic;

@@ -139,7 +139,7 @@ namespace Assets.Scripts.Utils
             // Survivors are gathered into a new list, so tasks added from inside a callback during
             // Update are lost when _tasks is replaced.
             _tempTasks = new List<Task>();
-            _tasks.ForEach(task =>
+            for (int i = 0; i < _tasks.Count; i++) { var task = _tasks[i];
             {
                 switch (task.type)
                 {
@@ -151,7 +151,7 @@ namespace Assets.Scripts.Utils
                         DoFrameLogic(task);
                         break;
                 }
-            });
+            } }
             _tasks = _tempTasks;
         }
 

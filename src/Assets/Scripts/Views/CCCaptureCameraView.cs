@@ -7,7 +7,6 @@ using UnityEngine.SceneManagement;
 using Assets.Scripts.Comm;
 using System.IO;
 using System.Linq;
-using Scripts.Comm;
 using Random = UnityEngine.Random;
 
 

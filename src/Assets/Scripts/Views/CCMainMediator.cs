@@ -1,4 +1,3 @@
-using Assets.Scripts.Commands;
 using Assets.Scripts.Signals;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using Assets.Scripts.Commands;
 using UnityEngine;
 
 namespace Assets.Scripts.Views

@@ -1,5 +1,4 @@
 using Assets.Scripts.App.Core;
-using Assets.Scripts.App.Module.Product.Event;
 using Assets.Scripts.Comm;
 using Assets.Scripts.Signals;
 using DG.Tweening;

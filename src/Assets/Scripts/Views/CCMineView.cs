@@ -1,7 +1,5 @@
 using Assets.Scripts.App.Core;
-using Assets.Scripts.App.Module.Common.Event;
 using Assets.Scripts.App.Module.Home.Event;
-using Assets.Scripts.App.Module.Product.Event;
 using Assets.Scripts.Comm;
 using DG.Tweening;
 using UnityEngine;

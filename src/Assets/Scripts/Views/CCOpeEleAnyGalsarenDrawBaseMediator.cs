@@ -1,5 +1,4 @@
 using Assets.Scripts.Comm;
-using Assets.Scripts.Comm.base_class;
 using Assets.Scripts.Signals;
 using strange.extensions.mediation.impl;
 using System;

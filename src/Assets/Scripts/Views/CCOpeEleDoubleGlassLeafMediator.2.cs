@@ -2,8 +2,6 @@ using Assets.Scripts.Comm;
 using Assets.Scripts.Signals;
 using strange.extensions.mediation.impl;
 using UnityEngine;
-using HelperEngine.CustomAttributes;
-using HelperEngine.Framework;
 
 namespace Assets.Scripts.Views
 {

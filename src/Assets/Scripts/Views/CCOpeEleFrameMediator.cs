@@ -4,8 +4,6 @@ using strange.extensions.mediation.impl;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using HelperEngine.CustomAttributes;
-using HelperEngine.Framework;
 
 namespace Assets.Scripts.Views
 {

@@ -5,11 +5,9 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Assets.Scripts.Configs.BaseData;
 using DG.Tweening;
 using UnityEngine.UI;
 using Assets.Scripts.Comm;
-using Assets.Scripts.Enum;
 using Assets.Scripts.Interface;
 
 namespace Assets.Scripts.Views

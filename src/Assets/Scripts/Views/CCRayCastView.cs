@@ -7,8 +7,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using strange.extensions.mediation.impl;
 using Assets.Scripts.Signals;
-using LorvaliaCommon.Models;
-using ChargerCenterV2.Global;
 using Assets.Scripts.Comm;
 namespace Assets.Scripts.Views
 {

@@ -1,5 +1,4 @@
 using Assets.Scripts.Comm;
-using Assets.Scripts.Models;
 using Assets.Scripts.Signals;
 using strange.extensions.mediation.impl;
 

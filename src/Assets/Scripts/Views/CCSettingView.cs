@@ -4,19 +4,11 @@ using UnityEngine.UI;
 using strange.extensions.mediation.impl;
 using UniRx;
 using UnityEngine.SceneManagement;
-using Assets.Scripts.Demo;
-using Assets.Scripts.Common;
 using UnityEngine.U2D;
 using Newtonsoft.Json;
 using System;
-using Assets.Scripts.Index;
 using Assets.Scripts.Comm;
 using System.IO;
-using Assets.Scripts.Meltenor;
-using Assets.Scripts.Common.Itf;
-using Assets.Scripts.Common.DAO;
-using Assets.Scripts.Common.DAO.Models;
-using Assets.Scripts.Common.Utils;
 using Assets.Scripts.Signals;
 namespace Assets.Scripts.Views
 {

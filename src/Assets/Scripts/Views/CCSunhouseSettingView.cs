@@ -3,15 +3,7 @@ using UnityEngine.UI;
 using strange.extensions.mediation.impl;
 using UniRx;
 using UnityEngine.SceneManagement;
-using Assets.Scripts.Demo;
-using Assets.Scripts.Common;
-using Assets.Scripts.Common.Itf;
-using Assets.Scripts.Common.DAO;
-using Assets.Scripts.Index;
-using Assets.Scripts.Common.DAO.Models;
-using Assets.Scripts.Common.Utils;
 using Assets.Scripts.Comm;
-using Assets.Scripts.Meltenor;
 
 namespace Assets.Scripts.Views
 {

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
-using Zentanex.Framework.Utility;
 using Zentanex.Unity.Communication.Client;
 
 

@@ -5,7 +5,6 @@ using Assets.Scripts.LanreRel.House.SweepModel;
 using Assets.Scripts.Extensions;
 using System.Collections.Generic;
 using System.IO;
-using Libcore;
 using Sabresaurus.SabreCSG.ShapeEditor;
 
 namespace Assets.Scripts.LanreRel.House.SweepModel
