@@ -41,26 +41,22 @@ namespace Player
         }
 
         /// <summary>
-        /// The boot scene's objects: "ShareSdk" (CCShareSDK, with the ShareSDK plug-in component it looks up beside it),
-        /// "AppEnter" (AppEnter, handed the ShareSdk object) and FairyGUI's "Stage". As in a scene load, every object
-        /// exists with its fields set before the first Awake.
+        /// The boot scene's objects: "InitPath" (it sets the local folders that App.Init reads), "ShareSdk" (CCShareSDK,
+        /// with the ShareSDK plug-in component it looks up beside it), "AppEnter" (AppEnter, handed the ShareSdk object)
+        /// and FairyGUI's "Stage". As in a scene load, every object exists with its fields set before AppEnter wakes.
         /// </summary>
         static void BuildBootScene()
         {
+            new GameObject("InitPath").AddComponent<InitPath>();
+
             GameObject shareSdk = new GameObject("ShareSdk");
             shareSdk.SetActive(false);
-            AddByName(shareSdk, "cn.sharesdk.unity3d.ShareSDK, Assembly-CSharp");
-            AddByName(shareSdk, "CCShareSDK, Assembly-CSharp");
+            shareSdk.AddComponent<cn.sharesdk.unity3d.ShareSDK>();
+            shareSdk.AddComponent<CCShareSDK>();
 
             GameObject appEnter = new GameObject("AppEnter");
             appEnter.SetActive(false);
-            Component enter = AddByName(appEnter, "AppEnter, Assembly-CSharp");
-            if (enter != null)
-            {
-                var field = enter.GetType().GetField("ShareSdk");
-                if (field != null) field.SetValue(enter, shareSdk);
-                else UnityEngine.Debug.LogError("Player: AppEnter has no ShareSdk field to hand the ShareSdk object to");
-            }
+            appEnter.AddComponent<AppEnter>().ShareSdk = shareSdk;
 
             GameObject stage = new GameObject("Stage");
             UnityEngine.Object.DontDestroyOnLoad(stage);
@@ -68,18 +64,6 @@ namespace Player
 
             shareSdk.SetActive(true);
             appEnter.SetActive(true);
-        }
-
-        // AppEnter and CCShareSDK may still be left out of the build: then they are looked up by name and reported missing.
-        static Component AddByName(GameObject go, string typeName)
-        {
-            Type t = Type.GetType(typeName);
-            if (t == null)
-            {
-                UnityEngine.Debug.LogWarning("Player: " + typeName.Split(',')[0] + " is not in the build; " + go.name + " goes without it");
-                return null;
-            }
-            return go.AddComponent(t);
         }
     }
 }

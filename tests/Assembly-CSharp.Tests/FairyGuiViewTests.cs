@@ -1,3 +1,4 @@
+using Assets.Scripts.App.Core;
 using Assets.Scripts.Utils;
 using FairyGUI;
 using UnityEngine;
@@ -10,6 +11,32 @@ namespace SunHouse.Tests
     /// </summary>
     public class FairyGuiViewTests
     {
+        /// <summary>
+        /// The unit-count dialog (HuCountView) built from the Design package: it shows its default
+        /// count, a click on Create hands the typed count to its caller, and the view closes.
+        /// </summary>
+        [Fact]
+        public void CreateButtonHandsTheCountOnAndClosesTheView()
+        {
+            EngineLoop.Reset();
+            // The boot scene's Stage object, which the views are added to as components.
+            Assert.NotNull(Stage.inst.gameObject);
+
+            HuCountView view = UIManager<HuCountView>.ShowView();
+            int created = 0;
+            view.SetOnCreate(count => created = count);
+            var ui = (Design.UIHuCountView)view.GetInnerView();
+            Assert.Equal("3", ui._txtCount._input.text);
+
+            ui._txtCount._input.text = "5";
+            ui._btnCreate.onClick.Call();
+            EngineLoop.Tick();
+
+            Assert.Equal(5, created);
+            Assert.Equal(-1, GRoot.inst.GetChildIndex(ui));
+            Assert.True(UIManager<HuCountView>.GetView() == null);
+        }
+
         /// <summary>
         /// The way the designers put a button into the 3D scene (StairsView, DecorationView): LoadUI
         /// makes a panel object showing the Design package's ArrowButton, which comes out as its

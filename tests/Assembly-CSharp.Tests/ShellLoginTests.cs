@@ -1,0 +1,142 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Runtime.CompilerServices;
+using Assets.Comm.Scripts;
+using Assets.Scripts.App.Core;
+using Assets.Scripts.App.Module.Home;
+using SunHouse.Server;
+using UniRx;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace SunHouse.Tests
+{
+    /// <summary>
+    /// J1: logging in with user name and password on the login screen, up to the account check and
+    /// the home menu, against the backend stand-in.
+    /// </summary>
+    public class ShellLoginTests
+    {
+        private static string ResourcesRoot([CallerFilePath] string here = "")
+        {
+            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", "..", "src", "Assets", "Resources"));
+        }
+
+        /// <summary>
+        /// Points the program's HTTP clients at the backend stand-in. BestHTTP's stand-in keeps one
+        /// HttpClient that fixes its proxy on first use, so it is dropped here (and again when the test
+        /// ends) to let each test's server be reached whatever ran before.
+        /// </summary>
+        private static void UseProxy(string proxy)
+        {
+            Environment.SetEnvironmentVariable("HTTP_PROXY", proxy);
+            System.Net.Http.HttpClient.DefaultProxy = proxy == null ? new WebProxy() : new WebProxy(proxy);
+            typeof(BestHTTP.HTTPRequest).Assembly.GetType("BestHTTP.HTTPManager")
+                .GetField("client", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .SetValue(null, null);
+        }
+
+        private static void RunUntil(Func<bool> condition, int frames = 900)
+        {
+            for (int i = 0; i < frames && !condition(); i++)
+            {
+                EngineLoop.Tick();
+                System.Threading.Thread.Sleep(2);
+            }
+            Assert.True(condition());
+        }
+
+        private static GameObject Child(GameObject parent, string name)
+        {
+            var go = new GameObject(name);
+            go.transform.SetParent(parent.transform, false);
+            return go;
+        }
+
+        /// <summary>
+        /// The boot scene's UGUI login canvas, with the children LoginView looks up by path.
+        /// </summary>
+        private static void LoginCanvas()
+        {
+            var canvas = new GameObject("LoginCanvas-PC");
+            var login = Child(canvas, "Login");
+            login.SetActive(false);
+            var banner = Child(login, "BannerPanel");
+            Child(Child(Child(banner, "Scroll View"), "Viewport"), "Content");
+            var input = Child(login, "InputPanel");
+            Child(Child(input, "UsernameInput"), "Input").AddComponent<InputField>();
+            Child(Child(input, "PasswordInput"), "Input").AddComponent<InputField>();
+            Child(input, "RememberToggle").AddComponent<Toggle>();
+            Child(input, "ResetPwdBtn").AddComponent<Button>();
+            Child(input, "RegisterBtn").AddComponent<Button>();
+            Child(input, "LoginBtn").AddComponent<Button>();
+            var logo = Child(login, "LogoThinker");
+            logo.AddComponent<Button>();
+            logo.AddComponent<ObservableLongPointerDownTrigger>();
+            Child(login, "HelpBtn").AddComponent<Button>();
+        }
+
+        [Fact]
+        public void DealerLogsInAndReachesTheHomeMenu()
+        {
+            using (ServerApp server = ServerApp.Start(0))
+            {
+                UseProxy("http://127.0.0.1:" + server.Port);
+                try
+                {
+                    lock (server.Store.Sync)
+                    {
+                        // The seed's accounts are expired; this dealer is given another year.
+                        server.Store.Accounts.First(a => a.username == "dealer1").recharged_at = DateTime.Now.AddYears(1).ToString(Store.DateFormat);
+                    }
+
+                    EngineLoop.Reset();
+                    EngineLoop.ResourcesRoot = ResourcesRoot();
+                    EngineLoop.DataRoot = Path.Combine(Path.GetTempPath(), "shell-login-" + Path.GetRandomFileName());
+                    Directory.CreateDirectory(EngineLoop.DataRoot);
+                    var stage = new GameObject("Stage");
+                    UnityEngine.Object.DontDestroyOnLoad(stage);
+                    FairyGUI.Stage.inst.ToString();
+                    new GameObject("InitPath").AddComponent<InitPath>();
+                    LoginCanvas();
+                    // The start: AppEnter with the ShareSdk object it is handed.
+                    var enter = new GameObject("AppEnter");
+                    enter.SetActive(false);
+                    enter.AddComponent<AppEnter>().ShareSdk = new GameObject("ShareSdk");
+                    enter.SetActive(true);
+
+                    // It fetches the cloud configuration and opens the login screen.
+                    RunUntil(() => UIManager<LoginView>.GetView() != null && Assets.Scripts.Comm.VirtualCCHelper.appInfo != null);
+                    LoginView view = UIManager<LoginView>.GetView();
+                    view.usernameInput.text = "dealer1";
+                    view.passwordInput.text = "dealer123";
+                    view.loginBtn.onClick.Invoke();
+
+                    RunUntil(() => UIManager<HomeView>.GetView() != null);
+                    Assert.Equal(102, SunHouseHelper.userInfo.id);
+                    Assert.Equal("distributor", SunHouseHelper.userInfo.account_type);
+                    Assert.False(string.IsNullOrEmpty(SunHouseHelper.Access_token));
+
+                    // The login also fills the colour library (official and the dealer's own colours).
+                    int colours;
+                    lock (server.Store.Sync)
+                    {
+                        colours = server.Store.Colours.Count(c => c.owner_type == "official" || (c.owner_type == "distributor" && c.owner_id == 11));
+                    }
+                    Assert.True(colours > 0);
+                    var mats = App.Data.MatData;
+                    RunUntil(() => mats.XingCaiList.Count + mats.BoliList.Count + mats.LQWList.Count + mats.DalishiList.Count + mats.ZhuangQiangList.Count
+                        + mats.QiQiangList.Count + mats.FloorList.Count + mats.FontList.Count + mats.SlantList.Count == colours);
+                }
+                finally
+                {
+                    EngineLoop.Reset();
+                    UseProxy(null);
+                }
+            }
+        }
+    }
+}

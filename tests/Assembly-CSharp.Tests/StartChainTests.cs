@@ -1,0 +1,84 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Threading;
+using Assets.Scripts.App.Module.Shortcuts;
+using Assets.Scripts.Comm;
+using cn.sharesdk.unity3d;
+using SunHouse.Server;
+using UnityEngine;
+using Xunit;
+
+namespace SunHouse.Tests
+{
+    /// <summary>
+    /// The start: AppEnter.Start runs App.Init (data, scheduler, the Robotlegs context and its configs),
+    /// adds the managers, asks the backend for the cloud config and, ten scheduler ticks later, puts the
+    /// login, notice and shortcuts views on the Stage.
+    /// </summary>
+    public class StartChainTests
+    {
+        [Fact]
+        public void BootSceneGetsCloudConfigAndShowsLoginNoticeAndShortcuts()
+        {
+            using (ServerApp server = ServerApp.Start(0))
+            {
+                // The program reaches the backend's hosts through the proxy setting, as in the player.
+                string proxy = "http://127.0.0.1:" + server.Port;
+                IWebProxy before = HttpClient.DefaultProxy;
+                Environment.SetEnvironmentVariable("HTTP_PROXY", proxy);
+                HttpClient.DefaultProxy = new WebProxy(proxy);
+                EngineLoop.Reset();
+                string root = Path.Combine(Path.GetTempPath(), "start-chain-" + Path.GetRandomFileName());
+                EngineLoop.DataRoot = root;
+                Directory.CreateDirectory(root);
+                VirtualCCHelper.appInfo = null;
+                // As in a fresh process the folder fields start empty: InitPath.Awake empties the folders they
+                // name before it sets them, and other tests leave them naming shared folders (the temp folder).
+                VirtualCCHelper.JsonFolderPath = VirtualCCHelper.OrderFolderPath = VirtualCCHelper.ConfigFolderPath = null;
+                VirtualCCHelper.HouseTmpPath = VirtualCCHelper.HouseCachePath = VirtualCCHelper.HouseCustomTexturePath = null;
+                VirtualCCHelper.HouseMatPath = VirtualCCHelper.HouseMatMinPath = VirtualCCHelper.HouseReportPicPath = null;
+                VirtualCCHelper.HouseExportObjPath = VirtualCCHelper.HouseTmpDownloadPath = VirtualCCHelper.HouseVtextPath = null;
+                VirtualCCHelper.HouseAddressDir = null;
+                try
+                {
+                    // What the boot scene holds, every field set before the first Awake (as stubs/Player does),
+                    // with InitPath first: App.Init's RecordData needs the folders it sets.
+                    new GameObject("InitPath").AddComponent<InitPath>();
+                    GameObject shareSdk = new GameObject("ShareSdk");
+                    shareSdk.SetActive(false);
+                    shareSdk.AddComponent<ShareSDK>();
+                    shareSdk.AddComponent<CCShareSDK>();
+                    GameObject enter = new GameObject("AppEnter");
+                    enter.SetActive(false);
+                    enter.AddComponent<AppEnter>().ShareSdk = shareSdk;
+                    GameObject stage = new GameObject("Stage");
+                    UnityEngine.Object.DontDestroyOnLoad(stage);
+                    shareSdk.SetActive(true);
+                    enter.SetActive(true);
+
+                    // 15 frames at the player's pace; the backend's reply may take a few more.
+                    for (int i = 0; i < 15 || (VirtualCCHelper.appInfo == null && i < 600); i++)
+                    {
+                        EngineLoop.Tick();
+                        Thread.Sleep(16);
+                    }
+
+                    Assert.NotNull(VirtualCCHelper.appInfo);
+                    Assert.NotNull(stage.GetComponent<LoginView>());
+                    Assert.NotNull(stage.GetComponent<NoticeView>());
+                    Assert.NotNull(stage.GetComponent<ShortcutsView>());
+                }
+                finally
+                {
+                    EngineLoop.Shutdown();
+                    EngineLoop.Reset();
+                    Environment.SetEnvironmentVariable("HTTP_PROXY", null);
+                    HttpClient.DefaultProxy = before;
+                    Directory.Delete(root, true);
+                }
+            }
+        }
+    }
+}

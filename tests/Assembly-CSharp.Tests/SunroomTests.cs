@@ -1,0 +1,231 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using Assets.Scripts.App.Core;
+using Newtonsoft.Json;
+using SunHouse.Bean;
+using UndoMethods;
+using UnityEngine;
+using Xunit;
+
+namespace SunHouse.Tests
+{
+    /// <summary>
+    /// The sunroom designer's jobs, driven the way the tool panels drive them: events dispatched
+    /// through App into the mapped commands, and the house model (SunHouseBean.Cur()). Where a view
+    /// needs a prefab's children (the canvas lines' EditText label), the job is driven beneath it, on the beans.
+    /// </summary>
+    public class SunroomTests
+    {
+        private static string ResourcesRoot([CallerFilePath] string here = "")
+        {
+            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", "..", "src", "Assets", "Resources"));
+        }
+
+        private static SunHouseBean NewHouse()
+        {
+            EngineLoop.Reset();
+            EngineLoop.ResourcesRoot = ResourcesRoot();
+            EngineLoop.DataRoot = Path.Combine(Path.GetTempPath(), "sunroom-" + Path.GetRandomFileName());
+            Directory.CreateDirectory(EngineLoop.DataRoot);
+            // What the first scene holds: the path set-up, then the app entry.
+            new GameObject("InitPath").AddComponent<InitPath>();
+            App.Init(new GameObject("AppEnter").transform);
+            UndoRedoManager.Instance().Clear();
+            return App.Data.SunHouseData.CreateHouse("test");
+        }
+
+        /// <summary>
+        /// A 4 x 3 m rectangle plan. Each canvas line's view needs the EditText prefab (not here), so the outline
+        /// goes into the canvas bean the way InitDataFromTmp joins it: shared corner vertices, one line per side.
+        /// </summary>
+        private static SunHouseBean NewPlan()
+        {
+            var house = NewHouse();
+            var canvas = house.CanvasBean;
+            var corners = new List<Vector3> { new Vector3(-2f, 0, 1.5f), new Vector3(2f, 0, 1.5f), new Vector3(2f, 0, -1.5f), new Vector3(-2f, 0, -1.5f) };
+            for (int i = 0; i < corners.Count; i++)
+            {
+                canvas.CanvasLineBeans.Add(new CanvasLineBean { Start = canvas.GetOrCreateVertex(corners[i]), End = canvas.GetOrCreateVertex(corners[(i + 1) % corners.Count]) });
+            }
+            return house;
+        }
+
+        /// <summary>
+        /// The plan raised into a 3 m frame by the bean (what InitSunHouseCommand does before CreateSunHouseCommand
+        /// draws it in the DesignScene).
+        /// </summary>
+        private static SunHouseBean NewFrame()
+        {
+            var house = NewPlan();
+            house.InitDataFromCanvasBean(3f);
+            return house;
+        }
+
+        [Fact]
+        public void EditingALineLengthMovesItsEndAndKeepsThePlanClosed()
+        {
+            var canvas = NewPlan().CanvasBean;
+            Assert.True(canvas.IsClose());
+            var line = canvas.CanvasLineBeans[0];
+
+            canvas.ChangeLineLen(line, line.End, 5f);
+
+            // The 3 m side at the moved end shifts with it, so the plan becomes 5 x 3 and stays closed.
+            Assert.True(canvas.IsClose());
+            Assert.Equal(new[] { 5f, 3f, 5f, 3f }, canvas.CanvasLineBeans.Select(l => (float)System.Math.Round(l.Len(), 3)).ToArray());
+        }
+
+        private static SunHousePlaneBean TopPlane(SunHouseBean house)
+        {
+            return house.SunHousePlaneBeans.First(p => p.IsDingMian() && !p.IsFloor());
+        }
+
+        [Fact]
+        public void PlanIsRaisedIntoAFrame()
+        {
+            var house = NewFrame();
+
+            Assert.Equal(8, house.SunHouseVertexBeans.Count);
+            Assert.Equal(12, house.SunHouseLiangBeans.Count);
+            Assert.Equal(6, house.SunHousePlaneBeans.Count);
+            Assert.Equal(3f, house.SunHouseVertexBeans.Max(v => v.Point.y), 3);
+            // The top and the floor are the two level faces; the four walls stand between them.
+            Assert.Equal(2, house.SunHousePlaneBeans.Count(p => p.IsDingMian()));
+            Assert.Single(house.SunHousePlaneBeans, p => p.IsFloor());
+            Assert.Equal(4, house.SunHousePlaneBeans.Count(p => p.IsLiMian()));
+        }
+
+        [Fact]
+        public void EachRoofTypeIsBuiltOnTheTopFace()
+        {
+            var house = NewFrame();
+            var zhui = new ZhuiRoofParam { PlaneBean = TopPlane(house), RoofHeight = 1f };
+            Vector3 centre = TopPlane(house).GetCenterPoint();
+            App.Dispatch(new CreateRoofEvent(CreateRoofEvent.Type.CreateZhuiRoof, zhui));
+            Assert.Contains(house.SunHouseVertexBeans, v => Vector3.Distance(v.Point, centre + Vector3.up) < 0.001f);
+
+            house = NewFrame();
+            int planes = house.SunHousePlaneBeans.Count;
+            var top = TopPlane(house);
+            var po = new PoRoofParam { PlaneBean = top, RoofHeight = 1f, DirectionIndex = 0, CorVertices = top.GetCornelVertex() };
+            App.Dispatch(new CreateRoofEvent(CreateRoofEvent.Type.CreatePoRoof, po));
+            Assert.True(house.SunHousePlaneBeans.Count > planes);
+            Assert.Equal(4f, house.SunHouseVertexBeans.Max(v => v.Point.y), 3);
+
+            house = NewFrame();
+            planes = house.SunHousePlaneBeans.Count;
+            top = TopPlane(house);
+            var renzhi = new RenZhiRoofParam { PlaneBean = top, RoofHeight = 1f, RoofLength = 2f, DirectionIndex = 0, CorVertices = top.GetCornelVertex() };
+            App.Dispatch(new CreateRoofEvent(CreateRoofEvent.Type.CreateRenZhiRoof, renzhi));
+            Assert.True(house.SunHousePlaneBeans.Count > planes);
+            Assert.Equal(4f, house.SunHouseVertexBeans.Max(v => v.Point.y), 3);
+
+            house = NewFrame();
+            planes = house.SunHousePlaneBeans.Count;
+            top = TopPlane(house);
+            var hu = new HuRoofParam(0, 0.3f, 0.4f, 0.5f) { PlaneBean = top, CorVertices = top.GetCornelVertex() };
+            App.Dispatch(new CreateRoofEvent(CreateRoofEvent.Type.CreateHuRoof, hu));
+            Assert.True(house.SunHousePlaneBeans.Count > planes);
+        }
+
+        [Fact]
+        public void ABeamIsAddedAcrossAFaceAndThenSplit()
+        {
+            var house = NewFrame();
+            int beams = house.SunHouseLiangBeans.Count;
+            int planes = house.SunHousePlaneBeans.Count;
+            // A diagonal across the floor, between two of its corners.
+            App.Dispatch(new SunHouse.Event.SplitePlaneEvnt(SunHouse.Event.SplitePlaneEvnt.Type.SplitePlane, new Vector3(-2f, 0, -1.5f), new Vector3(2f, 0, 1.5f)));
+            Assert.Equal(beams + 1, house.SunHouseLiangBeans.Count);
+            Assert.Equal(planes + 1, house.SunHousePlaneBeans.Count);
+
+            var post = house.SunHouseLiangBeans.First(l => l.Verticality());
+            int vertices = house.SunHouseVertexBeans.Count;
+            App.Dispatch(new SunHouse.Event.DaduanEvent(SunHouse.Event.DaduanEvent.Type.Daduan, post, 2));
+            Assert.Equal(vertices + 1, house.SunHouseVertexBeans.Count);
+            Assert.Equal(beams + 2, house.SunHouseLiangBeans.Count);
+        }
+
+        /// <summary>Highest world point of the meshes under an object.</summary>
+        private static float TopOf(GameObject go)
+        {
+            return go.GetComponentsInChildren<MeshFilter>().Where(f => f.sharedMesh != null && f.sharedMesh.vertices.Length > 0)
+                .SelectMany(f => f.sharedMesh.vertices.Select(v => f.transform.TransformPoint(v).y)).Max();
+        }
+
+        [Fact]
+        public void StraightAndSpiralStairsAreAdded()
+        {
+            var house = NewFrame();
+            var floor = house.SunHousePlaneBeans.First(p => p.IsFloor());
+            // StairType 1 is a straight flight raised by ExtentLength, 2 a spiral StairHeight high.
+            var straight = new StairsBean { PlaneBean = floor, StairType = 1, StairDir = 0, StairCount = 5, ExtentLength = 1.2f };
+            house.AddStairs(straight);
+            var spiral = new StairsBean { PlaneBean = floor, StairType = 2, StairCount = 12, StairHeight = 3f, Center = 0.3f, RollNum = 1f, UpOrDown = 1 };
+            house.AddStairs(spiral);
+
+            Assert.Equal(2, house.stairsBeans.Count);
+            var views = Object.FindObjectsOfType<StairsView>();
+            Assert.Equal(1.2f, TopOf(views.Single(v => v.stairsBean == straight).gameObject), 2);
+            var treads = views.Single(v => v.stairsBean == spiral).GetComponentsInChildren<Transform>().Where(t => t.name == "螺旋楼梯板").ToList();
+            // The last tread sits at StairHeight; treads are 0.04 thick, centred on the rail line.
+            Assert.Equal(3f + 0.02f, treads.Max(t => TopOf(t.gameObject)), 3);
+        }
+
+        [Fact]
+        public void AGutterAndADownpipeFollowAPath()
+        {
+            var house = NewFrame();
+            var top = house.SunHouseVertexBeans.Where(v => v.Point.y > 2.9f).OrderBy(v => v.Point.x).ThenBy(v => v.Point.z).ToList();
+            var path = new List<SunHouseVertexBean> { top[0], top[2] };
+
+            // The program reads the gutter profile from shuicao.dxf (downloaded, not here); its view cuts the end caps
+            // at fixed vertex indices, so a 100-point channel stands for it.
+            var profile = Enumerable.Range(0, 100).Select(i => new Vector3(0.1f * Mathf.Cos(Mathf.PI * i / 99f), -0.1f * Mathf.Sin(Mathf.PI * i / 99f), 0)).ToList();
+            house.AddFlume(new FlumeBean(profile, path), false);
+            Assert.Single(house.flumeBeans);
+            Assert.Equal(4f, house.flumeBeans[0].GetLength(), 3);
+
+            // The downpipe runs from that gutter's corner down to the floor; a one-point path, or the same pipe twice, is refused.
+            var foot = house.SunHouseVertexBeans.First(v => v.Point.y < 0.1f && Mathf.Abs(v.Point.x - top[0].Point.x) < 0.001f && Mathf.Abs(v.Point.z - top[0].Point.z) < 0.001f);
+            var pipe = new DownpipeBean(new List<SunHouseVertexBean> { top[0], foot });
+            house.AddDownpipe(pipe, false);
+            house.AddDownpipe(pipe, false);
+            house.AddDownpipe(new DownpipeBean(new List<SunHouseVertexBean> { foot }), false);
+            Assert.Same(pipe, Assert.Single(house.downpipeBeans));
+        }
+
+        [Fact]
+        public void ALengthDimensionMeasuresBetweenTwoVertices()
+        {
+            var house = NewFrame();
+            var a = house.SunHouseVertexBeans[0];
+            var b = house.SunHouseVertexBeans.First(v => v != a && Mathf.Abs(v.Point.y - a.Point.y) < 0.001f);
+            var bean = new LengthDimensionBean(a, b, new List<Vector3> { Vector3.up });
+            house.AddDimension(bean);
+
+            Assert.Single(house.dimensionBeans);
+            Assert.Equal(((int)(Vector3.Distance(a.Point, b.Point) * 1000)).ToString(), bean.LengthText);
+            // The dimension line runs parallel to a-b, 1 m (the default offset) along the chosen direction.
+            var view = GameObject.Find("Dimension").GetComponent<SunHouse.View.LengthDimensionView>();
+            Assert.True(Vector3.Distance(a.Point, view.LeftAlign.points3[0]) < 1e-4f);
+            Assert.True(Vector3.Distance(a.Point + Vector3.up, view.StartBodyLine.points3[1]) < 1e-4f);
+            Assert.True(Vector3.Distance(b.Point + Vector3.up, view.EndBodyLine.points3[1]) < 1e-4f);
+        }
+
+        [Fact]
+        public void QuotationCountsBeamLengthsAndGlassAreas()
+        {
+            var house = NewFrame();
+
+            var quotation = JsonConvert.DeserializeObject<QuotationServerJson>(house.Statistics4Baojia());
+
+            Assert.Equal(2 * (4 + 3) * 2 + 4 * 3, quotation.FangGuans.Sum(f => f.Length), 2);
+            // The floor is a level face too, so it is counted with the top.
+            Assert.Equal(2 * 12f, quotation.DingMianBoliArea, 2);
+            Assert.Equal(2 * (4 + 3) * 3f, quotation.LiMianBoliArea, 2);
+        }
+    }
+}
