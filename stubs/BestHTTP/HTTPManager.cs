@@ -15,18 +15,22 @@ namespace BestHTTP
     {
         private static readonly ConcurrentQueue<Action> finished = new ConcurrentQueue<Action>();
         private static HttpClient client;
+        private static System.Net.IWebProxy clientProxy;
         private static GameObject updater;
 
         internal static HttpClient Client
         {
             get
             {
-                if (client == null)
+                // A new client when the process's proxy setting changes, since a client keeps the proxy it began with.
+                if (client == null || clientProxy != HttpClient.DefaultProxy)
                 {
+                    clientProxy = HttpClient.DefaultProxy;
                     SocketsHttpHandler handler = new SocketsHttpHandler
                     {
                         ConnectTimeout = TimeSpan.FromSeconds(20),
                         UseCookies = false,
+                        Proxy = clientProxy,
                     };
                     client = new HttpClient(handler) { Timeout = System.Threading.Timeout.InfiniteTimeSpan };
                 }

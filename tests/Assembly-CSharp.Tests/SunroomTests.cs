@@ -98,6 +98,19 @@ namespace SunHouse.Tests
         }
 
         [Fact]
+        public void SavedHouseLoadsBackWithItsFrame()
+        {
+            var house = NewFrame();
+
+            var loaded = SunHouseBean.CreateFromJson(house.Save());
+
+            Assert.Equal(8, loaded.SunHouseVertexBeans.Count);
+            Assert.Equal(12, loaded.SunHouseLiangBeans.Count);
+            Assert.Equal(6, loaded.SunHousePlaneBeans.Count);
+            Assert.Equal(3f, loaded.SunHouseVertexBeans.Max(v => v.Point.y), 3);
+        }
+
+        [Fact]
         public void EachRoofTypeIsBuiltOnTheTopFace()
         {
             var house = NewFrame();

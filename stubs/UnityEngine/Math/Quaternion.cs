@@ -4,7 +4,8 @@ using System.Globalization;
 
 namespace UnityEngine
 {
-    [Serializable]
+    // Written to JSON as its fields only (x, y, z...), as the engine's Json.NET build does; its computed properties would loop.
+    [Serializable, Newtonsoft.Json.JsonObject(Newtonsoft.Json.MemberSerialization.Fields)]
     public struct Quaternion : IEquatable<Quaternion>
     {
         public float x;

@@ -4,7 +4,8 @@ using System.Globalization;
 
 namespace UnityEngine
 {
-    [Serializable]
+    // Written to JSON as its fields only (x, y, z...), as the engine's Json.NET build does; its computed properties would loop.
+    [Serializable, Newtonsoft.Json.JsonObject(Newtonsoft.Json.MemberSerialization.Fields)]
     public struct Vector4 : IEquatable<Vector4>
     {
         public float x;
