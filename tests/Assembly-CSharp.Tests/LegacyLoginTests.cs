@@ -1,0 +1,125 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Reflection;
+using Assets.Scripts.Comm;
+using SunHouse.Server;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace SunHouse.Tests
+{
+    /// <summary>
+    /// The legacy (mobile CC) app's ERP login: the order server's answer goes through the
+    /// account's validity check.
+    /// </summary>
+    public class LegacyLoginTests
+    {
+        /// <summary>Points the program's HTTP at the backend stand-in (as ShellLoginTests does).</summary>
+        private static void UseProxy(string proxy)
+        {
+            Environment.SetEnvironmentVariable("HTTP_PROXY", proxy);
+            System.Net.Http.HttpClient.DefaultProxy = proxy == null ? new WebProxy() : new WebProxy(proxy);
+            typeof(BestHTTP.HTTPRequest).Assembly.GetType("BestHTTP.HTTPManager")
+                .GetField("client", BindingFlags.NonPublic | BindingFlags.Static)
+                .SetValue(null, null);
+        }
+
+        private static void RunUntil(Func<bool> condition, int frames = 900)
+        {
+            for (int i = 0; i < frames && !condition(); i++)
+            {
+                EngineLoop.Tick();
+                System.Threading.Thread.Sleep(2);
+            }
+            Assert.True(condition());
+        }
+
+        private static void Set(LoginIdentify login, string field, object value)
+        {
+            typeof(LoginIdentify).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(login, value);
+        }
+
+        /// <summary>The login form's parts, wired the way Start would wire them, and the confirm prefab.</summary>
+        private static LoginIdentify LoginForm(string user, string password)
+        {
+            var prefab = new GameObject("IdentifyTimeConfirm");
+            prefab.SetActive(false);
+            var confirm = prefab.AddComponent<IdentifyConfirmManager>();
+            var label = new GameObject("Info");
+            label.transform.SetParent(prefab.transform, false);
+            confirm.infoLabel = label.AddComponent<Text>();
+
+            var form = new GameObject("LoginButton");
+            form.SetActive(false);
+            form.AddComponent<LevelSelect>();
+            LoginIdentify login = form.AddComponent<LoginIdentify>();
+            var userField = new GameObject("User").AddComponent<InputField>();
+            userField.text = user;
+            var passwordField = new GameObject("Password").AddComponent<InputField>();
+            passwordField.text = password;
+            var remember = new GameObject("Remember").AddComponent<Toggle>();
+            remember.isOn = false;
+            Set(login, "_userField", userField);
+            Set(login, "_passwordField", passwordField);
+            Set(login, "_button", form.AddComponent<Button>());
+            Set(login, "_rememberPasswordToggle", remember);
+            Set(login, "identifyPrefab", prefab);
+            return login;
+        }
+
+        private static void Login(LoginIdentify login)
+        {
+            typeof(LoginIdentify).GetMethod("OnButtonClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(login, null);
+        }
+
+        private static string ShownMessage()
+        {
+            return UnityEngine.Object.FindObjectsOfType<IdentifyConfirmManager>()
+                .Select(m => m.infoLabel.text).FirstOrDefault(t => !string.IsNullOrEmpty(t));
+        }
+
+        [Fact]
+        public void ExpiredErpAccountIsRefusedAndLogsInOnceExtended()
+        {
+            string ucenter = VirtualCCHelper.UCenterApiWeb;
+            using (ServerApp server = ServerApp.Start(0))
+            {
+                UseProxy("http://127.0.0.1:" + server.Port);
+                try
+                {
+                    EngineLoop.Reset();
+                    VirtualCCHelper.ServerIP = "127.0.0.1";
+                    VirtualCCHelper.ServerName = "Wincc_test";
+                    // The account server's token call goes over plain HTTP through the same proxy
+                    // (the process has no trust for the stand-in's https authority).
+                    VirtualCCHelper.UCenterApiWeb = "http://ucenter.account.example";
+
+                    // The seed's account has no days left: the login stops at the expiry notice.
+                    LoginIdentify login = LoginForm("agent1", "agent123");
+                    Login(login);
+                    RunUntil(() => ShownMessage() != null);
+                    Assert.Equal("提醒: 当前账户已过期,请及时续费", ShownMessage());
+                    Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
+
+                    // Extended by a year, the same login passes the check and loads level 1.
+                    server.Store.ExtendErpAccount("agent1", DateTime.Now.AddYears(1));
+                    EngineLoop.Reset();
+                    login = LoginForm("agent1", "agent123");
+                    Login(login);
+                    RunUntil(() => SceneManager.GetActiveScene().buildIndex == 1);
+                    Assert.Null(ShownMessage());
+                    Assert.Equal(2001, VirtualCCHelper.AgencyId);
+                }
+                finally
+                {
+                    EngineLoop.Reset();
+                    VirtualCCHelper.UCenterApiWeb = ucenter;
+                    UseProxy(null);
+                }
+            }
+        }
+    }
+}
