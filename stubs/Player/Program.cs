@@ -25,7 +25,7 @@ namespace Player
             EngineLoop.DataRoot = args.Length > 1 ? Path.GetFullPath(args[1]) : Path.Combine(Path.GetTempPath(), "SunHouse-Player");
             Directory.CreateDirectory(EngineLoop.DataRoot);
 
-            BuildBootScene();
+            GameObject stage = BuildBootScene();
 
             Stopwatch clock = Stopwatch.StartNew();
             double frameSeconds = EngineLoop.FrameDeltaTime;
@@ -36,6 +36,8 @@ namespace Player
                 double ahead = (i + 1) * frameSeconds - clock.Elapsed.TotalSeconds;
                 if (ahead > 0) Thread.Sleep(TimeSpan.FromSeconds(ahead));
             }
+            // what the player shows at the end: the views on the Stage, as a look at the scene's hierarchy would
+            UnityEngine.Debug.Log("Stage: " + string.Join(", ", Array.ConvertAll(stage.GetComponents<MonoBehaviour>(), v => v.GetType().Name)));
             EngineLoop.Shutdown();
             return 0;
         }
@@ -45,7 +47,7 @@ namespace Player
         /// with the ShareSDK plug-in component it looks up beside it), "AppEnter" (AppEnter, handed the ShareSdk object)
         /// and FairyGUI's "Stage". As in a scene load, every object exists with its fields set before AppEnter wakes.
         /// </summary>
-        static void BuildBootScene()
+        static GameObject BuildBootScene()
         {
             new GameObject("InitPath").AddComponent<InitPath>();
 
@@ -64,6 +66,7 @@ namespace Player
 
             shareSdk.SetActive(true);
             appEnter.SetActive(true);
+            return stage;
         }
     }
 }

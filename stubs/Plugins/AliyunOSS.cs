@@ -27,7 +27,23 @@ namespace Aliyun.OSS
     /// </summary>
     public class OssClient
     {
-        private static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+        private static readonly HttpClient http = new HttpClient(new SocketsHttpHandler { Proxy = new CurrentProxy() }) { Timeout = TimeSpan.FromSeconds(30) };
+
+        /// <summary>The process's proxy setting as it is at each request (a client otherwise keeps the one it began with).</summary>
+        private sealed class CurrentProxy : IWebProxy
+        {
+            public ICredentials Credentials { get; set; }
+
+            public Uri GetProxy(Uri destination)
+            {
+                return HttpClient.DefaultProxy.GetProxy(destination);
+            }
+
+            public bool IsBypassed(Uri host)
+            {
+                return HttpClient.DefaultProxy.IsBypassed(host);
+            }
+        }
         private readonly Uri endpoint;
 
         public OssClient(string endpoint, string accessKeyId, string accessKeySecret)

@@ -186,6 +186,8 @@ namespace SunHouse.Server
         public string child_id { get; set; }
         public string status { get; set; }
         public int count { get; set; }
+        /// <summary>The design as posted (its JsonContent: the window's frames).</summary>
+        public string content { get; set; }
         [JsonIgnore]
         public byte[] image { get; set; }
     }

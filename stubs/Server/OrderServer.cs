@@ -13,8 +13,8 @@ namespace SunHouse.Server
     /// The order server answers on port 8089 under any server name (the path's first segment, as
     /// the registry would give it). Login reports the account's soft_days (the days left); every
     /// seeded account's days are spent, and an order for an agency whose accounts are all spent is
-    /// refused. Posted orders are kept: each design becomes a child order with its status, and the
-    /// image a design carries is served back as its confirmation image.
+    /// refused. Posted orders are kept: each design becomes a child order with its status and its
+    /// content, and the image a design carries is served back as its confirmation image.
     /// </summary>
     public static class OrderServer
     {
@@ -189,6 +189,7 @@ namespace SunHouse.Server
                     int count;
                     design.name = Str(d, "name");
                     design.count = int.TryParse(Str(d, "count"), out count) ? count : 1;
+                    design.content = Str(d, "JsonContent");
                     design.image = Bytes(d["ContentImage"]) ?? design.image;
                     children.Add(new KeyValuePair<string, string>(design.guid, design.child_id));
                 }

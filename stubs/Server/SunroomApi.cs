@@ -596,6 +596,11 @@ namespace SunHouse.Server
         private static Task CreateWindows(Call c, Account me, List<Dictionary<string, string>> rows, bool bulk)
         {
             Dictionary<string, string[]> errors = new Dictionary<string, string[]>();
+            if (rows.Count == 0 && bulk)
+            {
+                // Every save posts the bulk request, with no rows when no new window was kept: nothing to add.
+                return c.Ok(new List<WindowTemplate>());
+            }
             if (rows.Count == 0)
             {
                 errors["resources"] = new[] { "The resources field is required." };

@@ -74,7 +74,13 @@ namespace SunHouse.Server
             string host = null;
             while (true)
             {
-                ReadResult read = await input.ReadAsync(ctx.ConnectionClosed);
+                // A connection that has sent nothing yet is let go when the server stops, not held to the shutdown timeout.
+                CancellationToken stopping = ctx.Features.Get<Microsoft.AspNetCore.Connections.Features.IConnectionLifetimeNotificationFeature>()?.ConnectionClosedRequested ?? CancellationToken.None;
+                ReadResult read;
+                using (CancellationTokenSource either = CancellationTokenSource.CreateLinkedTokenSource(ctx.ConnectionClosed, stopping))
+                {
+                    read = await input.ReadAsync(either.Token);
+                }
                 ReadOnlySequence<byte> buf = read.Buffer;
                 if (buf.Length >= 8 || read.IsCompleted)
                 {

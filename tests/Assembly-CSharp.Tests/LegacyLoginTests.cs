@@ -3,6 +3,7 @@ using System.Linq;
 using System.Net;
 using System.Reflection;
 using Assets.Scripts.Comm;
+using Assets.Scripts.Views;
 using SunHouse.Server;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -18,7 +19,7 @@ namespace SunHouse.Tests
     public class LegacyLoginTests
     {
         /// <summary>Points the program's HTTP at the backend stand-in (as ShellLoginTests does).</summary>
-        private static void UseProxy(string proxy)
+        internal static void UseProxy(string proxy)
         {
             Environment.SetEnvironmentVariable("HTTP_PROXY", proxy);
             System.Net.Http.HttpClient.DefaultProxy = proxy == null ? new WebProxy() : new WebProxy(proxy);
@@ -27,7 +28,7 @@ namespace SunHouse.Tests
                 .SetValue(null, null);
         }
 
-        private static void RunUntil(Func<bool> condition, int frames = 900)
+        internal static void RunUntil(Func<bool> condition, int frames = 900)
         {
             for (int i = 0; i < frames && !condition(); i++)
             {
@@ -79,6 +80,65 @@ namespace SunHouse.Tests
         {
             return UnityEngine.Object.FindObjectsOfType<IdentifyConfirmManager>()
                 .Select(m => m.infoLabel.text).FirstOrDefault(t => !string.IsNullOrEmpty(t));
+        }
+
+        /// <summary>
+        /// The legacy app up to its main scene: the boot scene's folders (InitPath), a login with the
+        /// account extended by the test, then the main scene's root (CCBootstrap) with its local-data
+        /// view, whose mediator starts the product download.
+        /// </summary>
+        internal static void StartLegacyApp(ServerApp server)
+        {
+            UseProxy("http://127.0.0.1:" + server.Port);
+            EngineLoop.Reset();
+            VirtualCCHelper.ServerIP = "127.0.0.1";
+            VirtualCCHelper.ServerName = "Wincc_test";
+            VirtualCCHelper.UCenterApiWeb = "http://ucenter.account.example";
+            // A first launch: a fresh data folder, so no cached catalogue stands in for the server's
+            EngineLoop.DataRoot = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "legacy-app-" + System.IO.Path.GetRandomFileName());
+            VirtualCCHelper.JsonFolderPath = VirtualCCHelper.OrderFolderPath = VirtualCCHelper.ConfigFolderPath = null;
+            VirtualCCHelper.ProductInfoData = null;
+            new GameObject("InitPath").AddComponent<InitPath>();
+
+            server.Store.ExtendErpAccount("agent1", DateTime.Now.AddYears(1));
+            Login(LoginForm("agent1", "agent123"));
+            RunUntil(() => SceneManager.GetActiveScene().buildIndex == 1);
+
+            var root = new GameObject("CCRoot");
+            root.AddComponent<CCBootstrap>();
+            var localData = new GameObject("LocalData");
+            localData.SetActive(false);
+            localData.transform.SetParent(root.transform);
+            var view = localData.AddComponent<CCLocalDataView>();
+            view.produceLoadGameObject = new GameObject("ProduceLoad");
+            view.produceLoadGameObject.AddComponent<Text>();
+            localData.SetActive(true);
+            RunUntil(() => VirtualCCHelper.LoadProductFlag);
+        }
+
+        [Fact]
+        public void ProductListOfTheAgencyLoadsAfterTheLogin()
+        {
+            string ucenter = VirtualCCHelper.UCenterApiWeb;
+            using (ServerApp server = ServerApp.Start(0))
+            {
+                try
+                {
+                    StartLegacyApp(server);
+
+                    // agent1's agency (2001) has the seed's two products; they are also cached in Config/ProduceJson
+                    Assert.Equal(2001, VirtualCCHelper.AgencyId);
+                    Assert.Equal(new[] { "平开窗", "推拉窗" }, VirtualCCHelper.ProductInfoData.ProductInfoList.Select(p => p.Name));
+                    Assert.Equal("单价", VirtualCCHelper.ProductInfoData.ProductInfoList[0].OrderFormats[3].label);
+                    Assert.Contains("推拉窗", System.IO.File.ReadAllText(VirtualCCHelper.ConfigFolderPath + VirtualCCHelper.LocalProduceFileName));
+                }
+                finally
+                {
+                    EngineLoop.Reset();
+                    VirtualCCHelper.UCenterApiWeb = ucenter;
+                    UseProxy(null);
+                }
+            }
         }
 
         [Fact]

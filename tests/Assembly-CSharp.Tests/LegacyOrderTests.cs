@@ -1,5 +1,10 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using Assets.Scripts.Comm;
+using Assets.Scripts.Views;
+using SunHouse.Server;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -7,7 +12,8 @@ using Xunit;
 namespace SunHouse.Tests
 {
     /// <summary>
-    /// The legacy (mobile CC) app's orders: a design priced by its product's formulas.
+    /// The legacy (mobile CC) app's orders: a design priced by its product's formulas, and a
+    /// project's design sent to the order server.
     /// </summary>
     public class LegacyOrderTests
     {
@@ -61,6 +67,145 @@ namespace SunHouse.Tests
             // area 1.5 m x 2 m = 3 m²: 2400 + 180 + 0 per window, times 3 windows
             Assert.Equal(7740.0, item.getPrice(), 1);
             Assert.Equal("(面积*800)*(1)*(10)*(0.1)(颜色加价)*(2)*(9)*(0.1)(未知项)*(1)*(10)*(0.1)", item.formulaTextGameObject.GetComponent<Text>().text);
+        }
+
+        private static GameObject With<T>(string name) where T : Component
+        {
+            var go = new GameObject(name);
+            go.AddComponent<T>();
+            return go;
+        }
+
+        /// <summary>The order dialog's row as its prefab holds it: product menus, count, picture, notes.</summary>
+        private static void PrepareOrderRowPrefab()
+        {
+            var prefab = (GameObject)Resources.Load("Prefab/UI/OrderDetailItem", typeof(GameObject));
+            if (prefab.GetComponent<CCOrderDetailItemView>() != null)
+            {
+                return;
+            }
+            prefab.SetActive(false);
+            var row = prefab.AddComponent<CCOrderDetailItemView>();
+            row.DropDownObjectTop = With<Dropdown>("Top");
+            row.DropDownObjectSecond = With<Dropdown>("Second");
+            row.DropDownObjectThird = With<Dropdown>("Third");
+            row.subButtonGameObject = With<Button>("Sub");
+            row.addButtonGameObject = With<Button>("Add");
+            row.CountInputFieldGameObject = With<InputField>("Count");
+            row.SpriteObject = With<Image>("Sprite");
+            row.otherInfoInputFieldGameObject = With<InputField>("OtherInfo");
+            foreach (var part in new[] { row.DropDownObjectTop, row.DropDownObjectSecond, row.DropDownObjectThird, row.subButtonGameObject,
+                row.addButtonGameObject, row.CountInputFieldGameObject, row.SpriteObject, row.otherInfoInputFieldGameObject })
+            {
+                part.transform.SetParent(prefab.transform, false);
+                if (part.GetComponent<Dropdown>() != null)
+                {
+                    var label = With<Text>("Label");
+                    label.transform.SetParent(part.transform, false);
+                    part.GetComponent<Dropdown>().captionText = label.GetComponent<Text>();
+                }
+            }
+            prefab.SetActive(true);
+        }
+
+        /// <summary>The designer scene: a 1500 x 1800 frame with no catalogue product, saved into the current project.</summary>
+        private static string SaveDesign(string name)
+        {
+            foreach (string path in new[] { "Prefab/Bar", "Prefab/BrickWall" })
+            {
+                var prefab = (GameObject)Resources.Load(path, typeof(GameObject));
+                if (prefab.GetComponent<MeshFilter>() == null)
+                {
+                    prefab.AddComponent<MeshFilter>();
+                    prefab.AddComponent<MeshRenderer>();
+                    prefab.AddComponent<SelfManager>();
+                }
+            }
+            VirtualCCHelper.undoList.Clear();
+            VirtualCCHelper.redoList.Clear();
+            VirtualCCHelper.ReleationMap.Clear();
+            VirtualCCHelper.ObjectScript.Clear();
+            VirtualCCHelper.DrawTree = new BoTree<int>() { Data = -1 };
+            With<Camera>("Main Camera").tag = "MainCamera";
+            var root = new GameObject("3D");
+            root.AddComponent<DesignCanvas>();
+            var center = root.AddComponent<CCCenterView>();
+            center.CaptureCameraObject = With<Camera>("CaptureCamera");
+            center.barMaterial = new Material(Shader.Find("Standard"));
+            center.Init();
+            center.DoCommandCtr(new FrameParameter(Vector2.zero, 1500, 1800, FrameJoinType.Null, FrameJoinPos.Null, FrameType.Normal, DoorWindowType.Null));
+            VirtualCCHelper.JsonFileName = name;
+            center.SaveCC();
+            return File.ReadAllText(VirtualCCHelper.JsonFolderPath + "/" + VirtualCCHelper.currentProjectCategory.getSubDirName() + "/" + name + "CCData");
+        }
+
+        [Fact]
+        public void ProjectDesignIsSentAsAnOrderAndMarkedSent()
+        {
+            string ucenter = VirtualCCHelper.UCenterApiWeb;
+            int tab = VirtualCCHelper.type;
+            using (ServerApp server = ServerApp.Start(0))
+            {
+                try
+                {
+                    LegacyLoginTests.StartLegacyApp(server);
+                    var design = new GALSARENMapInfo() { MapID = 1, MapName = "w1", isProject = true };
+                    VirtualCCHelper.currentProjectCategory = new GALSARENProjectCategoryInfo()
+                    {
+                        Name = "张先生", Telephone = "13800000000", Address = "示例路2号", dateTime = "2026-12-13 10:00:00",
+                        productList = new List<GALSARENMapInfo>() { design }
+                    };
+                    string content = SaveDesign("w1");
+
+                    // The main scene's order dialog, as its prefab holds it
+                    PrepareOrderRowPrefab();
+                    var dialog = new GameObject("OrderUI");
+                    dialog.SetActive(false);
+                    var save = dialog.AddComponent<CCUISaveView>();
+                    save.CustomNameObject = With<InputField>("CustomName");
+                    save.TelephoneObject = With<InputField>("Telephone");
+                    save.AddressObject = With<InputField>("Address");
+                    save.OtherObject = With<InputField>("Other");
+                    save.SendBtnObj = With<Button>("Send");
+                    save.CancelObj = With<Button>("Cancel");
+                    save.PriceObj = With<Button>("Price");
+                    save.UserObject = With<Button>("User");
+                    save.UserBtnOkObject = With<Button>("UserOk");
+                    save.UserBtnCancelObject = With<Button>("UserCancel");
+                    save.SaveToLocalGameObject = With<Toggle>("SaveToLocal");
+                    save.UserSelectObject = new GameObject("UserSelect");
+                    save.Background = new GameObject("Background");
+                    save.TargetGroup = new GameObject("Rows");
+
+                    // The project's "send order" button, then the dialog's send button
+                    var main = new GameObject("Main");
+                    main.SetActive(false);
+                    var mainView = main.AddComponent<CCMainView>();
+                    mainView.orderUIGameObject = dialog;
+                    VirtualCCHelper.type = 1;
+                    mainView.onSendOrderButtonClicked();
+                    Assert.Equal("张先生", save.CustomNameObject.GetComponent<InputField>().text);
+                    save.SendBtnObj.GetComponent<Button>().onClick.Invoke();
+
+                    GALSARENOrderInfo order = VirtualCCHelper.OrderDB.LocalOrderList.Single(o => o.OrderName == "w1");
+                    LegacyLoginTests.RunUntil(() => order.OrderStatus == CCOrderStatus.SendSuccess);
+                    ErpOrder kept = server.Store.ErpOrders.Single(o => o.guid == order.customerOrderData.guid);
+                    Assert.Equal(2001, kept.agency_id);
+                    Assert.Equal("13800000000", kept.customer_phone);
+                    Assert.Equal(design.GuidString, kept.designs.Single().guid);
+                    Assert.Equal(content, kept.designs.Single().content);
+                    Assert.Contains("\"typeName\":\"Normal\"", content);
+                    Assert.Contains(VirtualCCHelper.MainOrderDB.LocalMainOrderList, m => m.orderID == kept.id);
+                }
+                finally
+                {
+                    EngineLoop.Reset();
+                    VirtualCCHelper.currentProjectCategory = null;
+                    VirtualCCHelper.type = tab;
+                    VirtualCCHelper.UCenterApiWeb = ucenter;
+                    LegacyLoginTests.UseProxy(null);
+                }
+            }
         }
     }
 }

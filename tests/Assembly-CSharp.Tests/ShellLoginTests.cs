@@ -111,6 +111,11 @@ namespace SunHouse.Tests
                     // It fetches the cloud configuration and opens the login screen.
                     RunUntil(() => UIManager<LoginView>.GetView() != null && Assets.Scripts.Comm.VirtualCCHelper.appInfo != null);
                     LoginView view = UIManager<LoginView>.GetView();
+                    // App.Data is one per process: count what an earlier login in this run left in the colour library.
+                    var mats = App.Data.MatData;
+                    Func<int> loaded = () => mats.XingCaiList.Count + mats.BoliList.Count + mats.LQWList.Count + mats.DalishiList.Count + mats.ZhuangQiangList.Count
+                        + mats.QiQiangList.Count + mats.FloorList.Count + mats.FontList.Count + mats.SlantList.Count;
+                    int before = loaded();
                     view.usernameInput.text = "dealer1";
                     view.passwordInput.text = "dealer123";
                     view.loginBtn.onClick.Invoke();
@@ -127,9 +132,7 @@ namespace SunHouse.Tests
                         colours = server.Store.Colours.Count(c => c.owner_type == "official" || (c.owner_type == "distributor" && c.owner_id == 11));
                     }
                     Assert.True(colours > 0);
-                    var mats = App.Data.MatData;
-                    RunUntil(() => mats.XingCaiList.Count + mats.BoliList.Count + mats.LQWList.Count + mats.DalishiList.Count + mats.ZhuangQiangList.Count
-                        + mats.QiQiangList.Count + mats.FloorList.Count + mats.FontList.Count + mats.SlantList.Count == colours);
+                    RunUntil(() => loaded() - before == colours);
                 }
                 finally
                 {

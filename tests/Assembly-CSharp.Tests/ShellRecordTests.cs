@@ -16,8 +16,9 @@ using Xunit;
 namespace SunHouse.Tests
 {
     /// <summary>
-    /// J8: a dealer's saved records listed in RecordView, one opened in RecordDetailView and renamed,
-    /// against the backend stand-in.
+    /// J8, J10-J12: a dealer's saved records listed in RecordView, one opened in RecordDetailView,
+    /// renamed, shared as a QR code and deleted; the current design saved as a new record with its
+    /// quotation; all against the backend stand-in.
     /// </summary>
     public class ShellRecordTests
     {
@@ -30,16 +31,27 @@ namespace SunHouse.Tests
         /// Points the program's HTTP clients at the backend stand-in (BestHTTP's stand-in client is
         /// dropped so it picks the proxy up again).
         /// </summary>
-        private static void UseProxy(string proxy)
+        internal static void UseProxy(string proxy)
         {
             Environment.SetEnvironmentVariable("HTTP_PROXY", proxy);
             System.Net.Http.HttpClient.DefaultProxy = proxy == null ? new WebProxy() : new WebProxy(proxy);
+            // WebClient (RecordView's thumbnails) keeps the proxy it first read unless it is set here.
+            WebRequest.DefaultWebProxy = System.Net.Http.HttpClient.DefaultProxy;
             typeof(BestHTTP.HTTPRequest).Assembly.GetType("BestHTTP.HTTPManager")
                 .GetField("client", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
                 .SetValue(null, null);
         }
 
-        private static void RunUntil(Func<bool> condition, int frames = 900)
+        /// <summary>
+        /// A new run of the program: the app's data module (a process-wide singleton, as in Unity)
+        /// starts empty again instead of keeping what an earlier test's run loaded.
+        /// </summary>
+        internal static void FreshAppData()
+        {
+            typeof(AppModule).GetField("_ins", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        }
+
+        internal static void RunUntil(Func<bool> condition, int frames = 900)
         {
             for (int i = 0; i < frames && !condition(); i++)
             {
@@ -58,6 +70,102 @@ namespace SunHouse.Tests
             return body;
         }
 
+        /// <summary>
+        /// The boot and dealer1's login, as AppEnter and LoginView leave them: a fresh world with App
+        /// started, the cloud configuration, the token and the user (the seed's expired dealer is
+        /// given another year).
+        /// </summary>
+        internal static void StartAsDealer(ServerApp server, string folder)
+        {
+            lock (server.Store.Sync)
+            {
+                server.Store.Accounts.First(a => a.username == "dealer1").recharged_at = DateTime.Now.AddYears(1).ToString(Store.DateFormat);
+            }
+
+            EngineLoop.Reset();
+            EngineLoop.ResourcesRoot = ResourcesRoot();
+            EngineLoop.DataRoot = Path.Combine(Path.GetTempPath(), folder + Path.GetRandomFileName());
+            Directory.CreateDirectory(EngineLoop.DataRoot);
+            // InitPath empties the folders these name before it assigns them: fresh subfolders of this test's own.
+            Assets.Scripts.Comm.VirtualCCHelper.JsonFolderPath = Path.Combine(EngineLoop.DataRoot, "old-json");
+            Assets.Scripts.Comm.VirtualCCHelper.OrderFolderPath = Path.Combine(EngineLoop.DataRoot, "old-order");
+            Assets.Scripts.Comm.VirtualCCHelper.ConfigFolderPath = Path.Combine(EngineLoop.DataRoot, "old-config");
+            var stage = new GameObject("Stage");
+            UnityEngine.Object.DontDestroyOnLoad(stage);
+            FairyGUI.Stage.inst.ToString();
+            new GameObject("InitPath").AddComponent<InitPath>();
+            // As AppEnter.Awake does: the resource loader sits on the start object.
+            var enter = new GameObject("AppEnter");
+            enter.AddComponent<ResouceUtil>();
+            FreshAppData();
+            App.Init(enter.transform);
+
+            AppInfo info;
+            Assets.Scripts.Comm.CCJsonHelper.FromJson<AppInfo>(Get(SunHouseHelper.ApiOfAppCloudConfig), out info);
+            Assets.Scripts.Comm.VirtualCCHelper.appInfo = info.data;
+            string body = null;
+            var login = SunHouseHelper.Request(SunHouseHelper.ApiOfLogin, (q, r) => { body = r.DataAsText; }, HTTPMethods.Post);
+            login.AddField("username", "dealer1");
+            login.AddField("password", "dealer123");
+            login.Send();
+            RunUntil(() => body != null);
+            SunHouseHelper.Access_token = SunHouseHelper.DeserializeString<ServerDataRoot<string>>(body).data;
+            SunHouseHelper.userInfo = SunHouseHelper.DeserializeString<ServerDataRoot<UserInfo>>(Get(SunHouseHelper.ApiOfUserInfo)).data;
+        }
+
+        /// <summary>A house saved earlier by the dealer, with its screenshot and sunroom file on the records host.</summary>
+        private static House AddHouse(ServerApp server, string name, string file)
+        {
+            var save = new HouseSave { JsonUrl = "http://records.example/SunHouse/Records/" + file + ".json", ImageUrl = "http://records.example/SunHouse/Records/" + file + ".jpg" };
+            lock (server.Store.Sync)
+            {
+                string now = server.Store.Now();
+                House house = new House
+                {
+                    id = server.Store.NewId(),
+                    name = name,
+                    content = JsonConvert.SerializeObject(save),
+                    owner_type = "distributor",
+                    owner_id = SunHouseHelper.userInfo.distributor.id,
+                    creator_id = SunHouseHelper.userInfo.id,
+                    created_at = now,
+                    updated_at = now,
+                };
+                server.Store.Houses.Add(house);
+                server.Store.Files["/SunHouse/Records/" + file + ".jpg"] = new StoredFile { Data = server.Store.Files["/SunHouse/Banner/banner1.png"].Data, ContentType = "image/jpeg" };
+                server.Store.Files["/SunHouse/Records/" + file + ".json"] = new StoredFile { Data = Encoding.UTF8.GetBytes("{}"), ContentType = "application/json" };
+                return house;
+            }
+        }
+
+        /// <summary>Opens the record's details from the record screen, as its "more" button does.</summary>
+        private static RecordDetail.UIRecordDetailView OpenDetails(RecordView list, House house, out RecordBean bean)
+        {
+            RunUntil(() => list.currentRecords.Any(r => r.Id == house.id));
+            bean = list.currentRecords.First(r => r.Id == house.id);
+            RecordDetailView detail = UIManager<RecordDetailView>.ShowView();
+            detail.UpdateView(bean);
+            return (RecordDetail.UIRecordDetailView)detail.GetInnerView();
+        }
+
+        /// <summary>Reads a QR code off a texture's pixels (bottom row first, as Texture2D keeps them) with ZXing.Net's reader.</summary>
+        private static string DecodeQr(Texture2D texture)
+        {
+            int w = texture.width, h = texture.height;
+            byte[] gray = new byte[w * h];
+            for (int y = 0; y < h; y++)
+            {
+                for (int x = 0; x < w; x++)
+                {
+                    Color c = texture.GetPixelBilinear((x + 0.5f) / w, (y + 0.5f) / h);
+                    gray[(h - 1 - y) * w + x] = (byte)((c.r + c.g + c.b) / 3f * 255);
+                }
+            }
+            var source = new ZXing.RGBLuminanceSource(gray, w, h, ZXing.RGBLuminanceSource.BitmapFormat.Gray8);
+            ZXing.Result result = new ZXing.QrCode.QRCodeReader().decode(new ZXing.BinaryBitmap(new ZXing.Common.HybridBinarizer(source)));
+            return result == null ? null : result.Text;
+        }
+
         [Fact]
         public void DealerListsOpensAndRenamesARecord()
         {
@@ -66,77 +174,18 @@ namespace SunHouse.Tests
                 UseProxy("http://127.0.0.1:" + server.Port);
                 try
                 {
-                    lock (server.Store.Sync)
-                    {
-                        // The seed's accounts are expired; this dealer is given another year.
-                        server.Store.Accounts.First(a => a.username == "dealer1").recharged_at = DateTime.Now.AddYears(1).ToString(Store.DateFormat);
-                    }
-
-                    EngineLoop.Reset();
-                    EngineLoop.ResourcesRoot = ResourcesRoot();
-                    EngineLoop.DataRoot = Path.Combine(Path.GetTempPath(), "shell-records-" + Path.GetRandomFileName());
-                    Directory.CreateDirectory(EngineLoop.DataRoot);
-                    // InitPath empties the folders these name before it assigns them: fresh subfolders of this test's own.
-                    Assets.Scripts.Comm.VirtualCCHelper.JsonFolderPath = Path.Combine(EngineLoop.DataRoot, "old-json");
-                    Assets.Scripts.Comm.VirtualCCHelper.OrderFolderPath = Path.Combine(EngineLoop.DataRoot, "old-order");
-                    Assets.Scripts.Comm.VirtualCCHelper.ConfigFolderPath = Path.Combine(EngineLoop.DataRoot, "old-config");
-                    var stage = new GameObject("Stage");
-                    UnityEngine.Object.DontDestroyOnLoad(stage);
-                    FairyGUI.Stage.inst.ToString();
-                    new GameObject("InitPath").AddComponent<InitPath>();
-                    // As AppEnter.Awake does: the resource loader sits on the start object.
-                    var enter = new GameObject("AppEnter");
-                    enter.AddComponent<ResouceUtil>();
-                    App.Init(enter.transform);
-
-                    // What the boot and the login leave behind: the cloud configuration, the token and the user.
-                    AppInfo info;
-                    Assets.Scripts.Comm.CCJsonHelper.FromJson<AppInfo>(Get(SunHouseHelper.ApiOfAppCloudConfig), out info);
-                    Assets.Scripts.Comm.VirtualCCHelper.appInfo = info.data;
-                    string body = null;
-                    var login = SunHouseHelper.Request(SunHouseHelper.ApiOfLogin, (q, r) => { body = r.DataAsText; }, HTTPMethods.Post);
-                    login.AddField("username", "dealer1");
-                    login.AddField("password", "dealer123");
-                    login.Send();
-                    RunUntil(() => body != null);
-                    SunHouseHelper.Access_token = SunHouseHelper.DeserializeString<ServerDataRoot<string>>(body).data;
-                    SunHouseHelper.userInfo = SunHouseHelper.DeserializeString<ServerDataRoot<UserInfo>>(Get(SunHouseHelper.ApiOfUserInfo)).data;
-
-                    // A house saved earlier by this dealer.
-                    var save = new HouseSave { JsonUrl = "http://records.example/SunHouse/Records/h-test.json", ImageUrl = "http://records.example/SunHouse/Records/h-test.jpg" };
-                    House house;
-                    lock (server.Store.Sync)
-                    {
-                        string now = server.Store.Now();
-                        house = new House
-                        {
-                            id = server.Store.NewId(),
-                            name = "南阳台",
-                            content = JsonConvert.SerializeObject(save),
-                            owner_type = "distributor",
-                            owner_id = SunHouseHelper.userInfo.distributor.id,
-                            creator_id = SunHouseHelper.userInfo.id,
-                            created_at = now,
-                            updated_at = now,
-                        };
-                        server.Store.Houses.Add(house);
-                        // Its screenshot and sunroom file on the records host.
-                        server.Store.Files["/SunHouse/Records/h-test.jpg"] = new StoredFile { Data = server.Store.Files["/SunHouse/Banner/banner1.png"].Data, ContentType = "image/jpeg" };
-                        server.Store.Files["/SunHouse/Records/h-test.json"] = new StoredFile { Data = Encoding.UTF8.GetBytes("{}"), ContentType = "application/json" };
-                    }
+                    StartAsDealer(server, "shell-records-");
+                    House house = AddHouse(server, "南阳台", "h-test");
 
                     // The record screen lists it.
                     RecordView list = UIManager<RecordView>.ShowView();
-                    RunUntil(() => list.currentRecords.Any(r => r.Id == house.id));
-                    RecordBean bean = list.currentRecords.First(r => r.Id == house.id);
+                    RecordBean bean;
+                    var view = OpenDetails(list, house, out bean);
                     Assert.Equal("南阳台", bean.Name);
                     // Its thumbnail is fetched next to where the sunroom file will go.
-                    Assert.True(File.Exists(bean.ImagePath()));
+                    RunUntil(() => File.Exists(bean.ImagePath()));
 
                     // Its details, renamed from the name field.
-                    RecordDetailView detail = UIManager<RecordDetailView>.ShowView();
-                    detail.UpdateView(bean);
-                    var view = (RecordDetail.UIRecordDetailView)detail.GetInnerView();
                     Assert.Equal("南阳台", view._txtName.text);
                     view._txtName.text = "北阳台";
                     view._txtName.inputTextField.onSubmit.Call();
@@ -145,6 +194,132 @@ namespace SunHouse.Tests
                 }
                 finally
                 {
+                    EngineLoop.Reset();
+                    UseProxy(null);
+                }
+            }
+        }
+
+        [Fact]
+        public void DealerSharesARecordAsQrCodeAndDeletesIt()
+        {
+            using (ServerApp server = ServerApp.Start(0))
+            {
+                UseProxy("http://127.0.0.1:" + server.Port);
+                try
+                {
+                    StartAsDealer(server, "shell-record-delete-");
+                    House house = AddHouse(server, "东阳台", "h-delete");
+                    RecordBean bean;
+                    var view = OpenDetails(UIManager<RecordView>.ShowView(), house, out bean);
+
+                    // Web share: the QR code carries the record's simulator page.
+                    view._btnShareWeb.onClick.Call();
+                    QRCodeView qr = UIManager<QRCodeView>.GetView();
+                    Assert.NotNull(qr);
+                    var texture = (Texture2D)((Tips.UIQRCodeView)qr.GetInnerView())._img.texture.nativeTexture;
+                    Assert.Equal(SunHouseHelper.ServerApiWeb + "/admin/resources/" + house.id + "/simulator", DecodeQr(texture));
+                    UIManager<QRCodeView>.CloseView();
+
+                    // Delete, confirming the dialog: the house leaves the server and the home menu opens.
+                    view._btnDel.onClick.Call();
+                    EngineLoop.RunFrames(3);
+                    var dialog = UIManager<Assets.Scripts.App.Module.Tips.DialogView>.GetView();
+                    Assert.NotNull(dialog);
+                    ((Tips.UIDialogView)dialog.GetInnerView())._dialog._btnConfirm.onClick.Call();
+                    RunUntil(() => { lock (server.Store.Sync) { return !server.Store.Houses.Any(h => h.id == house.id); } });
+                    RunUntil(() => UIManager<HomeView>.GetView() != null);
+                    Assert.Null(UIManager<RecordDetailView>.GetView());
+                    Assert.DoesNotContain(bean, App.Data.RecordData.Records);
+                }
+                finally
+                {
+                    EngineLoop.Reset();
+                    UseProxy(null);
+                }
+            }
+        }
+
+        [Fact]
+        public void DealerSavesTheDesignAsARecordWithItsQuotation()
+        {
+            using (ServerApp server = ServerApp.Start(0))
+            {
+                UseProxy("http://127.0.0.1:" + server.Port);
+                try
+                {
+                    StartAsDealer(server, "shell-record-save-");
+                    // As AppEnter.Start adds it beside the resource loader; the OSS bucket is there in the cloud.
+                    GameObject.Find("AppEnter").AddComponent<FileUpload>();
+                    lock (server.Store.Sync)
+                    {
+                        server.Store.Buckets.Add("example-bucket");
+                    }
+                    int before = server.Store.Houses.Count;
+
+                    // A new design drawn as a 4 x 3 m plan (each canvas line's view needs a prefab, so the
+                    // outline goes into the canvas bean as the drawing tools join it).
+                    var house = App.Data.SunHouseData.CreateHouse("西阳台");
+                    var canvas = house.CanvasBean;
+                    var corners = new[] { new Vector3(-2f, 0, 1.5f), new Vector3(2f, 0, 1.5f), new Vector3(2f, 0, -1.5f), new Vector3(-2f, 0, -1.5f) };
+                    for (int i = 0; i < corners.Length; i++)
+                    {
+                        canvas.CanvasLineBeans.Add(new CanvasLineBean { Start = canvas.GetOrCreateVertex(corners[i]), End = canvas.GetOrCreateVertex(corners[(i + 1) % corners.Length]) });
+                    }
+
+                    // What the DesignScene scene holds: the scene object with its cameras and house centre.
+                    var scene = new GameObject("DesignScene");
+                    scene.SetActive(false);
+                    var design = scene.AddComponent<Assets.Scripts.App.Scene.DesignScene>();
+                    design.Camera3D = new GameObject("Main Camera").AddComponent<Camera>();
+                    design.Camera3D.tag = "MainCamera";
+                    design.ReportCamera = new GameObject("ReportCamera").AddComponent<Camera>();
+                    design.ReportCamera.gameObject.SetActive(false);
+                    design.HouseCenter = new GameObject("HouseCenter");
+                    scene.SetActive(true);
+                    EngineLoop.RunFrames(3);
+
+                    // 生成3d框架 at 3 m, then save as ToolView's save button does.
+                    App.Dispatch(new SunHouseEvent(SunHouseEvent.Type.Init, 3f));
+                    RunUntil(() => UnityEngine.Object.FindObjectsOfType<SunHouse.View.SunHouseView>().Length == 1, 60);
+                    EngineLoop.RunFrames(60);
+                    string quotation = house.Statistics4Baojia();
+                    // A window drawn in the CC designer this session, kept for the template library.
+                    string window = "win-" + Guid.NewGuid().ToString("N");
+                    SunHouseHelper.WindowsDic[4] = new System.Collections.Generic.List<string> { window };
+                    App.Dispatch(new SunHouseEvent(SunHouseEvent.Type.Store, SunHouse.Bean.SunHouseBean.Cur()));
+
+                    RunUntil(() => { lock (server.Store.Sync) { return server.Store.Houses.Count == before + 1 && server.Store.Houses.Last().raw != null; } }, 3000);
+                    House saved;
+                    lock (server.Store.Sync)
+                    {
+                        saved = server.Store.Houses.Last();
+                    }
+                    Assert.Equal("西阳台", saved.name);
+                    Assert.Equal(SunHouseHelper.userInfo.distributor.id, saved.owner_id);
+                    // Its content names the uploaded house JSON, which holds the design as saved.
+                    var content = JsonConvert.DeserializeObject<HouseSave>(saved.content);
+                    StoredFile json;
+                    lock (server.Store.Sync)
+                    {
+                        json = server.Store.Files[new Uri(content.JsonUrl).AbsolutePath];
+                    }
+                    var loaded = SunHouse.Bean.SunHouseBean.CreateFromJson(Encoding.UTF8.GetString(json.Data));
+                    Assert.Equal(8, loaded.SunHouseVertexBeans.Count);
+                    Assert.Equal("阳光房整体图", content.ReportInfo.Pages[0].Model);
+                    // The share link is the folder the exported model went to.
+                    Assert.StartsWith("http://example-bucket.oss-cn-qingdao.aliyuncs.com/SunHouse/Export/", saved.web_resource_uri);
+                    // The quotation: the statistics of this house.
+                    Assert.Equal(quotation, saved.raw);
+                    Assert.True((float)JsonConvert.DeserializeObject<Newtonsoft.Json.Linq.JObject>(saved.raw)["LiMianBoliArea"] > 0);
+                    // The window went to the template library; the record is kept locally; the home menu opens.
+                    RunUntil(() => { lock (server.Store.Sync) { return server.Store.Windows.Any(w => w.content == window && w.vertexes_count == 4); } });
+                    Assert.Contains(App.Data.RecordData.Records, r => r.Name == "西阳台" && r.ShareUrl == saved.web_resource_uri);
+                    RunUntil(() => UIManager<HomeView>.GetView() != null);
+                }
+                finally
+                {
+                    SunHouseHelper.WindowsDic.Clear();
                     EngineLoop.Reset();
                     UseProxy(null);
                 }

@@ -14,7 +14,7 @@ namespace SunHouse.Tests
     /// <summary>
     /// The sunroom designer's jobs, driven the way the tool panels drive them: events dispatched
     /// through App into the mapped commands, and the house model (SunHouseBean.Cur()). Where a view
-    /// needs a prefab's children (the canvas lines' EditText label), the job is driven beneath it, on the beans.
+    /// needs a prefab (the canvas lines' EditText label), the test puts on its placeholder what the prefab carries.
     /// </summary>
     public class SunroomTests
     {
@@ -29,6 +29,7 @@ namespace SunHouse.Tests
             EngineLoop.ResourcesRoot = ResourcesRoot();
             EngineLoop.DataRoot = Path.Combine(Path.GetTempPath(), "sunroom-" + Path.GetRandomFileName());
             Directory.CreateDirectory(EngineLoop.DataRoot);
+            EditTextPrefab();
             // What the first scene holds: the path set-up, then the app entry.
             new GameObject("InitPath").AddComponent<InitPath>();
             App.Init(new GameObject("AppEnter").transform);
@@ -36,19 +37,11 @@ namespace SunHouse.Tests
             return App.Data.SunHouseData.CreateHouse("test");
         }
 
-        /// <summary>
-        /// A 4 x 3 m rectangle plan. Each canvas line's view needs the EditText prefab (not here), so the outline
-        /// goes into the canvas bean the way InitDataFromTmp joins it: shared corner vertices, one line per side.
-        /// </summary>
+        /// <summary>A 4 x 3 m rectangle plan, drawn from the template (what the template panel dispatches).</summary>
         private static SunHouseBean NewPlan()
         {
             var house = NewHouse();
-            var canvas = house.CanvasBean;
-            var corners = new List<Vector3> { new Vector3(-2f, 0, 1.5f), new Vector3(2f, 0, 1.5f), new Vector3(2f, 0, -1.5f), new Vector3(-2f, 0, -1.5f) };
-            for (int i = 0; i < corners.Count; i++)
-            {
-                canvas.CanvasLineBeans.Add(new CanvasLineBean { Start = canvas.GetOrCreateVertex(corners[i]), End = canvas.GetOrCreateVertex(corners[(i + 1) % corners.Count]) });
-            }
+            App.Dispatch(new CreateDrawTmpEvent(CreateDrawTmpEvent.Type.CreateRectangle, 4f, 3f));
             return house;
         }
 
@@ -61,6 +54,76 @@ namespace SunHouse.Tests
             var house = NewPlan();
             house.InitDataFromCanvasBean(3f);
             return house;
+        }
+
+        /// <summary>
+        /// What the EditText prefab carries (prefabs are not in the sources): a TextInput over a panel showing
+        /// the Design package's Biaozhu label (the one NewBehaviourScript4's TextInput try-out shows). Resources
+        /// gives the same placeholder for the path each time, so every canvas line's length label is cloned from it.
+        /// </summary>
+        private static void EditTextPrefab()
+        {
+            var prefab = (GameObject)Resources.Load("Prefab/EditText");
+            if (prefab.GetComponent<Assets.Scripts.UI.TextInput>() != null)
+            {
+                return;
+            }
+            var panel = prefab.AddComponent<FairyGUI.UIPanel>();
+            panel.packageName = "Design";
+            panel.componentName = "Biaozhu";
+            prefab.AddComponent<Assets.Scripts.UI.TextInput>().Panel = panel;
+        }
+
+        /// <summary>Lengths of the plan's lines, in mm.</summary>
+        private static int[] LineLengths(CanvasBean canvas)
+        {
+            return canvas.CanvasLineBeans.Select(l => (int)System.Math.Round(l.Len() * 1000)).ToArray();
+        }
+
+        /// <summary>
+        /// Opens the template panel on a page as DrawTmpListView does, lets a frame pass (the view meets its
+        /// mediator on Start), types the sizes (mm) and clicks Create.
+        /// </summary>
+        private static void CreateFromTemplate(System.Action<DrawTmpView> showPage, System.Action<Design.UIDrawTmpParamView> type)
+        {
+            showPage(UIManager<DrawTmpView>.ShowView());
+            EngineLoop.Tick();
+            var ui = (Design.UIDrawTmpParamView)UIManager<DrawTmpView>.GetView().GetInnerView();
+            type(ui);
+            ui._btnCreate.onClick.Call();
+        }
+
+        [Fact]
+        public void TemplatesDrawAClosedPlanOfTheirSizes()
+        {
+            var canvas = NewHouse().CanvasBean;
+            // The boot scene's Stage object, which the views are added to.
+            Assert.NotNull(FairyGUI.Stage.inst.gameObject);
+
+            CreateFromTemplate(v => v.ShowRectanglePar(), ui => { ui._rectx1Length._input.text = "6000"; ui._recty1Length._input.text = "4000"; });
+            Assert.True(canvas.IsClose());
+            Assert.Equal(new[] { 6000, 4000, 6000, 4000 }, LineLengths(canvas));
+            Assert.Equal(4, Object.FindObjectsOfType<CanvasLineView>().Length);
+
+            // An L 6 m wide and 4 m deep: a 2 m wide arm over the full depth, a 1.5 m deep strip over the full width.
+            CreateFromTemplate(v => v.ShowLxingPar(), ui =>
+            {
+                ui._lx1Length._input.text = "6000";
+                ui._lx2Length._input.text = "2000";
+                ui._ly1Length._input.text = "4000";
+                ui._ly2Length._input.text = "1500";
+            });
+            Assert.True(canvas.IsClose());
+            Assert.Equal(new[] { 2000, 2500, 4000, 1500, 6000, 4000 }, LineLengths(canvas));
+
+            // A regular hexagon given by its side (the panel's default kind).
+            CreateFromTemplate(v => v.ShowDuobianxingPar(), ui => { ui._txtBianshu._input.text = "6"; ui._txtLen._input.text = "5000"; });
+            Assert.True(canvas.IsClose());
+            Assert.Equal(6, canvas.GetAllVertex().Count);
+            Assert.Equal(Enumerable.Repeat(5000, 6), LineLengths(canvas));
+            // The earlier plans' line views go at the end of the frame.
+            EngineLoop.Tick();
+            Assert.Equal(6, Object.FindObjectsOfType<CanvasLineView>().Length);
         }
 
         [Fact]
@@ -108,6 +171,9 @@ namespace SunHouse.Tests
             Assert.Equal(12, loaded.SunHouseLiangBeans.Count);
             Assert.Equal(6, loaded.SunHousePlaneBeans.Count);
             Assert.Equal(3f, loaded.SunHouseVertexBeans.Max(v => v.Point.y), 3);
+            // Loading relinks the shared corners by ID: the beams end on the house's own vertices, the plan's lines share theirs.
+            Assert.All(loaded.SunHouseLiangBeans, l => Assert.Contains(l.End, loaded.SunHouseVertexBeans));
+            Assert.Equal(4, loaded.CanvasBean.GetAllVertex().Count);
         }
 
         [Fact]

@@ -1,4 +1,6 @@
 // Stand-in for FairyGUI's GComboBox (the FairyGUI plug-in isn't in the repository).
+using FairyGUI.Utils;
+
 namespace FairyGUI
 {
     /// <summary>
@@ -47,6 +49,14 @@ namespace FairyGUI
         {
             get { return _selectedIndex; }
             set { _selectedIndex = value >= 0 && value < _items.Length ? value : -1; }
+        }
+
+        /// <summary>Reads the items a package lists for it (items="a,b").</summary>
+        internal override void Setup(XML xml, UIPackage pkg)
+        {
+            base.Setup(xml, pkg);
+            if (xml.HasAttribute("items"))
+                items = xml.GetAttribute("items").Split(',');
         }
 
         /// <summary>The selected item's text.</summary>

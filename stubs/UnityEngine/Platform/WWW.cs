@@ -83,7 +83,26 @@ namespace UnityEngine
 
     public class WWW : CustomYieldInstruction, IDisposable
     {
-        static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(100) };
+        static HttpClient s_Client;
+        static System.Net.IWebProxy s_ClientProxy;
+        static readonly object s_ClientLock = new object();
+
+        // A new client when the process's proxy setting changes, since a client keeps the proxy it began with.
+        static HttpClient Client
+        {
+            get
+            {
+                lock (s_ClientLock)
+                {
+                    if (s_Client == null || s_ClientProxy != HttpClient.DefaultProxy)
+                    {
+                        s_ClientProxy = HttpClient.DefaultProxy;
+                        s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(100) };
+                    }
+                    return s_Client;
+                }
+            }
+        }
 
         readonly string m_Url;
         volatile bool m_IsDone;
@@ -130,7 +149,7 @@ namespace UnityEngine
                     req.Content = new ByteArrayContent(postData);
                     req.Content.Headers.TryAddWithoutValidation("Content-Type", contentType ?? "application/x-www-form-urlencoded");
                 }
-                using (HttpResponseMessage resp = await s_Client.SendAsync(req).ConfigureAwait(false))
+                using (HttpResponseMessage resp = await Client.SendAsync(req).ConfigureAwait(false))
                 {
                     m_Bytes = await resp.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
                     Dictionary<string, string> rh = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);

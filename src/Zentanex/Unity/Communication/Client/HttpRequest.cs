@@ -11,7 +11,28 @@ namespace Zentanex.Unity.Communication.Client
     /// </summary>
     public class HttpRequest : IDisposable
     {
-        private static readonly System.Net.Http.HttpClient client = new System.Net.Http.HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+        private static System.Net.Http.HttpClient client;
+        private static System.Net.IWebProxy clientProxy;
+        private static readonly object clientLock = new object();
+
+        /// <summary>
+        /// 进程的代理设置改变时换一个新的 HttpClient（HttpClient 一直用它开始时的代理）
+        /// </summary>
+        private static System.Net.Http.HttpClient Client
+        {
+            get
+            {
+                lock (clientLock)
+                {
+                    if (client == null || clientProxy != System.Net.Http.HttpClient.DefaultProxy)
+                    {
+                        clientProxy = System.Net.Http.HttpClient.DefaultProxy;
+                        client = new System.Net.Http.HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+                    }
+                    return client;
+                }
+            }
+        }
 
         public HttpRequest()
         {
@@ -67,7 +88,7 @@ namespace Zentanex.Unity.Communication.Client
                         {
                             message.Content = new System.Net.Http.ByteArrayContent(data ?? new byte[0]);
                         }
-                        using (var answer = await client.SendAsync(message).ConfigureAwait(false))
+                        using (var answer = await Client.SendAsync(message).ConfigureAwait(false))
                         {
                             response.status = (int)answer.StatusCode;
                             response.responseLine = "HTTP/" + answer.Version + " " + response.status + " " + answer.ReasonPhrase;
