@@ -126,10 +126,13 @@ namespace SunHouse.Tests
                 {
                     StartLegacyApp(server);
 
-                    // agent1's agency (2001) has the seed's two products; they are also cached in Config/ProduceJson
+                    // agent1's agency (2001): a category, its group and the group's two products (the menus'
+                    // three levels); they are also cached in Config/ProduceJson
                     Assert.Equal(2001, VirtualCCHelper.AgencyId);
-                    Assert.Equal(new[] { "平开窗", "推拉窗" }, VirtualCCHelper.ProductInfoData.ProductInfoList.Select(p => p.Name));
-                    Assert.Equal("单价", VirtualCCHelper.ProductInfoData.ProductInfoList[0].OrderFormats[3].label);
+                    var list = VirtualCCHelper.ProductInfoData.ProductInfoList;
+                    Assert.Equal(new[] { "门窗", "铝合金窗", "平开窗", "推拉窗" }, list.Select(p => p.Name));
+                    Assert.Equal(new[] { 0, list[0].Id, list[1].Id, list[1].Id }, list.Select(p => p.ParentId));
+                    Assert.Equal("单价", list[2].OrderFormats[3].label);
                     Assert.Contains("推拉窗", System.IO.File.ReadAllText(VirtualCCHelper.ConfigFolderPath + VirtualCCHelper.LocalProduceFileName));
                 }
                 finally

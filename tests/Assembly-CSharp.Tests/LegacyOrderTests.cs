@@ -108,8 +108,8 @@ namespace SunHouse.Tests
             prefab.SetActive(true);
         }
 
-        /// <summary>The designer scene: a 1500 x 1800 frame with no catalogue product, saved into the current project.</summary>
-        private static string SaveDesign(string name)
+        /// <summary>The designer scene: a 1500 x 1800 frame of the given catalogue product, saved into the current project.</summary>
+        private static string SaveDesign(string name, int productID)
         {
             foreach (string path in new[] { "Prefab/Bar", "Prefab/BrickWall" })
             {
@@ -133,7 +133,7 @@ namespace SunHouse.Tests
             center.CaptureCameraObject = With<Camera>("CaptureCamera");
             center.barMaterial = new Material(Shader.Find("Standard"));
             center.Init();
-            center.DoCommandCtr(new FrameParameter(Vector2.zero, 1500, 1800, FrameJoinType.Null, FrameJoinPos.Null, FrameType.Normal, DoorWindowType.Null));
+            center.DoCommandCtr(new FrameParameter(Vector2.zero, 1500, 1800, FrameJoinType.Null, FrameJoinPos.Null, FrameType.Normal, DoorWindowType.Null, productID));
             VirtualCCHelper.JsonFileName = name;
             center.SaveCC();
             return File.ReadAllText(VirtualCCHelper.JsonFolderPath + "/" + VirtualCCHelper.currentProjectCategory.getSubDirName() + "/" + name + "CCData");
@@ -155,7 +155,8 @@ namespace SunHouse.Tests
                         Name = "张先生", Telephone = "13800000000", Address = "示例路2号", dateTime = "2026-12-13 10:00:00",
                         productList = new List<GALSARENMapInfo>() { design }
                     };
-                    string content = SaveDesign("w1");
+                    // a 平开窗 (product 1 of the seed's catalogue)
+                    string content = SaveDesign("w1", 1);
 
                     // The main scene's order dialog, as its prefab holds it
                     PrepareOrderRowPrefab();
@@ -185,6 +186,10 @@ namespace SunHouse.Tests
                     VirtualCCHelper.type = 1;
                     mainView.onSendOrderButtonClicked();
                     Assert.Equal("张先生", save.CustomNameObject.GetComponent<InputField>().text);
+                    // The design's row picks its product through the three menus: category, group, product
+                    var row = save.TargetGroup.GetComponentInChildren<CCOrderDetailItemView>();
+                    Assert.Equal(new[] { "门窗", "铝合金窗", "平开窗" },
+                        new[] { row.DropDownObjectTop, row.DropDownObjectSecond, row.DropDownObjectThird }.Select(d => d.GetComponent<Dropdown>().captionText.text));
                     save.SendBtnObj.GetComponent<Button>().onClick.Invoke();
 
                     GALSARENOrderInfo order = VirtualCCHelper.OrderDB.LocalOrderList.Single(o => o.OrderName == "w1");
@@ -194,6 +199,7 @@ namespace SunHouse.Tests
                     Assert.Equal("13800000000", kept.customer_phone);
                     Assert.Equal(design.GuidString, kept.designs.Single().guid);
                     Assert.Equal(content, kept.designs.Single().content);
+                    Assert.Equal("平开窗", kept.designs.Single().name);
                     Assert.Contains("\"typeName\":\"Normal\"", content);
                     Assert.Contains(VirtualCCHelper.MainOrderDB.LocalMainOrderList, m => m.orderID == kept.id);
                 }

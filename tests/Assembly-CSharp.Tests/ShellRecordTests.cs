@@ -279,7 +279,7 @@ namespace SunHouse.Tests
                     scene.SetActive(true);
                     EngineLoop.RunFrames(3);
 
-                    // 生成3d框架 at 3 m, then save as ToolView's save button does.
+                    // 生成3d框架 at 3 m, then the save button of the toolbar the DesignScene showed.
                     App.Dispatch(new SunHouseEvent(SunHouseEvent.Type.Init, 3f));
                     RunUntil(() => UnityEngine.Object.FindObjectsOfType<SunHouse.View.SunHouseView>().Length == 1, 60);
                     EngineLoop.RunFrames(60);
@@ -287,7 +287,7 @@ namespace SunHouse.Tests
                     // A window drawn in the CC designer this session, kept for the template library.
                     string window = "win-" + Guid.NewGuid().ToString("N");
                     SunHouseHelper.WindowsDic[4] = new System.Collections.Generic.List<string> { window };
-                    App.Dispatch(new SunHouseEvent(SunHouseEvent.Type.Store, SunHouse.Bean.SunHouseBean.Cur()));
+                    UIManager<Assets.Scripts.App.Module.Design.ToolView>.GetView()._view._btnSave.onClick.Call();
 
                     RunUntil(() => { lock (server.Store.Sync) { return server.Store.Houses.Count == before + 1 && server.Store.Houses.Last().raw != null; } }, 3000);
                     House saved;

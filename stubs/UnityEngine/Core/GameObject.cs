@@ -349,12 +349,12 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        /// <summary>Creates a primitive with its mesh (MeshFilter), a MeshRenderer and its collider, as Unity does.</summary>
+        /// <summary>Creates a primitive with its mesh (MeshFilter), a MeshRenderer with the default material and its collider, as Unity does.</summary>
         public static GameObject CreatePrimitive(PrimitiveType type)
         {
             GameObject go = new GameObject(type.ToString());
             go.AddComponent<MeshFilter>().sharedMesh = PrimitiveMeshes.Create(type);
-            go.AddComponent<MeshRenderer>();
+            go.AddComponent<MeshRenderer>().sharedMaterials = new[] { new Material(Shader.Find("Standard")) { name = "Default-Material" } };
             switch (type)
             {
                 case PrimitiveType.Sphere: go.AddComponent<SphereCollider>(); break;
