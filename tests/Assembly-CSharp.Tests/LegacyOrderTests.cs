@@ -1,13 +1,16 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Assets.Scripts.Comm;
 using Assets.Scripts.Views;
 using SunHouse.Server;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using Zentanex.Unity.Communication.Client;
 
 namespace SunHouse.Tests
 {
@@ -139,6 +142,62 @@ namespace SunHouse.Tests
             return File.ReadAllText(VirtualCCHelper.JsonFolderPath + "/" + VirtualCCHelper.currentProjectCategory.getSubDirName() + "/" + name + "CCData");
         }
 
+        /// <summary>
+        /// The legacy app logged in, a project holding the saved design w1 (a 平开窗, product 1 of the
+        /// seed's catalogue), and the main scene's order dialog opened by the project's "send order" button.
+        /// </summary>
+        private static CCUISaveView OpenOrderDialog(ServerApp server, GALSARENMapInfo design, out string content)
+        {
+            // A first launch: no local orders left by an earlier test
+            VirtualCCHelper.OrderDB = null;
+            VirtualCCHelper.MainOrderDB = null;
+            LegacyLoginTests.StartLegacyApp(server);
+            VirtualCCHelper.currentProjectCategory = new GALSARENProjectCategoryInfo()
+            {
+                Name = "张先生", Telephone = "13800000000", Address = "示例路2号", dateTime = "2026-12-13 10:00:00",
+                productList = new List<GALSARENMapInfo>() { design }
+            };
+            content = SaveDesign("w1", 1);
+
+            // The main scene's order dialog, as its prefab holds it
+            PrepareOrderRowPrefab();
+            var dialog = new GameObject("OrderUI");
+            dialog.SetActive(false);
+            var save = dialog.AddComponent<CCUISaveView>();
+            save.CustomNameObject = With<InputField>("CustomName");
+            save.TelephoneObject = With<InputField>("Telephone");
+            save.AddressObject = With<InputField>("Address");
+            save.OtherObject = With<InputField>("Other");
+            save.SendBtnObj = With<Button>("Send");
+            save.CancelObj = With<Button>("Cancel");
+            save.PriceObj = With<Button>("Price");
+            save.UserObject = With<Button>("User");
+            save.UserBtnOkObject = With<Button>("UserOk");
+            save.UserBtnCancelObject = With<Button>("UserCancel");
+            save.SaveToLocalGameObject = With<Toggle>("SaveToLocal");
+            save.UserSelectObject = new GameObject("UserSelect");
+            save.Background = new GameObject("Background");
+            save.TargetGroup = new GameObject("Rows");
+
+            // The project's "send order" button
+            var main = new GameObject("Main");
+            main.SetActive(false);
+            var mainView = main.AddComponent<CCMainView>();
+            mainView.orderUIGameObject = dialog;
+            VirtualCCHelper.type = 1;
+            mainView.onSendOrderButtonClicked();
+            return save;
+        }
+
+        /// <summary>True once the program's HTTP client has no request queued or awaiting its reply.</summary>
+        private static bool HttpIdle()
+        {
+            HttpClient client = UnityCommunicationManager.CreateInstance().GetHttpClient();
+            BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+            return ((ICollection)typeof(HttpClient).GetField("requestQueue", flags).GetValue(client)).Count == 0
+                && ((ICollection)typeof(HttpClient).GetField("requests", flags).GetValue(client)).Count == 0;
+        }
+
         [Fact]
         public void ProjectDesignIsSentAsAnOrderAndMarkedSent()
         {
@@ -148,43 +207,9 @@ namespace SunHouse.Tests
             {
                 try
                 {
-                    LegacyLoginTests.StartLegacyApp(server);
                     var design = new GALSARENMapInfo() { MapID = 1, MapName = "w1", isProject = true };
-                    VirtualCCHelper.currentProjectCategory = new GALSARENProjectCategoryInfo()
-                    {
-                        Name = "张先生", Telephone = "13800000000", Address = "示例路2号", dateTime = "2026-12-13 10:00:00",
-                        productList = new List<GALSARENMapInfo>() { design }
-                    };
-                    // a 平开窗 (product 1 of the seed's catalogue)
-                    string content = SaveDesign("w1", 1);
-
-                    // The main scene's order dialog, as its prefab holds it
-                    PrepareOrderRowPrefab();
-                    var dialog = new GameObject("OrderUI");
-                    dialog.SetActive(false);
-                    var save = dialog.AddComponent<CCUISaveView>();
-                    save.CustomNameObject = With<InputField>("CustomName");
-                    save.TelephoneObject = With<InputField>("Telephone");
-                    save.AddressObject = With<InputField>("Address");
-                    save.OtherObject = With<InputField>("Other");
-                    save.SendBtnObj = With<Button>("Send");
-                    save.CancelObj = With<Button>("Cancel");
-                    save.PriceObj = With<Button>("Price");
-                    save.UserObject = With<Button>("User");
-                    save.UserBtnOkObject = With<Button>("UserOk");
-                    save.UserBtnCancelObject = With<Button>("UserCancel");
-                    save.SaveToLocalGameObject = With<Toggle>("SaveToLocal");
-                    save.UserSelectObject = new GameObject("UserSelect");
-                    save.Background = new GameObject("Background");
-                    save.TargetGroup = new GameObject("Rows");
-
-                    // The project's "send order" button, then the dialog's send button
-                    var main = new GameObject("Main");
-                    main.SetActive(false);
-                    var mainView = main.AddComponent<CCMainView>();
-                    mainView.orderUIGameObject = dialog;
-                    VirtualCCHelper.type = 1;
-                    mainView.onSendOrderButtonClicked();
+                    string content;
+                    CCUISaveView save = OpenOrderDialog(server, design, out content);
                     Assert.Equal("张先生", save.CustomNameObject.GetComponent<InputField>().text);
                     // The design's row picks its product through the three menus: category, group, product
                     var row = save.TargetGroup.GetComponentInChildren<CCOrderDetailItemView>();
@@ -202,6 +227,37 @@ namespace SunHouse.Tests
                     Assert.Equal("平开窗", kept.designs.Single().name);
                     Assert.Contains("\"typeName\":\"Normal\"", content);
                     Assert.Contains(VirtualCCHelper.MainOrderDB.LocalMainOrderList, m => m.orderID == kept.id);
+                }
+                finally
+                {
+                    EngineLoop.Reset();
+                    VirtualCCHelper.currentProjectCategory = null;
+                    VirtualCCHelper.type = tab;
+                    VirtualCCHelper.UCenterApiWeb = ucenter;
+                    LegacyLoginTests.UseProxy(null);
+                }
+            }
+        }
+
+        [Fact]
+        public void OrderRefusedByTheServerStaysUnsentAndIsNotKept()
+        {
+            string ucenter = VirtualCCHelper.UCenterApiWeb;
+            int tab = VirtualCCHelper.type;
+            using (ServerApp server = ServerApp.Start(0))
+            {
+                try
+                {
+                    CCUISaveView save = OpenOrderDialog(server, new GALSARENMapInfo() { MapID = 1, MapName = "w1", isProject = true }, out _);
+                    // The agency's account runs out after the login: the order server refuses its orders
+                    server.Store.ExtendErpAccount("agent1", DateTime.Now.AddDays(-1));
+                    save.SendBtnObj.GetComponent<Button>().onClick.Invoke();
+                    LegacyLoginTests.RunUntil(HttpIdle);
+
+                    // A reply without "success" leaves the local order as it was, to be sent again
+                    Assert.Equal(CCOrderStatus.UnSend, VirtualCCHelper.OrderDB.LocalOrderList.Single(o => o.OrderName == "w1").OrderStatus);
+                    Assert.Empty(server.Store.ErpOrders);
+                    Assert.Empty(VirtualCCHelper.MainOrderDB.LocalMainOrderList);
                 }
                 finally
                 {

@@ -79,6 +79,29 @@ namespace SunHouse.Tests
             Child(login, "HelpBtn").AddComponent<Button>();
         }
 
+        /// <summary>
+        /// The start up to the login screen: the boot scene's objects and AppEnter with the ShareSdk
+        /// object it is handed; it fetches the cloud configuration and opens LoginView.
+        /// </summary>
+        private static LoginView StartToLoginScreen()
+        {
+            EngineLoop.Reset();
+            EngineLoop.ResourcesRoot = ResourcesRoot();
+            EngineLoop.DataRoot = Path.Combine(Path.GetTempPath(), "shell-login-" + Path.GetRandomFileName());
+            Directory.CreateDirectory(EngineLoop.DataRoot);
+            var stage = new GameObject("Stage");
+            UnityEngine.Object.DontDestroyOnLoad(stage);
+            FairyGUI.Stage.inst.ToString();
+            new GameObject("InitPath").AddComponent<InitPath>();
+            LoginCanvas();
+            var enter = new GameObject("AppEnter");
+            enter.SetActive(false);
+            enter.AddComponent<AppEnter>().ShareSdk = new GameObject("ShareSdk");
+            enter.SetActive(true);
+            RunUntil(() => UIManager<LoginView>.GetView() != null && Assets.Scripts.Comm.VirtualCCHelper.appInfo != null);
+            return UIManager<LoginView>.GetView();
+        }
+
         [Fact]
         public void DealerLogsInAndReachesTheHomeMenu()
         {
@@ -93,24 +116,7 @@ namespace SunHouse.Tests
                         server.Store.Accounts.First(a => a.username == "dealer1").recharged_at = DateTime.Now.AddYears(1).ToString(Store.DateFormat);
                     }
 
-                    EngineLoop.Reset();
-                    EngineLoop.ResourcesRoot = ResourcesRoot();
-                    EngineLoop.DataRoot = Path.Combine(Path.GetTempPath(), "shell-login-" + Path.GetRandomFileName());
-                    Directory.CreateDirectory(EngineLoop.DataRoot);
-                    var stage = new GameObject("Stage");
-                    UnityEngine.Object.DontDestroyOnLoad(stage);
-                    FairyGUI.Stage.inst.ToString();
-                    new GameObject("InitPath").AddComponent<InitPath>();
-                    LoginCanvas();
-                    // The start: AppEnter with the ShareSdk object it is handed.
-                    var enter = new GameObject("AppEnter");
-                    enter.SetActive(false);
-                    enter.AddComponent<AppEnter>().ShareSdk = new GameObject("ShareSdk");
-                    enter.SetActive(true);
-
-                    // It fetches the cloud configuration and opens the login screen.
-                    RunUntil(() => UIManager<LoginView>.GetView() != null && Assets.Scripts.Comm.VirtualCCHelper.appInfo != null);
-                    LoginView view = UIManager<LoginView>.GetView();
+                    LoginView view = StartToLoginScreen();
                     // App.Data is one per process: count what an earlier login in this run left in the colour library.
                     var mats = App.Data.MatData;
                     Func<int> loaded = () => mats.XingCaiList.Count + mats.BoliList.Count + mats.LQWList.Count + mats.DalishiList.Count + mats.ZhuangQiangList.Count
@@ -138,6 +144,58 @@ namespace SunHouse.Tests
                 {
                     EngineLoop.Reset();
                     UseProxy(null);
+                }
+            }
+        }
+
+        /// <summary>
+        /// J1/J3 refused: a wrong password gets the program's tip and no token; the seed's dealer1,
+        /// whose paid time has run out, is refused at login (code 2) and gets the renewal panel.
+        /// Neither reaches the home menu.
+        /// </summary>
+        [Fact]
+        public void WrongPasswordAndExpiredAccountAreRefused()
+        {
+            string token = SunHouseHelper.Access_token;
+            using (ServerApp server = ServerApp.Start(0))
+            {
+                UseProxy("http://127.0.0.1:" + server.Port);
+                try
+                {
+                    SunHouseHelper.Access_token = string.Empty;
+                    LoginView view = StartToLoginScreen();
+                    // The boot scene's UGUI canvas, and the parts of the renewal prefab (not in the sources) FormalAccountRenewTip looks up.
+                    new GameObject("Canvas");
+                    GameObject renew = Resources.Load<GameObject>("Prefab/FormalRenew");
+                    renew.AddComponent<RectTransform>();
+                    renew.AddComponent<Button>();
+                    GameObject bg = Child(renew, "bg");
+                    bg.AddComponent<Text>();
+                    Child(bg, "RenewButton").AddComponent<Button>();
+                    Assert.Null(UIManager<Assets.Scripts.App.Module.Tips.TipsView>.GetView());
+
+                    view.usernameInput.text = "dealer1";
+                    view.passwordInput.text = "dealer321";
+                    view.loginBtn.onClick.Invoke();
+                    // The server's 401 gets the tip 帐号或密码错误 (its text is cleared when the tip's transition ends, here at once).
+                    RunUntil(() => UIManager<Assets.Scripts.App.Module.Tips.TipsView>.GetView() != null);
+
+                    view.passwordInput.text = "dealer123";
+                    view.loginBtn.onClick.Invoke();
+                    RunUntil(() => GameObject.Find("FormalRenew") != null);
+                    Assert.Contains("已到期", GameObject.Find("FormalRenew").GetComponentInChildren<Text>().text);
+                    Assert.Null(UIManager<HomeView>.GetView());
+                    Assert.Equal(string.Empty, SunHouseHelper.Access_token);
+                    lock (server.Store.Sync)
+                    {
+                        Assert.Empty(server.Store.Tokens);
+                    }
+                }
+                finally
+                {
+                    EngineLoop.Reset();
+                    UseProxy(null);
+                    SunHouseHelper.Access_token = token;
                 }
             }
         }

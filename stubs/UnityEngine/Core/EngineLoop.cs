@@ -118,7 +118,14 @@ namespace UnityEngine
         /// <summary>For tests: drops every object, coroutine and timer without messages and starts time again.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in Lifecycle.LiveGameObjects()) go.m_Destroyed = true;
+            foreach (GameObject go in Lifecycle.LiveGameObjects())
+            {
+                // as when a scene is unloaded: the object and its components read as destroyed (== null);
+                // what was put under an asset (a prefab) is part of the asset and stays
+                if (go.transform.root.gameObject.m_IsAsset) continue;
+                go.m_Destroyed = true;
+                foreach (Component c in go.m_Components) c.m_Destroyed = true;
+            }
             Lifecycle.Clear();
             s_Coroutines.Clear();
             s_Invokes.Clear();

@@ -16,14 +16,14 @@ namespace Assets.Scripts.Extensions
         }
 
         /// <summary>
-        /// 从 from 转到 to 的有符号夹角（角度制，-180..180），正负号由 normal 方向决定：
+        /// 从 from 转到 to 的夹角（角度制，0..360），绕 normal 按正方向量取：
         /// 绕 normal 旋转该角度可把 from 转到 to 的方向。
         /// </summary>
         public static float SignedAngleBetween(this Vector3 from, Vector3 to, Vector3 normal)
         {
             float angle = Vector3.Angle(from, to);
             float sign = Vector3.Dot(normal, Vector3.Cross(from, to)) < 0 ? -1f : 1f;
-            return angle * sign;
+            return sign < 0 ? 360f - angle : angle;
         }
     }
 }
