@@ -61,6 +61,30 @@ namespace SunHouse.Tests
         }
 
         [Fact]
+        public void SunRoomBackdropGetsItsMediatorAndItsClickReachesThePanels()
+        {
+            EngineLoop.Reset();
+            var root = new GameObject("SunRoomDesign");
+            var context = Assert.IsType<CCSHContext>(root.AddComponent<SunHouseBootstrap>().context);
+
+            // the backdrop behind the edit panels with its full-screen button (what the scene holds)
+            var backdrop = new GameObject("BackgroundPanel");
+            backdrop.transform.SetParent(root.transform);
+            var button = backdrop.AddComponent<Button>();
+            var view = backdrop.AddComponent<CCSHUIBackgroundView>();
+            var binder = (strange.extensions.mediation.impl.MediationBinder)context.mediationBinder;
+            Assert.IsType<CCSHUIBackgroundMediator>(Assert.Single(binder.GetMediators(view)));
+            Assert.False(backdrop.activeSelf);   // hidden by its mediator until a panel opens
+
+            // a click on it reaches the panels' mediators through MS_AnyBackgroundClicked
+            bool clicked = false;
+            context.injectionBinder.GetInstance<MS_AnyBackgroundClicked>().AddListener(() => clicked = true);
+            backdrop.SetActive(true);
+            button.onClick.Invoke();
+            Assert.True(clicked);
+        }
+
+        [Fact]
         public void AppContextRunsTheOpCommandAndMediatesTheViewItCreates()
         {
             EngineLoop.Reset();

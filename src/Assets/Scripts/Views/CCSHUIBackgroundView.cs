@@ -24,6 +24,7 @@ namespace Assets.Scripts.Views
             // Registered in Awake so the panels' Init can read BackgroundPanel. Init sets it again
             // in case Awake has not run yet.
             VirtualSunHouseHelper.BackgroundPanel = gameObject;
+            base.Awake();
         }
 
         private void Start()
