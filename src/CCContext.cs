@@ -57,6 +57,7 @@ public class CCContext : MVCSContext
         mediationBinder.Bind<CCOpeEleUniformView>().To<CCOpeEleUniformMediator>();
         mediationBinder.Bind<CCOpeEleUniformGlassView>().To<CCOpeEleUniformGlassMediator>();
 
+        mediationBinder.Bind<CCModificationMgrView>().To<CCModificationMgrMediator>();
         mediationBinder.Bind<CCUIBackgroundView>().To<CCUIBackgroundMediator>();
         mediationBinder.Bind<CCUIFrameView>().To<CCUIFrameMediator>();
         mediationBinder.Bind<CCUIFrameAView>().To<CCUIFrameAMediator>();

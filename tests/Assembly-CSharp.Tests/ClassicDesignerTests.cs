@@ -1,5 +1,6 @@
 using System.IO;
 using Assets.Scripts.Comm;
+using Assets.Scripts.Signals;
 using Assets.Scripts.Views;
 using UnityEngine;
 using UnityEngine.UI;
@@ -52,17 +53,56 @@ namespace SunHouse.Tests
             cam.AddComponent<Camera>();
         }
 
+        /// <summary>
+        /// The designer scene: its root starts CCContext, and the hub with its inspector fields comes alive under it
+        /// (its mediator runs Init and joins it to MS_CommandCtr).
+        /// </summary>
         private static CCCenterView NewDesigner(string folder)
         {
             ResetDesign(folder);
-            var root = new GameObject("3D");
+            var sceneRoot = new GameObject("CCRoot");
+            sceneRoot.AddComponent<CCBootstrap>();
+            var root = Child(sceneRoot, "3D");
+            root.SetActive(false);
             root.AddComponent<DesignCanvas>();
             var center = root.AddComponent<CCCenterView>();
             center.CaptureCameraObject = new GameObject("CaptureCamera");
             center.CaptureCameraObject.AddComponent<Camera>();
             center.barMaterial = new Material(Shader.Find("Standard"));
-            center.Init();
+            root.SetActive(true);
             return center;
+        }
+
+        private static GameObject Child(GameObject parent, string name, params System.Type[] components)
+        {
+            var go = new GameObject(name, components);
+            go.transform.SetParent(parent.transform);
+            return go;
+        }
+
+        /// <summary>
+        /// The scene's edit panels under the manager that opens them; the frame panel with its inputs, toggles and buttons.
+        /// </summary>
+        private static CCUIFrameView AddFramePanel(GameObject sceneRoot)
+        {
+            var mgrObject = Child(sceneRoot, "Modification");
+            mgrObject.SetActive(false);
+            var mgr = mgrObject.AddComponent<CCModificationMgrView>();
+            foreach (var field in typeof(CCModificationMgrView).GetFields())
+                if (field.FieldType == typeof(GameObject)) field.SetValue(mgr, Child(mgrObject, field.Name, typeof(RectTransform)));
+            var view = mgr.ModiFrame.AddComponent<CCUIFrameView>();
+            view.WidthInputObject = Child(mgr.ModiFrame, "Width", typeof(InputField));
+            view.HeightInputObject = Child(mgr.ModiFrame, "Height", typeof(InputField));
+            view.WallHeightInputObject = Child(mgr.ModiFrame, "WallHeight", typeof(InputField));
+            view.JoinTypeGroupObject = Child(mgr.ModiFrame, "JoinType", typeof(ToggleGroup));
+            view.SubmitObject = Child(mgr.ModiFrame, "Submit", typeof(Button));
+            view.CancelObject = Child(mgr.ModiFrame, "Cancel", typeof(Button));
+            view.BackGround = mgr.BackGround;
+            foreach (var field in typeof(CCUIFrameView).GetFields())
+                if (field.FieldType == typeof(Toggle)) field.SetValue(view, Child(mgr.ModiFrame, field.Name, typeof(Toggle)).GetComponent<Toggle>());
+            mgrObject.SetActive(true);
+            EngineLoop.Tick();   // Start: the manager registers with the context and gets its mediator
+            return view;
         }
 
         [Fact]
@@ -82,11 +122,14 @@ namespace SunHouse.Tests
             center.DoCommandCtr(new GlassParameter() { type = CommandType.Create_Glass, OwnID = 0, OwnFrame = frame, WorldPos = new Vector3(0.3f, 0.9f, 0) });
             Assert.Equal(3, VirtualCCHelper.ReleationMap.Count);
 
-            // The frame panel's change 1500 x 1800 -> 2000 x 2000: the mullion keeps its relative place
-            var pre = new UIFrameParaDetile() { P1MM = frame.P1MM, P2MM = frame.P2MM, WallHeightMM = frame.WallHeightMM, BarJonType = frame.FrameBarJoinType, hBarInfoModeEnum = frame.HBarInfoMode, vBarInfoModeEnum = frame.VBarInfoMode };
-            var cur = pre;
-            cur.P2MM = new Vector2(2000, 2000);
-            center.DoCommandCtr(new UIFrameParameter() { type = CommandType.Update_Frame, TargetID = 0, Frame = frame, PreData = pre, CurrentData = cur });
+            // Double-click the frame: its panel opens showing 1500 x 1800; typed 2000 x 2000 and confirmed, the mullion keeps its relative place
+            var panel = AddFramePanel(center.transform.parent.gameObject);
+            VirtualCCHelper.CurrentGameObject = frame.AttachObject;
+            ((CCContext)center.GetComponentInParent<CCBootstrap>().context).injectionBinder.GetInstance<MS_DoubleClicked>().Dispatch();
+            Assert.Equal("1500", panel.WidthInputObject.GetComponent<InputField>().text);
+            panel.WidthInputObject.GetComponent<InputField>().text = "2000";
+            panel.HeightInputObject.GetComponent<InputField>().text = "2000";
+            panel.SubmitObject.GetComponent<Button>().onClick.Invoke();
             Assert.Equal(2000f, frame.WidthMM, 1);
             Assert.Equal(973f, frame.VBarList[0].P1MM.x, 0);
 
