@@ -28,7 +28,6 @@ public class FileUpload : SingletonBehaviour<FileUpload>
         public string LocalPath;
         public string RemoteUrl;
         public string ErrorCode = string.Empty;
-        public string Exception = string.Empty;
 
         public bool Success
         {
@@ -94,7 +93,6 @@ public class FileUpload : SingletonBehaviour<FileUpload>
             if (!File.Exists(path))
             {
                 info.ErrorCode = "FileNotFound";
-                info.Exception = "文件不存在 " + path;
                 info.RemoteUrl = path;
             }
             else
@@ -102,7 +100,6 @@ public class FileUpload : SingletonBehaviour<FileUpload>
                 string exception;
                 string errorCode;
                 string url = OssApi.GetInstance().UploadFile(path, key, out exception, out errorCode);
-                info.Exception = exception;
                 info.ErrorCode = errorCode;
                 info.RemoteUrl = info.Success ? url : path;
             }

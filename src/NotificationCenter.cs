@@ -42,19 +42,6 @@ public class NotificationCenter
         }
     }
 
-    public void RemoveObserver(Component observer, string name)
-    {
-        List<Component> observers;
-        if (notifications.TryGetValue(name, out observers))
-        {
-            observers.Remove(observer);
-            if (observers.Count == 0)
-            {
-                notifications.Remove(name);
-            }
-        }
-    }
-
     public void PostNotification(Component sender, string name)
     {
         PostNotification(sender, name, null);

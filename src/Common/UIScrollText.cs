@@ -12,11 +12,6 @@ namespace Common
             public GTextField _txtContent;
             public const string URL = "ui://cm0n7pkgc0v1";
 
-            public static UIScrollText CreateInstance()
-            {
-                  return (UIScrollText)UIPackage.CreateObject("Common", "ScrollText");
-            }
-
             public override void ConstructFromXML(XML xml)
             {
                   base.ConstructFromXML(xml);

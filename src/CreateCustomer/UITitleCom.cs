@@ -14,11 +14,6 @@ namespace CreateCustomer
             public GTextField _txtTitle;
             public const string URL = "ui://k3cu5tm1c0v1";
 
-            public static UITitleCom CreateInstance()
-            {
-                  return (UITitleCom)UIPackage.CreateObject("CreateCustomer", "TitleCom");
-            }
-
             public override void ConstructFromXML(XML xml)
             {
                   base.ConstructFromXML(xml);

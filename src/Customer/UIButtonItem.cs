@@ -16,11 +16,6 @@ namespace Customer
             public GTextInput _txtAddress;
             public const string URL = "ui://k3cu5tm0c0v2";
 
-            public static UIButtonItem CreateInstance()
-            {
-                  return (UIButtonItem)UIPackage.CreateObject("Customer", "ButtonItem");
-            }
-
             public override void ConstructFromXML(XML xml)
             {
                   base.ConstructFromXML(xml);

@@ -14,11 +14,6 @@ namespace Customer
             public GButton _btnModify;
             public const string URL = "ui://k3cu5tm0c0v1";
 
-            public static UICustomerItem CreateInstance()
-            {
-                  return (UICustomerItem)UIPackage.CreateObject("Customer", "CustomerItem");
-            }
-
             public override void ConstructFromXML(XML xml)
             {
                   base.ConstructFromXML(xml);

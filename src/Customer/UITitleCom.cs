@@ -14,11 +14,6 @@ namespace Customer
             public GTextField _txtTitle;
             public const string URL = "ui://k3cu5tm0c0v3";
 
-            public static UITitleCom CreateInstance()
-            {
-                  return (UITitleCom)UIPackage.CreateObject("Customer", "TitleCom");
-            }
-
             public override void ConstructFromXML(XML xml)
             {
                   base.ConstructFromXML(xml);

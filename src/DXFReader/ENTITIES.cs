@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace DXFReader
 {
     /// <summary>
-    /// ENTITIES 段：按类型存放读到的实体，不认识的实体跳过
+    /// ENTITIES 段：存放读到的轻量多段线（LWPOLYLINE），其他实体跳过
     /// </summary>
     public class ENTITIES
     {
@@ -12,8 +12,6 @@ namespace DXFReader
         }
 
         public List<LWPOLYLINE> LWPOLYLINEList { get; } = new List<LWPOLYLINE>();
-
-        public List<CIRCLE> CIRCLEList { get; } = new List<CIRCLE>();
 
         /// <summary>
         /// 从段内第一个实体（组码 0）读到 ENDSEC，返回 ENDSEC 那个属性（文件尾为 null）
@@ -34,12 +32,6 @@ namespace DXFReader
                     LWPOLYLINE line = new LWPOLYLINE(dxfData, p);
                     LWPOLYLINEList.Add(line);
                     entity = line;
-                }
-                else if (Is(p, "CIRCLE"))
-                {
-                    CIRCLE circle = new CIRCLE(dxfData, p);
-                    CIRCLEList.Add(circle);
-                    entity = circle;
                 }
                 else
                 {

@@ -12,7 +12,6 @@ namespace DXFReader
 
         public Entity(ILoader dxfData, Property prop)
         {
-            Name = prop.Value == null ? null : prop.Value.Trim();
             Property p = dxfData.Next();
             while (p != null && !ReadProperty(p))
             {
@@ -20,16 +19,6 @@ namespace DXFReader
             }
             LastProperty = p;
         }
-
-        /// <summary>
-        /// 实体类型名（组码 0 的值），如 LWPOLYLINE
-        /// </summary>
-        public string Name { get; set; }
-
-        /// <summary>
-        /// 句柄（组码 5）
-        /// </summary>
-        public string C5 { get; set; }
 
         /// <summary>
         /// 结束本实体的属性（组码 0），读到文件尾时为 null
@@ -45,7 +34,6 @@ namespace DXFReader
             switch (prop.Code)
             {
                 case 0: return true;
-                case 5: C5 = prop.Value; break;
             }
             return false;
         }

@@ -29,11 +29,6 @@ namespace DXFReader
         public List<double> Bulge { get; } = new List<double>();
 
         /// <summary>
-        /// 顶点数（组码 90）
-        /// </summary>
-        public int C90 { get; set; }
-
-        /// <summary>
         /// 标志（组码 70），1 为闭合
         /// </summary>
         public int C70 { get; set; }
@@ -47,7 +42,6 @@ namespace DXFReader
         {
             switch (prop.Code)
             {
-                case 90: C90 = prop.Value.ToInt(); break;
                 case 70: C70 = prop.Value.ToInt(); break;
                 case 10:
                     P2D.Add(new P2D() { X = prop.Value.ToDouble() });

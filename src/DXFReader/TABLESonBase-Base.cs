@@ -22,11 +22,6 @@ namespace DXFReader
         }
 
         /// <summary>
-        /// 表项名称（组码 2）
-        /// </summary>
-        public string C2 { get; set; }
-
-        /// <summary>
         /// 结束本表项的属性（组码 0），读到文件尾时为 null
         /// </summary>
         public Property LastProperty { get; set; }
@@ -39,7 +34,6 @@ namespace DXFReader
             switch (prop.Code)
             {
                 case 0: return true;
-                case 2: C2 = prop.Value; break;
             }
             return false;
         }

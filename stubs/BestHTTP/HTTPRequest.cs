@@ -22,11 +22,6 @@ namespace BestHTTP
         private readonly List<KeyValuePair<string, string>> headers = new List<KeyValuePair<string, string>>();
         private List<KeyValuePair<string, string>> fields;
 
-        public HTTPRequest(Uri uri)
-            : this(uri, HTTPMethods.Get, null)
-        {
-        }
-
         public HTTPRequest(Uri uri, OnHttpResponseDelegate callback)
             : this(uri, HTTPMethods.Get, callback)
         {

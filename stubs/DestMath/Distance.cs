@@ -17,11 +17,6 @@ namespace Dest.Math
             return (point - closestPoint).magnitude;
         }
 
-        public static float Point3Segment3(Vector3 point, Segment3 segment, out Vector3 closestPoint)
-        {
-            return Point3Segment3(ref point, ref segment, out closestPoint);
-        }
-
         /// <summary>Distance from point to the infinite line; closestPoint is its foot on the line.</summary>
         public static float Point3Line3(ref Vector3 point, ref Line3 line, out Vector3 closestPoint)
         {

@@ -39,7 +39,6 @@ namespace Dest.Math
     public struct Line2Circle2Intr
     {
         public IntersectionTypes IntersectionType;
-        public int Quantity;
         public Vector2 Point0;
         public Vector2 Point1;
     }
@@ -47,9 +46,7 @@ namespace Dest.Math
     public struct Segment2Segment2Intr
     {
         public IntersectionTypes IntersectionType;
-        public int Quantity;
         public Vector2 Point0;
-        public Vector2 Point1;
     }
 
     public static class Intersection
@@ -169,8 +166,8 @@ namespace Dest.Math
         }
 
         /// <summary>
-        /// Line against circle: Quantity 2 (Point0 before Point1 along the direction), 1 for a
-        /// tangent, or false when they miss.
+        /// Line against circle: two points (Point0 before Point1 along the direction), one (Point0 =
+        /// Point1) for a tangent, or false when they miss.
         /// </summary>
         public static bool FindLine2Circle2(ref Line2 line, ref Circle2 circle, out Line2Circle2Intr info)
         {
@@ -194,7 +191,6 @@ namespace Dest.Math
             if (discr <= tol)
             {
                 double t = -a1 / a2;
-                info.Quantity = 1;
                 info.Point0 = line.Origin + d * (float)t;
                 info.Point1 = info.Point0;
                 return true;
@@ -202,7 +198,6 @@ namespace Dest.Math
             double root = System.Math.Sqrt(discr);
             double t0 = (-a1 - root) / a2;
             double t1 = (-a1 + root) / a2;
-            info.Quantity = 2;
             info.Point0 = line.Origin + d * (float)t0;
             info.Point1 = line.Origin + d * (float)t1;
             return true;
@@ -210,7 +205,7 @@ namespace Dest.Math
 
         /// <summary>
         /// Two segments: a single crossing gives Point (Point0); collinear overlapping segments
-        /// give Segment (Point0..Point1, or Point when they only touch); otherwise false.
+        /// give Segment (Point0 its start, or Point when they only touch); otherwise false.
         /// </summary>
         public static bool FindSegment2Segment2(ref Segment2 segment0, ref Segment2 segment1, out Segment2Segment2Intr info)
         {
@@ -242,16 +237,13 @@ namespace Dest.Math
                     return false;
                 }
                 info.Point0 = p + r * (float)lo;
-                info.Point1 = p + r * (float)hi;
                 if (hi - lo <= eps)
                 {
                     info.IntersectionType = IntersectionTypes.Point;
-                    info.Quantity = 1;
                 }
                 else
                 {
                     info.IntersectionType = IntersectionTypes.Segment;
-                    info.Quantity = 2;
                 }
                 return true;
             }
@@ -263,9 +255,7 @@ namespace Dest.Math
                 return false;
             }
             info.IntersectionType = IntersectionTypes.Point;
-            info.Quantity = 1;
             info.Point0 = p + r * (float)t;
-            info.Point1 = info.Point0;
             return true;
         }
 

@@ -13,10 +13,6 @@ namespace Dest.Math
             _vertices = (Vector2[])vertices.Clone();
         }
 
-        public Vector2[] Vertices { get { return _vertices; } }
-
-        public int VertexCount { get { return _vertices.Length; } }
-
         /// <summary>The mean of the vertices.</summary>
         public Vector2 CalcCenter()
         {

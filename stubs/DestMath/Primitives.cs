@@ -57,23 +57,16 @@ namespace Dest.Math
         }
     }
 
-    /// <summary>A segment from P0 to P1, also kept as Center, unit Direction and half-length Extent.</summary>
+    /// <summary>A segment from P0 to P1.</summary>
     public struct Segment3
     {
         public Vector3 P0;
         public Vector3 P1;
-        public Vector3 Center;
-        public Vector3 Direction;
-        public float Extent;
 
         public Segment3(Vector3 p0, Vector3 p1)
         {
             P0 = p0;
             P1 = p1;
-            Center = (p0 + p1) * 0.5f;
-            Vector3 d = p1 - p0;
-            Extent = d.magnitude * 0.5f;
-            Direction = Extent > 0f ? d / (2f * Extent) : Vector3.zero;
         }
     }
 
@@ -81,18 +74,11 @@ namespace Dest.Math
     {
         public Vector2 P0;
         public Vector2 P1;
-        public Vector2 Center;
-        public Vector2 Direction;
-        public float Extent;
 
         public Segment2(Vector2 p0, Vector2 p1)
         {
             P0 = p0;
             P1 = p1;
-            Center = (p0 + p1) * 0.5f;
-            Vector2 d = p1 - p0;
-            Extent = d.magnitude * 0.5f;
-            Direction = Extent > 0f ? d / (2f * Extent) : Vector2.zero;
         }
     }
 
@@ -140,17 +126,15 @@ namespace Dest.Math
         }
     }
 
-    /// <summary>A circle in 3D: Center, the Normal of its plane and Radius.</summary>
+    /// <summary>A circle in 3D: Center and Radius.</summary>
     public struct Circle3
     {
         public Vector3 Center;
-        public Vector3 Normal;
         public float Radius;
 
-        public Circle3(Vector3 center, Vector3 normal, float radius)
+        public Circle3(Vector3 center, float radius)
         {
             Center = center;
-            Normal = normal;
             Radius = radius;
         }
 
@@ -176,10 +160,8 @@ namespace Dest.Math
             double nax = ny * az - nz * ay, nay = nz * ax - nx * az, naz = nx * ay - ny * ax;
             double k = 1.0 / (2.0 * n2);
             double cx = (a2 * bnx + b2 * nax) * k, cy = (a2 * bny + b2 * nay) * k, cz = (a2 * bnz + b2 * naz) * k;
-            double len = System.Math.Sqrt(n2);
             circle = new Circle3(
                 new Vector3((float)(v0.x + cx), (float)(v0.y + cy), (float)(v0.z + cz)),
-                new Vector3((float)(nx / len), (float)(ny / len), (float)(nz / len)),
                 (float)System.Math.Sqrt(cx * cx + cy * cy + cz * cz));
             return true;
         }

@@ -13,8 +13,7 @@ namespace Sabresaurus.SabreCSG
         Cube,
         Cylinder,
         Sphere,
-        Cone,
-        Custom
+        Cone
     }
 
     /// <summary>A brush: a set of polygons in the brush's local space, added to its model on Build.</summary>
@@ -48,6 +47,5 @@ namespace Sabresaurus.SabreCSG
 
     public class PrimitiveBrush : Brush
     {
-        internal PrimitiveBrushType BrushType = PrimitiveBrushType.Custom;
     }
 }

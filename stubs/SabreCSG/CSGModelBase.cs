@@ -43,7 +43,7 @@ namespace Sabresaurus.SabreCSG
                 polygon.ResetVertexNormals();
                 polygon.Material = material;
             }
-            GameObject brushObject = AddBrush(brushName ?? brushType.ToString(), brushType, polygons, csgMode);
+            GameObject brushObject = AddBrush(brushName ?? brushType.ToString(), polygons, csgMode);
             brushObject.transform.localPosition = localPosition;
             bool noRotation = localRotation.x == 0f && localRotation.y == 0f && localRotation.z == 0f && localRotation.w == 0f;
             brushObject.transform.localRotation = noRotation ? Quaternion.identity : localRotation;
@@ -53,15 +53,14 @@ namespace Sabresaurus.SabreCSG
         /// <summary>Adds a brush made of the given polygons (kept by reference) as a child object.</summary>
         public GameObject CreateCustomBrush(Polygon[] polygons)
         {
-            return AddBrush("CustomBrush", PrimitiveBrushType.Custom, polygons, CSGMode.Add);
+            return AddBrush("CustomBrush", polygons, CSGMode.Add);
         }
 
-        private GameObject AddBrush(string name, PrimitiveBrushType type, Polygon[] polygons, CSGMode csgMode)
+        private GameObject AddBrush(string name, Polygon[] polygons, CSGMode csgMode)
         {
             GameObject brushObject = new GameObject(name);
             brushObject.transform.SetParent(transform, false);
             PrimitiveBrush brush = brushObject.AddComponent<PrimitiveBrush>();
-            brush.BrushType = type;
             brush.Mode = csgMode;
             foreach (Polygon polygon in polygons)
             {

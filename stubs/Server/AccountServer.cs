@@ -9,8 +9,8 @@ namespace SunHouse.Server
     /// <summary>
     /// The account server gives an access token for a user name and password (the client id and
     /// secret the client sends are placeholders and are not checked) and lists the user's domains;
-    /// the colour card lists a domain's ERP colours for a valid token. The registry refuses every
-    /// company code (id "0") unless a test registered that company through Store.RegisterCompany.
+    /// the colour card lists a domain's ERP colours for a valid token. The registry, a licence
+    /// server, refuses every company code (id "0").
     /// </summary>
     public static class AccountServer
     {
@@ -29,7 +29,7 @@ namespace SunHouse.Server
 
         public static Router RegistryRoutes()
         {
-            return new Router().Map("GET", "/appindex", Register).Map("GET", "/appindex/index.php", Register);
+            return new Router().Map("GET", "/appindex", Register);
         }
 
         private static Task AccessToken(Call c)
@@ -106,17 +106,7 @@ namespace SunHouse.Server
             {
                 return c.Text(404, "Not Found");
             }
-            string company = c.Query("company") ?? "";
-            string sn = c.Query("sn") ?? "";
-            lock (c.Store.Sync)
-            {
-                Registration reg = c.Store.Registrations.FirstOrDefault(x => x.company == company && x.sn == sn);
-                if (reg == null)
-                {
-                    return c.Json(200, new { id = "0", wincc_url = "", wincc_path = "" });
-                }
-                return c.Json(200, new { id = reg.id.ToString(), reg.wincc_url, reg.wincc_path });
-            }
+            return c.Json(200, new { id = "0", wincc_url = "", wincc_path = "" });
         }
     }
 }

@@ -10,8 +10,6 @@ namespace SunHouse.Server
         public int id { get; set; }
         public string name { get; set; }
         public string cc_distributor_id { get; set; }
-        public string banner { get; set; }
-        public string announcement { get; set; }
     }
 
     public class DistributorRow
@@ -233,16 +231,6 @@ namespace SunHouse.Server
         public string url { get; set; }
         public string created_at { get; set; }
         public string updated_at { get; set; }
-    }
-
-    /// <summary>A company the registry knows. Only a test's own call adds one (Store.RegisterCompany).</summary>
-    public class Registration
-    {
-        public int id { get; set; }
-        public string company { get; set; }
-        public string sn { get; set; }
-        public string wincc_url { get; set; }
-        public string wincc_path { get; set; }
     }
 
     /// <summary>The shape of seed.json.</summary>

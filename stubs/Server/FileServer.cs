@@ -80,12 +80,6 @@ namespace SunHouse.Server
                     c.Http.Response.Headers["ETag"] = "\"" + Convert.ToHexString(System.Security.Cryptography.MD5.HashData(c.Body)) + "\"";
                     return c.Text(200, "");
                 }
-                if (c.Method == "DELETE")
-                {
-                    c.Store.Files.Remove(Uri.UnescapeDataString(path));
-                    c.Http.Response.StatusCode = 204;
-                    return Task.CompletedTask;
-                }
             }
             if (c.Method == "GET" || c.Method == "HEAD")
             {

@@ -22,7 +22,8 @@ namespace SunHouse.Server
         public Dictionary<string, string> Fields = new Dictionary<string, string>();
         public byte[] Body = new byte[0];
 
-        public string Method { get { return Http.Request.Method.ToUpperInvariant(); } }
+        /// <summary>The request's method; a POST carrying a _method field (Laravel's method spoofing) counts as that method.</summary>
+        public string Method { get { return Http.Request.Method == "POST" && Field("_method") != null ? Field("_method").ToUpperInvariant() : Http.Request.Method.ToUpperInvariant(); } }
 
         public int RouteInt(string name)
         {

@@ -19,7 +19,7 @@ namespace SunHouse.Server
     /// and whatever the client posts. Route handlers lock Sync while they read or change it.
     /// Licence checks stay in force: the seeded accounts are expired, the registry knows no
     /// company and the order server's days are spent. Only a test's own in-process call
-    /// (ExtendAccount, ExtendErpAccount, RegisterCompany) changes that.
+    /// (ExtendAccount, ExtendErpAccount) changes the accounts; the registry always refuses.
     /// </summary>
     public class Store
     {
@@ -53,7 +53,6 @@ namespace SunHouse.Server
         public List<ErpColour> ErpColours = new List<ErpColour>();
         /// <summary>Account-server tokens: access token to ucenter account id.</summary>
         public Dictionary<string, int> UcenterTokens = new Dictionary<string, int>();
-        public List<Registration> Registrations = new List<Registration>();
         /// <summary>Paths the CC designer reported to the host application's export port.</summary>
         public List<string> Exports = new List<string>();
 
@@ -189,17 +188,6 @@ namespace SunHouse.Server
             lock (Sync)
             {
                 ErpUsers.First(x => x.name == name).expire = until.ToString(DateFormat, CultureInfo.InvariantCulture);
-            }
-        }
-
-        /// <summary>Makes the registry know a company (a test's own call).</summary>
-        public Registration RegisterCompany(string company, string sn, string winccUrl, string winccPath)
-        {
-            lock (Sync)
-            {
-                Registration r = new Registration { id = NewId(), company = company, sn = sn, wincc_url = winccUrl, wincc_path = winccPath };
-                Registrations.Add(r);
-                return r;
             }
         }
     }

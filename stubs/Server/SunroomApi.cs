@@ -33,17 +33,11 @@ namespace SunHouse.Server
             r.Map("GET", "/api/official/pictures", Auth((c, me) => c.Ok(c.Page(Pictures(c.Store, "official", 0)))));
             r.Map("GET", "/api/organizations/{id}/pictures", Auth((c, me) => Owned(c, me, "organization", (t, i) => c.Ok(c.Page(Pictures(c.Store, t, i))))));
             r.Map("GET", "/api/distributors/{id}/pictures", Auth((c, me) => Owned(c, me, "distributor", (t, i) => c.Ok(c.Page(Pictures(c.Store, t, i))))));
-            r.Map("GET", "/api/organizations/{id}", Auth((c, me) => Owned(c, me, "organization", (t, i) =>
-            {
-                Organization o = c.Store.Organizations.FirstOrDefault(x => x.id == i);
-                return o == null ? c.NotFound() : c.Ok(new { o.id, o.name, o.banner, o.announcement, register_id = (string)null, register = (object)null });
-            })));
 
             // Records (houses).
             r.Map("GET", "/api/distributors/{id}/houses", Auth((c, me) => Owned(c, me, "distributor", (t, i) => c.Ok(HousesOf(c, me, t, i)))));
             r.Map("GET", "/api/organizations/{id}/houses", Auth((c, me) => Owned(c, me, "organization", (t, i) => c.Ok(HousesOf(c, me, t, i)))));
             r.Map("POST", "/api/houses", Auth(CreateHouse));
-            r.Map("POST", "/api/houses/{id}", Auth((c, me) => c.Field("_method")?.ToLowerInvariant() == "patch" ? UpdateHouse(c, me) : c.Fail(405, 405, "Method Not Allowed")));
             r.Map("PATCH", "/api/houses/{id}", Auth(UpdateHouse));
             r.Map("DELETE", "/api/houses/{id}", Auth(DeleteHouse));
             r.Map("POST", "/api/houses/{id}/raw-materials", Auth(RawMaterials));
@@ -70,8 +64,7 @@ namespace SunHouse.Server
             r.Map("GET", "/api/distributors/{id}/windows", Auth((c, me) => Owned(c, me, "distributor", (t, i) => c.Ok(c.Page(WindowsOf(c.Store, t, i))))));
             r.Map("GET", "/api/organizations/{id}/windows", Auth((c, me) => Owned(c, me, "organization", (t, i) => c.Ok(c.Page(WindowsOf(c.Store, t, i))))));
             r.Map("GET", "/api/windows", Auth((c, me) => { Tuple<string, int> o = OwnerOf(me); return c.Ok(c.Page(WindowsOf(c.Store, o.Item1, o.Item2))); }));
-            r.Map("POST", "/api/windows", Auth((c, me) => CreateWindows(c, me, new List<Dictionary<string, string>> { c.Fields }, false)));
-            r.Map("POST", "/api/windows/bulk", Auth((c, me) => CreateWindows(c, me, Web.Rows(c.Fields, "resources"), true)));
+            r.Map("POST", "/api/windows/bulk", Auth((c, me) => CreateWindows(c, me, Web.Rows(c.Fields, "resources"))));
             r.Map("DELETE", "/api/windows/{id}", Auth(DeleteWindow));
 
             // Customers.
@@ -79,7 +72,6 @@ namespace SunHouse.Server
                 c.Ok(c.Page(c.Store.Customers.Where(x => x.distributor_id == i).OrderByDescending(x => x.id).Select(x => CustomerInfo(c.Store, x)).ToList())))));
             r.Map("POST", "/api/distributors/{id}/customers", Auth(CreateCustomer));
             r.Map("PATCH", "/api/customers/{id}", Auth(UpdateCustomer));
-            r.Map("POST", "/api/customers/{id}", Auth((c, me) => c.Field("_method")?.ToLowerInvariant() == "patch" ? UpdateCustomer(c, me) : c.Fail(405, 405, "Method Not Allowed")));
             r.Map("DELETE", "/api/customers/{id}", Auth(DeleteCustomer));
             return r;
         }
@@ -593,21 +585,17 @@ namespace SunHouse.Server
             return s.Windows.Where(w => w.owner_type == type && w.owner_id == id).OrderByDescending(w => w.id).ToList();
         }
 
-        private static Task CreateWindows(Call c, Account me, List<Dictionary<string, string>> rows, bool bulk)
+        private static Task CreateWindows(Call c, Account me, List<Dictionary<string, string>> rows)
         {
             Dictionary<string, string[]> errors = new Dictionary<string, string[]>();
-            if (rows.Count == 0 && bulk)
+            if (rows.Count == 0)
             {
                 // Every save posts the bulk request, with no rows when no new window was kept: nothing to add.
                 return c.Ok(new List<WindowTemplate>());
             }
-            if (rows.Count == 0)
-            {
-                errors["resources"] = new[] { "The resources field is required." };
-            }
             for (int i = 0; i < rows.Count; i++)
             {
-                string p = bulk ? "resources." + i + "." : "";
+                string p = "resources." + i + ".";
                 string v;
                 int n;
                 if (!rows[i].TryGetValue("name", out v) || string.IsNullOrWhiteSpace(v))
@@ -641,7 +629,7 @@ namespace SunHouse.Server
                 updated_at = now,
             }).ToList();
             c.Store.Windows.AddRange(made);
-            return bulk ? c.Ok(made) : c.Ok(made[0]);
+            return c.Ok(made);
         }
 
         private static Task DeleteWindow(Call c, Account me)

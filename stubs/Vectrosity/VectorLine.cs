@@ -52,14 +52,11 @@ namespace Vectrosity
         public VectorLine(string name, List<Vector2> points, float width, LineType lineType)
         {
             lineObject = new GameObject(name, typeof(RectTransform));
-            this.points2 = points;
             this.lineWidth = width;
             color = Color.white;
         }
 
         public List<Vector3> points3 { get; set; }
-
-        public List<Vector2> points2 { get; set; }
 
         public float lineWidth { get; set; }
 

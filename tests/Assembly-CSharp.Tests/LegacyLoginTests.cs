@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Net;
 using System.Reflection;
 using Assets.Scripts.Comm;
 using Assets.Scripts.Views;
@@ -18,26 +17,6 @@ namespace SunHouse.Tests
     /// </summary>
     public class LegacyLoginTests
     {
-        /// <summary>Points the program's HTTP at the backend stand-in (as ShellLoginTests does).</summary>
-        internal static void UseProxy(string proxy)
-        {
-            Environment.SetEnvironmentVariable("HTTP_PROXY", proxy);
-            System.Net.Http.HttpClient.DefaultProxy = proxy == null ? new WebProxy() : new WebProxy(proxy);
-            typeof(BestHTTP.HTTPRequest).Assembly.GetType("BestHTTP.HTTPManager")
-                .GetField("client", BindingFlags.NonPublic | BindingFlags.Static)
-                .SetValue(null, null);
-        }
-
-        internal static void RunUntil(Func<bool> condition, int frames = 900)
-        {
-            for (int i = 0; i < frames && !condition(); i++)
-            {
-                EngineLoop.Tick();
-                System.Threading.Thread.Sleep(2);
-            }
-            Assert.True(condition());
-        }
-
         private static void Set(LoginIdentify login, string field, object value)
         {
             typeof(LoginIdentify).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(login, value);
@@ -89,7 +68,7 @@ namespace SunHouse.Tests
         /// </summary>
         internal static void StartLegacyApp(ServerApp server)
         {
-            UseProxy("http://127.0.0.1:" + server.Port);
+            TestHost.UseProxy("http://127.0.0.1:" + server.Port);
             EngineLoop.Reset();
             VirtualCCHelper.ServerIP = "127.0.0.1";
             VirtualCCHelper.ServerName = "Wincc_test";
@@ -102,7 +81,7 @@ namespace SunHouse.Tests
 
             server.Store.ExtendErpAccount("agent1", DateTime.Now.AddYears(1));
             Login(LoginForm("agent1", "agent123"));
-            RunUntil(() => SceneManager.GetActiveScene().buildIndex == 1);
+            TestHost.RunUntil(() => SceneManager.GetActiveScene().buildIndex == 1);
 
             var root = new GameObject("CCRoot");
             root.AddComponent<CCBootstrap>();
@@ -113,7 +92,7 @@ namespace SunHouse.Tests
             view.produceLoadGameObject = new GameObject("ProduceLoad");
             view.produceLoadGameObject.AddComponent<Text>();
             localData.SetActive(true);
-            RunUntil(() => VirtualCCHelper.LoadProductFlag);
+            TestHost.RunUntil(() => VirtualCCHelper.LoadProductFlag);
         }
 
         [Fact]
@@ -139,7 +118,7 @@ namespace SunHouse.Tests
                 {
                     EngineLoop.Reset();
                     VirtualCCHelper.UCenterApiWeb = ucenter;
-                    UseProxy(null);
+                    TestHost.UseProxy(null);
                 }
             }
         }
@@ -150,7 +129,7 @@ namespace SunHouse.Tests
             string ucenter = VirtualCCHelper.UCenterApiWeb;
             using (ServerApp server = ServerApp.Start(0))
             {
-                UseProxy("http://127.0.0.1:" + server.Port);
+                TestHost.UseProxy("http://127.0.0.1:" + server.Port);
                 try
                 {
                     EngineLoop.Reset();
@@ -163,7 +142,7 @@ namespace SunHouse.Tests
                     // The seed's account has no days left: the login stops at the expiry notice.
                     LoginIdentify login = LoginForm("agent1", "agent123");
                     Login(login);
-                    RunUntil(() => ShownMessage() != null);
+                    TestHost.RunUntil(() => ShownMessage() != null);
                     Assert.Equal("提醒: 当前账户已过期,请及时续费", ShownMessage());
                     Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
 
@@ -172,7 +151,7 @@ namespace SunHouse.Tests
                     EngineLoop.Reset();
                     login = LoginForm("agent1", "agent123");
                     Login(login);
-                    RunUntil(() => SceneManager.GetActiveScene().buildIndex == 1);
+                    TestHost.RunUntil(() => SceneManager.GetActiveScene().buildIndex == 1);
                     Assert.Null(ShownMessage());
                     Assert.Equal(2001, VirtualCCHelper.AgencyId);
                 }
@@ -180,7 +159,7 @@ namespace SunHouse.Tests
                 {
                     EngineLoop.Reset();
                     VirtualCCHelper.UCenterApiWeb = ucenter;
-                    UseProxy(null);
+                    TestHost.UseProxy(null);
                 }
             }
         }

@@ -218,7 +218,7 @@ namespace SunHouse.Tests
                     save.SendBtnObj.GetComponent<Button>().onClick.Invoke();
 
                     GALSARENOrderInfo order = VirtualCCHelper.OrderDB.LocalOrderList.Single(o => o.OrderName == "w1");
-                    LegacyLoginTests.RunUntil(() => order.OrderStatus == CCOrderStatus.SendSuccess);
+                    TestHost.RunUntil(() => order.OrderStatus == CCOrderStatus.SendSuccess);
                     ErpOrder kept = server.Store.ErpOrders.Single(o => o.guid == order.customerOrderData.guid);
                     Assert.Equal(2001, kept.agency_id);
                     Assert.Equal("13800000000", kept.customer_phone);
@@ -234,7 +234,7 @@ namespace SunHouse.Tests
                     VirtualCCHelper.currentProjectCategory = null;
                     VirtualCCHelper.type = tab;
                     VirtualCCHelper.UCenterApiWeb = ucenter;
-                    LegacyLoginTests.UseProxy(null);
+                    TestHost.UseProxy(null);
                 }
             }
         }
@@ -252,7 +252,7 @@ namespace SunHouse.Tests
                     // The agency's account runs out after the login: the order server refuses its orders
                     server.Store.ExtendErpAccount("agent1", DateTime.Now.AddDays(-1));
                     save.SendBtnObj.GetComponent<Button>().onClick.Invoke();
-                    LegacyLoginTests.RunUntil(HttpIdle);
+                    TestHost.RunUntil(HttpIdle);
 
                     // A reply without "success" leaves the local order as it was, to be sent again
                     Assert.Equal(CCOrderStatus.UnSend, VirtualCCHelper.OrderDB.LocalOrderList.Single(o => o.OrderName == "w1").OrderStatus);
@@ -265,7 +265,7 @@ namespace SunHouse.Tests
                     VirtualCCHelper.currentProjectCategory = null;
                     VirtualCCHelper.type = tab;
                     VirtualCCHelper.UCenterApiWeb = ucenter;
-                    LegacyLoginTests.UseProxy(null);
+                    TestHost.UseProxy(null);
                 }
             }
         }

@@ -1,5 +1,4 @@
 using System.IO;
-using System.Runtime.CompilerServices;
 using Assets.Scripts.App.Core;
 using Assets.Scripts.App.Data;
 using Assets.Scripts.App.Module.Home;
@@ -14,15 +13,10 @@ namespace SunHouse.Tests
     /// </summary>
     public class ShellJobTests
     {
-        private static string ResourcesRoot([CallerFilePath] string here = "")
-        {
-            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", "..", "src", "Assets", "Resources"));
-        }
-
         private static void FreshWorld(string dataRoot)
         {
             EngineLoop.Reset();
-            EngineLoop.ResourcesRoot = ResourcesRoot();
+            EngineLoop.ResourcesRoot = TestHost.ResourcesRoot();
             EngineLoop.DataRoot = dataRoot;
             Directory.CreateDirectory(dataRoot);
         }

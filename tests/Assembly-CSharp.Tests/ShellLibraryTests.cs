@@ -21,10 +21,10 @@ namespace SunHouse.Tests
         {
             using (ServerApp server = ServerApp.Start(0))
             {
-                ShellRecordTests.UseProxy("http://127.0.0.1:" + server.Port);
+                TestHost.UseProxy("http://127.0.0.1:" + server.Port);
                 try
                 {
-                    ShellRecordTests.StartAsDealer(server, "shell-windows-");
+                    TestHost.StartAsDealer(server, "shell-windows-");
                     WindowTemplate four, five;
                     lock (server.Store.Sync)
                     {
@@ -39,7 +39,7 @@ namespace SunHouse.Tests
 
                     // As LoginView caches it; the plane attribute panel asks for its face's vertex count.
                     App.Data.WindowsTmpData.CacheFromServer();
-                    ShellRecordTests.RunUntil(() => App.Data.WindowsTmpData.GetListByVertexCount(5).Count == 1);
+                    TestHost.RunAppUntil(() => App.Data.WindowsTmpData.GetListByVertexCount(5).Count == 1);
                     List<WindowsTmpBean> quads = App.Data.WindowsTmpData.GetListByVertexCount(4);
                     Assert.Equal(new[] { "win-four", "win-local" }, quads.Select(b => b.Name).ToArray());
                     Assert.Equal(new[] { true, false }, quads.Select(b => b.FromNet).ToArray());
@@ -49,7 +49,7 @@ namespace SunHouse.Tests
                     // WindowsList's delete, once confirmed: the server's template goes, and so does the local one.
                     App.Data.WindowsTmpData.Remove(quads[0]);
                     App.Data.WindowsTmpData.Remove(quads[1]);
-                    ShellRecordTests.RunUntil(() => { lock (server.Store.Sync) { return !server.Store.Windows.Contains(four); } });
+                    TestHost.RunAppUntil(() => { lock (server.Store.Sync) { return !server.Store.Windows.Contains(four); } });
                     Assert.Empty(App.Data.WindowsTmpData.GetListByVertexCount(4));
                     Assert.Contains(five, server.Store.Windows);
                 }
@@ -57,7 +57,7 @@ namespace SunHouse.Tests
                 {
                     SunHouseHelper.WindowsDic.Clear();
                     EngineLoop.Reset();
-                    ShellRecordTests.UseProxy(null);
+                    TestHost.UseProxy(null);
                 }
             }
         }
@@ -67,10 +67,10 @@ namespace SunHouse.Tests
         {
             using (ServerApp server = ServerApp.Start(0))
             {
-                ShellRecordTests.UseProxy("http://127.0.0.1:" + server.Port);
+                TestHost.UseProxy("http://127.0.0.1:" + server.Port);
                 try
                 {
-                    ShellRecordTests.StartAsDealer(server, "shell-textures-");
+                    TestHost.StartAsDealer(server, "shell-textures-");
                     List<string> official, own, ownUrls;
                     lock (server.Store.Sync)
                     {
@@ -84,7 +84,7 @@ namespace SunHouse.Tests
                     // As LoginView caches them: the first page of each, then the next.
                     var textures = App.Data.CustomTextureData;
                     textures.CacheFromServer();
-                    ShellRecordTests.RunUntil(() => textures.OfficialTextureInfo.Data.Count == official.Count && textures.SelfTextureInfo.Data.Count == own.Count);
+                    TestHost.RunAppUntil(() => textures.OfficialTextureInfo.Data.Count == official.Count && textures.SelfTextureInfo.Data.Count == own.Count);
 
                     // The texture list shows the official library, and the dealer's own on the second tab.
                     CustomTextureListView view = UIManager<CustomTextureListView>.ShowView();
@@ -101,7 +101,7 @@ namespace SunHouse.Tests
                 finally
                 {
                     EngineLoop.Reset();
-                    ShellRecordTests.UseProxy(null);
+                    TestHost.UseProxy(null);
                 }
             }
         }

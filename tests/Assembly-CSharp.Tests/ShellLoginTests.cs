@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Runtime.CompilerServices;
 using Assets.Comm.Scripts;
 using Assets.Scripts.App.Core;
 using Assets.Scripts.App.Module.Home;
@@ -15,40 +13,12 @@ using Xunit;
 namespace SunHouse.Tests
 {
     /// <summary>
-    /// J1: logging in with user name and password on the login screen, up to the account check and
-    /// the home menu, against the backend stand-in.
+    /// J1: logging in with user name and password on the login screen, up to the account check,
+    /// the home menu and its 我的记录 listing a stored house (the chain from AppEnter to RecordView),
+    /// against the backend stand-in.
     /// </summary>
     public class ShellLoginTests
     {
-        private static string ResourcesRoot([CallerFilePath] string here = "")
-        {
-            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", "..", "src", "Assets", "Resources"));
-        }
-
-        /// <summary>
-        /// Points the program's HTTP clients at the backend stand-in. BestHTTP's stand-in keeps one
-        /// HttpClient that fixes its proxy on first use, so it is dropped here (and again when the test
-        /// ends) to let each test's server be reached whatever ran before.
-        /// </summary>
-        private static void UseProxy(string proxy)
-        {
-            Environment.SetEnvironmentVariable("HTTP_PROXY", proxy);
-            System.Net.Http.HttpClient.DefaultProxy = proxy == null ? new WebProxy() : new WebProxy(proxy);
-            typeof(BestHTTP.HTTPRequest).Assembly.GetType("BestHTTP.HTTPManager")
-                .GetField("client", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
-                .SetValue(null, null);
-        }
-
-        private static void RunUntil(Func<bool> condition, int frames = 900)
-        {
-            for (int i = 0; i < frames && !condition(); i++)
-            {
-                EngineLoop.Tick();
-                System.Threading.Thread.Sleep(2);
-            }
-            Assert.True(condition());
-        }
-
         private static GameObject Child(GameObject parent, string name)
         {
             var go = new GameObject(name);
@@ -86,7 +56,7 @@ namespace SunHouse.Tests
         private static LoginView StartToLoginScreen()
         {
             EngineLoop.Reset();
-            EngineLoop.ResourcesRoot = ResourcesRoot();
+            EngineLoop.ResourcesRoot = TestHost.ResourcesRoot();
             EngineLoop.DataRoot = Path.Combine(Path.GetTempPath(), "shell-login-" + Path.GetRandomFileName());
             Directory.CreateDirectory(EngineLoop.DataRoot);
             var stage = new GameObject("Stage");
@@ -98,7 +68,7 @@ namespace SunHouse.Tests
             enter.SetActive(false);
             enter.AddComponent<AppEnter>().ShareSdk = new GameObject("ShareSdk");
             enter.SetActive(true);
-            RunUntil(() => UIManager<LoginView>.GetView() != null && Assets.Scripts.Comm.VirtualCCHelper.appInfo != null);
+            TestHost.RunUntil(() => UIManager<LoginView>.GetView() != null && Assets.Scripts.Comm.VirtualCCHelper.appInfo != null);
             return UIManager<LoginView>.GetView();
         }
 
@@ -107,7 +77,7 @@ namespace SunHouse.Tests
         {
             using (ServerApp server = ServerApp.Start(0))
             {
-                UseProxy("http://127.0.0.1:" + server.Port);
+                TestHost.UseProxy("http://127.0.0.1:" + server.Port);
                 try
                 {
                     lock (server.Store.Sync)
@@ -126,7 +96,7 @@ namespace SunHouse.Tests
                     view.passwordInput.text = "dealer123";
                     view.loginBtn.onClick.Invoke();
 
-                    RunUntil(() => UIManager<HomeView>.GetView() != null);
+                    TestHost.RunUntil(() => UIManager<HomeView>.GetView() != null);
                     Assert.Equal(102, SunHouseHelper.userInfo.id);
                     Assert.Equal("distributor", SunHouseHelper.userInfo.account_type);
                     Assert.False(string.IsNullOrEmpty(SunHouseHelper.Access_token));
@@ -138,12 +108,19 @@ namespace SunHouse.Tests
                         colours = server.Store.Colours.Count(c => c.owner_type == "official" || (c.owner_type == "distributor" && c.owner_id == 11));
                     }
                     Assert.True(colours > 0);
-                    RunUntil(() => loaded() - before == colours);
+                    TestHost.RunUntil(() => loaded() - before == colours);
+
+                    // 我的记录 on the home menu opens the records, listing the dealer's house stored on the server.
+                    House house = ShellRecordTests.AddHouse(server, "东花园", "h-start");
+                    var home = (global::Home.UIHomeView)UIManager<HomeView>.GetView().GetInnerView();
+                    ((global::Home.UIHomeItem)home._list.GetChildAt(1)).onClick.Call();
+                    TestHost.RunUntil(() => UIManager<RecordView>.GetView() != null);
+                    TestHost.RunUntil(() => UIManager<RecordView>.GetView().currentRecords.Any(r => r.Id == house.id && r.Name == "东花园"));
                 }
                 finally
                 {
                     EngineLoop.Reset();
-                    UseProxy(null);
+                    TestHost.UseProxy(null);
                 }
             }
         }
@@ -159,7 +136,7 @@ namespace SunHouse.Tests
             string token = SunHouseHelper.Access_token;
             using (ServerApp server = ServerApp.Start(0))
             {
-                UseProxy("http://127.0.0.1:" + server.Port);
+                TestHost.UseProxy("http://127.0.0.1:" + server.Port);
                 try
                 {
                     SunHouseHelper.Access_token = string.Empty;
@@ -178,11 +155,11 @@ namespace SunHouse.Tests
                     view.passwordInput.text = "dealer321";
                     view.loginBtn.onClick.Invoke();
                     // The server's 401 gets the tip 帐号或密码错误 (its text is cleared when the tip's transition ends, here at once).
-                    RunUntil(() => UIManager<Assets.Scripts.App.Module.Tips.TipsView>.GetView() != null);
+                    TestHost.RunUntil(() => UIManager<Assets.Scripts.App.Module.Tips.TipsView>.GetView() != null);
 
                     view.passwordInput.text = "dealer123";
                     view.loginBtn.onClick.Invoke();
-                    RunUntil(() => GameObject.Find("FormalRenew") != null);
+                    TestHost.RunUntil(() => GameObject.Find("FormalRenew") != null);
                     Assert.Contains("已到期", GameObject.Find("FormalRenew").GetComponentInChildren<Text>().text);
                     Assert.Null(UIManager<HomeView>.GetView());
                     Assert.Equal(string.Empty, SunHouseHelper.Access_token);
@@ -194,7 +171,7 @@ namespace SunHouse.Tests
                 finally
                 {
                     EngineLoop.Reset();
-                    UseProxy(null);
+                    TestHost.UseProxy(null);
                     SunHouseHelper.Access_token = token;
                 }
             }

@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Runtime.CompilerServices;
 using System.Text;
 using Assets.Comm.Scripts;
 using Assets.Scripts.App.Core;
@@ -22,99 +20,8 @@ namespace SunHouse.Tests
     /// </summary>
     public class ShellRecordTests
     {
-        private static string ResourcesRoot([CallerFilePath] string here = "")
-        {
-            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", "..", "src", "Assets", "Resources"));
-        }
-
-        /// <summary>
-        /// Points the program's HTTP clients at the backend stand-in (BestHTTP's stand-in client is
-        /// dropped so it picks the proxy up again).
-        /// </summary>
-        internal static void UseProxy(string proxy)
-        {
-            Environment.SetEnvironmentVariable("HTTP_PROXY", proxy);
-            System.Net.Http.HttpClient.DefaultProxy = proxy == null ? new WebProxy() : new WebProxy(proxy);
-            // WebClient (RecordView's thumbnails) keeps the proxy it first read unless it is set here.
-            WebRequest.DefaultWebProxy = System.Net.Http.HttpClient.DefaultProxy;
-            typeof(BestHTTP.HTTPRequest).Assembly.GetType("BestHTTP.HTTPManager")
-                .GetField("client", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
-                .SetValue(null, null);
-        }
-
-        /// <summary>
-        /// A new run of the program: the app's data module (a process-wide singleton, as in Unity)
-        /// starts empty again instead of keeping what an earlier test's run loaded.
-        /// </summary>
-        internal static void FreshAppData()
-        {
-            typeof(AppModule).GetField("_ins", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-        }
-
-        internal static void RunUntil(Func<bool> condition, int frames = 900)
-        {
-            for (int i = 0; i < frames && !condition(); i++)
-            {
-                EngineLoop.Tick();
-                App.Schedule.Update();
-                System.Threading.Thread.Sleep(2);
-            }
-            Assert.True(condition());
-        }
-
-        private static string Get(string url)
-        {
-            string body = null;
-            SunHouseHelper.Request(url, (q, r) => { body = Encoding.UTF8.GetString(r.Data); }, HTTPMethods.Get).Send();
-            RunUntil(() => body != null);
-            return body;
-        }
-
-        /// <summary>
-        /// The boot and dealer1's login, as AppEnter and LoginView leave them: a fresh world with App
-        /// started, the cloud configuration, the token and the user (the seed's expired dealer is
-        /// given another year).
-        /// </summary>
-        internal static void StartAsDealer(ServerApp server, string folder)
-        {
-            lock (server.Store.Sync)
-            {
-                server.Store.Accounts.First(a => a.username == "dealer1").recharged_at = DateTime.Now.AddYears(1).ToString(Store.DateFormat);
-            }
-
-            EngineLoop.Reset();
-            EngineLoop.ResourcesRoot = ResourcesRoot();
-            EngineLoop.DataRoot = Path.Combine(Path.GetTempPath(), folder + Path.GetRandomFileName());
-            Directory.CreateDirectory(EngineLoop.DataRoot);
-            // InitPath empties the folders these name before it assigns them: fresh subfolders of this test's own.
-            Assets.Scripts.Comm.VirtualCCHelper.JsonFolderPath = Path.Combine(EngineLoop.DataRoot, "old-json");
-            Assets.Scripts.Comm.VirtualCCHelper.OrderFolderPath = Path.Combine(EngineLoop.DataRoot, "old-order");
-            Assets.Scripts.Comm.VirtualCCHelper.ConfigFolderPath = Path.Combine(EngineLoop.DataRoot, "old-config");
-            var stage = new GameObject("Stage");
-            UnityEngine.Object.DontDestroyOnLoad(stage);
-            FairyGUI.Stage.inst.ToString();
-            new GameObject("InitPath").AddComponent<InitPath>();
-            // As AppEnter.Awake does: the resource loader sits on the start object.
-            var enter = new GameObject("AppEnter");
-            enter.AddComponent<ResouceUtil>();
-            FreshAppData();
-            App.Init(enter.transform);
-
-            AppInfo info;
-            Assets.Scripts.Comm.CCJsonHelper.FromJson<AppInfo>(Get(SunHouseHelper.ApiOfAppCloudConfig), out info);
-            Assets.Scripts.Comm.VirtualCCHelper.appInfo = info.data;
-            string body = null;
-            var login = SunHouseHelper.Request(SunHouseHelper.ApiOfLogin, (q, r) => { body = r.DataAsText; }, HTTPMethods.Post);
-            login.AddField("username", "dealer1");
-            login.AddField("password", "dealer123");
-            login.Send();
-            RunUntil(() => body != null);
-            SunHouseHelper.Access_token = SunHouseHelper.DeserializeString<ServerDataRoot<string>>(body).data;
-            SunHouseHelper.userInfo = SunHouseHelper.DeserializeString<ServerDataRoot<UserInfo>>(Get(SunHouseHelper.ApiOfUserInfo)).data;
-        }
-
         /// <summary>A house saved earlier by the dealer, with its screenshot and sunroom file on the records host.</summary>
-        private static House AddHouse(ServerApp server, string name, string file)
+        internal static House AddHouse(ServerApp server, string name, string file)
         {
             var save = new HouseSave { JsonUrl = "http://records.example/SunHouse/Records/" + file + ".json", ImageUrl = "http://records.example/SunHouse/Records/" + file + ".jpg" };
             lock (server.Store.Sync)
@@ -141,7 +48,7 @@ namespace SunHouse.Tests
         /// <summary>Opens the record's details from the record screen, as its "more" button does.</summary>
         private static RecordDetail.UIRecordDetailView OpenDetails(RecordView list, House house, out RecordBean bean)
         {
-            RunUntil(() => list.currentRecords.Any(r => r.Id == house.id));
+            TestHost.RunAppUntil(() => list.currentRecords.Any(r => r.Id == house.id));
             bean = list.currentRecords.First(r => r.Id == house.id);
             RecordDetailView detail = UIManager<RecordDetailView>.ShowView();
             detail.UpdateView(bean);
@@ -171,10 +78,10 @@ namespace SunHouse.Tests
         {
             using (ServerApp server = ServerApp.Start(0))
             {
-                UseProxy("http://127.0.0.1:" + server.Port);
+                TestHost.UseProxy("http://127.0.0.1:" + server.Port);
                 try
                 {
-                    StartAsDealer(server, "shell-records-");
+                    TestHost.StartAsDealer(server, "shell-records-");
                     House house = AddHouse(server, "南阳台", "h-test");
 
                     // The record screen lists it.
@@ -183,19 +90,19 @@ namespace SunHouse.Tests
                     var view = OpenDetails(list, house, out bean);
                     Assert.Equal("南阳台", bean.Name);
                     // Its thumbnail is fetched next to where the sunroom file will go.
-                    RunUntil(() => File.Exists(bean.ImagePath()));
+                    TestHost.RunAppUntil(() => File.Exists(bean.ImagePath()));
 
                     // Its details, renamed from the name field.
                     Assert.Equal("南阳台", view._txtName.text);
                     view._txtName.text = "北阳台";
                     view._txtName.inputTextField.onSubmit.Call();
-                    RunUntil(() => { lock (server.Store.Sync) { return house.name == "北阳台"; } });
-                    RunUntil(() => list.currentRecords.Any(r => r.Id == house.id && r.Name == "北阳台"));
+                    TestHost.RunAppUntil(() => { lock (server.Store.Sync) { return house.name == "北阳台"; } });
+                    TestHost.RunAppUntil(() => list.currentRecords.Any(r => r.Id == house.id && r.Name == "北阳台"));
                 }
                 finally
                 {
                     EngineLoop.Reset();
-                    UseProxy(null);
+                    TestHost.UseProxy(null);
                 }
             }
         }
@@ -205,10 +112,10 @@ namespace SunHouse.Tests
         {
             using (ServerApp server = ServerApp.Start(0))
             {
-                UseProxy("http://127.0.0.1:" + server.Port);
+                TestHost.UseProxy("http://127.0.0.1:" + server.Port);
                 try
                 {
-                    StartAsDealer(server, "shell-record-delete-");
+                    TestHost.StartAsDealer(server, "shell-record-delete-");
                     House house = AddHouse(server, "东阳台", "h-delete");
                     RecordBean bean;
                     var view = OpenDetails(UIManager<RecordView>.ShowView(), house, out bean);
@@ -227,15 +134,15 @@ namespace SunHouse.Tests
                     var dialog = UIManager<Assets.Scripts.App.Module.Tips.DialogView>.GetView();
                     Assert.NotNull(dialog);
                     ((Tips.UIDialogView)dialog.GetInnerView())._dialog._btnConfirm.onClick.Call();
-                    RunUntil(() => { lock (server.Store.Sync) { return !server.Store.Houses.Any(h => h.id == house.id); } });
-                    RunUntil(() => UIManager<HomeView>.GetView() != null);
+                    TestHost.RunAppUntil(() => { lock (server.Store.Sync) { return !server.Store.Houses.Any(h => h.id == house.id); } });
+                    TestHost.RunAppUntil(() => UIManager<HomeView>.GetView() != null);
                     Assert.Null(UIManager<RecordDetailView>.GetView());
                     Assert.DoesNotContain(bean, App.Data.RecordData.Records);
                 }
                 finally
                 {
                     EngineLoop.Reset();
-                    UseProxy(null);
+                    TestHost.UseProxy(null);
                 }
             }
         }
@@ -245,10 +152,10 @@ namespace SunHouse.Tests
         {
             using (ServerApp server = ServerApp.Start(0))
             {
-                UseProxy("http://127.0.0.1:" + server.Port);
+                TestHost.UseProxy("http://127.0.0.1:" + server.Port);
                 try
                 {
-                    StartAsDealer(server, "shell-record-save-");
+                    TestHost.StartAsDealer(server, "shell-record-save-");
                     // As AppEnter.Start adds it beside the resource loader; the OSS bucket is there in the cloud.
                     GameObject.Find("AppEnter").AddComponent<FileUpload>();
                     lock (server.Store.Sync)
@@ -281,7 +188,7 @@ namespace SunHouse.Tests
 
                     // 生成3d框架 at 3 m, then the save button of the toolbar the DesignScene showed.
                     App.Dispatch(new SunHouseEvent(SunHouseEvent.Type.Init, 3f));
-                    RunUntil(() => UnityEngine.Object.FindObjectsOfType<SunHouse.View.SunHouseView>().Length == 1, 60);
+                    TestHost.RunAppUntil(() => UnityEngine.Object.FindObjectsOfType<SunHouse.View.SunHouseView>().Length == 1, 60);
                     EngineLoop.RunFrames(60);
                     string quotation = house.Statistics4Baojia();
                     // A window drawn in the CC designer this session, kept for the template library.
@@ -289,7 +196,7 @@ namespace SunHouse.Tests
                     SunHouseHelper.WindowsDic[4] = new System.Collections.Generic.List<string> { window };
                     UIManager<Assets.Scripts.App.Module.Design.ToolView>.GetView()._view._btnSave.onClick.Call();
 
-                    RunUntil(() => { lock (server.Store.Sync) { return server.Store.Houses.Count == before + 1 && server.Store.Houses.Last().raw != null; } }, 3000);
+                    TestHost.RunAppUntil(() => { lock (server.Store.Sync) { return server.Store.Houses.Count == before + 1 && server.Store.Houses.Last().raw != null; } }, 3000);
                     House saved;
                     lock (server.Store.Sync)
                     {
@@ -313,15 +220,15 @@ namespace SunHouse.Tests
                     Assert.Equal(quotation, saved.raw);
                     Assert.True((float)JsonConvert.DeserializeObject<Newtonsoft.Json.Linq.JObject>(saved.raw)["LiMianBoliArea"] > 0);
                     // The window went to the template library; the record is kept locally; the home menu opens.
-                    RunUntil(() => { lock (server.Store.Sync) { return server.Store.Windows.Any(w => w.content == window && w.vertexes_count == 4); } });
+                    TestHost.RunAppUntil(() => { lock (server.Store.Sync) { return server.Store.Windows.Any(w => w.content == window && w.vertexes_count == 4); } });
                     Assert.Contains(App.Data.RecordData.Records, r => r.Name == "西阳台" && r.ShareUrl == saved.web_resource_uri);
-                    RunUntil(() => UIManager<HomeView>.GetView() != null);
+                    TestHost.RunAppUntil(() => UIManager<HomeView>.GetView() != null);
                 }
                 finally
                 {
                     SunHouseHelper.WindowsDic.Clear();
                     EngineLoop.Reset();
-                    UseProxy(null);
+                    TestHost.UseProxy(null);
                 }
             }
         }

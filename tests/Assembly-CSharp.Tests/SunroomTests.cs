@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using Assets.Scripts.App.Core;
 using Newtonsoft.Json;
 using SunHouse.Bean;
@@ -18,15 +17,10 @@ namespace SunHouse.Tests
     /// </summary>
     public class SunroomTests
     {
-        private static string ResourcesRoot([CallerFilePath] string here = "")
-        {
-            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", "..", "src", "Assets", "Resources"));
-        }
-
         private static SunHouseBean NewHouse()
         {
             EngineLoop.Reset();
-            EngineLoop.ResourcesRoot = ResourcesRoot();
+            EngineLoop.ResourcesRoot = TestHost.ResourcesRoot();
             EngineLoop.DataRoot = Path.Combine(Path.GetTempPath(), "sunroom-" + Path.GetRandomFileName());
             Directory.CreateDirectory(EngineLoop.DataRoot);
             EditTextPrefab();

@@ -15,6 +15,12 @@ namespace SunHouse.Tests
     /// </summary>
     public class WindowModelTests
     {
+        public WindowModelTests()
+        {
+            // A fresh world for each test: a main camera an earlier test left would shift the screen hit tests.
+            EngineLoop.Reset();
+        }
+
         private static AnyFrame NewFrame(AnyFrameParameter para)
         {
             VirtualSunHouseHelper.GALSARENShowMode = ShowMode.TwoDMode;

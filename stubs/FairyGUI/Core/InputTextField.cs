@@ -26,10 +26,6 @@ namespace FairyGUI
             set { _owner.restrict = value; }
         }
 
-        /// <summary>The selected characters, from selectionBeginIndex up to selectionEndIndex.</summary>
-        internal int selectionBeginIndex { get; set; }
-        internal int selectionEndIndex { get; set; }
-
         public EventListener onChanged
         {
             get { return _owner.onChanged; }

@@ -96,34 +96,6 @@ namespace FairyGUI
                 Run(context);
         }
 
-        public void BubbleCall()
-        {
-            BubbleCall(null);
-        }
-
-        /// <summary>
-        /// Fires the event on the owner, then on each of its parents up to the root (a real click
-        /// on an object reaches its ancestors' onClick this way). The touch target stays the owner
-        /// throughout; each listener's context has its own owner as the sender.
-        /// </summary>
-        public void BubbleCall(object data)
-        {
-            EventContext context = NewContext(data);
-            GObject touched = _owner as GObject;
-            using (new Touch(_type == "onClick" ? touched : null))
-            {
-                Run(context);
-                for (GObject p = touched != null ? touched.parent : null; p != null; p = p.parent)
-                {
-                    EventListener listener = p.GetListener(_type);
-                    if (listener == null)
-                        continue;
-                    context.sender = p;
-                    listener.Run(context);
-                }
-            }
-        }
-
         EventContext NewContext(object data)
         {
             EventContext context = new EventContext();

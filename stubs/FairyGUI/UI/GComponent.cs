@@ -164,8 +164,6 @@ namespace FairyGUI
                         Controller c = new Controller(node.GetAttribute("name", string.Empty),
                             pages.Length == 0 ? new string[0] : pages.Split(','));
                         _controllers.Add(c);
-                        if (node.HasAttribute("selected"))
-                            c.SetSelectedIndex(node.GetAttributeInt("selected"));
                         break;
                     case "transition":
                         _transitions.Add(new Transition(node.GetAttribute("name", string.Empty)));

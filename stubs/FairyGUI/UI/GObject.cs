@@ -115,18 +115,7 @@ namespace FairyGUI
             foreach (KeyValuePair<GObject, RelationType> pair in _dependents.ToArray())
             {
                 GObject dependent = pair.Key;
-                switch (pair.Value)
-                {
-                    case RelationType.Width:
-                        dependent.SetSize(dependent._width + dw, dependent._height);
-                        break;
-                    case RelationType.Height:
-                        dependent.SetSize(dependent._width, dependent._height + dh);
-                        break;
-                    default:
-                        dependent.SetSize(dependent._width + dw, dependent._height + dh);
-                        break;
-                }
+                dependent.SetSize(dependent._width + dw, dependent._height + dh);
             }
         }
 
@@ -199,17 +188,6 @@ namespace FairyGUI
         internal EventListener onKeyDown
         {
             get { return _onKeyDown ?? (_onKeyDown = new EventListener(this, "onKeyDown")); }
-        }
-
-        /// <summary>Its listener of that event if it has been asked for, else null (for bubbling).</summary>
-        internal EventListener GetListener(string type)
-        {
-            switch (type)
-            {
-                case "onClick": return _onClick;
-                case "onKeyDown": return _onKeyDown;
-                default: return null;
-            }
         }
 
         /// <summary>Gives it the keyboard focus.</summary>

@@ -53,18 +53,9 @@ namespace FairyGUI
         }
 
         /// <summary>Selects length characters from start (the whole rest when length is -1).</summary>
+        /// <summary>Selects characters; nothing is shown here, so no selection is kept.</summary>
         public void SetSelection(int start, int length)
         {
-            int len = _text.Length;
-            if (start < 0)
-                start = 0;
-            if (start > len)
-                start = len;
-            int end = length < 0 ? len : start + length;
-            if (end > len)
-                end = len;
-            inputTextField.selectionBeginIndex = start;
-            inputTextField.selectionEndIndex = end;
         }
     }
 }

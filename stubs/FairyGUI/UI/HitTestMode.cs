@@ -4,7 +4,6 @@ namespace FairyGUI
     /// <summary>How a panel in the scene is hit by the pointer.</summary>
     public enum HitTestMode
     {
-        Default,
-        Raycast
+        Default
     }
 }

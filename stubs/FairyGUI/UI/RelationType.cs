@@ -4,11 +4,7 @@ namespace FairyGUI
     /// <summary>How an object follows the object it is related to.</summary>
     public enum RelationType
     {
-        /// <summary>Its width changes as much as the target's.</summary>
-        Width,
-        /// <summary>Its height changes as much as the target's.</summary>
-        Height,
-        /// <summary>Both.</summary>
+        /// <summary>Its width and height change as much as the target's.</summary>
         Size
     }
 }

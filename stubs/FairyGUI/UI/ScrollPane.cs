@@ -16,12 +16,9 @@ namespace FairyGUI
         /// <summary>The component shown below the content when it is pulled up.</summary>
         public GComponent footer { get; internal set; }
 
-        /// <summary>How much of the footer stays shown after a pull; 0 hides it again.</summary>
-        internal float footerLockedSize { get; private set; }
-
+        /// <summary>How much of the footer stays shown after a pull; nothing is shown here.</summary>
         public void LockFooter(float size)
         {
-            footerLockedSize = size;
         }
 
         /// <summary>Fired when the content is pulled up past its end and let go.</summary>

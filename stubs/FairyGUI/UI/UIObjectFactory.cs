@@ -45,12 +45,10 @@ namespace FairyGUI
         {
             switch (typeName)
             {
-                case "GComponent": return new GComponent();
                 case "GButton": return new GButton();
                 case "GLabel": return new GLabel();
                 case "GComboBox": return new GComboBox();
                 case "GSlider": return new GSlider();
-                case "GScrollBar": return new GScrollBar();
                 case "GList": return new GList();
                 case "GTextField": return new GTextField();
                 case "GTextInput": return new GTextInput();

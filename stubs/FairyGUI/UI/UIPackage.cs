@@ -66,11 +66,6 @@ namespace FairyGUI
                 Debug.LogError("FairyGUI: invalid package name or id: " + packageIdOrName);
         }
 
-        internal static UIPackage GetById(string id)
-        {
-            return _packages.Find(p => p.id == id);
-        }
-
         internal static UIPackage GetByName(string name)
         {
             return _packages.Find(p => p.name == name);
@@ -170,7 +165,7 @@ namespace FairyGUI
 
         /// <summary>
         /// Makes a child from its element: a "Component" element refers to a component by item id
-        /// (src, in this package or the package whose id pkg gives); any other element names a plain
+        /// (src, in this package); any other element names a plain
         /// object's type and may list that object's own children.
         /// </summary>
         internal static GObject CreateChild(UIPackage pkg, XML node)
@@ -178,18 +173,10 @@ namespace FairyGUI
             GObject obj;
             if (node.name == "Component")
             {
-                UIPackage target = pkg;
-                string pkgId = node.GetAttribute("pkg");
-                if (pkgId != null)
-                {
-                    target = GetById(pkgId);
-                    if (target == null)
-                        throw new Exception("FairyGUI: package " + pkgId + " (needed by " + pkg.name + ") isn't added");
-                }
-                PackageItem item = target.GetItem(node.GetAttribute("src"));
+                PackageItem item = pkg.GetItem(node.GetAttribute("src"));
                 if (item == null)
-                    throw new Exception("FairyGUI: no item " + node.GetAttribute("src") + " in " + target.name);
-                obj = target.CreateObject(item);
+                    throw new Exception("FairyGUI: no item " + node.GetAttribute("src") + " in " + pkg.name);
+                obj = pkg.CreateObject(item);
             }
             else
             {

@@ -43,13 +43,6 @@ namespace FairyGUI.Utils
             return attr != null ? attr.Value : defValue;
         }
 
-        internal int GetAttributeInt(string attrName, int defValue = 0)
-        {
-            int value;
-            string text = GetAttribute(attrName);
-            return text != null && int.TryParse(text, out value) ? value : defValue;
-        }
-
         internal float GetAttributeFloat(string attrName, float defValue = 0)
         {
             float value;
@@ -63,14 +56,6 @@ namespace FairyGUI.Utils
         {
             List<XML> list = new List<XML>();
             foreach (XElement child in _element.Elements())
-                list.Add(new XML(child));
-            return list;
-        }
-
-        internal List<XML> Elements(string selector)
-        {
-            List<XML> list = new List<XML>();
-            foreach (XElement child in _element.Elements(selector))
                 list.Add(new XML(child));
             return list;
         }

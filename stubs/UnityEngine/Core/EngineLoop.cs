@@ -38,20 +38,12 @@ namespace UnityEngine
         static readonly List<AsyncOperation> s_Operations = new List<AsyncOperation>();
         static readonly MainThreadContext s_Context = new MainThreadContext();
         static bool s_InEndOfFrame;
-        static int s_MainThread;
-
-        /// <summary>True on the thread that runs the frames (or before the first frame).</summary>
-        internal static bool IsMainThread { get { return s_MainThread == 0 || s_MainThread == Environment.CurrentManagedThreadId; } }
-
-        /// <summary>Runs an action on the frame loop's thread at the start of the next frame.</summary>
-        internal static void Post(Action action) { s_Context.Post(_ => action(), null); }
 
         class InvokeEntry
         {
             public MonoBehaviour Owner;
             public string Method;
             public float Time;
-            public float Repeat;
         }
 
         /// <summary>Runs one frame of the simulated length FrameDeltaTime.</summary>
@@ -61,7 +53,6 @@ namespace UnityEngine
         public static void Tick(float deltaTime)
         {
             if (HasShutDown) return;
-            if (s_MainThread == 0) s_MainThread = Environment.CurrentManagedThreadId;
             if (SynchronizationContext.Current == null) SynchronizationContext.SetSynchronizationContext(s_Context);
             Time.BeginFrame(deltaTime);
             s_Context.RunPending();
@@ -102,13 +93,12 @@ namespace UnityEngine
             return i;
         }
 
-        /// <summary>Ends the program as the player does: OnApplicationQuit, Application.quitting, then every object is destroyed.</summary>
+        /// <summary>Ends the program as the player does: OnApplicationQuit, then every object is destroyed.</summary>
         public static void Shutdown()
         {
             if (HasShutDown) return;
             foreach (MonoBehaviour mb in Lifecycle.s_Behaviours.ToArray())
                 if (!mb.m_Destroyed) Lifecycle.Call(mb, "OnApplicationQuit");
-            Application.RaiseQuitting();
             foreach (GameObject go in Lifecycle.LiveGameObjects())
                 if ((object)go.m_Transform.m_Parent == null) Lifecycle.DestroyNow(go);
             PlayerPrefs.Save();
@@ -179,19 +169,14 @@ namespace UnityEngine
 
         // ---- Invoke ----
 
-        internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
+        internal static void AddInvoke(MonoBehaviour owner, string method, float time)
         {
-            s_Invokes.Add(new InvokeEntry { Owner = owner, Method = method, Time = Time.time + Math.Max(0f, time), Repeat = repeat });
+            s_Invokes.Add(new InvokeEntry { Owner = owner, Method = method, Time = Time.time + Math.Max(0f, time) });
         }
 
-        internal static void CancelInvoke(MonoBehaviour owner, string method)
+        internal static void CancelInvoke(MonoBehaviour owner)
         {
-            s_Invokes.RemoveAll(e => ReferenceEquals(e.Owner, owner) && (method == null || e.Method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return s_Invokes.Exists(e => ReferenceEquals(e.Owner, owner) && (method == null || e.Method == method));
+            s_Invokes.RemoveAll(e => ReferenceEquals(e.Owner, owner));
         }
 
         static void RunInvokes()
@@ -201,8 +186,7 @@ namespace UnityEngine
                 if (!s_Invokes.Contains(e)) continue;
                 if (e.Owner.m_Destroyed) { s_Invokes.Remove(e); continue; }
                 if (Time.time < e.Time) continue;
-                if (e.Repeat > 0f) e.Time += e.Repeat;
-                else s_Invokes.Remove(e);
+                s_Invokes.Remove(e);
                 System.Reflection.MethodInfo m = Lifecycle.FindMethod(e.Owner.GetType(), e.Method, 0);
                 if (m == null)
                 {

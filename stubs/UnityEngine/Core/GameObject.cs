@@ -62,10 +62,6 @@ namespace UnityEngine
             set { m_Tag = string.IsNullOrEmpty(value) ? "Untagged" : value; }
         }
 
-        public bool isStatic { get; set; }
-
-        public bool CompareTag(string tag) { return m_Tag == tag; }
-
         public SceneManagement.Scene scene
         {
             get { return new SceneManagement.Scene(m_IsAsset ? 0 : transform.root.gameObject.m_SceneHandle); }
@@ -132,12 +128,6 @@ namespace UnityEngine
             return null;
         }
 
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null && !(component is Object o && o == null);
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> list = new List<T>();
@@ -152,22 +142,12 @@ namespace UnityEngine
                 if (!c.m_Destroyed && c is T t) results.Add(t);
         }
 
-        public Component[] GetComponents(Type type)
-        {
-            List<Component> list = new List<Component>();
-            foreach (Component c in m_Components)
-                if (!c.m_Destroyed && type.IsInstanceOfType(c)) list.Add(c);
-            return list.ToArray();
-        }
-
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             return (T)(object)GetComponentInChildren(typeof(T), includeInactive);
         }
-
-        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
 
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
@@ -193,8 +173,6 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public void GetComponentsInChildren<T>(List<T> results) { GetComponentsInChildren(false, results); }
-
         public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
         {
             results.Clear();
@@ -210,23 +188,12 @@ namespace UnityEngine
                 child.gameObject.CollectInChildren(includeInactive, results);
         }
 
-        public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-        {
-            List<Component> all = new List<Component>();
-            CollectInChildren(includeInactive, all);
-            return all.FindAll(type.IsInstanceOfType).ToArray();
-        }
-
         public T GetComponentInParent<T>() { return GetComponentInParent<T>(false); }
 
         public T GetComponentInParent<T>(bool includeInactive)
         {
             return (T)(object)GetComponentInParent(typeof(T), includeInactive);
         }
-
-        public Component GetComponentInParent(Type type) { return GetComponentInParent(type, false); }
 
         public Component GetComponentInParent(Type type, bool includeInactive)
         {
@@ -240,68 +207,13 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponentsInParent<T>() { return GetComponentsInParent<T>(false); }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive)
-        {
-            List<T> list = new List<T>();
-            for (Transform t = m_Transform; (object)t != null; t = t.m_Parent)
-            {
-                GameObject go = t.gameObject;
-                if (!includeInactive && !go.activeInHierarchy) continue;
-                foreach (Component c in go.m_Components)
-                    if (!c.m_Destroyed && c is T x) list.Add(x);
-            }
-            return list.ToArray();
-        }
-
-        public Component[] GetComponentsInParent(Type type, bool includeInactive = false)
-        {
-            List<Component> list = new List<Component>();
-            for (Transform t = m_Transform; (object)t != null; t = t.m_Parent)
-            {
-                GameObject go = t.gameObject;
-                if (!includeInactive && !go.activeInHierarchy) continue;
-                list.AddRange(go.GetComponents(type));
-            }
-            return list.ToArray();
-        }
-
         // ---- messages ----
-
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             bool received = Lifecycle.SendMessageTo(this, methodName, value);
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool received = false;
-            for (Transform t = m_Transform; (object)t != null; t = t.m_Parent)
-                received |= Lifecycle.SendMessageTo(t.gameObject, methodName, value);
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool received = Broadcast(methodName, parameter);
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-        }
-
-        bool Broadcast(string methodName, object parameter)
-        {
-            bool received = Lifecycle.SendMessageTo(this, methodName, parameter);
-            foreach (Transform child in m_Transform.m_Children.ToArray())
-                received |= child.gameObject.Broadcast(methodName, parameter);
-            return received;
         }
 
         // ---- finding ----
@@ -332,23 +244,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (GameObject go in Lifecycle.LiveGameObjects())
-                if (go.m_Tag == tag && go.activeInHierarchy) return go;
-            return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> list = new List<GameObject>();
-            foreach (GameObject go in Lifecycle.LiveGameObjects())
-                if (go.m_Tag == tag && go.activeInHierarchy) list.Add(go);
-            return list.ToArray();
-        }
-
         /// <summary>Creates a primitive with its mesh (MeshFilter), a MeshRenderer with the default material and its collider, as Unity does.</summary>
         public static GameObject CreatePrimitive(PrimitiveType type)
         {
@@ -358,23 +253,10 @@ namespace UnityEngine
             switch (type)
             {
                 case PrimitiveType.Sphere: go.AddComponent<SphereCollider>(); break;
-                case PrimitiveType.Capsule:
-                case PrimitiveType.Cylinder:
-                    // Unity gives these a CapsuleCollider; where the stand-in has none, a MeshCollider on the mesh
-                    if (!go.TryAddComponentByName("UnityEngine.CapsuleCollider")) go.AddComponent<MeshCollider>();
-                    break;
                 case PrimitiveType.Cube: go.AddComponent<BoxCollider>(); break;
                 default: go.AddComponent<MeshCollider>(); break;
             }
             return go;
-        }
-
-        bool TryAddComponentByName(string typeName)
-        {
-            Type t = typeof(GameObject).Assembly.GetType(typeName);
-            if (t == null || !typeof(Component).IsAssignableFrom(t) || t.IsAbstract) return false;
-            AddComponent(t);
-            return true;
         }
     }
 }

@@ -365,7 +365,7 @@ namespace UnityEngine
             if (mb.m_Destroyed) return;
             Deactivate(mb);
             EngineLoop.StopCoroutines(mb, x => true);
-            EngineLoop.CancelInvoke(mb, null);
+            EngineLoop.CancelInvoke(mb);
             if (mb.m_Awoken) Call(mb, "OnDestroy");
             mb.m_Destroyed = true;
             s_Behaviours.Remove(mb);

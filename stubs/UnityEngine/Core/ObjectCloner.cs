@@ -66,7 +66,6 @@ namespace UnityEngine
             dst.m_ActiveSelf = (object)parent != null && src.activeSelf;
             dst.layer = src.layer;
             dst.tag = src.tag;
-            dst.isStatic = src.isStatic;
             dst.hideFlags = src.hideFlags;
             map[src] = dst;
             if (src.transform.GetType() != typeof(Transform)) Lifecycle.ReplaceTransform(dst, src.transform.GetType());
@@ -170,7 +169,7 @@ namespace UnityEngine
             return result;
         }
 
-        static object New(Type t)
+        internal static object New(Type t)
         {
             try { return Activator.CreateInstance(t, true); }
             catch (MissingMethodException) { return System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t); }

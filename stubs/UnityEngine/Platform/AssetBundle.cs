@@ -18,11 +18,7 @@ namespace UnityEngine
             name = Path.GetFileName(path);
         }
 
-        public static AssetBundle LoadFromFile(string path) { return LoadFromFile(path, 0u, 0ul); }
-
-        public static AssetBundle LoadFromFile(string path, uint crc) { return LoadFromFile(path, crc, 0ul); }
-
-        public static AssetBundle LoadFromFile(string path, uint crc, ulong offset)
+        public static AssetBundle LoadFromFile(string path)
         {
             if (string.IsNullOrEmpty(path) || !File.Exists(path))
             {
@@ -42,17 +38,6 @@ namespace UnityEngine
             return bundle;
         }
 
-        public static AssetBundle LoadFromMemory(byte[] binary)
-        {
-            return binary == null ? null : new AssetBundle("memory");
-        }
-
-        public bool isStreamedSceneAssetBundle { get { return false; } }
-
-        public bool Contains(string name) { return true; }
-
-        public Object LoadAsset(string name) { return LoadAsset(name, typeof(GameObject)); }
-
         public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
 
         public Object LoadAsset(string name, Type type)
@@ -67,8 +52,6 @@ namespace UnityEngine
             return asset;
         }
 
-        public Object[] LoadAllAssets() { return new List<Object>(m_Assets.Values).ToArray(); }
-
         public T[] LoadAllAssets<T>() where T : Object
         {
             List<T> list = new List<T>();
@@ -77,8 +60,6 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public string[] GetAllAssetNames() { return new string[0]; }
-
         public void Unload(bool unloadAllLoadedObjects)
         {
             if (unloadAllLoadedObjects)
@@ -86,11 +67,6 @@ namespace UnityEngine
             m_Assets.Clear();
             s_Loaded.Remove(this);
             m_Destroyed = true;
-        }
-
-        public static void UnloadAllAssetBundles(bool unloadAllObjects)
-        {
-            foreach (AssetBundle b in s_Loaded.ToArray()) b.Unload(unloadAllObjects);
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Debug (the engine can't be had here): the log goes to stdout and to Application.logMessageReceived.
+// Stand-in for UnityEngine's Debug (the engine can't be had here): the log goes to stdout.
 using System;
 
 namespace UnityEngine
@@ -16,8 +16,6 @@ namespace UnityEngine
     {
         static readonly object s_Lock = new object();
 
-        public static bool isDebugBuild { get { return true; } }
-
         internal static void Write(LogType type, string message, string stackTrace)
         {
             string prefix = type == LogType.Log ? "" : type == LogType.Warning ? "[Warning] " : type == LogType.Exception ? "[Exception] " : type == LogType.Assert ? "[Assert] " : "[Error] ";
@@ -27,7 +25,6 @@ namespace UnityEngine
                 if (!string.IsNullOrEmpty(stackTrace)) Console.Out.WriteLine(stackTrace);
                 Console.Out.Flush();
             }
-            Application.RaiseLog(message, stackTrace ?? "", type);
         }
 
         static string Text(object message)
@@ -37,18 +34,12 @@ namespace UnityEngine
 
         public static void Log(object message) { Write(LogType.Log, Text(message), null); }
         public static void Log(object message, Object context) { Write(LogType.Log, Text(message), null); }
-        public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args), null); }
-        public static void LogFormat(Object context, string format, params object[] args) { Write(LogType.Log, string.Format(format, args), null); }
 
         public static void LogWarning(object message) { Write(LogType.Warning, Text(message), null); }
         public static void LogWarning(object message, Object context) { Write(LogType.Warning, Text(message), null); }
-        public static void LogWarningFormat(string format, params object[] args) { Write(LogType.Warning, string.Format(format, args), null); }
-        public static void LogWarningFormat(Object context, string format, params object[] args) { Write(LogType.Warning, string.Format(format, args), null); }
 
         public static void LogError(object message) { Write(LogType.Error, Text(message), null); }
         public static void LogError(object message, Object context) { Write(LogType.Error, Text(message), null); }
-        public static void LogErrorFormat(string format, params object[] args) { Write(LogType.Error, string.Format(format, args), null); }
-        public static void LogErrorFormat(Object context, string format, params object[] args) { Write(LogType.Error, string.Format(format, args), null); }
 
         public static void LogException(Exception exception) { LogException(exception, null); }
 
@@ -57,21 +48,5 @@ namespace UnityEngine
             if (exception == null) return;
             Write(LogType.Exception, exception.GetType().FullName + ": " + exception.Message, exception.StackTrace);
         }
-
-        public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed", null); }
-        public static void Assert(bool condition, object message) { if (!condition) Write(LogType.Assert, Text(message), null); }
-        public static void Assert(bool condition, string message) { if (!condition) Write(LogType.Assert, message, null); }
-        public static void Assert(bool condition, object message, Object context) { if (!condition) Write(LogType.Assert, Text(message), null); }
-        public static void AssertFormat(bool condition, string format, params object[] args) { if (!condition) Write(LogType.Assert, string.Format(format, args), null); }
-
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration, bool depthTest) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-        public static void Break() { }
-        public static void ClearDeveloperConsole() { }
     }
 }

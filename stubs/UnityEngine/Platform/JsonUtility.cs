@@ -83,16 +83,9 @@ namespace UnityEngine
             if (v == null)
             {
                 if (depth >= MaxDepth) { w.WriteStartObject(); w.WriteEndObject(); return; }
-                v = NewInstance(type);
+                v = ObjectCloner.New(type);
             }
             WriteObject(w, v, type, depth);
-        }
-
-        static object NewInstance(Type t)
-        {
-            if (t.IsValueType) return Activator.CreateInstance(t);
-            try { return Activator.CreateInstance(t, true); }
-            catch (MissingMethodException) { return System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t); }
         }
 
         public static T FromJson<T>(string json)
@@ -106,7 +99,7 @@ namespace UnityEngine
             if (type == null) throw new ArgumentNullException(nameof(type));
             if (typeof(Object).IsAssignableFrom(type))
                 throw new ArgumentException("Cannot deserialize JSON to new instances of type '" + type.Name + ".'");
-            object target = NewInstance(type);
+            object target = ObjectCloner.New(type);
             Populate(json, target);
             return target;
         }
@@ -172,7 +165,7 @@ namespace UnityEngine
                 {
                     c.OverrideCreator = null;
                     c.CreatorParameters.Clear();
-                    c.DefaultCreator = () => NewInstance(objectType);
+                    c.DefaultCreator = () => ObjectCloner.New(objectType);
                     c.DefaultCreatorNonPublic = false;
                 }
                 return c;

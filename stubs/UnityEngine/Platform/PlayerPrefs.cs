@@ -89,11 +89,6 @@ namespace UnityEngine
 
         public static bool HasKey(string key) { return key != null && Prefs.ContainsKey(key); }
 
-        public static void DeleteKey(string key)
-        {
-            if (key != null && Prefs.Remove(key)) Save();
-        }
-
         public static void DeleteAll()
         {
             Prefs.Clear();

@@ -35,8 +35,6 @@ namespace UnityEngine
 
         public byte[] bytes { get { return (byte[])m_Bytes.Clone(); } }
 
-        public long dataSize { get { return m_Bytes.Length; } }
-
         public override string ToString() { return text; }
     }
 
@@ -163,11 +161,6 @@ namespace UnityEngine
             return typeof(GameObject);
         }
 
-        public static Object[] LoadAll(string path)
-        {
-            return LoadAll(path, typeof(Object));
-        }
-
         public static T[] LoadAll<T>(string path) where T : Object
         {
             Object[] all = LoadAll(path, typeof(T));
@@ -200,24 +193,6 @@ namespace UnityEngine
                 if ((object)o != null) result.Add(o);
             }
             return result.ToArray();
-        }
-
-        public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
-
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
-
-        public static ResourceRequest LoadAsync(string path, Type type)
-        {
-            ResourceRequest req = new ResourceRequest();
-            req.m_OnActivate = () => req.m_Asset = Load(path, type);
-            EngineLoop.AddOperation(req);
-            return req;
-        }
-
-        public static void UnloadAsset(Object assetToUnload)
-        {
-            foreach (KeyValuePair<string, Object> pair in new List<KeyValuePair<string, Object>>(s_Cache))
-                if (ReferenceEquals(pair.Value, assetToUnload)) s_Cache.Remove(pair.Key);
         }
 
         /// <summary>Assets still in use stay the same objects, as in Unity: nothing is dropped.</summary>

@@ -11,74 +11,13 @@ namespace UnityEngine
 {
     public class WWWForm
     {
-        readonly List<(string name, byte[] data, string fileName, string mime)> m_Fields = new List<(string, byte[], string, string)>();
-        readonly string m_Boundary = "----UnityStandIn" + Guid.NewGuid().ToString("N");
-        bool m_Multipart;
-
-        public void AddField(string fieldName, string value) { AddField(fieldName, value, Encoding.UTF8); }
-
-        public void AddField(string fieldName, string value, Encoding e)
-        {
-            m_Fields.Add((fieldName, (e ?? Encoding.UTF8).GetBytes(value ?? ""), null, null));
-        }
-
-        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
-
-        public void AddBinaryData(string fieldName, byte[] contents) { AddBinaryData(fieldName, contents, null, null); }
-
-        public void AddBinaryData(string fieldName, byte[] contents, string fileName) { AddBinaryData(fieldName, contents, fileName, null); }
-
-        public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType)
-        {
-            m_Multipart = true;
-            m_Fields.Add((fieldName, contents ?? new byte[0], fileName ?? fieldName + ".dat", mimeType ?? "application/octet-stream"));
-        }
-
+        // nothing in the code adds a field, so a form posts an empty url-encoded body
         public Dictionary<string, string> headers
         {
-            get
-            {
-                Dictionary<string, string> h = new Dictionary<string, string>();
-                h["Content-Type"] = m_Multipart ? "multipart/form-data; boundary=\"" + m_Boundary + "\"" : "application/x-www-form-urlencoded";
-                return h;
-            }
+            get { return new Dictionary<string, string> { ["Content-Type"] = "application/x-www-form-urlencoded" }; }
         }
 
-        public byte[] data
-        {
-            get
-            {
-                MemoryStream ms = new MemoryStream();
-                if (!m_Multipart)
-                {
-                    bool first = true;
-                    foreach (var f in m_Fields)
-                    {
-                        string part = (first ? "" : "&") + Uri.EscapeDataString(f.name) + "=" + Uri.EscapeDataString(Encoding.UTF8.GetString(f.data));
-                        byte[] b = Encoding.UTF8.GetBytes(part);
-                        ms.Write(b, 0, b.Length);
-                        first = false;
-                    }
-                    return ms.ToArray();
-                }
-                foreach (var f in m_Fields)
-                {
-                    StringBuilder sb = new StringBuilder();
-                    sb.Append("--").Append(m_Boundary).Append("\r\n");
-                    sb.Append("Content-Disposition: form-data; name=\"").Append(f.name).Append('"');
-                    if (f.fileName != null) sb.Append("; filename=\"").Append(f.fileName).Append('"');
-                    sb.Append("\r\n");
-                    sb.Append("Content-Type: ").Append(f.mime ?? "text/plain; charset=\"utf-8\"").Append("\r\n\r\n");
-                    byte[] head = Encoding.UTF8.GetBytes(sb.ToString());
-                    ms.Write(head, 0, head.Length);
-                    ms.Write(f.data, 0, f.data.Length);
-                    ms.Write(new byte[] { 13, 10 }, 0, 2);
-                }
-                byte[] end = Encoding.UTF8.GetBytes("--" + m_Boundary + "--\r\n");
-                ms.Write(end, 0, end.Length);
-                return ms.ToArray();
-            }
-        }
+        public byte[] data { get { return new byte[0]; } }
     }
 
     public class WWW : CustomYieldInstruction, IDisposable
@@ -108,13 +47,10 @@ namespace UnityEngine
         volatile bool m_IsDone;
         byte[] m_Bytes = new byte[0];
         string m_Error;
-        Dictionary<string, string> m_ResponseHeaders = new Dictionary<string, string>();
 
         public WWW(string url) : this(url, null, null) { }
 
         public WWW(string url, WWWForm form) : this(url, form == null ? null : form.data, form == null ? null : form.headers) { }
-
-        public WWW(string url, byte[] postData) : this(url, postData, null) { }
 
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
@@ -152,11 +88,6 @@ namespace UnityEngine
                 using (HttpResponseMessage resp = await Client.SendAsync(req).ConfigureAwait(false))
                 {
                     m_Bytes = await resp.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-                    Dictionary<string, string> rh = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-                    rh["STATUS"] = "HTTP/" + resp.Version + " " + (int)resp.StatusCode + " " + resp.ReasonPhrase;
-                    foreach (var h in resp.Headers) rh[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-                    foreach (var h in resp.Content.Headers) rh[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-                    m_ResponseHeaders = rh;
                     if ((int)resp.StatusCode >= 400) m_Error = (int)resp.StatusCode + " " + resp.ReasonPhrase;
                 }
             }
@@ -173,12 +104,6 @@ namespace UnityEngine
         public string url { get { return m_Url; } }
 
         public bool isDone { get { return m_IsDone; } }
-
-        public float progress { get { return m_IsDone ? 1f : 0f; } }
-
-        public float uploadProgress { get { return m_IsDone ? 1f : 0f; } }
-
-        public int bytesDownloaded { get { return m_IsDone ? m_Bytes.Length : 0; } }
 
         public override bool keepWaiting { get { return !m_IsDone; } }
 
@@ -197,8 +122,6 @@ namespace UnityEngine
             }
         }
 
-        public Dictionary<string, string> responseHeaders { get { return m_IsDone ? m_ResponseHeaders : new Dictionary<string, string>(); } }
-
         /// <summary>The downloaded image as a texture (a new one each time, as in Unity).</summary>
         public Texture2D texture
         {
@@ -210,25 +133,14 @@ namespace UnityEngine
             }
         }
 
-        public Texture2D textureNonReadable { get { return texture; } }
-
-        public AssetBundle assetBundle { get { return null; } }
-
-        public void LoadImageIntoTexture(Texture2D texture)
-        {
-            if (m_IsDone && texture != null) texture.LoadImage(m_Bytes);
-        }
-
         public void Dispose() { }
 
-        public static string EscapeURL(string s) { return EscapeURL(s, Encoding.UTF8); }
-
-        public static string EscapeURL(string s, Encoding e)
+        public static string EscapeURL(string s)
         {
             if (s == null) return null;
             if (s.Length == 0) return "";
             StringBuilder sb = new StringBuilder();
-            foreach (byte b in (e ?? Encoding.UTF8).GetBytes(s))
+            foreach (byte b in Encoding.UTF8.GetBytes(s))
             {
                 char c = (char)b;
                 if ((c >= 'a' && c <= 'z') || (c >= 'A' && c <= 'Z') || (c >= '0' && c <= '9') || c == '-' || c == '_' || c == '.' || c == '*') sb.Append(c);
@@ -238,9 +150,7 @@ namespace UnityEngine
             return sb.ToString();
         }
 
-        public static string UnEscapeURL(string s) { return UnEscapeURL(s, Encoding.UTF8); }
-
-        public static string UnEscapeURL(string s, Encoding e)
+        public static string UnEscapeURL(string s)
         {
             if (s == null) return null;
             if (s.IndexOf('%') < 0 && s.IndexOf('+') < 0) return s;
@@ -254,9 +164,9 @@ namespace UnityEngine
                     bytes.Add(Convert.ToByte(s.Substring(i + 1, 2), 16));
                     i += 2;
                 }
-                else bytes.AddRange((e ?? Encoding.UTF8).GetBytes(c.ToString()));
+                else bytes.AddRange(Encoding.UTF8.GetBytes(c.ToString()));
             }
-            return (e ?? Encoding.UTF8).GetString(bytes.ToArray());
+            return Encoding.UTF8.GetString(bytes.ToArray());
         }
     }
 
@@ -268,7 +178,6 @@ namespace UnityEngine
 
         public Ping(string address)
         {
-            ip = address;
             if (address != "127.0.0.1" && address != "localhost" && address != "::1")
             {
                 m_IsDone = true;
@@ -289,7 +198,6 @@ namespace UnityEngine
             });
         }
 
-        public string ip { get; private set; }
         public bool isDone { get { return m_IsDone; } }
         public int time { get { return m_IsDone ? m_Time : -1; } }
         public void DestroyPing() { }

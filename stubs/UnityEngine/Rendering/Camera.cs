@@ -52,7 +52,7 @@ namespace UnityEngine
             {
                 Camera[] all = FindObjectsOfType<Camera>();
                 foreach (Camera c in all)
-                    if (c.enabled && c.CompareTag("MainCamera")) return c;
+                    if (c.enabled && c.tag == "MainCamera") return c;
                 foreach (Camera c in all)
                     if (c.enabled && c.name == "Main Camera") return c;
                 return null;

@@ -26,8 +26,6 @@ namespace UnityEngine
     {
         public const int LINES = 1;
         public const int LINE_STRIP = 2;
-        public const int TRIANGLES = 4;
-        public const int QUADS = 7;
 
         public static bool wireframe { get; set; }
 

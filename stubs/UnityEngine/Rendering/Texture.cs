@@ -19,13 +19,6 @@ namespace UnityEngine
         MirrorOnce = 3,
     }
 
-    public enum FilterMode
-    {
-        Point = 0,
-        Bilinear = 1,
-        Trilinear = 2,
-    }
-
     public class Texture : Object
     {
         protected int m_Width;
@@ -35,7 +28,6 @@ namespace UnityEngine
         public virtual int height { get { return m_Height; } set { m_Height = value; } }
 
         public TextureWrapMode wrapMode { get; set; }
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
 
         /// <summary>The pixels the texture holds (bottom row first), or null if it has none here.</summary>
         internal virtual Color32[] PixelData { get { return null; } }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.SceneManagement (the engine can't be had here). No scene is written: loading a scene makes an
-// empty scene of that name; a single-mode load destroys the root objects not kept by DontDestroyOnLoad and fires the events.
+// empty scene of that name; a single-mode load destroys the root objects not kept by DontDestroyOnLoad.
 using System;
 using System.Collections.Generic;
 
@@ -9,18 +9,6 @@ namespace UnityEngine.SceneManagement
     {
         Single = 0,
         Additive = 1
-    }
-
-    public enum UnloadSceneOptions
-    {
-        None = 0,
-        UnloadAllEmbeddedSceneObjects = 1
-    }
-
-    public struct LoadSceneParameters
-    {
-        public LoadSceneMode loadSceneMode { get; set; }
-        public LoadSceneParameters(LoadSceneMode mode) { loadSceneMode = mode; }
     }
 
     public struct Scene : IEquatable<Scene>
@@ -33,17 +21,7 @@ namespace UnityEngine.SceneManagement
 
         public string name { get { SceneManager.SceneData d = SceneManager.Data(m_Handle); return d == null ? null : d.Name; } }
 
-        public string path { get { string n = name; return n == null ? "" : "Assets/Scenes/" + n + ".unity"; } }
-
         public int buildIndex { get { SceneManager.SceneData d = SceneManager.Data(m_Handle); return d == null ? -1 : d.BuildIndex; } }
-
-        public bool isLoaded { get { SceneManager.SceneData d = SceneManager.Data(m_Handle); return d != null && d.Loaded; } }
-
-        public bool isDirty { get { return false; } }
-
-        public int rootCount { get { return GetRootGameObjects().Length; } }
-
-        public bool IsValid() { return SceneManager.Data(m_Handle) != null; }
 
         public GameObject[] GetRootGameObjects()
         {
@@ -51,12 +29,6 @@ namespace UnityEngine.SceneManagement
             foreach (GameObject go in Lifecycle.LiveGameObjects())
                 if ((object)go.transform.parent == null && go.m_SceneHandle == m_Handle) roots.Add(go);
             return roots.ToArray();
-        }
-
-        public void GetRootGameObjects(List<GameObject> rootGameObjects)
-        {
-            rootGameObjects.Clear();
-            rootGameObjects.AddRange(GetRootGameObjects());
         }
 
         public bool Equals(Scene other) { return m_Handle == other.m_Handle; }
@@ -82,10 +54,6 @@ namespace UnityEngine.SceneManagement
         static readonly SceneData s_DontDestroy = new SceneData { Handle = DontDestroyOnLoadHandle, Name = "DontDestroyOnLoad", BuildIndex = -1, Loaded = true };
         static int s_NextHandle = 1;
         static int s_Active;
-
-        public static event Action<Scene, LoadSceneMode> sceneLoaded;
-        public static event Action<Scene> sceneUnloaded;
-        public static event Action<Scene, Scene> activeSceneChanged;
 
         /// <summary>The scene names in build order; index 0 is the boot scene the start makes. Settable by the host.</summary>
         public static List<string> BuildScenes { get; } = new List<string> { "Boot" };
@@ -131,24 +99,15 @@ namespace UnityEngine.SceneManagement
             return BuildScenes[buildIndex];
         }
 
-        public static int sceneCount { get { return s_Scenes.Count; } }
-
-        public static int sceneCountInBuildSettings { get { return BuildScenes.Count; } }
-
         public static Scene GetActiveScene() { return new Scene(s_Active); }
 
         public static bool SetActiveScene(Scene scene)
         {
             SceneData d = Data(scene.handle);
             if (d == null || !d.Loaded || d.Handle == DontDestroyOnLoadHandle) return false;
-            Scene previous = GetActiveScene();
             s_Active = d.Handle;
-            Action<Scene, Scene> changed = activeSceneChanged;
-            if (changed != null && previous.handle != d.Handle) changed(previous, scene);
             return true;
         }
-
-        public static Scene GetSceneAt(int index) { return new Scene(s_Scenes[index].Handle); }
 
         public static Scene GetSceneByName(string name)
         {
@@ -157,18 +116,9 @@ namespace UnityEngine.SceneManagement
             return new Scene(0);
         }
 
-        public static Scene GetSceneByBuildIndex(int buildIndex)
-        {
-            foreach (SceneData d in s_Scenes)
-                if (d.BuildIndex == buildIndex) return new Scene(d.Handle);
-            return new Scene(0);
-        }
-
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
 
         public static void LoadScene(int sceneBuildIndex) { LoadScene(NameOf(sceneBuildIndex), LoadSceneMode.Single); }
-
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) { LoadScene(NameOf(sceneBuildIndex), mode); }
 
         /// <summary>As in Unity, the scene loads in the next frame.</summary>
         public static void LoadScene(string sceneName, LoadSceneMode mode)
@@ -180,8 +130,6 @@ namespace UnityEngine.SceneManagement
 
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return LoadSceneAsync(NameOf(sceneBuildIndex), LoadSceneMode.Single); }
 
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode) { return LoadSceneAsync(NameOf(sceneBuildIndex), mode); }
-
         /// <summary>Finishes in a later frame, once allowSceneActivation is true.</summary>
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
         {
@@ -192,8 +140,6 @@ namespace UnityEngine.SceneManagement
         }
 
         public static AsyncOperation UnloadSceneAsync(string sceneName) { return UnloadSceneAsync(GetSceneByName(sceneName)); }
-
-        public static AsyncOperation UnloadSceneAsync(int sceneBuildIndex) { return UnloadSceneAsync(GetSceneByBuildIndex(sceneBuildIndex)); }
 
         public static AsyncOperation UnloadSceneAsync(Scene scene)
         {
@@ -209,15 +155,6 @@ namespace UnityEngine.SceneManagement
             return op;
         }
 
-        [Obsolete("Use SceneManager.UnloadSceneAsync. This function is not safe to use during triggers and under other circumstances. See Scripting reference for more details.")]
-        public static bool UnloadScene(string sceneName)
-        {
-            SceneData d = Data(GetSceneByName(sceneName).handle);
-            if (d == null || s_Scenes.Count <= 1) return false;
-            Unload(d);
-            return true;
-        }
-
         static void Load(string sceneName, LoadSceneMode mode)
         {
             if (mode == LoadSceneMode.Single)
@@ -225,13 +162,7 @@ namespace UnityEngine.SceneManagement
                 foreach (SceneData old in s_Scenes.ToArray()) Unload(old, true);
             }
             SceneData d = NewScene(sceneName);
-            if (mode == LoadSceneMode.Single)
-            {
-                s_Active = d.Handle;
-                Time.LevelLoaded();
-            }
-            Action<Scene, LoadSceneMode> loaded = sceneLoaded;
-            if (loaded != null) loaded(new Scene(d.Handle), mode);
+            if (mode == LoadSceneMode.Single) s_Active = d.Handle;
         }
 
         static void Unload(SceneData d, bool forSingleLoad = false)
@@ -241,8 +172,6 @@ namespace UnityEngine.SceneManagement
             d.Loaded = false;
             s_Scenes.Remove(d);
             if (!forSingleLoad && s_Active == d.Handle && s_Scenes.Count > 0) s_Active = s_Scenes[0].Handle;
-            Action<Scene> unloaded = sceneUnloaded;
-            if (unloaded != null) unloaded(scene);
         }
     }
 }

@@ -27,45 +27,6 @@ namespace UnityEngine.UI
             set { m_OnValueChanged = value; }
         }
 
-        /// <summary>Lower bound; changing it clamps the value again.</summary>
-        public float minValue
-        {
-            get { return m_MinValue; }
-            set
-            {
-                if (m_MinValue == value)
-                    return;
-                m_MinValue = value;
-                Set(m_Value, true);
-            }
-        }
-
-        /// <summary>Upper bound; changing it clamps the value again.</summary>
-        public float maxValue
-        {
-            get { return m_MaxValue; }
-            set
-            {
-                if (m_MaxValue == value)
-                    return;
-                m_MaxValue = value;
-                Set(m_Value, true);
-            }
-        }
-
-        /// <summary>Whether the value is rounded to whole numbers; turning it on rounds the value.</summary>
-        public bool wholeNumbers
-        {
-            get { return m_WholeNumbers; }
-            set
-            {
-                if (m_WholeNumbers == value)
-                    return;
-                m_WholeNumbers = value;
-                Set(m_Value, true);
-            }
-        }
-
         public float value
         {
             get { return m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; }

@@ -23,7 +23,6 @@ namespace Assets.Scripts.Rpc
 
         public string http_method;
         public string http_url;
-        public string http_protocol_versionstring;
         public Hashtable httpHeaders = new Hashtable();
 
         public HttpProcessor(TcpClient s, HttpServer srv)
@@ -98,7 +97,6 @@ namespace Assets.Scripts.Rpc
             }
             http_method = tokens[0].ToUpper();
             http_url = tokens[1];
-            http_protocol_versionstring = tokens[2];
         }
 
         public void readHeaders()

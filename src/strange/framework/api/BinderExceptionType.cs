@@ -5,7 +5,5 @@ namespace strange.framework.api
 	{
 		/// <summary>A binding was asked for a value it can't hold.</summary>
 		ILLEGAL_BINDING_VALUE,
-		/// <summary>An Unbind or lookup named a key that has no binding.</summary>
-		MISSING_BINDING,
 	}
 }

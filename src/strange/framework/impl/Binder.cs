@@ -57,15 +57,6 @@ namespace strange.framework.impl
 				_bindings.Remove(key);
 		}
 
-		/// <summary>Every binding, in no set order.</summary>
-		protected IEnumerable<IBinding> AllBindings()
-		{
-			var all = new List<IBinding>();
-			foreach (Dictionary<object, IBinding> byName in _bindings.Values)
-				all.AddRange(byName.Values);
-			return all;
-		}
-
 		protected Binding AddBinding(object key)
 		{
 			if (key == null)

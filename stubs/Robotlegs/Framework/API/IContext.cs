@@ -1,5 +1,4 @@
 // Stand-in for Robotlegs' IContext (the plug-in can't be had here).
-using System;
 
 namespace Robotlegs.Bender.Framework.API
 {
@@ -14,7 +13,6 @@ namespace Robotlegs.Bender.Framework.API
 		IContext Configure<T>() where T : class;
 		/// <summary>Hands an object to the context: an IConfig is queued like Configure&lt;T&gt;, other objects go to the handlers the extensions registered.</summary>
 		IContext Configure(object config);
-		IContext AfterInitializing(Action callback);
 		void Initialize();
 	}
 }

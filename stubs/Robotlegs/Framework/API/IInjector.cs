@@ -8,10 +8,6 @@ namespace Robotlegs.Bender.Framework.API
 	{
 		IInjectionMapping Map<T>();
 		IInjectionMapping Map(Type type);
-		void Unmap<T>();
-		void Unmap(Type type);
-		bool HasMapping<T>();
-		bool HasMapping(Type type);
 		T GetInstance<T>();
 		object GetInstance(Type type);
 		/// <summary>Builds an object of the type (mapped or not) and injects into it.</summary>

@@ -17,7 +17,6 @@ namespace Robotlegs.Bender.Framework.Impl
 		private readonly Injector _injector = new Injector();
 		private readonly List<object> _configQueue = new List<object>();
 		private readonly List<KeyValuePair<Type, Action<object>>> _configHandlers = new List<KeyValuePair<Type, Action<object>>>();
-		private readonly List<Action> _afterInitializing = new List<Action>();
 		private bool _initialized;
 
 		public Context()
@@ -79,15 +78,6 @@ namespace Robotlegs.Bender.Framework.Impl
 			return AddConfig(config);
 		}
 
-		public IContext AfterInitializing(Action callback)
-		{
-			if (_initialized)
-				callback();
-			else
-				_afterInitializing.Add(callback);
-			return this;
-		}
-
 		public void Initialize()
 		{
 			if (_initialized)
@@ -97,9 +87,6 @@ namespace Robotlegs.Bender.Framework.Impl
 			_configQueue.Clear();
 			_initialized = true;
 			ViewRegistry.ContextReady(this);
-			foreach (Action callback in _afterInitializing.ToArray())
-				callback();
-			_afterInitializing.Clear();
 		}
 
 		internal void AddConfigHandler(Type type, Action<object> handler)

@@ -23,11 +23,6 @@ namespace Robotlegs.Bender.Framework.Impl
 			_implType = type;
 		}
 
-		public void ToSingleton()
-		{
-			ToSingleton(_type);
-		}
-
 		public void ToSingleton<T>()
 		{
 			ToSingleton(typeof(T));
@@ -49,20 +44,6 @@ namespace Robotlegs.Bender.Framework.Impl
 			_kind = Kind.Value;
 			_value = value;
 			_created = true;
-		}
-
-		public void ToType<T>()
-		{
-			ToType(typeof(T));
-		}
-
-		public void ToType(Type type)
-		{
-			CheckAssignable(type);
-			_kind = Kind.Type;
-			_implType = type;
-			_value = null;
-			_created = false;
 		}
 
 		private void CheckAssignable(Type type)

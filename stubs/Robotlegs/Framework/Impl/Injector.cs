@@ -47,22 +47,6 @@ namespace Robotlegs.Bender.Framework.Impl
 			return mapping;
 		}
 
-		public void Unmap<T>()
-		{
-			Unmap(typeof(T));
-		}
-
-		public void Unmap(Type type)
-		{
-			if (!_mappings.Remove(type))
-				throw new InjectorException("Can't unmap " + type.FullName + ": it isn't mapped");
-		}
-
-		public bool HasMapping<T>()
-		{
-			return HasMapping(typeof(T));
-		}
-
 		public bool HasMapping(Type type)
 		{
 			return FindMapping(type) != null;

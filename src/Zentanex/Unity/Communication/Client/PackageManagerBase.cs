@@ -9,18 +9,6 @@ namespace Zentanex.Unity.Communication.Client
     {
         protected Queue<byte> messageQueue = new Queue<byte>();
 
-        /// <summary>
-        /// 加入收到的字节，返回已经完整的包
-        /// </summary>
-        public object[] Receive(byte[] buffer)
-        {
-            foreach (var b in buffer)
-            {
-                messageQueue.Enqueue(b);
-            }
-            return ProcessQueueToPackage();
-        }
-
         protected abstract object[] ProcessQueueToPackage();
     }
 }

@@ -9,7 +9,6 @@ namespace strange.extensions.signal.api
 	{
 		void Dispatch(object[] args);
 		void AddListener(Action<IBaseSignal, object[]> callback);
-		void AddOnce(Action<IBaseSignal, object[]> callback);
 		void RemoveListener(Action<IBaseSignal, object[]> callback);
 		List<Type> GetTypes();
 	}

@@ -13,13 +13,9 @@ namespace strange.extensions.signal.impl
     {
         public event Action<IBaseSignal, object[]> BaseListener = delegate { };
 
-        public event Action<IBaseSignal, object[]> OnceBaseListener = delegate { };
-
         public void Dispatch(object[] args)
         {
             BaseListener(this, args);
-            OnceBaseListener(this, args);
-            OnceBaseListener = delegate { };
         }
 
         /// <summary>
@@ -36,16 +32,9 @@ namespace strange.extensions.signal.impl
             BaseListener += callback;
         }
 
-        public void AddOnce(Action<IBaseSignal, object[]> callback)
-        {
-            OnceBaseListener -= callback;
-            OnceBaseListener += callback;
-        }
-
         public void RemoveListener(Action<IBaseSignal, object[]> callback)
         {
             BaseListener -= callback;
-            OnceBaseListener -= callback;
         }
     }
 }

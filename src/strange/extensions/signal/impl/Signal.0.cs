@@ -6,17 +6,12 @@ using strange.extensions.signal.api;
 namespace strange.extensions.signal.impl
 {
     /// <summary>
-    /// Same rules as Signal&lt;T, U, V, W&gt;: regular listeners run before once listeners, once listeners fire for
-    /// one dispatch only, then the base signal receives the arguments as an array.
+    /// Same rules as Signal&lt;T, U, V, W&gt;: the typed listeners run, then the base signal receives the
+    /// arguments as an array.
     /// </summary>
     public class Signal : BaseSignal
     {
         public event System.Action Listener = delegate { };
-
-        /// <summary>
-        ///  Once回调列表
-        /// </summary>
-        public event System.Action OnceListener = delegate { };
 
         public Signal()
         {
@@ -27,26 +22,6 @@ namespace strange.extensions.signal.impl
             Listener += callback;
         }
 
-        /// <summary>
-        /// Once回调只会触发一次
-        /// </summary>
-        public void AddOnce(System.Action callback)
-        {
-            OnceListener += callback;
-        }
-
-        public void RemoveListener(System.Action callback)
-        {
-            Listener -= callback;
-            OnceListener -= callback;
-        }
-
-        public void RemoveAllListeners()
-        {
-            Listener = delegate { };
-            OnceListener = delegate { };
-        }
-
         public override List<Type> GetTypes()
         {
             return new List<Type> {};
@@ -55,8 +30,6 @@ namespace strange.extensions.signal.impl
         public void Dispatch()
         {
             Listener();
-            OnceListener();
-            OnceListener = delegate { };
             Dispatch(new object[] {});
         }
     }

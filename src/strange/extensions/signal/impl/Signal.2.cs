@@ -6,17 +6,12 @@ using strange.extensions.signal.api;
 namespace strange.extensions.signal.impl
 {
     /// <summary>
-    /// Same rules as Signal&lt;T, U, V, W&gt;: regular listeners run before once listeners, once listeners fire for
-    /// one dispatch only, then the base signal receives the arguments as an array.
+    /// Same rules as Signal&lt;T, U, V, W&gt;: the typed listeners run, then the base signal receives the
+    /// arguments as an array.
     /// </summary>
     public class Signal<T, U> : BaseSignal
     {
         public event System.Action<T, U> Listener = delegate { };
-
-        /// <summary>
-        ///  Once回调列表
-        /// </summary>
-        public event System.Action<T, U> OnceListener = delegate { };
 
         public Signal()
         {
@@ -27,26 +22,6 @@ namespace strange.extensions.signal.impl
             Listener += callback;
         }
 
-        /// <summary>
-        /// Once回调只会触发一次
-        /// </summary>
-        public void AddOnce(System.Action<T, U> callback)
-        {
-            OnceListener += callback;
-        }
-
-        public void RemoveListener(System.Action<T, U> callback)
-        {
-            Listener -= callback;
-            OnceListener -= callback;
-        }
-
-        public void RemoveAllListeners()
-        {
-            Listener = delegate { };
-            OnceListener = delegate { };
-        }
-
         public override List<Type> GetTypes()
         {
             return new List<Type> {typeof(T), typeof(U)};
@@ -55,8 +30,6 @@ namespace strange.extensions.signal.impl
         public void Dispatch(T type1, U type2)
         {
             Listener(type1, type2);
-            OnceListener(type1, type2);
-            OnceListener = delegate { };
             Dispatch(new object[] {type1, type2});
         }
     }

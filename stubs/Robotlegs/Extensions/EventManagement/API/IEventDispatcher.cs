@@ -11,7 +11,6 @@ namespace Robotlegs.Bender.Extensions.EventManagement.API
 		void AddEventListener<T>(Enum type, Action<T> listener);
 		void RemoveEventListener(Enum type, Action listener);
 		void RemoveEventListener<T>(Enum type, Action<T> listener);
-		bool HasEventListener(Enum type);
 		void Dispatch(IEvent evt);
 	}
 }

@@ -44,12 +44,6 @@ namespace Robotlegs.Bender.Extensions.EventManagement.Impl
 			Remove(type, listener);
 		}
 
-		public bool HasEventListener(Enum type)
-		{
-			List<Entry> list;
-			return type != null && _listeners.TryGetValue(type, out list) && list.Count > 0;
-		}
-
 		public void Dispatch(IEvent evt)
 		{
 			if (evt == null)
