@@ -25,9 +25,8 @@ namespace SunHouse.Tests
         }
 
         /// <summary>
-        /// Points the program's HTTP clients at the backend stand-in. BestHTTP's stand-in keeps one
-        /// HttpClient that fixes its proxy on first use, so it is dropped here (and again when the test
-        /// ends) to let each test's server be reached whatever ran before.
+        /// Points the program's HTTP clients at the backend stand-in (and, with null, away from it when
+        /// the test ends), so each test's server is reached whatever ran before.
         /// </summary>
         internal static void UseProxy(string proxy)
         {
@@ -35,9 +34,6 @@ namespace SunHouse.Tests
             System.Net.Http.HttpClient.DefaultProxy = proxy == null ? new WebProxy() : new WebProxy(proxy);
             // WebClient (RecordView's thumbnails) keeps the proxy it first read unless it is set here.
             WebRequest.DefaultWebProxy = System.Net.Http.HttpClient.DefaultProxy;
-            typeof(BestHTTP.HTTPRequest).Assembly.GetType("BestHTTP.HTTPManager")
-                .GetField("client", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
-                .SetValue(null, null);
         }
 
         /// <summary>Runs frames until the condition holds; fails if it doesn't within that many frames.</summary>
