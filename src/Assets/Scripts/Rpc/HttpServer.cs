@@ -41,7 +41,15 @@ namespace Assets.Scripts.Rpc
             {
                 // This blocks until a client connects; OnApplicationQuit stops the listener to
                 // break out of the wait.
-                TcpClient s; try { s = listener.AcceptTcpClient(); } catch (SocketException) { return; }
+                TcpClient s;
+                try
+                {
+                    s = listener.AcceptTcpClient();
+                }
+                catch (SocketException)
+                {
+                    return;
+                }
                 HttpProcessor processor = new HttpProcessor(s, this);
                 Thread thread = new Thread(new ThreadStart(processor.process));
                 thread.Start();
@@ -90,7 +98,7 @@ namespace Assets.Scripts.Rpc
         {
             Debug.Log("stop httpserver");
             // The flag is cleared first, then Stop unblocks AcceptTcpClient, then the thread is
-            // aborted.
+            // joined.
             is_active = false;
             listener.Stop();
             _thread.Join();

@@ -136,11 +136,12 @@ namespace Assets.Scripts.Utils
 
         public void Update()
         {
-            // Survivors are gathered into a new list, so tasks added from inside a callback during
-            // Update are lost when _tasks is replaced.
+            // Survivors are gathered into a new list; tasks added from inside a callback during
+            // Update join _tasks and run in the same pass.
             _tempTasks = new List<Task>();
-            for (int i = 0; i < _tasks.Count; i++) { var task = _tasks[i];
+            for (int i = 0; i < _tasks.Count; i++)
             {
+                var task = _tasks[i];
                 switch (task.type)
                 {
                     case TaskType.Time:
@@ -151,7 +152,7 @@ namespace Assets.Scripts.Utils
                         DoFrameLogic(task);
                         break;
                 }
-            } }
+            }
             _tasks = _tempTasks;
         }
 
