@@ -21,6 +21,7 @@ public class AppEnter : MonoBehaviour
 
     private void Start()
     {
+        Application.logMessageReceived += LogUtils.Instance().Push;
         var setting = new JsonSerializerSettings();
         // The factory returns the same settings object on every call, so every JsonConvert call
         // without explicit settings shares it and drops nulls when serializing.

@@ -335,17 +335,18 @@ public class StoreSunHouseCommand : BaseCommand
     private void UploadWindowResources()
     {
         var request = SunHouseHelper.Request(SunHouseHelper.SendWindowsUrl(), onUploadWindowResourcesFinish, HTTPMethods.Post);
+        int index = 0;
         foreach (var item in SunHouseHelper.WindowsDic)
         {
             int key = item.Key;
-            for (int i = 0; i < item.Value.Count; i++)
+            for (int i = 0; i < item.Value.Count; i++, index++)
             {
                 string content = item.Value[i];
-                // Each window becomes resources[i], with its content and the dictionary key as its
-                // vertex count.
-                string namekey = $"resources[{i}][name]";
-                string contentkey = $"resources[{i}][content]";
-                string vertex_counts = $"resources[{i}][vertexes_count]";
+                // Each window becomes resources[index] (one running index across the vertex counts),
+                // with its content and the dictionary key as its vertex count.
+                string namekey = $"resources[{index}][name]";
+                string contentkey = $"resources[{index}][content]";
+                string vertex_counts = $"resources[{index}][vertexes_count]";
                 request.AddField(namekey, "name");
                 request.AddField(contentkey, content);
                 request.AddField(vertex_counts, "" + key);

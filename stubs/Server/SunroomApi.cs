@@ -127,7 +127,7 @@ namespace SunHouse.Server
                 return null;
             }
             DistributorRow d = a.distributor_id.HasValue ? s.Distributors.FirstOrDefault(x => x.id == a.distributor_id.Value) : null;
-            int? orgId = a.organization_id ?? d?.organization_id;
+            int? orgId = a.organization_id;
             Organization o = orgId.HasValue ? s.Organizations.FirstOrDefault(x => x.id == orgId.Value) : null;
             return new
             {

@@ -5,6 +5,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Assets.Comm.Scripts;
 using Assets.Scripts.App.Core;
+using Assets.Scripts.App.Module.Home;
 using BestHTTP;
 using SunHouse.Server;
 using UnityEngine;
@@ -13,8 +14,9 @@ using Xunit;
 namespace SunHouse.Tests
 {
     /// <summary>
-    /// J13: a dealer's customers listed, created (with the province and city boxes), edited and deleted
-    /// through CustomerView and CreateCustomerView, against the backend stand-in.
+    /// J13: a dealer's customers listed from a new design's form, created (with the province and city
+    /// boxes), edited, picked for the design, shown on a record's details and deleted through
+    /// CustomerView and CreateCustomerView, against the backend stand-in.
     /// </summary>
     public class ShellCustomerTests
     {
@@ -49,9 +51,10 @@ namespace SunHouse.Tests
                     App.Data.AddressData = AddressData.Create(PathManager.AddressFilePath());
                     int before = server.Store.Customers.Count;
 
-                    // The list, then a new customer from the form.
-                    CustomerView list = UIManager<CustomerView>.ShowView();
-                    list.UpdateView();
+                    // The list, opened from a new design's form (offered to a dealer), then a new customer from the form.
+                    var newHouse = (Design.UINewHouseView)UIManager<NewHouseView>.ShowView().GetInnerView();
+                    Assert.True(newHouse._btnSelect.visible);
+                    newHouse._btnSelect.onClick.Call();
                     Frames(5);
                     CreateCustomerView form = UIManager<CreateCustomerView>.ShowView();
                     form._view._boxSheng.selectedIndex = 1;
@@ -70,7 +73,7 @@ namespace SunHouse.Tests
                     CustomerBean bean = App.Data.CustomerData.CustomerBeans.First(c => c.Name == "王先生");
 
                     // Edit it through the same form.
-                    list = UIManager<CustomerView>.GetView();
+                    CustomerView list = UIManager<CustomerView>.GetView();
                     list.onModifyClick(bean);
                     form = UIManager<CreateCustomerView>.GetView();
                     Assert.Equal("王先生", form._view._txtName.text);
@@ -79,11 +82,28 @@ namespace SunHouse.Tests
                     TestHost.RunAppUntil(() => server.Store.Customers.Any(c => c.id == bean.Id && c.name == "王女士"));
                     TestHost.RunAppUntil(() => App.Data.CustomerData.CustomerBeans.Any(c => c.Name == "王女士"));
 
-                    // Delete it from its row, confirming the dialog.
-                    list = UIManager<CustomerView>.GetView();
-                    var view = (Customer.UICustomerView)list.GetInnerView();
+                    // Picked from its row for the new design, whose form names it.
+                    var view = (Customer.UICustomerView)UIManager<CustomerView>.GetView().GetInnerView();
                     int row = App.Data.CustomerData.CustomerBeans.FindIndex(c => c.Id == bean.Id);
-                    var item = (Customer.UICustomerItem)view._list.GetChildAt(row);
+                    ((Customer.UICustomerItem)view._list.GetChildAt(row))._btnItem.onClick.Call();
+                    Assert.Equal("王女士", newHouse._customer.text);
+
+                    // A record saved for it shows the customer on its details.
+                    House house = ShellRecordTests.AddHouse(server, "南阳台", "h-customer");
+                    lock (server.Store.Sync)
+                    {
+                        house.customer_id = bean.Id;
+                    }
+                    RecordBean record;
+                    var details = ShellRecordTests.OpenDetails(UIManager<RecordView>.ShowView(), house, out record);
+                    Assert.True(details._itemCustomer.visible);
+                    Assert.Equal("王女士", details._itemCustomer._txtName.text);
+
+                    // Delete it from its row in the list opened again from the form, confirming the dialog.
+                    newHouse._btnSelect.onClick.Call();
+                    TestHost.RunAppUntil(() => App.Data.CustomerData.CustomerBeans.Any(c => c.Id == bean.Id));
+                    view = (Customer.UICustomerView)UIManager<CustomerView>.GetView().GetInnerView();
+                    var item = (Customer.UICustomerItem)view._list.GetChildAt(App.Data.CustomerData.CustomerBeans.FindIndex(c => c.Id == bean.Id));
                     item._btnDelete.onClick.Call();
                     Frames(3);
                     var dialog = UIManager<Assets.Scripts.App.Module.Tips.DialogView>.GetView();

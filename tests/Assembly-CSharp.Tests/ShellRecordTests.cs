@@ -46,7 +46,7 @@ namespace SunHouse.Tests
         }
 
         /// <summary>Opens the record's details from the record screen, as its "more" button does.</summary>
-        private static RecordDetail.UIRecordDetailView OpenDetails(RecordView list, House house, out RecordBean bean)
+        internal static RecordDetail.UIRecordDetailView OpenDetails(RecordView list, House house, out RecordBean bean)
         {
             TestHost.RunAppUntil(() => list.currentRecords.Any(r => r.Id == house.id));
             bean = list.currentRecords.First(r => r.Id == house.id);
@@ -191,9 +191,10 @@ namespace SunHouse.Tests
                     TestHost.RunAppUntil(() => UnityEngine.Object.FindObjectsOfType<SunHouse.View.SunHouseView>().Length == 1, 60);
                     EngineLoop.RunFrames(60);
                     string quotation = house.Statistics4Baojia();
-                    // A window drawn in the CC designer this session, kept for the template library.
-                    string window = "win-" + Guid.NewGuid().ToString("N");
+                    // Windows of 4 and of 5 vertexes drawn in the CC designer this session, kept for the template library.
+                    string window = "win-" + Guid.NewGuid().ToString("N"), pentagon = "win-" + Guid.NewGuid().ToString("N");
                     SunHouseHelper.WindowsDic[4] = new System.Collections.Generic.List<string> { window };
+                    SunHouseHelper.WindowsDic[5] = new System.Collections.Generic.List<string> { pentagon };
                     UIManager<Assets.Scripts.App.Module.Design.ToolView>.GetView()._view._btnSave.onClick.Call();
 
                     TestHost.RunAppUntil(() => { lock (server.Store.Sync) { return server.Store.Houses.Count == before + 1 && server.Store.Houses.Last().raw != null; } }, 3000);
@@ -219,8 +220,8 @@ namespace SunHouse.Tests
                     // The quotation: the statistics of this house.
                     Assert.Equal(quotation, saved.raw);
                     Assert.True((float)JsonConvert.DeserializeObject<Newtonsoft.Json.Linq.JObject>(saved.raw)["LiMianBoliArea"] > 0);
-                    // The window went to the template library; the record is kept locally; the home menu opens.
-                    TestHost.RunAppUntil(() => { lock (server.Store.Sync) { return server.Store.Windows.Any(w => w.content == window && w.vertexes_count == 4); } });
+                    // Both windows went to the template library; the record is kept locally; the home menu opens.
+                    TestHost.RunAppUntil(() => { lock (server.Store.Sync) { return server.Store.Windows.Any(w => w.content == window && w.vertexes_count == 4) && server.Store.Windows.Any(w => w.content == pentagon && w.vertexes_count == 5); } });
                     Assert.Contains(App.Data.RecordData.Records, r => r.Name == "西阳台" && r.ShareUrl == saved.web_resource_uri);
                     TestHost.RunAppUntil(() => UIManager<HomeView>.GetView() != null);
                 }

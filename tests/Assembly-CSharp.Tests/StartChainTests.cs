@@ -16,7 +16,7 @@ namespace SunHouse.Tests
     /// <summary>
     /// The start: AppEnter.Start runs App.Init (data, scheduler, the Robotlegs context and its configs),
     /// adds the managers, asks the backend for the cloud config and, ten scheduler ticks later, puts the
-    /// login, notice and shortcuts views on the Stage.
+    /// login, notice and shortcuts views on the Stage; the engine's log reaches the console.
     /// </summary>
     public class StartChainTests
     {
@@ -48,6 +48,12 @@ namespace SunHouse.Tests
                     Assert.NotNull(stage.GetComponent<LoginView>());
                     Assert.NotNull(stage.GetComponent<NoticeView>());
                     Assert.NotNull(stage.GetComponent<ShortcutsView>());
+
+                    // A logged error shows as the console's last row.
+                    Debug.LogError("控制台里的错误");
+                    ConsoleView.ShowLog();
+                    var list = ((Tips.UIConsoleView)UIManager<ConsoleView>.GetView().GetInnerView())._list;
+                    Assert.Equal("控制台里的错误", ((Tips.UIConsoleItem)list.GetChildAt(list.numItems - 1))._txtContent.text);
                 }
                 finally
                 {

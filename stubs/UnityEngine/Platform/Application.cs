@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Application (the engine can't be had here): platform, paths under the folder the host sets, Quit.
+// Stand-in for UnityEngine's Application (the engine can't be had here): platform, paths under the folder the host sets, the log event, Quit.
 using System;
 using System.IO;
 
@@ -50,6 +50,16 @@ namespace UnityEngine
         }
 
         public static string version { get; internal set; } = "1.0";
+
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+
+        /// <summary>Raised by Debug.Log* with the message, its stack trace (empty for a plain log) and its type.</summary>
+        public static event LogCallback logMessageReceived;
+
+        internal static void RaiseLog(string condition, string stackTrace, LogType type)
+        {
+            logMessageReceived?.Invoke(condition, stackTrace ?? "", type);
+        }
 
         static string Dir(params string[] parts)
         {

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Debug (the engine can't be had here): the log goes to stdout.
+// Stand-in for UnityEngine's Debug (the engine can't be had here): the log goes to stdout and to Application.logMessageReceived.
 using System;
 
 namespace UnityEngine
@@ -24,6 +24,7 @@ namespace UnityEngine
                 Console.Out.WriteLine(prefix + message);
                 if (!string.IsNullOrEmpty(stackTrace)) Console.Out.WriteLine(stackTrace);
                 Console.Out.Flush();
+                Application.RaiseLog(message, stackTrace, type);
             }
         }
 
