@@ -1,9 +1,10 @@
 // The start (stands in for the Unity player's host): it makes what the boot scene holds for AppEnter and runs the frame loop.
 //
-//   dotnet run --project stubs/Player -- [frames] [dataFolder]
+//   dotnet run --project stubs/Player -- [order] [frames] [dataFolder]
 //
-// frames: how many frames to run (none or 0: until the program quits); dataFolder: the folder under which
-// Application.persistentDataPath and the other paths lie (default: <temp>/SunHouse-Player). The log goes to stdout.
+// order: start the order app (LoginIdentify's scenes, OrderScenes.cs) instead of the sunroom app; frames: how many frames
+// to run (none or 0: until the program quits); dataFolder: the folder under which Application.persistentDataPath and the
+// other paths lie (default: <temp>/SunHouse-Player). The log goes to stdout.
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -16,16 +17,19 @@ namespace Player
     {
         public static int Main(string[] args)
         {
+            bool order = args.Length > 0 && args[0] == "order";
+            if (order) args = args[1..];
             int frames = 0;
             if (args.Length > 0 && !int.TryParse(args[0], out frames))
             {
-                Console.Error.WriteLine("usage: Player [frames] [dataFolder]");
+                Console.Error.WriteLine("usage: Player [order] [frames] [dataFolder]");
                 return 2;
             }
             EngineLoop.DataRoot = args.Length > 1 ? Path.GetFullPath(args[1]) : Path.Combine(Path.GetTempPath(), "SunHouse-Player");
             Directory.CreateDirectory(EngineLoop.DataRoot);
 
-            GameObject stage = BuildBootScene();
+            if (order) OrderScenes.Start();
+            GameObject stage = order ? null : BuildBootScene();
 
             Stopwatch clock = Stopwatch.StartNew();
             double frameSeconds = EngineLoop.FrameDeltaTime;
@@ -37,7 +41,7 @@ namespace Player
                 if (ahead > 0) Thread.Sleep(TimeSpan.FromSeconds(ahead));
             }
             // what the player shows at the end: the views on the Stage, as a look at the scene's hierarchy would
-            UnityEngine.Debug.Log("Stage: " + string.Join(", ", Array.ConvertAll(stage.GetComponents<MonoBehaviour>(), v => v.GetType().Name)));
+            UnityEngine.Debug.Log(order ? OrderScenes.Shown() : "Stage: " + string.Join(", ", Array.ConvertAll(stage.GetComponents<MonoBehaviour>(), v => v.GetType().Name)));
             EngineLoop.Shutdown();
             return 0;
         }

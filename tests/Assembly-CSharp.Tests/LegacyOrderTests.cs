@@ -111,7 +111,7 @@ namespace SunHouse.Tests
             prefab.SetActive(true);
         }
 
-        /// <summary>The designer scene: a 1500 x 1800 frame of the given catalogue product, saved into the current project.</summary>
+        /// <summary>Scene 1's designer: a 1500 x 1800 frame of the given catalogue product, saved into the current project.</summary>
         private static string SaveDesign(string name, int productID)
         {
             foreach (string path in new[] { "Prefab/Bar", "Prefab/BrickWall" })
@@ -124,18 +124,7 @@ namespace SunHouse.Tests
                     prefab.AddComponent<SelfManager>();
                 }
             }
-            VirtualCCHelper.undoList.Clear();
-            VirtualCCHelper.redoList.Clear();
-            VirtualCCHelper.ReleationMap.Clear();
-            VirtualCCHelper.ObjectScript.Clear();
-            VirtualCCHelper.DrawTree = new BoTree<int>() { Data = -1 };
-            With<Camera>("Main Camera").tag = "MainCamera";
-            var root = new GameObject("3D");
-            root.AddComponent<DesignCanvas>();
-            var center = root.AddComponent<CCCenterView>();
-            center.CaptureCameraObject = With<Camera>("CaptureCamera");
-            center.barMaterial = new Material(Shader.Find("Standard"));
-            center.Init();
+            var center = UnityEngine.Object.FindObjectsOfType<CCCenterView>().Single();
             center.DoCommandCtr(new FrameParameter(Vector2.zero, 1500, 1800, FrameJoinType.Null, FrameJoinPos.Null, FrameType.Normal, DoorWindowType.Null, productID));
             VirtualCCHelper.JsonFileName = name;
             center.SaveCC();
@@ -143,8 +132,8 @@ namespace SunHouse.Tests
         }
 
         /// <summary>
-        /// The legacy app logged in, a project holding the saved design w1 (a 平开窗, product 1 of the
-        /// seed's catalogue), and the main scene's order dialog opened by the project's "send order" button.
+        /// The order app logged in, a project holding the saved design w1 (a 平开窗, product 1 of the
+        /// seed's catalogue), and scene 1's order dialog opened by the project's "send order" button.
         /// </summary>
         private static CCUISaveView OpenOrderDialog(ServerApp server, GALSARENMapInfo design, out string content)
         {
@@ -159,34 +148,10 @@ namespace SunHouse.Tests
             };
             content = SaveDesign("w1", 1);
 
-            // The main scene's order dialog, as its prefab holds it
             PrepareOrderRowPrefab();
-            var dialog = new GameObject("OrderUI");
-            dialog.SetActive(false);
-            var save = dialog.AddComponent<CCUISaveView>();
-            save.CustomNameObject = With<InputField>("CustomName");
-            save.TelephoneObject = With<InputField>("Telephone");
-            save.AddressObject = With<InputField>("Address");
-            save.OtherObject = With<InputField>("Other");
-            save.SendBtnObj = With<Button>("Send");
-            save.CancelObj = With<Button>("Cancel");
-            save.PriceObj = With<Button>("Price");
-            save.UserObject = With<Button>("User");
-            save.UserBtnOkObject = With<Button>("UserOk");
-            save.UserBtnCancelObject = With<Button>("UserCancel");
-            save.SaveToLocalGameObject = With<Toggle>("SaveToLocal");
-            save.UserSelectObject = new GameObject("UserSelect");
-            save.Background = new GameObject("Background");
-            save.TargetGroup = new GameObject("Rows");
-
-            // The project's "send order" button
-            var main = new GameObject("Main");
-            main.SetActive(false);
-            var mainView = main.AddComponent<CCMainView>();
-            mainView.orderUIGameObject = dialog;
             VirtualCCHelper.type = 1;
-            mainView.onSendOrderButtonClicked();
-            return save;
+            GameObject.Find("SendOrder").GetComponent<Button>().onClick.Invoke();
+            return UnityEngine.Object.FindObjectsOfType<CCUISaveView>().Single();
         }
 
         /// <summary>True once the program's HTTP client has no request queued or awaiting its reply.</summary>

@@ -5,6 +5,7 @@ using System.Net;
 using System.Runtime.CompilerServices;
 using System.Text;
 using Assets.Comm.Scripts;
+using Assets.Scripts.Comm;
 using Assets.Scripts.App.Core;
 using BestHTTP;
 using SunHouse.Server;
@@ -77,6 +78,26 @@ namespace SunHouse.Tests
             SunHouseHelper.Request(url, (q, r) => { body = Encoding.UTF8.GetString(r.Data); }, HTTPMethods.Get).Send();
             RunAppUntil(() => body != null);
             return body;
+        }
+
+        /// <summary>
+        /// A first start of the order app from the Player's scene 0: a fresh data folder (no company, login or
+        /// catalogue remembered) and the designer's shared state empty, as in a new run of the program.
+        /// </summary>
+        internal static void StartOrderApp(string folder)
+        {
+            EngineLoop.Reset();
+            EngineLoop.ResourcesRoot = ResourcesRoot();
+            EngineLoop.DataRoot = Path.Combine(Path.GetTempPath(), folder + Path.GetRandomFileName());
+            VirtualCCHelper.undoList.Clear();
+            VirtualCCHelper.redoList.Clear();
+            VirtualCCHelper.ReleationMap.Clear();
+            VirtualCCHelper.ObjectScript.Clear();
+            VirtualCCHelper.DrawTree = new BoTree<int>() { Data = -1 };
+            VirtualCCHelper.JsonFileName = null;
+            VirtualCCHelper.currentProjectCategory = null;
+            Player.OrderScenes.Start();
+            EngineLoop.Tick();
         }
 
         /// <summary>

@@ -1,7 +1,9 @@
 // Stand-in for UnityEngine.SceneManagement (the engine can't be had here). No scene is written: loading a scene makes an
-// empty scene of that name; a single-mode load destroys the root objects not kept by DontDestroyOnLoad.
+// empty scene of that name; a single-mode load destroys the root objects not kept by DontDestroyOnLoad, then raises
+// sceneLoaded, where the host (stubs/Player) builds the scene's objects.
 using System;
 using System.Collections.Generic;
+using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
 {
@@ -64,6 +66,9 @@ namespace UnityEngine.SceneManagement
         }
 
         internal static int ActiveHandle { get { return s_Active; } }
+
+        /// <summary>Raised once a scene has loaded (and, for a single-mode load, become the active scene).</summary>
+        public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
         internal static SceneData Data(int handle)
         {
@@ -163,6 +168,7 @@ namespace UnityEngine.SceneManagement
             }
             SceneData d = NewScene(sceneName);
             if (mode == LoadSceneMode.Single) s_Active = d.Handle;
+            sceneLoaded?.Invoke(new Scene(d.Handle), mode);
         }
 
         static void Unload(SceneData d, bool forSingleLoad = false)
