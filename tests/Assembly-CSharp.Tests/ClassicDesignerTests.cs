@@ -14,30 +14,9 @@ namespace SunHouse.Tests
     /// </summary>
     public class ClassicDesignerTests
     {
-        /// <summary>
-        /// The designer's prefabs as the scene's assets hold them: each part is a mesh object.
-        /// </summary>
-        private static void PreparePrefabs()
-        {
-            string[] meshPrefabs = { "Prefab/Bar", "Prefab/JoinBar", "Prefab/BrickWall", "Prefab/Glass", "Prefab/GlassHole", "Prefab/FlyScreen", "Prefab/Wall",
-                "Prefab/GlassLeaf", "Prefab/ScreenLeaf", "Prefab/LeafInLeaf", "Prefab/DoubleGlassLeaf", "Prefab/DoubleScreenLeaf", "Prefab/GlassSashLeaf",
-                "Prefab/ScreenSashLeaf", "Prefab/GlassSashGroup", "Prefab/LockGroup/Lock" };
-            foreach (string path in meshPrefabs)
-            {
-                var prefab = (GameObject)Resources.Load(path, typeof(GameObject));
-                if (prefab.GetComponent<MeshFilter>() == null)
-                {
-                    prefab.AddComponent<MeshFilter>();
-                    prefab.AddComponent<MeshRenderer>();
-                    prefab.AddComponent<SelfManager>();
-                }
-            }
-        }
-
         private static void ResetDesign(string folder)
         {
             EngineLoop.Reset();
-            PreparePrefabs();
             VirtualCCHelper.undoList.Clear();
             VirtualCCHelper.redoList.Clear();
             VirtualCCHelper.ReleationMap.Clear();

@@ -32,18 +32,8 @@ namespace SunHouse.Tests
             VirtualCCHelper.JsonFolderPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "legacy-price-" + System.IO.Path.GetRandomFileName());
             VirtualCCHelper.currentProjectCategory = new GALSARENProjectCategoryInfo() { Name = "p", dateTime = "2026-12-13 10:00:00" };
 
-            // The price sheet row as its prefab holds it: a picture and a grid of attribute cells.
-            var row = new GameObject("OrderPriceDetailItem", typeof(RectTransform));
-            var item = row.AddComponent<OrderPriceDetailItem>();
-            item.SpriteObject = new GameObject("Sprite");
-            item.SpriteObject.AddComponent<Image>();
-            item.TargetGroup = new GameObject("Grid");
-            item.TargetGroup.AddComponent<GridLayoutGroup>();
-            item.orderFormatsPanelGameObject = new GameObject("Formats", typeof(RectTransform));
-            item.formulaTextGameObject = new GameObject("Formula");
-            item.formulaTextGameObject.AddComponent<Text>();
-            item.priceInfoTextGameObject = new GameObject("PriceInfo");
-            item.priceInfoTextGameObject.AddComponent<Text>();
+            // The price sheet's row, as the quotation view makes it.
+            var item = GameObject.Instantiate(Resources.Load<GameObject>("Prefab/UI/OrderPriceDetailItem")).GetComponent<OrderPriceDetailItem>();
 
             var product = new ProductInfoKS()
             {
@@ -79,51 +69,9 @@ namespace SunHouse.Tests
             return go;
         }
 
-        /// <summary>The order dialog's row as its prefab holds it: product menus, count, picture, notes.</summary>
-        private static void PrepareOrderRowPrefab()
-        {
-            var prefab = (GameObject)Resources.Load("Prefab/UI/OrderDetailItem", typeof(GameObject));
-            if (prefab.GetComponent<CCOrderDetailItemView>() != null)
-            {
-                return;
-            }
-            prefab.SetActive(false);
-            var row = prefab.AddComponent<CCOrderDetailItemView>();
-            row.DropDownObjectTop = With<Dropdown>("Top");
-            row.DropDownObjectSecond = With<Dropdown>("Second");
-            row.DropDownObjectThird = With<Dropdown>("Third");
-            row.subButtonGameObject = With<Button>("Sub");
-            row.addButtonGameObject = With<Button>("Add");
-            row.CountInputFieldGameObject = With<InputField>("Count");
-            row.SpriteObject = With<Image>("Sprite");
-            row.otherInfoInputFieldGameObject = With<InputField>("OtherInfo");
-            foreach (var part in new[] { row.DropDownObjectTop, row.DropDownObjectSecond, row.DropDownObjectThird, row.subButtonGameObject,
-                row.addButtonGameObject, row.CountInputFieldGameObject, row.SpriteObject, row.otherInfoInputFieldGameObject })
-            {
-                part.transform.SetParent(prefab.transform, false);
-                if (part.GetComponent<Dropdown>() != null)
-                {
-                    var label = With<Text>("Label");
-                    label.transform.SetParent(part.transform, false);
-                    part.GetComponent<Dropdown>().captionText = label.GetComponent<Text>();
-                }
-            }
-            prefab.SetActive(true);
-        }
-
         /// <summary>The designer scene: a 1500 x 1800 frame of the given catalogue product, saved into the current project.</summary>
         private static string SaveDesign(string name, int productID)
         {
-            foreach (string path in new[] { "Prefab/Bar", "Prefab/BrickWall" })
-            {
-                var prefab = (GameObject)Resources.Load(path, typeof(GameObject));
-                if (prefab.GetComponent<MeshFilter>() == null)
-                {
-                    prefab.AddComponent<MeshFilter>();
-                    prefab.AddComponent<MeshRenderer>();
-                    prefab.AddComponent<SelfManager>();
-                }
-            }
             VirtualCCHelper.undoList.Clear();
             VirtualCCHelper.redoList.Clear();
             VirtualCCHelper.ReleationMap.Clear();
@@ -160,7 +108,6 @@ namespace SunHouse.Tests
             content = SaveDesign("w1", 1);
 
             // The main scene's order dialog, as its prefab holds it
-            PrepareOrderRowPrefab();
             var dialog = new GameObject("OrderUI");
             dialog.SetActive(false);
             var save = dialog.AddComponent<CCUISaveView>();

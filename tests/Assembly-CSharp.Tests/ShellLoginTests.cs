@@ -141,14 +141,8 @@ namespace SunHouse.Tests
                 {
                     SunHouseHelper.Access_token = string.Empty;
                     LoginView view = StartToLoginScreen();
-                    // The boot scene's UGUI canvas, and the parts of the renewal prefab (not in the sources) FormalAccountRenewTip looks up.
+                    // The boot scene's UGUI canvas.
                     new GameObject("Canvas");
-                    GameObject renew = Resources.Load<GameObject>("Prefab/FormalRenew");
-                    renew.AddComponent<RectTransform>();
-                    renew.AddComponent<Button>();
-                    GameObject bg = Child(renew, "bg");
-                    bg.AddComponent<Text>();
-                    Child(bg, "RenewButton").AddComponent<Button>();
                     Assert.Null(UIManager<Assets.Scripts.App.Module.Tips.TipsView>.GetView());
 
                     view.usernameInput.text = "dealer1";

@@ -12,8 +12,7 @@ namespace SunHouse.Tests
 {
     /// <summary>
     /// The sunroom designer's jobs, driven the way the tool panels drive them: events dispatched
-    /// through App into the mapped commands, and the house model (SunHouseBean.Cur()). Where a view
-    /// needs a prefab (the canvas lines' EditText label), the test puts on its placeholder what the prefab carries.
+    /// through App into the mapped commands, and the house model (SunHouseBean.Cur()).
     /// </summary>
     public class SunroomTests
     {
@@ -23,7 +22,6 @@ namespace SunHouse.Tests
             EngineLoop.ResourcesRoot = TestHost.ResourcesRoot();
             EngineLoop.DataRoot = Path.Combine(Path.GetTempPath(), "sunroom-" + Path.GetRandomFileName());
             Directory.CreateDirectory(EngineLoop.DataRoot);
-            EditTextPrefab();
             // What the first scene holds: the path set-up, then the app entry.
             new GameObject("InitPath").AddComponent<InitPath>();
             App.Init(new GameObject("AppEnter").transform);
@@ -48,24 +46,6 @@ namespace SunHouse.Tests
             var house = NewPlan();
             house.InitDataFromCanvasBean(3f);
             return house;
-        }
-
-        /// <summary>
-        /// What the EditText prefab carries (prefabs are not in the sources): a TextInput over a panel showing
-        /// the Design package's Biaozhu label (the one NewBehaviourScript4's TextInput try-out shows). Resources
-        /// gives the same placeholder for the path each time, so every canvas line's length label is cloned from it.
-        /// </summary>
-        private static void EditTextPrefab()
-        {
-            var prefab = (GameObject)Resources.Load("Prefab/EditText");
-            if (prefab.GetComponent<Assets.Scripts.UI.TextInput>() != null)
-            {
-                return;
-            }
-            var panel = prefab.AddComponent<FairyGUI.UIPanel>();
-            panel.packageName = "Design";
-            panel.componentName = "Biaozhu";
-            prefab.AddComponent<Assets.Scripts.UI.TextInput>().Panel = panel;
         }
 
         /// <summary>Lengths of the plan's lines, in mm.</summary>

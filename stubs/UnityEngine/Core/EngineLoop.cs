@@ -110,9 +110,7 @@ namespace UnityEngine
         {
             foreach (GameObject go in Lifecycle.LiveGameObjects())
             {
-                // as when a scene is unloaded: the object and its components read as destroyed (== null);
-                // what was put under an asset (a prefab) is part of the asset and stays
-                if (go.transform.root.gameObject.m_IsAsset) continue;
+                // as when a scene is unloaded: the object and its components read as destroyed (== null)
                 go.m_Destroyed = true;
                 foreach (Component c in go.m_Components) c.m_Destroyed = true;
             }

@@ -1,5 +1,6 @@
-// Stand-in for UnityEngine's Resources and TextAsset (the engine can't be had here): reads the files under src/Assets/Resources;
-// art that isn't there (prefabs, materials, textures, sprites) comes back as a blank placeholder of the asked type.
+// Stand-in for UnityEngine's Resources and TextAsset (the engine can't be had here): reads the files under src/Assets/Resources,
+// prefabs from their plain form (PrefabAsset); art that isn't there (prefabs, materials, textures, sprites) comes back as a
+// blank placeholder of the asked type.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -42,6 +43,7 @@ namespace UnityEngine
     {
         static readonly string[] s_TextExtensions = { ".txt", ".json", ".bytes", ".xml", ".csv", ".html", ".htm", ".yaml", ".fnt" };
         static readonly string[] s_ImageExtensions = { ".png", ".jpg", ".jpeg" };
+        static readonly string[] s_PrefabExtensions = { ".prefab" };
         static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
         static string s_Root;
 
@@ -94,7 +96,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// A text file (.txt/.json/.bytes/.xml...) gives a TextAsset, an image a Texture2D. Missing art gives a blank placeholder
+        /// A text file (.txt/.json/.bytes/.xml...) gives a TextAsset, an image a Texture2D, a .prefab its GameObject (or, asked for a
+        /// component type, that component of its root; the same one either way). Missing art gives a blank placeholder
         /// of the asked type; asked untyped, a path under a Textures/Sprites folder gives a Texture2D and any other a blank
         /// GameObject (a prefab) named after the path's last part. The same path gives the same asset.
         /// </summary>
@@ -118,6 +121,13 @@ namespace UnityEngine
                 string file = FindFile(path, s_TextExtensions);
                 if (file != null) return new TextAsset(File.ReadAllBytes(file), name);
                 if (type == typeof(TextAsset)) return null;
+            }
+            string prefabFile = FindFile(path, s_PrefabExtensions);
+            if (prefabFile != null && type == typeof(GameObject)) return PrefabAsset.Read(prefabFile, name);
+            if (prefabFile != null && (type == typeof(Object) || typeof(Component).IsAssignableFrom(type)))
+            {
+                GameObject go = (GameObject)Load(path, typeof(GameObject));
+                return type == typeof(Object) ? go : go.GetComponent(type);
             }
             if (type == typeof(Object)) type = GuessArtType(path);
             if (typeof(Texture).IsAssignableFrom(type) || type == typeof(Sprite))
