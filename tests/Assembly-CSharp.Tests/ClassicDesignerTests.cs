@@ -17,26 +17,6 @@ namespace SunHouse.Tests
     public class ClassicDesignerTests
     {
         /// <summary>
-        /// The designer's prefabs as the scene's assets hold them: each part is a mesh object.
-        /// </summary>
-        private static void PreparePrefabs()
-        {
-            string[] meshPrefabs = { "Prefab/Bar", "Prefab/JoinBar", "Prefab/BrickWall", "Prefab/Glass", "Prefab/GlassHole", "Prefab/FlyScreen", "Prefab/Wall",
-                "Prefab/GlassLeaf", "Prefab/ScreenLeaf", "Prefab/LeafInLeaf", "Prefab/DoubleGlassLeaf", "Prefab/DoubleScreenLeaf", "Prefab/GlassSashLeaf",
-                "Prefab/ScreenSashLeaf", "Prefab/GlassSashGroup", "Prefab/LockGroup/Lock" };
-            foreach (string path in meshPrefabs)
-            {
-                var prefab = (GameObject)Resources.Load(path, typeof(GameObject));
-                if (prefab.GetComponent<MeshFilter>() == null)
-                {
-                    prefab.AddComponent<MeshFilter>();
-                    prefab.AddComponent<MeshRenderer>();
-                    prefab.AddComponent<SelfManager>();
-                }
-            }
-        }
-
-        /// <summary>
         /// The designer in scene 1 as the program loads it by index, from a first start of the order app: the scene's root
         /// starts CCContext, and the hub, the toolbar and the edit panels register with it.
         /// </summary>
@@ -56,7 +36,6 @@ namespace SunHouse.Tests
         public void FrameMullionGlassResizeDeleteUndoRedoSaveAndLoad()
         {
             TestHost.StartOrderApp("legacy-cc-");
-            PreparePrefabs();
             VirtualCCHelper.AutoAdsorptive = false;
             var center = OpenDesigner();
 

@@ -16,19 +16,6 @@ namespace SunHouse.Tests
     /// </summary>
     public class LegacyLoginTests
     {
-        /// <summary>The login's notice as its prefab holds it: the confirm manager and its label.</summary>
-        private static void PrepareConfirmPrefab()
-        {
-            var prefab = (GameObject)Resources.Load("Prefab/UI/IdentifyTimeConfirm", typeof(GameObject));
-            if (prefab.GetComponent<IdentifyConfirmManager>() != null)
-            {
-                return;
-            }
-            var label = new GameObject("Info", typeof(Text));
-            label.transform.SetParent(prefab.transform, false);
-            prefab.AddComponent<IdentifyConfirmManager>().infoLabel = label.GetComponent<Text>();
-        }
-
         /// <summary>
         /// A first start of the order app pointed at the test's server: its order server as a
         /// registration would name it, and the account server over plain HTTP through the proxy
@@ -40,7 +27,6 @@ namespace SunHouse.Tests
             VirtualCCHelper.ServerIP = "127.0.0.1";
             VirtualCCHelper.ServerName = "Wincc_test";
             VirtualCCHelper.UCenterApiWeb = "http://ucenter.account.example";
-            PrepareConfirmPrefab();
             TestHost.StartOrderApp("order-app-");
         }
 
