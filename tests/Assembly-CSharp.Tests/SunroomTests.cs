@@ -275,12 +275,17 @@ namespace SunHouse.Tests
             var top = house.SunHouseVertexBeans.Where(v => v.Point.y > 2.9f).OrderBy(v => v.Point.x).ThenBy(v => v.Point.z).ToList();
             var path = new List<SunHouseVertexBean> { top[0], top[2] };
 
-            // The program reads the gutter profile from shuicao.dxf (downloaded, not here); its view cuts the end caps
-            // at fixed vertex indices, so a 100-point channel stands for it.
-            var profile = Enumerable.Range(0, 100).Select(i => new Vector3(0.1f * Mathf.Cos(Mathf.PI * i / 99f), -0.1f * Mathf.Sin(Mathf.PI * i / 99f), 0)).ToList();
-            house.AddFlume(new FlumeBean(profile, path), false);
+            // The gutter's profile is shuicao.dxf where SunHouseDXFManager puts the file host's profiles (here the host's own folder).
+            Assets.Comm.Scripts.SunHouseHelper.DXFPath = Path.Combine(System.AppContext.BaseDirectory, "files", "CAD", "SunHouse") + "/";
+            house.AddFlume(new FlumeBean(path), false);
             Assert.Single(house.flumeBeans);
             Assert.Equal(4f, house.flumeBeans[0].GetLength(), 3);
+            // Swept along the path with its end caps: triangles lie across the gutter at both ends.
+            var mesh = Object.FindObjectsOfType<SunHouse.View.FlumeView>().Single().bodyModel.GetComponent<MeshFilter>().sharedMesh;
+            foreach (float x in new[] { top[0].Point.x, top[2].Point.x })
+            {
+                Assert.Contains(Enumerable.Range(0, mesh.triangles.Length / 3), t => Enumerable.Range(0, 3).All(k => Mathf.Abs(mesh.vertices[mesh.triangles[3 * t + k]].x - x) < 0.002f));
+            }
 
             // The downpipe runs from that gutter's corner down to the floor; a one-point path, or the same pipe twice, is refused.
             var foot = house.SunHouseVertexBeans.First(v => v.Point.y < 0.1f && Mathf.Abs(v.Point.x - top[0].Point.x) < 0.001f && Mathf.Abs(v.Point.z - top[0].Point.z) < 0.001f);

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine's AssetBundle (the engine can't be had here): a missing file gives null, as in Unity; a present
-// file can't be read without the engine, so its assets are the blank placeholders Resources gives for missing art.
+// file can't be read without the engine, so its assets are the blank placeholders Resources gives for missing art. A
+// placeholder bundle (as the file host serves) is a text file naming its assets, one a line.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -47,16 +48,18 @@ namespace UnityEngine
             if (m_Assets.TryGetValue(key, out asset)) return asset;
             string last = Path.GetFileNameWithoutExtension(name);
             if (type == typeof(GameObject)) asset = new GameObject(last, true);
+            else if (type == typeof(TextAsset)) asset = new TextAsset(new byte[0], last);
             else asset = Resources.Load(name, type);
             m_Assets[key] = asset;
             return asset;
         }
 
+        /// <summary>Each asset the bundle names, as a blank placeholder of the type (a font's file: a blank TextAsset).</summary>
         public T[] LoadAllAssets<T>() where T : Object
         {
             List<T> list = new List<T>();
-            foreach (Object o in m_Assets.Values)
-                if (o is T t) list.Add(t);
+            foreach (string line in File.ReadAllLines(m_Path))
+                if (line.Trim().Length > 0 && LoadAsset(line.Trim(), typeof(T)) is T t) list.Add(t);
             return list.ToArray();
         }
 
