@@ -14,7 +14,7 @@ using Xunit;
 namespace SunHouse.Tests
 {
     /// <summary>
-    /// J13: a dealer's customers listed from a new design's form, created (with the province and city
+    /// A dealer's customers listed from a new design's form, created (with the province and city
     /// boxes), edited, picked for the design, shown on a record's details and deleted through
     /// CustomerView and CreateCustomerView, against the backend stand-in.
     /// </summary>

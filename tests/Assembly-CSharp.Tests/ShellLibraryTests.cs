@@ -10,7 +10,7 @@ using Xunit;
 namespace SunHouse.Tests
 {
     /// <summary>
-    /// J19 and J20: the window template library and the texture library a dealer's login caches,
+    /// The window template library and the texture library a dealer's login caches,
     /// read the way the plane attribute panel and CustomTextureListView read them, against the
     /// backend stand-in. (The colour library is in ShellLoginTests.)
     /// </summary>
