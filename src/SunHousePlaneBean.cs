@@ -1498,6 +1498,7 @@ public class SunHousePlaneBean : SunHouseBaseBean
                 System.IO.File.Move(prefilePath,filePath);
                 System.IO.File.Move(preimagePath,imagePath);
                 System.IO.File.Move(previousExCmdFilePath,exCmdFilePath);
+                System.IO.File.Move(SunHouseHelper.CCFileExportPath + preName + "." + SunHouseHelper.CCQuaternionSuffix, SunHouseHelper.CCFileExportPath + hexGuid + "." + SunHouseHelper.CCQuaternionSuffix);
 
                 CCModelGUID = hexGuid;
                 CCModelPath = sunFilePath;

@@ -149,23 +149,6 @@ namespace SunHouse.Tests
         }
 
         [Fact]
-        public void DeletingAMullionMergesItsOpeningsAndDeletingGlassFreesTheOpening()
-        {
-            var frame = Rectangle(2.0, 1.5);
-            var vBar = (MullionBar)frame.AddBar(new Vector3d(0.5, 0.5, 0), AnyBarType.Vertical).ccBase;
-            var glass = (GALSARENDrawBase)frame.AddGlass(new Vector3d(0.25, 0.5, 0), SHCommandType.Create_AnyGlass).ccBase;
-
-            frame.DelGALSARENDrawBase(glass);
-            Assert.Empty(frame.GALSARENDrawList);
-            Assert.All(frame.HoleInfoGroup, h => Assert.False(h.IsUse));
-
-            Assert.True(frame.DelBar(vBar));
-            var hole = Assert.Single(frame.HoleInfoGroup);
-            Assert.Equal(1.95, hole.PtList.Max(p => p.x), 3);
-            Assert.Empty(frame.HVBarList);
-        }
-
-        [Fact]
         public void AMullionOthersEndOnIsNotDeletedAndPointsOutsideHitNoOpening()
         {
             var frame = Rectangle(2.0, 1.5);

@@ -9,11 +9,12 @@ namespace Assets.Scripts.Comm
 
         /// <summary>
         /// Static entry point for custom frames; the instance constructor is never needed to call
-        /// it.
+        /// it. The frame gets its own copy, so resizing it leaves the create command's parameter
+        /// (saved and replayed) at the created size.
         /// </summary>
         public static FrameBase CreateCustom(AnyFrameParameter anyFrameParameter)
         {
-            return new AnyFrame(anyFrameParameter);
+            return new AnyFrame((AnyFrameParameter)System.Activator.CreateInstance(anyFrameParameter.GetType(), anyFrameParameter));
         }
     }
 }

@@ -305,7 +305,7 @@ namespace Assets.Scripts.Comm
             galsarenDrawList.ForEach(item => item.ReCal());
         }
 
-        /// <summary>删除洞口里的构件：洞口腾空，构件移出外框</summary>
+        /// <summary>删除洞口里的构件：洞口腾空(构件由调用方移出 GALSARENDrawList)</summary>
         public void DelGALSARENDrawBase(GALSARENDrawBase _drawBase)
         {
             holeInfoGroup.Where(item => item.GalsarenDrawBase == _drawBase).ToList().ForEach(item =>
@@ -313,7 +313,6 @@ namespace Assets.Scripts.Comm
                 item.GalsarenDrawBase = null;
                 item.IsUse = false;
             });
-            galsarenDrawList.Remove(_drawBase);
         }
 
         /// <summary>

@@ -8,7 +8,7 @@ namespace Assets.Scripts.Comm
     /// <summary>
     /// 双精度二维向量(m)。阳光房构件的坐标都用双精度保存，只在交给 Unity 绘出时才转为 Vector2/Vector3。
     /// </summary>
-    [Serializable]
+    [Serializable, Newtonsoft.Json.JsonObject(Newtonsoft.Json.MemberSerialization.Fields)]
     public struct Vector2d : IEquatable<Vector2d>
     {
         /// <summary>判断两点重合的容差(m)</summary>
