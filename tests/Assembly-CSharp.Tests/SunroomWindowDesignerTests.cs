@@ -27,38 +27,6 @@ namespace SunHouse.Tests
             return go;
         }
 
-        /// <summary>The designer's prefabs as the scene's assets hold them: mesh parts, vertex handles, size labels.</summary>
-        private static void PreparePrefabs()
-        {
-            foreach (string name in new[] { "AnyBar", "AnyGlass", "AnyLinePress", "AnyLeafBar", "AnyLock", "AnyHinge", "AnyLQW" })
-            {
-                var prefab = (GameObject)Resources.Load("Prefab/AnyFrame/" + name, typeof(GameObject));
-                if (prefab.GetComponent<MeshFilter>() == null)
-                {
-                    prefab.AddComponent<MeshFilter>();
-                    prefab.AddComponent<MeshRenderer>();
-                    prefab.AddComponent<AnyBarSelfMgr>();
-                }
-            }
-            var pos = (GameObject)Resources.Load("Prefab/AnyFrame/PosPoint", typeof(GameObject));
-            if (pos.GetComponent<PosPointData>() == null)
-            {
-                pos.AddComponent<MeshRenderer>();
-                pos.AddComponent<PosPointData>();
-            }
-            foreach (string name in new[] { "AnyFrameHInfo", "AnyFrameVInfo", "AnyHInfo", "AnyVInfo" })
-            {
-                var label = (GameObject)Resources.Load("Prefab/AnyFrame/InfoLabel/" + name, typeof(GameObject));
-                if (label.GetComponent<AnyInfoLabelData>() == null)
-                {
-                    label.AddComponent<AnyInfoLabelData>();
-                    Child(label, "SLine", typeof(LineRenderer));
-                    Child(label, "ELine", typeof(LineRenderer));
-                    Child(label, "CValue", typeof(TextMesh));
-                }
-            }
-        }
-
         /// <summary>
         /// A dealer's 4 x 3 m plan raised 3 m in the DesignScene (what that scene holds: its cameras and house centre),
         /// the app's start object kept and carrying the loading page, as AppEnter.Awake leaves it.
@@ -104,7 +72,6 @@ namespace SunHouse.Tests
             UIManager<AttributeView>.GetView().PlaneAttribute.View()._pingmian._btnEditCC.onClick.Call();
             TestHost.RunAppUntil(() => SceneManager.GetSceneByName("SunRoomDesign").name != null, 10);
 
-            PreparePrefabs();
             var designScene = SceneManager.GetActiveScene();
             SceneManager.SetActiveScene(SceneManager.GetSceneByName("SunRoomDesign"));
             var root = new GameObject("SunRoomDesign");
