@@ -1,4 +1,4 @@
-// The start (stands in for the Unity player's host): it makes what the boot scene holds for AppEnter and runs the frame loop.
+// The start (stands in for the Unity player's host): it makes the sunroom app's scenes (SunroomScenes) and runs the frame loop.
 //
 //   dotnet run --project stubs/Player -- [frames] [dataFolder]
 //
@@ -25,7 +25,7 @@ namespace Player
             EngineLoop.DataRoot = args.Length > 1 ? Path.GetFullPath(args[1]) : Path.Combine(Path.GetTempPath(), "SunHouse-Player");
             Directory.CreateDirectory(EngineLoop.DataRoot);
 
-            GameObject stage = BuildBootScene();
+            GameObject stage = SunroomScenes.Start();
 
             Stopwatch clock = Stopwatch.StartNew();
             double frameSeconds = EngineLoop.FrameDeltaTime;
@@ -36,37 +36,9 @@ namespace Player
                 double ahead = (i + 1) * frameSeconds - clock.Elapsed.TotalSeconds;
                 if (ahead > 0) Thread.Sleep(TimeSpan.FromSeconds(ahead));
             }
-            // what the player shows at the end: the views on the Stage, as a look at the scene's hierarchy would
-            UnityEngine.Debug.Log("Stage: " + string.Join(", ", Array.ConvertAll(stage.GetComponents<MonoBehaviour>(), v => v.GetType().Name)));
+            SunroomScenes.LogViews(stage);
             EngineLoop.Shutdown();
             return 0;
-        }
-
-        /// <summary>
-        /// The boot scene's objects: "InitPath" (it sets the local folders that App.Init reads), "ShareSdk" (CCShareSDK,
-        /// with the ShareSDK plug-in component it looks up beside it), "AppEnter" (AppEnter, handed the ShareSdk object)
-        /// and FairyGUI's "Stage". As in a scene load, every object exists with its fields set before AppEnter wakes.
-        /// </summary>
-        static GameObject BuildBootScene()
-        {
-            new GameObject("InitPath").AddComponent<InitPath>();
-
-            GameObject shareSdk = new GameObject("ShareSdk");
-            shareSdk.SetActive(false);
-            shareSdk.AddComponent<cn.sharesdk.unity3d.ShareSDK>();
-            shareSdk.AddComponent<CCShareSDK>();
-
-            GameObject appEnter = new GameObject("AppEnter");
-            appEnter.SetActive(false);
-            appEnter.AddComponent<AppEnter>().ShareSdk = shareSdk;
-
-            GameObject stage = new GameObject("Stage");
-            UnityEngine.Object.DontDestroyOnLoad(stage);
-            FairyGUI.Stage.inst.ToString();
-
-            shareSdk.SetActive(true);
-            appEnter.SetActive(true);
-            return stage;
         }
     }
 }

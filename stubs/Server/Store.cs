@@ -27,9 +27,6 @@ namespace SunHouse.Server
 
         public readonly object Sync = new object();
 
-        /// <summary>The server's clock; a test may set it.</summary>
-        public Func<DateTime> Clock = () => DateTime.Now;
-
         public List<Organization> Organizations = new List<Organization>();
         public List<DistributorRow> Distributors = new List<DistributorRow>();
         public List<Account> Accounts = new List<Account>();
@@ -105,7 +102,7 @@ namespace SunHouse.Server
 
         public string Now()
         {
-            return Clock().ToString(DateFormat, CultureInfo.InvariantCulture);
+            return DateTime.Now.ToString(DateFormat, CultureInfo.InvariantCulture);
         }
 
         public static DateTime? ParseDate(string s)
@@ -128,7 +125,7 @@ namespace SunHouse.Server
         public bool IsExpired(Account a)
         {
             DateTime? end = ParseDate(AccountEnd(a));
-            return end.HasValue && end.Value < Clock();
+            return end.HasValue && end.Value < DateTime.Now;
         }
 
         /// <summary>Whole days left on an order-server account (0 or less: spent).</summary>
@@ -139,7 +136,7 @@ namespace SunHouse.Server
             {
                 return 0;
             }
-            return (int)Math.Floor((end.Value - Clock()).TotalDays);
+            return (int)Math.Floor((end.Value - DateTime.Now).TotalDays);
         }
 
         public Account AccountById(int id)

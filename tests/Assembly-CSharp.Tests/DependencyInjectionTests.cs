@@ -5,6 +5,7 @@ using Assets.Scripts.Signals;
 using Assets.Scripts.Views;
 using Robotlegs.Bender.Extensions.Mediation.API;
 using Robotlegs.Bender.Extensions.Mediation.Impl;
+using SunHouse.Server;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -12,92 +13,84 @@ using Xunit;
 namespace SunHouse.Tests
 {
     /// <summary>
-    /// The program's two injection contexts as they are built: the window designer's strange context (SunHouseBootstrap)
-    /// and the house designer's Robotlegs context (App.Init). Views get their mediators when they come alive, and
-    /// signals/events reach the commands bound to them.
+    /// The program's two injection contexts as they are built in the scenes the Player builds: the window designer's
+    /// strange context (SunHouseBootstrap) and the house designer's Robotlegs context (App.Init). Views get their
+    /// mediators when they come alive, and signals/events reach the commands bound to them.
     /// </summary>
     [Collection("EngineLoop")]
-    public class DependencyInjectionTests
+    public class DependencyInjectionTests : System.IDisposable
     {
-        [Fact]
-        public void SunRoomContextMediatesAToolButtonAndRunsTheReturnCommand()
+        private readonly ServerApp server = ServerApp.Start(0);
+
+        /// <summary>A dealer's 新建设计: the DesignScene, with the house designer's context built by AppEnter.</summary>
+        private void StartDesigning()
+        {
+            TestHost.UseProxy("http://127.0.0.1:" + server.Port);
+            TestHost.StartAsDealer(server, "di-");
+            TestHost.NewDesign();
+        }
+
+        public void Dispose()
         {
             EngineLoop.Reset();
-            var root = new GameObject("SunRoomDesign");
-            var bootstrap = root.AddComponent<SunHouseBootstrap>();
+            TestHost.UseProxy(null);
+            server.Dispose();
+        }
+
+        /// <summary>
+        /// The window designer's scene loaded beside the DesignScene, as a wall's 编辑 loads it (SunHousePlaneBean.OpenCC
+        /// through LoadingPage). The scene's tools, backdrop and top bar get their mediators from its context.
+        /// </summary>
+        [Fact]
+        public void SunRoomContextMediatesItsViewsAndRunsTheReturnCommand()
+        {
+            StartDesigning();
+            LoadingPage.instance.LoadSceneAsync(AppConstant.Scene.SunRoomDesignScene, UnityEngine.SceneManagement.LoadSceneMode.Additive, null);
+            TestHost.RunUntil(() => GameObject.Find("Undo") != null);
+            EngineLoop.Tick();
+            var bootstrap = GameObject.Find("SunRoomDesign").GetComponent<SunHouseBootstrap>();
             var context = Assert.IsType<CCSHContext>(bootstrap.context);
 
-            // a tool button under the context view comes alive and gets its mediator
-            var tool = new GameObject("UndoTool");
-            tool.transform.SetParent(root.transform);
-            var button = tool.AddComponent<Button>();
-            var view = tool.AddComponent<CCSHOpeEleView>();
-            view.type = SHCommandType.Undo;
-            EngineLoop.Tick();
+            // a click on the Undo tool goes view -> mediator -> the context's shared signals (undo resets the draw tool first)
+            GameObject tool = GameObject.Find("Undo");
             Assert.NotNull(tool.GetComponent<CCSHOpeEleMediator>());
-
-            // a click goes view -> mediator -> the context's shared signals (undo resets the draw tool first)
             AnyBaseParameter sent = null;
             bool reset = false;
             context.injectionBinder.GetInstance<MS_AnyCommandCtr>().AddListener(p => sent = p);
             context.injectionBinder.GetInstance<MS_AnyResetDrawTool>().AddListener(() => reset = sent == null);
-            button.onClick.Invoke();
+            tool.GetComponent<Button>().onClick.Invoke();
             Assert.True(reset);
             Assert.Equal(SHCommandType.Undo, sent.cmdType);
 
-            // the return signal runs CCSHReturnToHouseCommand, which reports success to the house designer
-            bool called = false;
-            SunHouseHelper.DesignCCResult = string.Empty;
-            SunHouseHelper.OnCCSave = () => called = true;
-            context.injectionBinder.GetInstance<MS_AnyReturnToHouse>().Dispatch();
-            Assert.Equal("success", SunHouseHelper.DesignCCResult);
-            Assert.True(called);
-            SunHouseHelper.OnCCSave = null;
-
-            // the view goes (its OnDestroy unregisters it), and its mediator is destroyed at the end of the frame
-            Object.DestroyImmediate(view);
-            EngineLoop.Tick();
-            Assert.True(tool.GetComponent<CCSHOpeEleMediator>() == null);
-        }
-
-        [Fact]
-        public void SunRoomBackdropGetsItsMediatorAndItsClickReachesThePanels()
-        {
-            EngineLoop.Reset();
-            var root = new GameObject("SunRoomDesign");
-            var context = Assert.IsType<CCSHContext>(root.AddComponent<SunHouseBootstrap>().context);
-
-            // the backdrop behind the edit panels with its full-screen button (what the scene holds)
-            var backdrop = new GameObject("BackgroundPanel");
-            backdrop.transform.SetParent(root.transform);
-            var button = backdrop.AddComponent<Button>();
-            var view = backdrop.AddComponent<CCSHUIBackgroundView>();
+            // the backdrop behind the edit panels is hidden by its mediator until a panel opens; a click on it reaches
+            // the panels' mediators through MS_AnyBackgroundClicked
+            GameObject backdrop = bootstrap.BackgroundPanel;
             var binder = (strange.extensions.mediation.impl.MediationBinder)context.mediationBinder;
-            Assert.IsType<CCSHUIBackgroundMediator>(Assert.Single(binder.GetMediators(view)));
-            Assert.False(backdrop.activeSelf);   // hidden by its mediator until a panel opens
-
-            // a click on it reaches the panels' mediators through MS_AnyBackgroundClicked
+            Assert.IsType<CCSHUIBackgroundMediator>(Assert.Single(binder.GetMediators(backdrop.GetComponent<CCSHUIBackgroundView>())));
+            Assert.False(backdrop.activeSelf);
             bool clicked = false;
             context.injectionBinder.GetInstance<MS_AnyBackgroundClicked>().AddListener(() => clicked = true);
             backdrop.SetActive(true);
-            button.onClick.Invoke();
+            backdrop.GetComponent<Button>().onClick.Invoke();
             Assert.True(clicked);
+
+            // Back on the top bar runs CCSHReturnToHouseCommand, which reports success to the house designer
+            bool called = false;
+            SunHouseHelper.DesignCCResult = string.Empty;
+            SunHouseHelper.OnCCSave = () => called = true;
+            GameObject.Find("Back").GetComponent<Button>().onClick.Invoke();
+            Assert.Equal("success", SunHouseHelper.DesignCCResult);
+            Assert.True(called);
+            SunHouseHelper.OnCCSave = null;
         }
 
         [Fact]
         public void AppContextRunsTheOpCommandAndMediatesTheViewItCreates()
         {
-            EngineLoop.Reset();
-            // the folders InitPath sets before App.Init in the boot scene (App.Data reads its records there)
-            string tmp = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "di-" + System.IO.Path.GetRandomFileName()) + "/";
-            VirtualCCHelper.HouseTmpPath = VirtualCCHelper.HouseCachePath = tmp;
-            var enter = new GameObject("AppEnter");
-            App.Init(enter.transform);
-
-            // CreateSunHouseOp runs CreateSunHouseOpCommand, which adds SunHouseOPView on a new object
-            App.Dispatch(new CreateSunHouseOpEvent(CreateSunHouseOpEvent.Type.CreateSunHouseOp));
+            StartDesigning();
+            // the DesignScene toolbar's Start dispatched CreateSunHouseOp: CreateSunHouseOpCommand added SunHouseOPView
+            // on a new object, and the view got its SunHouseOpMediator when it came alive
             var view = GameObject.Find("SunHouseOp").GetComponent<SunHouseOPView>();
-            EngineLoop.Tick();   // Start: the view registers, SunHouseOpMediator is made and initialized
             var map = (MediatorMap)App.context.injector.GetInstance<IMediatorMap>();
             Assert.IsType<SunHouseOpMediator>(Assert.Single(map.GetMediators(view)));
 

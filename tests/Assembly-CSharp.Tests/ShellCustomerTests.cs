@@ -1,11 +1,6 @@
-using System;
-using System.IO;
 using System.Linq;
-using System.Text;
-using System.Text.RegularExpressions;
 using Assets.Comm.Scripts;
 using Assets.Scripts.App.Core;
-using BestHTTP;
 using SunHouse.Server;
 using UnityEngine;
 using Xunit;
@@ -18,20 +13,6 @@ namespace SunHouse.Tests
     /// </summary>
     public class ShellCustomerTests
     {
-        private static void Frame()
-        {
-            EngineLoop.Tick();
-            App.Schedule.Update();
-        }
-
-        private static void Frames(int n)
-        {
-            for (int i = 0; i < n; i++)
-            {
-                Frame();
-            }
-        }
-
         [Fact]
         public void DealerCreatesEditsAndDeletesACustomer()
         {
@@ -42,17 +23,13 @@ namespace SunHouse.Tests
                 {
                     // What the login leaves behind: the token, the user and the cached province list.
                     TestHost.StartAsDealer(server, "shell-customers-");
-                    string body = null;
-                    SunHouseHelper.Request(SunHouseHelper.GetProvinces(), (q, r) => { body = Regex.Unescape(Encoding.UTF8.GetString(r.Data)); }, HTTPMethods.Get).Send();
-                    TestHost.RunAppUntil(() => body != null);
-                    File.WriteAllText(PathManager.AddressFilePath(), body);
-                    App.Data.AddressData = AddressData.Create(PathManager.AddressFilePath());
+                    TestHost.RunUntil(() => App.Data.AddressData != null);
                     int before = server.Store.Customers.Count;
 
                     // The list, then a new customer from the form.
                     CustomerView list = UIManager<CustomerView>.ShowView();
                     list.UpdateView();
-                    Frames(5);
+                    EngineLoop.RunFrames(5);
                     CreateCustomerView form = UIManager<CreateCustomerView>.ShowView();
                     form._view._boxSheng.selectedIndex = 1;
                     form.OnShnegfenChanged(null);
@@ -61,12 +38,12 @@ namespace SunHouse.Tests
                     form._view._txtTel.text = "13800000000";
                     form._view._txtAddress.text = "香港东路1号";
                     form._view._btnSave.onClick.Call();
-                    TestHost.RunAppUntil(() => server.Store.Customers.Count == before + 1);
+                    TestHost.RunUntil(() => server.Store.Customers.Count == before + 1);
                     var stored = server.Store.Customers.Last();
                     Assert.Equal("王先生", stored.name);
                     Assert.Equal(form.GetShengId(), stored.province_id);
                     Assert.Equal(form.GetShiId(), stored.city_id);
-                    TestHost.RunAppUntil(() => App.Data.CustomerData.CustomerBeans.Any(c => c.Name == "王先生"));
+                    TestHost.RunUntil(() => App.Data.CustomerData.CustomerBeans.Any(c => c.Name == "王先生"));
                     CustomerBean bean = App.Data.CustomerData.CustomerBeans.First(c => c.Name == "王先生");
 
                     // Edit it through the same form.
@@ -76,8 +53,8 @@ namespace SunHouse.Tests
                     Assert.Equal("王先生", form._view._txtName.text);
                     form._view._txtName.text = "王女士";
                     form._view._btnSave.onClick.Call();
-                    TestHost.RunAppUntil(() => server.Store.Customers.Any(c => c.id == bean.Id && c.name == "王女士"));
-                    TestHost.RunAppUntil(() => App.Data.CustomerData.CustomerBeans.Any(c => c.Name == "王女士"));
+                    TestHost.RunUntil(() => server.Store.Customers.Any(c => c.id == bean.Id && c.name == "王女士"));
+                    TestHost.RunUntil(() => App.Data.CustomerData.CustomerBeans.Any(c => c.Name == "王女士"));
 
                     // Delete it from its row, confirming the dialog.
                     list = UIManager<CustomerView>.GetView();
@@ -85,12 +62,12 @@ namespace SunHouse.Tests
                     int row = App.Data.CustomerData.CustomerBeans.FindIndex(c => c.Id == bean.Id);
                     var item = (Customer.UICustomerItem)view._list.GetChildAt(row);
                     item._btnDelete.onClick.Call();
-                    Frames(3);
+                    EngineLoop.RunFrames(3);
                     var dialog = UIManager<Assets.Scripts.App.Module.Tips.DialogView>.GetView();
                     Assert.NotNull(dialog);
                     ((Tips.UIDialogView)dialog.GetInnerView())._dialog._btnConfirm.onClick.Call();
-                    TestHost.RunAppUntil(() => !server.Store.Customers.Any(c => c.id == bean.Id));
-                    TestHost.RunAppUntil(() => !App.Data.CustomerData.CustomerBeans.Any(c => c.Id == bean.Id));
+                    TestHost.RunUntil(() => !server.Store.Customers.Any(c => c.id == bean.Id));
+                    TestHost.RunUntil(() => !App.Data.CustomerData.CustomerBeans.Any(c => c.Id == bean.Id));
                 }
                 finally
                 {

@@ -24,7 +24,6 @@ namespace SunHouse.Tests
                 TestHost.UseProxy("http://127.0.0.1:" + server.Port);
                 try
                 {
-                    TestHost.StartAsDealer(server, "shell-windows-");
                     WindowTemplate four, five;
                     lock (server.Store.Sync)
                     {
@@ -37,9 +36,9 @@ namespace SunHouse.Tests
                     // A window kept in this session, not yet uploaded.
                     SunHouseHelper.WindowsDic[4] = new List<string> { "win-local" };
 
-                    // As LoginView caches it; the plane attribute panel asks for its face's vertex count.
-                    App.Data.WindowsTmpData.CacheFromServer();
-                    TestHost.RunAppUntil(() => App.Data.WindowsTmpData.GetListByVertexCount(5).Count == 1);
+                    // The login caches them; the plane attribute panel asks for its face's vertex count.
+                    TestHost.StartAsDealer(server, "shell-windows-");
+                    TestHost.RunUntil(() => App.Data.WindowsTmpData.GetListByVertexCount(5).Count == 1);
                     List<WindowsTmpBean> quads = App.Data.WindowsTmpData.GetListByVertexCount(4);
                     Assert.Equal(new[] { "win-four", "win-local" }, quads.Select(b => b.Name).ToArray());
                     Assert.Equal(new[] { true, false }, quads.Select(b => b.FromNet).ToArray());
@@ -49,7 +48,7 @@ namespace SunHouse.Tests
                     // WindowsList's delete, once confirmed: the server's template goes, and so does the local one.
                     App.Data.WindowsTmpData.Remove(quads[0]);
                     App.Data.WindowsTmpData.Remove(quads[1]);
-                    TestHost.RunAppUntil(() => { lock (server.Store.Sync) { return !server.Store.Windows.Contains(four); } });
+                    TestHost.RunUntil(() => { lock (server.Store.Sync) { return !server.Store.Windows.Contains(four); } });
                     Assert.Empty(App.Data.WindowsTmpData.GetListByVertexCount(4));
                     Assert.Contains(five, server.Store.Windows);
                 }
@@ -81,10 +80,9 @@ namespace SunHouse.Tests
                     // More than one page (15 a page) of official pictures.
                     Assert.True(official.Count > 15);
 
-                    // As LoginView caches them: the first page of each, then the next.
+                    // The login caches them: the first page of each, then the next.
                     var textures = App.Data.CustomTextureData;
-                    textures.CacheFromServer();
-                    TestHost.RunAppUntil(() => textures.OfficialTextureInfo.Data.Count == official.Count && textures.SelfTextureInfo.Data.Count == own.Count);
+                    TestHost.RunUntil(() => textures.OfficialTextureInfo.Data.Count == official.Count && textures.SelfTextureInfo.Data.Count == own.Count);
 
                     // The texture list shows the official library, and the dealer's own on the second tab.
                     CustomTextureListView view = UIManager<CustomTextureListView>.ShowView();

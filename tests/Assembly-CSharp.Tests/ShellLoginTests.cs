@@ -1,11 +1,8 @@
-using System;
-using System.IO;
 using System.Linq;
 using Assets.Comm.Scripts;
 using Assets.Scripts.App.Core;
 using Assets.Scripts.App.Module.Home;
 using SunHouse.Server;
-using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -26,52 +23,6 @@ namespace SunHouse.Tests
             return go;
         }
 
-        /// <summary>
-        /// The boot scene's UGUI login canvas, with the children LoginView looks up by path.
-        /// </summary>
-        private static void LoginCanvas()
-        {
-            var canvas = new GameObject("LoginCanvas-PC");
-            var login = Child(canvas, "Login");
-            login.SetActive(false);
-            var banner = Child(login, "BannerPanel");
-            Child(Child(Child(banner, "Scroll View"), "Viewport"), "Content");
-            var input = Child(login, "InputPanel");
-            Child(Child(input, "UsernameInput"), "Input").AddComponent<InputField>();
-            Child(Child(input, "PasswordInput"), "Input").AddComponent<InputField>();
-            Child(input, "RememberToggle").AddComponent<Toggle>();
-            Child(input, "ResetPwdBtn").AddComponent<Button>();
-            Child(input, "RegisterBtn").AddComponent<Button>();
-            Child(input, "LoginBtn").AddComponent<Button>();
-            var logo = Child(login, "LogoThinker");
-            logo.AddComponent<Button>();
-            logo.AddComponent<ObservableLongPointerDownTrigger>();
-            Child(login, "HelpBtn").AddComponent<Button>();
-        }
-
-        /// <summary>
-        /// The start up to the login screen: the boot scene's objects and AppEnter with the ShareSdk
-        /// object it is handed; it fetches the cloud configuration and opens LoginView.
-        /// </summary>
-        private static LoginView StartToLoginScreen()
-        {
-            EngineLoop.Reset();
-            EngineLoop.ResourcesRoot = TestHost.ResourcesRoot();
-            EngineLoop.DataRoot = Path.Combine(Path.GetTempPath(), "shell-login-" + Path.GetRandomFileName());
-            Directory.CreateDirectory(EngineLoop.DataRoot);
-            var stage = new GameObject("Stage");
-            UnityEngine.Object.DontDestroyOnLoad(stage);
-            FairyGUI.Stage.inst.ToString();
-            new GameObject("InitPath").AddComponent<InitPath>();
-            LoginCanvas();
-            var enter = new GameObject("AppEnter");
-            enter.SetActive(false);
-            enter.AddComponent<AppEnter>().ShareSdk = new GameObject("ShareSdk");
-            enter.SetActive(true);
-            TestHost.RunUntil(() => UIManager<LoginView>.GetView() != null && Assets.Scripts.Comm.VirtualCCHelper.appInfo != null);
-            return UIManager<LoginView>.GetView();
-        }
-
         [Fact]
         public void DealerLogsInAndReachesTheHomeMenu()
         {
@@ -80,42 +31,34 @@ namespace SunHouse.Tests
                 TestHost.UseProxy("http://127.0.0.1:" + server.Port);
                 try
                 {
-                    lock (server.Store.Sync)
-                    {
-                        // The seed's accounts are expired; this dealer is given another year.
-                        server.Store.Accounts.First(a => a.username == "dealer1").recharged_at = DateTime.Now.AddYears(1).ToString(Store.DateFormat);
-                    }
-
-                    LoginView view = StartToLoginScreen();
-                    // App.Data is one per process: count what an earlier login in this run left in the colour library.
-                    var mats = App.Data.MatData;
-                    Func<int> loaded = () => mats.XingCaiList.Count + mats.BoliList.Count + mats.LQWList.Count + mats.DalishiList.Count + mats.ZhuangQiangList.Count
-                        + mats.QiQiangList.Count + mats.FloorList.Count + mats.FontList.Count + mats.SlantList.Count;
-                    int before = loaded();
-                    view.usernameInput.text = "dealer1";
-                    view.passwordInput.text = "dealer123";
-                    view.loginBtn.onClick.Invoke();
-
-                    TestHost.RunUntil(() => UIManager<HomeView>.GetView() != null);
+                    TestHost.StartAsDealer(server, "shell-login-");
                     Assert.Equal(102, SunHouseHelper.userInfo.id);
                     Assert.Equal("distributor", SunHouseHelper.userInfo.account_type);
                     Assert.False(string.IsNullOrEmpty(SunHouseHelper.Access_token));
 
                     // The login also fills the colour library (official and the dealer's own colours).
+                    var mats = App.Data.MatData;
                     int colours;
                     lock (server.Store.Sync)
                     {
                         colours = server.Store.Colours.Count(c => c.owner_type == "official" || (c.owner_type == "distributor" && c.owner_id == 11));
                     }
                     Assert.True(colours > 0);
-                    TestHost.RunUntil(() => loaded() - before == colours);
+                    TestHost.RunUntil(() => mats.XingCaiList.Count + mats.BoliList.Count + mats.LQWList.Count + mats.DalishiList.Count + mats.ZhuangQiangList.Count
+                        + mats.QiQiangList.Count + mats.FloorList.Count + mats.FontList.Count + mats.SlantList.Count == colours);
+
+                    // And it caches the provinces as the address file the customer form reads.
+                    TestHost.RunUntil(() => App.Data.AddressData != null);
+                    Assert.Equal(new[] { "201", "202", "203" }, App.Data.AddressData.GetShiIds(2));
+                    Assert.Equal("青岛市", App.Data.AddressData.GetShiName(2, 202));
+                    Assert.Equal(string.Empty, App.Data.AddressData.GetShiName(1, 202));
+                    Assert.Null(App.Data.AddressData.GetShiNames(99));
 
                     // 我的记录 on the home menu opens the records, listing the dealer's house stored on the server.
+                    Assert.Equal(new[] { "新建设计", "我的记录" }, UIManager<HomeView>.GetView().List.ConvertAll(b => b.Title).ToArray());
                     House house = ShellRecordTests.AddHouse(server, "东花园", "h-start");
-                    var home = (global::Home.UIHomeView)UIManager<HomeView>.GetView().GetInnerView();
-                    ((global::Home.UIHomeItem)home._list.GetChildAt(1)).onClick.Call();
-                    TestHost.RunUntil(() => UIManager<RecordView>.GetView() != null);
-                    TestHost.RunUntil(() => UIManager<RecordView>.GetView().currentRecords.Any(r => r.Id == house.id && r.Name == "东花园"));
+                    RecordView records = TestHost.OpenRecords();
+                    TestHost.RunUntil(() => records.currentRecords.Any(r => r.Id == house.id && r.Name == "东花园"));
                 }
                 finally
                 {
@@ -140,9 +83,11 @@ namespace SunHouse.Tests
                 try
                 {
                     SunHouseHelper.Access_token = string.Empty;
-                    LoginView view = StartToLoginScreen();
-                    // The boot scene's UGUI canvas, and the parts of the renewal prefab (not in the sources) FormalAccountRenewTip looks up.
-                    new GameObject("Canvas");
+                    LoginView view = TestHost.StartToLoginScreen("shell-login-");
+                    // The boot also shows the notice and shortcut views.
+                    Assert.NotNull(UIManager<NoticeView>.GetView());
+                    Assert.NotNull(UIManager<Assets.Scripts.App.Module.Shortcuts.ShortcutsView>.GetView());
+                    // The parts of the renewal prefab (not in the sources) FormalAccountRenewTip looks up.
                     GameObject renew = Resources.Load<GameObject>("Prefab/FormalRenew");
                     renew.AddComponent<RectTransform>();
                     renew.AddComponent<Button>();

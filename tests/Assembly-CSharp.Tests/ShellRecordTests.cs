@@ -48,7 +48,7 @@ namespace SunHouse.Tests
         /// <summary>Opens the record's details from the record screen, as its "more" button does.</summary>
         private static RecordDetail.UIRecordDetailView OpenDetails(RecordView list, House house, out RecordBean bean)
         {
-            TestHost.RunAppUntil(() => list.currentRecords.Any(r => r.Id == house.id));
+            TestHost.RunUntil(() => list.currentRecords.Any(r => r.Id == house.id));
             bean = list.currentRecords.First(r => r.Id == house.id);
             RecordDetailView detail = UIManager<RecordDetailView>.ShowView();
             detail.UpdateView(bean);
@@ -85,19 +85,19 @@ namespace SunHouse.Tests
                     House house = AddHouse(server, "南阳台", "h-test");
 
                     // The record screen lists it.
-                    RecordView list = UIManager<RecordView>.ShowView();
+                    RecordView list = TestHost.OpenRecords();
                     RecordBean bean;
                     var view = OpenDetails(list, house, out bean);
                     Assert.Equal("南阳台", bean.Name);
                     // Its thumbnail is fetched next to where the sunroom file will go.
-                    TestHost.RunAppUntil(() => File.Exists(bean.ImagePath()));
+                    TestHost.RunUntil(() => File.Exists(bean.ImagePath()));
 
                     // Its details, renamed from the name field.
                     Assert.Equal("南阳台", view._txtName.text);
                     view._txtName.text = "北阳台";
                     view._txtName.inputTextField.onSubmit.Call();
-                    TestHost.RunAppUntil(() => { lock (server.Store.Sync) { return house.name == "北阳台"; } });
-                    TestHost.RunAppUntil(() => list.currentRecords.Any(r => r.Id == house.id && r.Name == "北阳台"));
+                    TestHost.RunUntil(() => { lock (server.Store.Sync) { return house.name == "北阳台"; } });
+                    TestHost.RunUntil(() => list.currentRecords.Any(r => r.Id == house.id && r.Name == "北阳台"));
                 }
                 finally
                 {
@@ -118,7 +118,7 @@ namespace SunHouse.Tests
                     TestHost.StartAsDealer(server, "shell-record-delete-");
                     House house = AddHouse(server, "东阳台", "h-delete");
                     RecordBean bean;
-                    var view = OpenDetails(UIManager<RecordView>.ShowView(), house, out bean);
+                    var view = OpenDetails(TestHost.OpenRecords(), house, out bean);
 
                     // Web share: the QR code carries the record's simulator page.
                     view._btnShareWeb.onClick.Call();
@@ -134,8 +134,8 @@ namespace SunHouse.Tests
                     var dialog = UIManager<Assets.Scripts.App.Module.Tips.DialogView>.GetView();
                     Assert.NotNull(dialog);
                     ((Tips.UIDialogView)dialog.GetInnerView())._dialog._btnConfirm.onClick.Call();
-                    TestHost.RunAppUntil(() => { lock (server.Store.Sync) { return !server.Store.Houses.Any(h => h.id == house.id); } });
-                    TestHost.RunAppUntil(() => UIManager<HomeView>.GetView() != null);
+                    TestHost.RunUntil(() => { lock (server.Store.Sync) { return !server.Store.Houses.Any(h => h.id == house.id); } });
+                    TestHost.RunUntil(() => UIManager<HomeView>.GetView() != null);
                     Assert.Null(UIManager<RecordDetailView>.GetView());
                     Assert.DoesNotContain(bean, App.Data.RecordData.Records);
                 }
@@ -155,18 +155,17 @@ namespace SunHouse.Tests
                 TestHost.UseProxy("http://127.0.0.1:" + server.Port);
                 try
                 {
-                    TestHost.StartAsDealer(server, "shell-record-save-");
-                    // As AppEnter.Start adds it beside the resource loader; the OSS bucket is there in the cloud.
-                    GameObject.Find("AppEnter").AddComponent<FileUpload>();
+                    // The OSS bucket is there in the cloud.
                     lock (server.Store.Sync)
                     {
                         server.Store.Buckets.Add("example-bucket");
                     }
                     int before = server.Store.Houses.Count;
+                    TestHost.StartAsDealer(server, "shell-record-save-");
 
                     // A new design drawn as a 4 x 3 m plan (each canvas line's view needs a prefab, so the
                     // outline goes into the canvas bean as the drawing tools join it).
-                    var house = App.Data.SunHouseData.CreateHouse("西阳台");
+                    var house = TestHost.NewDesign();
                     var canvas = house.CanvasBean;
                     var corners = new[] { new Vector3(-2f, 0, 1.5f), new Vector3(2f, 0, 1.5f), new Vector3(2f, 0, -1.5f), new Vector3(-2f, 0, -1.5f) };
                     for (int i = 0; i < corners.Length; i++)
@@ -174,21 +173,9 @@ namespace SunHouse.Tests
                         canvas.CanvasLineBeans.Add(new CanvasLineBean { Start = canvas.GetOrCreateVertex(corners[i]), End = canvas.GetOrCreateVertex(corners[(i + 1) % corners.Length]) });
                     }
 
-                    // What the DesignScene scene holds: the scene object with its cameras and house centre.
-                    var scene = new GameObject("DesignScene");
-                    scene.SetActive(false);
-                    var design = scene.AddComponent<Assets.Scripts.App.Scene.DesignScene>();
-                    design.Camera3D = new GameObject("Main Camera").AddComponent<Camera>();
-                    design.Camera3D.tag = "MainCamera";
-                    design.ReportCamera = new GameObject("ReportCamera").AddComponent<Camera>();
-                    design.ReportCamera.gameObject.SetActive(false);
-                    design.HouseCenter = new GameObject("HouseCenter");
-                    scene.SetActive(true);
-                    EngineLoop.RunFrames(3);
-
                     // 生成3d框架 at 3 m, then the save button of the toolbar the DesignScene showed.
                     App.Dispatch(new SunHouseEvent(SunHouseEvent.Type.Init, 3f));
-                    TestHost.RunAppUntil(() => UnityEngine.Object.FindObjectsOfType<SunHouse.View.SunHouseView>().Length == 1, 60);
+                    TestHost.RunUntil(() => UnityEngine.Object.FindObjectsOfType<SunHouse.View.SunHouseView>().Length == 1, 60);
                     EngineLoop.RunFrames(60);
                     string quotation = house.Statistics4Baojia();
                     // A window drawn in the CC designer this session, kept for the template library.
@@ -196,13 +183,13 @@ namespace SunHouse.Tests
                     SunHouseHelper.WindowsDic[4] = new System.Collections.Generic.List<string> { window };
                     UIManager<Assets.Scripts.App.Module.Design.ToolView>.GetView()._view._btnSave.onClick.Call();
 
-                    TestHost.RunAppUntil(() => { lock (server.Store.Sync) { return server.Store.Houses.Count == before + 1 && server.Store.Houses.Last().raw != null; } }, 3000);
+                    TestHost.RunUntil(() => { lock (server.Store.Sync) { return server.Store.Houses.Count == before + 1 && server.Store.Houses.Last().raw != null; } }, 3000);
                     House saved;
                     lock (server.Store.Sync)
                     {
                         saved = server.Store.Houses.Last();
                     }
-                    Assert.Equal("西阳台", saved.name);
+                    Assert.Equal(house.Name, saved.name);
                     Assert.Equal(SunHouseHelper.userInfo.distributor.id, saved.owner_id);
                     // Its content names the uploaded house JSON, which holds the design as saved.
                     var content = JsonConvert.DeserializeObject<HouseSave>(saved.content);
@@ -220,9 +207,9 @@ namespace SunHouse.Tests
                     Assert.Equal(quotation, saved.raw);
                     Assert.True((float)JsonConvert.DeserializeObject<Newtonsoft.Json.Linq.JObject>(saved.raw)["LiMianBoliArea"] > 0);
                     // The window went to the template library; the record is kept locally; the home menu opens.
-                    TestHost.RunAppUntil(() => { lock (server.Store.Sync) { return server.Store.Windows.Any(w => w.content == window && w.vertexes_count == 4); } });
-                    Assert.Contains(App.Data.RecordData.Records, r => r.Name == "西阳台" && r.ShareUrl == saved.web_resource_uri);
-                    TestHost.RunAppUntil(() => UIManager<HomeView>.GetView() != null);
+                    TestHost.RunUntil(() => { lock (server.Store.Sync) { return server.Store.Windows.Any(w => w.content == window && w.vertexes_count == 4); } });
+                    Assert.Contains(App.Data.RecordData.Records, r => r.Name == house.Name && r.ShareUrl == saved.web_resource_uri);
+                    TestHost.RunUntil(() => UIManager<HomeView>.GetView() != null);
                 }
                 finally
                 {

@@ -1,7 +1,10 @@
 using System.IO;
 using System.Net.Sockets;
 using System.Text;
+using Assets.Scripts.App.Core;
+using Assets.Scripts.App.Module.Design;
 using Assets.Scripts.Rpc;
+using SunHouse.Server;
 using UndoMethods;
 using UnityEngine;
 using Xunit;
@@ -14,61 +17,62 @@ namespace SunHouse.Tests
     public class ShellTests
     {
         /// <summary>
-        /// A design object that records its changes the way CustomTextureBean does: the setter pushes
-        /// the old value with itself as the undo operation.
+        /// Undo and redo from the DesignScene toolbar's buttons, of changes a design object (a picture on the house)
+        /// records as it is moved.
         /// </summary>
-        private class Placed
-        {
-            public Vector3 Position = Vector3.zero;
-
-            public void UpdatePosition(Vector3 p)
-            {
-                UndoRedoManager.Instance().Push(new UndoRedoOperation<Vector3>(v => { UpdatePosition(v); }), Position, "更新坐标");
-                Position = p;
-            }
-        }
-
         [Fact]
         public void UndoAndRedoStepThroughChangesAndTransactions()
         {
-            var manager = UndoRedoManager.Instance();
-            manager.Clear();
-            var item = new Placed();
-
-            item.UpdatePosition(new Vector3(1, 0, 0));
-            using (new UndoTransaction("移动两次"))
+            using (ServerApp server = ServerApp.Start(0))
             {
-                item.UpdatePosition(new Vector3(2, 0, 0));
-                item.UpdatePosition(new Vector3(3, 0, 0));
+                TestHost.UseProxy("http://127.0.0.1:" + server.Port);
+                try
+                {
+                    TestHost.StartAsDealer(server, "shell-undo-");
+                    TestHost.NewDesign();
+                    var tool = UIManager<ToolView>.GetView()._view;
+                    var manager = UndoRedoManager.Instance();
+                    var item = new CustomTextureBean();
+
+                    item.SetPosition(new Vector3(1, 0, 0));
+                    using (new UndoTransaction("移动两次"))
+                    {
+                        item.SetPosition(new Vector3(2, 0, 0));
+                        item.SetPosition(new Vector3(3, 0, 0));
+                    }
+                    Assert.True(manager.HasUndoOperations);
+                    Assert.False(manager.HasRedoOperations);
+
+                    // The transaction is one step: both moves inside it go back together.
+                    tool._btnUndo.onClick.Call();
+                    Assert.Equal(new Vector3(1, 0, 0), item.Position);
+                    Assert.True(manager.HasRedoOperations);
+
+                    tool._btnUndo.onClick.Call();
+                    Assert.Equal(Vector3.zero, item.Position);
+                    Assert.False(manager.HasUndoOperations);
+                    tool._btnUndo.onClick.Call();
+                    Assert.Equal(Vector3.zero, item.Position);
+
+                    tool._btnRedo.onClick.Call();
+                    Assert.Equal(new Vector3(1, 0, 0), item.Position);
+                    tool._btnRedo.onClick.Call();
+                    Assert.Equal(new Vector3(3, 0, 0), item.Position);
+                    Assert.False(manager.HasRedoOperations);
+
+                    // A new change after an undo drops what could be redone.
+                    tool._btnUndo.onClick.Call();
+                    item.SetPosition(new Vector3(5, 0, 0));
+                    Assert.False(manager.HasRedoOperations);
+                    tool._btnUndo.onClick.Call();
+                    Assert.Equal(new Vector3(1, 0, 0), item.Position);
+                }
+                finally
+                {
+                    EngineLoop.Reset();
+                    TestHost.UseProxy(null);
+                }
             }
-            Assert.True(manager.HasUndoOperations);
-            Assert.False(manager.HasRedoOperations);
-
-            // The transaction is one step: both moves inside it go back together.
-            manager.Undo();
-            Assert.Equal(new Vector3(1, 0, 0), item.Position);
-            Assert.True(manager.HasRedoOperations);
-
-            manager.Undo();
-            Assert.Equal(Vector3.zero, item.Position);
-            Assert.False(manager.HasUndoOperations);
-            manager.Undo();
-            Assert.Equal(Vector3.zero, item.Position);
-
-            manager.Redo();
-            Assert.Equal(new Vector3(1, 0, 0), item.Position);
-            manager.Redo();
-            Assert.Equal(new Vector3(3, 0, 0), item.Position);
-            Assert.False(manager.HasRedoOperations);
-
-            // A new change after an undo drops what could be redone.
-            manager.Undo();
-            item.UpdatePosition(new Vector3(5, 0, 0));
-            Assert.False(manager.HasRedoOperations);
-            manager.Undo();
-            Assert.Equal(new Vector3(1, 0, 0), item.Position);
-            manager.Clear();
-            Assert.False(manager.HasUndoOperations);
         }
 
         [Fact]

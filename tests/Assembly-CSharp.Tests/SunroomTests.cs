@@ -1,9 +1,9 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Assets.Scripts.App.Core;
 using Newtonsoft.Json;
 using SunHouse.Bean;
+using SunHouse.Server;
 using UndoMethods;
 using UnityEngine;
 using Xunit;
@@ -15,24 +15,42 @@ namespace SunHouse.Tests
     /// through App into the mapped commands, and the house model (SunHouseBean.Cur()). Where a view
     /// needs a prefab (the canvas lines' EditText label), the test puts on its placeholder what the prefab carries.
     /// </summary>
-    public class SunroomTests
+    public class SunroomTests : System.IDisposable
     {
-        private static SunHouseBean NewHouse()
+        private readonly ServerApp server = ServerApp.Start(0);
+        private bool designing;
+
+        public SunroomTests()
+        {
+            TestHost.UseProxy("http://127.0.0.1:" + server.Port);
+        }
+
+        public void Dispose()
         {
             EngineLoop.Reset();
-            EngineLoop.ResourcesRoot = TestHost.ResourcesRoot();
-            EngineLoop.DataRoot = Path.Combine(Path.GetTempPath(), "sunroom-" + Path.GetRandomFileName());
-            Directory.CreateDirectory(EngineLoop.DataRoot);
-            EditTextPrefab();
-            // What the first scene holds: the path set-up, then the app entry.
-            new GameObject("InitPath").AddComponent<InitPath>();
-            App.Init(new GameObject("AppEnter").transform);
+            TestHost.UseProxy(null);
+            server.Dispose();
+        }
+
+        /// <summary>
+        /// The house of a new design: the first, after a dealer's login, from 新建设计 on the home menu (the DesignScene
+        /// with its toolbar); the next ones made in that scene as its 新建 makes them.
+        /// </summary>
+        private SunHouseBean NewHouse()
+        {
             UndoRedoManager.Instance().Clear();
-            return App.Data.SunHouseData.CreateHouse("test");
+            if (designing)
+            {
+                return App.Data.SunHouseData.CreateHouse("test");
+            }
+            designing = true;
+            TestHost.StartAsDealer(server, "sunroom-");
+            EditTextPrefab();
+            return TestHost.NewDesign();
         }
 
         /// <summary>A 4 x 3 m rectangle plan, drawn from the template (what the template panel dispatches).</summary>
-        private static SunHouseBean NewPlan()
+        private SunHouseBean NewPlan()
         {
             var house = NewHouse();
             App.Dispatch(new CreateDrawTmpEvent(CreateDrawTmpEvent.Type.CreateRectangle, 4f, 3f));
@@ -43,7 +61,7 @@ namespace SunHouse.Tests
         /// The plan raised into a 3 m frame by the bean (what InitSunHouseCommand does before CreateSunHouseCommand
         /// draws it in the DesignScene).
         /// </summary>
-        private static SunHouseBean NewFrame()
+        private SunHouseBean NewFrame()
         {
             var house = NewPlan();
             house.InitDataFromCanvasBean(3f);
@@ -206,7 +224,6 @@ namespace SunHouse.Tests
             c = top.GetCornelVertex();
             App.Dispatch(new CreateRoofEvent(CreateRoofEvent.Type.CreateHuRoof, new HuRoofParam(0, 0.3f, 0.4f, 0.5f) { PlaneBean = top, CorVertices = c }));
             EngineLoop.Tick();
-            App.Schedule.Update();
             Assert.Equal(planes + 5, house.SunHousePlaneBeans.Count);
             Vector3 chord = (c[3].Point - c[0].Point).normalized * 0.3f + Vector3.up * 0.5f;
             Vector3 outward = Vector3.Cross(c[1].Point - c[0].Point, chord).normalized;

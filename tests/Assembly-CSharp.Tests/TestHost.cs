@@ -1,12 +1,10 @@
 using System;
 using System.IO;
-using System.Linq;
 using System.Net;
 using System.Runtime.CompilerServices;
-using System.Text;
-using Assets.Comm.Scripts;
 using Assets.Scripts.App.Core;
-using BestHTTP;
+using Assets.Scripts.App.Module.Home;
+using Assets.Scripts.Comm;
 using SunHouse.Server;
 using UnityEngine;
 using Xunit;
@@ -48,78 +46,75 @@ namespace SunHouse.Tests
         }
 
         /// <summary>
-        /// As RunUntil, ticking App's scheduler too as AppEnter.Update does (for tests that start App
-        /// without AppEnter).
-        /// </summary>
-        internal static void RunAppUntil(Func<bool> condition, int frames = 900)
-        {
-            for (int i = 0; i < frames && !condition(); i++)
-            {
-                EngineLoop.Tick();
-                App.Schedule.Update();
-                System.Threading.Thread.Sleep(2);
-            }
-            Assert.True(condition());
-        }
-
-        /// <summary>
-        /// A new run of the program: the app's data module (a process-wide singleton, as in Unity)
-        /// starts empty again instead of keeping what an earlier test's run loaded.
+        /// A new run of the program: the app's data module and the undo history (process-wide singletons,
+        /// as in Unity) start empty again instead of keeping what an earlier test's run left.
         /// </summary>
         private static void FreshAppData()
         {
             typeof(AppModule).GetField("_ins", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-        }
-
-        private static string Get(string url)
-        {
-            string body = null;
-            SunHouseHelper.Request(url, (q, r) => { body = Encoding.UTF8.GetString(r.Data); }, HTTPMethods.Get).Send();
-            RunAppUntil(() => body != null);
-            return body;
+            UndoMethods.UndoRedoManager.Instance().Clear();
         }
 
         /// <summary>
-        /// The boot and dealer1's login, as AppEnter and LoginView leave them: a fresh world with App
-        /// started, the cloud configuration, the token and the user (the seed's expired dealer is
-        /// given another year).
+        /// The program's start on a fresh world: the Player's scenes (the boot scene, later scenes as they load),
+        /// run until AppEnter has the cloud configuration and shows the login screen.
         /// </summary>
-        internal static void StartAsDealer(ServerApp server, string folder)
+        internal static LoginView StartToLoginScreen(string folder)
         {
-            lock (server.Store.Sync)
-            {
-                server.Store.Accounts.First(a => a.username == "dealer1").recharged_at = DateTime.Now.AddYears(1).ToString(Store.DateFormat);
-            }
-
             EngineLoop.Reset();
             EngineLoop.ResourcesRoot = ResourcesRoot();
             EngineLoop.DataRoot = Path.Combine(Path.GetTempPath(), folder + Path.GetRandomFileName());
             Directory.CreateDirectory(EngineLoop.DataRoot);
             // InitPath empties the folders these name before it assigns them: fresh subfolders of this test's own.
-            Assets.Scripts.Comm.VirtualCCHelper.JsonFolderPath = Path.Combine(EngineLoop.DataRoot, "old-json");
-            Assets.Scripts.Comm.VirtualCCHelper.OrderFolderPath = Path.Combine(EngineLoop.DataRoot, "old-order");
-            Assets.Scripts.Comm.VirtualCCHelper.ConfigFolderPath = Path.Combine(EngineLoop.DataRoot, "old-config");
-            var stage = new GameObject("Stage");
-            UnityEngine.Object.DontDestroyOnLoad(stage);
-            FairyGUI.Stage.inst.ToString();
-            new GameObject("InitPath").AddComponent<InitPath>();
-            // As AppEnter.Awake does: the resource loader sits on the start object.
-            var enter = new GameObject("AppEnter");
-            enter.AddComponent<ResouceUtil>();
+            VirtualCCHelper.JsonFolderPath = Path.Combine(EngineLoop.DataRoot, "old-json");
+            VirtualCCHelper.OrderFolderPath = Path.Combine(EngineLoop.DataRoot, "old-order");
+            VirtualCCHelper.ConfigFolderPath = Path.Combine(EngineLoop.DataRoot, "old-config");
+            VirtualCCHelper.appInfo = null;
             FreshAppData();
-            App.Init(enter.transform);
+            Player.SunroomScenes.Start();
+            RunUntil(() => UIManager<LoginView>.GetView() != null && VirtualCCHelper.appInfo != null);
+            return UIManager<LoginView>.GetView();
+        }
 
-            AppInfo info;
-            Assets.Scripts.Comm.CCJsonHelper.FromJson<AppInfo>(Get(SunHouseHelper.ApiOfAppCloudConfig), out info);
-            Assets.Scripts.Comm.VirtualCCHelper.appInfo = info.data;
-            string body = null;
-            var login = SunHouseHelper.Request(SunHouseHelper.ApiOfLogin, (q, r) => { body = r.DataAsText; }, HTTPMethods.Post);
-            login.AddField("username", "dealer1");
-            login.AddField("password", "dealer123");
-            login.Send();
-            RunAppUntil(() => body != null);
-            SunHouseHelper.Access_token = SunHouseHelper.DeserializeString<ServerDataRoot<string>>(body).data;
-            SunHouseHelper.userInfo = SunHouseHelper.DeserializeString<ServerDataRoot<UserInfo>>(Get(SunHouseHelper.ApiOfUserInfo)).data;
+        /// <summary>
+        /// The start and dealer1's login through the login screen's inputs and button, up to the home menu
+        /// (the seed's expired dealer is given another year).
+        /// </summary>
+        internal static void StartAsDealer(ServerApp server, string folder)
+        {
+            server.Store.ExtendAccount("dealer1", DateTime.Now.AddYears(1));
+            LoginView view = StartToLoginScreen(folder);
+            view.usernameInput.text = "dealer1";
+            view.passwordInput.text = "dealer123";
+            view.loginBtn.onClick.Invoke();
+            RunUntil(() => UIManager<HomeView>.GetView() != null);
+        }
+
+        /// <summary>Picks an entry of the home menu (0: 新建设计, 1: 我的记录).</summary>
+        internal static void HomeMenu(int entry)
+        {
+            var home = (global::Home.UIHomeView)UIManager<HomeView>.GetView().GetInnerView();
+            ((global::Home.UIHomeItem)home._list.GetChildAt(entry)).onClick.Call();
+        }
+
+        /// <summary>
+        /// 新建设计 on the home menu: an empty house in the DesignScene, up once its toolbar has started and
+        /// what that start defers has run (the op view's Start, the plan's lines a frame later).
+        /// </summary>
+        internal static SunHouse.Bean.SunHouseBean NewDesign()
+        {
+            HomeMenu(0);
+            RunUntil(() => GameObject.Find("SunHouseOp") != null);
+            EngineLoop.RunFrames(2);
+            return SunHouse.Bean.SunHouseBean.Cur();
+        }
+
+        /// <summary>我的记录 on the home menu: the record screen.</summary>
+        internal static RecordView OpenRecords()
+        {
+            HomeMenu(1);
+            RunUntil(() => UIManager<RecordView>.GetView() != null);
+            return UIManager<RecordView>.GetView();
         }
     }
 }

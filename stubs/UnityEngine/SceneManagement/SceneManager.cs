@@ -1,7 +1,9 @@
 // Stand-in for UnityEngine.SceneManagement (the engine can't be had here). No scene is written: loading a scene makes an
-// empty scene of that name; a single-mode load destroys the root objects not kept by DontDestroyOnLoad.
+// empty scene of that name and raises sceneLoaded, where the host (stubs/Player) builds its objects; a single-mode load
+// destroys the root objects not kept by DontDestroyOnLoad.
 using System;
 using System.Collections.Generic;
+using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
 {
@@ -65,6 +67,9 @@ namespace UnityEngine.SceneManagement
 
         internal static int ActiveHandle { get { return s_Active; } }
 
+        /// <summary>Raised once a loaded scene is made; cleared with the rest of the world by EngineLoop.Reset.</summary>
+        public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
+
         internal static SceneData Data(int handle)
         {
             if (handle == DontDestroyOnLoadHandle) return s_DontDestroy;
@@ -88,6 +93,7 @@ namespace UnityEngine.SceneManagement
 
         internal static void Reset()
         {
+            sceneLoaded = null;
             s_Scenes.Clear();
             s_Active = NewScene(BuildScenes[0]).Handle;
         }
@@ -163,6 +169,13 @@ namespace UnityEngine.SceneManagement
             }
             SceneData d = NewScene(sceneName);
             if (mode == LoadSceneMode.Single) s_Active = d.Handle;
+            if (sceneLoaded != null) sceneLoaded(new Scene(d.Handle), mode);
+        }
+
+        /// <summary>Moves a root object into another loaded scene.</summary>
+        public static void MoveGameObjectToScene(GameObject go, Scene scene)
+        {
+            go.m_SceneHandle = scene.handle;
         }
 
         static void Unload(SceneData d, bool forSingleLoad = false)
