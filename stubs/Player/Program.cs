@@ -1,4 +1,4 @@
-// The start (stands in for the Unity player's host): it makes what the boot scene holds for AppEnter and runs the frame loop.
+// The start (stands in for the Unity player's host): it makes the scenes of the sunroom app (SunroomScenes) or of the order app (OrderScenes) and runs the frame loop.
 //
 //   dotnet run --project stubs/Player -- [order] [frames] [dataFolder]
 //
@@ -28,8 +28,8 @@ namespace Player
             EngineLoop.DataRoot = args.Length > 1 ? Path.GetFullPath(args[1]) : Path.Combine(Path.GetTempPath(), "SunHouse-Player");
             Directory.CreateDirectory(EngineLoop.DataRoot);
 
+            GameObject stage = order ? null : SunroomScenes.Start();
             if (order) OrderScenes.Start();
-            GameObject stage = order ? null : BuildBootScene();
 
             Stopwatch clock = Stopwatch.StartNew();
             double frameSeconds = EngineLoop.FrameDeltaTime;
@@ -40,37 +40,10 @@ namespace Player
                 double ahead = (i + 1) * frameSeconds - clock.Elapsed.TotalSeconds;
                 if (ahead > 0) Thread.Sleep(TimeSpan.FromSeconds(ahead));
             }
-            // what the player shows at the end: the views on the Stage, as a look at the scene's hierarchy would
-            UnityEngine.Debug.Log(order ? OrderScenes.Shown() : "Stage: " + string.Join(", ", Array.ConvertAll(stage.GetComponents<MonoBehaviour>(), v => v.GetType().Name)));
+            if (order) UnityEngine.Debug.Log(OrderScenes.Shown());
+            else SunroomScenes.LogViews(stage);
             EngineLoop.Shutdown();
             return 0;
-        }
-
-        /// <summary>
-        /// The boot scene's objects: "InitPath" (it sets the local folders that App.Init reads), "ShareSdk" (CCShareSDK,
-        /// with the ShareSDK plug-in component it looks up beside it), "AppEnter" (AppEnter, handed the ShareSdk object)
-        /// and FairyGUI's "Stage". As in a scene load, every object exists with its fields set before AppEnter wakes.
-        /// </summary>
-        static GameObject BuildBootScene()
-        {
-            new GameObject("InitPath").AddComponent<InitPath>();
-
-            GameObject shareSdk = new GameObject("ShareSdk");
-            shareSdk.SetActive(false);
-            shareSdk.AddComponent<cn.sharesdk.unity3d.ShareSDK>();
-            shareSdk.AddComponent<CCShareSDK>();
-
-            GameObject appEnter = new GameObject("AppEnter");
-            appEnter.SetActive(false);
-            appEnter.AddComponent<AppEnter>().ShareSdk = shareSdk;
-
-            GameObject stage = new GameObject("Stage");
-            UnityEngine.Object.DontDestroyOnLoad(stage);
-            FairyGUI.Stage.inst.ToString();
-
-            shareSdk.SetActive(true);
-            appEnter.SetActive(true);
-            return stage;
         }
     }
 }

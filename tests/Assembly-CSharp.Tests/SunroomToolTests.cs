@@ -50,7 +50,7 @@ namespace SunHouse.Tests
                 house.CanvasBean.CanvasLineBeans.Add(new CanvasLineBean { Start = house.CanvasBean.GetOrCreateVertex(corners[i]), End = house.CanvasBean.GetOrCreateVertex(corners[(i + 1) % corners.Length]) });
             }
             App.Dispatch(new SunHouseEvent(SunHouseEvent.Type.Init, 3f));
-            TestHost.RunAppUntil(() => Object.FindObjectsOfType<SunHousePlaneView>().Length == 6, 120);
+            TestHost.RunUntil(() => Object.FindObjectsOfType<SunHousePlaneView>().Length == 6, 120);
             EngineLoop.RunFrames(1);
             return house;
         }
@@ -142,7 +142,7 @@ namespace SunHouse.Tests
                     flyingText.AddComponent<FlyingText>();
                     flyingText.AddComponent<FontLoader>();
                     string[] fonts = { "yahei", "simkai", "simsum", "simfang" };
-                    TestHost.RunAppUntil(() => fonts.All(f => File.Exists(PathManager.VtextPath() + f)));
+                    TestHost.RunUntil(() => fonts.All(f => File.Exists(PathManager.VtextPath() + f)));
 
                     // Each font as the 3D text tool places a text on the top face.
                     var top = house.SunHousePlaneBeans.First(p => p.IsDingMian() && !p.IsFloor());

@@ -45,7 +45,7 @@ namespace SunHouse.Tests
                 canvas.CanvasLineBeans.Add(new CanvasLineBean { Start = canvas.GetOrCreateVertex(corners[i]), End = canvas.GetOrCreateVertex(corners[(i + 1) % corners.Length]) });
             }
             SceneManager.LoadScene("DesignScene");
-            TestHost.RunAppUntil(() => SceneManager.GetActiveScene().name == "DesignScene", 10);
+            TestHost.RunUntil(() => SceneManager.GetActiveScene().name == "DesignScene", 10);
             var scene = new GameObject("DesignScene");
             scene.SetActive(false);
             var design = scene.AddComponent<Assets.Scripts.App.Scene.DesignScene>();
@@ -57,7 +57,7 @@ namespace SunHouse.Tests
             scene.SetActive(true);
             EngineLoop.RunFrames(3);
             App.Dispatch(new SunHouseEvent(SunHouseEvent.Type.Init, 3f));
-            TestHost.RunAppUntil(() => Object.FindObjectsOfType<SunHousePlaneView>().Length == house.SunHousePlaneBeans.Count, 60);
+            TestHost.RunUntil(() => Object.FindObjectsOfType<SunHousePlaneView>().Length == house.SunHousePlaneBeans.Count, 60);
             return house;
         }
 
@@ -70,7 +70,7 @@ namespace SunHouse.Tests
         {
             App.Dispatch(new SunHouse.Event.SelectEvent(SunHouse.Event.SelectEvent.Type.SelectPlane, wall));
             UIManager<AttributeView>.GetView().PlaneAttribute.View()._pingmian._btnEditCC.onClick.Call();
-            TestHost.RunAppUntil(() => SceneManager.GetSceneByName("SunRoomDesign").name != null, 10);
+            TestHost.RunUntil(() => SceneManager.GetSceneByName("SunRoomDesign").name != null, 10);
 
             var designScene = SceneManager.GetActiveScene();
             SceneManager.SetActiveScene(SceneManager.GetSceneByName("SunRoomDesign"));
@@ -105,7 +105,7 @@ namespace SunHouse.Tests
             root.SetActive(true);
             SceneManager.SetActiveScene(designScene);
 
-            TestHost.RunAppUntil(() => VirtualSunHouseHelper.GALSARENReleationMap.Values.OfType<AnyFrame>().Any(), 100);
+            TestHost.RunUntil(() => VirtualSunHouseHelper.GALSARENReleationMap.Values.OfType<AnyFrame>().Any(), 100);
             return (CCSHContext)boot.context;
         }
 
@@ -161,7 +161,7 @@ namespace SunHouse.Tests
 
                 // Saved, the designer hands the window back: its exported model stands on the wall.
                 context.injectionBinder.GetInstance<MS_AnySave>().Dispatch();
-                TestHost.RunAppUntil(() => view.CCModel != null, 200);
+                TestHost.RunUntil(() => view.CCModel != null, 200);
                 var parts = view.CCModel.GetComponentsInChildren<MeshFilter>().Select(f => f.name).ToList();
                 Assert.Contains(parts, n => n.StartsWith("MullionBar"));
                 Assert.Contains(parts, n => n.StartsWith("AnyGlass"));
@@ -175,7 +175,7 @@ namespace SunHouse.Tests
                 Assert.IsType<AnyGlassLeaf>(Assert.Single(frame.GALSARENDrawList));
                 var shown = view.CCModel;
                 Object.FindObjectsOfType<CCSHTopManagerView>().Single().backBtn.onClick.Invoke();
-                TestHost.RunAppUntil(() => view.CCModel != null && view.CCModel != shown, 200);
+                TestHost.RunUntil(() => view.CCModel != null && view.CCModel != shown, 200);
                 Assert.Equal(quotation, house.Statistics4Baojia());
             });
         }

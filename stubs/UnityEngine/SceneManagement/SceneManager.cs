@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.SceneManagement (the engine can't be had here). No scene is written: loading a scene makes an
-// empty scene of that name; a single-mode load destroys the root objects not kept by DontDestroyOnLoad, then raises
-// sceneLoaded, where the host (stubs/Player) builds the scene's objects.
+// empty scene of that name and raises sceneLoaded, where the host (stubs/Player) builds its objects; a single-mode load
+// destroys the root objects not kept by DontDestroyOnLoad.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -67,7 +67,7 @@ namespace UnityEngine.SceneManagement
 
         internal static int ActiveHandle { get { return s_Active; } }
 
-        /// <summary>Raised once a scene has loaded (and, for a single-mode load, become the active scene).</summary>
+        /// <summary>Raised once a loaded scene is made; cleared with the rest of the world by EngineLoop.Reset.</summary>
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
         internal static SceneData Data(int handle)
@@ -93,6 +93,7 @@ namespace UnityEngine.SceneManagement
 
         internal static void Reset()
         {
+            sceneLoaded = null;
             s_Scenes.Clear();
             s_Active = NewScene(BuildScenes[0]).Handle;
         }
@@ -168,7 +169,13 @@ namespace UnityEngine.SceneManagement
             }
             SceneData d = NewScene(sceneName);
             if (mode == LoadSceneMode.Single) s_Active = d.Handle;
-            sceneLoaded?.Invoke(new Scene(d.Handle), mode);
+            if (sceneLoaded != null) sceneLoaded(new Scene(d.Handle), mode);
+        }
+
+        /// <summary>Moves a root object into another loaded scene.</summary>
+        public static void MoveGameObjectToScene(GameObject go, Scene scene)
+        {
+            go.m_SceneHandle = scene.handle;
         }
 
         static void Unload(SceneData d, bool forSingleLoad = false)
