@@ -10,7 +10,7 @@ using Xunit;
 namespace SunHouse.Tests
 {
     /// <summary>
-    /// J1: logging in with user name and password on the login screen, up to the account check,
+    /// Logging in with user name and password on the login screen, up to the account check,
     /// the home menu and its 我的记录 listing a stored house (the chain from AppEnter to RecordView),
     /// against the backend stand-in.
     /// </summary>
@@ -62,9 +62,9 @@ namespace SunHouse.Tests
         }
 
         /// <summary>
-        /// J1/J3 refused: a wrong password gets the program's tip and no token; the seed's dealer1,
-        /// whose paid time has run out, is refused at login (code 2) and gets the renewal panel.
-        /// Neither reaches the home menu.
+        /// The login screen (its banner pages, the console's log) and the logins it refuses: a wrong password gets the
+        /// program's tip and no token; the seed's dealer1, whose paid time has run out, is refused at login (code 2) and
+        /// gets the renewal panel. Neither reaches the home menu.
         /// </summary>
         [Fact]
         public void WrongPasswordAndExpiredAccountAreRefused()

@@ -14,7 +14,7 @@ using Xunit;
 namespace SunHouse.Tests
 {
     /// <summary>
-    /// J8, J10-J12: a dealer's saved records listed in RecordView, one opened in RecordDetailView,
+    /// A dealer's saved records listed in RecordView, one opened in RecordDetailView,
     /// renamed, shared as a QR code and deleted; the current design saved as a new record with its
     /// quotation; all against the backend stand-in.
     /// </summary>
