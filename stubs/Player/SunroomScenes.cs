@@ -26,13 +26,15 @@ namespace Player
         }
 
         /// <summary>
-        /// "InitPath" (it sets the local folders that App.Init reads), "ShareSdk" (CCShareSDK, with the ShareSDK plug-in
+        /// "InitPath" (it sets the local folders that App.Init reads), "FlyingText" (the 3D text plug-in with FontLoader,
+        /// which fetches the fonts and keeps itself over later scenes), "ShareSdk" (CCShareSDK, with the ShareSDK plug-in
         /// component it looks up beside it), "AppEnter" (AppEnter, handed the ShareSdk object), FairyGUI's "Stage", the
         /// login canvas and the UGUI "Canvas" that the renewal tips go under.
         /// </summary>
         static GameObject Boot()
         {
             new GameObject("InitPath").AddComponent<InitPath>();
+            new GameObject("FlyingText", typeof(FlyingText), typeof(FontLoader));
 
             GameObject shareSdk = new GameObject("ShareSdk");
             shareSdk.SetActive(false);
@@ -79,7 +81,8 @@ namespace Player
         /// <summary>
         /// The house designer's scene: "DesignScene" with its cameras (the plan's, "3DCamera" tagged MainCamera, the
         /// report's, off until a report is shot), the plan's move area, "HouseCenter" and the quick-fill manager with
-        /// the exporter beside it. Waking, it shows the tool and attribute panels.
+        /// the exporter beside it; beside them SunHouseDXFManager, which sets the DXF folder and fetches the profiles.
+        /// Waking, it shows the tool and attribute panels.
         /// </summary>
         static void DesignScene()
         {
@@ -96,6 +99,7 @@ namespace Player
             GameObject quick = new GameObject("QuickCreateMgr");
             quick.AddComponent<ComExport>();
             scene.QuickCreateMgr = quick.AddComponent<QuickCreateMgr>();
+            new GameObject("SunHouseDXFManager").AddComponent<SunHouseDXFManager>();
             root.SetActive(true);
         }
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Assets.Scripts.App.Core;
 using Newtonsoft.Json;
@@ -133,11 +132,6 @@ namespace SunHouse.Tests
             Assert.Equal(new[] { 5f, 3f, 5f, 3f }, canvas.CanvasLineBeans.Select(l => (float)System.Math.Round(l.Len(), 3)).ToArray());
         }
 
-        private static SunHousePlaneBean TopPlane(SunHouseBean house)
-        {
-            return house.SunHousePlaneBeans.First(p => p.IsDingMian() && !p.IsFloor());
-        }
-
         [Fact]
         public void PlanIsRaisedIntoAFrame()
         {
@@ -167,59 +161,6 @@ namespace SunHouse.Tests
             // Loading relinks the shared corners by ID: the beams end on the house's own vertices, the plan's lines share theirs.
             Assert.All(loaded.SunHouseLiangBeans, l => Assert.Contains(l.End, loaded.SunHouseVertexBeans));
             Assert.Equal(4, loaded.CanvasBean.GetAllVertex().Count);
-        }
-
-        [Fact]
-        public void EachRoofTypeIsBuiltOnTheTopFace()
-        {
-            var house = NewFrame();
-            var zhui = new ZhuiRoofParam { PlaneBean = TopPlane(house), RoofHeight = 1f };
-            Vector3 centre = TopPlane(house).GetCenterPoint();
-            App.Dispatch(new CreateRoofEvent(CreateRoofEvent.Type.CreateZhuiRoof, zhui));
-            Assert.Contains(house.SunHouseVertexBeans, v => Vector3.Distance(v.Point, centre + Vector3.up) < 0.001f);
-
-            // The shed (direction 0) raises the top face's edge over corners 0 and 1 by RoofHeight.
-            house = NewFrame();
-            var top = TopPlane(house);
-            var c = top.GetCornelVertex();
-            var po = new PoRoofParam { PlaneBean = top, RoofHeight = 1f, DirectionIndex = 0, CorVertices = c };
-            App.Dispatch(new CreateRoofEvent(CreateRoofEvent.Type.CreatePoRoof, po));
-            Assert.Contains(house.SunHouseVertexBeans, v => Vector3.Distance(v.Point, c[0].Point + Vector3.up) < 0.001f);
-            Assert.Contains(house.SunHouseVertexBeans, v => Vector3.Distance(v.Point, c[1].Point + Vector3.up) < 0.001f);
-
-            // The gable's ridge (direction 0) runs along edge 0-1, RoofLength long, RoofHeight over the face's centre.
-            house = NewFrame();
-            top = TopPlane(house);
-            c = top.GetCornelVertex();
-            var renzhi = new RenZhiRoofParam { PlaneBean = top, RoofHeight = 1f, RoofLength = 2f, DirectionIndex = 0, CorVertices = c };
-            App.Dispatch(new CreateRoofEvent(CreateRoofEvent.Type.CreateRenZhiRoof, renzhi));
-            var halfRidge = (c[1].Point - c[0].Point).normalized * renzhi.RoofLength / 2;
-            Assert.Contains(house.SunHouseVertexBeans, v => Vector3.Distance(v.Point, centre + Vector3.up - halfRidge) < 0.001f);
-            Assert.Contains(house.SunHouseVertexBeans, v => Vector3.Distance(v.Point, centre + Vector3.up + halfRidge) < 0.001f);
-
-            // The arched roof (direction 0, indent 0.3, arch 0.4, raised 0.5): the face is copied 0.5 up (4 sides and a top), its edge
-            // over corners 0-1 pulled 0.3 toward corner 3; a frame later that side's sloping edges bulge 0.4 out of it as arcs.
-            house = NewFrame();
-            int planes = house.SunHousePlaneBeans.Count;
-            top = TopPlane(house);
-            c = top.GetCornelVertex();
-            App.Dispatch(new CreateRoofEvent(CreateRoofEvent.Type.CreateHuRoof, new HuRoofParam(0, 0.3f, 0.4f, 0.5f) { PlaneBean = top, CorVertices = c }));
-            EngineLoop.Tick();
-            Assert.Equal(planes + 5, house.SunHousePlaneBeans.Count);
-            Vector3 chord = (c[3].Point - c[0].Point).normalized * 0.3f + Vector3.up * 0.5f;
-            Vector3 outward = Vector3.Cross(c[1].Point - c[0].Point, chord).normalized;
-            float radius = (0.4f * 0.4f + chord.sqrMagnitude / 4) / (2 * 0.4f);
-            foreach (var foot in new[] { c[0], c[1] })
-            {
-                // Each arc ends on the top face's corner and on the raised corner above it.
-                var arc = house.SunHouseLiangBeans.Single(l => l.IsHuLiang() && (l.Start == foot || l.End == foot));
-                Assert.True(Vector3.Distance(arc.FindOtherVertex(foot).Point, foot.Point + chord) < 0.001f);
-                Vector3 mid = foot.Point + chord / 2, arcTop = mid + outward * 0.4f;
-                Assert.True(Vector3.Distance(arc.HuTop, arcTop) < 0.001f);
-                // Its points lie on the circle through both ends and the top, on the top's side of the chord.
-                Assert.All(arc.GetLiangPath(), p => Assert.True(Mathf.Abs(Vector3.Distance(p, arcTop - outward * radius) - radius) < 0.001f
-                    && Vector3.Dot(p - mid, outward) > -0.001f, p.ToString()));
-            }
         }
 
         [Fact]
@@ -273,8 +214,6 @@ namespace SunHouse.Tests
             var top = house.SunHouseVertexBeans.Where(v => v.Point.y > 2.9f).OrderBy(v => v.Point.x).ThenBy(v => v.Point.z).ToList();
             var path = new List<SunHouseVertexBean> { top[0], top[2] };
 
-            // The gutter's profile is shuicao.dxf where SunHouseDXFManager puts the file host's profiles (here the host's own folder).
-            Assets.Comm.Scripts.SunHouseHelper.DXFPath = Path.Combine(System.AppContext.BaseDirectory, "files", "CAD", "SunHouse") + "/";
             house.AddFlume(new FlumeBean(path), false);
             Assert.Single(house.flumeBeans);
             Assert.Equal(4f, house.flumeBeans[0].GetLength(), 3);

@@ -4,7 +4,6 @@ using Assets.Scripts.App.Core;
 using SunHouse.Bean;
 using SunHouse.Event;
 using SunHouse.Server;
-using UndoMethods;
 using UnityEngine;
 using Xunit;
 
@@ -14,41 +13,28 @@ namespace SunHouse.Tests
     /// The sunroom designer's tools on a raised frame in the design scene, driven through their panels: the top face's
     /// roof button, the floor's stair panel, 3D text in each font; and the Roman-pillar profile read by the DXF demo.
     /// </summary>
-    public class SunroomToolTests
+    public class SunroomToolTests : System.IDisposable
     {
-        /// <summary>
-        /// A 4 x 3 m plan raised into a 3 m frame (生成3d框架) in the design scene, whose objects are those DesignScene and
-        /// the tools look up: the scene object with its 3D camera ("3DCamera", which the direction arrows render with),
-        /// the report camera and the house centre.
-        /// </summary>
-        private static SunHouseBean NewDesign()
+        private readonly ServerApp server = ServerApp.Start(0);
+
+        public SunroomToolTests()
+        {
+            TestHost.UseProxy("http://127.0.0.1:" + server.Port);
+        }
+
+        public void Dispose()
         {
             EngineLoop.Reset();
-            EngineLoop.ResourcesRoot = TestHost.ResourcesRoot();
-            EngineLoop.DataRoot = Path.Combine(Path.GetTempPath(), "sunroom-tool-" + Path.GetRandomFileName());
-            Directory.CreateDirectory(EngineLoop.DataRoot);
-            Object.DontDestroyOnLoad(new GameObject("Stage"));
-            FairyGUI.Stage.inst.ToString();
-            new GameObject("InitPath").AddComponent<InitPath>();
-            App.Init(new GameObject("AppEnter").transform);
-            UndoRedoManager.Instance().Clear();
-            var house = App.Data.SunHouseData.CreateHouse("test");
-            var root = new GameObject("DesignScene");
-            root.SetActive(false);
-            var scene = root.AddComponent<Assets.Scripts.App.Scene.DesignScene>();
-            scene.Camera3D = new GameObject("3DCamera").AddComponent<Camera>();
-            scene.Camera3D.tag = "MainCamera";
-            scene.ReportCamera = new GameObject("ReportCamera").AddComponent<Camera>();
-            scene.ReportCamera.gameObject.SetActive(false);
-            scene.HouseCenter = new GameObject("HouseCenter");
-            root.SetActive(true);
-            EngineLoop.RunFrames(3);
-            // The plan's outline goes into the canvas bean as the drawing tools join it (its line views need a prefab).
-            var corners = new[] { new Vector3(-2f, 0, 1.5f), new Vector3(2f, 0, 1.5f), new Vector3(2f, 0, -1.5f), new Vector3(-2f, 0, -1.5f) };
-            for (int i = 0; i < corners.Length; i++)
-            {
-                house.CanvasBean.CanvasLineBeans.Add(new CanvasLineBean { Start = house.CanvasBean.GetOrCreateVertex(corners[i]), End = house.CanvasBean.GetOrCreateVertex(corners[(i + 1) % corners.Length]) });
-            }
+            TestHost.UseProxy(null);
+            server.Dispose();
+        }
+
+        /// <summary>After a dealer's login, 新建设计 and a 4 x 3 m plan from the template raised into a 3 m frame (生成3d框架).</summary>
+        private SunHouseBean NewDesign()
+        {
+            TestHost.StartAsDealer(server, "sunroom-tool-");
+            var house = TestHost.NewDesign();
+            App.Dispatch(new CreateDrawTmpEvent(CreateDrawTmpEvent.Type.CreateRectangle, 4f, 3f));
             App.Dispatch(new SunHouseEvent(SunHouseEvent.Type.Init, 3f));
             TestHost.RunUntil(() => Object.FindObjectsOfType<SunHousePlaneView>().Length == 6, 120);
             EngineLoop.RunFrames(1);
@@ -88,24 +74,48 @@ namespace SunHouse.Tests
             for (int type = 0; type < roofs.Length; type++)
             {
                 var house = NewDesign();
+                int planes = house.SunHousePlaneBeans.Count;
                 var top = house.SunHousePlaneBeans.First(p => p.IsDingMian() && !p.IsFloor());
-                var c = top.GetCornelVertex().Select(v => v.Point).ToList();
-                Vector3 centre = top.GetCenterPoint();
+                var corners = top.GetCornelVertex();
+                var c = corners.Select(v => v.Point).ToList();
+                Vector3 centre = top.GetCenterPoint(), edge = c[1] - c[0];
                 var ding = Select(top)._ding;
                 Pick(ding._combRoofType, roofs[type]);
                 ding._btnCreateRoof.onClick.Call();
                 // The pyramid asks no direction; the others take the arrow of edge 0-1. The panel's defaults: 1 m high
-                // (the arched roof 0.6 m, pulled in 0.7 m), the gable's ridge as long as that edge.
+                // (the arched roof 0.6 m, pulled in 0.7 m, its arcs 0.2 m), the gable's ridge as long as that edge.
                 if (type != 1)
                 {
                     ClickFirstArrow();
                 }
                 UIManager<CreateRoofParamView>.GetView().View._btnSub.onClick.Call();
+                EngineLoop.Tick();
 
                 // Arched: the edge over corners 0-1 raised and pulled toward corner 3; pyramid: the apex over the centre;
                 // gable: the ridge's ends over the middle of the sides; shed: the edge over corners 0-1 raised.
-                var raised = new[] { c[0] + (c[3] - c[0]).normalized * 0.7f + Vector3.up * 0.6f, centre + Vector3.up, centre + Vector3.up + (c[1] - c[0]) / 2, c[1] + Vector3.up };
-                Assert.Contains(house.SunHouseVertexBeans, v => Vector3.Distance(v.Point, raised[type]) < 0.001f);
+                Vector3 chord = (c[3] - c[0]).normalized * 0.7f + Vector3.up * 0.6f;
+                var raised = new[] { new[] { c[0] + chord, c[1] + chord }, new[] { centre + Vector3.up },
+                    new[] { centre + Vector3.up - edge / 2, centre + Vector3.up + edge / 2 }, new[] { c[0] + Vector3.up, c[1] + Vector3.up } }[type];
+                Assert.All(raised, r => Assert.Contains(house.SunHouseVertexBeans, v => Vector3.Distance(v.Point, r) < 0.001f));
+                if (type != 0)
+                {
+                    continue;
+                }
+                // The arched roof copies the face up (4 sides and a top); a frame later that side's sloping edges bulge out as arcs.
+                Assert.Equal(planes + 5, house.SunHousePlaneBeans.Count);
+                Vector3 outward = Vector3.Cross(edge, chord).normalized;
+                float radius = (0.2f * 0.2f + chord.sqrMagnitude / 4) / (2 * 0.2f);
+                foreach (var foot in corners.Take(2))
+                {
+                    // Each arc ends on the top face's corner and on the raised corner above it.
+                    var arc = house.SunHouseLiangBeans.Single(l => l.IsHuLiang() && (l.Start == foot || l.End == foot));
+                    Assert.True(Vector3.Distance(arc.FindOtherVertex(foot).Point, foot.Point + chord) < 0.001f);
+                    Vector3 mid = foot.Point + chord / 2, arcTop = mid + outward * 0.2f;
+                    Assert.True(Vector3.Distance(arc.HuTop, arcTop) < 0.001f);
+                    // Its points lie on the circle through both ends and the top, on the top's side of the chord.
+                    Assert.All(arc.GetLiangPath(), p => Assert.True(Mathf.Abs(Vector3.Distance(p, arcTop - outward * radius) - radius) < 0.001f
+                        && Vector3.Dot(p - mid, outward) > -0.001f, p.ToString()));
+                }
             }
         }
 
@@ -131,35 +141,20 @@ namespace SunHouse.Tests
         [Fact]
         public void ATextIsMadeInEachOfTheFourFonts()
         {
-            using (ServerApp server = ServerApp.Start(0))
+            var house = NewDesign();
+            // The boot scene's font loader has fetched the four fonts from the file host.
+            string[] fonts = { "yahei", "simkai", "simsum", "simfang" };
+            TestHost.RunUntil(() => fonts.All(f => File.Exists(PathManager.VtextPath() + f)));
+
+            // Each font as the 3D text tool places a text on the top face.
+            var top = house.SunHousePlaneBeans.First(p => p.IsDingMian() && !p.IsFloor());
+            for (int font = 0; font < fonts.Length; font++)
             {
-                TestHost.UseProxy("http://127.0.0.1:" + server.Port);
-                try
-                {
-                    var house = NewDesign();
-                    // The scene's FlyingText object: the font loader fetches the four fonts from the file host on waking.
-                    var flyingText = new GameObject("FlyingText");
-                    flyingText.AddComponent<FlyingText>();
-                    flyingText.AddComponent<FontLoader>();
-                    string[] fonts = { "yahei", "simkai", "simsum", "simfang" };
-                    TestHost.RunUntil(() => fonts.All(f => File.Exists(PathManager.VtextPath() + f)));
-
-                    // Each font as the 3D text tool places a text on the top face.
-                    var top = house.SunHousePlaneBeans.First(p => p.IsDingMian() && !p.IsFloor());
-                    for (int font = 0; font < fonts.Length; font++)
-                    {
-                        house.AddVText(new VTextBean(new[] { top.GetCenterPoint(), Vector3.up }, top.GetCenterPoint(), font));
-                    }
-
-                    Assert.Equal(fonts, FlyingText.instance.m_fontData.Select(f => f.fontName));
-                    Assert.Equal(fonts.Length, Object.FindObjectsOfType<SunHouse.View.VTextView>().Count(v => v.MeshObject.GetComponent<MeshFilter>() != null));
-                }
-                finally
-                {
-                    EngineLoop.Reset();
-                    TestHost.UseProxy(null);
-                }
+                house.AddVText(new VTextBean(new[] { top.GetCenterPoint(), Vector3.up }, top.GetCenterPoint(), font));
             }
+
+            Assert.Equal(fonts, FlyingText.instance.m_fontData.Select(f => f.fontName));
+            Assert.Equal(fonts.Length, Object.FindObjectsOfType<SunHouse.View.VTextView>().Count(v => v.MeshObject.GetComponent<MeshFilter>() != null));
         }
 
         [Fact]
