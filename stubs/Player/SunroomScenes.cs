@@ -102,7 +102,7 @@ namespace Player
         /// <summary>
         /// The window designer's scene, loaded beside the DesignScene: "SunRoomDesign" with SunHouseBootstrap (its context
         /// view) and under it the objects its inspector fields name: the drawing root "3D" (CCSHCenterView, SHDesignCanvas,
-        /// ComExport), the 2D camera (the main camera here), the 3D camera, the capture camera, the EventSystem, the
+        /// ComExport), the 2D camera (the main camera here, orthographic), the 3D camera, the capture camera, the EventSystem, the
         /// canvas with its raycaster, and on the canvas the backdrop, the reset and save confirmations, the window-data
         /// progress, the 2D/3D switch, the top bar (Reload, Save, Back), the Undo, Redo and Delete tools, the modify
         /// button and the frame-size panel; beside them the part loader (CCOpeEleSunHouseView) and the click caster.
@@ -118,6 +118,7 @@ namespace Player
             bootstrap.CCCenterView = bootstrap.RootGroup.GetComponent<CCSHCenterView>();
             bootstrap.CameraTwo = Child(root, "CameraTwo", typeof(Camera)).GetComponent<Camera>();
             bootstrap.CameraTwo.tag = "MainCamera";
+            bootstrap.CameraTwo.orthographic = true;
             bootstrap.CameraThreeObject = Child(root, "CameraThree", typeof(Camera));
             bootstrap.CameraThree = bootstrap.CameraThreeObject.GetComponent<Camera>();
             bootstrap.CCcaptureCameraView = Child(root, "CaptureCamera", typeof(Camera), typeof(CCSHCaptureView)).GetComponent<CCSHCaptureView>();
