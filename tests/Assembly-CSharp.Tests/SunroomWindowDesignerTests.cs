@@ -13,8 +13,8 @@ namespace SunHouse.Tests
 {
     /// <summary>
     /// The sunroom window designer as a wall's 编辑 opens it in the Player's SunRoomDesign scene: parts placed through
-    /// its command signal (as the tool views dispatch them), its Delete, Undo and Redo buttons, the frame's width label,
-    /// save, Back, and the model on the wall.
+    /// its command signal (as the tool views dispatch them), the edit panels' backdrop, its Delete, Undo and Redo buttons
+    /// (each through its mediator), the frame's width label, save, Back, and the model on the wall.
     /// </summary>
     public class SunroomWindowDesignerTests
     {
@@ -65,6 +65,16 @@ namespace SunHouse.Tests
                     var frame = VirtualSunHouseHelper.GALSARENReleationMap.Values.OfType<AnyFrame>().Single();
                     Assert.Equal(4.0, frame.AnyFrameParameter.WidthM, 3);
                     Assert.Equal(3.0, frame.AnyFrameParameter.HeightM, 3);
+
+                    // The backdrop behind the edit panels is hidden by its mediator until a panel opens; a click on it
+                    // reaches the panels' mediators.
+                    GameObject backdrop = Object.FindObjectsOfType<SunHouseBootstrap>().Single().BackgroundPanel;
+                    Assert.False(backdrop.activeSelf);
+                    bool clicked = false;
+                    context.injectionBinder.GetInstance<MS_AnyBackgroundClicked>().AddListener(() => clicked = true);
+                    backdrop.SetActive(true);
+                    backdrop.GetComponent<Button>().onClick.Invoke();
+                    Assert.True(clicked);
 
                     // A mullion, glass on its left, a leaf on its right.
                     var commands = context.injectionBinder.GetInstance<MS_AnyCommandCtr>();
