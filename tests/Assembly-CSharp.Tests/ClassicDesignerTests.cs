@@ -11,18 +11,18 @@ using Xunit;
 namespace SunHouse.Tests
 {
     /// <summary>
-    /// The classic door/window designer of the order app's scene 1: its toolbar, frame panels and
+    /// The classic door/window designer of the order app's scene 2: its toolbar, frame panels and
     /// command hub (CCCenterView.DoCommandCtr, fed the parameters its tools dispatch on MS_CommandCtr).
     /// </summary>
     public class ClassicDesignerTests
     {
         /// <summary>
-        /// The designer in scene 1 as the program loads it by index, from a first start of the order app: the scene's root
+        /// The designer in scene 2 as the program loads it by index, from a first start of the order app: the scene's root
         /// starts CCContext, and the hub, the toolbar and the edit panels register with it.
         /// </summary>
         private static CCCenterView OpenDesigner()
         {
-            SceneManager.LoadScene(1);
+            SceneManager.LoadScene(2);
             EngineLoop.Tick();
             return Object.FindObjectsOfType<CCCenterView>().Single();
         }

@@ -69,13 +69,17 @@ namespace SunHouse.Tests
             return go;
         }
 
-        /// <summary>Scene 1's designer: a 1500 x 1800 frame of the given catalogue product, saved into the current project.</summary>
+        /// <summary>The designer (scene 2): a 1500 x 1800 frame of the given catalogue product, saved into the current project; then back to scene 1.</summary>
         private static string SaveDesign(string name, int productID)
         {
+            UnityEngine.SceneManagement.SceneManager.LoadScene(2);
+            EngineLoop.Tick();
             var center = UnityEngine.Object.FindObjectsOfType<CCCenterView>().Single();
             center.DoCommandCtr(new FrameParameter(Vector2.zero, 1500, 1800, FrameJoinType.Null, FrameJoinPos.Null, FrameType.Normal, DoorWindowType.Null, productID));
             VirtualCCHelper.JsonFileName = name;
             center.SaveCC();
+            UnityEngine.SceneManagement.SceneManager.LoadScene(1);
+            EngineLoop.Tick();
             return File.ReadAllText(VirtualCCHelper.JsonFolderPath + "/" + VirtualCCHelper.currentProjectCategory.getSubDirName() + "/" + name + "CCData");
         }
 

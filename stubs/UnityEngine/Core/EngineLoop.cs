@@ -122,6 +122,8 @@ namespace UnityEngine
             QuitRequested = false;
             HasShutDown = false;
             Time.Reset();
+            Input.Feed(Vector2.zero);
+            Input.EndFrame();
             SceneManagement.SceneManager.Reset();
         }
 

@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine's Input (the engine can't be had here): there is no device, so the state stays idle.
+// Stand-in for UnityEngine's Input (the engine can't be had here): there is no device; the host (the Player, a test or a
+// try) feeds the pointer and keys for the next frame through Input.Feed, and the state stays idle otherwise.
 using System;
 using System.Collections.Generic;
 
@@ -89,12 +90,39 @@ namespace UnityEngine
 
         public static Touch[] touches { get { return (Touch[])s_Touches.Clone(); } }
 
+        /// <summary>
+        /// The host's device for the next frame: where the pointer is and which mouse button is held (-1: none). A button
+        /// held now and not before reads as down in that frame, one let go as up; the move since the last feed is the
+        /// "Mouse X"/"Mouse Y" axes (0.1 a pixel, Unity's default). The keys given are pressed in that frame.
+        /// </summary>
+        public static void Feed(Vector2 position, int heldButton = -1, params KeyCode[] keys)
+        {
+            s_Axes["Mouse X"] = (position.x - s_MousePosition.x) * 0.1f;
+            s_Axes["Mouse Y"] = (position.y - s_MousePosition.y) * 0.1f;
+            s_MousePosition = position;
+            for (int i = 0; i < s_Mouse.Length; i++)
+            {
+                bool held = i == heldButton;
+                if (held && !s_Mouse[i]) s_MouseDown[i] = true;
+                if (!held && s_Mouse[i]) s_MouseUp[i] = true;
+                s_Mouse[i] = held;
+            }
+            foreach (KeyCode key in keys)
+            {
+                s_Keys.Add(key);
+                s_KeysDown.Add(key);
+            }
+        }
+
         /// <summary>Clears what lasts one frame (Down/Up, the scroll delta); called at a frame's end.</summary>
         internal static void EndFrame()
         {
             Array.Clear(s_MouseDown, 0, s_MouseDown.Length);
             Array.Clear(s_MouseUp, 0, s_MouseUp.Length);
+            s_Keys.ExceptWith(s_KeysDown);
             s_KeysDown.Clear();
+            s_Axes.Remove("Mouse X");
+            s_Axes.Remove("Mouse Y");
             s_ScrollDelta = Vector2.zero;
         }
     }
