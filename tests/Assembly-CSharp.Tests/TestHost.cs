@@ -45,6 +45,27 @@ namespace SunHouse.Tests
             Assert.True(condition());
         }
 
+        /// <summary>A click as the host feeds it: the left button pressed at that screen point in one frame, let go in the next.</summary>
+        internal static void Click(Vector2 screen)
+        {
+            Input.Feed(screen, 0);
+            EngineLoop.Tick();
+            Input.Feed(screen);
+            EngineLoop.Tick();
+        }
+
+        /// <summary>A drag as the host feeds it: pressed at from, moved there to in steps, one a frame, let go at to.</summary>
+        internal static void Drag(Vector2 from, Vector2 to, int steps = 5)
+        {
+            for (int i = 0; i <= steps; i++)
+            {
+                Input.Feed(Vector2.Lerp(from, to, (float)i / steps), 0);
+                EngineLoop.Tick();
+            }
+            Input.Feed(to);
+            EngineLoop.Tick();
+        }
+
         /// <summary>
         /// A new run of the program: the app's data module and the undo history (process-wide singletons,
         /// as in Unity) start empty again instead of keeping what an earlier test's run left.

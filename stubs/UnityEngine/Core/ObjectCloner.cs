@@ -131,7 +131,13 @@ namespace UnityEngine
             if (t.IsPrimitive || t.IsEnum || v is string) return v;
             if (v is Delegate) return null;
             if (depth >= MaxDepth) return engine ? v : null;
-            if (IsUnityEvent(t)) return Activator.CreateInstance(t, true);
+            if (IsUnityEvent(t))
+            {
+                Events.UnityEventBase copy = (Events.UnityEventBase)Activator.CreateInstance(t, true);
+                foreach (KeyValuePair<Object, string> call in ((Events.UnityEventBase)v).persistentCalls)
+                    copy.persistentCalls.Add(new KeyValuePair<Object, string>((Object)CopyValue(call.Key, map, engine, depth), call.Value));
+                return copy;
+            }
             if (v is Array a)
             {
                 Array copy = Array.CreateInstance(t.GetElementType(), a.Length);

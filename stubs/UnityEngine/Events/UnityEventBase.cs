@@ -6,13 +6,17 @@ namespace UnityEngine.Events
 {
     /// <summary>
     /// Keeps the runtime listeners of an event in the order they were added. Invoke walks a copy,
-    /// so listeners added or removed while the event runs take effect on the next call.
+    /// so listeners added or removed while the event runs take effect on the next call. The listeners
+    /// the inspector sets (a prefab file's) come first; Instantiate keeps them, aimed at the copy.
     /// </summary>
     [Serializable]
     public abstract class UnityEventBase
     {
         [NonSerialized]
         private readonly List<Delegate> listeners = new List<Delegate>();
+
+        /// <summary>The inspector's listeners: an object and the name of its public method.</summary>
+        internal readonly List<KeyValuePair<Object, string>> persistentCalls = new List<KeyValuePair<Object, string>>();
 
         protected void AddCall(Delegate call)
         {
@@ -31,7 +35,12 @@ namespace UnityEngine.Events
 
         protected Delegate[] PrepareInvoke()
         {
-            return listeners.ToArray();
+            List<Delegate> calls = new List<Delegate>();
+            Type type = GetType().GetMethod("AddListener").GetParameters()[0].ParameterType;
+            foreach (KeyValuePair<Object, string> call in persistentCalls)
+                if (call.Key != null) calls.Add(Delegate.CreateDelegate(type, call.Key, call.Value));
+            calls.AddRange(listeners);
+            return calls.ToArray();
         }
 
         public void RemoveAllListeners()

@@ -4,7 +4,9 @@
 //     <RectTransform/>                      a component by its type's name (its full name where two types share one)
 //     <TextInput Panel="." />               inspector fields: plain values (a vector as "x,y,z"); for a GameObject or a
 //   </GameObject>                           component the path of a child from the prefab's root ("." the root) and that
-//                                           child's component; for other assets (materials...) their Resources path
+//                                           child's component; for other assets (materials...) their Resources path;
+//                                           for an event the listener the inspector sets: onClick="Close CCChildOrderMgr.DoClose",
+//                                           the child's path, its component and the method
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -49,6 +51,14 @@ namespace UnityEngine
                 return;
             }
             PropertyInfo p = c.GetType().GetProperty(name);
+            if (p != null && typeof(Events.UnityEventBase).IsAssignableFrom(p.PropertyType))
+            {
+                string[] call = text.Split(' ');
+                int dot = call[1].LastIndexOf('.');
+                Object target = (Object)Value(root, call[0], FindType(call[1].Substring(0, dot)));
+                ((Events.UnityEventBase)p.GetValue(c)).persistentCalls.Add(new KeyValuePair<Object, string>(target, call[1].Substring(dot + 1)));
+                return;
+            }
             if (p == null || !p.CanWrite) throw new Exception("Prefab " + root.name + ": " + c.GetType().Name + " has no field " + name);
             p.SetValue(c, Value(root, text, p.PropertyType));
         }
