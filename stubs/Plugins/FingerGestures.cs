@@ -130,18 +130,29 @@ public class PinchRecognizer : MonoBehaviour
     }
 }
 
-/// <summary>Orbits its camera round the target on drags, keeping the distance it had at the first frame.</summary>
+/// <summary>
+/// Orbits its camera round the target at initialDistance: drags turn it (yaw, and pitch kept within minPitch..80), and
+/// every LateUpdate puts it behind the target where the target is then, so it follows the target as the plug-in does.
+/// It starts at the yaw and pitch its camera has.
+/// </summary>
 public class TBOrbit : MonoBehaviour
 {
     public Transform target;
     public float minPitch = -20f;
+    private const float initialDistance = 10f;
     private const float maxPitch = 80f;
     private const float yawSensitivity = 0.2f;
     private const float pitchSensitivity = 0.2f;
 
     private float yaw;
     private float pitch;
-    private float distance = -1f;
+
+    private void Start()
+    {
+        Vector3 angles = transform.eulerAngles;
+        yaw = angles.y;
+        pitch = angles.x > 180f ? angles.x - 360f : angles.x;
+    }
 
     private void OnDrag(DragGesture gesture)
     {
@@ -149,24 +160,19 @@ public class TBOrbit : MonoBehaviour
         {
             return;
         }
-        if (distance < 0f)
-        {
-            Begin();
-        }
         yaw += gesture.DeltaMove.x * yawSensitivity;
         pitch = Mathf.Clamp(pitch - gesture.DeltaMove.y * pitchSensitivity, minPitch, maxPitch);
-        Quaternion rotation = Quaternion.Euler(pitch, yaw, 0f);
-        transform.position = target.position + rotation * new Vector3(0f, 0f, -distance);
-        transform.rotation = rotation;
     }
 
-    private void Begin()
+    private void LateUpdate()
     {
-        Vector3 offset = transform.position - target.position;
-        distance = offset.magnitude;
-        Vector3 angles = Quaternion.LookRotation(-offset).eulerAngles;
-        yaw = angles.y;
-        pitch = angles.x > 180f ? angles.x - 360f : angles.x;
+        if (target == null)
+        {
+            return;
+        }
+        Quaternion rotation = Quaternion.Euler(pitch, yaw, 0f);
+        transform.position = target.position + rotation * new Vector3(0f, 0f, -initialDistance);
+        transform.rotation = rotation;
     }
 }
 

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.App.Core;
+using Assets.Scripts.App.Module.Design;
+using Assets.Scripts.App.Scene;
 using Newtonsoft.Json;
 using SunHouse.Bean;
 using SunHouse.Server;
@@ -47,11 +49,21 @@ namespace SunHouse.Tests
             return TestHost.NewDesign();
         }
 
-        /// <summary>A 4 x 3 m rectangle plan, drawn from the template (what the template panel dispatches).</summary>
+        /// <summary>Clicks a point of the plan (y = 0) where the plan's camera shows it.</summary>
+        private static void ClickPlan(float x, float z)
+        {
+            TestHost.Click(DesignScene.instance.CanvasCamera.WorldToScreenPoint(new Vector3(x, 0f, z)));
+        }
+
+        /// <summary>A 4 x 3 m rectangle plan round the origin, drawn with the line tool (画线): five clicks, the last on the first corner.</summary>
         private SunHouseBean NewPlan()
         {
             var house = NewHouse();
-            App.Dispatch(new CreateDrawTmpEvent(CreateDrawTmpEvent.Type.CreateRectangle, 4f, 3f));
+            UIManager<ToolView>.GetView()._view._tool2d._scrollbar._CanvasCtr.selectedIndex = 1;
+            foreach (var corner in new[] { new Vector2(-2f, -1.5f), new Vector2(2f, -1.5f), new Vector2(2f, 1.5f), new Vector2(-2f, 1.5f), new Vector2(-2f, -1.5f) })
+            {
+                ClickPlan(corner.x, corner.y);
+            }
             return house;
         }
 
@@ -123,9 +135,16 @@ namespace SunHouse.Tests
         {
             var canvas = NewPlan().CanvasBean;
             Assert.True(canvas.IsClose());
-            var line = canvas.CanvasLineBeans[0];
+            Assert.Equal(new[] { 4000, 3000, 4000, 3000 }, LineLengths(canvas));
 
-            canvas.ChangeLineLen(line, line.End, 5f);
+            // With the edit tool (编辑), a click on the first line's middle selects it; its panel shows the length (mm).
+            UIManager<ToolView>.GetView()._view._tool2d._scrollbar._CanvasCtr.selectedIndex = 2;
+            ClickPlan(0f, -1.5f);
+            Assert.True(canvas.CanvasLineBeans[0].Select);
+            var panel = UIManager<AttributeView>.GetView().View()._line;
+            Assert.Equal("4000", panel._txtHeight._input.text);
+            panel._txtHeight._input.text = "5000";
+            panel._btnLenEnd.onClick.Call();
 
             // The 3 m side at the moved end shifts with it, so the plan becomes 5 x 3 and stays closed.
             Assert.True(canvas.IsClose());
@@ -170,7 +189,8 @@ namespace SunHouse.Tests
             int beams = house.SunHouseLiangBeans.Count;
             int planes = house.SunHousePlaneBeans.Count;
             // A diagonal across the floor, between two of its corners.
-            App.Dispatch(new SunHouse.Event.SplitePlaneEvnt(SunHouse.Event.SplitePlaneEvnt.Type.SplitePlane, new Vector3(-2f, 0, -1.5f), new Vector3(2f, 0, 1.5f)));
+            var feet = house.SunHouseVertexBeans.Where(v => v.Point.y < 0.1f).OrderBy(v => v.Point.x + v.Point.z).ToList();
+            App.Dispatch(new SunHouse.Event.SplitePlaneEvnt(SunHouse.Event.SplitePlaneEvnt.Type.SplitePlane, feet[0].Point, feet[3].Point));
             Assert.Equal(beams + 1, house.SunHouseLiangBeans.Count);
             Assert.Equal(planes + 1, house.SunHousePlaneBeans.Count);
 
