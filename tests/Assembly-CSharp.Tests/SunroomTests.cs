@@ -56,14 +56,20 @@ namespace SunHouse.Tests
         }
 
         /// <summary>A 4 x 3 m rectangle plan round the origin, drawn with the line tool (画线): five clicks, the last on the first corner.</summary>
-        private SunHouseBean NewPlan()
+        internal static void DrawRectangle()
         {
-            var house = NewHouse();
             UIManager<ToolView>.GetView()._view._tool2d._scrollbar._CanvasCtr.selectedIndex = 1;
             foreach (var corner in new[] { new Vector2(-2f, -1.5f), new Vector2(2f, -1.5f), new Vector2(2f, 1.5f), new Vector2(-2f, 1.5f), new Vector2(-2f, -1.5f) })
             {
                 ClickPlan(corner.x, corner.y);
             }
+        }
+
+        /// <summary>A new house with the 4 x 3 m rectangle drawn.</summary>
+        private SunHouseBean NewPlan()
+        {
+            var house = NewHouse();
+            DrawRectangle();
             return house;
         }
 

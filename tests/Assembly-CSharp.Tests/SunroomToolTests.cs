@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using Assets.Scripts.App.Core;
+using Assets.Scripts.App.Module.Design;
 using SunHouse.Bean;
 using SunHouse.Event;
 using SunHouse.Server;
@@ -29,16 +30,32 @@ namespace SunHouse.Tests
             server.Dispose();
         }
 
-        /// <summary>After a dealer's login, 新建设计 and a 4 x 3 m plan from the template raised into a 3 m frame (生成3d框架).</summary>
+        /// <summary>
+        /// After a dealer's login, 新建设计 and a 4 x 3 m plan from the template, raised into a frame of the height
+        /// panel's 3 m (生成3d框架): the 3D camera on, looking at the house's front (-z) from above.
+        /// </summary>
         private SunHouseBean NewDesign()
         {
             TestHost.StartAsDealer(server, "sunroom-tool-");
             var house = TestHost.NewDesign();
             App.Dispatch(new CreateDrawTmpEvent(CreateDrawTmpEvent.Type.CreateRectangle, 4f, 3f));
-            App.Dispatch(new SunHouseEvent(SunHouseEvent.Type.Init, 3f));
+            UIManager<ToolView>.GetView()._view._tool2d._scrollbar._btnCreate.onClick.Call();
+            ((Design.UIHeightView)UIManager<HeightView>.GetView().GetInnerView())._btnConfirm.onClick.Call();
             TestHost.RunUntil(() => Object.FindObjectsOfType<SunHousePlaneView>().Length == 6, 120);
             EngineLoop.RunFrames(1);
             return house;
+        }
+
+        /// <summary>Clicks a point where the main camera shows it.</summary>
+        private static void Click(Vector3 world)
+        {
+            TestHost.Click(Camera.main.WorldToScreenPoint(world));
+        }
+
+        /// <summary>The 3D toolbar (tool3d) of the design scene's tool view.</summary>
+        private static Design.UITool3d Tool3d()
+        {
+            return UIManager<ToolView>.GetView()._view._tool3d;
         }
 
         /// <summary>Selects a face as a click on it does; gives the attribute panel's face page.</summary>
@@ -155,6 +172,36 @@ namespace SunHouse.Tests
 
             Assert.Equal(fonts, FlyingText.instance.m_fontData.Select(f => f.fontName));
             Assert.Equal(fonts.Length, Object.FindObjectsOfType<SunHouse.View.VTextView>().Count(v => v.MeshObject.GetComponent<MeshFilter>() != null));
+        }
+
+        /// <summary>
+        /// 自定义贴图: a click on the front wall before a texture is chosen is refused; with the library's first texture
+        /// chosen, a click there places it on the wall, and a drag from it slides it along the wall.
+        /// </summary>
+        [Fact]
+        public void ATextureClickedOntoAWallIsPlacedAndSlidesAlongIt()
+        {
+            var house = NewDesign();
+            var front = house.SunHousePlaneBeans.Single(p => p.IsLiMian() && p.GetCenterPoint().z < -1f);
+            Vector3 spot = front.GetCenterPoint();
+            Tool3d()._scrollbar._xiaoGuoList._btnCustomTexture.onClick.Call();
+            Click(spot);
+            Assert.NotNull(UIManager<Assets.Scripts.App.Module.Tips.DialogView>.GetView());
+            Assert.Empty(house.CustomTextureBeans);
+
+            var list = (Design.UICustomTextureListView)UIManager<CustomTextureListView>.GetView().GetInnerView();
+            TestHost.RunUntil(() => list._customTextureList.numItems > 0);
+            list._customTextureList.GetChildAt(0).onClick.Call();
+            Click(spot);
+            var texture = Assert.Single(house.CustomTextureBeans);
+            Assert.True(Vector3.Distance(spot, texture.Position) < 0.01f);
+            Assert.Equal(Vector3.forward, texture.Normal);
+
+            // Pressed on and dragged to the right on screen, it slides along the wall.
+            Vector3 at = Camera.main.WorldToScreenPoint(spot);
+            TestHost.Drag(at, at + new Vector3(90f, 0f, 0f));
+            Assert.True(texture.Position.x > 0.2f);
+            Assert.Equal(spot.z, texture.Position.z, 3);
         }
 
         [Fact]
