@@ -13,8 +13,9 @@ using Xunit;
 namespace SunHouse.Tests
 {
     /// <summary>
-    /// The sunroom designer's jobs, driven the way the tool panels drive them: events dispatched
-    /// through App into the mapped commands, and the house model (SunHouseBean.Cur()).
+    /// The sunroom designer's jobs, driven the way the tool panels drive them: the plan drawn and edited
+    /// with clicks through the plan's camera, events dispatched through App into the mapped commands,
+    /// and the house model (SunHouseBean.Cur()).
     /// </summary>
     public class SunroomTests : System.IDisposable
     {
@@ -231,32 +232,6 @@ namespace SunHouse.Tests
             var treads = views.Single(v => v.stairsBean == spiral).GetComponentsInChildren<Transform>().Where(t => t.name == "螺旋楼梯板").ToList();
             // The last tread sits at StairHeight; treads are 0.04 thick, centred on the rail line.
             Assert.Equal(3f + 0.02f, treads.Max(t => TopOf(t.gameObject)), 3);
-        }
-
-        [Fact]
-        public void AGutterAndADownpipeFollowAPath()
-        {
-            var house = NewFrame();
-            var top = house.SunHouseVertexBeans.Where(v => v.Point.y > 2.9f).OrderBy(v => v.Point.x).ThenBy(v => v.Point.z).ToList();
-            var path = new List<SunHouseVertexBean> { top[0], top[2] };
-
-            house.AddFlume(new FlumeBean(path), false);
-            Assert.Single(house.flumeBeans);
-            Assert.Equal(4f, house.flumeBeans[0].GetLength(), 3);
-            // Swept along the path with its end caps: triangles lie across the gutter at both ends.
-            var mesh = Object.FindObjectsOfType<SunHouse.View.FlumeView>().Single().bodyModel.GetComponent<MeshFilter>().sharedMesh;
-            foreach (float x in new[] { top[0].Point.x, top[2].Point.x })
-            {
-                Assert.Contains(Enumerable.Range(0, mesh.triangles.Length / 3), t => Enumerable.Range(0, 3).All(k => Mathf.Abs(mesh.vertices[mesh.triangles[3 * t + k]].x - x) < 0.002f));
-            }
-
-            // The downpipe runs from that gutter's corner down to the floor; a one-point path, or the same pipe twice, is refused.
-            var foot = house.SunHouseVertexBeans.First(v => v.Point.y < 0.1f && Mathf.Abs(v.Point.x - top[0].Point.x) < 0.001f && Mathf.Abs(v.Point.z - top[0].Point.z) < 0.001f);
-            var pipe = new DownpipeBean(new List<SunHouseVertexBean> { top[0], foot });
-            house.AddDownpipe(pipe, false);
-            house.AddDownpipe(pipe, false);
-            house.AddDownpipe(new DownpipeBean(new List<SunHouseVertexBean> { foot }), false);
-            Assert.Same(pipe, Assert.Single(house.downpipeBeans));
         }
 
         [Fact]

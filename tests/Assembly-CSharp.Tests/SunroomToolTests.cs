@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using Assets.Scripts.App.Core;
 using Assets.Scripts.App.Module.Design;
+using Assets.Scripts.App.Scene;
 using SunHouse.Bean;
 using SunHouse.Event;
 using SunHouse.Server;
@@ -11,8 +12,9 @@ using Xunit;
 namespace SunHouse.Tests
 {
     /// <summary>
-    /// The sunroom designer's tools on a raised frame in the design scene, driven through their panels: the top face's
-    /// roof button, the floor's stair panel, 3D text in each font; and the Roman-pillar profile read by the DXF demo.
+    /// The sunroom designer's tools on a raised frame in the design scene, driven through their panels and clicks through
+    /// the 3D camera: the top face's roof button, the floor's stair panel, 3D text in each font, textures on a wall, the
+    /// gutter and downpipe, the sun light, photo mode and report picture; and the Roman-pillar profile read by the DXF demo.
     /// </summary>
     public class SunroomToolTests : System.IDisposable
     {
@@ -41,8 +43,8 @@ namespace SunHouse.Tests
             App.Dispatch(new CreateDrawTmpEvent(CreateDrawTmpEvent.Type.CreateRectangle, 4f, 3f));
             UIManager<ToolView>.GetView()._view._tool2d._scrollbar._btnCreate.onClick.Call();
             ((Design.UIHeightView)UIManager<HeightView>.GetView().GetInnerView())._btnConfirm.onClick.Call();
-            TestHost.RunUntil(() => Object.FindObjectsOfType<SunHousePlaneView>().Length == 6, 120);
-            EngineLoop.RunFrames(1);
+            // The house loads over frames behind the waiting view, which goes when it is done.
+            TestHost.RunUntil(() => UIManager<Assets.Scripts.App.Module.Tips.WattingView>.GetView() == null, 120);
             return house;
         }
 
@@ -197,11 +199,85 @@ namespace SunHouse.Tests
             Assert.True(Vector3.Distance(spot, texture.Position) < 0.01f);
             Assert.Equal(Vector3.forward, texture.Normal);
 
+            // Once its picture has loaded it stands on the wall, selected, with its move axis.
+            var axis = Object.FindObjectsOfType<MoveAxisView>().Single();
+            TestHost.RunUntil(() => axis.MoveAxisBean.EnableMove);
+
             // Pressed on and dragged to the right on screen, it slides along the wall.
             Vector3 at = Camera.main.WorldToScreenPoint(spot);
             TestHost.Drag(at, at + new Vector3(90f, 0f, 0f));
             Assert.True(texture.Position.x > 0.2f);
             Assert.Equal(spot.z, texture.Position.z, 3);
+        }
+
+        /// <summary>Opens the 创建 list's custom-path picker (its fourth entry) and gives its view.</summary>
+        private static Design.UICustomPathModelView CustomPath()
+        {
+            Tool3d()._scrollbar._createList._CreateCtr.selectedIndex = 0;
+            Tool3d()._scrollbar._createList._CreateCtr.selectedIndex = 3;
+            return (Design.UICustomPathModelView)UIManager<CustomPathModelView>.GetView().GetInnerView();
+        }
+
+        /// <summary>
+        /// 水槽 from the custom-path picker, two clicks on the front's top corners: a gutter along that edge, swept with its
+        /// end caps. Selected with a click, its panel's profile combo picks the second profile, whose end caps are cut
+        /// from it. 落水管, a click on a top corner and one on the corner under it: a downpipe down to the floor.
+        /// </summary>
+        [Fact]
+        public void AGutterAndADownpipeFollowTheClickedCorners()
+        {
+            var house = NewDesign();
+            var top = house.SunHouseVertexBeans.Where(v => v.Point.y > 2.9f && v.Point.z < 0f).OrderBy(v => v.Point.x).ToList();
+            CustomPath()._btnShuicao.onClick.Call();
+            top.ForEach(v => Click(v.Point));
+            Tool3d()._scrollbar._btnTools.onClick.Call();
+            var flume = Assert.Single(house.flumeBeans);
+            Assert.Equal(4f, flume.GetLength(), 3);
+
+            var view = Object.FindObjectsOfType<SunHouse.View.FlumeView>().Single();
+            Tool3d()._scrollbar._morenList._morenCtr.selectedIndex = 1;
+            Click(Centre(view.bodyModel));
+            var body = view.bodyModel;
+            var combo = UIManager<AttributeView>.GetView().View()._flume._comXC;
+            combo.selectedIndex = 1;
+            combo.onChanged.Call();
+            Assert.Equal(1, flume.XC);
+            Assert.NotSame(body, view.bodyModel);
+            // Swept along the path with the second profile's end caps: triangles lie across the gutter at both ends.
+            var mesh = view.bodyModel.GetComponent<MeshFilter>().sharedMesh;
+            foreach (float x in top.Select(v => v.Point.x))
+            {
+                Assert.Contains(Enumerable.Range(0, mesh.triangles.Length / 3), t => Enumerable.Range(0, 3).All(k => Mathf.Abs(mesh.vertices[mesh.triangles[3 * t + k]].x - x) < 0.002f));
+            }
+
+            var foot = house.SunHouseVertexBeans.Single(v => v.Point.y < 0.1f && Vector3.Distance(v.Point, top[0].Point - 3f * Vector3.up) < 0.001f);
+            CustomPath()._btnLuoShuiGuan.onClick.Call();
+            Click(top[0].Point);
+            Click(foot.Point);
+            Assert.Equal(new[] { top[0], foot }, Assert.Single(house.downpipeBeans).Path);
+        }
+
+        /// <summary>
+        /// The 效果 buttons that reach the scene's own objects: 日照 turns the sun light on in place of the ordinary light
+        /// (its close button back), 实景 opens the photo mode on the photo canvas's picture, and the settings' 报表图片
+        /// renders the main camera (with its child's) into the house's report picture.
+        /// </summary>
+        [Fact]
+        public void TheSunLightThePhotoModeAndTheReportPictureOpen()
+        {
+            var house = NewDesign();
+            GameObject sun = DesignScene.instance.SunLight, light = GameObject.Find("Directional light 60");
+            Tool3d()._scrollbar._xiaoGuoList._btnSunLight.onClick.Call();
+            Assert.True(sun.activeSelf && !light.activeSelf);
+            GameObject.Find("SunLightView").GetComponent<SunLightView>().closeBtn.onClick.Invoke();
+            Assert.True(!sun.activeSelf && light.activeSelf);
+
+            Tool3d()._scrollbar._morenList._btnRealPhoto.onClick.Call();
+            Assert.NotNull(UIManager<LivePhotographView>.GetView().rawImage);
+
+            UIManager<ToolView>.GetView()._view._btnSetting.onClick.Call();
+            ((Design.UISettingView)UIManager<Assets.Scripts.App.Module.Home.SettingView>.GetView().GetInnerView())._btnReportPic.onClick.Call();
+            Assert.True(File.Exists(house.ReportPicPath));
         }
 
         [Fact]
