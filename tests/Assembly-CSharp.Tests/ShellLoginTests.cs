@@ -61,8 +61,15 @@ namespace SunHouse.Tests
             }
         }
 
+        /// <summary>A key pressed in the next frame, as the host feeds it.</summary>
+        private static void PressKey(KeyCode key)
+        {
+            Input.Feed(Vector2.zero, -1, key);
+            EngineLoop.Tick();
+        }
+
         /// <summary>
-        /// The login screen (its banner pages, the console's log) and the logins it refuses: a wrong password gets the
+        /// The login screen (its banner pages, the console's log, Tab and Enter) and the logins it refuses: a wrong password gets the
         /// program's tip and no token; the seed's dealer1, whose paid time has run out, is refused at login (code 2) and
         /// gets the renewal panel. Neither reaches the home menu.
         /// </summary>
@@ -90,9 +97,15 @@ namespace SunHouse.Tests
                     Assert.Equal("控制台里的错误", ((Tips.UIConsoleItem)log.GetChildAt(log.numItems - 1))._txtContent.text);
                     Assert.Null(UIManager<Assets.Scripts.App.Module.Tips.TipsView>.GetView());
 
+                    // Typed into the user name field (a click focuses it), Tab moves to the password and back; Enter logs in.
+                    view.usernameInput.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
                     view.usernameInput.text = "dealer1";
+                    PressKey(KeyCode.Tab);
+                    Assert.True(view.passwordInput.isFocused && !view.usernameInput.isFocused);
                     view.passwordInput.text = "dealer321";
-                    view.loginBtn.onClick.Invoke();
+                    PressKey(KeyCode.Tab);
+                    Assert.True(view.usernameInput.isFocused);
+                    PressKey(KeyCode.Return);
                     // The server's 401 gets the tip 帐号或密码错误 (its text is cleared when the tip's transition ends, here at once).
                     TestHost.RunUntil(() => UIManager<Assets.Scripts.App.Module.Tips.TipsView>.GetView() != null);
 
