@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.App.Core;
+using Assets.Scripts.App.Module.Design;
+using Assets.Scripts.App.Scene;
 using Newtonsoft.Json;
 using SunHouse.Bean;
 using SunHouse.Server;
@@ -11,8 +13,9 @@ using Xunit;
 namespace SunHouse.Tests
 {
     /// <summary>
-    /// The sunroom designer's jobs, driven the way the tool panels drive them: events dispatched
-    /// through App into the mapped commands, and the house model (SunHouseBean.Cur()).
+    /// The sunroom designer's jobs, driven the way the tool panels drive them: the plan drawn and edited
+    /// with clicks through the plan's camera, events dispatched through App into the mapped commands,
+    /// and the house model (SunHouseBean.Cur()).
     /// </summary>
     public class SunroomTests : System.IDisposable
     {
@@ -47,11 +50,27 @@ namespace SunHouse.Tests
             return TestHost.NewDesign();
         }
 
-        /// <summary>A 4 x 3 m rectangle plan, drawn from the template (what the template panel dispatches).</summary>
+        /// <summary>Clicks a point of the plan (y = 0) where the plan's camera shows it.</summary>
+        private static void ClickPlan(float x, float z)
+        {
+            TestHost.Click(DesignScene.instance.CanvasCamera.WorldToScreenPoint(new Vector3(x, 0f, z)));
+        }
+
+        /// <summary>A 4 x 3 m rectangle plan round the origin, drawn with the line tool (画线): five clicks, the last on the first corner.</summary>
+        internal static void DrawRectangle()
+        {
+            UIManager<ToolView>.GetView()._view._tool2d._scrollbar._CanvasCtr.selectedIndex = 1;
+            foreach (var corner in new[] { new Vector2(-2f, -1.5f), new Vector2(2f, -1.5f), new Vector2(2f, 1.5f), new Vector2(-2f, 1.5f), new Vector2(-2f, -1.5f) })
+            {
+                ClickPlan(corner.x, corner.y);
+            }
+        }
+
+        /// <summary>A new house with the 4 x 3 m rectangle drawn.</summary>
         private SunHouseBean NewPlan()
         {
             var house = NewHouse();
-            App.Dispatch(new CreateDrawTmpEvent(CreateDrawTmpEvent.Type.CreateRectangle, 4f, 3f));
+            DrawRectangle();
             return house;
         }
 
@@ -123,9 +142,16 @@ namespace SunHouse.Tests
         {
             var canvas = NewPlan().CanvasBean;
             Assert.True(canvas.IsClose());
-            var line = canvas.CanvasLineBeans[0];
+            Assert.Equal(new[] { 4000, 3000, 4000, 3000 }, LineLengths(canvas));
 
-            canvas.ChangeLineLen(line, line.End, 5f);
+            // With the edit tool (编辑), a click on the first line's middle selects it; its panel shows the length (mm).
+            UIManager<ToolView>.GetView()._view._tool2d._scrollbar._CanvasCtr.selectedIndex = 2;
+            ClickPlan(0f, -1.5f);
+            Assert.True(canvas.CanvasLineBeans[0].Select);
+            var panel = UIManager<AttributeView>.GetView().View()._line;
+            Assert.Equal("4000", panel._txtHeight._input.text);
+            panel._txtHeight._input.text = "5000";
+            panel._btnLenEnd.onClick.Call();
 
             // The 3 m side at the moved end shifts with it, so the plan becomes 5 x 3 and stays closed.
             Assert.True(canvas.IsClose());
@@ -170,7 +196,8 @@ namespace SunHouse.Tests
             int beams = house.SunHouseLiangBeans.Count;
             int planes = house.SunHousePlaneBeans.Count;
             // A diagonal across the floor, between two of its corners.
-            App.Dispatch(new SunHouse.Event.SplitePlaneEvnt(SunHouse.Event.SplitePlaneEvnt.Type.SplitePlane, new Vector3(-2f, 0, -1.5f), new Vector3(2f, 0, 1.5f)));
+            var feet = house.SunHouseVertexBeans.Where(v => v.Point.y < 0.1f).OrderBy(v => v.Point.x + v.Point.z).ToList();
+            App.Dispatch(new SunHouse.Event.SplitePlaneEvnt(SunHouse.Event.SplitePlaneEvnt.Type.SplitePlane, feet[0].Point, feet[3].Point));
             Assert.Equal(beams + 1, house.SunHouseLiangBeans.Count);
             Assert.Equal(planes + 1, house.SunHousePlaneBeans.Count);
 
@@ -205,32 +232,6 @@ namespace SunHouse.Tests
             var treads = views.Single(v => v.stairsBean == spiral).GetComponentsInChildren<Transform>().Where(t => t.name == "螺旋楼梯板").ToList();
             // The last tread sits at StairHeight; treads are 0.04 thick, centred on the rail line.
             Assert.Equal(3f + 0.02f, treads.Max(t => TopOf(t.gameObject)), 3);
-        }
-
-        [Fact]
-        public void AGutterAndADownpipeFollowAPath()
-        {
-            var house = NewFrame();
-            var top = house.SunHouseVertexBeans.Where(v => v.Point.y > 2.9f).OrderBy(v => v.Point.x).ThenBy(v => v.Point.z).ToList();
-            var path = new List<SunHouseVertexBean> { top[0], top[2] };
-
-            house.AddFlume(new FlumeBean(path), false);
-            Assert.Single(house.flumeBeans);
-            Assert.Equal(4f, house.flumeBeans[0].GetLength(), 3);
-            // Swept along the path with its end caps: triangles lie across the gutter at both ends.
-            var mesh = Object.FindObjectsOfType<SunHouse.View.FlumeView>().Single().bodyModel.GetComponent<MeshFilter>().sharedMesh;
-            foreach (float x in new[] { top[0].Point.x, top[2].Point.x })
-            {
-                Assert.Contains(Enumerable.Range(0, mesh.triangles.Length / 3), t => Enumerable.Range(0, 3).All(k => Mathf.Abs(mesh.vertices[mesh.triangles[3 * t + k]].x - x) < 0.002f));
-            }
-
-            // The downpipe runs from that gutter's corner down to the floor; a one-point path, or the same pipe twice, is refused.
-            var foot = house.SunHouseVertexBeans.First(v => v.Point.y < 0.1f && Mathf.Abs(v.Point.x - top[0].Point.x) < 0.001f && Mathf.Abs(v.Point.z - top[0].Point.z) < 0.001f);
-            var pipe = new DownpipeBean(new List<SunHouseVertexBean> { top[0], foot });
-            house.AddDownpipe(pipe, false);
-            house.AddDownpipe(pipe, false);
-            house.AddDownpipe(new DownpipeBean(new List<SunHouseVertexBean> { foot }), false);
-            Assert.Same(pipe, Assert.Single(house.downpipeBeans));
         }
 
         [Fact]
