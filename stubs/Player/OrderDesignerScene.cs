@@ -23,8 +23,11 @@ namespace Player
         /// </summary>
         static void Scene2()
         {
+            // as CCCenterView.SetCamera places its camera: looking along +z at the drawing's middle (a 1500 x 1500 frame from
+            // the origin) from 10 m before it
             GameObject camera = Make("Main Camera", null, typeof(Camera), typeof(EventSystem));
             camera.tag = "MainCamera";
+            camera.transform.position = new Vector3(0.75f, 0.75f, -10f);
             GameObject root = Make("CCRoot", null, typeof(CCBootstrap));
             GameObject design = Make("3D", root, typeof(DesignCanvas), typeof(CCCenterView));
             CCCenterView center = design.GetComponent<CCCenterView>();
@@ -32,6 +35,9 @@ namespace Player
             center.barMaterial = new Material(Shader.Find("Standard"));
             GameObject canvas = Make("Canvas", root, typeof(Canvas), typeof(GraphicRaycaster));
             GameObject background = Hidden(Make("BackGround", canvas));
+            InitCC initCC = Make<InitCC>("InitCC", null);
+            initCC.EventSystemObject = camera;
+            initCC.UGUIObject = canvas;
             CCRayCastView pick = Make<CCRayCastView>("RayCast", root);
             pick.rootGameObject = design;
             pick.MainObject = camera;
@@ -44,11 +50,7 @@ namespace Player
             Make("HBar", toolbar, typeof(Button), typeof(CCOpeEleBarView)).GetComponent<CCOpeEleBarView>().type = CommandType.Create_HBar;
             Make("VBar", toolbar, typeof(Button), typeof(CCOpeEleBarView)).GetComponent<CCOpeEleBarView>().type = CommandType.Create_VBar;
             Make("Glass", toolbar, typeof(Button), typeof(CCOpeEleGlassView)).GetComponent<CCOpeEleGlassView>().type = CommandType.Create_Glass;
-            GUIUniformGlassCreate divide = Make<GUIUniformGlassCreate>("DividePanel", canvas);
-            divide.BackGround = background;
-            divide.uniformCountDropDown = Make<Dropdown>("Count", divide.gameObject);
-            divide.HImage = Make<Image>("Horizontal", divide.gameObject);
-            divide.VImage = Make<Image>("Vertical", divide.gameObject);
+            GUIUniformGlassCreate divide = DividePanel(canvas, background);
             Make("Uniform", toolbar, typeof(Button), typeof(CCOpeEleUniformView)).GetComponent<CCOpeEleUniformView>().GUIUniformGlass = divide.gameObject;
             Make("UniformGlass", toolbar, typeof(Button), typeof(CCOpeEleUniformGlassView)).GetComponent<CCOpeEleUniformGlassView>().GUIUniformGlass = divide.gameObject;
             foreach (CommandType type in new[] { CommandType.Undo, CommandType.Redo, CommandType.Delete })
@@ -89,13 +91,33 @@ namespace Player
             foreach (FieldInfo field in typeof(CCUIFrameView).GetFields().Where(f => f.FieldType == typeof(Toggle)))
                 field.SetValue(framePanel, Make<Toggle>(field.Name, framePanel.JoinTypeGroupObject));
 
-            Show(camera, root);
+            Show(camera, initCC.gameObject, root);
+        }
+
+        /// <summary>
+        /// The divide panel (GUIUniformGlassCreate): the pane count (option i is i + 2 panes), the horizontal and vertical
+        /// choices (Images with a Button each), OK and Cancel.
+        /// </summary>
+        static GUIUniformGlassCreate DividePanel(GameObject canvas, GameObject background)
+        {
+            GUIUniformGlassCreate divide = Make<GUIUniformGlassCreate>("DividePanel", canvas);
+            divide.BackGround = background;
+            divide.uniformCountDropDown = Make<Dropdown>("Count", divide.gameObject);
+            for (int count = 2; count <= 10; count++)
+                divide.uniformCountDropDown.options.Add(new Dropdown.OptionData(count.ToString()));
+            divide.HImage = Make("Horizontal", divide.gameObject, typeof(Image), typeof(Button)).GetComponent<Image>();
+            divide.HImage.GetComponent<Button>().onClick.AddListener(() => divide.DoArrow(0));
+            divide.VImage = Make("Vertical", divide.gameObject, typeof(Image), typeof(Button)).GetComponent<Image>();
+            divide.VImage.GetComponent<Button>().onClick.AddListener(() => divide.DoArrow(1));
+            Make<Button>("OK", divide.gameObject).onClick.AddListener(divide.OnButtonOk);
+            Make<Button>("Cancel", divide.gameObject).onClick.AddListener(divide.OnButtonCancel);
+            return divide;
         }
 
         /// <summary>
         /// The frame-create panel (UIFrameCreateManager): its frame-type and join-type buttons (Image; their names say which
-        /// type), the size panels with the inputs it reads by name, the corner angle (90 as the panel starts), the join
-        /// side, the three product menus, OK and Cancel.
+        /// type), the size panels with the inputs it reads by name (1500 mm each to start), the corner angle (90 as the panel starts), the join
+        /// side (right, left, top, bottom as the panel reads them), the three product menus, OK and Cancel.
         /// </summary>
         static GameObject FrameCreatePanel(GameObject canvas, GameObject background)
         {
@@ -114,6 +136,8 @@ namespace Player
             panel.CornerAngleInput = Make<InputField>("CornerAngle", panel.Panel_CornerGroup);
             panel.CornerAngleInput.text = "90";
             panel.ArrorGroup = Make<Dropdown>("JoinSide", p);
+            foreach (string side in new[] { "右", "左", "上", "下" })
+                panel.ArrorGroup.options.Add(new Dropdown.OptionData(side));
             panel.Button_OkObject = Make("OK", p, typeof(Button));
             panel.Button_CancelObject = Make("Cancel", p, typeof(Button));
             panel.DropDownObjectTop = Menu("Top", p);
@@ -125,8 +149,8 @@ namespace Player
 
         static GameObject SizeInputs(GameObject panel)
         {
-            Make("WidthInputField", panel, typeof(InputField));
-            Make("HeightInputField", panel, typeof(InputField));
+            Make<InputField>("WidthInputField", panel).text = "1500";
+            Make<InputField>("HeightInputField", panel).text = "1500";
             return panel;
         }
 

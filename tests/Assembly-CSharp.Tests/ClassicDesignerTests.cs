@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using Assets.Scripts.Comm;
+using Assets.Scripts.Interface;
 using Assets.Scripts.Signals;
 using Assets.Scripts.Views;
 using UnityEngine;
@@ -30,6 +31,41 @@ namespace SunHouse.Tests
         private static void Press<T>(System.Func<T, bool> which) where T : Component
         {
             Object.FindObjectsOfType<T>().Single(which).GetComponent<Button>().onClick.Invoke();
+        }
+
+        /// <summary>The frame panel: the tool's button opens it, a type button and a join side picked, OK adds the frame.</summary>
+        private static CCBase AddFrame(string type, int side)
+        {
+            var frameTool = Object.FindObjectsOfType<CCOpeEleFrameView>().Single();
+            frameTool.GetComponent<Button>().onClick.Invoke();
+            var create = frameTool.GUIFrame.GetComponent<UIFrameCreateManager>();
+            create.transform.Find(type).GetComponent<Button>().onClick.Invoke();
+            create.ArrorGroup.value = side;
+            int last = VirtualCCHelper.ReleationMap.Keys.DefaultIfEmpty(-1).Max();
+            create.Button_OkObject.GetComponent<Button>().onClick.Invoke();
+            TestHost.RunUntil(() => VirtualCCHelper.ReleationMap.Any(kv => kv.Key > last && kv.Value.TypeName != "JoinBar"));
+            EngineLoop.RunFrames(30);
+            return VirtualCCHelper.ReleationMap.Last(kv => kv.Value.TypeName != "JoinBar").Value;
+        }
+
+        [Fact]
+        public void FramesOfEachTypeJoinedOnEachSide()
+        {
+            TestHost.StartOrderApp("legacy-cc-");
+            OpenDesigner();
+            // the sizes start at 1500 x 1500; sides 0 右, 1 左, 2 上, 3 下 (下 has no place of its own in the panel: the origin)
+            var first = AddFrame("Normal", 0);
+            Assert.Equal(new Vector2(0, 0), first.P1MM);
+            Assert.Equal(1500f, first.WidthMM);
+            var added = new[] { ("UnfilledCorner", 0, "FrameUC", 1500, 0), ("DoorWindow", 1, "Frame", -1500, 0), ("SeparationArc", 2, "FrameSA", 0, 1500),
+                ("TriangleRoof", 3, "FrameTR", 0, 0), ("BevelEdgeWindow", 0, "FrameBEW", 3000, 0), ("ConjoinedArc", 1, "FrameCA", -3000, 0),
+                ("ConjoinedArcSecond", 0, "FrameCAS", 4500, 0), ("ArcFrame", 2, "FrameA", 0, 1500), ("TriangleFrame", 2, "FrameTF", 0, 1500) };
+            foreach (var (type, side, typeName, x, y) in added)
+            {
+                var frame = AddFrame(type, side);
+                Assert.Equal(typeName, frame.TypeName);
+                Assert.Equal(new Vector2(x, y), frame.P1MM);
+            }
         }
 
         [Fact]
