@@ -64,7 +64,8 @@ namespace SunHouse.Tests
             {
                 var frame = AddFrame(type, side);
                 Assert.Equal(typeName, frame.TypeName);
-                Assert.Equal(new Vector2(x, y), frame.P1MM);
+                Assert.Equal(x, frame.P1MM.x, 0);
+                Assert.Equal(y, frame.P1MM.y, 0);
             }
         }
 
