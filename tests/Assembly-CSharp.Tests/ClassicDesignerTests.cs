@@ -69,34 +69,81 @@ namespace SunHouse.Tests
             }
         }
 
+        /// <summary>The screen point of a point of the drawing (metres), from the scene's camera.</summary>
+        private static Vector2 At(float x, float y)
+        {
+            return Camera.main.WorldToScreenPoint(new Vector3(x, y, 0));
+        }
+
+        /// <summary>A tool of the toolbar picked, then a click at that point of the drawing.</summary>
+        private static void Place<T>(System.Func<T, bool> tool, float x, float y) where T : Component
+        {
+            Press(tool);
+            TestHost.Click(At(x, y));
+            EngineLoop.RunFrames(30);
+        }
+
         [Fact]
-        public void FrameMullionGlassResizeDeleteUndoRedoSaveAndLoad()
+        public void MullionClickedInDeletedAndGlassDividedInN()
+        {
+            TestHost.StartOrderApp("legacy-cc-");
+            VirtualCCHelper.AutoAdsorptive = false;
+            OpenDesigner();
+            var frame = (Frame)AddFrame("Normal", 0);
+
+            // the vertical mullion tool, a click in the frame's middle
+            Place<CCOpeEleBarView>(v => v.type == CommandType.Create_VBar, 0.75f, 0.75f);
+            Assert.Single(frame.VBarList);
+            Assert.Equal(723f, frame.VBarList[0].P1MM.x, 0);
+
+            // a click on the mullion selects it: the toolbar's delete removes it, undo and redo reach the hub through the context
+            TestHost.Click(At(0.75f, 1.2f));
+            Assert.Same(frame.VBarList[0].AttachObject, VirtualCCHelper.CurrentGameObject);
+            Press<CCOpeEleView>(v => v.type == CommandType.Delete);
+            Assert.Empty(frame.VBarList);
+            Assert.False(VirtualCCHelper.ReleationMap.ContainsKey(1));
+            Press<CCOpeEleView>(v => v.type == CommandType.Undo);
+            Assert.Single(frame.VBarList);
+            Assert.Single(VirtualCCHelper.redoList);
+            Press<CCOpeEleView>(v => v.type == CommandType.Redo);
+            Assert.Empty(frame.VBarList);
+            Assert.Empty(VirtualCCHelper.redoList);
+
+            // the divide panel: Cancel closes it; 3 panes (option 1), V, OK, then a click in the frame: two mullions across it
+            var divide = Object.FindObjectsOfType<CCOpeEleUniformView>().Single().GUIUniformGlass.GetComponent<GUIUniformGlassCreate>();
+            Press<CCOpeEleUniformView>(v => true);
+            Assert.True(divide.gameObject.activeSelf);
+            divide.transform.Find("Cancel").GetComponent<Button>().onClick.Invoke();
+            Assert.False(divide.gameObject.activeSelf);
+            Press<CCOpeEleUniformView>(v => true);
+            divide.uniformCountDropDown.value = 1;
+            divide.transform.Find("Vertical").GetComponent<Button>().onClick.Invoke();
+            divide.transform.Find("OK").GetComponent<Button>().onClick.Invoke();
+            TestHost.Click(At(0.75f, 0.75f));
+            EngineLoop.RunFrames(60);
+            Assert.Equal(new[] { 477.7f, 968.3f }, frame.HBarList.Select(b => (float)System.Math.Round(b.P1MM.y, 1)).OrderBy(y => y));
+        }
+
+        /// <summary>A double click at that point of the drawing: two clicks in a row.</summary>
+        private static void DoubleClick(float x, float y)
+        {
+            TestHost.Click(At(x, y));
+            TestHost.Click(At(x, y));
+        }
+
+        [Fact]
+        public void EditPanelsOpenOnDoubleClickAndChangeTheirPart()
         {
             TestHost.StartOrderApp("legacy-cc-");
             VirtualCCHelper.AutoAdsorptive = false;
             var center = OpenDesigner();
-
-            // The toolbar's frame button opens the frame panel: 1500 x 1800 typed and confirmed makes frame 0
-            var frameTool = Object.FindObjectsOfType<CCOpeEleFrameView>().Single();
-            frameTool.GetComponent<Button>().onClick.Invoke();
-            var create = frameTool.GUIFrame.GetComponent<UIFrameCreateManager>();
-            create.Panel_Normal.transform.Find("WidthInputField").GetComponent<InputField>().text = "1500";
-            create.Panel_Normal.transform.Find("HeightInputField").GetComponent<InputField>().text = "1800";
-            create.Button_OkObject.GetComponent<Button>().onClick.Invoke();
-            TestHost.RunUntil(() => VirtualCCHelper.ReleationMap.Count == 1);
-            var frame = (Frame)VirtualCCHelper.ReleationMap[0];
-            Assert.Equal(1500f, frame.WidthMM, 1);
-
-            // a vertical mullion in its middle (id 1), glass left of it (id 2), as the bar and glass tools dispatch them
-            center.DoCommandCtr(new BarParameter(CommandType.Create_VBar, 0, frame, Vector3.zero, new Vector3(0.75f, 0.9f, 0), BarPosition.Vertical));
-            Assert.Single(frame.VBarList);
-            Assert.Equal(723f, frame.VBarList[0].P1MM.x, 0);
-            center.DoCommandCtr(new GlassParameter() { type = CommandType.Create_Glass, OwnID = 0, OwnFrame = frame, WorldPos = new Vector3(0.3f, 0.9f, 0) });
+            var frame = (Frame)AddFrame("Normal", 0);
+            Place<CCOpeEleBarView>(v => v.type == CommandType.Create_VBar, 0.75f, 0.75f);
+            Place<CCOpeEleGlassView>(v => true, 0.3f, 0.75f);
             Assert.Equal(3, VirtualCCHelper.ReleationMap.Count);
 
-            // Double-click the frame: its panel opens showing 1500 x 1800; typed 2000 x 2000 and confirmed, the mullion keeps its relative place
-            VirtualCCHelper.CurrentGameObject = frame.AttachObject;
-            ((CCContext)center.GetComponentInParent<CCBootstrap>().context).injectionBinder.GetInstance<MS_DoubleClicked>().Dispatch();
+            // a double click on the frame opens its panel showing 1500; 2000 x 2000 submitted, the mullion keeps its relative place
+            DoubleClick(0.02f, 0.75f);
             var panel = Object.FindObjectsOfType<CCUIFrameView>().Single();
             Assert.Equal("1500", panel.WidthInputObject.GetComponent<InputField>().text);
             panel.WidthInputObject.GetComponent<InputField>().text = "2000";
@@ -104,19 +151,6 @@ namespace SunHouse.Tests
             panel.SubmitObject.GetComponent<Button>().onClick.Invoke();
             Assert.Equal(2000f, frame.WidthMM, 1);
             Assert.Equal(973f, frame.VBarList[0].P1MM.x, 0);
-
-            // The toolbar's delete removes the selected mullion; its undo and redo reach the hub through the context
-            VirtualCCHelper.CurrentGameObject = frame.VBarList[0].AttachObject;
-            Press<CCOpeEleView>(v => v.type == CommandType.Delete);
-            Assert.Empty(frame.VBarList);
-            Assert.False(VirtualCCHelper.ReleationMap.ContainsKey(1));
-            Press<CCOpeEleView>(v => v.type == CommandType.Undo);
-            Assert.Single(frame.VBarList);
-            Assert.True(VirtualCCHelper.ReleationMap.ContainsKey(1));
-            Assert.Single(VirtualCCHelper.redoList);
-            Press<CCOpeEleView>(v => v.type == CommandType.Redo);
-            Assert.Empty(frame.VBarList);
-            Assert.Empty(VirtualCCHelper.redoList);
             var idsAfterDelete = new System.Collections.Generic.List<int>(VirtualCCHelper.ReleationMap.Keys);
 
             // Save, then open the drawing again: scene 1 loaded anew replays it
@@ -127,10 +161,10 @@ namespace SunHouse.Tests
             Assert.Contains("\"typeName\":\"Normal\"", File.ReadAllText(Path.Combine(folder, "window1CCData")));
 
             OpenDesigner();
-            Assert.Equal(5, VirtualCCHelper.undoList.Count);
+            Assert.Equal(4, VirtualCCHelper.undoList.Count);
             var loaded = (Frame)VirtualCCHelper.ReleationMap[0];
             Assert.Equal(2000f, loaded.WidthMM, 1);
-            Assert.Empty(loaded.VBarList);
+            Assert.Single(loaded.VBarList);
             Assert.Equal(idsAfterDelete, new System.Collections.Generic.List<int>(VirtualCCHelper.ReleationMap.Keys));
         }
     }
