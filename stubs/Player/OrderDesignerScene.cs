@@ -7,6 +7,7 @@ using Assets.Scripts.Comm;
 using Assets.Scripts.Views;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace Player
@@ -53,8 +54,22 @@ namespace Player
             GUIUniformGlassCreate divide = DividePanel(canvas, background);
             Make("Uniform", toolbar, typeof(Button), typeof(CCOpeEleUniformView)).GetComponent<CCOpeEleUniformView>().GUIUniformGlass = divide.gameObject;
             Make("UniformGlass", toolbar, typeof(Button), typeof(CCOpeEleUniformGlassView)).GetComponent<CCOpeEleUniformGlassView>().GUIUniformGlass = divide.gameObject;
+            FillTools(toolbar);
+            CCOpeEleSecurityFrameView security = Make("SecurityFrame", toolbar, typeof(Button), typeof(CCOpeEleSecurityFrameView)).GetComponent<CCOpeEleSecurityFrameView>();
+            security.GUISecurityFrameCreate = SecurityPanel(canvas, background);
+            CCOpeEleFramePolygonView polygon = Make("FramePolygon", toolbar, typeof(Button), typeof(CCOpeEleFramePolygonView)).GetComponent<CCOpeEleFramePolygonView>();
+            polygon.GUIFramePloygon = PolygonPanel(canvas);
+            polygon.FramePloygonBackground = background;
+            GameObject fastTools = Make("FastTools", canvas);
             foreach (CommandType type in new[] { CommandType.Undo, CommandType.Redo, CommandType.Delete })
-                Make(type.ToString(), toolbar, typeof(Button), typeof(CCOpeEleView)).GetComponent<CCOpeEleView>().type = type;
+                Make(type.ToString(), fastTools, typeof(Button), typeof(CCOpeEleView)).GetComponent<CCOpeEleView>().type = type;
+            CCLeftMenuMgrView leftMenu = Make<CCLeftMenuMgrView>("LeftMenu", canvas);
+            leftMenu.DrawToolGroup = toolbar;
+            leftMenu.FastToolGroup = fastTools;
+            leftMenu.DrawToolToggle = Make("DrawTools", leftMenu.gameObject, typeof(Toggle), typeof(Image)).GetComponent<Toggle>();
+            leftMenu.FastToolToggle = Make("FastTools", leftMenu.gameObject, typeof(Toggle), typeof(Image)).GetComponent<Toggle>();
+            foreach (Button tool in toolbar.GetComponentsInChildren<Button>().Concat(fastTools.GetComponentsInChildren<Button>()))
+                Make("Highlight", tool.gameObject, typeof(Image));
 
             TopCenterMgr top = Make<TopCenterMgr>("TopCenter", canvas);
             top.ccCenterView = center;
@@ -95,6 +110,56 @@ namespace Player
         }
 
         /// <summary>
+        /// The toolbar's fill tools, each a Button with its view and the type it places on a click in a frame: leaves (glass,
+        /// screen, double, leaf-in-leaf, folding), the fly screen, sashes and the wall.
+        /// </summary>
+        static void FillTools(GameObject toolbar)
+        {
+            Make("GlassLeaf", toolbar, typeof(Button), typeof(CCOpeEleGlassLeafView)).GetComponent<CCOpeEleGlassLeafView>().type = CommandType.Create_GlassLeaf;
+            Make("ScreenLeaf", toolbar, typeof(Button), typeof(CCOpeEleScreenLeafView)).GetComponent<CCOpeEleScreenLeafView>().type = CommandType.Create_ScreenLeaf;
+            Make("DoubleGlassLeaf", toolbar, typeof(Button), typeof(CCOpeEleDoubleGlassLeafView)).GetComponent<CCOpeEleDoubleGlassLeafView>().type = CommandType.Create_DoubleGlassLeaf;
+            Make("DoubleScreenLeaf", toolbar, typeof(Button), typeof(CCOpeEleDoubleScreenLeafView)).GetComponent<CCOpeEleDoubleScreenLeafView>().type = CommandType.Create_DoubleScreenLeaf;
+            Make("FlyScreen", toolbar, typeof(Button), typeof(CCOpeEleFlyScreenView)).GetComponent<CCOpeEleFlyScreenView>().type = CommandType.Create_FlyScreen;
+            Make("GlassSash", toolbar, typeof(Button), typeof(CCOpeEleGlassSashView)).GetComponent<CCOpeEleGlassSashView>().type = CommandType.Create_GlassSashs;
+            Make("ScreenSash", toolbar, typeof(Button), typeof(CCOpeEleScreenSashView)).GetComponent<CCOpeEleScreenSashView>().type = CommandType.Create_ScreenSashs;
+            Make("LeafInLeaf", toolbar, typeof(Button), typeof(CCOpeEleLeafInLeafView));
+            Make("FoldLeaf", toolbar, typeof(Button), typeof(CCOpeEleGlassFoldLeafView));
+            Make("Wall", toolbar, typeof(Button), typeof(CCOpeEleWallView)).GetComponent<CCOpeEleWallView>().type = CommandType.Create_Wall;
+        }
+
+        /// <summary>
+        /// The security-frame panel (GUISecurityFrameCreate): the bar count (2 to start), the horizontal and vertical choices
+        /// (Images with a Button each), OK and Cancel.
+        /// </summary>
+        static GameObject SecurityPanel(GameObject canvas, GameObject background)
+        {
+            GUISecurityFrameCreate panel = Make<GUISecurityFrameCreate>("SecurityPanel", canvas);
+            panel.BackGround = background;
+            panel.securityFrameCount = Make<InputField>("Count", panel.gameObject);
+            panel.securityFrameCount.text = "2";
+            panel.HImage = Arrow("Horizontal", panel.gameObject, () => panel.DoArrow(0));
+            panel.VImage = Arrow("Vertical", panel.gameObject, () => panel.DoArrow(1));
+            OkCancel(panel.gameObject, panel.OnButtonOk, panel.OnButtonCancel);
+            return panel.gameObject;
+        }
+
+        /// <summary>
+        /// The polygon-frame panel (UIFramePolygonCreateManager): the group its points go in, the line through them, and the
+        /// insert, clear, align and drag buttons (wired by the panel).
+        /// </summary>
+        static GameObject PolygonPanel(GameObject canvas)
+        {
+            UIFramePolygonCreateManager panel = Make<UIFramePolygonCreateManager>("PolygonPanel", canvas);
+            panel.PolygonElementGroup = Make("Points", panel.gameObject);
+            panel.lineRenderer = Make<LineRenderer>("Line", panel.gameObject);
+            panel.InsertPtBtn = Make<Button>("Insert", panel.gameObject);
+            panel.ClearPtBtn = Make<Button>("Clear", panel.gameObject);
+            panel.AlignPtBtn = Make<Button>("Align", panel.gameObject);
+            panel.DragPtBtn = Make<Button>("DragPt", panel.gameObject);
+            return panel.gameObject;
+        }
+
+        /// <summary>
         /// The divide panel (GUIUniformGlassCreate): the pane count (option i is i + 2 panes), the horizontal and vertical
         /// choices (Images with a Button each), OK and Cancel.
         /// </summary>
@@ -105,13 +170,25 @@ namespace Player
             divide.uniformCountDropDown = Make<Dropdown>("Count", divide.gameObject);
             for (int count = 2; count <= 10; count++)
                 divide.uniformCountDropDown.options.Add(new Dropdown.OptionData(count.ToString()));
-            divide.HImage = Make("Horizontal", divide.gameObject, typeof(Image), typeof(Button)).GetComponent<Image>();
-            divide.HImage.GetComponent<Button>().onClick.AddListener(() => divide.DoArrow(0));
-            divide.VImage = Make("Vertical", divide.gameObject, typeof(Image), typeof(Button)).GetComponent<Image>();
-            divide.VImage.GetComponent<Button>().onClick.AddListener(() => divide.DoArrow(1));
-            Make<Button>("OK", divide.gameObject).onClick.AddListener(divide.OnButtonOk);
-            Make<Button>("Cancel", divide.gameObject).onClick.AddListener(divide.OnButtonCancel);
+            divide.HImage = Arrow("Horizontal", divide.gameObject, () => divide.DoArrow(0));
+            divide.VImage = Arrow("Vertical", divide.gameObject, () => divide.DoArrow(1));
+            OkCancel(divide.gameObject, divide.OnButtonOk, divide.OnButtonCancel);
             return divide;
+        }
+
+        /// <summary>A direction choice of a panel: its Image, with the Button that picks it.</summary>
+        static Image Arrow(string name, GameObject panel, UnityAction pick)
+        {
+            Image image = Make(name, panel, typeof(Image), typeof(Button)).GetComponent<Image>();
+            image.GetComponent<Button>().onClick.AddListener(pick);
+            return image;
+        }
+
+        /// <summary>A panel's OK and Cancel buttons.</summary>
+        static void OkCancel(GameObject panel, UnityAction ok, UnityAction cancel)
+        {
+            Make<Button>("OK", panel).onClick.AddListener(ok);
+            Make<Button>("Cancel", panel).onClick.AddListener(cancel);
         }
 
         /// <summary>

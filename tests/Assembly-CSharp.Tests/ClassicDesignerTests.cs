@@ -124,6 +124,54 @@ namespace SunHouse.Tests
             Assert.Equal(new[] { 477.7f, 968.3f }, frame.HBarList.Select(b => (float)System.Math.Round(b.P1MM.y, 1)).OrderBy(y => y));
         }
 
+        /// <summary>The frame joined right of the rest, then the tool picked and a click in that frame's middle; the parts it holds.</summary>
+        private static string[] FillNewFrame<T>(int index) where T : Component
+        {
+            var frame = (Frame)AddFrame("Normal", 0);
+            Place<T>(v => true, 1.5f * index + 0.75f, 0.75f);
+            Assert.Equal(1500f * index + 41f, frame.CCBaseList.Last().P1MM.x, 0);
+            return frame.CCBaseList.Select(c => c.TypeName).ToArray();
+        }
+
+        [Fact]
+        public void FillsPlacedWithAClick()
+        {
+            TestHost.StartOrderApp("legacy-cc-");
+            OpenDesigner();
+            Assert.Equal(new[] { "Glass" }, FillNewFrame<CCOpeEleGlassView>(0));
+            Assert.Equal(new[] { "FlyScreen" }, FillNewFrame<CCOpeEleFlyScreenView>(1));
+            Assert.Equal(new[] { "Wall" }, FillNewFrame<CCOpeEleWallView>(2));
+
+            // the security frame's tool opens its panel: 3 bars typed, OK, then the click
+            var security = Object.FindObjectsOfType<CCOpeEleSecurityFrameView>().Single();
+            security.GetComponent<Button>().onClick.Invoke();
+            var panel = security.GUISecurityFrameCreate.GetComponent<GUISecurityFrameCreate>();
+            panel.securityFrameCount.text = "3";
+            panel.transform.Find("OK").GetComponent<Button>().onClick.Invoke();
+            Assert.False(panel.gameObject.activeSelf);
+            Assert.Equal(new[] { "SecurityFrame" }, FillNewFrame<CCOpeEleSecurityFrameView>(3));
+            var bars = VirtualCCHelper.ReleationMap.Values.OfType<SecurityFrame>().Single();
+            Assert.Equal(3, bars.SecurityFrameCount);
+            Assert.Equal(3, bars.SecurityBarList.Count);
+        }
+
+        [Fact]
+        public void LeavesAndSashesPlacedWithAClick()
+        {
+            TestHost.StartOrderApp("legacy-cc-");
+            OpenDesigner();
+            // a glass leaf, and a screen leaf beside it in the same frame
+            Assert.Equal(new[] { "GlassLeaf" }, FillNewFrame<CCOpeEleGlassLeafView>(0));
+            Place<CCOpeEleScreenLeafView>(v => true, 0.75f, 0.75f);
+            Assert.Equal(new[] { "GlassLeaf", "ScreenLeaf" }, ((Frame)VirtualCCHelper.ReleationMap[0]).CCBaseList.Select(c => c.TypeName));
+            Assert.Equal(new[] { "DoubleGlassLeaf" }, FillNewFrame<CCOpeEleDoubleGlassLeafView>(1));
+            Assert.Equal(new[] { "DoubleScreenLeaf" }, FillNewFrame<CCOpeEleDoubleScreenLeafView>(2));
+            Assert.Equal(new[] { "GlassSash" }, FillNewFrame<CCOpeEleGlassSashView>(3));
+            Assert.Equal(new[] { "ScreenSash" }, FillNewFrame<CCOpeEleScreenSashView>(4));
+            Assert.Equal(new[] { "LeafInLeaf" }, FillNewFrame<CCOpeEleLeafInLeafView>(5));
+            Assert.Equal(new[] { "FoldLeaf" }, FillNewFrame<CCOpeEleGlassFoldLeafView>(6));
+        }
+
         /// <summary>A double click at that point of the drawing: two clicks in a row.</summary>
         private static void DoubleClick(float x, float y)
         {
