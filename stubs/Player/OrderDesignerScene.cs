@@ -1,5 +1,6 @@
 // The order app's scene 2, the classic designer (stands in for the Unity scene the host loads when CCMainView's Add goes on
 // with LevelSelect.NextLevel): see OrderScenes.cs.
+using System;
 using System.Linq;
 using System.Reflection;
 using Assets.House.Scripts.Net.Message;
@@ -95,16 +96,11 @@ namespace Player
             edits.BackGround = background;
             foreach (FieldInfo field in typeof(CCModificationMgrView).GetFields().Where(f => f.FieldType == typeof(GameObject) && f.Name != "BackGround" && f.Name != "ModiWall"))
                 field.SetValue(edits, Make(field.Name, edits.gameObject, typeof(RectTransform)));
-            CCUIFrameView framePanel = edits.ModiFrame.AddComponent<CCUIFrameView>();
-            framePanel.WidthInputObject = Make("Width", edits.ModiFrame, typeof(InputField));
-            framePanel.HeightInputObject = Make("Height", edits.ModiFrame, typeof(InputField));
-            framePanel.WallHeightInputObject = Make("WallHeight", edits.ModiFrame, typeof(InputField));
-            framePanel.JoinTypeGroupObject = Make("JoinType", edits.ModiFrame, typeof(ToggleGroup));
-            framePanel.SubmitObject = Make("Submit", edits.ModiFrame, typeof(Button));
-            framePanel.CancelObject = Make("Cancel", edits.ModiFrame, typeof(Button));
-            framePanel.BackGround = background;
-            foreach (FieldInfo field in typeof(CCUIFrameView).GetFields().Where(f => f.FieldType == typeof(Toggle)))
-                field.SetValue(framePanel, Make<Toggle>(field.Name, framePanel.JoinTypeGroupObject));
+            foreach (FieldInfo field in typeof(CCModificationMgrView).GetFields().Where(f => f.Name.StartsWith("Modi") && f.Name != "ModiWall"))
+                EditPanel((GameObject)field.GetValue(edits), field.Name == "ModiSash" ? typeof(CCUIBaseSashView)
+                    : typeof(CCUIFrameView).Assembly.GetType("Assets.Scripts.Views.CCUI" + field.Name.Substring(4) + "View"), background);
+            Make<Button>("Close", background);
+            background.AddComponent<CCUIBackgroundView>();
 
             Show(camera, initCC.gameObject, root);
         }
@@ -222,6 +218,71 @@ namespace Player
             panel.DropDownObjectThird = Menu("Third", p);
             panel.BackGround = background;
             return p;
+        }
+
+        /// <summary>
+        /// An edit panel: its view, and for each object field the child it reads, named after the field: the shared
+        /// background; a ToggleGroup with the Toggles whose names the view reads (PanelToggles); an InputField for a value
+        /// input, a Button for submit, cancel and the sash's open button, a Text for a label, a Slider for the angle and sash
+        /// count (with their ranges), an Image for the sash's open way, a Dropdown for the folding leaf's parameters, a Toggle for its bar join;
+        /// a plain object for a sub-panel; and a child with the control itself for a field typed as a control.
+        /// </summary>
+        static void EditPanel(GameObject panel, Type viewType, GameObject background)
+        {
+            Component view = panel.AddComponent(viewType);
+            foreach (FieldInfo field in viewType.GetFields(BindingFlags.Public | BindingFlags.Instance))
+            {
+                string name = field.Name;
+                string[] toggles = PanelToggles(viewType, name);
+                if (name == "BackGround") field.SetValue(view, background);
+                else if (field.FieldType != typeof(GameObject))
+                {
+                    if (field.FieldType.Namespace == "UnityEngine.UI") field.SetValue(view, Make(name, panel, field.FieldType).GetComponent(field.FieldType));
+                }
+                else if (toggles != null)
+                {
+                    ToggleGroup group = Make<ToggleGroup>(name, panel);
+                    foreach (string toggle in toggles) Make<Toggle>(toggle, group.gameObject).group = group;
+                    field.SetValue(view, group.gameObject);
+                }
+                else field.SetValue(view, Make(name, panel, name.EndsWith("InputObject") || name == "BarValueObject" ? typeof(InputField)
+                    : name == "SubmitObject" || name == "CancelObject" || name == "SashOpenButtonObject" ? typeof(Button)
+                    : name.EndsWith("TextObject") ? typeof(Text)
+                    : name == "AngleValueObject" || name == "SashCountValueObject" ? typeof(Slider)
+                    : name == "SashOpenObject" ? typeof(Image)
+                    : name.EndsWith("ParaObject") ? typeof(Dropdown)
+                    : name == "ExistBarJoinObject" ? typeof(Toggle) : typeof(RectTransform)));
+                // the sliders' ranges: a sash set's 2 to 8 sashes, a leaf's opening 0 to 90 degrees, in whole numbers
+                Slider slider = field.GetValue(view) is GameObject part ? part.GetComponent<Slider>() : null;
+                if (slider != null)
+                {
+                    slider.wholeNumbers = true;
+                    slider.minValue = name == "SashCountValueObject" ? 2 : 0;
+                    slider.maxValue = name == "SashCountValueObject" ? 8 : 90;
+                }
+            }
+        }
+
+        /// <summary>The Toggles an edit panel's group holds, by the names its view reads from it (null: not a group).</summary>
+        static string[] PanelToggles(Type view, string field)
+        {
+            string[] directions = { "LeftOpen", "RightOpen", "UpOpen", "DownOpen", "LeftUpOpen", "LeftDownOpen", "RightUpOpen", "RightDownOpen" };
+            switch (field)
+            {
+                case "JoinTypeGroupObject": return view == typeof(CCUIBarView) ? new[] { "Top", "Bottom", "Left", "Right", "Center" } : new[] { "StraightH", "StraightV", "Straight45" };
+                case "FrameJoinTypeGroupObject":
+                case "FramBarObject": return new[] { "StraightH", "StraightV", "Straight45" };
+                case "BEWJoinTypeGroupObject": return new[] { "StraightInclined", "StraightH", "StraightV", "StraightLowCut" };
+                case "PosGroupObject": return new[] { "BarUp", "BarDown", "BarLeft", "BarRight" };
+                case "OpenGroupObject": return view == typeof(CCUILeafInLeafView) ? new[] { "LDDoubleOut", "DDDoubleIn", "DDInOut" } : new[] { "Fixed", "In", "Out" };
+                case "InOpenGroupObject":
+                case "OutOpenGroupObject": return directions;
+                case "LDDoubleOutGroup":
+                case "DDDoubleInGroup":
+                case "DDInOutGroup": return new[] { "LeftOpen", "RightOpen", "LeftDownOpen", "RightDownOpen" };
+                case "UCTypeGroupObject": return new[] { "Null", "Rectangle", "BevelEdge", "OutArc" };
+                default: return null;
+            }
         }
 
         static GameObject SizeInputs(GameObject panel)

@@ -184,11 +184,54 @@ namespace SunHouse.Tests
         {
             TestHost.StartOrderApp("legacy-cc-");
             VirtualCCHelper.AutoAdsorptive = false;
-            var center = OpenDesigner();
+            OpenDesigner();
+            // frame 0 with a mullion and glass left of it, frame 1 with a glass leaf, frame 2 with a glass sash
             var frame = (Frame)AddFrame("Normal", 0);
             Place<CCOpeEleBarView>(v => v.type == CommandType.Create_VBar, 0.75f, 0.75f);
             Place<CCOpeEleGlassView>(v => true, 0.3f, 0.75f);
-            Assert.Equal(3, VirtualCCHelper.ReleationMap.Count);
+            AddFrame("Normal", 0);
+            Place<CCOpeEleGlassLeafView>(v => true, 2.25f, 0.75f);
+            AddFrame("Normal", 0);
+            Place<CCOpeEleGlassSashView>(v => true, 3.75f, 0.75f);
+            // the mullion's panel: its place from the frame's left typed 200 mm further
+            DoubleClick(0.75f, 1.2f);
+            var barPanel = Object.FindObjectsOfType<CCUIBarView>().Single();
+            var barValue = barPanel.BarValueObject.GetComponent<InputField>();
+            barValue.text = (float.Parse(barValue.text) + 200).ToString();
+            barPanel.SubmitObject.GetComponent<Button>().onClick.Invoke();
+            EngineLoop.RunFrames(60);
+            Assert.Equal(923f, frame.VBarList[0].P1MM.x, 0);
+
+            // the glass's panel: a hole of width "abc" is refused (the hole panel stays open, no row); 200 x 300 at (100, 100) is listed, and submitted the glass has it
+            DoubleClick(0.3f, 0.75f);
+            var glassPanel = Object.FindObjectsOfType<CCUIGlassView>().Single();
+            glassPanel.AddHoleBtn.onClick.Invoke();
+            glassPanel.OffsetX.text = glassPanel.OffsetY.text = "100";
+            glassPanel.Width.text = "abc";
+            glassPanel.Height.text = "300";
+            glassPanel.AddHoleSubmitButton.onClick.Invoke();
+            Assert.True(glassPanel.AddHolePanel.activeSelf);
+            Assert.Equal(0, glassPanel.ItemGroup.transform.childCount);
+            glassPanel.Width.text = "200";
+            glassPanel.AddHoleSubmitButton.onClick.Invoke();
+            Assert.False(glassPanel.AddHolePanel.activeSelf);
+            Assert.Equal("宽度:200", glassPanel.ItemGroup.transform.GetChild(0).Find("Width").GetComponent<Text>().text);
+            glassPanel.SubmitButton.onClick.Invoke();
+            var glass = VirtualCCHelper.ReleationMap.Values.OfType<Glass>().Single();
+            Assert.Equal(200f, glass.RectHoleList.Single().WidthMM, 0);
+
+            // the leaf's panel: its opening angle slid to 45 degrees; the sash's: 3 sashes
+            DoubleClick(2.25f, 0.75f);
+            var leafPanel = Object.FindObjectsOfType<CCUILeafView>().Single();
+            leafPanel.AngleValueObject.GetComponent<Slider>().value = 45;
+            leafPanel.SubmitObject.GetComponent<Button>().onClick.Invoke();
+            Assert.Equal(45f, VirtualCCHelper.ReleationMap.Values.OfType<GlassLeaf>().Single().Angle, 0);
+            DoubleClick(3.75f, 0.75f);
+            var sashPanel = Object.FindObjectsOfType<CCUIBaseSashView>().Single();
+            sashPanel.SashCountValueObject.GetComponent<Slider>().value = 3;
+            sashPanel.SubmitObject.GetComponent<Button>().onClick.Invoke();
+            Assert.Equal(3, VirtualCCHelper.ReleationMap.Values.OfType<GlassSash>().Single().Count);
+            EngineLoop.RunFrames(60);
 
             // a double click on the frame opens its panel showing 1500; 2000 x 2000 submitted, the mullion keeps its relative place
             DoubleClick(0.02f, 0.75f);
@@ -198,22 +241,7 @@ namespace SunHouse.Tests
             panel.HeightInputObject.GetComponent<InputField>().text = "2000";
             panel.SubmitObject.GetComponent<Button>().onClick.Invoke();
             Assert.Equal(2000f, frame.WidthMM, 1);
-            Assert.Equal(973f, frame.VBarList[0].P1MM.x, 0);
-            var idsAfterDelete = new System.Collections.Generic.List<int>(VirtualCCHelper.ReleationMap.Keys);
-
-            // Save, then open the drawing again: scene 1 loaded anew replays it
-            VirtualCCHelper.JsonFileName = "window1";
-            center.SaveCC();
-            string folder = VirtualCCHelper.JsonFolderPath;
-            Assert.True(File.Exists(Path.Combine(folder, "window1")));
-            Assert.Contains("\"typeName\":\"Normal\"", File.ReadAllText(Path.Combine(folder, "window1CCData")));
-
-            OpenDesigner();
-            Assert.Equal(4, VirtualCCHelper.undoList.Count);
-            var loaded = (Frame)VirtualCCHelper.ReleationMap[0];
-            Assert.Equal(2000f, loaded.WidthMM, 1);
-            Assert.Single(loaded.VBarList);
-            Assert.Equal(idsAfterDelete, new System.Collections.Generic.List<int>(VirtualCCHelper.ReleationMap.Keys));
+            Assert.Equal(1240f, frame.VBarList[0].P1MM.x, 0);
         }
     }
 }

@@ -27,6 +27,24 @@ namespace UnityEngine.UI
             set { m_OnValueChanged = value; }
         }
 
+        public float minValue
+        {
+            get { return m_MinValue; }
+            set { m_MinValue = value; }
+        }
+
+        public float maxValue
+        {
+            get { return m_MaxValue; }
+            set { m_MaxValue = value; }
+        }
+
+        public bool wholeNumbers
+        {
+            get { return m_WholeNumbers; }
+            set { m_WholeNumbers = value; }
+        }
+
         public float value
         {
             get { return m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; }
