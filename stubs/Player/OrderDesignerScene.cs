@@ -31,7 +31,7 @@ namespace Player
             camera.tag = "MainCamera";
             camera.transform.position = new Vector3(0.75f, 0.75f, -10f);
             GameObject root = Make("CCRoot", null, typeof(CCBootstrap));
-            GameObject design = Make("3D", root, typeof(DesignCanvas), typeof(CCCenterView));
+            GameObject design = Make("3D", root, typeof(DesignCanvas), typeof(CCCenterView), typeof(ExportObj));
             CCCenterView center = design.GetComponent<CCCenterView>();
             center.CaptureCameraObject = Make("CaptureCamera", root, typeof(Camera));
             center.barMaterial = new Material(Shader.Find("Standard"));
@@ -81,6 +81,9 @@ namespace Player
             drawings.LoadBtnObj = Make("Load", drawings.gameObject, typeof(Button));
             drawings.CancelObj = Make("Cancel", drawings.gameObject, typeof(Button));
             drawings.Background = background;
+            Button open = Make<Button>("Open", top.gameObject);
+            open.onClick.AddListener(() => drawings.gameObject.SetActive(true));
+            open.onClick.AddListener(() => background.SetActive(true));
 
             CCShowModeView showMode = Make<CCShowModeView>("ShowMode", canvas);
             showMode.ThreeDCameraObject = Make("3DCamera", root, typeof(Camera));
@@ -88,8 +91,13 @@ namespace Player
             showMode.TwoObject = Make("TwoD", showMode.gameObject, typeof(Button), typeof(Image));
             showMode.ThreeObject = Make("ThreeD", showMode.gameObject, typeof(Button), typeof(Image));
             showMode.LoadCorner = Make("LoadCorner", showMode.gameObject, typeof(Button), typeof(Image));
-            showMode.LoadProfile = Make("LoadProfile", showMode.gameObject);
-            showMode.ProfileGroup = Make("ProfileGroup", root);
+            showMode.ProfileGroup = ProfileGroup(root);
+            showMode.LoadProfile = Make("LoadProfile", showMode.gameObject, typeof(Button), typeof(ProfileBtnMgr));
+            showMode.LoadProfile.GetComponent<Button>().onClick.AddListener(showMode.ProfileGroup.GetComponent<MAINDXFREAD>().ChangeProfile);
+            showMode.root = design;
+            showMode.SaveConfirmObject = ConfirmPanel("SaveConfirm", canvas);
+            Make<Button>("Export3D", showMode.gameObject).onClick.AddListener(showMode.DoThreeD);
+            Make<Button>("Exit", showMode.gameObject).onClick.AddListener(showMode.DoExit);
 
             // the manager slides every edit panel it holds (the wall panel is optional) out of view as it wakes
             CCModificationMgrView edits = Make<CCModificationMgrView>("Modification", canvas);
@@ -103,6 +111,28 @@ namespace Player
             background.AddComponent<CCUIBackgroundView>();
 
             Show(camera, initCC.gameObject, root);
+        }
+
+        /// <summary>
+        /// The profile group (MAINDXFREAD, which reads the profiles' DXF files for the 3D view): the label it shows its state
+        /// in, and the hidden template of a profile's mesh (DFXFileAnalytic).
+        /// </summary>
+        static GameObject ProfileGroup(GameObject root)
+        {
+            MAINDXFREAD dxf = Make<MAINDXFREAD>("ProfileGroup", root);
+            dxf.Target = Make("ProfileLabel", dxf.gameObject);
+            Make<Text>("Text", dxf.Target);
+            dxf.AnalyticGame_G = Hidden(Make("Profile", dxf.gameObject, typeof(MeshFilter), typeof(MeshRenderer), typeof(DFXFileAnalytic)));
+            return dxf.gameObject;
+        }
+
+        /// <summary>A hidden confirmation panel (ResetConfirmManager) with its OK and Cancel buttons.</summary>
+        static GameObject ConfirmPanel(string name, GameObject canvas)
+        {
+            ResetConfirmManager confirm = Hidden(Make(name, canvas)).AddComponent<ResetConfirmManager>();
+            confirm.button_Ok = Make<Button>("OK", confirm.gameObject);
+            confirm.button_Cancel = Make<Button>("Cancel", confirm.gameObject);
+            return confirm.gameObject;
         }
 
         /// <summary>

@@ -243,5 +243,45 @@ namespace SunHouse.Tests
             Assert.Equal(2000f, frame.WidthMM, 1);
             Assert.Equal(1240f, frame.VBarList[0].P1MM.x, 0);
         }
+
+        [Fact]
+        public void DrawingSavedLoadedFromTheDrawingsPanelAndExportedIn3D()
+        {
+            TestHost.StartOrderApp("legacy-cc-");
+            VirtualCCHelper.AutoAdsorptive = false;
+            OpenDesigner();
+            var frame = (Frame)AddFrame("Normal", 0);
+            Place<CCOpeEleBarView>(v => v.type == CommandType.Create_VBar, 0.75f, 0.75f);
+
+            // the top bar's save, confirmed, keeps the drawing under a new name
+            var top = Object.FindObjectsOfType<TopCenterMgr>().Single();
+            top.transform.Find("Save").GetComponent<Button>().onClick.Invoke();
+            Object.FindObjectsOfType<IdentifyConfirmManager>().Single().button_Ok.onClick.Invoke();
+            string name = VirtualCCHelper.JsonFileName;
+            Assert.True(File.Exists(Path.Combine(VirtualCCHelper.JsonFolderPath, name)));
+
+            // the mullion selected and deleted, then the drawings panel opened: its row of the drawing and Load bring the mullion back
+            TestHost.Click(At(0.75f, 1.2f));
+            Press<CCOpeEleView>(v => v.type == CommandType.Delete);
+            Assert.Empty(frame.VBarList);
+            top.transform.Find("Open").GetComponent<Button>().onClick.Invoke();
+            var drawings = Object.FindObjectsOfType<CCUILocalDBView>().Single();
+            EngineLoop.Tick();
+            drawings.TargetGroup.GetComponentsInChildren<Text>().Single(t => t.text == name).GetComponentInParent<Button>().onClick.Invoke();
+            drawings.LoadBtnObj.GetComponent<Button>().onClick.Invoke();
+            EngineLoop.RunFrames(30);
+            Assert.Single(((Frame)VirtualCCHelper.ReleationMap[0]).VBarList);
+
+            // 3D: the show mode's export asks first; confirmed, the design root writes the model
+            string model = Path.Combine(System.Environment.CurrentDirectory, "test.fbx");
+            File.Delete(model);
+            var showMode = Object.FindObjectsOfType<CCShowModeView>().Single();
+            showMode.transform.Find("Export3D").GetComponent<Button>().onClick.Invoke();
+            Assert.True(showMode.SaveConfirmObject.activeSelf);
+            Assert.False(File.Exists(model));
+            showMode.SaveConfirmObject.GetComponent<ResetConfirmManager>().button_Ok.onClick.Invoke();
+            TestHost.RunUntil(() => File.Exists(model));
+            Assert.Equal(Assets.Scripts.ShowMode.ThreeDMode, VirtualCCHelper.GALSARENShowMode);
+        }
     }
 }
