@@ -16,12 +16,14 @@ namespace Player
     public static partial class OrderScenes
     {
         /// <summary>
-        /// Scene 2, the classic designer. Under CCRoot (CCBootstrap, whose context the views register with): the design
-        /// root "3D" (DesignCanvas, CCCenterView with its capture camera and profile material), the pick view (CCRayCastView),
-        /// and on the canvas the toolbar's tool views with the frame-create and divide panels they open, the top bar's save
-        /// (TopCenterMgr), the drawings panel (CCUILocalDBView), the 2D/3D switch (CCShowModeView) and the edit panels'
-        /// manager (CCModificationMgrView) with the frame panel (CCUIFrameView). Beside it the main camera, tagged
-        /// MainCamera, carrying the EventSystem the pick view reads.
+        /// Scene 2, the classic designer. InitCC (this scene's EventSystem and canvas for the tools' UI check); under CCRoot
+        /// (CCBootstrap, whose context the views register with): the design root "3D" (DesignCanvas, CCCenterView with its
+        /// capture camera and profile material, ExportObj), the pick view (CCRayCastView), the profile group (MAINDXFREAD)
+        /// and the helpers, and on the canvas the toolbar's tool views with the frame-create, divide, security-frame and
+        /// polygon panels they open, the fast tools (undo, redo, delete) and the left menu over both, the top bar's save
+        /// (TopCenterMgr) and the drawings panel (CCUILocalDBView) it opens, the 2D/3D switch (CCShowModeView) with its
+        /// export and confirmation, and the edit panels' manager (CCModificationMgrView) with a view on each panel. Beside it
+        /// the main camera, tagged MainCamera, carrying the EventSystem the pick view reads.
         /// </summary>
         static void Scene2()
         {
@@ -99,6 +101,8 @@ namespace Player
             Make<Button>("Export3D", showMode.gameObject).onClick.AddListener(showMode.DoThreeD);
             Make<Button>("Exit", showMode.gameObject).onClick.AddListener(showMode.DoExit);
 
+            Helpers(root, canvas, background, showMode.ThreeDCameraObject);
+
             // the manager slides every edit panel it holds (the wall panel is optional) out of view as it wakes
             CCModificationMgrView edits = Make<CCModificationMgrView>("Modification", canvas);
             edits.BackGround = background;
@@ -111,6 +115,49 @@ namespace Player
             background.AddComponent<CCUIBackgroundView>();
 
             Show(camera, initCC.gameObject, root);
+        }
+
+        /// <summary>
+        /// The designer's helpers: the reset and exit buttons (CtrBtnMgr, with their own confirmation), the profile colour
+        /// button (ProfileColorMgr) and the colour panel it slides in (ColorSetMgr with its three inner textures and their
+        /// buttons), the 3D view's orbit pivot (ThreeModeMgr) and the capture camera (CCCaptureCameraView) with its progress,
+        /// texts, close and send buttons and the KShow button (KShowMgr) that sends the capture.
+        /// </summary>
+        static void Helpers(GameObject root, GameObject canvas, GameObject background, GameObject threeDCamera)
+        {
+            CtrBtnMgr ctr = Make<CtrBtnMgr>("CtrBtn", canvas);
+            ctr.Background = background;
+            ctr.ResetConfirmObject = ConfirmPanel("ResetConfirm", canvas);
+            Make<Button>("Reset", ctr.gameObject).onClick.AddListener(ctr.DoReload);
+            Make<Button>("Exit", ctr.gameObject).onClick.AddListener(ctr.DoExit);
+
+            ProfileColorMgr color = Make<ProfileColorMgr>("ProfileColor", canvas);
+            ColorSetMgr colors = Make("ColorPanel", canvas, typeof(RectTransform), typeof(ColorSetMgr)).GetComponent<ColorSetMgr>();
+            color.targetObj = colors.gameObject;
+            Make<Button>("Color", color.gameObject).onClick.AddListener(color.ClickBtn);
+            Make<Button>("Close", colors.gameObject).onClick.AddListener(color.DoClosePanel);
+            colors.InTexture0 = new Texture2D(1, 1);
+            colors.InTexture1 = new Texture2D(1, 1);
+            colors.InTexture2 = new Texture2D(1, 1);
+            for (int i = 0; i < 3; i++)
+            {
+                int index = i;
+                Make<Button>("InTexture" + i, colors.gameObject).onClick.AddListener(() => colors.DoClickInTexture(index));
+            }
+
+            Make<ThreeModeMgr>("3DPivot", root).cameraTarget = threeDCamera.GetComponent<Camera>();
+
+            CCCaptureCameraView capture = Make("KShowCamera", root, typeof(Camera), typeof(CCCaptureCameraView)).GetComponent<CCCaptureCameraView>();
+            capture.barMaterial = new Material(Shader.Find("Standard"));
+            capture.barOriTexture = new Texture2D(1, 1);
+            capture.Progress = Make("Progress", canvas);
+            capture.process = Make<Image>("Bar", capture.Progress);
+            capture.indicator = Make<Text>("Indicator", capture.Progress);
+            capture.label = Make<Text>("Label", capture.Progress);
+            capture.MessageCenter = Make<Text>("Message", capture.Progress);
+            capture.CloseBtn = Make<Button>("Close", capture.Progress);
+            capture.SendBtnObject = Make("KShow", canvas, typeof(Button), typeof(KShowMgr));
+            capture.SendBtnObject.GetComponent<Button>().onClick.AddListener(capture.SendToKShow);
         }
 
         /// <summary>

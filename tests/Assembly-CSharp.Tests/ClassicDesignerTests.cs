@@ -83,16 +83,22 @@ namespace SunHouse.Tests
             EngineLoop.RunFrames(30);
         }
 
-        [Fact]
-        public void MullionClickedInDeletedAndGlassDividedInN()
+        /// <summary>The designer on a first start: a 1500 x 1500 frame from the panel, the vertical mullion tool clicked in its middle.</summary>
+        private static Frame FrameWithMullion()
         {
             TestHost.StartOrderApp("legacy-cc-");
             VirtualCCHelper.AutoAdsorptive = false;
             OpenDesigner();
             var frame = (Frame)AddFrame("Normal", 0);
-
-            // the vertical mullion tool, a click in the frame's middle
             Place<CCOpeEleBarView>(v => v.type == CommandType.Create_VBar, 0.75f, 0.75f);
+            return frame;
+        }
+
+        [Fact]
+        public void MullionClickedInDeletedAndGlassDividedInN()
+        {
+            // the vertical mullion tool, a click in the frame's middle
+            var frame = FrameWithMullion();
             Assert.Single(frame.VBarList);
             Assert.Equal(723f, frame.VBarList[0].P1MM.x, 0);
 
@@ -182,12 +188,8 @@ namespace SunHouse.Tests
         [Fact]
         public void EditPanelsOpenOnDoubleClickAndChangeTheirPart()
         {
-            TestHost.StartOrderApp("legacy-cc-");
-            VirtualCCHelper.AutoAdsorptive = false;
-            OpenDesigner();
             // frame 0 with a mullion and glass left of it, frame 1 with a glass leaf, frame 2 with a glass sash
-            var frame = (Frame)AddFrame("Normal", 0);
-            Place<CCOpeEleBarView>(v => v.type == CommandType.Create_VBar, 0.75f, 0.75f);
+            var frame = FrameWithMullion();
             Place<CCOpeEleGlassView>(v => true, 0.3f, 0.75f);
             AddFrame("Normal", 0);
             Place<CCOpeEleGlassLeafView>(v => true, 2.25f, 0.75f);
@@ -247,11 +249,7 @@ namespace SunHouse.Tests
         [Fact]
         public void DrawingSavedLoadedFromTheDrawingsPanelAndExportedIn3D()
         {
-            TestHost.StartOrderApp("legacy-cc-");
-            VirtualCCHelper.AutoAdsorptive = false;
-            OpenDesigner();
-            var frame = (Frame)AddFrame("Normal", 0);
-            Place<CCOpeEleBarView>(v => v.type == CommandType.Create_VBar, 0.75f, 0.75f);
+            var frame = FrameWithMullion();
 
             // the top bar's save, confirmed, keeps the drawing under a new name
             var top = Object.FindObjectsOfType<TopCenterMgr>().Single();
