@@ -103,14 +103,25 @@ namespace Player
 
             Helpers(root, canvas, background, showMode.ThreeDCameraObject);
 
-            // the manager slides every edit panel it holds (the wall panel is optional) out of view as it wakes
+            // the manager slides every edit panel it holds out of view as it wakes
             CCModificationMgrView edits = Make<CCModificationMgrView>("Modification", canvas);
             edits.BackGround = background;
-            foreach (FieldInfo field in typeof(CCModificationMgrView).GetFields().Where(f => f.FieldType == typeof(GameObject) && f.Name != "BackGround" && f.Name != "ModiWall"))
+            foreach (FieldInfo field in typeof(CCModificationMgrView).GetFields().Where(f => f.FieldType == typeof(GameObject) && f.Name != "BackGround"))
                 field.SetValue(edits, Make(field.Name, edits.gameObject, typeof(RectTransform)));
-            foreach (FieldInfo field in typeof(CCModificationMgrView).GetFields().Where(f => f.Name.StartsWith("Modi") && f.Name != "ModiWall"))
+            foreach (FieldInfo field in typeof(CCModificationMgrView).GetFields().Where(f => f.Name.StartsWith("Modi")))
                 EditPanel((GameObject)field.GetValue(edits), field.Name == "ModiSash" ? typeof(CCUIBaseSashView)
                     : typeof(CCUIFrameView).Assembly.GetType("Assets.Scripts.Views.CCUI" + field.Name.Substring(4) + "View"), background);
+            // the wall panel's Yes and No toggles stand in their side's group, named as the view reads them
+            CCUIWallView wall = edits.ModiWall.GetComponent<CCUIWallView>();
+            foreach (string side in new[] { "Up", "Down", "Left", "Right" })
+                foreach (string answer in new[] { "Yes", "No" })
+                {
+                    Toggle toggle = (Toggle)typeof(CCUIWallView).GetField(side + answer + "Toggle").GetValue(wall);
+                    GameObject group = (GameObject)typeof(CCUIWallView).GetField(side + "Group").GetValue(wall);
+                    toggle.name = answer;
+                    toggle.transform.SetParent(group.transform, false);
+                    toggle.group = group.GetComponent<ToggleGroup>();
+                }
             Make<Button>("Close", background);
             background.AddComponent<CCUIBackgroundView>();
 
@@ -120,7 +131,7 @@ namespace Player
         /// <summary>
         /// The designer's helpers: the reset and exit buttons (CtrBtnMgr, with their own confirmation), the profile colour
         /// button (ProfileColorMgr) and the colour panel it slides in (ColorSetMgr with its three inner textures and their
-        /// buttons), the 3D view's orbit pivot (ThreeModeMgr) and the capture camera (CCCaptureCameraView) with its progress,
+        /// buttons, and a texture button, TextureMgr), the 3D view's orbit pivot (ThreeModeMgr) and the capture camera (CCCaptureCameraView) with its progress,
         /// texts, close and send buttons and the KShow button (KShowMgr) that sends the capture.
         /// </summary>
         static void Helpers(GameObject root, GameObject canvas, GameObject background, GameObject threeDCamera)
@@ -144,6 +155,8 @@ namespace Player
                 int index = i;
                 Make<Button>("InTexture" + i, colors.gameObject).onClick.AddListener(() => colors.DoClickInTexture(index));
             }
+
+            Make("Texture", colors.gameObject, typeof(Button), typeof(TextureMgr)).GetComponent<TextureMgr>().texture2D = new Texture2D(1, 1);
 
             Make<ThreeModeMgr>("3DPivot", root).cameraTarget = threeDCamera.GetComponent<Camera>();
 
@@ -358,6 +371,10 @@ namespace Player
                 case "DDDoubleInGroup":
                 case "DDInOutGroup": return new[] { "LeftOpen", "RightOpen", "LeftDownOpen", "RightDownOpen" };
                 case "UCTypeGroupObject": return new[] { "Null", "Rectangle", "BevelEdge", "OutArc" };
+                case "UpGroup":
+                case "DownGroup":
+                case "LeftGroup":
+                case "RightGroup": return new string[0];
                 default: return null;
             }
         }
