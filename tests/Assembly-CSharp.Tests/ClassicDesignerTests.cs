@@ -2,7 +2,6 @@ using System.IO;
 using System.Linq;
 using Assets.Scripts.Comm;
 using Assets.Scripts.Interface;
-using Assets.Scripts.Signals;
 using Assets.Scripts.Views;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -12,8 +11,8 @@ using Xunit;
 namespace SunHouse.Tests
 {
     /// <summary>
-    /// The classic door/window designer of the order app's scene 2: its toolbar, frame panels and
-    /// command hub (CCCenterView.DoCommandCtr, fed the parameters its tools dispatch on MS_CommandCtr).
+    /// The classic door/window designer of the order app's scene 2, used as the host feeds it: its tools' buttons and
+    /// panels, and clicks at the drawn parts' screen points from the scene's camera.
     /// </summary>
     public class ClassicDesignerTests
     {
@@ -21,11 +20,10 @@ namespace SunHouse.Tests
         /// The designer in scene 2 as the program loads it by index, from a first start of the order app: the scene's root
         /// starts CCContext, and the hub, the toolbar and the edit panels register with it.
         /// </summary>
-        private static CCCenterView OpenDesigner()
+        private static void OpenDesigner()
         {
             SceneManager.LoadScene(2);
             EngineLoop.Tick();
-            return Object.FindObjectsOfType<CCCenterView>().Single();
         }
 
         private static void Press<T>(System.Func<T, bool> which) where T : Component
