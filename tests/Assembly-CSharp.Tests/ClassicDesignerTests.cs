@@ -1,7 +1,7 @@
 using System.IO;
 using System.Linq;
 using Assets.Scripts.Comm;
-using Assets.Scripts.Signals;
+using Assets.Scripts.Interface;
 using Assets.Scripts.Views;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -11,8 +11,8 @@ using Xunit;
 namespace SunHouse.Tests
 {
     /// <summary>
-    /// The classic door/window designer of the order app's scene 2: its toolbar, frame panels and
-    /// command hub (CCCenterView.DoCommandCtr, fed the parameters its tools dispatch on MS_CommandCtr).
+    /// The classic door/window designer of the order app's scene 2, used as the host feeds it: its tools' buttons and
+    /// panels, and clicks at the drawn parts' screen points from the scene's camera.
     /// </summary>
     public class ClassicDesignerTests
     {
@@ -20,11 +20,10 @@ namespace SunHouse.Tests
         /// The designer in scene 2 as the program loads it by index, from a first start of the order app: the scene's root
         /// starts CCContext, and the hub, the toolbar and the edit panels register with it.
         /// </summary>
-        private static CCCenterView OpenDesigner()
+        private static void OpenDesigner()
         {
             SceneManager.LoadScene(2);
             EngineLoop.Tick();
-            return Object.FindObjectsOfType<CCCenterView>().Single();
         }
 
         private static void Press<T>(System.Func<T, bool> which) where T : Component
@@ -32,69 +31,253 @@ namespace SunHouse.Tests
             Object.FindObjectsOfType<T>().Single(which).GetComponent<Button>().onClick.Invoke();
         }
 
-        [Fact]
-        public void FrameMullionGlassResizeDeleteUndoRedoSaveAndLoad()
+        /// <summary>The frame panel: the tool's button opens it, a type button and a join side picked, OK adds the frame.</summary>
+        private static CCBase AddFrame(string type, int side)
         {
-            TestHost.StartOrderApp("legacy-cc-");
-            VirtualCCHelper.AutoAdsorptive = false;
-            var center = OpenDesigner();
-
-            // The toolbar's frame button opens the frame panel: 1500 x 1800 typed and confirmed makes frame 0
             var frameTool = Object.FindObjectsOfType<CCOpeEleFrameView>().Single();
             frameTool.GetComponent<Button>().onClick.Invoke();
             var create = frameTool.GUIFrame.GetComponent<UIFrameCreateManager>();
-            create.Panel_Normal.transform.Find("WidthInputField").GetComponent<InputField>().text = "1500";
-            create.Panel_Normal.transform.Find("HeightInputField").GetComponent<InputField>().text = "1800";
+            create.transform.Find(type).GetComponent<Button>().onClick.Invoke();
+            create.ArrorGroup.value = side;
+            int last = VirtualCCHelper.ReleationMap.Keys.DefaultIfEmpty(-1).Max();
             create.Button_OkObject.GetComponent<Button>().onClick.Invoke();
-            TestHost.RunUntil(() => VirtualCCHelper.ReleationMap.Count == 1);
-            var frame = (Frame)VirtualCCHelper.ReleationMap[0];
-            Assert.Equal(1500f, frame.WidthMM, 1);
+            TestHost.RunUntil(() => VirtualCCHelper.ReleationMap.Any(kv => kv.Key > last && kv.Value.TypeName != "JoinBar"));
+            EngineLoop.RunFrames(30);
+            return VirtualCCHelper.ReleationMap.Last(kv => kv.Value.TypeName != "JoinBar").Value;
+        }
 
-            // a vertical mullion in its middle (id 1), glass left of it (id 2), as the bar and glass tools dispatch them
-            center.DoCommandCtr(new BarParameter(CommandType.Create_VBar, 0, frame, Vector3.zero, new Vector3(0.75f, 0.9f, 0), BarPosition.Vertical));
+        [Fact]
+        public void FramesOfEachTypeJoinedOnEachSide()
+        {
+            TestHost.StartOrderApp("legacy-cc-");
+            OpenDesigner();
+            // the sizes start at 1500 x 1500; sides 0 右, 1 左, 2 上, 3 下 (下 has no place of its own in the panel: the origin)
+            var first = AddFrame("Normal", 0);
+            Assert.Equal(new Vector2(0, 0), first.P1MM);
+            Assert.Equal(1500f, first.WidthMM);
+            var added = new[] { ("UnfilledCorner", 0, "FrameUC", 1500, 0), ("DoorWindow", 1, "Frame", -1500, 0), ("SeparationArc", 2, "FrameSA", 0, 1500),
+                ("TriangleRoof", 3, "FrameTR", 0, 0), ("BevelEdgeWindow", 0, "FrameBEW", 3000, 0), ("ConjoinedArc", 1, "FrameCA", -3000, 0),
+                ("ConjoinedArcSecond", 0, "FrameCAS", 4500, 0), ("ArcFrame", 2, "FrameA", 0, 1500), ("TriangleFrame", 2, "FrameTF", 0, 1500) };
+            foreach (var (type, side, typeName, x, y) in added)
+            {
+                var frame = AddFrame(type, side);
+                Assert.Equal(typeName, frame.TypeName);
+                Assert.Equal(x, frame.P1MM.x, 0);
+                Assert.Equal(y, frame.P1MM.y, 0);
+            }
+        }
+
+        /// <summary>The screen point of a point of the drawing (metres), from the scene's camera.</summary>
+        private static Vector2 At(float x, float y)
+        {
+            return Camera.main.WorldToScreenPoint(new Vector3(x, y, 0));
+        }
+
+        /// <summary>A tool of the toolbar picked, then a click at that point of the drawing.</summary>
+        private static void Place<T>(System.Func<T, bool> tool, float x, float y) where T : Component
+        {
+            Press(tool);
+            TestHost.Click(At(x, y));
+            EngineLoop.RunFrames(30);
+        }
+
+        /// <summary>The designer on a first start: a 1500 x 1500 frame from the panel, the vertical mullion tool clicked in its middle.</summary>
+        private static Frame FrameWithMullion()
+        {
+            TestHost.StartOrderApp("legacy-cc-");
+            VirtualCCHelper.AutoAdsorptive = false;
+            OpenDesigner();
+            var frame = (Frame)AddFrame("Normal", 0);
+            Place<CCOpeEleBarView>(v => v.type == CommandType.Create_VBar, 0.75f, 0.75f);
+            return frame;
+        }
+
+        [Fact]
+        public void MullionClickedInDeletedAndGlassDividedInN()
+        {
+            // the vertical mullion tool, a click in the frame's middle
+            var frame = FrameWithMullion();
             Assert.Single(frame.VBarList);
             Assert.Equal(723f, frame.VBarList[0].P1MM.x, 0);
-            center.DoCommandCtr(new GlassParameter() { type = CommandType.Create_Glass, OwnID = 0, OwnFrame = frame, WorldPos = new Vector3(0.3f, 0.9f, 0) });
-            Assert.Equal(3, VirtualCCHelper.ReleationMap.Count);
 
-            // Double-click the frame: its panel opens showing 1500 x 1800; typed 2000 x 2000 and confirmed, the mullion keeps its relative place
-            VirtualCCHelper.CurrentGameObject = frame.AttachObject;
-            ((CCContext)center.GetComponentInParent<CCBootstrap>().context).injectionBinder.GetInstance<MS_DoubleClicked>().Dispatch();
+            // a click on the mullion selects it: the toolbar's delete removes it, undo and redo reach the hub through the context
+            TestHost.Click(At(0.75f, 1.2f));
+            Assert.Same(frame.VBarList[0].AttachObject, VirtualCCHelper.CurrentGameObject);
+            Press<CCOpeEleView>(v => v.type == CommandType.Delete);
+            Assert.Empty(frame.VBarList);
+            Assert.False(VirtualCCHelper.ReleationMap.ContainsKey(1));
+            Press<CCOpeEleView>(v => v.type == CommandType.Undo);
+            Assert.Single(frame.VBarList);
+            Assert.Single(VirtualCCHelper.redoList);
+            Press<CCOpeEleView>(v => v.type == CommandType.Redo);
+            Assert.Empty(frame.VBarList);
+            Assert.Empty(VirtualCCHelper.redoList);
+
+            // the divide panel: Cancel closes it; 3 panes (option 1), V, OK, then a click in the frame: two mullions across it
+            var divide = Object.FindObjectsOfType<CCOpeEleUniformView>().Single().GUIUniformGlass.GetComponent<GUIUniformGlassCreate>();
+            Press<CCOpeEleUniformView>(v => true);
+            Assert.True(divide.gameObject.activeSelf);
+            divide.transform.Find("Cancel").GetComponent<Button>().onClick.Invoke();
+            Assert.False(divide.gameObject.activeSelf);
+            Press<CCOpeEleUniformView>(v => true);
+            divide.uniformCountDropDown.value = 1;
+            divide.transform.Find("Vertical").GetComponent<Button>().onClick.Invoke();
+            divide.transform.Find("OK").GetComponent<Button>().onClick.Invoke();
+            TestHost.Click(At(0.75f, 0.75f));
+            EngineLoop.RunFrames(60);
+            Assert.Equal(new[] { 477.7f, 968.3f }, frame.HBarList.Select(b => (float)System.Math.Round(b.P1MM.y, 1)).OrderBy(y => y));
+        }
+
+        /// <summary>The frame joined right of the rest, then the tool picked and a click in that frame's middle; the parts it holds.</summary>
+        private static string[] FillNewFrame<T>(int index) where T : Component
+        {
+            var frame = (Frame)AddFrame("Normal", 0);
+            Place<T>(v => true, 1.5f * index + 0.75f, 0.75f);
+            Assert.Equal(1500f * index + 41f, frame.CCBaseList.Last().P1MM.x, 0);
+            return frame.CCBaseList.Select(c => c.TypeName).ToArray();
+        }
+
+        [Fact]
+        public void FillsPlacedWithAClick()
+        {
+            TestHost.StartOrderApp("legacy-cc-");
+            OpenDesigner();
+            Assert.Equal(new[] { "Glass" }, FillNewFrame<CCOpeEleGlassView>(0));
+            Assert.Equal(new[] { "FlyScreen" }, FillNewFrame<CCOpeEleFlyScreenView>(1));
+            Assert.Equal(new[] { "Wall" }, FillNewFrame<CCOpeEleWallView>(2));
+
+            // the security frame's tool opens its panel: 3 bars typed, OK, then the click
+            var security = Object.FindObjectsOfType<CCOpeEleSecurityFrameView>().Single();
+            security.GetComponent<Button>().onClick.Invoke();
+            var panel = security.GUISecurityFrameCreate.GetComponent<GUISecurityFrameCreate>();
+            panel.securityFrameCount.text = "3";
+            panel.transform.Find("OK").GetComponent<Button>().onClick.Invoke();
+            Assert.False(panel.gameObject.activeSelf);
+            Assert.Equal(new[] { "SecurityFrame" }, FillNewFrame<CCOpeEleSecurityFrameView>(3));
+            var bars = VirtualCCHelper.ReleationMap.Values.OfType<SecurityFrame>().Single();
+            Assert.Equal(3, bars.SecurityFrameCount);
+            Assert.Equal(3, bars.SecurityBarList.Count);
+        }
+
+        [Fact]
+        public void LeavesAndSashesPlacedWithAClick()
+        {
+            TestHost.StartOrderApp("legacy-cc-");
+            OpenDesigner();
+            // a glass leaf, and a screen leaf beside it in the same frame
+            Assert.Equal(new[] { "GlassLeaf" }, FillNewFrame<CCOpeEleGlassLeafView>(0));
+            Place<CCOpeEleScreenLeafView>(v => true, 0.75f, 0.75f);
+            Assert.Equal(new[] { "GlassLeaf", "ScreenLeaf" }, ((Frame)VirtualCCHelper.ReleationMap[0]).CCBaseList.Select(c => c.TypeName));
+            Assert.Equal(new[] { "DoubleGlassLeaf" }, FillNewFrame<CCOpeEleDoubleGlassLeafView>(1));
+            Assert.Equal(new[] { "DoubleScreenLeaf" }, FillNewFrame<CCOpeEleDoubleScreenLeafView>(2));
+            Assert.Equal(new[] { "GlassSash" }, FillNewFrame<CCOpeEleGlassSashView>(3));
+            Assert.Equal(new[] { "ScreenSash" }, FillNewFrame<CCOpeEleScreenSashView>(4));
+            Assert.Equal(new[] { "LeafInLeaf" }, FillNewFrame<CCOpeEleLeafInLeafView>(5));
+            Assert.Equal(new[] { "FoldLeaf" }, FillNewFrame<CCOpeEleGlassFoldLeafView>(6));
+        }
+
+        /// <summary>A double click at that point of the drawing: two clicks in a row.</summary>
+        private static void DoubleClick(float x, float y)
+        {
+            TestHost.Click(At(x, y));
+            TestHost.Click(At(x, y));
+        }
+
+        [Fact]
+        public void EditPanelsOpenOnDoubleClickAndChangeTheirPart()
+        {
+            // frame 0 with a mullion and glass left of it, frame 1 with a glass leaf, frame 2 with a glass sash
+            var frame = FrameWithMullion();
+            Place<CCOpeEleGlassView>(v => true, 0.3f, 0.75f);
+            AddFrame("Normal", 0);
+            Place<CCOpeEleGlassLeafView>(v => true, 2.25f, 0.75f);
+            AddFrame("Normal", 0);
+            Place<CCOpeEleGlassSashView>(v => true, 3.75f, 0.75f);
+            // the mullion's panel: its place from the frame's left typed 200 mm further
+            DoubleClick(0.75f, 1.2f);
+            var barPanel = Object.FindObjectsOfType<CCUIBarView>().Single();
+            var barValue = barPanel.BarValueObject.GetComponent<InputField>();
+            barValue.text = (float.Parse(barValue.text) + 200).ToString();
+            barPanel.SubmitObject.GetComponent<Button>().onClick.Invoke();
+            EngineLoop.RunFrames(60);
+            Assert.Equal(923f, frame.VBarList[0].P1MM.x, 0);
+
+            // the glass's panel: a hole of width "abc" is refused (the hole panel stays open, no row); 200 x 300 at (100, 100) is listed, and submitted the glass has it
+            DoubleClick(0.3f, 0.75f);
+            var glassPanel = Object.FindObjectsOfType<CCUIGlassView>().Single();
+            glassPanel.AddHoleBtn.onClick.Invoke();
+            glassPanel.OffsetX.text = glassPanel.OffsetY.text = "100";
+            glassPanel.Width.text = "abc";
+            glassPanel.Height.text = "300";
+            glassPanel.AddHoleSubmitButton.onClick.Invoke();
+            Assert.True(glassPanel.AddHolePanel.activeSelf);
+            Assert.Equal(0, glassPanel.ItemGroup.transform.childCount);
+            glassPanel.Width.text = "200";
+            glassPanel.AddHoleSubmitButton.onClick.Invoke();
+            Assert.False(glassPanel.AddHolePanel.activeSelf);
+            Assert.Equal("宽度:200", glassPanel.ItemGroup.transform.GetChild(0).Find("Width").GetComponent<Text>().text);
+            glassPanel.SubmitButton.onClick.Invoke();
+            var glass = VirtualCCHelper.ReleationMap.Values.OfType<Glass>().Single();
+            Assert.Equal(200f, glass.RectHoleList.Single().WidthMM, 0);
+
+            // the leaf's panel: its opening angle slid to 45 degrees; the sash's: 3 sashes
+            DoubleClick(2.25f, 0.75f);
+            var leafPanel = Object.FindObjectsOfType<CCUILeafView>().Single();
+            leafPanel.AngleValueObject.GetComponent<Slider>().value = 45;
+            leafPanel.SubmitObject.GetComponent<Button>().onClick.Invoke();
+            Assert.Equal(45f, VirtualCCHelper.ReleationMap.Values.OfType<GlassLeaf>().Single().Angle, 0);
+            DoubleClick(3.75f, 0.75f);
+            var sashPanel = Object.FindObjectsOfType<CCUIBaseSashView>().Single();
+            sashPanel.SashCountValueObject.GetComponent<Slider>().value = 3;
+            sashPanel.SubmitObject.GetComponent<Button>().onClick.Invoke();
+            Assert.Equal(3, VirtualCCHelper.ReleationMap.Values.OfType<GlassSash>().Single().Count);
+            EngineLoop.RunFrames(60);
+
+            // a double click on the frame opens its panel showing 1500; 2000 x 2000 submitted, the mullion keeps its relative place
+            DoubleClick(0.02f, 0.75f);
             var panel = Object.FindObjectsOfType<CCUIFrameView>().Single();
             Assert.Equal("1500", panel.WidthInputObject.GetComponent<InputField>().text);
             panel.WidthInputObject.GetComponent<InputField>().text = "2000";
             panel.HeightInputObject.GetComponent<InputField>().text = "2000";
             panel.SubmitObject.GetComponent<Button>().onClick.Invoke();
             Assert.Equal(2000f, frame.WidthMM, 1);
-            Assert.Equal(973f, frame.VBarList[0].P1MM.x, 0);
+            Assert.Equal(1240f, frame.VBarList[0].P1MM.x, 0);
+        }
 
-            // The toolbar's delete removes the selected mullion; its undo and redo reach the hub through the context
-            VirtualCCHelper.CurrentGameObject = frame.VBarList[0].AttachObject;
+        [Fact]
+        public void DrawingSavedLoadedFromTheDrawingsPanelAndExportedIn3D()
+        {
+            var frame = FrameWithMullion();
+
+            // the top bar's save, confirmed, keeps the drawing under a new name
+            var top = Object.FindObjectsOfType<TopCenterMgr>().Single();
+            top.transform.Find("Save").GetComponent<Button>().onClick.Invoke();
+            Object.FindObjectsOfType<IdentifyConfirmManager>().Single().button_Ok.onClick.Invoke();
+            string name = VirtualCCHelper.JsonFileName;
+            Assert.True(File.Exists(Path.Combine(VirtualCCHelper.JsonFolderPath, name)));
+
+            // the mullion selected and deleted, then the drawings panel opened: its row of the drawing and Load bring the mullion back
+            TestHost.Click(At(0.75f, 1.2f));
             Press<CCOpeEleView>(v => v.type == CommandType.Delete);
             Assert.Empty(frame.VBarList);
-            Assert.False(VirtualCCHelper.ReleationMap.ContainsKey(1));
-            Press<CCOpeEleView>(v => v.type == CommandType.Undo);
-            Assert.Single(frame.VBarList);
-            Assert.True(VirtualCCHelper.ReleationMap.ContainsKey(1));
-            Assert.Single(VirtualCCHelper.redoList);
-            Press<CCOpeEleView>(v => v.type == CommandType.Redo);
-            Assert.Empty(frame.VBarList);
-            Assert.Empty(VirtualCCHelper.redoList);
-            var idsAfterDelete = new System.Collections.Generic.List<int>(VirtualCCHelper.ReleationMap.Keys);
+            top.transform.Find("Open").GetComponent<Button>().onClick.Invoke();
+            var drawings = Object.FindObjectsOfType<CCUILocalDBView>().Single();
+            EngineLoop.Tick();
+            drawings.TargetGroup.GetComponentsInChildren<Text>().Single(t => t.text == name).GetComponentInParent<Button>().onClick.Invoke();
+            drawings.LoadBtnObj.GetComponent<Button>().onClick.Invoke();
+            EngineLoop.RunFrames(30);
+            Assert.Single(((Frame)VirtualCCHelper.ReleationMap[0]).VBarList);
 
-            // Save, then open the drawing again: scene 1 loaded anew replays it
-            VirtualCCHelper.JsonFileName = "window1";
-            center.SaveCC();
-            string folder = VirtualCCHelper.JsonFolderPath;
-            Assert.True(File.Exists(Path.Combine(folder, "window1")));
-            Assert.Contains("\"typeName\":\"Normal\"", File.ReadAllText(Path.Combine(folder, "window1CCData")));
-
-            OpenDesigner();
-            Assert.Equal(5, VirtualCCHelper.undoList.Count);
-            var loaded = (Frame)VirtualCCHelper.ReleationMap[0];
-            Assert.Equal(2000f, loaded.WidthMM, 1);
-            Assert.Empty(loaded.VBarList);
-            Assert.Equal(idsAfterDelete, new System.Collections.Generic.List<int>(VirtualCCHelper.ReleationMap.Keys));
+            // 3D: the show mode's export asks first; confirmed, the design root writes the model
+            string model = Path.Combine(System.Environment.CurrentDirectory, "test.fbx");
+            File.Delete(model);
+            var showMode = Object.FindObjectsOfType<CCShowModeView>().Single();
+            showMode.transform.Find("Export3D").GetComponent<Button>().onClick.Invoke();
+            Assert.True(showMode.SaveConfirmObject.activeSelf);
+            Assert.False(File.Exists(model));
+            showMode.SaveConfirmObject.GetComponent<ResetConfirmManager>().button_Ok.onClick.Invoke();
+            TestHost.RunUntil(() => File.Exists(model));
+            Assert.Equal(Assets.Scripts.ShowMode.ThreeDMode, VirtualCCHelper.GALSARENShowMode);
         }
     }
 }
