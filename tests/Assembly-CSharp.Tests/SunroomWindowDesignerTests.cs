@@ -4,6 +4,8 @@ using Assets.Scripts.Comm;
 using Assets.Scripts.Signals;
 using Assets.Scripts.Views;
 using Newtonsoft.Json;
+using SunHouse.Bean;
+using SunHouse.Event;
 using SunHouse.Server;
 using UnityEngine;
 using UnityEngine.UI;
@@ -12,12 +14,41 @@ using Xunit;
 namespace SunHouse.Tests
 {
     /// <summary>
-    /// The sunroom window designer as a wall's 编辑 opens it in the Player's SunRoomDesign scene: parts placed through
-    /// its command signal (as the tool views dispatch them), the edit panels' backdrop, its Delete, Undo and Redo buttons
-    /// (each through its mediator), the frame's width label, save, Back, and the model on the wall.
+    /// The sunroom window designer as a wall's 编辑 opens it in the Player's SunRoomDesign scene: parts placed with the
+    /// left menu's tools by clicks on the drawing (CameraTwo), the tools' pop-ups, the edit panels a double click opens,
+    /// the product series, the edit panels' backdrop, its Delete, Undo and Redo buttons, the frame's width label, save,
+    /// Back, and the model on the wall.
     /// </summary>
-    public class SunroomWindowDesignerTests
+    public class SunroomWindowDesignerTests : System.IDisposable
     {
+        private readonly ServerApp server = ServerApp.Start(0);
+
+        public void Dispose()
+        {
+            EngineLoop.Reset();
+            TestHost.UseProxy(null);
+            server.Dispose();
+        }
+
+        /// <summary>A dealer's new design: a 4 x 3 m plan from the template, raised 3 m (what the template panel and the height dialog dispatch).</summary>
+        private SunHouseBean NewHouse()
+        {
+            TestHost.UseProxy("http://127.0.0.1:" + server.Port);
+            TestHost.StartAsDealer(server, "window-designer-");
+            var house = TestHost.NewDesign();
+            App.Dispatch(new CreateDrawTmpEvent(CreateDrawTmpEvent.Type.CreateRectangle, 4f, 3f));
+            App.Dispatch(new SunHouseEvent(SunHouseEvent.Type.Init, 3f));
+            TestHost.RunUntil(() => Object.FindObjectsOfType<SunHousePlaneView>().Length == house.SunHousePlaneBeans.Count, 60);
+            return house;
+        }
+
+        /// <summary>A new house's first wall opened in the designer; gives the wall's frame (4 x 3 m, covering x 0..4, y 0..3).</summary>
+        private AnyFrame WallFrame()
+        {
+            EditWindow(NewHouse().SunHousePlaneBeans.First(p => p.IsLiMian()));
+            return VirtualSunHouseHelper.GALSARENReleationMap.Values.OfType<AnyFrame>().Single();
+        }
+
         /// <summary>
         /// Selects the wall and presses 编辑 on its plane panel; returns the designer's context once SunRoomDesign has
         /// loaded and the wall's frame stands.
@@ -43,98 +74,143 @@ namespace SunHouse.Tests
             Press("Delete");
         }
 
+        /// <summary>Picks a tool of the left menu (or a button of a pop-up) by its name, as a click on it does.</summary>
+        private static void Tool(string name)
+        {
+            GameObject.Find("SunRoomDesign").GetComponentsInChildren<Button>().First(b => b.name == name).onClick.Invoke();
+        }
+
+        /// <summary>Clicks the drawing at a point of the plane z = 0 (metres), where CameraTwo shows it.</summary>
+        private static void ClickAt(double x, double y)
+        {
+            TestHost.Click(Camera.main.WorldToScreenPoint(new Vector3((float)x, (float)y, 0f)));
+        }
+
+        /// <summary>Picks a tool and clicks the drawing with it at these points.</summary>
+        private static void Place(string tool, params double[] xy)
+        {
+            Tool(tool);
+            for (int i = 0; i < xy.Length; i += 2) ClickAt(xy[i], xy[i + 1]);
+        }
+
+        /// <summary>What the frame's openings hold, in the order placed: each part's object name without its number.</summary>
+        private static string[] Parts(AnyFrame frame)
+        {
+            return frame.GALSARENDrawList.Select(d => d.AttachObject.name.TrimEnd('-', '0', '1', '2', '3', '4', '5', '6', '7', '8', '9')).ToArray();
+        }
+
+        [Fact]
+        public void TheFramePopUpsShapeIsPlacedAndTheMullionToolsSplitTheWall()
+        {
+            var wall = WallFrame();
+            Place("VBar", 2, 1.5);
+            Place("HBar", 1, 2);
+            Assert.Single(wall.VBarList);
+            Assert.Single(wall.HBarList);
+            Assert.Equal(3, wall.HoleInfoGroup.Count);
+
+            // The frame tool's pop-up: its list of shapes, the isosceles triangle picked, 2000 x 1000 mm typed, OK.
+            Tool("AnyFrame");
+            Press("GUIAnyFrame/More");
+            Transform shapes = GameObject.Find("SunRoomDesign").transform.Find("Canvas/GUIAnyFrame/AllFramePanel/Frames");
+            shapes.Cast<Transform>().First(t => t.GetComponentInChildren<Text>().text == "等腰三角形").GetComponent<Button>().onClick.Invoke();
+            Transform sizes = shapes.parent.parent.Find("Paras");
+            sizes.Find("L").GetComponentInChildren<InputField>().text = "2000";
+            sizes.Find("H").GetComponentInChildren<InputField>().text = "1000";
+            Press("GUIAnyFrame/Ok");
+            var triangle = VirtualSunHouseHelper.GALSARENReleationMap.Values.OfType<AnyFrame>().Single(f => f != wall);
+            Assert.Equal(AnyFrameType.IsoScelesTriangle, triangle.AnyFrameParameter.FrameType);
+            Assert.Equal(2.0, triangle.AnyFrameParameter.WidthM, 3);
+            Assert.Equal(1.0, triangle.AnyFrameParameter.HeightM, 3);
+        }
+
+        [Fact]
+        public void EachFillToolFillsTheOpeningClicked()
+        {
+            var wall = WallFrame();
+            Place("VBar", 0.8, 1.5, 1.6, 1.5, 2.4, 1.5, 3.2, 1.5);
+            Place("Glass", 0.4, 1.5);
+            Place("FlyScreen", 1.2, 1.5);
+            Place("XGS", 2, 1.5);
+            Place("GRB", 2.8, 1.5);
+            Place("Wall", 3.6, 1.5);
+            Assert.Equal(new[] { "AnyGlass", "AnyFlyScreen", "AnyXGS", "AnyGRB", "AnyWall" }, Parts(wall));
+        }
+
         [Fact]
         public void AWallsWindowIsDesignedShownOnTheWallAndReopenedAtItsSavedSize()
         {
-            using (ServerApp server = ServerApp.Start(0))
-            {
-                TestHost.UseProxy("http://127.0.0.1:" + server.Port);
-                try
-                {
-                    // A dealer's new design: a 4 x 3 m plan from the template, raised 3 m (what the template panel and the height dialog dispatch).
-                    TestHost.StartAsDealer(server, "window-designer-");
-                    var house = TestHost.NewDesign();
-                    App.Dispatch(new CreateDrawTmpEvent(CreateDrawTmpEvent.Type.CreateRectangle, 4f, 3f));
-                    App.Dispatch(new SunHouseEvent(SunHouseEvent.Type.Init, 3f));
-                    TestHost.RunUntil(() => Object.FindObjectsOfType<SunHousePlaneView>().Length == house.SunHousePlaneBeans.Count, 60);
-                    var wall = house.SunHousePlaneBeans.First(p => p.IsLiMian());
-                    var view = Object.FindObjectsOfType<SunHousePlaneView>().Single(v => v.SunHousePlaneBean == wall);
+            var house = NewHouse();
+            var wall = house.SunHousePlaneBeans.First(p => p.IsLiMian());
+            var view = Object.FindObjectsOfType<SunHousePlaneView>().Single(v => v.SunHousePlaneBean == wall);
 
-                    // The wall's outline comes over as the frame: 4 m wide, 3 m high.
-                    var context = EditWindow(wall);
-                    var frame = VirtualSunHouseHelper.GALSARENReleationMap.Values.OfType<AnyFrame>().Single();
-                    Assert.Equal(4.0, frame.AnyFrameParameter.WidthM, 3);
-                    Assert.Equal(3.0, frame.AnyFrameParameter.HeightM, 3);
+            // The wall's outline comes over as the frame: 4 m wide, 3 m high.
+            var context = EditWindow(wall);
+            var frame = VirtualSunHouseHelper.GALSARENReleationMap.Values.OfType<AnyFrame>().Single();
+            Assert.Equal(4.0, frame.AnyFrameParameter.WidthM, 3);
+            Assert.Equal(3.0, frame.AnyFrameParameter.HeightM, 3);
 
-                    // The backdrop behind the edit panels is hidden by its mediator until a panel opens; a click on it
-                    // reaches the panels' mediators.
-                    GameObject backdrop = Object.FindObjectsOfType<SunHouseBootstrap>().Single().BackgroundPanel;
-                    Assert.False(backdrop.activeSelf);
-                    bool clicked = false;
-                    context.injectionBinder.GetInstance<MS_AnyBackgroundClicked>().AddListener(() => clicked = true);
-                    backdrop.SetActive(true);
-                    backdrop.GetComponent<Button>().onClick.Invoke();
-                    Assert.True(clicked);
+            // The backdrop behind the edit panels is hidden by its mediator until a panel opens; a click on it
+            // reaches the panels' mediators.
+            GameObject backdrop = Object.FindObjectsOfType<SunHouseBootstrap>().Single().BackgroundPanel;
+            Assert.False(backdrop.activeSelf);
+            bool clicked = false;
+            context.injectionBinder.GetInstance<MS_AnyBackgroundClicked>().AddListener(() => clicked = true);
+            backdrop.SetActive(true);
+            backdrop.GetComponent<Button>().onClick.Invoke();
+            Assert.True(clicked);
 
-                    // A mullion, glass on its left, a leaf on its right.
-                    var commands = context.injectionBinder.GetInstance<MS_AnyCommandCtr>();
-                    commands.Dispatch(new GALSARENBarParameter { cmdType = SHCommandType.Create_AnyVBar, OwnID = 0, WorldPosVector = new Vector3d(0.5, 0.5, 0), BarPosition = AnyBarType.Vertical });
-                    commands.Dispatch(new GALSARENSingleDrawParameter { cmdType = SHCommandType.Create_AnyGlass, OwnID = 0, WorldPosVector = new Vector3d(0.25, 0.5, 0) });
-                    commands.Dispatch(new GALSARENDrawBaseParameter { cmdType = SHCommandType.Create_AnyGlassLeaf, OwnID = 0, WorldPosVector = new Vector3d(0.75, 0.5, 0) });
+            // A mullion, glass on its left, a leaf on its right: each tool picked in the left menu and the wall clicked.
+            Place("VBar", 2, 1.5);
+            Place("Glass", 1, 1.5);
+            Place("GlassLeaf", 3, 1.5);
 
-                    // The width label clicked, 3500 typed into its panel and submitted.
-                    VirtualSunHouseHelper.CurrentGameObject = frame.AttachObject.GetComponentsInChildren<Transform>().First(t => t.name == "FrameValue").gameObject;
-                    Object.FindObjectsOfType<CCSHRayCastView>().Single().AudoModiSignal.Dispatch("FrameValue");
-                    var panel = Object.FindObjectsOfType<CCSHUIFrameValueView>().Single();
-                    panel.ValueObject.GetComponent<InputField>().text = "3500";
-                    panel.SubmitObject.GetComponent<Button>().onClick.Invoke();
-                    Assert.Equal(3.5, frame.AnyFrameParameter.WidthM, 3);
+            // The width label clicked, 3500 typed into its panel and submitted.
+            VirtualSunHouseHelper.CurrentGameObject = frame.AttachObject.GetComponentsInChildren<Transform>().First(t => t.name == "FrameValue").gameObject;
+            Object.FindObjectsOfType<CCSHRayCastView>().Single().AudoModiSignal.Dispatch("FrameValue");
+            var panel = Object.FindObjectsOfType<CCSHUIFrameValueView>().Single();
+            panel.ValueObject.GetComponent<InputField>().text = "3500";
+            panel.SubmitObject.GetComponent<Button>().onClick.Invoke();
+            Assert.Equal(3.5, frame.AnyFrameParameter.WidthM, 3);
 
-                    // The glass goes and its opening is free, the leaf beside it stays; undone and redone.
-                    Delete(frame.GALSARENDrawList.OfType<AnyGlass>().Single());
-                    Assert.IsType<AnyGlassLeaf>(Assert.Single(frame.GALSARENDrawList));
-                    Assert.Single(frame.HoleInfoGroup, h => h.IsUse);
-                    Press("Undo");
-                    Assert.Equal(2, frame.GALSARENDrawList.Count);
-                    Assert.All(frame.HoleInfoGroup, h => Assert.True(h.IsUse));
-                    Press("Redo");
-                    Assert.IsType<AnyGlassLeaf>(Assert.Single(frame.GALSARENDrawList));
+            // The glass goes and its opening is free, the leaf beside it stays; undone and redone.
+            Delete(frame.GALSARENDrawList.OfType<AnyGlass>().Single());
+            Assert.IsType<AnyGlassLeaf>(Assert.Single(frame.GALSARENDrawList));
+            Assert.Single(frame.HoleInfoGroup, h => h.IsUse);
+            Press("Undo");
+            Assert.Equal(2, frame.GALSARENDrawList.Count);
+            Assert.All(frame.HoleInfoGroup, h => Assert.True(h.IsUse));
+            Press("Redo");
+            Assert.IsType<AnyGlassLeaf>(Assert.Single(frame.GALSARENDrawList));
 
-                    // The mullion goes with the leaf beside it, its two openings becoming one; undone, both are back.
-                    Delete(frame.VBarList.Single());
-                    Assert.Empty(frame.VBarList);
-                    Assert.Single(frame.HoleInfoGroup);
-                    Assert.Empty(frame.GALSARENDrawList);
-                    Press("Undo");
-                    Assert.Single(frame.VBarList);
-                    Assert.IsType<AnyGlassLeaf>(Assert.Single(frame.GALSARENDrawList));
+            // The mullion goes with the leaf beside it, its two openings becoming one; undone, both are back.
+            Delete(frame.VBarList.Single());
+            Assert.Empty(frame.VBarList);
+            Assert.Single(frame.HoleInfoGroup);
+            Assert.Empty(frame.GALSARENDrawList);
+            Press("Undo");
+            Assert.Single(frame.VBarList);
+            Assert.IsType<AnyGlassLeaf>(Assert.Single(frame.GALSARENDrawList));
 
-                    // Saved, the designer hands the window back: its exported model stands on the wall.
-                    Press("TopManager/Save");
-                    Press("SaveConfirm/Ok");
-                    TestHost.RunUntil(() => view.CCModel != null, 200);
-                    var parts = view.CCModel.GetComponentsInChildren<MeshFilter>().Select(f => f.name).ToList();
-                    Assert.Contains(parts, n => n.StartsWith("MullionBar"));
-                    Assert.Contains(parts, n => n.StartsWith("AnyGlass"));
-                    string quotation = house.Statistics4Baojia();
-                    Assert.NotEmpty(JsonConvert.DeserializeObject<QuotationServerJson>(quotation).QuotationSystemBaseDatas.Single().Datas);
+            // Saved, the designer hands the window back: its exported model stands on the wall.
+            Press("TopManager/Save");
+            Press("SaveConfirm/Ok");
+            TestHost.RunUntil(() => view.CCModel != null, 200);
+            var parts = view.CCModel.GetComponentsInChildren<MeshFilter>().Select(f => f.name).ToList();
+            Assert.Contains(parts, n => n.StartsWith("MullionBar"));
+            Assert.Contains(parts, n => n.StartsWith("AnyGlass"));
+            string quotation = house.Statistics4Baojia();
+            Assert.NotEmpty(JsonConvert.DeserializeObject<QuotationServerJson>(quotation).QuotationSystemBaseDatas.Single().Datas);
 
-                    // Reopened, the saved commands replay at the saved size; Back without saving keeps the window and its prices.
-                    EditWindow(wall);
-                    frame = VirtualSunHouseHelper.GALSARENReleationMap.Values.OfType<AnyFrame>().Single();
-                    Assert.Equal(3.5, frame.AnyFrameParameter.WidthM, 3);
-                    Assert.IsType<AnyGlassLeaf>(Assert.Single(frame.GALSARENDrawList));
-                    var shown = view.CCModel;
-                    Press("TopManager/Back");
-                    TestHost.RunUntil(() => view.CCModel != null && view.CCModel != shown, 200);
-                    Assert.Equal(quotation, house.Statistics4Baojia());
-                }
-                finally
-                {
-                    EngineLoop.Reset();
-                    TestHost.UseProxy(null);
-                }
-            }
+            // Reopened, the saved commands replay at the saved size; Back without saving keeps the window and its prices.
+            EditWindow(wall);
+            frame = VirtualSunHouseHelper.GALSARENReleationMap.Values.OfType<AnyFrame>().Single();
+            Assert.Equal(3.5, frame.AnyFrameParameter.WidthM, 3);
+            Assert.IsType<AnyGlassLeaf>(Assert.Single(frame.GALSARENDrawList));
+            var shown = view.CCModel;
+            Press("TopManager/Back");
+            TestHost.RunUntil(() => view.CCModel != null && view.CCModel != shown, 200);
+            Assert.Equal(quotation, house.Statistics4Baojia());
         }
     }
 }
