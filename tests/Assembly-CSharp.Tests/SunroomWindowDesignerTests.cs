@@ -138,6 +138,92 @@ namespace SunHouse.Tests
         }
 
         [Fact]
+        public void EachLeafToolPutsItsLeafInTheOpeningClicked()
+        {
+            var wall = WallFrame();
+            double w = 4.0 / 7;
+            Place("VBar", w, 1.5, 2 * w, 1.5, 3 * w, 1.5, 4 * w, 1.5, 5 * w, 1.5, 6 * w, 1.5);
+            string[] tools = { "GlassLeaf", "ScreenLeaf", "DoubleGlassLeaf", "DoubleScreenLeaf", "LeafDoor", "DoubleLeafDoor", "HQB" };
+            for (int i = 0; i < tools.Length; i++) Place(tools[i], (i + 0.5) * w, 1.5);
+            Assert.Equal(new[] { "AnyGlassLeaf", "AnyScreenLeaf", "AnyDoubleGlassLeaf", "AnyDoubleScreenLeaf", "AnyGlassLeaf", "AnyDoubleGlassLeaf", "AnyHQB" },
+                wall.GALSARENDrawList.Select(d => d.GetType().Name));
+            Assert.Equal(QuationType.LeafDoor, wall.GALSARENDrawList[4].DrawQuationType);
+            Assert.Equal(QuationType.DoubleLeafDoor, wall.GALSARENDrawList[5].DrawQuationType);
+        }
+
+        [Fact]
+        public void TheSashToolsPlaceTheSashTypeChosenInTheirPopUp()
+        {
+            var wall = WallFrame();
+            Place("VBar", 2, 1.5);
+            foreach (string tool in new[] { "GlassSashs", "SashDoor" })
+            {
+                var open = Object.FindObjectsOfType<SashTypeManager>();
+                Tool(tool);
+                Transform popup = Object.FindObjectsOfType<SashTypeManager>().Except(open).Single().transform;
+                popup.Find(tool == "SashDoor" ? "Group/00-11" : "Group/01-10").GetComponent<Button>().onClick.Invoke();
+                popup.Find("Ok").GetComponent<Button>().onClick.Invoke();
+                ClickAt(tool == "SashDoor" ? 3 : 1, 1.5);
+            }
+            Assert.Equal(new[] { "01-10", "00-11" }, wall.GALSARENDrawList.Select(d => ((AnyGlassSashs)d).SashInfo));
+            Assert.Equal(QuationType.SashDoor, wall.GALSARENDrawList[1].DrawQuationType);
+        }
+
+        [Fact]
+        public void TheFoldingToolsPlaceTheLeavesCountedInTheirOptions()
+        {
+            var wall = WallFrame();
+            Place("VBar", 2, 1.5);
+            var options = Object.FindObjectsOfType<SunHouseBootstrap>().Single().FoldableOptionsObject.GetComponent<CCSHUIFoldableOptionsView>();
+            foreach (string tool in new[] { "FoldLeaf", "FoldLeafDoor" })
+            {
+                Tool(tool);
+                EngineLoop.Tick();
+                options.LeftLeafsCountInputObject.GetComponent<InputField>().text = "2";
+                options.RightLeafsCountInputObject.GetComponent<InputField>().text = "1";
+                options.SubmitObject.GetComponent<Button>().onClick.Invoke();
+                Assert.False(options.gameObject.activeSelf);
+                ClickAt(tool == "FoldLeaf" ? 1 : 3, 1.5);
+            }
+            Assert.Equal(new[] { 3, 3 }, wall.GALSARENDrawList.Select(d => ((AnyFoldableLeafGroup)d).LeafsCount));
+        }
+
+        [Fact]
+        public void TheDivisionToolsSplitAndFillTheOpenings()
+        {
+            var wall = WallFrame();
+            // Even division: four panes side by side, chosen in its pop-up.
+            Tool("Uniform");
+            Press("GUIUniformGlass/H");
+            GameObject.Find("SunRoomDesign").transform.Find("Canvas/GUIUniformGlass/Count").GetComponent<Dropdown>().value = 2;
+            Press("GUIUniformGlass/Ok");
+            ClickAt(2, 1.5);
+            TestHost.RunUntil(() => wall.VBarList.Count == 3, 20);
+            Assert.Equal(4, wall.HoleInfoGroup.Count);
+
+            // A triangle roof in the first pane, glass in the other three (completion glass).
+            Place("TriRoof", 0.5, 1.5);
+            Tool("CompletionGlass");
+            TestHost.RunUntil(() => wall.GALSARENDrawList.Count == 4, 20);
+            Assert.Equal(new[] { "AnyTriRoof", "AnyGlass", "AnyGlass", "AnyGlass" }, wall.GALSARENDrawList.Select(d => d.GetType().Name));
+
+            // An arched frame (the pop-up's shortcut), divided in three under its arc.
+            Tool("AnyFrame");
+            Press("GUIAnyFrame/RectTopArc");
+            Transform sizes = GameObject.Find("SunRoomDesign").transform.Find("Canvas/GUIAnyFrame/Paras");
+            sizes.Find("L").GetComponentInChildren<InputField>().text = "2000";
+            sizes.Find("H").GetComponentInChildren<InputField>().text = "2000";
+            sizes.Find("h1").GetComponentInChildren<InputField>().text = "500";
+            Press("GUIAnyFrame/Ok");
+            var arched = VirtualSunHouseHelper.GALSARENReleationMap.Values.OfType<AnyFrame>().Single(f => f != wall);
+            Tool("ArcUniform");
+            Press("GUIArcUniform/Types/Type0");
+            Press("GUIArcUniform/Ok");
+            ClickAt(1, 1);
+            Assert.Equal(3, ((AnyArc)Assert.Single(arched.GALSARENDrawList)).PartCount);
+        }
+
+        [Fact]
         public void AWallsWindowIsDesignedShownOnTheWallAndReopenedAtItsSavedSize()
         {
             var house = NewHouse();
