@@ -223,6 +223,88 @@ namespace SunHouse.Tests
             Assert.Equal(3, ((AnyArc)Assert.Single(arched.GALSARENDrawList)).PartCount);
         }
 
+        /// <summary>Two clicks in a row on the drawing at that point (metres), as a double click.</summary>
+        private static void DoubleClickAt(double x, double y)
+        {
+            ClickAt(x, y);
+            ClickAt(x, y);
+        }
+
+        /// <summary>The edit panel of that name on the designer's canvas.</summary>
+        private static GameObject PanelOf(string name)
+        {
+            return GameObject.Find("SunRoomDesign").transform.Find("Canvas/" + name).gameObject;
+        }
+
+        [Fact]
+        public void ADoubleClickedPartsPanelChangesItAndRefusesAValueItCannotRead()
+        {
+            var wall = WallFrame();
+            Place("VBar", 2, 1.5);
+            Place("Glass", 1, 1.5);
+            Place("GlassLeaf", 3, 1.5);
+            Tool("AnyFrame");
+            Press("GUIAnyFrame/Cancel");
+
+            // The mullion: its position from the frame's left, in mm; an empty value is refused.
+            DoubleClickAt(2, 1.5);
+            var bar = PanelOf("ModiBar").GetComponent<CCSHUIBarView>();
+            Assert.True(bar.gameObject.activeSelf);
+            bar.BarValueObject.GetComponent<InputField>().text = "";
+            Assert.Throws<System.FormatException>(() => bar.SubmitObject.GetComponent<Button>().onClick.Invoke());
+            Assert.Equal(2.0, wall.VBarList.Single().CenterPt3.x, 3);
+            bar.BarValueObject.GetComponent<InputField>().text = "1500";
+            bar.SubmitObject.GetComponent<Button>().onClick.Invoke();
+            Assert.False(bar.gameObject.activeSelf);
+            Assert.Equal(1.5, wall.VBarList.Single().CenterPt3.x, 3);
+
+            // The glass: its glazing bars across and up; a value that is no number is refused.
+            DoubleClickAt(0.75, 1.5);
+            var glass = PanelOf("ModiGlass").GetComponent<CCSHUIAnyGlassView>();
+            Assert.True(glass.gameObject.activeSelf);
+            glass.HGT.text = "two";
+            Assert.Throws<System.FormatException>(() => glass.SubmitButton.onClick.Invoke());
+            glass.HGT.text = "2";
+            glass.VGT.text = "1";
+            glass.SubmitButton.onClick.Invoke();
+            var pane = wall.GALSARENDrawList.OfType<AnyGlass>().Single();
+            Assert.Equal(2, pane.HGT);
+            Assert.Equal(1, pane.VGT);
+
+            // The leaf (a double click on its bar): opened outward to the right, with one glazing bar across.
+            var leaf = wall.GALSARENDrawList.OfType<AnyGlassLeaf>().Single();
+            DoubleClickAt(leaf.LeafBarList[0].DrawCenterPt3.x, leaf.LeafBarList[0].DrawCenterPt3.y);
+            var leafPanel = PanelOf("ModiLeaf").GetComponent<CCSHUIAnyLeafView>();
+            Assert.True(leafPanel.gameObject.activeSelf);
+            leafPanel.OutBtnImage.GetComponent<Button>().onClick.Invoke();
+            leafPanel.OutRightImage.GetComponent<Button>().onClick.Invoke();
+            leafPanel.HGTInput.text = "1";
+            leafPanel.SubmitObject.GetComponent<Button>().onClick.Invoke();
+            Assert.Equal(LeafOpenWay.OutwardRight, leaf.LeafOpenWay);
+            Assert.Equal(1, leaf.HGT);
+
+            // The frame's first corner: its join made straight across.
+            Vector3d corner = wall.PtOutGroup[0];
+            DoubleClickAt(corner.x, corner.y);
+            var points = PanelOf("ModiPosPoint").GetComponent<CCUIAnyPosPointView>();
+            Assert.True(points.gameObject.activeSelf);
+            EngineLoop.Tick();
+            points.ItemGroup.transform.Find("Item-0/Joins/StraightH").GetComponent<Toggle>().isOn = true;
+            points.SubmitObject.GetComponent<Button>().onClick.Invoke();
+            Assert.Equal(AnyBarJoinType.StraightH, wall.PosPointList[0].AnyBarJoinType);
+        }
+
+        [Fact]
+        public void TheProductSeriesButtonListsTheSeries()
+        {
+            WallFrame();
+            TestHost.RunUntil(() => Assets.Comm.Scripts.SunHouseHelper.ProductSerious != null, 100);
+            Press("ProductSerious");
+            Transform list = GameObject.Find("SunRoomDesign").transform.Find("Canvas/ProductSeriousList");
+            Assert.True(list.gameObject.activeSelf);
+            Assert.Equal(Assets.Comm.Scripts.SunHouseHelper.ProductSerious.ProductSeriousList.Select(p => p.Name), list.Find("Panel/Group").GetComponentsInChildren<Text>().Select(t => t.text));
+        }
+
         [Fact]
         public void AWallsWindowIsDesignedShownOnTheWallAndReopenedAtItsSavedSize()
         {

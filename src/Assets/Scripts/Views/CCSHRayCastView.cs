@@ -79,11 +79,10 @@ namespace Assets.Scripts.Views
 					// s on the same part are 0.20 s apart and fire DoubleSignal.
 					if (t2 - t1 < 0.25f)
 					{
-						var _go = hit.transform.gameObject;
+						// A child carrying AnyBarSelfMgr stands for its owner, as in the selection below.
+						AnyBarSelfMgr owner = hit.transform.GetComponent<AnyBarSelfMgr>();
+						var _go = owner != null ? owner.OwnGameObject : hit.transform.gameObject;
 
-						// When an AnyBarSelfMgr redirected the last selection, CurrentGameObject
-						// holds its owner rather than the child that was hit, so double clicks on
-						// such children do not match here.
 						if (VirtualSunHouseHelper.CurrentGameObject == _go)
 						{
 							DoubleSignal.Dispatch();
