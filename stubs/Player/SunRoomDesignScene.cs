@@ -27,20 +27,20 @@ namespace Player
 
             bootstrap.RootGroup = Child(root, "3D", typeof(CCSHCenterView), typeof(SHDesignCanvas), typeof(ComExport));
             bootstrap.CCCenterView = bootstrap.RootGroup.GetComponent<CCSHCenterView>();
-            bootstrap.CameraTwo = Child(root, "CameraTwo", typeof(Camera)).GetComponent<Camera>();
+            bootstrap.CameraTwo = Child(root, "CameraTwo", typeof(Camera), typeof(CameraTwoMgr)).GetComponent<Camera>();
             bootstrap.CameraTwo.tag = "MainCamera";
             bootstrap.CameraTwo.orthographic = true;
             // On the -z side of the drawing (z = 0), looking along +z, showing x -3.2..9.2 and y -2..5 (m).
             bootstrap.CameraTwo.transform.position = new Vector3(3f, 1.5f, -10f);
             bootstrap.CameraTwo.orthographicSize = 3.5f;
-            bootstrap.CameraThreeObject = Child(root, "CameraThree", typeof(Camera));
+            bootstrap.CameraThreeObject = Child(root, "CameraThree", typeof(Camera), typeof(CameraThreeMgr));
             bootstrap.CameraThreeObject.transform.position = new Vector3(3f, 1.5f, -10f);
             bootstrap.CameraThree = bootstrap.CameraThreeObject.GetComponent<Camera>();
             bootstrap.CCcaptureCameraView = Child(root, "CaptureCamera", typeof(Camera), typeof(CCSHCaptureView)).GetComponent<CCSHCaptureView>();
-            bootstrap.UIEventSystem = Child(root, "EventSystem", typeof(UnityEngine.EventSystems.EventSystem)).GetComponent<UnityEngine.EventSystems.EventSystem>();
+            bootstrap.UIEventSystem = Child(root, "EventSystem", typeof(UnityEngine.EventSystems.EventSystem), typeof(EventSystemMgr)).GetComponent<UnityEngine.EventSystems.EventSystem>();
             bootstrap.CCOpeEleSunHouseView = Child(root, "SunHouseOpe", typeof(CCOpeEleSunHouseView)).GetComponent<CCOpeEleSunHouseView>();
             Child(root, "RayCast", typeof(CCSHRayCastView));
-            GameObject canvas = Child(root, "Canvas", typeof(Canvas), typeof(GraphicRaycaster));
+            GameObject canvas = Child(root, "Canvas", typeof(Canvas), typeof(GraphicRaycaster), typeof(GraphicRaycasterMgr));
             bootstrap.UIGraphicRaycaster = canvas.GetComponent<GraphicRaycaster>();
 
             bootstrap.BackgroundPanel = Child(canvas, "BackgroundPanel", typeof(Button), typeof(CCSHUIBackgroundView));

@@ -67,10 +67,10 @@ namespace SunHouse.Tests
             GameObject.Find("SunRoomDesign").transform.Find("Canvas/" + path).GetComponent<Button>().onClick.Invoke();
         }
 
-        /// <summary>Selects a part (what a click on it does) and presses Delete.</summary>
+        /// <summary>Selects a part with a click on it and presses Delete.</summary>
         private static void Delete(GALSARENDrawBase part)
         {
-            VirtualSunHouseHelper.CurrentGameObject = part.AttachObject;
+            ClickAt(part.AttachObject.transform.position.x, part.AttachObject.transform.position.y);
             Press("Delete");
         }
 
@@ -333,9 +333,11 @@ namespace SunHouse.Tests
             Place("Glass", 1, 1.5);
             Place("GlassLeaf", 3, 1.5);
 
-            // The width label clicked, 3500 typed into its panel and submitted.
-            VirtualSunHouseHelper.CurrentGameObject = frame.AttachObject.GetComponentsInChildren<Transform>().First(t => t.name == "FrameValue").gameObject;
-            Object.FindObjectsOfType<CCSHRayCastView>().Single().AudoModiSignal.Dispatch("FrameValue");
+            // No tool armed (the frame tool's pop-up cancelled); the width label clicked, 3500 typed into its panel and submitted.
+            Tool("AnyFrame");
+            Press("GUIAnyFrame/Cancel");
+            Vector3 label = frame.AttachObject.GetComponentsInChildren<Transform>().First(t => t.name == "FrameValue").position;
+            ClickAt(label.x, label.y);
             var panel = Object.FindObjectsOfType<CCSHUIFrameValueView>().Single();
             panel.ValueObject.GetComponent<InputField>().text = "3500";
             panel.SubmitObject.GetComponent<Button>().onClick.Invoke();
