@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.App.Core;
 using Assets.Scripts.Comm;
@@ -93,10 +94,10 @@ namespace SunHouse.Tests
             for (int i = 0; i < xy.Length; i += 2) ClickAt(xy[i], xy[i + 1]);
         }
 
-        /// <summary>What the frame's openings hold, in the order placed: each part's object name without its number.</summary>
-        private static string[] Parts(AnyFrame frame)
+        /// <summary>The parts in the frame's openings, in the order placed, that the designer drew in full (it registers each drawn part's object).</summary>
+        private static List<GALSARENDrawBase> Drawn(AnyFrame frame)
         {
-            return frame.GALSARENDrawList.Select(d => d.AttachObject.name.TrimEnd('-', '0', '1', '2', '3', '4', '5', '6', '7', '8', '9')).ToArray();
+            return frame.GALSARENDrawList.Where(d => d.AttachObject != null && VirtualSunHouseHelper.GALSARENObjectScript.ContainsKey(d.AttachObject)).ToList();
         }
 
         [Fact]
@@ -134,7 +135,7 @@ namespace SunHouse.Tests
             Place("XGS", 2, 1.5);
             Place("GRB", 2.8, 1.5);
             Place("Wall", 3.6, 1.5);
-            Assert.Equal(new[] { "AnyGlass", "AnyFlyScreen", "AnyXGS", "AnyGRB", "AnyWall" }, Parts(wall));
+            Assert.Equal(new[] { "AnyGlass", "AnyFlyScreen", "AnyXGS", "AnyGRB", "AnyWall" }, Drawn(wall).Select(d => d.AttachObject.name.TrimEnd('-', '0', '1', '2', '3', '4', '5', '6', '7', '8', '9')));
         }
 
         [Fact]
@@ -146,7 +147,7 @@ namespace SunHouse.Tests
             string[] tools = { "GlassLeaf", "ScreenLeaf", "DoubleGlassLeaf", "DoubleScreenLeaf", "LeafDoor", "DoubleLeafDoor", "HQB" };
             for (int i = 0; i < tools.Length; i++) Place(tools[i], (i + 0.5) * w, 1.5);
             Assert.Equal(new[] { "AnyGlassLeaf", "AnyScreenLeaf", "AnyDoubleGlassLeaf", "AnyDoubleScreenLeaf", "AnyGlassLeaf", "AnyDoubleGlassLeaf", "AnyHQB" },
-                wall.GALSARENDrawList.Select(d => d.GetType().Name));
+                Drawn(wall).Select(d => d.GetType().Name));
             Assert.Equal(QuationType.LeafDoor, wall.GALSARENDrawList[4].DrawQuationType);
             Assert.Equal(QuationType.DoubleLeafDoor, wall.GALSARENDrawList[5].DrawQuationType);
         }
@@ -165,8 +166,11 @@ namespace SunHouse.Tests
                 popup.Find("Ok").GetComponent<Button>().onClick.Invoke();
                 ClickAt(tool == "SashDoor" ? 3 : 1, 1.5);
             }
-            Assert.Equal(new[] { "01-10", "00-11" }, wall.GALSARENDrawList.Select(d => ((AnyGlassSashs)d).SashInfo));
+            Assert.Equal(new[] { "01-10", "00-11" }, Drawn(wall).Select(d => ((AnyGlassSashs)d).SashInfo));
             Assert.Equal(QuationType.SashDoor, wall.GALSARENDrawList[1].DrawQuationType);
+            var locks = wall.GALSARENDrawList.SelectMany(d => ((AnyGlassSashs)d).SashLeafList).Where(l => l.AnyLeafLock != null).ToList();
+            Assert.NotEmpty(locks);
+            Assert.All(locks, l => Assert.NotNull(l.AnyLeafLock.AttachObject));
         }
 
         [Fact]
@@ -185,7 +189,7 @@ namespace SunHouse.Tests
                 Assert.False(options.gameObject.activeSelf);
                 ClickAt(tool == "FoldLeaf" ? 1 : 3, 1.5);
             }
-            Assert.Equal(new[] { 3, 3 }, wall.GALSARENDrawList.Select(d => ((AnyFoldableLeafGroup)d).LeafsCount));
+            Assert.Equal(new[] { 3, 3 }, Drawn(wall).Select(d => ((AnyFoldableLeafGroup)d).LeafsCount));
         }
 
         [Fact]
@@ -205,7 +209,7 @@ namespace SunHouse.Tests
             Place("TriRoof", 0.5, 1.5);
             Tool("CompletionGlass");
             TestHost.RunUntil(() => wall.GALSARENDrawList.Count == 4, 20);
-            Assert.Equal(new[] { "AnyTriRoof", "AnyGlass", "AnyGlass", "AnyGlass" }, wall.GALSARENDrawList.Select(d => d.GetType().Name));
+            Assert.Equal(new[] { "AnyTriRoof", "AnyGlass", "AnyGlass", "AnyGlass" }, Drawn(wall).Select(d => d.GetType().Name));
 
             // An arched frame (the pop-up's shortcut), divided in three under its arc.
             Tool("AnyFrame");
@@ -220,7 +224,7 @@ namespace SunHouse.Tests
             Press("GUIArcUniform/Types/Type0");
             Press("GUIArcUniform/Ok");
             ClickAt(1, 1);
-            Assert.Equal(3, ((AnyArc)Assert.Single(arched.GALSARENDrawList)).PartCount);
+            Assert.Equal(3, ((AnyArc)Assert.Single(Drawn(arched))).PartCount);
         }
 
         /// <summary>Two clicks in a row on the drawing at that point (metres), as a double click.</summary>
