@@ -203,8 +203,7 @@ namespace Player
             ancillary.BarValueObject = Child(ancillary.gameObject, "Value", typeof(InputField));
             ancillary.SubmitObject = Child(ancillary.gameObject, "Submit", typeof(Button));
             ancillary.CancelObject = Child(ancillary.gameObject, "Cancel", typeof(Button));
-            ancillary.PosGroupObject = Child(ancillary.gameObject, "PosGroup", typeof(ToggleGroup));
-            foreach (string name in new[] { "BarUp", "BarDown", "BarLeft", "BarRight" }) Child(ancillary.PosGroupObject, name, typeof(Toggle));
+            ancillary.PosGroupObject = Radio(ancillary.gameObject, "PosGroup", "BarUp", "BarDown", "BarLeft", "BarRight");
 
             var leaf = Panel<CCSHUIAnyLeafView>(canvas, "ModiLeaf");
             bootstrap.ModiLeafObject = leaf.gameObject;
@@ -236,8 +235,7 @@ namespace Player
             bootstrap.ModiDoubleLeafObject = doubleLeaf.gameObject;
             doubleLeaf.AngleTextObject = Child(doubleLeaf.gameObject, "AngleText", typeof(Text));
             doubleLeaf.AngleValueObject = Child(doubleLeaf.gameObject, "Angle", typeof(Slider));
-            doubleLeaf.FrameJoinTypeGroupObject = Child(doubleLeaf.gameObject, "JoinType", typeof(ToggleGroup));
-            foreach (string name in new[] { "Straight45", "StraightH", "StraightV" }) Child(doubleLeaf.FrameJoinTypeGroupObject, name, typeof(Toggle));
+            doubleLeaf.FrameJoinTypeGroupObject = Radio(doubleLeaf.gameObject, "JoinType", "Straight45", "StraightH", "StraightV");
             doubleLeaf.SubmitObject = Child(doubleLeaf.gameObject, "Submit", typeof(Button));
             doubleLeaf.CancelObject = Child(doubleLeaf.gameObject, "Cancel", typeof(Button));
             doubleLeaf.InImage = Choice(doubleLeaf.gameObject, "In", () => doubleLeaf.DoOpenMethodChange(0));
@@ -307,6 +305,14 @@ namespace Player
             GameObject button = Child(parent, name, typeof(Image), typeof(Button));
             button.GetComponent<Button>().onClick.AddListener(handler);
             return button.GetComponent<Image>();
+        }
+
+        /// <summary>A radio group (单选按钮组): a ToggleGroup and its Toggles, named as the code matches them.</summary>
+        static GameObject Radio(GameObject parent, string name, params string[] toggles)
+        {
+            GameObject group = Child(parent, name, typeof(ToggleGroup));
+            foreach (string toggle in toggles) Child(group, toggle, typeof(Toggle)).GetComponent<Toggle>().group = group.GetComponent<ToggleGroup>();
+            return group;
         }
 
         /// <summary>A pop-up's OK and Cancel buttons, with the listeners its inspector sets.</summary>
