@@ -162,12 +162,14 @@ namespace SunHouse.Tests
                 var open = Object.FindObjectsOfType<SashTypeManager>();
                 Tool(tool);
                 Transform popup = Object.FindObjectsOfType<SashTypeManager>().Except(open).Single().transform;
-                popup.Find(tool == "SashDoor" ? "Group/00-11" : "Group/01-10").GetComponent<Button>().onClick.Invoke();
+                if (tool == "SashDoor") popup.Find("Four").GetComponent<Button>().onClick.Invoke();
+                popup.Find(tool == "SashDoor" ? "Group/00-11-21-30" : "Group/01-10").GetComponent<Button>().onClick.Invoke();
                 popup.Find("Ok").GetComponent<Button>().onClick.Invoke();
                 ClickAt(tool == "SashDoor" ? 3 : 1, 1.5);
             }
-            Assert.Equal(new[] { "01-10", "00-11" }, Drawn(wall).Select(d => ((AnyGlassSashs)d).SashInfo));
+            Assert.Equal(new[] { "01-10", "00-11-21-30" }, Drawn(wall).Select(d => ((AnyGlassSashs)d).SashInfo));
             Assert.Equal(QuationType.SashDoor, wall.GALSARENDrawList[1].DrawQuationType);
+            Assert.Equal(4, ((AnyGlassSashs)wall.GALSARENDrawList[1]).SashLeafList.Count);
             var locks = wall.GALSARENDrawList.SelectMany(d => ((AnyGlassSashs)d).SashLeafList).Where(l => l.AnyLeafLock != null).ToList();
             Assert.NotEmpty(locks);
             Assert.All(locks, l => Assert.NotNull(l.AnyLeafLock.AttachObject));

@@ -15,7 +15,7 @@ namespace UnityEngine.Events
         [NonSerialized]
         private readonly List<Delegate> listeners = new List<Delegate>();
 
-        /// <summary>The inspector's listeners: an object and the name of its public method.</summary>
+        /// <summary>The inspector's listeners: an object and the name of its public method (and, after a space, its argument).</summary>
         internal readonly List<KeyValuePair<Object, string>> persistentCalls = new List<KeyValuePair<Object, string>>();
 
         protected void AddCall(Delegate call)
@@ -38,7 +38,20 @@ namespace UnityEngine.Events
             List<Delegate> calls = new List<Delegate>();
             Type type = GetType().GetMethod("AddListener").GetParameters()[0].ParameterType;
             foreach (KeyValuePair<Object, string> call in persistentCalls)
-                if (call.Key != null) calls.Add(Delegate.CreateDelegate(type, call.Key, call.Value));
+            {
+                if (call.Key == null) continue;
+                string[] method = call.Value.Split(' ');
+                if (method.Length == 1)
+                {
+                    calls.Add(Delegate.CreateDelegate(type, call.Key, call.Value));
+                    continue;
+                }
+                // A method with the argument the inspector gives it (a button's call, which has no event argument).
+                Object target = call.Key;
+                System.Reflection.MethodInfo m = target.GetType().GetMethod(method[0]);
+                object arg = Convert.ChangeType(method[1], m.GetParameters()[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture);
+                calls.Add(new UnityAction(() => m.Invoke(target, new[] { arg })));
+            }
             calls.AddRange(listeners);
             return calls.ToArray();
         }

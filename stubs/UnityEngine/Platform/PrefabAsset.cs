@@ -6,7 +6,8 @@
 //   </GameObject>                           component the path of a child from the prefab's root ("." the root) and that
 //                                           child's component; for other assets (materials...) their Resources path;
 //                                           for an event the listener the inspector sets: onClick="Close CCChildOrderMgr.DoClose",
-//                                           the child's path, its component and the method
+//                                           the child's path, its component and the method (and the argument the
+//                                           inspector gives it, if any: onClick="Two SashTypeManager.SetSashGlassCount 2")
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -56,7 +57,7 @@ namespace UnityEngine
                 string[] call = text.Split(' ');
                 int dot = call[1].LastIndexOf('.');
                 Object target = (Object)Value(root, call[0], FindType(call[1].Substring(0, dot)));
-                ((Events.UnityEventBase)p.GetValue(c)).persistentCalls.Add(new KeyValuePair<Object, string>(target, call[1].Substring(dot + 1)));
+                ((Events.UnityEventBase)p.GetValue(c)).persistentCalls.Add(new KeyValuePair<Object, string>(target, call[1].Substring(dot + 1) + (call.Length > 2 ? " " + call[2] : "")));
                 return;
             }
             if (p == null || !p.CanWrite) throw new Exception("Prefab " + root.name + ": " + c.GetType().Name + " has no field " + name);
