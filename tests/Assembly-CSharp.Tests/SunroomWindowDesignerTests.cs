@@ -62,7 +62,7 @@ namespace SunHouse.Tests
             return (CCSHContext)Object.FindObjectsOfType<SunHouseBootstrap>().Single().context;
         }
 
-        /// <summary>Clicks a button on the designer's canvas: a tool (Undo, Redo, Delete), the top bar's, a confirmation's.</summary>
+        /// <summary>Clicks a button on the designer's canvas by its path: a tool (Undo, Redo, Delete), the top bar's, a confirmation's, a pop-up's.</summary>
         private static void Press(string path)
         {
             GameObject.Find("SunRoomDesign").transform.Find("Canvas/" + path).GetComponent<Button>().onClick.Invoke();
