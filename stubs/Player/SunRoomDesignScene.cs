@@ -321,12 +321,5 @@ namespace Player
             Child(popup, "Ok", typeof(Button)).GetComponent<Button>().onClick.AddListener(ok);
             Child(popup, "Cancel", typeof(Button)).GetComponent<Button>().onClick.AddListener(cancel);
         }
-
-        /// <summary>The object, inactive: a pop-up that wakes when it is first shown.</summary>
-        static GameObject Hidden(GameObject go)
-        {
-            go.SetActive(false);
-            return go;
-        }
     }
 }
