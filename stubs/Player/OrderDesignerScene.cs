@@ -89,6 +89,11 @@ namespace Player
             foreach (FieldInfo field in typeof(CCUIFrameView).GetFields().Where(f => f.FieldType == typeof(Toggle)))
                 field.SetValue(framePanel, Make<Toggle>(field.Name, framePanel.JoinTypeGroupObject));
 
+            // the way back to the main scene: TopLeftMgr asks "是否返回主场景？" and goes back with its LevelSelect
+            TopLeftMgr back = Make("TopLeft", canvas, typeof(LevelSelect), typeof(TopLeftMgr)).GetComponent<TopLeftMgr>();
+            back.levelSelect = back.GetComponent<LevelSelect>();
+            Make<Button>("Back", back.gameObject).onClick.AddListener(back.DoPre);
+
             Show(camera, root);
         }
 

@@ -11,6 +11,7 @@ using Assets.Scripts.Comm;
 using Assets.Scripts.Views;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -99,9 +100,9 @@ namespace Player
         /// <summary>
         /// Scene 1, the main scene. Under CCRoot (CCBootstrap, whose context the views register with): LocalData
         /// (CCLocalDataView), ColorSync, and on the canvas the main view (CCMainView, with the LevelSelect its Add goes on
-        /// to the designer with) with its send-order button, order dialog (CCUISaveView), price sheet (CCOrderPriceView)
-        /// and order list (CCMainOrderListView), and the version check with its update view. Beside it the main camera,
-        /// tagged MainCamera, carrying the EventSystem.
+        /// to the designer with) with its pages, dialogs, order dialog, price sheet and order lists, the mine panel with
+        /// my orders, settings and about, and the version check with its update view and, beside it, the update dialog.
+        /// Beside it the main camera, tagged MainCamera, carrying the EventSystem.
         /// </summary>
         static void Scene1()
         {
@@ -115,39 +116,153 @@ namespace Player
             localData.produceLoadGameObject = Make("ProduceLoad", canvas, typeof(Text));
             Make("ColorSync", root, typeof(ColorSyncMgr));
 
-            MainWithOrders(canvas, background);
-
-            CCVersionChecker checker = Make<CCVersionChecker>("VersionChecker", root);
-            checker.updateViewGameObject = Make("UpdateView", canvas, typeof(CCVersionUpdater), typeof(CCVersionUpdateView));
-            checker.background = Make("UpdateBackground", canvas);
-            checker.downLoadPanel = Make("DownLoad", canvas);
+            CCMainView main = MainScreen(canvas);
+            Orders(canvas, background, main);
+            Mine(canvas, main);
+            VersionCheck(root, canvas);
 
             Show(camera, root);
         }
 
         /// <summary>
         /// The main view (CCMainView: the show panel's close button, size slider and grid, the project and gallery tabs,
-        /// the send-order button joined to it) and the hidden order dialog (CCUISaveView: customer fields, send, cancel,
-        /// price and customer buttons, the save-to-local toggle, its rows), price sheet (CCOrderPriceView: cancel, totals,
-        /// discount, rows) and order list (CCMainOrderListView) that it opens.
+        /// Mine and the show panel's opener) with its dialogs and its two pages: projects (the page's buttons, the
+        /// project list TelviMexsMgrView with its filter, create, edit and delete, and the project's drawings
+        /// TelviMexDBView) and the gallery (its buttons, the libraries CCMapsMgrView and their drawings CCMapDBView).
         /// </summary>
-        static void MainWithOrders(GameObject canvas, GameObject background)
+        static CCMainView MainScreen(GameObject canvas)
         {
             CCMainView main = Make("Main", canvas, typeof(LevelSelect), typeof(CCMainView)).GetComponent<CCMainView>();
-            main.ShowObject = Make("Show", main.gameObject);
+            GameObject m = main.gameObject;
+            main.ShowObject = Make("Show", m);
             main.CloseShowBtn = Make<Button>("CloseShow", main.ShowObject);
             main.SliderBtn = Make<Slider>("Size", main.ShowObject);
             main.GridLayoutGroup = Make<GridLayoutGroup>("Grid", main.ShowObject);
-            main.projectGameObject = Make("Projects", main.gameObject);
-            main.mapGameObject = Make("Maps", main.gameObject);
-            main.projectButtonGameObject = Make("ProjectTab", main.gameObject, typeof(Button), typeof(Image));
-            main.mapButtonGameObject = Make("MapTab", main.gameObject, typeof(Button), typeof(Image));
-            Make<Button>("SendOrder", main.projectGameObject).onClick.AddListener(main.onSendOrderButtonClicked);
+            main.ShowObjectGroup = main.GridLayoutGroup.gameObject;
+            main.projectButtonGameObject = Wired("ProjectTab", m, main, "onType1ButtonClicked", typeof(Image));
+            main.mapButtonGameObject = Wired("MapTab", m, main, "onType2ButtonClicked", typeof(Image));
+            Wired("Mine", m, main, "onShowMineViewButtonClicked");
+            Wired("OpenShow", m, main, "DoOpenShowPanel");
+            Dialogs(main);
 
+            GameObject p = main.projectGameObject = Make("Projects", m);
+            main.topRightGameObject_project = Make("Bar", p);
+            Buttons(main.topRightGameObject_project, main, "Refresh", "Import", "Add");
+            Wired("Select", main.topRightGameObject_project, main, "onProjectSelectButtonClicked");
+            Wired("SendOrder", main.topRightGameObject_project, main, "onSendOrderButtonClicked");
+            Buttons(p, main, "Delete", "Copy", "MoveTo", "Cancel");
+            TelviMexsMgrView projects = Make<TelviMexsMgrView>("ProjectList", p);
+            projects.projectInfoViewGameObject = m.transform.Find("ProjectInfo").gameObject;
+            projects.confirmViewGameObject = main.confirmViewGameObject;
+            projects.noticeViewGameObject = main.noticeViewGameObject;
+            projects.scrollViewGameobject = Make("Scroll", projects.gameObject, typeof(ScrollRect));
+            projects.TargetGroup = Make("Items", projects.scrollViewGameobject);
+            projects.filterStrGameObject = Make("FilterText", projects.gameObject, typeof(InputField));
+            projects.customInfoGameObject = Make("CustomInfo", projects.gameObject, typeof(Text));
+            Wired("Filter", projects.gameObject, projects, "onFilterByStrButtonClicked");
+            Buttons(projects.gameObject, projects, "ShowAll", "Edit", "Delete", "Create");
+            TelviMexDBView drawings = Make<TelviMexDBView>("Drawings", p);
+            drawings.TargetGroup = Make("Items", drawings.gameObject);
+            drawings.TotalInfo = Make<Text>("TotalInfo", drawings.gameObject);
+
+            GameObject g = main.mapGameObject = Make("Maps", m);
+            main.topRightGameObject_product = Make("Bar", g);
+            Buttons(main.topRightGameObject_product, main, "Refresh", "Add");
+            Wired("Select", main.topRightGameObject_product, main, "onProductSelectButtonClicked");
+            main.topRight1GameObject_product = Hidden(Make("SelectBar", g));
+            Buttons(main.topRight1GameObject_product, main, "Delete", "Copy", "MoveTo", "Cancel");
+            CCMapsMgrView libraries = Make<CCMapsMgrView>("Libraries", g);
+            libraries.getnameViewGameObject = main.getnameViewGameObject;
+            libraries.confirmViewGameObject = main.confirmViewGameObject;
+            libraries.scrollViewGameobject = Make("Scroll", libraries.gameObject, typeof(ScrollRect));
+            libraries.TargetGroup = Make("Items", libraries.scrollViewGameobject);
+            libraries.filterStrGameObject = Make("FilterText", libraries.gameObject, typeof(InputField));
+            Wired("Filter", libraries.gameObject, libraries, "onFilterByStrButtonClicked");
+            Buttons(libraries.gameObject, libraries, "ShowAll", "Create");
+            CCMapDBView galleryDrawings = Make<CCMapDBView>("Drawings", g);
+            galleryDrawings.TargetGroup = Make("Items", galleryDrawings.gameObject);
+            return main;
+        }
+
+        /// <summary>
+        /// The main view's dialogs, each a view with its hidden backdrop and dialog (title and content texts, inputs, OK and
+        /// Cancel calling the view): the confirmation, the notice (no buttons: it hides itself), the name prompt, the
+        /// import from the gallery (its view on the dialog, which fills its libraries and drawings as it first shows),
+        /// move-to (a list of projects or libraries), rename and the project's customer details.
+        /// </summary>
+        static void Dialogs(CCMainView main)
+        {
+            GameObject m = main.gameObject;
+            CCMainConfirmView confirm = Make<CCMainConfirmView>("Confirm", m);
+            GameObject dialog = Dialog(confirm, "confirmDialogGameObject", "title", "content");
+            Buttons(dialog, confirm, "Ok", "Cancel");
+            main.confirmViewGameObject = confirm.gameObject;
+
+            CCMainNoticeView notice = Make<CCMainNoticeView>("Notice", m);
+            Dialog(notice, "noticeDialogGameObject", "title", "content");
+            main.noticeViewGameObject = notice.gameObject;
+
+            CCMainGetnameView getname = Make<CCMainGetnameView>("Getname", m);
+            dialog = Dialog(getname, "getnameDialogGameObject", "title");
+            getname.nameInputFieldGameObject = Make("Name", dialog, typeof(InputField));
+            Buttons(dialog, getname, "Ok", "Cancel");
+            main.getnameViewGameObject = getname.gameObject;
+
+            GameObject import = main.importGameObject = Make("Import", m);
+            CCMainImportView importView = Hidden(Make("Dialog", import)).AddComponent<CCMainImportView>();
+            importView.dialogBgGameObject = Hidden(Make("DialogBg", import));
+            importView.importDialogGameObject = importView.gameObject;
+            importView.titleTextGameObject = Make("Title", importView.gameObject, typeof(Text));
+            importView.leftTargetGroup = Make("Libraries", importView.gameObject);
+            importView.rightTargetGroup = Make("Drawings", importView.gameObject);
+            Buttons(importView.gameObject, importView, "Ok", "Cancel");
+
+            CCMainMoveToView moveTo = Make<CCMainMoveToView>("MoveTo", m);
+            dialog = Dialog(moveTo, "moveToDialogGameObject");
+            moveTo.TargetGroup = Make("Items", dialog);
+            Buttons(dialog, moveTo, "Ok", "Cancel");
+            main.moveToViewGameObject = moveTo.gameObject;
+
+            CCMainRenameView rename = Make<CCMainRenameView>("Rename", m);
+            dialog = Dialog(rename, "renameDialogGameObject");
+            rename.nameInputFieldGameObject = Make("Name", dialog, typeof(InputField));
+            Buttons(dialog, rename, "Ok", "Cancel");
+            main.renameViewGameObject = rename.gameObject;
+
+            CCMainProjectInfoView info = Make<CCMainProjectInfoView>("ProjectInfo", m);
+            dialog = Dialog(info, "projectInfoDialogGameObject", "title");
+            foreach (string field in new[] { "name", "address", "telephone", "phone", "email", "fax", "info" })
+                Set(info, field + "InputFieldGameObject", Make(field, dialog, typeof(InputField)));
+            info.messageTextGameObject = Hidden(Make("Message", dialog, typeof(Text)));
+            Buttons(dialog, info, "Ok", "Cancel");
+        }
+
+        /// <summary>
+        /// A dialog of the view: the hidden backdrop and dialog its showDialog shows (set in dialogBgGameObject and the named
+        /// field), with the Texts the view writes (a field &lt;name&gt;TextGameObject each).
+        /// </summary>
+        static GameObject Dialog(Component view, string dialogField, params string[] texts)
+        {
+            Set(view, "dialogBgGameObject", Hidden(Make("DialogBg", view.gameObject)));
+            GameObject dialog = Hidden(Make("Dialog", view.gameObject));
+            Set(view, dialogField, dialog);
+            foreach (string text in texts) Set(view, text + "TextGameObject", Make(text, dialog, typeof(Text)));
+            return dialog;
+        }
+
+        /// <summary>
+        /// The order screens: the hidden order dialog (CCUISaveView: customer fields, send, cancel, price and customer
+        /// buttons with the customer list, the save-to-local toggle, its rows, the order list button), price sheet
+        /// (CCOrderPriceView: cancel, totals, discount, rows, the order list button) and order list (CCMainOrderListView,
+        /// its rows and Back), and the signature pad a confirmation opens (WriteGUIMgr: its camera, lines, Clean, Save).
+        /// </summary>
+        static void Orders(GameObject canvas, GameObject background, CCMainView main)
+        {
             GameObject list = Hidden(Make("OrderList", canvas));
             CCMainOrderListView orders = list.AddComponent<CCMainOrderListView>();
             orders.mainOrderObject = list;
             orders.TargetGroup = Make("Items", list);
+            Buttons(list, orders, "Back");
 
             CCOrderPriceView price = Hidden(Make("OrderPriceUI", canvas)).AddComponent<CCOrderPriceView>();
             price.CancelObj = Make("Cancel", price.gameObject, typeof(Button));
@@ -157,6 +272,7 @@ namespace Player
             price.TotalPriceInputFieldGameObject = Make("Discount", price.gameObject, typeof(InputField));
             price.TargetGroup = Make("Items", price.gameObject);
             price.orderListViewGameObject = list;
+            Buttons(price.gameObject, price, "OrderList");
 
             CCUISaveView save = Hidden(Make("OrderUI", canvas)).AddComponent<CCUISaveView>();
             GameObject s = save.gameObject;
@@ -177,7 +293,130 @@ namespace Player
             save.SaveToLocalGameObject = Make("SaveToLocal", s, typeof(Toggle));
             save.TargetGroup = Make("Items", s);
             save.orderListViewGameObject = list;
+            Buttons(s, save, "OrderList");
             main.orderUIGameObject = s;
+
+            WriteGUIMgr signature = Make<WriteGUIMgr>("Signature", canvas);
+            signature.CaptureCamera = Make<Camera>("SignatureCamera", signature.gameObject);
+            signature.TargetGroup = Make("Lines", signature.gameObject, typeof(DrawLine));
+            Make<Button>("Clean", signature.gameObject).onClick.AddListener(signature.DoClean);
+            Make<Button>("Save", signature.gameObject).onClick.AddListener(signature.DoSave);
+        }
+
+        /// <summary>
+        /// Mine (CCMineView: its hidden backdrop and dialog with the sliding left panel, head icon, user name and the
+        /// buttons My order, My main order, Setting, About, Close, Back and Exit), and what it opens: my orders
+        /// (CCOrderListView with its rows and Back), the order list, the settings (CCSettingView) and about (CCAboutView,
+        /// its dialog and Close).
+        /// </summary>
+        static void Mine(GameObject canvas, CCMainView main)
+        {
+            CCMineView mine = Make<CCMineView>("MineView", canvas);
+            GameObject dialog = Dialog(mine, "mineDialogGameObject", "name");
+            mine.leftPanelGameObject = Make("LeftPanel", dialog, typeof(RectTransform));
+            mine.headIconImageGameObject = Make("HeadIcon", mine.leftPanelGameObject, typeof(Image));
+            Buttons(mine.leftPanelGameObject, mine, "MyOrder", "MyMainOrder", "Setting", "About", "Close", "Back", "Exit");
+            mine.exitAppButton = mine.leftPanelGameObject.transform.Find("Exit").gameObject;
+            mine.confirmViewGameObject = main.confirmViewGameObject;
+            mine.myorderListViewGameObject = canvas.transform.Find("OrderList").gameObject;
+            main.mineViewGameObject = mine.gameObject;
+
+            CCOrderListView myOrders = Hidden(Make("MyOrders", canvas)).AddComponent<CCOrderListView>();
+            myOrders.orderListViewGameObject = myOrders.gameObject;
+            myOrders.TargetGroup = Make("Items", myOrders.gameObject);
+            Buttons(myOrders.gameObject, myOrders, "Back");
+            mine.orderListViewGameObject = myOrders.gameObject;
+
+            CCAboutView about = Make<CCAboutView>("About", canvas);
+            Buttons(Dialog(about, "aboutDialogGameObject"), about, "Close");
+            mine.aboutViewGameObject = about.gameObject;
+
+            mine.settingViewGameObject = Settings(canvas, main);
+        }
+
+        /// <summary>
+        /// The hidden settings (CCSettingView): its tab buttons (Image and Text each; BoShan, ShaShan, DataSetting and
+        /// ParaSetting) and Back, the sash style panel with its two lists, the data panel with its clear buttons and the
+        /// option panel's rows (ParaGenTex, ParaLeafOpen, ParaLoadDXF, ParaLock, ParaSkyBox, ParaWall: their Toggles in a
+        /// group each).
+        /// </summary>
+        static GameObject Settings(GameObject canvas, CCMainView main)
+        {
+            CCSettingView setting = Hidden(Make("Setting", canvas)).AddComponent<CCSettingView>();
+            GameObject s = setting.settingViewGameObject = setting.gameObject;
+            setting.noticeViewGameObject = main.noticeViewGameObject;
+            setting.confirmViewGameObject = main.confirmViewGameObject;
+            foreach (string tab in new[] { "BoShan", "ShaShan", "DataSetting", "ParaSetting" })
+                Make("Text", Wired(tab, s, setting, "on" + tab + "ButtonClicked", typeof(Image)), typeof(Text));
+            setting.boShanButtonGameObject = s.transform.Find("BoShan").gameObject;
+            setting.shaShanButtonGameObject = s.transform.Find("ShaShan").gameObject;
+            setting.dataButtonGameObject = s.transform.Find("DataSetting").gameObject;
+            setting.paraButtonGameObject = s.transform.Find("ParaSetting").gameObject;
+            Buttons(s, setting, "Back");
+            setting.RightPanelPanelGameObject = Hidden(Make("SashPanel", s));
+            setting.TargetGroup1 = Make("Counts", setting.RightPanelPanelGameObject);
+            setting.TargetGroup2 = Make("Styles", setting.RightPanelPanelGameObject);
+            setting.DataSettingPanelGameObject = Hidden(Make("DataPanel", s));
+            Buttons(setting.DataSettingPanelGameObject, setting, "ClearPrject", "ClearPrduct", "ClearOrder", "ClearAll");
+            setting.ParaSettingPanel = Hidden(Make("ParaPanel", s));
+            foreach (Type row in new[] { typeof(ParaGenTex), typeof(ParaLeafOpen), typeof(ParaLoadDXF), typeof(ParaLock), typeof(ParaSkyBox), typeof(ParaWall) })
+            {
+                GameObject go = Make(row.Name, setting.ParaSettingPanel, row, typeof(ToggleGroup));
+                foreach (FieldInfo field in row.GetFields().Where(f => f.FieldType == typeof(Toggle)))
+                {
+                    Toggle toggle = Make<Toggle>(field.Name, go);
+                    toggle.group = go.GetComponent<ToggleGroup>();
+                    field.SetValue(go.GetComponent(row), toggle);
+                }
+            }
+            return s;
+        }
+
+        /// <summary>
+        /// The version check (CCVersionChecker) with the update view (CCVersionUpdater, CCVersionUpdateView), backdrop and
+        /// download panel it hides as it starts; outside them, under the canvas, the update dialog the view shows: its
+        /// backdrop, title and content, the confirm panel (OK, Cancel) and the download panel (progress, rate, info,
+        /// percentage, Install).
+        /// </summary>
+        static void VersionCheck(GameObject root, GameObject canvas)
+        {
+            CCVersionChecker checker = Make<CCVersionChecker>("VersionChecker", root);
+            checker.updateViewGameObject = Make("UpdateView", canvas, typeof(CCVersionUpdater), typeof(CCVersionUpdateView));
+            checker.background = Make("UpdateBackground", canvas);
+            checker.downLoadPanel = Make("DownLoad", canvas);
+            CCVersionUpdateView update = checker.updateViewGameObject.GetComponent<CCVersionUpdateView>();
+            update.dialogBgGameObject = Hidden(Make("UpdateDialogBg", canvas));
+            GameObject dialog = update.updateDialogGameObject = Hidden(Make("UpdateDialog", canvas));
+            update.titleTextGameObject = Make("Title", dialog, typeof(Text));
+            update.contentTextGameObject = Make("Content", dialog, typeof(Text));
+            update.confirmPanelGameObject = Make("Confirm", dialog);
+            Buttons(update.confirmPanelGameObject, update, "Ok", "Cancel");
+            GameObject download = update.downLoadPanelGameObject = Hidden(Make("Download", dialog));
+            update.sliderGameObject = Make("Progress", download, typeof(Slider));
+            update.rateGameObject = Make("Rate", download, typeof(Text));
+            update.infoGameObject = Make("Info", download, typeof(Text));
+            update.perCentGameObject = Make("PerCent", download, typeof(Text));
+            Wired("Install", download, update, "InstallApk");
+        }
+
+        /// <summary>Buttons under the parent, each with the listener the inspector sets: the view's on&lt;Name&gt;ButtonClicked.</summary>
+        static void Buttons(GameObject parent, Component view, params string[] names)
+        {
+            foreach (string name in names) Wired(name, parent, view, "on" + name + "ButtonClicked");
+        }
+
+        /// <summary>A button (with the other components named) whose inspector listener calls the view's public method.</summary>
+        static GameObject Wired(string name, GameObject parent, Component view, string method, params Type[] components)
+        {
+            GameObject go = Make(name, parent, components);
+            go.AddComponent<Button>().onClick.AddListener((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), view, method));
+            return go;
+        }
+
+        /// <summary>Sets the component's inspector field of that name.</summary>
+        static void Set(Component view, string field, object value)
+        {
+            view.GetType().GetField(field).SetValue(view, value);
         }
 
         /// <summary>Scene 4, which CCLocalDataMgr loads (its key C): the local-data manager itself.</summary>

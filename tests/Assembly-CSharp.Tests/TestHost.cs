@@ -77,8 +77,8 @@ namespace SunHouse.Tests
         }
 
         /// <summary>
-        /// A first start of the order app from the Player's scene 0: a fresh data folder (no company, login or
-        /// catalogue remembered) and the designer's shared state empty, as in a new run of the program.
+        /// A first start of the order app from the Player's scene 0: a fresh data folder (no company, login,
+        /// catalogue, projects or customers remembered) and the designer's shared state empty, as in a new run of the program.
         /// </summary>
         internal static void StartOrderApp(string folder)
         {
@@ -92,6 +92,10 @@ namespace SunHouse.Tests
             VirtualCCHelper.DrawTree = new BoTree<int>() { Data = -1 };
             VirtualCCHelper.JsonFileName = null;
             VirtualCCHelper.currentProjectCategory = null;
+            VirtualCCHelper.ProjectCategoryInfoData = null;
+            VirtualCCHelper.ProductCategoryInfoData = null;
+            VirtualCCHelper.currentProductCategory = null;
+            VirtualCCHelper.UserDB = null;
             Player.OrderScenes.Start();
             EngineLoop.Tick();
         }

@@ -1,6 +1,6 @@
 // Stand-in for Unity's prefab assets (the project's prefabs are missing): each prefab a job loads ships in its plainest
 // form as src/Assets/Resources/<path>.prefab, a small XML file that Resources reads into an asset GameObject:
-//   <GameObject>                            the root, named after the file; a child is <GameObject name="...">
+//   <GameObject>                            the root, named after the file; a child is <GameObject name="..."> (active="false": hidden)
 //     <RectTransform/>                      a component by its type's name (its full name where two types share one)
 //     <TextInput Panel="." />               inspector fields: plain values (a vector as "x,y,z"); for a GameObject or a
 //   </GameObject>                           component the path of a child from the prefab's root ("." the root) and that
@@ -32,6 +32,7 @@ namespace UnityEngine
         static GameObject Build(XElement node, string name, Transform parent, List<KeyValuePair<Component, XElement>> components)
         {
             GameObject go = new GameObject(name, true);
+            go.m_ActiveSelf = (string)node.Attribute("active") != "false";
             if ((object)parent != null) go.transform.SetParent(parent, false);
             foreach (XElement child in node.Elements())
             {

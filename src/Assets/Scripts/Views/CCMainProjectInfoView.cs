@@ -125,12 +125,12 @@ namespace Assets.Scripts.Views
                 _projectCategoryInfo.otherInfo = infoInputFieldGameObject.GetComponent<InputField>().text;
 
                 // The data folder is named from the project name plus its timestamp, for example
-                // "Site_2020-01-05_14:30:00", so a changed name needs the folder moved. The old
-                // name is rebuilt the same way, assuming getSubDirName uses this format.
+                // "Site_2020-01-05-14-30-00", so a changed name needs the folder moved. The old
+                // name is rebuilt the same way as getSubDirName builds it.
                 if (_isEdit && oldProjectName.CompareTo(_projectCategoryInfo.Name) != 0)
                 {
                     string oldProjectCategoryName = string.Format("{0}_{1}", oldProjectName,
-                        Convert.ToDateTime(_projectCategoryInfo.dateTime).ToString("yyyy-MM-dd_HH:mm:ss"));
+                        Convert.ToDateTime(_projectCategoryInfo.dateTime).ToString("yyyy-MM-dd-HH-mm-ss"));
                     string oldProjectDir = VirtualCCHelper.JsonFolderPath + "/" + oldProjectCategoryName + "/";
                     string newProjectDir = VirtualCCHelper.JsonFolderPath + "/" + _projectCategoryInfo.getSubDirName() + "/";
                     DirectoryInfo projectDirInfo = new DirectoryInfo(oldProjectDir);
