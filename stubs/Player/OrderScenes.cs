@@ -208,10 +208,9 @@ namespace Player
             Buttons(dialog, getname, "Ok", "Cancel");
             main.getnameViewGameObject = getname.gameObject;
 
-            GameObject import = main.importGameObject = Make("Import", m);
-            CCMainImportView importView = Hidden(Make("Dialog", import)).AddComponent<CCMainImportView>();
-            importView.dialogBgGameObject = Hidden(Make("DialogBg", import));
-            importView.importDialogGameObject = importView.gameObject;
+            CCMainImportView importView = Hidden(Make("Import", m)).AddComponent<CCMainImportView>();
+            main.importGameObject = importView.importDialogGameObject = importView.gameObject;
+            importView.dialogBgGameObject = Hidden(Make("ImportBg", m));
             importView.titleTextGameObject = Make("Title", importView.gameObject, typeof(Text));
             importView.leftTargetGroup = Make("Libraries", importView.gameObject);
             importView.rightTargetGroup = Make("Drawings", importView.gameObject);

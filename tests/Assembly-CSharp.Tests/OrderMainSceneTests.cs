@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using Assets.Scripts.Comm;
@@ -44,6 +45,31 @@ namespace SunHouse.Tests
             return One<CCMainView>();
         }
 
+        /// <summary>
+        /// Runs the job in the order app logged in as LegacyLoginTests start it, on its main screen; then the run's
+        /// shared state is put back.
+        /// </summary>
+        internal static void OnMainScreen(Action<ServerApp, CCMainView> job)
+        {
+            string ucenter = VirtualCCHelper.UCenterApiWeb;
+            using (ServerApp server = ServerApp.Start(0))
+            {
+                try
+                {
+                    LegacyLoginTests.StartLegacyApp(server);
+                    job(server, MainScreen());
+                }
+                finally
+                {
+                    EngineLoop.Reset();
+                    VirtualCCHelper.currentProjectCategory = null;
+                    VirtualCCHelper.type = 1;
+                    VirtualCCHelper.UCenterApiWeb = ucenter;
+                    TestHost.UseProxy(null);
+                }
+            }
+        }
+
         /// <summary>The projects page's Create, the customer details typed into its dialog and OK.</summary>
         internal static void CreateProject(string name, string address, string telephone)
         {
@@ -56,24 +82,31 @@ namespace SunHouse.Tests
         }
 
         /// <summary>
-        /// Add on the projects page goes on to the designer (scene 2) with the picked project; there a 1500 x 1800 frame
-        /// of the catalogue's product is saved under the name, and the designer's Back, confirmed, returns to scene 1.
+        /// Add on the page's bar goes on to the designer (scene 2) with the picked project or library; there a 1500 x 1800
+        /// frame of the catalogue's product is saved under the name (with its snapshots), and the designer's Back, confirmed, returns to scene 1.
         /// </summary>
-        internal static string DrawAndSave(string name, int productID)
+        internal static void DrawAndSave(GameObject bar, string name, int productID)
         {
-            Press(One<CCMainView>().topRightGameObject_project, "Add");
+            Press(bar, "Add");
             TestHost.RunUntil(() => SceneManager.GetActiveScene().buildIndex == 2 && UnityEngine.Object.FindObjectsOfType<CCCenterView>().Length == 1);
             CCCenterView center = One<CCCenterView>();
             center.DoCommandCtr(new FrameParameter(Vector2.zero, 1500, 1800, FrameJoinType.Null, FrameJoinPos.Null, FrameType.Normal, DoorWindowType.Null, productID));
             VirtualCCHelper.JsonFileName = name;
             center.SaveCC();
+            TestHost.RunUntil(() => Directory.GetFiles(VirtualCCHelper.JsonFolderPath, name + "L.png", SearchOption.AllDirectories).Length == 1);
             Press(One<TopLeftMgr>(), "Back");
             IdentifyConfirmManager back = One<IdentifyConfirmManager>();
             Assert.Equal("是否返回主场景？", back.infoLabel.text);
             back.button_Ok.onClick.Invoke();
             TestHost.RunUntil(() => SceneManager.GetActiveScene().buildIndex == 1);
             MainScreen();
-            return File.ReadAllText(VirtualCCHelper.JsonFolderPath + VirtualCCHelper.currentProjectCategory.getSubDirName() + "/" + name + "CCData");
+        }
+
+        /// <summary>The list's row that shows that name.</summary>
+        private static GameObject Row(GameObject group, string name)
+        {
+            return Enumerable.Range(0, group.transform.childCount).Select(i => group.transform.GetChild(i).gameObject)
+                .Single(row => row.GetComponentInChildren<Text>().text == name);
         }
 
         private static string[] Rows(GameObject group)
@@ -84,78 +117,132 @@ namespace SunHouse.Tests
         [Fact]
         public void ProjectsAreCreatedEditedFilteredPickedOpenedInTheDesignerAndDeletedAfterTheConfirmation()
         {
-            string ucenter = VirtualCCHelper.UCenterApiWeb;
-            using (ServerApp server = ServerApp.Start(0))
+            OnMainScreen((server, main) =>
             {
-                try
-                {
-                    LegacyLoginTests.StartLegacyApp(server);
-                    CCMainView main = MainScreen();
-                    TelviMexsMgrView projects = One<TelviMexsMgrView>();
-                    CCMainProjectInfoView info = One<CCMainProjectInfoView>();
+                TelviMexsMgrView projects = One<TelviMexsMgrView>();
+                CCMainProjectInfoView info = One<CCMainProjectInfoView>();
 
-                    // A project needs its name, address and telephone: without the name the dialog stays with its message
-                    CreateProject(string.Empty, "示例路1号", "13900000000");
-                    Assert.True(info.projectInfoDialogGameObject.activeSelf);
-                    Assert.True(info.messageTextGameObject.activeSelf);
-                    Assert.Empty(VirtualCCHelper.ProjectCategoryInfoData.ProjectCategoryInfoList);
-                    Press(info.projectInfoDialogGameObject, "Cancel");
+                // A project needs its name, address and telephone: without the name the dialog stays with its message
+                CreateProject(string.Empty, "示例路1号", "13900000000");
+                Assert.True(info.projectInfoDialogGameObject.activeSelf);
+                Assert.True(info.messageTextGameObject.activeSelf);
+                Assert.Empty(VirtualCCHelper.ProjectCategoryInfoData.ProjectCategoryInfoList);
+                Press(info.projectInfoDialogGameObject, "Cancel");
 
-                    // Created, it is listed and picked: the customer line shows it
-                    CreateProject("李先生", "示例路1号", "13900000000");
-                    Assert.False(info.projectInfoDialogGameObject.activeSelf);
-                    GALSARENProjectCategoryInfo project = VirtualCCHelper.ProjectCategoryInfoData.ProjectCategoryInfoList.Single();
-                    Assert.Same(project, VirtualCCHelper.currentProjectCategory);
-                    Assert.Equal("客户信息:李先生 13900000000", projects.customInfoGameObject.GetComponent<Text>().text);
+                // Created, it is listed and picked: the customer line shows it
+                CreateProject("李先生", "示例路1号", "13900000000");
+                Assert.False(info.projectInfoDialogGameObject.activeSelf);
+                GALSARENProjectCategoryInfo project = VirtualCCHelper.ProjectCategoryInfoData.ProjectCategoryInfoList.Single();
+                Assert.Same(project, VirtualCCHelper.currentProjectCategory);
+                Assert.Equal("客户信息:李先生 13900000000", projects.customInfoGameObject.GetComponent<Text>().text);
 
-                    // Edit renames it (its folder goes with it); a second project, picked from its row, then the first again
-                    Press(projects, "Edit");
-                    Assert.Equal("李先生", info.nameInputFieldGameObject.GetComponent<InputField>().text);
-                    Type(info.nameInputFieldGameObject, "李女士");
-                    Press(info.projectInfoDialogGameObject, "Ok");
-                    Assert.True(Directory.Exists(VirtualCCHelper.JsonFolderPath + project.getSubDirName()));
-                    CreateProject("王先生", "示例路3号", "13700000000");
-                    Assert.Same(project, VirtualCCHelper.currentProjectCategory);
-                    EngineLoop.Tick();
-                    Transform first = projects.TargetGroup.transform.Find("Item-" + project.Id);
-                    Press(projects.TargetGroup.transform.Find("Item-" + (project.Id + 1)).gameObject, "Item");
-                    Assert.Equal("王先生", VirtualCCHelper.currentProjectCategory.Name);
-                    Press(first.gameObject, "Item");
-                    Assert.Equal("客户信息:李女士 13900000000", projects.customInfoGameObject.GetComponent<Text>().text);
+                // Edit renames it (its folder goes with it); a second project, picked from its row, then the first again
+                Press(projects, "Edit");
+                Assert.Equal("李先生", info.nameInputFieldGameObject.GetComponent<InputField>().text);
+                Type(info.nameInputFieldGameObject, "李女士");
+                Press(info.projectInfoDialogGameObject, "Ok");
+                Assert.True(Directory.Exists(VirtualCCHelper.JsonFolderPath + project.getSubDirName()));
+                CreateProject("王先生", "示例路3号", "13700000000");
+                Assert.Same(project, VirtualCCHelper.currentProjectCategory);
+                EngineLoop.Tick();
+                Transform first = projects.TargetGroup.transform.Find("Item-" + project.Id);
+                Press(projects.TargetGroup.transform.Find("Item-" + (project.Id + 1)).gameObject, "Item");
+                Assert.Equal("王先生", VirtualCCHelper.currentProjectCategory.Name);
+                Press(first.gameObject, "Item");
+                Assert.Equal("客户信息:李女士 13900000000", projects.customInfoGameObject.GetComponent<Text>().text);
 
-                    // Add opens the designer with the project; two drawings saved there are listed back in scene 1
-                    DrawAndSave("w1", 1);
-                    project.productList.Add(new GALSARENMapInfo() { MapID = 1, MapName = "w1", isProject = true });
-                    DrawAndSave("x2", 1);
-                    project.productList.Add(new GALSARENMapInfo() { MapID = 2, MapName = "x2", isProject = true });
-                    projects = One<TelviMexsMgrView>();
-                    TelviMexDBView drawings = One<TelviMexDBView>();
-                    Press(main = One<CCMainView>(), "Projects/Bar/Refresh");
-                    TestHost.RunUntil(() => Rows(drawings.TargetGroup).Length == 2);
+                // Add opens the designer with the project; two drawings saved there are listed back in scene 1
+                DrawAndSave(main.topRightGameObject_project, "w1", 1);
+                project.productList.Add(new GALSARENMapInfo() { MapID = 1, MapName = "w1", isProject = true });
+                DrawAndSave(One<CCMainView>().topRightGameObject_project, "x2", 1);
+                project.productList.Add(new GALSARENMapInfo() { MapID = 2, MapName = "x2", isProject = true });
+                projects = One<TelviMexsMgrView>();
+                TelviMexDBView drawings = One<TelviMexDBView>();
+                Press(main = One<CCMainView>(), "Projects/Bar/Refresh");
+                TestHost.RunUntil(() => Rows(drawings.TargetGroup).Length == 2);
 
-                    // The filter keeps the drawings whose name holds its text; Show all brings the others back
-                    Type(projects.filterStrGameObject, "w");
-                    Press(projects, "Filter");
-                    TestHost.RunUntil(() => Rows(drawings.TargetGroup).SequenceEqual(new[] { "w1" }));
-                    Press(projects, "ShowAll");
-                    TestHost.RunUntil(() => Rows(drawings.TargetGroup).Length == 2);
+                // The filter keeps the drawings whose name holds its text; Show all brings the others back
+                Type(projects.filterStrGameObject, "w");
+                Press(projects, "Filter");
+                TestHost.RunUntil(() => Rows(drawings.TargetGroup).SequenceEqual(new[] { "w1" }));
+                Press(projects, "ShowAll");
+                TestHost.RunUntil(() => Rows(drawings.TargetGroup).Length == 2);
 
-                    // Delete asks first; confirmed, the project, its drawings and its folder go
-                    Press(projects, "Delete");
-                    CCMainConfirmView confirm = One<CCMainConfirmView>();
-                    Assert.Equal("确定删除项目“李女士”吗?", confirm.contentTextGameObject.GetComponent<Text>().text);
-                    Press(confirm.confirmDialogGameObject, "Ok");
-                    Assert.Equal("王先生", VirtualCCHelper.ProjectCategoryInfoData.ProjectCategoryInfoList.Single().Name);
-                    Assert.False(Directory.Exists(VirtualCCHelper.JsonFolderPath + project.getSubDirName()));
-                }
-                finally
-                {
-                    EngineLoop.Reset();
-                    VirtualCCHelper.currentProjectCategory = null;
-                    VirtualCCHelper.UCenterApiWeb = ucenter;
-                    TestHost.UseProxy(null);
-                }
-            }
+                // Delete asks first; confirmed, the project, its drawings and its folder go
+                Press(projects, "Delete");
+                CCMainConfirmView confirm = One<CCMainConfirmView>();
+                Assert.Equal("确定删除项目“李女士”吗?", confirm.contentTextGameObject.GetComponent<Text>().text);
+                Press(confirm.confirmDialogGameObject, "Ok");
+                Assert.Equal("王先生", VirtualCCHelper.ProjectCategoryInfoData.ProjectCategoryInfoList.Single().Name);
+                Assert.False(Directory.Exists(VirtualCCHelper.JsonFolderPath + project.getSubDirName()));
+            });
+        }
+
+        [Fact]
+        public void GalleryDrawingsAreListedRenamedCopiedMovedImportedIntoAProjectAndDeleted()
+        {
+            OnMainScreen((server, main) =>
+            {
+                // The gallery tab lists the three libraries a first start has, the first picked; a drawing made
+                // there (no project yet) is saved among the gallery's and listed in it
+                Press(main, "MapTab");
+                CCMapsMgrView libraries = One<CCMapsMgrView>();
+                TestHost.RunUntil(() => Rows(libraries.TargetGroup).SequenceEqual(new[] { "平开窗", "推拉窗", "折叠窗" }));
+                GALSARENProductCategoryInfo library = VirtualCCHelper.currentProductCategory;
+                Assert.Equal("平开窗", library.Name);
+                DrawAndSave(main.topRightGameObject_product, "g1", 1);
+                library.productList.Add(new GALSARENMapInfo() { MapID = 1, MapName = "g1" });
+                main = One<CCMainView>();
+                Press(main.topRightGameObject_product, "Refresh");
+                GameObject drawings = One<CCMapDBView>().TargetGroup;
+                TestHost.RunUntil(() => Rows(drawings).SequenceEqual(new[] { "g1" }));
+
+                // A row's menu: rename (the name prompt shows the old name), then copy
+                Press(Row(drawings, "g1"), "More");
+                Press(Row(drawings, "g1"), "Operation/Rename");
+                CCMainGetnameView getname = One<CCMainGetnameView>();
+                Assert.Equal("g1", getname.nameInputFieldGameObject.GetComponent<InputField>().text);
+                Type(getname.nameInputFieldGameObject, "g2");
+                Press(getname.getnameDialogGameObject, "Ok");
+                TestHost.RunUntil(() => Rows(drawings).SequenceEqual(new[] { "g2" }));
+                Assert.False(File.Exists(VirtualCCHelper.JsonFolderPath + "g1CCData"));
+                Press(Row(drawings, "g2"), "More");
+                Press(Row(drawings, "g2"), "Operation/Copy");
+                TestHost.RunUntil(() => Rows(drawings).SequenceEqual(new[] { "g2", "g2-1" }));
+
+                // Move the copy to the second library, picked in the move-to dialog's list
+                Press(Row(drawings, "g2-1"), "More");
+                Press(Row(drawings, "g2-1"), "Operation/Move");
+                CCMainMoveToView moveTo = One<CCMainMoveToView>();
+                Press(Row(moveTo.TargetGroup, "推拉窗"), "Item");
+                Press(moveTo.moveToDialogGameObject, "Ok");
+                TestHost.RunUntil(() => Rows(drawings).SequenceEqual(new[] { "g2" }));
+                Assert.Equal("g2-2", VirtualCCHelper.ProductCategoryInfoData.ProductCategoryInfoList[1].productList.Single().MapName);
+
+                // A project imports the drawing: the import dialog lists the first library's drawings, one picked
+                Press(main, "ProjectTab");
+                CreateProject("李先生", "示例路1号", "13900000000");
+                Press(main.topRightGameObject_project, "Import");
+                EngineLoop.Tick();
+                CCMainImportView import = One<CCMainImportView>();
+                Press(Row(import.rightTargetGroup, "g2"), "Select");
+                Press(import.importDialogGameObject, "Ok");
+                GALSARENMapInfo imported = VirtualCCHelper.currentProjectCategory.productList.Single();
+                Assert.StartsWith("李先生-", imported.MapName);
+                Assert.True(File.Exists(VirtualCCHelper.JsonFolderPath + VirtualCCHelper.currentProjectCategory.getSubDirName() + "/" + imported.MapName + "CCData"));
+                TestHost.RunUntil(() => Rows(One<TelviMexDBView>().TargetGroup).SequenceEqual(new[] { imported.MapName }));
+
+                // Back in the gallery, the drawing's Delete asks first; confirmed, it and its files go
+                Press(main, "MapTab");
+                Press(Row(drawings, "g2"), "More");
+                Press(Row(drawings, "g2"), "Operation/Delete");
+                CCMainConfirmView confirm = One<CCMainConfirmView>();
+                Assert.Equal("确定删除“g2”窗型吗?", confirm.contentTextGameObject.GetComponent<Text>().text);
+                Press(confirm.confirmDialogGameObject, "Ok");
+                TestHost.RunUntil(() => drawings.transform.childCount == 0);
+                Assert.Empty(library.productList);
+                Assert.False(File.Exists(VirtualCCHelper.JsonFolderPath + "g2CCData"));
+            });
         }
     }
 }

@@ -66,6 +66,7 @@ namespace strange.extensions.mediation.impl
 			_mediators[view] = list;
 			GameObject go = ((Component)view).gameObject;
 			var extras = new Dictionary<Type, object> { { view.GetType(), view } };
+			injectionBinder.injector.Inject(view, extras);
 			object value = binding.value;
 			object[] mediatorTypes = value as object[] ?? new[] { value };
 			foreach (object mediatorType in mediatorTypes)
