@@ -16,7 +16,7 @@ namespace SunHouse.Tests
 {
     /// <summary>
     /// The legacy (mobile CC) app's orders: a design priced by its product's formulas, and a
-    /// project's design sent to the order server.
+    /// project's design sent to the order server from scene 1's order dialog, then its order list.
     /// </summary>
     public class LegacyOrderTests
     {
@@ -62,47 +62,20 @@ namespace SunHouse.Tests
             Assert.Equal("(面积*800)*(1)*(10)*(0.1)(颜色加价)*(2)*(9)*(0.1)(未知项)*(1)*(10)*(0.1)", item.formulaTextGameObject.GetComponent<Text>().text);
         }
 
-        private static GameObject With<T>(string name) where T : Component
-        {
-            var go = new GameObject(name);
-            go.AddComponent<T>();
-            return go;
-        }
-
-        /// <summary>The designer (scene 2): a 1500 x 1800 frame of the given catalogue product, saved into the current project; then back to scene 1.</summary>
-        private static string SaveDesign(string name, int productID)
-        {
-            UnityEngine.SceneManagement.SceneManager.LoadScene(2);
-            EngineLoop.Tick();
-            var center = UnityEngine.Object.FindObjectsOfType<CCCenterView>().Single();
-            center.DoCommandCtr(new FrameParameter(Vector2.zero, 1500, 1800, FrameJoinType.Null, FrameJoinPos.Null, FrameType.Normal, DoorWindowType.Null, productID));
-            VirtualCCHelper.JsonFileName = name;
-            center.SaveCC();
-            UnityEngine.SceneManagement.SceneManager.LoadScene(1);
-            EngineLoop.Tick();
-            return File.ReadAllText(VirtualCCHelper.JsonFolderPath + "/" + VirtualCCHelper.currentProjectCategory.getSubDirName() + "/" + name + "CCData");
-        }
-
         /// <summary>
-        /// The order app logged in, a project holding the saved design w1 (a 平开窗, product 1 of the
-        /// seed's catalogue), and scene 1's order dialog opened by the project's "send order" button.
+        /// The order app logged in, a project 张先生 created on its page holding the design w1 (a 平开窗, product 1 of the
+        /// seed's catalogue) drawn in the designer its Add opens, and scene 1's order dialog opened by the project's
+        /// "send order" button.
         /// </summary>
-        private static CCUISaveView OpenOrderDialog(ServerApp server, GALSARENMapInfo design, out string content)
+        private static CCUISaveView OpenOrderDialog(GALSARENMapInfo design, out string content)
         {
-            // A first launch: no local orders left by an earlier test
-            VirtualCCHelper.OrderDB = null;
-            VirtualCCHelper.MainOrderDB = null;
-            LegacyLoginTests.StartLegacyApp(server);
-            VirtualCCHelper.currentProjectCategory = new GALSARENProjectCategoryInfo()
-            {
-                Name = "张先生", Telephone = "13800000000", Address = "示例路2号", dateTime = "2026-12-13 10:00:00",
-                productList = new List<GALSARENMapInfo>() { design }
-            };
-            content = SaveDesign("w1", 1);
-
-            VirtualCCHelper.type = 1;
-            GameObject.Find("SendOrder").GetComponent<Button>().onClick.Invoke();
-            return UnityEngine.Object.FindObjectsOfType<CCUISaveView>().Single();
+            OrderMainSceneTests.CreateProject("张先生", "示例路2号", "13800000000");
+            OrderMainSceneTests.DrawAndSave(OrderMainSceneTests.One<CCMainView>().topRightGameObject_project, "w1", 1);
+            // The designer's save names no drawing in the project's list (its save dialog is not in the sources)
+            VirtualCCHelper.currentProjectCategory.productList.Add(design);
+            content = File.ReadAllText(VirtualCCHelper.JsonFolderPath + VirtualCCHelper.currentProjectCategory.getSubDirName() + "/w1CCData");
+            OrderMainSceneTests.Press(OrderMainSceneTests.One<CCMainView>().topRightGameObject_project, "SendOrder");
+            return OrderMainSceneTests.One<CCUISaveView>();
         }
 
         /// <summary>True once the program's HTTP client has no request queued or awaiting its reply.</summary>
@@ -115,75 +88,78 @@ namespace SunHouse.Tests
         }
 
         [Fact]
-        public void ProjectDesignIsSentAsAnOrderAndMarkedSent()
+        public void DesignIsSentForTheCustomerPickedAndTheOrderListShowsItsConfirmationAndChildOrders()
         {
-            string ucenter = VirtualCCHelper.UCenterApiWeb;
-            int tab = VirtualCCHelper.type;
-            using (ServerApp server = ServerApp.Start(0))
+            OrderMainSceneTests.OnMainScreen((server, main) =>
             {
-                try
-                {
-                    var design = new GALSARENMapInfo() { MapID = 1, MapName = "w1", isProject = true };
-                    string content;
-                    CCUISaveView save = OpenOrderDialog(server, design, out content);
-                    Assert.Equal("张先生", save.CustomNameObject.GetComponent<InputField>().text);
-                    // The design's row picks its product through the three menus: category, group, product
-                    var row = save.TargetGroup.GetComponentInChildren<CCOrderDetailItemView>();
-                    Assert.Equal(new[] { "门窗", "铝合金窗", "平开窗" },
-                        new[] { row.DropDownObjectTop, row.DropDownObjectSecond, row.DropDownObjectThird }.Select(d => d.GetComponent<Dropdown>().captionText.text));
-                    save.SendBtnObj.GetComponent<Button>().onClick.Invoke();
+                var design = new GALSARENMapInfo() { MapID = 1, MapName = "w1", isProject = true };
+                string content;
+                // A customer the app keeps, picked from the order dialog's customer list, replaces the project's
+                VirtualCCHelper.UserDB.UserList.Add(new CCUserInfo() { Id = 0, Name = "赵女士", TelePhone = "13600000000", Address = "示例路5号" });
+                CCUISaveView save = OpenOrderDialog(design, out content);
+                Assert.Equal("张先生", save.CustomNameObject.GetComponent<InputField>().text);
+                save.UserObject.GetComponent<Button>().onClick.Invoke();
+                save.UserGroup.transform.GetChild(0).GetComponent<Button>().onClick.Invoke();
+                save.UserBtnOkObject.GetComponent<Button>().onClick.Invoke();
+                Assert.Equal("13600000000", save.TelephoneObject.GetComponent<InputField>().text);
+                // The design's row picks its product through the three menus: category, group, product
+                var row = save.TargetGroup.GetComponentInChildren<CCOrderDetailItemView>();
+                Assert.Equal(new[] { "门窗", "铝合金窗", "平开窗" },
+                    new[] { row.DropDownObjectTop, row.DropDownObjectSecond, row.DropDownObjectThird }.Select(d => d.GetComponent<Dropdown>().captionText.text));
+                save.SendBtnObj.GetComponent<Button>().onClick.Invoke();
 
-                    GALSARENOrderInfo order = VirtualCCHelper.OrderDB.LocalOrderList.Single(o => o.OrderName == "w1");
-                    TestHost.RunUntil(() => order.OrderStatus == CCOrderStatus.SendSuccess);
-                    ErpOrder kept = server.Store.ErpOrders.Single(o => o.guid == order.customerOrderData.guid);
-                    Assert.Equal(2001, kept.agency_id);
-                    Assert.Equal("13800000000", kept.customer_phone);
-                    Assert.Equal(design.GuidString, kept.designs.Single().guid);
-                    Assert.Equal(content, kept.designs.Single().content);
-                    Assert.Equal("平开窗", kept.designs.Single().name);
-                    Assert.Contains("\"typeName\":\"Normal\"", content);
-                    Assert.Contains(VirtualCCHelper.MainOrderDB.LocalMainOrderList, m => m.orderID == kept.id);
-                }
-                finally
-                {
-                    EngineLoop.Reset();
-                    VirtualCCHelper.currentProjectCategory = null;
-                    VirtualCCHelper.type = tab;
-                    VirtualCCHelper.UCenterApiWeb = ucenter;
-                    TestHost.UseProxy(null);
-                }
-            }
+                GALSARENOrderInfo order = VirtualCCHelper.OrderDB.LocalOrderList.Single(o => o.OrderName == "w1");
+                TestHost.RunUntil(() => order.OrderStatus == CCOrderStatus.SendSuccess);
+                ErpOrder kept = server.Store.ErpOrders.Single(o => o.guid == order.customerOrderData.guid);
+                Assert.Equal(2001, kept.agency_id);
+                Assert.Equal("赵女士", kept.customer_name);
+                Assert.Equal("13600000000", kept.customer_phone);
+                Assert.Equal(design.GuidString, kept.designs.Single().guid);
+                Assert.Equal(content, kept.designs.Single().content);
+                Assert.Equal("平开窗", kept.designs.Single().name);
+                Assert.Contains("\"typeName\":\"Normal\"", content);
+                Assert.Contains(VirtualCCHelper.MainOrderDB.LocalMainOrderList, m => m.orderID == kept.id);
+
+                // The order list opens from the price sheet and from the dialog, and its Back closes it
+                GameObject list = save.orderListViewGameObject;
+                save.PriceObj.GetComponent<Button>().onClick.Invoke();
+                OrderMainSceneTests.Press(save.OrderPriceUIObj, "OrderList");
+                Assert.True(list.activeSelf);
+                OrderMainSceneTests.Press(list, "Back");
+                Assert.False(list.activeSelf);
+                OrderMainSceneTests.Press(save, "OrderList");
+                EngineLoop.Tick();
+                var sent = list.GetComponentInChildren<CCMainOrderListItem>();
+                Assert.Equal("赵女士", sent.NameText.text);
+
+                // Its row's 确认 shows the order's confirmation pictures; the status button, the child orders, closed again
+                sent.ConfirmBtn.onClick.Invoke();
+                TestHost.RunUntil(() => UnityEngine.Object.FindObjectsOfType<ConfirmationsMgr>().Length == 1);
+                Assert.Equal("1/1", OrderMainSceneTests.One<ConfirmationsMgr>().stepInfoText.text);
+                sent.StatusBtn.onClick.Invoke();
+                TestHost.RunUntil(() => UnityEngine.Object.FindObjectsOfType<CCChildOrderMgr>().Length == 1);
+                OrderMainSceneTests.Press(OrderMainSceneTests.One<CCChildOrderMgr>(), "Close");
+                EngineLoop.Tick();
+                Assert.Empty(UnityEngine.Object.FindObjectsOfType<CCChildOrderMgr>());
+            });
         }
 
         [Fact]
         public void OrderRefusedByTheServerStaysUnsentAndIsNotKept()
         {
-            string ucenter = VirtualCCHelper.UCenterApiWeb;
-            int tab = VirtualCCHelper.type;
-            using (ServerApp server = ServerApp.Start(0))
+            OrderMainSceneTests.OnMainScreen((server, main) =>
             {
-                try
-                {
-                    CCUISaveView save = OpenOrderDialog(server, new GALSARENMapInfo() { MapID = 1, MapName = "w1", isProject = true }, out _);
-                    // The agency's account runs out after the login: the order server refuses its orders
-                    server.Store.ExtendErpAccount("agent1", DateTime.Now.AddDays(-1));
-                    save.SendBtnObj.GetComponent<Button>().onClick.Invoke();
-                    TestHost.RunUntil(HttpIdle);
+                CCUISaveView save = OpenOrderDialog(new GALSARENMapInfo() { MapID = 1, MapName = "w1", isProject = true }, out _);
+                // The agency's account runs out after the login: the order server refuses its orders
+                server.Store.ExtendErpAccount("agent1", DateTime.Now.AddDays(-1));
+                save.SendBtnObj.GetComponent<Button>().onClick.Invoke();
+                TestHost.RunUntil(HttpIdle);
 
-                    // A reply without "success" leaves the local order as it was, to be sent again
-                    Assert.Equal(CCOrderStatus.UnSend, VirtualCCHelper.OrderDB.LocalOrderList.Single(o => o.OrderName == "w1").OrderStatus);
-                    Assert.Empty(server.Store.ErpOrders);
-                    Assert.Empty(VirtualCCHelper.MainOrderDB.LocalMainOrderList);
-                }
-                finally
-                {
-                    EngineLoop.Reset();
-                    VirtualCCHelper.currentProjectCategory = null;
-                    VirtualCCHelper.type = tab;
-                    VirtualCCHelper.UCenterApiWeb = ucenter;
-                    TestHost.UseProxy(null);
-                }
-            }
+                // A reply without "success" leaves the local order as it was, to be sent again
+                Assert.Equal(CCOrderStatus.UnSend, VirtualCCHelper.OrderDB.LocalOrderList.Single(o => o.OrderName == "w1").OrderStatus);
+                Assert.Empty(server.Store.ErpOrders);
+                Assert.Empty(VirtualCCHelper.MainOrderDB.LocalMainOrderList);
+            });
         }
     }
 }
