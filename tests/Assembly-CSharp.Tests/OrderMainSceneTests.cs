@@ -244,5 +244,92 @@ namespace SunHouse.Tests
                 Assert.False(File.Exists(VirtualCCHelper.JsonFolderPath + "g2CCData"));
             });
         }
+
+        [Fact]
+        public void MineOpensMyOrdersSettingsThatClearDataAndKeepOptionsAboutAndExits()
+        {
+            OnMainScreen((server, main) =>
+            {
+                // Mine shows the logged-in user; My orders opens that list and its Back closes it
+                CreateProject("李先生", "示例路1号", "13900000000");
+                CCMineView mine = One<CCMineView>();
+                Press(main, "Mine");
+                Assert.True(mine.mineDialogGameObject.activeSelf);
+                Assert.Equal("agent1", mine.nameTextGameObject.GetComponent<Text>().text);
+                Press(mine.leftPanelGameObject, "MyOrder");
+                Assert.False(mine.mineDialogGameObject.activeSelf);
+                Assert.True(mine.orderListViewGameObject.activeSelf);
+                Press(mine.orderListViewGameObject, "Back");
+                Assert.False(mine.orderListViewGameObject.activeSelf);
+
+                // Settings: clearing the projects (and the colour card scene 1 synced) asks first; confirmed, none are left
+                TestHost.RunUntil(() => VirtualCCHelper.CurrentERPColorData != null);
+                Press(main, "Mine");
+                Press(mine.leftPanelGameObject, "Setting");
+                GameObject settings = mine.settingViewGameObject;
+                Assert.True(settings.activeSelf);
+                EngineLoop.Tick();
+                Press(settings, "DataSetting");
+                Press(settings, "DataPanel/ClearPrject");
+                CCMainConfirmView confirm = One<CCMainConfirmView>();
+                Assert.Equal("确定删除所有项目数据吗?", confirm.contentTextGameObject.GetComponent<Text>().text);
+                Press(confirm.confirmDialogGameObject, "Ok");
+                Assert.Empty(VirtualCCHelper.ProjectCategoryInfoData.ProjectCategoryInfoList);
+                Assert.Equal("清除数据成功", One<CCMainNoticeView>().contentTextGameObject.GetComponent<Text>().text);
+
+                // An option switched on is kept (the player's preferences) and shown so when the settings open again
+                Press(settings, "ParaSetting");
+                EngineLoop.Tick();
+                ParaGenTex textures = settings.GetComponentInChildren<ParaGenTex>();
+                Assert.True(textures.toggleClose.isOn);
+                textures.toggleOn.isOn = true;
+                Assert.False(textures.toggleClose.isOn);
+                Assert.Equal(1, PlayerPrefs.GetInt("ParaConfigLoadGenTex"));
+                Press(settings, "Back");
+                Press(main, "Mine");
+                Press(mine.leftPanelGameObject, "Setting");
+                Press(settings, "ParaSetting");
+                Assert.True(settings.GetComponentInChildren<ParaGenTex>().toggleOn.isOn);
+                Press(settings, "Back");
+
+                // About opens and closes; Exit asks first and, confirmed, quits
+                Press(main, "Mine");
+                Press(mine.leftPanelGameObject, "About");
+                CCAboutView about = One<CCAboutView>();
+                Assert.True(about.aboutDialogGameObject.activeSelf);
+                Press(about.aboutDialogGameObject, "Close");
+                Assert.False(about.aboutDialogGameObject.activeSelf);
+                Press(main, "Mine");
+                Press(mine.leftPanelGameObject, "Exit");
+                Assert.Equal("确定退出应用吗?", confirm.contentTextGameObject.GetComponent<Text>().text);
+                Press(confirm.confirmDialogGameObject, "Ok");
+                Assert.True(EngineLoop.QuitRequested);
+            });
+        }
+
+        [Fact]
+        public void AnOlderAndroidAppIsOfferedTheUpdateInTheDialogBesideTheHiddenUpdateView()
+        {
+            // The check offers updates on Android and iOS only; the served Android version 1.0.0 is newer than the app's 1.0
+            EngineLoop.Platform = RuntimePlatform.Android;
+            try
+            {
+                OnMainScreen((server, main) =>
+                {
+                    CCVersionChecker checker = One<CCVersionChecker>();
+                    CCVersionUpdateView update = checker.updateViewGameObject.GetComponent<CCVersionUpdateView>();
+                    TestHost.RunUntil(() => update.updateDialogGameObject.activeSelf);
+                    Assert.False(checker.updateViewGameObject.activeSelf);
+                    Assert.Equal("新版本", update.titleTextGameObject.GetComponent<Text>().text);
+                    Assert.Equal("是否更新新版本", update.contentTextGameObject.GetComponent<Text>().text);
+                    Press(update.confirmPanelGameObject, "Cancel");
+                    Assert.False(update.updateDialogGameObject.activeSelf);
+                });
+            }
+            finally
+            {
+                EngineLoop.Platform = RuntimePlatform.WindowsPlayer;
+            }
+        }
     }
 }

@@ -78,7 +78,7 @@ namespace SunHouse.Tests
 
         /// <summary>
         /// A first start of the order app from the Player's scene 0: a fresh data folder (no company, login,
-        /// catalogue, projects, customers or orders remembered) and the designer's shared state empty, as in a new run of the program.
+        /// catalogue, colours, projects, customers or orders remembered) and the designer's shared state empty, as in a new run of the program.
         /// </summary>
         internal static void StartOrderApp(string folder)
         {
@@ -98,6 +98,7 @@ namespace SunHouse.Tests
             VirtualCCHelper.UserDB = null;
             VirtualCCHelper.OrderDB = null;
             VirtualCCHelper.MainOrderDB = null;
+            VirtualCCHelper.CurrentERPColorData = null;
             Player.OrderScenes.Start();
             EngineLoop.Tick();
         }
