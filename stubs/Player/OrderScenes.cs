@@ -80,10 +80,7 @@ namespace Player
             Make<Button>("OK", dialog).onClick.AddListener(switchServer.onOkButtonClicked);
             Make<Button>("Cancel", dialog).onClick.AddListener(switchServer.onCancelButtonClicked);
 
-            LoadingScene loading = Make<LoadingScene>("LoadMain", null);
-            loading.gameObject.AddComponent<Canvas>();
-            loading.processBar = Make<Image>("Bar", loading.gameObject);
-            loading.infoObject = Make("Info", loading.gameObject, typeof(Text));
+            GameObject loading = LoadMain();
 
             LoginIdentify login = Make("LoginButton", canvas, typeof(Button), typeof(LevelSelect), typeof(LoginIdentify)).GetComponent<LoginIdentify>();
             login.User = Make("User", canvas, typeof(InputField));
@@ -94,15 +91,15 @@ namespace Player
             login.switchServerButton = Make("SwitchServer", canvas, typeof(Button));
             login.switchServerDialog = switchServer.gameObject;
 
-            Show(initPath, para.gameObject, eventSystem, initCC.gameObject, root, loading.gameObject, canvas);
+            Show(initPath, para.gameObject, eventSystem, initCC.gameObject, root, loading, canvas);
         }
 
         /// <summary>
         /// Scene 1, the main scene. Under CCRoot (CCBootstrap, whose context the views register with): LocalData
         /// (CCLocalDataView), ColorSync, and on the canvas the main view (CCMainView, with the LevelSelect its Add goes on
         /// to the designer with) with its pages, dialogs, order dialog, price sheet and order lists, the mine panel with
-        /// my orders, settings and about, and the version check with its update view and, beside it, the update dialog.
-        /// Beside it the main camera, tagged MainCamera, carrying the EventSystem.
+        /// my orders, settings and about, the order files' list and the export port's setting, and the version check with its update view and, beside it, the update dialog.
+        /// Beside it the main camera, tagged MainCamera, carrying the EventSystem, and LoadMain.
         /// </summary>
         static void Scene1()
         {
@@ -119,9 +116,20 @@ namespace Player
             CCMainView main = MainScreen(canvas);
             Orders(canvas, background, main);
             Mine(canvas, main);
+            OrderFilesAndPort(canvas, background);
             VersionCheck(root, canvas);
 
-            Show(camera, root);
+            Show(camera, root, LoadMain());
+        }
+
+        /// <summary>The loading canvas LevelSelect finds by name (LoadingScene, its bar and info text).</summary>
+        static GameObject LoadMain()
+        {
+            LoadingScene loading = Make<LoadingScene>("LoadMain", null);
+            loading.gameObject.AddComponent<Canvas>();
+            loading.processBar = Make<Image>("Bar", loading.gameObject);
+            loading.infoObject = Make("Info", loading.gameObject, typeof(Text));
+            return loading.gameObject;
         }
 
         /// <summary>
@@ -369,6 +377,32 @@ namespace Player
                 }
             }
             return s;
+        }
+
+        /// <summary>
+        /// The order files' list (CCUITotalOrderView: its close button, backdrop and rows; it hides itself as it starts) and
+        /// the export port's setting (CCSunHouseSettingView: its tabs, panels, port field, Save and Back; it hides itself
+        /// as it starts) with its opener.
+        /// </summary>
+        static void OrderFilesAndPort(GameObject canvas, GameObject background)
+        {
+            CCUITotalOrderView files = Make("OrderFiles", canvas, typeof(RectTransform), typeof(CCUITotalOrderView)).GetComponent<CCUITotalOrderView>();
+            files.CloseObj = Make("Close", files.gameObject, typeof(Button));
+            files.Background = background;
+            files.OrderGroupObj = Make("Items", files.gameObject);
+
+            CCSunHouseSettingView port = Make<CCSunHouseSettingView>("PortSetting", canvas);
+            GameObject p = port.gameObject;
+            port.dataButtonGameObject = Wired("DataSetting", p, port, "onDataSettingButtonClicked", typeof(Image));
+            Make("Text", port.dataButtonGameObject, typeof(Text));
+            port.paraButtonGameObject = Wired("ParaSetting", p, port, "onParaSettingButtonClicked", typeof(Image));
+            Make("Text", port.paraButtonGameObject, typeof(Text));
+            port.DataSettingPanelGameObject = Make("DataPanel", p);
+            port.ParaSettingPanel = Hidden(Make("ParaPanel", p));
+            port.PortText = Make<InputField>("Port", port.ParaSettingPanel);
+            Wired("Save", p, port, "DoSaveBtnClicked");
+            Buttons(p, port, "Back");
+            Make<Button>("OpenPortSetting", canvas).onClick.AddListener(() => p.SetActive(true));
         }
 
         /// <summary>
