@@ -151,8 +151,10 @@ namespace SunHouse.Tests
                 Press(first.gameObject, "Item");
                 Assert.Equal("客户信息:李女士 13900000000", projects.customInfoGameObject.GetComponent<Text>().text);
 
-                // Add opens the designer with the project; two drawings saved there are listed back in scene 1
+                // Add opens the designer with the project; two drawings saved there into its folder (entered in its list by
+                // the test, as the designer's save dialog that would is not in the sources) are listed back in scene 1
                 DrawAndSave(main.topRightGameObject_project, "w1", 1);
+                Assert.True(File.Exists(VirtualCCHelper.JsonFolderPath + project.getSubDirName() + "/w1CCData"));
                 project.productList.Add(new GALSARENMapInfo() { MapID = 1, MapName = "w1", isProject = true });
                 DrawAndSave(One<CCMainView>().topRightGameObject_project, "x2", 1);
                 project.productList.Add(new GALSARENMapInfo() { MapID = 2, MapName = "x2", isProject = true });
@@ -191,7 +193,7 @@ namespace SunHouse.Tests
                 GALSARENProductCategoryInfo library = VirtualCCHelper.currentProductCategory;
                 Assert.Equal("平开窗", library.Name);
                 DrawAndSave(main.topRightGameObject_product, "g1", 1);
-                library.productList.Add(new GALSARENMapInfo() { MapID = 1, MapName = "g1" });
+                library.productList.Add(new GALSARENMapInfo() { MapID = 1, MapName = "g1" }); // as in the projects test
                 main = One<CCMainView>();
                 Press(main.topRightGameObject_product, "Refresh");
                 GameObject drawings = One<CCMapDBView>().TargetGroup;
