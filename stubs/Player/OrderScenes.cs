@@ -98,8 +98,9 @@ namespace Player
         /// Scene 1, the main scene. Under CCRoot (CCBootstrap, whose context the views register with): LocalData
         /// (CCLocalDataView), ColorSync, and on the canvas the main view (CCMainView, with the LevelSelect its Add goes on
         /// to the designer with) with its pages, dialogs, order dialog, price sheet and order lists, the mine panel with
-        /// my orders, settings and about, the order files' list and the export port's setting, and the version check with its update view and, beside it, the update dialog.
-        /// Beside it the main camera, tagged MainCamera, carrying the EventSystem, and LoadMain.
+        /// my orders, settings and about, the order files' list, the export port's setting, and the version check with its
+        /// update view and, beside it, the update dialog. Beside it the main camera, tagged MainCamera, carrying the
+        /// EventSystem, and LoadMain.
         /// </summary>
         static void Scene1()
         {
