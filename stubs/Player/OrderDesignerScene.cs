@@ -22,8 +22,9 @@ namespace Player
         /// and the helpers, and on the canvas the toolbar's tool views with the frame-create, divide, security-frame and
         /// polygon panels they open, the fast tools (undo, redo, delete) and the left menu over both, the top bar's save
         /// (TopCenterMgr) and the drawings panel (CCUILocalDBView) it opens, the 2D/3D switch (CCShowModeView) with its
-        /// export and confirmation, and the edit panels' manager (CCModificationMgrView) with a view on each panel. Beside it
-        /// the main camera, tagged MainCamera, carrying the EventSystem the pick view reads.
+        /// export and confirmation, the edit panels' manager (CCModificationMgrView) with a view on each panel, and the way
+        /// back to the main scene (TopLeftMgr). Beside it the main camera, tagged MainCamera, carrying the EventSystem the
+        /// pick view reads, and LoadMain, the loading canvas LevelSelect finds.
         /// </summary>
         static void Scene2()
         {
@@ -125,7 +126,12 @@ namespace Player
             Make<Button>("Close", background);
             background.AddComponent<CCUIBackgroundView>();
 
-            Show(camera, initCC.gameObject, root);
+            // the way back to the main scene: TopLeftMgr asks "是否返回主场景？" and goes back with its LevelSelect
+            TopLeftMgr back = Make("TopLeft", canvas, typeof(LevelSelect), typeof(TopLeftMgr)).GetComponent<TopLeftMgr>();
+            back.levelSelect = back.GetComponent<LevelSelect>();
+            Make<Button>("Back", back.gameObject).onClick.AddListener(back.DoPre);
+
+            Show(camera, initCC.gameObject, root, LoadMain());
         }
 
         /// <summary>
