@@ -67,12 +67,11 @@ namespace SunHouse.Tests
         /// seed's catalogue) drawn in the designer its Add opens, and scene 1's order dialog opened by the project's
         /// "send order" button.
         /// </summary>
-        private static CCUISaveView OpenOrderDialog(GALSARENMapInfo design, out string content)
+        private static CCUISaveView OpenOrderDialog(out GALSARENMapInfo design, out string content)
         {
             OrderMainSceneTests.CreateProject("张先生", "示例路2号", "13800000000");
-            OrderMainSceneTests.DrawAndSave(OrderMainSceneTests.One<CCMainView>().topRightGameObject_project, "w1", 1);
-            // The designer's save names no drawing in the project's list (its save dialog is not in the sources)
-            VirtualCCHelper.currentProjectCategory.productList.Add(design);
+            OrderMainSceneTests.DrawAndSave(OrderMainSceneTests.One<CCMainView>().topRightGameObject_project, "w1");
+            design = VirtualCCHelper.currentProjectCategory.productList.Single();
             content = File.ReadAllText(VirtualCCHelper.JsonFolderPath + VirtualCCHelper.currentProjectCategory.getSubDirName() + "/w1CCData");
             OrderMainSceneTests.Press(OrderMainSceneTests.One<CCMainView>().topRightGameObject_project, "SendOrder");
             return OrderMainSceneTests.One<CCUISaveView>();
@@ -92,11 +91,11 @@ namespace SunHouse.Tests
         {
             OrderMainSceneTests.OnMainScreen((server, main) =>
             {
-                var design = new GALSARENMapInfo() { MapID = 1, MapName = "w1", isProject = true };
+                GALSARENMapInfo design;
                 string content;
                 // A customer the app keeps, picked from the order dialog's customer list, replaces the project's
                 VirtualCCHelper.UserDB.UserList.Add(new CCUserInfo() { Id = 0, Name = "赵女士", TelePhone = "13600000000", Address = "示例路5号" });
-                CCUISaveView save = OpenOrderDialog(design, out content);
+                CCUISaveView save = OpenOrderDialog(out design, out content);
                 Assert.Equal("张先生", save.CustomNameObject.GetComponent<InputField>().text);
                 save.UserObject.GetComponent<Button>().onClick.Invoke();
                 save.UserGroup.transform.GetChild(0).GetComponent<Button>().onClick.Invoke();
@@ -149,7 +148,7 @@ namespace SunHouse.Tests
         {
             OrderMainSceneTests.OnMainScreen((server, main) =>
             {
-                CCUISaveView save = OpenOrderDialog(new GALSARENMapInfo() { MapID = 1, MapName = "w1", isProject = true }, out _);
+                CCUISaveView save = OpenOrderDialog(out _, out _);
                 // The agency's account runs out after the login: the order server refuses its orders
                 server.Store.ExtendErpAccount("agent1", DateTime.Now.AddDays(-1));
                 save.SendBtnObj.GetComponent<Button>().onClick.Invoke();

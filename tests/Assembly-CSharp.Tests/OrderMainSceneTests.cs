@@ -83,16 +83,23 @@ namespace SunHouse.Tests
 
         /// <summary>
         /// Add on the page's bar goes on to the designer (scene 2) with the picked project or library; there a 1500 x 1800
-        /// frame of the catalogue's product is saved under the name (with its snapshots), and the designer's Back, confirmed, returns to scene 1.
+        /// frame of the catalogue's first product (the frame panel's menus as they open) is saved under the name through the
+        /// top bar's save, and the designer's Back, confirmed, returns to scene 1.
         /// </summary>
-        internal static void DrawAndSave(GameObject bar, string name, int productID)
+        internal static void DrawAndSave(GameObject bar, string name)
         {
             Press(bar, "Add");
             TestHost.RunUntil(() => SceneManager.GetActiveScene().buildIndex == 2 && UnityEngine.Object.FindObjectsOfType<CCCenterView>().Length == 1);
-            CCCenterView center = One<CCCenterView>();
-            center.DoCommandCtr(new FrameParameter(Vector2.zero, 1500, 1800, FrameJoinType.Null, FrameJoinPos.Null, FrameType.Normal, DoorWindowType.Null, productID));
+            CCOpeEleFrameView frameTool = One<CCOpeEleFrameView>();
+            frameTool.GetComponent<Button>().onClick.Invoke();
+            UIFrameCreateManager create = frameTool.GUIFrame.GetComponent<UIFrameCreateManager>();
+            Type(create.Panel_Normal.transform.Find("HeightInputField").gameObject, "1800");
+            create.Button_OkObject.GetComponent<Button>().onClick.Invoke();
+            TestHost.RunUntil(() => VirtualCCHelper.ReleationMap.Count == 1);
+            // the name a save would be given (the designer names an unnamed drawing by the second it is saved)
             VirtualCCHelper.JsonFileName = name;
-            center.SaveCC();
+            Press(One<TopCenterMgr>(), "Save");
+            One<IdentifyConfirmManager>().button_Ok.onClick.Invoke();
             TestHost.RunUntil(() => Directory.GetFiles(VirtualCCHelper.JsonFolderPath, name + "L.png", SearchOption.AllDirectories).Length == 1);
             Press(One<TopLeftMgr>(), "Back");
             IdentifyConfirmManager back = One<IdentifyConfirmManager>();
@@ -151,13 +158,10 @@ namespace SunHouse.Tests
                 Press(first.gameObject, "Item");
                 Assert.Equal("客户信息:李女士 13900000000", projects.customInfoGameObject.GetComponent<Text>().text);
 
-                // Add opens the designer with the project; two drawings saved there into its folder (entered in its list by
-                // the test, as the designer's save dialog that would is not in the sources) are listed back in scene 1
-                DrawAndSave(main.topRightGameObject_project, "w1", 1);
+                // Add opens the designer with the project; two drawings saved there into its folder and its list are listed back in scene 1
+                DrawAndSave(main.topRightGameObject_project, "w1");
                 Assert.True(File.Exists(VirtualCCHelper.JsonFolderPath + project.getSubDirName() + "/w1CCData"));
-                project.productList.Add(new GALSARENMapInfo() { MapID = 1, MapName = "w1", isProject = true });
-                DrawAndSave(One<CCMainView>().topRightGameObject_project, "x2", 1);
-                project.productList.Add(new GALSARENMapInfo() { MapID = 2, MapName = "x2", isProject = true });
+                DrawAndSave(One<CCMainView>().topRightGameObject_project, "x2");
                 projects = One<TelviMexsMgrView>();
                 TelviMexDBView drawings = One<TelviMexDBView>();
                 Press(main = One<CCMainView>(), "Projects/Bar/Refresh");
@@ -192,8 +196,7 @@ namespace SunHouse.Tests
                 TestHost.RunUntil(() => Rows(libraries.TargetGroup).SequenceEqual(new[] { "平开窗", "推拉窗", "折叠窗" }));
                 GALSARENProductCategoryInfo library = VirtualCCHelper.currentProductCategory;
                 Assert.Equal("平开窗", library.Name);
-                DrawAndSave(main.topRightGameObject_product, "g1", 1);
-                library.productList.Add(new GALSARENMapInfo() { MapID = 1, MapName = "g1" }); // as in the projects test
+                DrawAndSave(main.topRightGameObject_product, "g1");
                 main = One<CCMainView>();
                 Press(main.topRightGameObject_product, "Refresh");
                 GameObject drawings = One<CCMapDBView>().TargetGroup;

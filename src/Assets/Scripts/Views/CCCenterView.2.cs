@@ -308,7 +308,31 @@ namespace Assets.Scripts.Views
             SavePhotograph(path, VirtualCCHelper.JsonFileName);
             SavePhotographWidthHeight(path, VirtualCCHelper.JsonFileName);
             SaveCCData(path, VirtualCCHelper.JsonFileName);
+            RegisterDrawing(VirtualCCHelper.JsonFileName);
             SignalMessage.Dispatch("保存成功");
+        }
+
+        /// <summary>
+        /// 新图纸登记到它所在项目（无当前项目时为当前图库）的图纸列表并存盘，主界面的图纸页从中列出；已登记的同名图纸不再添加。
+        /// </summary>
+        private void RegisterDrawing(string _fileName)
+        {
+            bool inProject = VirtualCCHelper.currentProjectCategory != null;
+            List<GALSARENMapInfo> list = inProject ? VirtualCCHelper.currentProjectCategory.productList
+                : VirtualCCHelper.currentProductCategory != null ? VirtualCCHelper.currentProductCategory.productList : null;
+            if (list == null || list.Exists(m => m.MapName == _fileName))
+                return;
+            list.Add(new GALSARENMapInfo()
+            {
+                MapName = _fileName,
+                MapID = list.Count == 0 ? 1 : list.Max(m => m.MapID) + 1,
+                isProject = inProject,
+                dateTime = DateTime.Now.ToString("yyyy年MM月dd日 HH:mm:ss")
+            });
+            if (inProject)
+                VirtualCCHelper.ProjectCategoryInfoData.SyncProjectCategory();
+            else
+                VirtualCCHelper.ProductCategoryInfoData.SyncProductCategory();
         }
 
         /// <summary>
