@@ -14,16 +14,33 @@ namespace SunHouse.Tests
     /// The classic door/window designer of the order app's scene 2, used as the host feeds it: its tools' buttons and
     /// panels, and clicks at the drawn parts' screen points from the scene's camera.
     /// </summary>
-    public class ClassicDesignerTests
+    public class ClassicDesignerTests : System.IDisposable
     {
+        private SunHouse.Server.ServerApp server;
+        private readonly string ucenter = VirtualCCHelper.UCenterApiWeb;
+
         /// <summary>
-        /// The designer in scene 2 as the program loads it by index, from a first start of the order app: the scene's root
-        /// starts CCContext, and the hub, the toolbar and the edit panels register with it.
+        /// The designer (scene 2) as a user opens it: the order app logged in, the main screen's gallery with its first
+        /// library picked, and Add; the scene's root starts CCContext, and the hub, the toolbar and the edit panels register with it.
         /// </summary>
-        private static void OpenDesigner()
+        private void OpenDesigner()
         {
-            SceneManager.LoadScene(2);
-            EngineLoop.Tick();
+            server = SunHouse.Server.ServerApp.Start(0);
+            LegacyLoginTests.StartLegacyApp(server);
+            CCMainView main = OrderMainSceneTests.MainScreen();
+            OrderMainSceneTests.Press(main, "MapTab");
+            TestHost.RunUntil(() => VirtualCCHelper.currentProductCategory != null);
+            OrderMainSceneTests.Press(main.topRightGameObject_product, "Add");
+            TestHost.RunUntil(() => SceneManager.GetActiveScene().buildIndex == 2 && Object.FindObjectsOfType<CCCenterView>().Length == 1);
+        }
+
+        public void Dispose()
+        {
+            EngineLoop.Reset();
+            VirtualCCHelper.type = 1;
+            VirtualCCHelper.UCenterApiWeb = ucenter;
+            TestHost.UseProxy(null);
+            server?.Dispose();
         }
 
         private static void Press<T>(System.Func<T, bool> which) where T : Component
@@ -49,7 +66,6 @@ namespace SunHouse.Tests
         [Fact]
         public void FramesOfEachTypeJoinedOnEachSide()
         {
-            TestHost.StartOrderApp("legacy-cc-");
             OpenDesigner();
             // the sizes start at 1500 x 1500; sides 0 右, 1 左, 2 上, 3 下 (下 has no place of its own in the panel: the origin)
             var first = AddFrame("Normal", 0);
@@ -82,9 +98,8 @@ namespace SunHouse.Tests
         }
 
         /// <summary>The designer on a first start: a 1500 x 1500 frame from the panel, the vertical mullion tool clicked in its middle.</summary>
-        private static Frame FrameWithMullion()
+        private Frame FrameWithMullion()
         {
-            TestHost.StartOrderApp("legacy-cc-");
             VirtualCCHelper.AutoAdsorptive = false;
             OpenDesigner();
             var frame = (Frame)AddFrame("Normal", 0);
@@ -129,7 +144,7 @@ namespace SunHouse.Tests
         }
 
         /// <summary>The frame joined right of the rest, then the tool picked and a click in that frame's middle; the parts it holds.</summary>
-        private static string[] FillNewFrame<T>(int index) where T : Component
+        private string[] FillNewFrame<T>(int index) where T : Component
         {
             var frame = (Frame)AddFrame("Normal", 0);
             Place<T>(v => true, 1.5f * index + 0.75f, 0.75f);
@@ -140,7 +155,6 @@ namespace SunHouse.Tests
         [Fact]
         public void FillsPlacedWithAClick()
         {
-            TestHost.StartOrderApp("legacy-cc-");
             OpenDesigner();
             Assert.Equal(new[] { "Glass" }, FillNewFrame<CCOpeEleGlassView>(0));
             Assert.Equal(new[] { "FlyScreen" }, FillNewFrame<CCOpeEleFlyScreenView>(1));
@@ -162,7 +176,6 @@ namespace SunHouse.Tests
         [Fact]
         public void LeavesAndSashesPlacedWithAClick()
         {
-            TestHost.StartOrderApp("legacy-cc-");
             OpenDesigner();
             // a glass leaf, and a screen leaf beside it in the same frame
             Assert.Equal(new[] { "GlassLeaf" }, FillNewFrame<CCOpeEleGlassLeafView>(0));
