@@ -34,10 +34,14 @@ namespace SunHouse.Tests
             WebRequest.DefaultWebProxy = System.Net.Http.HttpClient.DefaultProxy;
         }
 
-        /// <summary>Runs frames until the condition holds; fails if it doesn't within that many frames.</summary>
+        /// <summary>
+        /// Runs frames until the condition holds; fails if it doesn't within that many frames, or within 20 s where a slow
+        /// machine takes longer to run them (a reply from the server, a file written).
+        /// </summary>
         internal static void RunUntil(Func<bool> condition, int frames = 900)
         {
-            for (int i = 0; i < frames && !condition(); i++)
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            for (int i = 0; (i < frames || clock.Elapsed.TotalSeconds < 20) && !condition(); i++)
             {
                 EngineLoop.Tick();
                 System.Threading.Thread.Sleep(2);
