@@ -250,6 +250,15 @@ namespace SunHouse.Tests
             Assert.True(Vector3.Distance(a.Point, view.LeftAlign.points3[0]) < 1e-4f);
             Assert.True(Vector3.Distance(a.Point + Vector3.up, view.StartBodyLine.points3[1]) < 1e-4f);
             Assert.True(Vector3.Distance(b.Point + Vector3.up, view.EndBodyLine.points3[1]) < 1e-4f);
+
+            // A frame later (the view meets its mediator), selected, its panel's colour combo set to 红色 (as the combo's
+            // popup does) colours its label red.
+            EngineLoop.Tick();
+            App.Dispatch(new SunHouse.Event.SelectEvent(SunHouse.Event.SelectEvent.Type.SelectLengthDimension, bean));
+            var colour = UIManager<AttributeView>.GetView().View()._dimension._fontColorComb;
+            colour.selectedIndex = System.Array.IndexOf(colour.items, "红色");
+            colour.onChanged.Call();
+            Assert.Equal(Color.red, view.GetComponentInChildren<TextMesh>().color);
         }
 
         [Fact]

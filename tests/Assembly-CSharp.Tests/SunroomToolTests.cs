@@ -13,8 +13,8 @@ namespace SunHouse.Tests
 {
     /// <summary>
     /// The sunroom designer's tools on a raised frame in the design scene, driven through their panels and clicks through
-    /// the 3D camera: the top face's roof button, the floor's stair panel, 3D text in each font, textures on a wall, the
-    /// gutter and downpipe, the sun light, photo mode and report picture; and the Roman-pillar profile read by the DXF demo.
+    /// the 3D camera: the top face's roof button and insert, the material card's glass, the floor's stair panel, 3D text in each font,
+    /// textures on a wall, the gutter and downpipe, the sun light, photo mode and report picture; and the Roman-pillar profile read by the DXF demo.
     /// </summary>
     public class SunroomToolTests : System.IDisposable
     {
@@ -73,10 +73,11 @@ namespace SunHouse.Tests
             Object.FindObjectsOfType<FairyGUI.UIPanel>().First(p => p.name == "ArrowButton").ui.onClick.Call();
         }
 
-        /// <summary>Picks an item of a drop-down by the text it shows.</summary>
+        /// <summary>Picks an item of a drop-down by the text it shows, as its popup does: selects it and tells onChanged.</summary>
         private static void Pick(FairyGUI.GComboBox box, string item)
         {
             box.selectedIndex = System.Array.IndexOf(box.items, item);
+            box.onChanged.Call();
         }
 
         /// <summary>Centre of the mesh under an object, in world space.</summary>
@@ -136,6 +137,59 @@ namespace SunHouse.Tests
                         && Vector3.Dot(p - mid, outward) > -0.001f, p.ToString()));
                 }
             }
+        }
+
+        /// <summary>
+        /// 插入 on the top face: by 缩放 a scale of 5 is refused, 0.5 puts a face half its size in its place; by 距离(mm)
+        /// 250 that face gives way to one 250 mm inside it.
+        /// </summary>
+        [Fact]
+        public void TheTopFaceIsInsertedByScaleAndByDistance()
+        {
+            var house = NewDesign();
+            var top = house.SunHousePlaneBeans.First(p => p.IsDingMian() && !p.IsFloor());
+            Vector3 centre = top.GetCenterPoint();
+            var corners = top.GetCornelVertex().Select(v => v.Point).ToList();
+            var ding = Select(top)._ding;
+            Pick(ding._insertCombox, "缩放");
+            ding._txtInsert._input.text = "5";
+            ding._btnInsert.onClick.Call();
+            Assert.Contains(top, house.SunHousePlaneBeans);
+            Assert.Equal("请输入0到3之间的数字（包括0和3）", ((Tips.UIMsgView)UIManager<Assets.Scripts.App.Module.Tips.MsgView>.GetView().GetInnerView())._txtContent.text);
+
+            ding._txtInsert._input.text = "0.5";
+            ding._btnInsert.onClick.Call();
+            Assert.DoesNotContain(top, house.SunHousePlaneBeans);
+            var inner = house.SunHousePlaneBeans.Single(p => p.GetCornelVertex().All(v => corners.Any(c => Vector3.Distance(v.Point, centre + (c - centre) * 0.5f) < 0.001f)));
+
+            ding = Select(inner)._ding;
+            Pick(ding._insertCombox, "距离(mm)");
+            Assert.Equal(1, ding._txtInsert._houzhuiCtr.selectedIndex);
+            ding._txtInsert._input.text = "250";
+            ding._btnInsert.onClick.Call();
+            Assert.DoesNotContain(inner, house.SunHousePlaneBeans);
+            // The 2 x 1.5 m face's corners each move 0.25 m in along both sides.
+            Assert.Contains(house.SunHousePlaneBeans, p => p.GetCornelVertex().Count == 4 && p.GetCornelVertex().All(v => Mathf.Abs(Mathf.Abs(v.Point.x - centre.x) - 0.75f) < 0.001f
+                && Mathf.Abs(Mathf.Abs(v.Point.z - centre.z) - 0.5f) < 0.001f && Mathf.Abs(v.Point.y - centre.y) < 0.001f));
+        }
+
+        /// <summary>
+        /// 色卡: the tab combo's 玻璃 lists the glass library (the dealer's own glass, which a new house takes, then the
+        /// official one), and the official glass clicked becomes the house's glass.
+        /// </summary>
+        [Fact]
+        public void AGlassFromTheMaterialCardBecomesTheHousesGlass()
+        {
+            var house = NewDesign();
+            Tool3d()._scrollbar._xiaoGuoList._btnSeka.onClick.Call();
+            var card = (Design.UIChangeMatView)UIManager<SekaView>.GetView().GetInnerView();
+            Pick(card._box, "玻璃");
+            var swatches = Enumerable.Range(0, card._list.numItems).Select(i => (Design.UIMatItem)card._list.GetChildAt(i)).ToList();
+            Assert.Equal(new[] { "经销商茶色玻璃", "透明玻璃" }, swatches.Select(s => s._title.text));
+            string official = "http://media.example/SunHouse/Colors/official_2.png";
+            Assert.NotEqual(official, house.BoLiTextureUrl);
+            swatches[1].onClick.Call();
+            Assert.Equal(official, house.BoLiTextureUrl);
         }
 
         [Fact]
