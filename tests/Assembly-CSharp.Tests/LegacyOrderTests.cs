@@ -87,20 +87,18 @@ namespace SunHouse.Tests
         }
 
         [Fact]
-        public void DesignIsSentForTheCustomerPickedAndTheOrderListShowsItsConfirmationAndChildOrders()
+        public void DesignIsSentForTheCustomerTypedWhomTheNextOrderOffersAndTheOrderListShowsItsConfirmationAndChildOrders()
         {
             OrderMainSceneTests.OnMainScreen((server, main) =>
             {
                 GALSARENMapInfo design;
                 string content;
-                // A customer the app keeps, picked from the order dialog's customer list, replaces the project's
-                VirtualCCHelper.UserDB.UserList.Add(new CCUserInfo() { Id = 0, Name = "赵女士", TelePhone = "13600000000", Address = "示例路5号" });
+                // A customer typed into the order dialog replaces the project's
                 CCUISaveView save = OpenOrderDialog(out design, out content);
                 Assert.Equal("张先生", save.CustomNameObject.GetComponent<InputField>().text);
-                save.UserObject.GetComponent<Button>().onClick.Invoke();
-                save.UserGroup.transform.GetChild(0).GetComponent<Button>().onClick.Invoke();
-                save.UserBtnOkObject.GetComponent<Button>().onClick.Invoke();
-                Assert.Equal("13600000000", save.TelephoneObject.GetComponent<InputField>().text);
+                OrderMainSceneTests.Type(save.CustomNameObject, "赵女士");
+                OrderMainSceneTests.Type(save.TelephoneObject, "13600000000");
+                OrderMainSceneTests.Type(save.AddressObject, "示例路5号");
                 // The design's row picks its product through the three menus: category, group, product
                 var row = save.TargetGroup.GetComponentInChildren<CCOrderDetailItemView>();
                 Assert.Equal(new[] { "门窗", "铝合金窗", "平开窗" },
@@ -118,6 +116,17 @@ namespace SunHouse.Tests
                 Assert.Equal("平开窗", kept.designs.Single().name);
                 Assert.Contains("\"typeName\":\"Normal\"", content);
                 Assert.Contains(VirtualCCHelper.MainOrderDB.LocalMainOrderList, m => m.orderID == kept.id);
+
+                // The next order (a new drawing's) lists the typed customer, and picking it fills the dialog
+                OrderMainSceneTests.DrawAndSave(OrderMainSceneTests.One<CCMainView>().topRightGameObject_project, "w2");
+                OrderMainSceneTests.Press(OrderMainSceneTests.One<CCMainView>().topRightGameObject_project, "SendOrder");
+                save = OrderMainSceneTests.One<CCUISaveView>();
+                Assert.Equal("张先生", save.CustomNameObject.GetComponent<InputField>().text);
+                save.UserObject.GetComponent<Button>().onClick.Invoke();
+                save.UserGroup.transform.GetChild(0).GetComponent<Button>().onClick.Invoke();
+                save.UserBtnOkObject.GetComponent<Button>().onClick.Invoke();
+                Assert.Equal(new[] { "赵女士", "13600000000", "示例路5号" },
+                    new[] { save.CustomNameObject, save.TelephoneObject, save.AddressObject }.Select(f => f.GetComponent<InputField>().text));
 
                 // The order list opens from the price sheet and from the dialog, and its Back closes it
                 GameObject list = save.orderListViewGameObject;

@@ -393,6 +393,12 @@ namespace Assets.Scripts.Views
             // scriptId is reset to 0 in OnEnable and is not changed anywhere else in this view.
             VirtualCCHelper.ChoiceProduceID = scriptId;
 
+            // A customer typed in rather than picked from the list is kept for the next orders' list.
+            if (addUserFlag)
+            {
+                VirtualCCHelper.UserDB.UserList.Add(new CCUserInfo() { Id = VirtualCCHelper.UserDB.UserList.Count, Name = inputFieldCustomName.text, TelePhone = inputFieldTelephone.text, Address = inputFieldAddress.text });
+            }
+
             SendOrder();
 
             this.DoCancel();
