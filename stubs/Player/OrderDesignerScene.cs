@@ -21,7 +21,7 @@ namespace Player
         /// capture camera and profile material, ExportObj), the pick view (CCRayCastView), the profile group (MAINDXFREAD)
         /// and the helpers, and on the canvas the toolbar's tool views with the frame-create, divide, security-frame and
         /// polygon panels they open, the fast tools (undo, redo, delete) and the left menu over both, the top bar's save
-        /// (TopCenterMgr) and the drawings panel (CCUILocalDBView) it opens, the 2D/3D switch (CCShowModeView) with its
+        /// (TopCenterMgr) and the drawings panel (CCUILocalDBView) it opens, the message centre (CCMessageCenterView), the 2D/3D switch (CCShowModeView) with its
         /// export and confirmation, the edit panels' manager (CCModificationMgrView) with a view on each panel, and the way
         /// back to the main scene (TopLeftMgr). Beside it the main camera, tagged MainCamera, carrying the EventSystem the
         /// pick view reads, and LoadMain, the loading canvas LevelSelect finds.
@@ -87,6 +87,16 @@ namespace Player
             Button open = Make<Button>("Open", top.gameObject);
             open.onClick.AddListener(() => drawings.gameObject.SetActive(true));
             open.onClick.AddListener(() => background.SetActive(true));
+
+            // the message centre: the latest message's title, its Open button (more / close) and the full panel listing each
+            CCMessageCenterView messages = Make<CCMessageCenterView>("MessageCenter", canvas);
+            messages.MiniPanel = Make("MiniPanel", messages.gameObject);
+            messages.TitleGameObject = Make("Title", messages.MiniPanel);
+            Make<Text>("Text", messages.TitleGameObject);
+            messages.OpenButton = Make("Open", messages.MiniPanel, typeof(Button));
+            Make<Text>("Text", messages.OpenButton);
+            messages.FullPanel = Make("FullPanel", messages.gameObject);
+            messages.ItemGroup = Make("Items", messages.FullPanel);
 
             CCShowModeView showMode = Make<CCShowModeView>("ShowMode", canvas);
             showMode.ThreeDCameraObject = Make("3DCamera", root, typeof(Camera));

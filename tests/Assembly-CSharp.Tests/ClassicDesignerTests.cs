@@ -262,12 +262,13 @@ namespace SunHouse.Tests
         {
             var frame = FrameWithMullion();
 
-            // the top bar's save, confirmed, keeps the drawing under a new name
+            // the top bar's save, confirmed, keeps the drawing under a new name; the message centre tells 保存成功
             var top = Object.FindObjectsOfType<TopCenterMgr>().Single();
             top.transform.Find("Save").GetComponent<Button>().onClick.Invoke();
             Object.FindObjectsOfType<IdentifyConfirmManager>().Single().button_Ok.onClick.Invoke();
             string name = VirtualCCHelper.JsonFileName;
             Assert.True(File.Exists(Path.Combine(VirtualCCHelper.JsonFolderPath, name)));
+            Assert.Contains(".保存成功", Object.FindObjectsOfType<CCMessageCenterView>().Single().TitleGameObject.GetComponentInChildren<Text>().text);
 
             // the mullion selected and deleted, then the drawings panel opened: its row of the drawing and Load bring the mullion back
             TestHost.Click(At(0.75f, 1.2f));
