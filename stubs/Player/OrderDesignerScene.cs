@@ -24,7 +24,7 @@ namespace Player
         /// (TopCenterMgr) and the drawings panel (CCUILocalDBView) it opens, the message centre (CCMessageCenterView), the 2D/3D switch (CCShowModeView) with its
         /// export and confirmation, the edit panels' manager (CCModificationMgrView) with a view on each panel, and the way
         /// back to the main scene (TopLeftMgr). Beside it the main camera, tagged MainCamera, carrying the EventSystem the
-        /// pick view reads, and LoadMain, the loading canvas LevelSelect finds.
+        /// pick view reads, SunHouseDXFManager (the DXF folder), and LoadMain, the loading canvas LevelSelect finds.
         /// </summary>
         static void Scene2()
         {
@@ -141,7 +141,8 @@ namespace Player
             back.levelSelect = back.GetComponent<LevelSelect>();
             Make<Button>("Back", back.gameObject).onClick.AddListener(back.DoPre);
 
-            Show(camera, initCC.gameObject, root, LoadMain());
+            // SunHouseDXFManager, waking first, sets the DXF folder under the app's data folder that MAINDXFREAD fetches the profiles into
+            Show(camera, initCC.gameObject, Make("SunHouseDXFManager", null, typeof(SunHouseDXFManager)), root, LoadMain());
         }
 
         /// <summary>

@@ -260,7 +260,12 @@ namespace SunHouse.Tests
         [Fact]
         public void DrawingSavedLoadedFromTheDrawingsPanelAndExportedIn3D()
         {
+            string stray = Path.Combine(System.Environment.CurrentDirectory, "666666");
+            if (Directory.Exists(stray)) Directory.Delete(stray, true);
             var frame = FrameWithMullion();
+            // the profiles the designer fetched as it opened lie under the app's data folder, none in the working folder
+            Assert.True(File.Exists(Path.Combine(Path.GetDirectoryName(Application.dataPath), "LocalDB", "DXF", "666666", "frame.dxf")));
+            Assert.False(Directory.Exists(stray));
 
             // the top bar's save, confirmed, keeps the drawing under a new name; the message centre tells 保存成功
             var top = Object.FindObjectsOfType<TopCenterMgr>().Single();
