@@ -260,14 +260,20 @@ namespace SunHouse.Tests
         [Fact]
         public void DrawingSavedLoadedFromTheDrawingsPanelAndExportedIn3D()
         {
+            string stray = Path.Combine(System.Environment.CurrentDirectory, "666666");
+            if (Directory.Exists(stray)) Directory.Delete(stray, true);
             var frame = FrameWithMullion();
+            // the profiles the designer fetched as it opened lie under the app's data folder, none in the working folder
+            Assert.True(File.Exists(Path.Combine(Path.GetDirectoryName(Application.dataPath), "LocalDB", "DXF", "666666", "frame.dxf")));
+            Assert.False(Directory.Exists(stray));
 
-            // the top bar's save, confirmed, keeps the drawing under a new name
+            // the top bar's save, confirmed, keeps the drawing under a new name; the message centre tells 保存成功
             var top = Object.FindObjectsOfType<TopCenterMgr>().Single();
             top.transform.Find("Save").GetComponent<Button>().onClick.Invoke();
             Object.FindObjectsOfType<IdentifyConfirmManager>().Single().button_Ok.onClick.Invoke();
             string name = VirtualCCHelper.JsonFileName;
             Assert.True(File.Exists(Path.Combine(VirtualCCHelper.JsonFolderPath, name)));
+            Assert.Contains(".保存成功", Object.FindObjectsOfType<CCMessageCenterView>().Single().TitleGameObject.GetComponentInChildren<Text>().text);
 
             // the mullion selected and deleted, then the drawings panel opened: its row of the drawing and Load bring the mullion back
             TestHost.Click(At(0.75f, 1.2f));
