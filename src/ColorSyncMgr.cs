@@ -2,6 +2,7 @@ using Assets.Scripts.Comm;
 using BestHTTP;
 using Newtonsoft.Json;
 using System;
+using System.IO;
 using System.Linq;
 using System.Text;
 using UnityEngine;
@@ -92,6 +93,14 @@ public class ColorSyncMgr : MonoBehaviour
     private void OnLoaded(string _url, string _path)
     {
         currentColorCount++;
+        // The swatch is kept as a texture under its colour's index in the list, the key ColorSetMgr reads.
+        Texture2D texture = new Texture2D(2, 2);
+        texture.LoadImage(File.ReadAllBytes(_path));
+        for (int i = 0; i < VirtualCCHelper.CurrentERPColorData.dataList.Count; i++)
+        {
+            if (VirtualCCHelper.CurrentERPColorData.dataList[i].url == _url)
+                VirtualCCHelper.TextureDicDB[i] = texture;
+        }
         if (currentColorCount >= totalColorCount)
         {
             Debug.Log("DownLoad Success");
