@@ -21,7 +21,7 @@ namespace SunHouse.Tests
 
         /// <summary>
         /// The designer (scene 2) as a user opens it: the order app logged in, the main screen's gallery with its first
-        /// library picked, and Add; the scene's root starts CCContext, and the hub, the toolbar and the edit panels register with it.
+        /// library picked, the three colour swatches synced, and Add; the scene's root starts CCContext, and the hub, the toolbar and the edit panels register with it.
         /// </summary>
         private void OpenDesigner()
         {
@@ -30,6 +30,7 @@ namespace SunHouse.Tests
             CCMainView main = OrderMainSceneTests.MainScreen();
             OrderMainSceneTests.Press(main, "MapTab");
             TestHost.RunUntil(() => VirtualCCHelper.currentProductCategory != null);
+            TestHost.RunUntil(() => VirtualCCHelper.TextureDicDB.Count == 3);
             OrderMainSceneTests.Press(main.topRightGameObject_product, "Add");
             TestHost.RunUntil(() => SceneManager.GetActiveScene().buildIndex == 2 && Object.FindObjectsOfType<CCCenterView>().Length == 1);
         }
@@ -291,6 +292,22 @@ namespace SunHouse.Tests
             showMode.SaveConfirmObject.GetComponent<ResetConfirmManager>().button_Ok.onClick.Invoke();
             TestHost.RunUntil(() => File.Exists(model));
             Assert.Equal(Assets.Scripts.ShowMode.ThreeDMode, VirtualCCHelper.GALSARENShowMode);
+        }
+
+        [Fact]
+        public void ColourCardListsTheSyncedColoursAndAPickSetsTheProfileTexture()
+        {
+            OpenDesigner();
+            // the profile colour button slides the card in: a row for each of the domain's colours, with its swatch
+            Object.FindObjectsOfType<ProfileColorMgr>().Single().transform.Find("Color").GetComponent<Button>().onClick.Invoke();
+            Transform card = Object.FindObjectsOfType<ColorSetMgr>().Single().transform;
+            var rows = new[] { "0", "1", "2" }.Select(n => card.Find(n)).ToArray();
+            Assert.Equal(new[] { "白色", "深灰", "香槟" }, rows.Select(r => r.GetComponentInChildren<Text>().text));
+            // 深灰 picked: its swatch (the served 8 x 8 dark grey) becomes the three materials' texture
+            rows[1].GetComponent<Button>().onClick.Invoke();
+            var swatch = (Texture2D)rows[1].GetComponentInChildren<RawImage>().texture;
+            Assert.Equal(new Color32(0x46, 0x46, 0x46, 255), (Color32)swatch.GetPixelBilinear(0.5f, 0.5f));
+            Assert.All(new[] { VirtualCCHelper.ProfileMat, VirtualCCHelper.TwoDMat, VirtualCCHelper.ThreeDMat }, m => Assert.Same(swatch, m.mainTexture));
         }
     }
 }

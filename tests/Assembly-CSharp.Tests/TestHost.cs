@@ -103,6 +103,7 @@ namespace SunHouse.Tests
             VirtualCCHelper.OrderDB = null;
             VirtualCCHelper.MainOrderDB = null;
             VirtualCCHelper.CurrentERPColorData = null;
+            VirtualCCHelper.TextureDicDB.Clear();
             Player.OrderScenes.Start();
             EngineLoop.Tick();
         }
