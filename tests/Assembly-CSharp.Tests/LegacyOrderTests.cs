@@ -63,16 +63,16 @@ namespace SunHouse.Tests
         }
 
         /// <summary>
-        /// The order app logged in, a project 张先生 created on its page holding the design w1 (a 平开窗, product 1 of the
+        /// The order app logged in, a project 张先生 created on its page holding a design (a 平开窗, product 1 of the
         /// seed's catalogue) drawn in the designer its Add opens, and scene 1's order dialog opened by the project's
         /// "send order" button.
         /// </summary>
         private static CCUISaveView OpenOrderDialog(out GALSARENMapInfo design, out string content)
         {
             OrderMainSceneTests.CreateProject("张先生", "示例路2号", "13800000000");
-            OrderMainSceneTests.DrawAndSave(OrderMainSceneTests.One<CCMainView>().topRightGameObject_project, "w1");
+            OrderMainSceneTests.DrawAndSave(OrderMainSceneTests.One<CCMainView>().topRightGameObject_project);
             design = VirtualCCHelper.currentProjectCategory.productList.Single();
-            content = File.ReadAllText(VirtualCCHelper.JsonFolderPath + VirtualCCHelper.currentProjectCategory.getSubDirName() + "/w1CCData");
+            content = File.ReadAllText(VirtualCCHelper.JsonFolderPath + VirtualCCHelper.currentProjectCategory.getSubDirName() + "/" + design.MapName + "CCData");
             OrderMainSceneTests.Press(OrderMainSceneTests.One<CCMainView>().topRightGameObject_project, "SendOrder");
             return OrderMainSceneTests.One<CCUISaveView>();
         }
@@ -107,7 +107,7 @@ namespace SunHouse.Tests
                     new[] { row.DropDownObjectTop, row.DropDownObjectSecond, row.DropDownObjectThird }.Select(d => d.GetComponent<Dropdown>().captionText.text));
                 save.SendBtnObj.GetComponent<Button>().onClick.Invoke();
 
-                GALSARENOrderInfo order = VirtualCCHelper.OrderDB.LocalOrderList.Single(o => o.OrderName == "w1");
+                GALSARENOrderInfo order = VirtualCCHelper.OrderDB.LocalOrderList.Single(o => o.OrderName == design.MapName);
                 TestHost.RunUntil(() => order.OrderStatus == CCOrderStatus.SendSuccess);
                 ErpOrder kept = server.Store.ErpOrders.Single(o => o.guid == order.customerOrderData.guid);
                 Assert.Equal(2001, kept.agency_id);
@@ -148,14 +148,15 @@ namespace SunHouse.Tests
         {
             OrderMainSceneTests.OnMainScreen((server, main) =>
             {
-                CCUISaveView save = OpenOrderDialog(out _, out _);
+                GALSARENMapInfo design;
+                CCUISaveView save = OpenOrderDialog(out design, out _);
                 // The agency's account runs out after the login: the order server refuses its orders
                 server.Store.ExtendErpAccount("agent1", DateTime.Now.AddDays(-1));
                 save.SendBtnObj.GetComponent<Button>().onClick.Invoke();
                 TestHost.RunUntil(HttpIdle);
 
                 // A reply without "success" leaves the local order as it was, to be sent again
-                Assert.Equal(CCOrderStatus.UnSend, VirtualCCHelper.OrderDB.LocalOrderList.Single(o => o.OrderName == "w1").OrderStatus);
+                Assert.Equal(CCOrderStatus.UnSend, VirtualCCHelper.OrderDB.LocalOrderList.Single(o => o.OrderName == design.MapName).OrderStatus);
                 Assert.Empty(server.Store.ErpOrders);
                 Assert.Empty(VirtualCCHelper.MainOrderDB.LocalMainOrderList);
             });

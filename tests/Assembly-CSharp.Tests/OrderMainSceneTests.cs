@@ -83,10 +83,10 @@ namespace SunHouse.Tests
 
         /// <summary>
         /// Add on the page's bar goes on to the designer (scene 2) with the picked project or library; there a 1500 x 1800
-        /// frame of the catalogue's first product (the frame panel's menus as they open) is saved under the name through the
-        /// top bar's save, and the designer's Back, confirmed, returns to scene 1.
+        /// frame of the catalogue's first product (the frame panel's menus as they open) is saved through the top bar's save
+        /// under the name the designer gives it (returned), and the designer's Back, confirmed, returns to scene 1.
         /// </summary>
-        internal static void DrawAndSave(GameObject bar, string name)
+        internal static string DrawAndSave(GameObject bar)
         {
             Press(bar, "Add");
             TestHost.RunUntil(() => SceneManager.GetActiveScene().buildIndex == 2 && UnityEngine.Object.FindObjectsOfType<CCCenterView>().Length == 1);
@@ -96,10 +96,9 @@ namespace SunHouse.Tests
             Type(create.Panel_Normal.transform.Find("HeightInputField").gameObject, "1800");
             create.Button_OkObject.GetComponent<Button>().onClick.Invoke();
             TestHost.RunUntil(() => VirtualCCHelper.ReleationMap.Count == 1);
-            // the name a save would be given (the designer names an unnamed drawing by the second it is saved)
-            VirtualCCHelper.JsonFileName = name;
             Press(One<TopCenterMgr>(), "Save");
             One<IdentifyConfirmManager>().button_Ok.onClick.Invoke();
+            string name = VirtualCCHelper.JsonFileName;
             TestHost.RunUntil(() => Directory.GetFiles(VirtualCCHelper.JsonFolderPath, name + "L.png", SearchOption.AllDirectories).Length == 1);
             Press(One<TopLeftMgr>(), "Back");
             IdentifyConfirmManager back = One<IdentifyConfirmManager>();
@@ -107,6 +106,9 @@ namespace SunHouse.Tests
             back.button_Ok.onClick.Invoke();
             TestHost.RunUntil(() => SceneManager.GetActiveScene().buildIndex == 1);
             MainScreen();
+            // the designer names a drawing by the second it is saved, so the next is saved in a later second, as by hand
+            TestHost.RunUntil(() => DateTime.Now.ToString("yyyyMMddHHmmss") != name);
+            return name;
         }
 
         /// <summary>The list's row that shows that name.</summary>
@@ -158,19 +160,19 @@ namespace SunHouse.Tests
                 Press(first.gameObject, "Item");
                 Assert.Equal("客户信息:李女士 13900000000", projects.customInfoGameObject.GetComponent<Text>().text);
 
-                // Add opens the designer with the project; two drawings saved there into its folder and its list are listed back in scene 1
-                DrawAndSave(main.topRightGameObject_project, "w1");
-                Assert.True(File.Exists(VirtualCCHelper.JsonFolderPath + project.getSubDirName() + "/w1CCData"));
-                DrawAndSave(One<CCMainView>().topRightGameObject_project, "x2");
+                // Add opens the designer with the project, each time on a new drawing; the two saved there into its folder and its list are listed back in scene 1
+                string w1 = DrawAndSave(main.topRightGameObject_project);
+                Assert.True(File.Exists(VirtualCCHelper.JsonFolderPath + project.getSubDirName() + "/" + w1 + "CCData"));
+                DrawAndSave(One<CCMainView>().topRightGameObject_project);
                 projects = One<TelviMexsMgrView>();
                 TelviMexDBView drawings = One<TelviMexDBView>();
                 Press(main = One<CCMainView>(), "Projects/Bar/Refresh");
                 TestHost.RunUntil(() => Rows(drawings.TargetGroup).Length == 2);
 
                 // The filter keeps the drawings whose name holds its text; Show all brings the others back
-                Type(projects.filterStrGameObject, "w");
+                Type(projects.filterStrGameObject, w1);
                 Press(projects, "Filter");
-                TestHost.RunUntil(() => Rows(drawings.TargetGroup).SequenceEqual(new[] { "w1" }));
+                TestHost.RunUntil(() => Rows(drawings.TargetGroup).SequenceEqual(new[] { w1 }));
                 Press(projects, "ShowAll");
                 TestHost.RunUntil(() => Rows(drawings.TargetGroup).Length == 2);
 
@@ -190,27 +192,28 @@ namespace SunHouse.Tests
             OnMainScreen((server, main) =>
             {
                 // The gallery tab lists the three libraries a first start has, the first picked; a drawing made
-                // there (no project yet) is saved among the gallery's and listed in it
+                // there (a project picked on the projects page) is saved among the gallery's and listed in it
+                CreateProject("李先生", "示例路1号", "13900000000");
                 Press(main, "MapTab");
                 CCMapsMgrView libraries = One<CCMapsMgrView>();
                 TestHost.RunUntil(() => Rows(libraries.TargetGroup).SequenceEqual(new[] { "平开窗", "推拉窗", "折叠窗" }));
                 GALSARENProductCategoryInfo library = VirtualCCHelper.currentProductCategory;
                 Assert.Equal("平开窗", library.Name);
-                DrawAndSave(main.topRightGameObject_product, "g1");
+                string g1 = DrawAndSave(main.topRightGameObject_product);
                 main = One<CCMainView>();
                 Press(main.topRightGameObject_product, "Refresh");
                 GameObject drawings = One<CCMapDBView>().TargetGroup;
-                TestHost.RunUntil(() => Rows(drawings).SequenceEqual(new[] { "g1" }));
+                TestHost.RunUntil(() => Rows(drawings).SequenceEqual(new[] { g1 }));
 
                 // A row's menu: rename (the name prompt shows the old name), then copy
-                Press(Row(drawings, "g1"), "More");
-                Press(Row(drawings, "g1"), "Operation/Rename");
+                Press(Row(drawings, g1), "More");
+                Press(Row(drawings, g1), "Operation/Rename");
                 CCMainGetnameView getname = One<CCMainGetnameView>();
-                Assert.Equal("g1", getname.nameInputFieldGameObject.GetComponent<InputField>().text);
+                Assert.Equal(g1, getname.nameInputFieldGameObject.GetComponent<InputField>().text);
                 Type(getname.nameInputFieldGameObject, "g2");
                 Press(getname.getnameDialogGameObject, "Ok");
                 TestHost.RunUntil(() => Rows(drawings).SequenceEqual(new[] { "g2" }));
-                Assert.False(File.Exists(VirtualCCHelper.JsonFolderPath + "g1CCData"));
+                Assert.False(File.Exists(VirtualCCHelper.JsonFolderPath + g1 + "CCData"));
                 Press(Row(drawings, "g2"), "More");
                 Press(Row(drawings, "g2"), "Operation/Copy");
                 TestHost.RunUntil(() => Rows(drawings).SequenceEqual(new[] { "g2", "g2-1" }));
@@ -224,9 +227,8 @@ namespace SunHouse.Tests
                 TestHost.RunUntil(() => Rows(drawings).SequenceEqual(new[] { "g2" }));
                 Assert.Equal("g2-2", VirtualCCHelper.ProductCategoryInfoData.ProductCategoryInfoList[1].productList.Single().MapName);
 
-                // A project imports the drawing: the import dialog lists the first library's drawings, one picked
+                // The project imports the drawing: the import dialog lists the first library's drawings, one picked
                 Press(main, "ProjectTab");
-                CreateProject("李先生", "示例路1号", "13900000000");
                 Press(main.topRightGameObject_project, "Import");
                 EngineLoop.Tick();
                 CCMainImportView import = One<CCMainImportView>();

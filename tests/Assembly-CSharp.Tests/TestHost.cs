@@ -94,7 +94,6 @@ namespace SunHouse.Tests
             VirtualCCHelper.ReleationMap.Clear();
             VirtualCCHelper.ObjectScript.Clear();
             VirtualCCHelper.DrawTree = new BoTree<int>() { Data = -1 };
-            VirtualCCHelper.JsonFileName = null;
             VirtualCCHelper.currentProjectCategory = null;
             VirtualCCHelper.ProjectCategoryInfoData = null;
             VirtualCCHelper.ProductCategoryInfoData = null;

@@ -313,11 +313,11 @@ namespace Assets.Scripts.Views
         }
 
         /// <summary>
-        /// 新图纸登记到它所在项目（无当前项目时为当前图库）的图纸列表并存盘，主界面的图纸页从中列出；已登记的同名图纸不再添加。
+        /// 新图纸登记到添加它的主界面页（VirtualCCHelper.type：1 项目，2 图库）当前项目或图库的图纸列表并存盘，主界面的图纸页从中列出；已登记的同名图纸不再添加。
         /// </summary>
         private void RegisterDrawing(string _fileName)
         {
-            bool inProject = VirtualCCHelper.currentProjectCategory != null;
+            bool inProject = VirtualCCHelper.type == 1;
             List<GALSARENMapInfo> list = inProject ? VirtualCCHelper.currentProjectCategory.productList
                 : VirtualCCHelper.currentProductCategory != null ? VirtualCCHelper.currentProductCategory.productList : null;
             if (list == null || list.Exists(m => m.MapName == _fileName))
@@ -411,12 +411,12 @@ namespace Assets.Scripts.Views
         }
 
         /// <summary>
-        /// 图纸所在目录（在项目中时为项目子目录），以分隔符结尾
+        /// 图纸所在目录（项目页添加的为项目子目录，图库页添加的为根目录，导入从根目录读），以分隔符结尾
         /// </summary>
         private string GetDesignFolder()
         {
             string path = VirtualCCHelper.JsonFolderPath + "/";
-            if (VirtualCCHelper.currentProjectCategory != null)
+            if (VirtualCCHelper.type == 1)
             {
                 path = path + VirtualCCHelper.currentProjectCategory.getSubDirName() + "/";
             }

@@ -363,6 +363,8 @@ namespace Assets.Scripts.Views
         /// </summary>
         public void onAddButtonClicked()
         {
+            // Add begins a new drawing, so the designer neither reopens nor overwrites the last one.
+            VirtualCCHelper.JsonFileName = null;
             if (VirtualCCHelper.type == 1)
             {
                 if (VirtualCCHelper.currentProjectCategory != null)
