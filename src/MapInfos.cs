@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 ///<summary>
 ///用于描述图纸集合的类.分两块。一块是dll中嵌入样例的。一块是本地文件夹。
@@ -55,6 +56,14 @@ public class GALSARENMapInfo
 		dateTime = mapInfo.dateTime;
 		selected = false;
 		isProject = mapInfo.isProject;
+	}
+
+	/// <summary>
+	/// 图纸加入列表时取的图纸ID：一个列表中的图纸ID各不相同（订单页按它记每张图纸的樘数与备注）
+	/// </summary>
+	public static int NextMapID(List<GALSARENMapInfo> list)
+	{
+		return list.Count == 0 ? 1 : list.Max(m => m.MapID) + 1;
 	}
 
 	/// <summary>

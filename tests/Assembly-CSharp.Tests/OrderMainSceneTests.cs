@@ -253,6 +253,34 @@ namespace SunHouse.Tests
         }
 
         [Fact]
+        public void ADrawingMadeInAProjectAndOneImportedIntoItAreSentWithTheCountsGivenOnTheirRows()
+        {
+            OnMainScreen((server, main) =>
+            {
+                // Project 张先生 holds a drawing made there and one imported from the first library, each first in its list
+                CreateProject("张先生", "示例路2号", "13800000000");
+                DrawAndSave(main.topRightGameObject_project);
+                Press(main = One<CCMainView>(), "MapTab");
+                string library = DrawAndSave(main.topRightGameObject_product);
+                Press(main = One<CCMainView>(), "ProjectTab");
+                Press(main.topRightGameObject_project, "Import");
+                EngineLoop.Tick();
+                CCMainImportView import = One<CCMainImportView>();
+                Press(Row(import.rightTargetGroup, library), "Select");
+                Press(import.importDialogGameObject, "Ok");
+
+                // In the order dialog + pressed once on the imported drawing's row: it is sent twice, the other once
+                Press(main.topRightGameObject_project, "SendOrder");
+                CCUISaveView save = One<CCUISaveView>();
+                Press(save.TargetGroup.transform.GetChild(1).gameObject, "Add");
+                save.SendBtnObj.GetComponent<Button>().onClick.Invoke();
+                TestHost.RunUntil(() => server.Store.ErpOrders.Count == 1);
+                string[] guids = VirtualCCHelper.currentProjectCategory.productList.Select(m => m.GuidString).ToArray();
+                Assert.Equal(new[] { 1, 2 }, guids.Select(g => server.Store.ErpOrders.Single().designs.Single(d => d.guid == g).count));
+            });
+        }
+
+        [Fact]
         public void MineOpensMyOrdersSettingsThatClearDataAndKeepOptionsAboutAndExits()
         {
             OnMainScreen((server, main) =>

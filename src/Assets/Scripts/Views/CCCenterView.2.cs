@@ -325,7 +325,7 @@ namespace Assets.Scripts.Views
             list.Add(new GALSARENMapInfo()
             {
                 MapName = _fileName,
-                MapID = list.Count == 0 ? 1 : list.Max(m => m.MapID) + 1,
+                MapID = GALSARENMapInfo.NextMapID(list),
                 isProject = inProject,
                 dateTime = DateTime.Now.ToString("yyyy年MM月dd日 HH:mm:ss")
             });

@@ -204,6 +204,7 @@ namespace Assets.Scripts.Views
                         // The in-memory record takes the new name, so it matches the copied files.
                         mapInfo.MapName = availableName;
                         VirtualCCHelper.currentProjectCategory.productList.Remove(mapInfo);
+                        mapInfo.MapID = GALSARENMapInfo.NextMapID(this.preProjectCategoryInfo.productList);
                         this.preProjectCategoryInfo.productList.Add(mapInfo);
                     }
 
@@ -251,6 +252,7 @@ namespace Assets.Scripts.Views
                         t4.Delete();
                         mapInfo.MapName = availableName;
                         VirtualCCHelper.currentProductCategory.productList.Remove(mapInfo);
+                        mapInfo.MapID = GALSARENMapInfo.NextMapID(this.preProductCategoryInfo.productList);
                         this.preProductCategoryInfo.productList.Add(mapInfo);
                     }
                     VirtualCCHelper.ProductCategoryInfoData.SyncProductCategory();

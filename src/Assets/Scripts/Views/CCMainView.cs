@@ -335,6 +335,7 @@ namespace Assets.Scripts.Views
                         mapInfoNew.isProject = true;
                         mapInfoNew.dateTime = DateTime.Now.ToString("yyyy年MM月dd日 HH:mm:ss");
 
+                        mapInfoNew.MapID = GALSARENMapInfo.NextMapID(VirtualCCHelper.currentProjectCategory.productList);
                         VirtualCCHelper.currentProjectCategory.productList.Add(mapInfoNew);
                     }
 
@@ -537,6 +538,7 @@ namespace Assets.Scripts.Views
                         mapInfoNew.isProject = true;
                         mapInfoNew.dateTime = DateTime.Now.ToString("yyyy年MM月dd日 HH:mm:ss");
 
+                        mapInfoNew.MapID = GALSARENMapInfo.NextMapID(VirtualCCHelper.currentProjectCategory.productList);
                         VirtualCCHelper.currentProjectCategory.productList.Add(mapInfoNew);
                     }
 
@@ -586,6 +588,7 @@ namespace Assets.Scripts.Views
                         mapInfoNew.isProject = false;
                         mapInfoNew.dateTime = DateTime.Now.ToString("yyyy年MM月dd日 HH:mm:ss");
 
+                        mapInfoNew.MapID = GALSARENMapInfo.NextMapID(VirtualCCHelper.currentProductCategory.productList);
                         VirtualCCHelper.currentProductCategory.productList.Add(mapInfoNew);
                     }
 
@@ -759,6 +762,7 @@ namespace Assets.Scripts.Views
                 mapInfoNew.isProject = true;
                 mapInfoNew.dateTime = DateTime.Now.ToString("yyyy年MM月dd日 HH:mm:ss");
 
+                mapInfoNew.MapID = GALSARENMapInfo.NextMapID(VirtualCCHelper.currentProjectCategory.productList);
                 VirtualCCHelper.currentProjectCategory.productList.Add(mapInfoNew);
 
                 mapInfo.selected = false;
@@ -784,6 +788,7 @@ namespace Assets.Scripts.Views
                 mapInfoNew.isProject = false;
                 mapInfoNew.dateTime = DateTime.Now.ToString("yyyy年MM月dd日 HH:mm:ss");
 
+                mapInfoNew.MapID = GALSARENMapInfo.NextMapID(VirtualCCHelper.currentProductCategory.productList);
                 VirtualCCHelper.currentProductCategory.productList.Add(mapInfoNew);
 
                 mapInfo.selected = false;
