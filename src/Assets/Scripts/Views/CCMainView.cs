@@ -335,6 +335,7 @@ namespace Assets.Scripts.Views
                         mapInfoNew.isProject = true;
                         mapInfoNew.dateTime = DateTime.Now.ToString("yyyy年MM月dd日 HH:mm:ss");
 
+                        mapInfoNew.MapID = GALSARENMapInfo.NextMapID(VirtualCCHelper.currentProjectCategory.productList);
                         VirtualCCHelper.currentProjectCategory.productList.Add(mapInfoNew);
                     }
 
@@ -363,6 +364,8 @@ namespace Assets.Scripts.Views
         /// </summary>
         public void onAddButtonClicked()
         {
+            // Add begins a new drawing, so the designer neither reopens nor overwrites the last one.
+            VirtualCCHelper.JsonFileName = null;
             if (VirtualCCHelper.type == 1)
             {
                 if (VirtualCCHelper.currentProjectCategory != null)
@@ -535,6 +538,7 @@ namespace Assets.Scripts.Views
                         mapInfoNew.isProject = true;
                         mapInfoNew.dateTime = DateTime.Now.ToString("yyyy年MM月dd日 HH:mm:ss");
 
+                        mapInfoNew.MapID = GALSARENMapInfo.NextMapID(VirtualCCHelper.currentProjectCategory.productList);
                         VirtualCCHelper.currentProjectCategory.productList.Add(mapInfoNew);
                     }
 
@@ -584,6 +588,7 @@ namespace Assets.Scripts.Views
                         mapInfoNew.isProject = false;
                         mapInfoNew.dateTime = DateTime.Now.ToString("yyyy年MM月dd日 HH:mm:ss");
 
+                        mapInfoNew.MapID = GALSARENMapInfo.NextMapID(VirtualCCHelper.currentProductCategory.productList);
                         VirtualCCHelper.currentProductCategory.productList.Add(mapInfoNew);
                     }
 
@@ -757,6 +762,7 @@ namespace Assets.Scripts.Views
                 mapInfoNew.isProject = true;
                 mapInfoNew.dateTime = DateTime.Now.ToString("yyyy年MM月dd日 HH:mm:ss");
 
+                mapInfoNew.MapID = GALSARENMapInfo.NextMapID(VirtualCCHelper.currentProjectCategory.productList);
                 VirtualCCHelper.currentProjectCategory.productList.Add(mapInfoNew);
 
                 mapInfo.selected = false;
@@ -782,6 +788,7 @@ namespace Assets.Scripts.Views
                 mapInfoNew.isProject = false;
                 mapInfoNew.dateTime = DateTime.Now.ToString("yyyy年MM月dd日 HH:mm:ss");
 
+                mapInfoNew.MapID = GALSARENMapInfo.NextMapID(VirtualCCHelper.currentProductCategory.productList);
                 VirtualCCHelper.currentProductCategory.productList.Add(mapInfoNew);
 
                 mapInfo.selected = false;
