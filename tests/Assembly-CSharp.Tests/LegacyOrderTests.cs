@@ -118,7 +118,7 @@ namespace SunHouse.Tests
                 Assert.Contains(VirtualCCHelper.MainOrderDB.LocalMainOrderList, m => m.orderID == kept.id);
 
                 // The next order (a new drawing's) lists the typed customer, and picking it fills the dialog
-                OrderMainSceneTests.DrawAndSave(OrderMainSceneTests.One<CCMainView>().topRightGameObject_project, "w2");
+                OrderMainSceneTests.DrawAndSave(OrderMainSceneTests.One<CCMainView>().topRightGameObject_project);
                 OrderMainSceneTests.Press(OrderMainSceneTests.One<CCMainView>().topRightGameObject_project, "SendOrder");
                 save = OrderMainSceneTests.One<CCUISaveView>();
                 Assert.Equal("张先生", save.CustomNameObject.GetComponent<InputField>().text);
