@@ -274,7 +274,7 @@ namespace SunHouse.Tests
                 CCUISaveView save = One<CCUISaveView>();
                 Press(save.TargetGroup.transform.GetChild(1).gameObject, "Add");
                 save.SendBtnObj.GetComponent<Button>().onClick.Invoke();
-                TestHost.RunUntil(() => server.Store.ErpOrders.Count == 1);
+                TestHost.RunUntil(() => VirtualCCHelper.OrderDB.LocalOrderList.Count(o => o.OrderStatus == CCOrderStatus.SendSuccess) == 2);
                 string[] guids = VirtualCCHelper.currentProjectCategory.productList.Select(m => m.GuidString).ToArray();
                 Assert.Equal(new[] { 1, 2 }, guids.Select(g => server.Store.ErpOrders.Single().designs.Single(d => d.guid == g).count));
             });
