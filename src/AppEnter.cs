@@ -90,7 +90,7 @@ public class AppEnter : MonoBehaviour
         {
 
 
-            if (res.IsSuccess)
+            if (res != null && res.IsSuccess)
             {
                 AppInfo data;
                 var temp = Encoding.UTF8.GetString(res.Data);
