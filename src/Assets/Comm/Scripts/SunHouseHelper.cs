@@ -151,7 +151,8 @@ namespace Assets.Comm.Scripts
         {
             if(Directory.Exists(fullPath))
             {
-                Directory.Delete(fullPath);
+                Directory.Delete(fullPath, true);
+                return true;
             }
             return false;
         }
