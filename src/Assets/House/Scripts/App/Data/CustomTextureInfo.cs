@@ -109,7 +109,7 @@ namespace Assets.House.Scripts.App.Data
         /// <summary>
         /// Each call fetches the next page and appends its beans. haveNewData is false when there
         /// are no more pages or the request fails. The page counter moves before the request is
-        /// sent, so a failed page is not requested again, and overlapping calls ask for different
+        /// sent, so a failed page after page 1 is not requested again, and overlapping calls ask for different
         /// pages.
         /// </summary>
         public void LoadData(LoadDataComplete onComplete)
@@ -120,7 +120,8 @@ namespace Assets.House.Scripts.App.Data
                 return;
             }
             _curPage++;
-            var url = Url(_curPage);
+            var page = _curPage;
+            var url = Url(page);
 
             var req = SunHouseHelper.Request(url, (request, response) =>
             {
@@ -140,6 +141,10 @@ namespace Assets.House.Scripts.App.Data
                 }
                 else
                 {
+                    if (page == 1 && _curPage == 1)
+                    {
+                        _curPage = 0;
+                    }
                     onComplete(_beans, false);
                 }
             }, HTTPMethods.Get);
