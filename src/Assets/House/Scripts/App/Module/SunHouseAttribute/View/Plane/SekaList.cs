@@ -18,6 +18,7 @@ namespace Assets.House.Scripts.App.Module.SunHouseAttribute.View.Plane
         private List<IMatBean> _data;
         private Action<UIMatItem, IMatBean> _onClick;
         private Action _onDefault;
+        private Dictionary<UIMatItem, IMatBean> _cellBeans = new Dictionary<UIMatItem, IMatBean>();
         public SekaList(PlaneAttribute parent)
         {
             _parent = parent;
@@ -47,10 +48,13 @@ namespace Assets.House.Scripts.App.Module.SunHouseAttribute.View.Plane
         {
             IMatBean bean = _data[index];
             UIMatItem cell = item as UIMatItem;
-            // The thumbnail loads asynchronously and can land on a cell already reused for another
-            // row.
+            // The thumbnail loads asynchronously, so it is applied only if the cell still shows
+            // this row.
+            _cellBeans[cell] = bean;
             ResouceUtil.Instance().LoadTextureByUrl(bean.GetMinUrl(), PathManager.MatMinPath(), (texture) =>
             {
+                IMatBean current;
+                if (!_cellBeans.TryGetValue(cell, out current) || current != bean) return;
                 cell._imgload.texture = new NTexture(texture);
             });
             cell._title.text = bean.Name;
