@@ -47,7 +47,7 @@ namespace Assets.House.Scripts.Utils.DecorationModel
             
             if (myLoadForm!=null)
             {
-                UnLoad();
+                myLoadForm.Unload(false);
             }
             // The bundle file is named objName with no extension.
             myLoadForm = AssetBundle.LoadFromFile(path);
