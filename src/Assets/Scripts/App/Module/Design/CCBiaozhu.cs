@@ -90,8 +90,9 @@ namespace Assets.Scripts.App.Module.Design
 
             var textInputLen = conent.Length* 0.15;
             var step = (float)(vecDistance - textInputLen) / 2;
-            // A new LookAtCamera is added on every Draw call, so repeated draws stack components.
-            _textInput.gameObject.AddComponent<LookAtCamera>();
+            // A LookAtCamera is added only once, so repeated draws reuse the same component.
+            if (_textInput.gameObject.GetComponent<LookAtCamera>() == null)
+                _textInput.gameObject.AddComponent<LookAtCamera>();
 
             var conent1 = dir.normalized * step + start;
 
@@ -111,9 +112,9 @@ namespace Assets.Scripts.App.Module.Design
             _line2.transform.rotation = rotation;
 
             var conent2 = end - dir.normalized * step;
-            // Positions use the unoffset _start, so the bars ignore the sideways distance applied
+            // Positions use the offset start, so the bars follow the sideways distance applied
             // to the label.
-            _line1.transform.position = _start + dir.normalized * length / 2;
+            _line1.transform.position = start + dir.normalized * length / 2;
             _line2.transform.position = conent2 + dir.normalized * length / 2;
         }
     }
