@@ -118,17 +118,17 @@ namespace Assets.Scripts.App.Module.Home
         }
 
         /// <summary>
-        /// An empty string sets Id to -1; any other non-numeric text makes int.Parse throw.
+        /// An empty string sets CustomerId to -1; any other non-numeric text makes int.Parse throw.
         /// </summary>
         public void ChangeCustomerId(string id)
         {
             if (id.Equals(""))
             {
-                this.Id = -1;
+                this.CustomerId = -1;
             }
             else
             {
-                this.Id = int.Parse(id);
+                this.CustomerId = int.Parse(id);
             }
         }
 
