@@ -247,7 +247,7 @@ namespace Assets.Scripts.App.Module.Home
 
         public void PullMyRecords()
         {
-            App.Data.RecordData.Records.Clear();
+            App.Data.RecordData.Records = new List<RecordBean>();
 
             App.ShowWating("正在下载我的订单！首次加载比较缓慢，请耐心等待！");
             SunHouseHelper.SendHttpRequest(SunHouseHelper.ApiOfGetMyRecords(), OnResponsePullMyRecord2, HTTPMethods.Get);
@@ -441,6 +441,7 @@ namespace Assets.Scripts.App.Module.Home
             if (q == null)
             {
                 App.ShowMsg("服务器无响应！");
+                App.HideWating();
                 return;
             }
             if (q.IsSuccess)
@@ -462,6 +463,7 @@ namespace Assets.Scripts.App.Module.Home
             else
             {
                 App.ShowMsg("未能成功拉取经销商列表!");
+                App.HideWating();
                 Debug.LogError(q.StatusCode);
             }
         }
@@ -510,6 +512,11 @@ namespace Assets.Scripts.App.Module.Home
                 }
                 App.HideWating();
             }
+            else
+            {
+                App.ShowMsg("未能成功拉取好友列表，请重试");
+                App.HideWating();
+            }
             
         }
 
@@ -518,6 +525,7 @@ namespace Assets.Scripts.App.Module.Home
             UIFriendListItem cell = item as UIFriendListItem;
             Distributor distributor = distributors[index];
             cell._txtUsername.text = distributor.name;
+            cell._unReadLabel.visible = false;
 
                 distributorUnreads.ForEach(d =>
                 {
@@ -611,6 +619,7 @@ namespace Assets.Scripts.App.Module.Home
             cell._txtUsername.text = userInfo.username;
             cell.data = userInfo;
             cell.onClick.Add(StartPullUFriendRecords);
+            cell._unReadLabel.visible = false;
             
                 friendsUnreads.ForEach(d =>
                 {
@@ -671,6 +680,7 @@ namespace Assets.Scripts.App.Module.Home
             else
             {
                 App.ShowMsg("拉取该好友的订单失败，请重试");
+                App.HideWating();
                 if (response != null) Debug.LogError(response.StatusCode);
             }
         }
