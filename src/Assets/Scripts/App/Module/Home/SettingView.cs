@@ -237,6 +237,7 @@ namespace Assets.Scripts.App.Module.Home
             _view._btnGlassEnv.selected = App.Data.SettingData.EnableGlassEnv;
 
             _view._btnShadow.selected = App.Data.SettingData.EnableShadow;
+            _view._btnLight.selected = App.Data.SettingData.EnableLight;
 
         }
 
