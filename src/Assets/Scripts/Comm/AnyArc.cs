@@ -200,6 +200,7 @@ namespace Assets.Scripts.Comm
             // values other than 3 or 4 add no bars.
             if (isSecondArc == false)
             {
+                anyMullionBarList.Clear();
                 // The base point is half a bar width above the middle of the inner bar's axis;
                 // every dividing bar starts from it.
                 Vector2d minBarCenter = 0.5 * (minBar.P1M + minBar.P2M);//不论水平垂直，中轴线P1和P2的中心都在组成此弧形的圆心角的角平分线上，例如P1是上侧，P2是下侧
@@ -308,8 +309,7 @@ namespace Assets.Scripts.Comm
                     lb2.Cal();
 
 
-                    // Bars are added on every Cal without clearing the list, so ReCal appends more
-                    // each time it runs.
+                    // The list is cleared at the start of Cal, so each run holds only its own bars.
                     anyMullionBarList.Add(lb);
                     anyMullionBarList.Add(lb2);
                 }//用户设置的任意梃子条个数
