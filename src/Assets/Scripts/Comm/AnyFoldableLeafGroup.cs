@@ -216,10 +216,11 @@ namespace Assets.Scripts.Comm
             // With zero leaves both loops are skipped.
             double leafwidth = (maxx - minx) / LeafsCount;
 
+            Leafs.Clear();
             //创建左侧子扇　leftLeafsCount
             for (int i = 0; i < leftLeafsCount; i++)
             {
-                // Cal appends to Leafs without clearing, so running it twice duplicates the
+                // Cal clears Leafs first, so running it again rebuilds the
                 // leaves.
                 var min = minx + i * leafwidth;
                 var max = minx + (i + 1) * leafwidth;
