@@ -95,10 +95,7 @@ namespace Assets.Scripts.Comm
         {
         }
 
-       /// <summary>
-       /// Takes the left-up triangle type, not its own type, and copies only the base fields.
-       /// </summary>
-       public AnyFrameParameter_RightTriangleOnRightUp(AnyFrameParameter_RightTriangleOnLeftUp _anyFrame) : base(_anyFrame)
+        public AnyFrameParameter_RightTriangleOnRightUp(AnyFrameParameter_RightTriangleOnRightUp _anyFrame) : base(_anyFrame)
         {
 
         }
