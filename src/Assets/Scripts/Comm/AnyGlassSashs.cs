@@ -885,7 +885,7 @@ namespace Assets.Scripts.Comm
                 LeafOpenWay.RigthPush, sashWidthM - leafWidthM);
                     sashLeafList.Add(sash4);
 
-                    // This panel is LeftPush, yet its last argument is positive, unlike the other
+                    // This panel is LeftPush, so its last argument is negated like the other
                     // LeftPush panels.
                     var sash5 = new AnySashFixedLeaf(
                   new Vector2d(xmin + sashWidthM * 4 - sealWidthM * 2, ymin),
@@ -894,7 +894,8 @@ namespace Assets.Scripts.Comm
                   leafWidthM,
                   sashInfo,
                   "41",
-                  LeafOpenWay.LeftPush, sashWidthM - leafWidthM);
+                  LeafOpenWay.LeftPush,
+                  -(sashWidthM - leafWidthM));
                     sashLeafList.Add(sash5);
 
                     var sash6 = new AnySashFixedLeaf(
@@ -983,7 +984,8 @@ namespace Assets.Scripts.Comm
                   leafWidthM,
                   sashInfo,
                   "41",
-                  LeafOpenWay.LeftPush, sashWidthM - leafWidthM);
+                  LeafOpenWay.LeftPush,
+                  -(sashWidthM - leafWidthM));
                     sashLeafList.Add(sash5);
 
                     var sash6 = new AnySashFixedLeaf(
@@ -1110,19 +1112,19 @@ namespace Assets.Scripts.Comm
                 if (this.sashInfo == "00-11-20")
                 {
                     sashLeafList[0].Update(new Vector2d(xmin, ymin), new Vector2d(xmin + sashWidthM, ymax));
-                    // The middle panel here starts at xmin + width with no seal offset, so after a
-                    // resize it sits s further right than where Cal placed it.
+                    // The middle panel starts one profile width before the left panel ends, as
+                    // Cal places it.
                     sashLeafList[1].Update(
-                        new Vector2d(xmin + sashWidthM, ymin),
-                        new Vector2d(xmin + 2 * sashWidthM, ymax));
+                        new Vector2d(xmin + sashWidthM - sealWidthM, ymin),
+                        new Vector2d(xmin + 2 * sashWidthM - sealWidthM, ymax));
                     sashLeafList[2].Update(new Vector2d(xmax - sashWidthM, ymin), new Vector2d(xmax, ymax));
                 }
                 else if (this.sashInfo == "00-11-20-320")
                 {
                     sashLeafList[0].Update(new Vector2d(xmin, ymin), new Vector2d(xmin + sashWidthM, ymax));
                     sashLeafList[1].Update(
-                                new Vector2d(xmin + sashWidthM, ymin),
-                                new Vector2d(xmin + 2 * sashWidthM, ymax));
+                                new Vector2d(xmin + sashWidthM - sealWidthM, ymin),
+                                new Vector2d(xmin + 2 * sashWidthM - sealWidthM, ymax));
                     sashLeafList[2].Update(new Vector2d(xmax - sashWidthM, ymin), new Vector2d(xmax, ymax));
                     sashLeafList[3].Update(new Vector2d(xmin, ymin), new Vector2d(xmin + sashWidthM, ymax));
                 }
@@ -1130,8 +1132,8 @@ namespace Assets.Scripts.Comm
                 {
                     sashLeafList[0].Update(new Vector2d(xmin, ymin), new Vector2d(xmin + sashWidthM, ymax));
                     sashLeafList[1].Update(
-                        new Vector2d(xmin + sashWidthM, ymin),
-                        new Vector2d(xmin + 2 * sashWidthM, ymax));
+                        new Vector2d(xmin + sashWidthM - sealWidthM, ymin),
+                        new Vector2d(xmin + 2 * sashWidthM - sealWidthM, ymax));
                     sashLeafList[2].Update(new Vector2d(xmax - sashWidthM, ymin), new Vector2d(xmax, ymax));
                     sashLeafList[3].Update(new Vector2d(xmin, ymin), new Vector2d(xmin + sashWidthM, ymax));
                     sashLeafList[4].Update(new Vector2d(xmax - sashWidthM, ymin), new Vector2d(xmax, ymax));
