@@ -55,6 +55,12 @@ namespace Assets.Scripts.Comm
                 attachObject = new GameObject("LaceBar-" + System.Guid.NewGuid().ToString());
             }
 
+            vers.Clear();
+            nors.Clear();
+            uvs.Clear();
+            colors.Clear();
+            tris.Clear();
+
             if(VirtualSunHouseHelper.GALSARENShowMode == ShowMode.TwoDMode)
             {
                 if (m_type == GTType.Horizontal)
@@ -109,10 +115,10 @@ namespace Assets.Scripts.Comm
                     vers.Add(m_path[0] - Vector3.up * 0.009f + Vector3.forward * 0.009f);
                     vers.Add(m_path[1] - Vector3.up * 0.009f + Vector3.forward * 0.009f);
                     vers.Add(m_path[1] + Vector3.up * 0.009f + Vector3.forward * 0.009f);
-                    nors.Add(Vector3.back);
-                    nors.Add(Vector3.back);
-                    nors.Add(Vector3.back);
-                    nors.Add(Vector3.back);
+                    nors.Add(Vector3.forward);
+                    nors.Add(Vector3.forward);
+                    nors.Add(Vector3.forward);
+                    nors.Add(Vector3.forward);
                     uvs.Add(new Vector2(0, 0));
                     uvs.Add(new Vector2(0, 1));
                     uvs.Add(new Vector2(1, 1));
@@ -124,10 +130,10 @@ namespace Assets.Scripts.Comm
                     vers.Add(m_path[0] - Vector3.up * 0.009f - Vector3.forward * 0.009f);
                     vers.Add(m_path[1] - Vector3.up * 0.009f - Vector3.forward * 0.009f);
                     vers.Add(m_path[1] + Vector3.up * 0.009f - Vector3.forward * 0.009f);
-                    nors.Add(Vector3.forward);
-                    nors.Add(Vector3.forward);
-                    nors.Add(Vector3.forward);
-                    nors.Add(Vector3.forward);
+                    nors.Add(Vector3.back);
+                    nors.Add(Vector3.back);
+                    nors.Add(Vector3.back);
+                    nors.Add(Vector3.back);
                     uvs.Add(new Vector2(0, 0));
                     uvs.Add(new Vector2(0, 1));
                     uvs.Add(new Vector2(1, 1));
@@ -243,10 +249,10 @@ namespace Assets.Scripts.Comm
                     vers.Add(m_path[0] + Vector3.right * 0.01f - Vector3.forward * 0.01f);
                     vers.Add(m_path[1] + Vector3.right * 0.01f - Vector3.forward * 0.01f);
                     vers.Add(m_path[1] + Vector3.right * 0.01f + Vector3.forward * 0.01f);
-                    nors.Add(Vector3.up);
-                    nors.Add(Vector3.up);
-                    nors.Add(Vector3.up);
-                    nors.Add(Vector3.up);
+                    nors.Add(Vector3.right);
+                    nors.Add(Vector3.right);
+                    nors.Add(Vector3.right);
+                    nors.Add(Vector3.right);
                     uvs.Add(new Vector2(0, 0));
                     uvs.Add(new Vector2(0, 1));
                     uvs.Add(new Vector2(1, 1));
@@ -261,10 +267,10 @@ namespace Assets.Scripts.Comm
                     vers.Add(m_path[0] - Vector3.right * 0.01f - Vector3.forward * 0.01f);
                     vers.Add(m_path[1] - Vector3.right * 0.01f - Vector3.forward * 0.01f);
                     vers.Add(m_path[1] - Vector3.right * 0.01f + Vector3.forward * 0.01f);
-                    nors.Add(Vector3.down);
-                    nors.Add(Vector3.down);
-                    nors.Add(Vector3.down);
-                    nors.Add(Vector3.down);
+                    nors.Add(Vector3.left);
+                    nors.Add(Vector3.left);
+                    nors.Add(Vector3.left);
+                    nors.Add(Vector3.left);
                     uvs.Add(new Vector2(0, 0));
                     uvs.Add(new Vector2(0, 1));
                     uvs.Add(new Vector2(1, 1));
@@ -279,10 +285,10 @@ namespace Assets.Scripts.Comm
                     vers.Add(m_path[0] - Vector3.right * 0.01f + Vector3.forward * 0.01f);
                     vers.Add(m_path[0] - Vector3.right * 0.01f - Vector3.forward * 0.01f);
                     vers.Add(m_path[0] + Vector3.right * 0.01f - Vector3.forward * 0.01f);
-                    nors.Add(Vector3.left);
-                    nors.Add(Vector3.left);
-                    nors.Add(Vector3.left);
-                    nors.Add(Vector3.left);
+                    nors.Add(Vector3.down);
+                    nors.Add(Vector3.down);
+                    nors.Add(Vector3.down);
+                    nors.Add(Vector3.down);
                     uvs.Add(new Vector2(0, 0));
                     uvs.Add(new Vector2(0, 1));
                     uvs.Add(new Vector2(1, 1));
@@ -299,10 +305,10 @@ namespace Assets.Scripts.Comm
                     vers.Add(m_path[1] - Vector3.right * 0.01f + Vector3.forward * 0.01f);
                     vers.Add(m_path[1] - Vector3.right * 0.01f - Vector3.forward * 0.01f);
                     vers.Add(m_path[1] + Vector3.right * 0.01f - Vector3.forward * 0.01f);
-                    nors.Add(Vector3.right);
-                    nors.Add(Vector3.right);
-                    nors.Add(Vector3.right);
-                    nors.Add(Vector3.right);
+                    nors.Add(Vector3.up);
+                    nors.Add(Vector3.up);
+                    nors.Add(Vector3.up);
+                    nors.Add(Vector3.up);
                     uvs.Add(new Vector2(0, 0));
                     uvs.Add(new Vector2(0, 1));
                     uvs.Add(new Vector2(1, 1));
@@ -325,7 +331,7 @@ namespace Assets.Scripts.Comm
             {
                 renderer = attachObject.AddComponent<MeshRenderer>();
             }
-            // A new Mesh is built on every call from the accumulated lists. 24 vertices per 3D bar
+            // A new Mesh is built on every call from the lists filled above. 24 vertices per 3D bar
             // stay well inside 16-bit indices.
             Mesh mesh = new Mesh();
             mesh.SetVertices(vers);
