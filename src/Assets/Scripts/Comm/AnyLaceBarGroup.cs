@@ -50,6 +50,12 @@ namespace Assets.Scripts.Comm
                 attachObject = new GameObject("LaceBarGroup-" + System.Guid.NewGuid().ToString());
             }
 
+            laceBarList.ForEach(l =>
+            {
+                if (l.attachObject != null) GameObject.Destroy(l.attachObject);
+            });
+            laceBarList.Clear();
+
             Vector3 center = Vector3.zero;
             ptTotalPathList.ForEach(p => {
                 center += new Vector3(p.x, p.y, 0);
