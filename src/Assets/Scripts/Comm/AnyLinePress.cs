@@ -77,7 +77,7 @@ namespace Assets.Scripts.Comm
             var _outPtList = ptOutList;
             var ptCount = _outPtList.Count;
             //首先检查压线条数是否改变，如果改变则退出
-            if (ptCount != ptOutList.Count)
+            if (ptCount != linePressBarList.Count)
             {
                 Debug.LogError("压线数量改变，退出处理");
                 return;
