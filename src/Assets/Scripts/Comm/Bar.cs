@@ -511,7 +511,7 @@ namespace Assets.Scripts.Comm
                 }
                 else
                 {
-                    return (P1M - new Vector2(0, +0.5f * _barWidthM)) * 1000;
+                    return (P2M - new Vector2(0, +0.5f * _barWidthM)) * 1000;
                 }
             }
         }
@@ -1896,8 +1896,9 @@ namespace Assets.Scripts.Comm
             {
                 _vertices4[i] = new Vector4(_vertices[i].x, _vertices[i].y, _vertices[i].z, 0f);
             }
-            // This loop writes positions into every fourth normal. All 24 normals are then
-            // overwritten below, so the final normals come only from the fixed list.
+            // This loop writes positions into every fourth normal. All 24 normals, and FrameTF's
+            // six extra ones, are then overwritten below, so the final normals come only from the
+            // fixed list.
             for (int i = 0; i < _normals.Length; i = i + 4)
             {
                 _normals[i] = _vertices[i];
@@ -1929,6 +1930,11 @@ namespace Assets.Scripts.Comm
             _normals[21] = Vector3.down;
             _normals[22] = Vector3.down;
             _normals[23] = Vector3.down;
+            if (_barPosition == BarPosition.FrameTF)
+            {
+                _normals[24] = _normals[25] = _normals[26] = Vector3.back;
+                _normals[27] = _normals[28] = _normals[29] = Vector3.forward;
+            }
         }
 
         /// <summary>
@@ -2710,13 +2716,15 @@ namespace Assets.Scripts.Comm
                 this._vertices[5] = new Vector3(barHalflenth, barWidth2, zPos + zHalfLength);
                 this._vertices[6] = new Vector3(-barHalflenth + barWidth, -barWidth2, zPos + zHalfLength);
                 this._vertices[7] = new Vector3(-barHalflenth, barWidth2, zPos + zHalfLength);
-                // In the default-cut branch only the back corners 1 and 3 are moved to P1M/P2M.
-                // Front corners 7 and 5 keep the mitred positions.
+                // In the default-cut branch the back corners 1 and 3 and their front twins 7 and 5
+                // are moved to P1M/P2M.
                 if (Math.Abs(this._topslope) >= VirtualCCHelper.FloatEpsilon)
                 {
                     var cc = CenterPtM;
                     _vertices[1] = new Vector3((P1M - cc).x, (P1M - cc).y, this._vertices[1].z);
                     _vertices[3] = new Vector3((P2M - cc).x, (P2M - cc).y, this._vertices[3].z);
+                    _vertices[7] = new Vector3((P1M - cc).x, (P1M - cc).y, this._vertices[7].z);
+                    _vertices[5] = new Vector3((P2M - cc).x, (P2M - cc).y, this._vertices[5].z);
 
                     var radian = VirtualCCHelper.ConvertDegreesToRadians(_topslope);
 
