@@ -172,6 +172,7 @@ namespace Assets.Scripts.Comm
             {
                 _vertices4[i] = new Vector3(_vertices[i].x, _vertices[i].y, _vertices[i].z);//相对于自己屏幕中心的坐标
                 _vertices4World[i] = new Vector3(_vertices[i].x, _vertices[i].y, _vertices[i].z);//世界坐标下的相对于程序员自己设置的父物体中心的坐标
+                _normals[i] = Vector3.back;
             }
         }
         
@@ -358,18 +359,18 @@ namespace Assets.Scripts.Comm
             mesh.uv = _uvs;
             mesh.normals = _normals;
             attachMeshFilter.mesh = mesh;
-            for (int i = 0; i < _vertices.Length; i++)
-            {
-                // The local vertex coordinates are passed directly as world points. The result
-                // depends on the main camera at call time and replaces the copies made in
-                // CalVertices.
-                _vertices4[i] = Camera.main.WorldToScreenPoint(_vertices[i]);//参数_point为游戏物体的局部坐标点（vector3类型）        _point为点在屏幕放置的坐标点
-            }
             SelfManager selfManager = AttachObject.GetComponent<SelfManager>();
             // The object is placed at the wall's centre, because the vertices are built around the
             // origin.
             selfManager.LocalPos = PosOffset3M;
             selfManager.RefreshTransform();
+            for (int i = 0; i < _vertices.Length; i++)
+            {
+                // The local vertex coordinates are converted to world points through the attached
+                // object's transform. The result depends on the main camera at call time and
+                // replaces the copies made in CalVertices.
+                _vertices4[i] = Camera.main.WorldToScreenPoint(AttachObject.transform.TransformPoint(_vertices[i]));//参数_point为游戏物体的局部坐标点（vector3类型）        _point为点在屏幕放置的坐标点
+            }
         }
     }
 }

@@ -280,13 +280,6 @@ namespace Assets.Scripts.Comm
             mesh.normals = _normals;            
             mf.mesh = mesh;
 
-            // Vertices4 is overwritten with screen positions of the local vertices, while
-            // Vertices4World keeps the local positions.
-            for (int i = 0;i < _vertices.Length; i++)
-            {                
-                _vertices4[i] = Camera.main.WorldToScreenPoint(_vertices[i]);
-            }
-
             // The manager receives the centre and local vertices; its point count must follow the
             // current mode's vertex count.
             SelfManager sm = this.AttachObject.GetComponent<SelfManager>();
@@ -294,6 +287,13 @@ namespace Assets.Scripts.Comm
             sm.Vertices4World = Vertices4World;
             sm.ptNumber = Vertices4World.Length;
             sm.Refresh();
+
+            // Vertices4 is overwritten with screen positions of the vertices placed by the object's
+            // transform, while Vertices4World keeps the local positions.
+            for (int i = 0;i < _vertices.Length; i++)
+            {                
+                _vertices4[i] = Camera.main.WorldToScreenPoint(this.AttachObject.transform.TransformPoint(_vertices[i]));
+            }
         }
     }
 }

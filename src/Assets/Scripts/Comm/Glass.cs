@@ -1251,20 +1251,20 @@ namespace Assets.Scripts.Comm
             _mh.normals = _normals;
             _meshFilter.mesh = _mh;
 
-            //对顶点进行变换，以用于点的选择
-            for (int i = 0; i < _vertices.Length; i++)
-            {
-                // After this, _vertices4 holds screen-space points for picking, not the local copy
-                // set by CalVertices. It needs a camera tagged MainCamera.
-                _vertices4[i] = Camera.main.WorldToScreenPoint(_vertices[i]);
-            }
-
             //更新位置量(Local)与自身带有的点集(World)
             SelfManager _selfManager = this.AttachObject.GetComponent<SelfManager>();
             _selfManager.LocalPos = this.PosOffset3M;
             _selfManager.Vertices4World = this.Vertices4World;
             _selfManager.ptNumber = this.Vertices4World.Length;
             _selfManager.Refresh();
+
+            //对顶点进行变换，以用于点的选择
+            for (int i = 0; i < _vertices.Length; i++)
+            {
+                // After this, _vertices4 holds screen-space points for picking, not the local copy
+                // set by CalVertices. It needs a camera tagged MainCamera.
+                _vertices4[i] = Camera.main.WorldToScreenPoint(this.AttachObject.transform.TransformPoint(_vertices[i]));
+            }
 
             //刷新孔
             if (circleHoleList != null)

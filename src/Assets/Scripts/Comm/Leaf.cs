@@ -882,12 +882,6 @@ namespace Assets.Scripts.Comm
             newMesh.normals = _normals;
             mesh.mesh = newMesh;
 
-            for (int i = 0; i < _vertices.Length; i++)
-            {
-                // After the mesh is built, _vertices4 is overwritten with screen-space points from
-                // the main camera.
-                _vertices4[i] = Camera.main.WorldToScreenPoint(_vertices[i]);
-            }
             var config = AttachObject.GetComponent<SelfManager>();
             // The object sits at the hinge anchor, and the mesh's self offset then places the
             // panel back over P1M–P2M.
@@ -984,6 +978,12 @@ namespace Assets.Scripts.Comm
             }
             // The stored angle is applied after all child placement.
             VirtualCCHelper.SetLeafRotation(this.AttachObject, this.LeafOpenWay, this.Angle);
+            for (int i = 0; i < _vertices.Length; i++)
+            {
+                // After the object is placed and turned, _vertices4 is overwritten with
+                // screen-space points from the main camera.
+                _vertices4[i] = Camera.main.WorldToScreenPoint(AttachObject.transform.TransformPoint(_vertices[i]));
+            }
         }
 
         public GameObject LockObj;

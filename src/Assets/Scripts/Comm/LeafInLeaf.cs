@@ -857,13 +857,6 @@ namespace Assets.Scripts.Comm
             // mesh is left for Unity to reclaim.
             meshFilter.mesh = mesh;
 
-            // This overwrites _vertices4 with screen-space positions. It needs Camera.main to
-            // exist, and the positions are only valid for the camera pose at the time of the call.
-            for (int i = 0; i < _vertices.Length; i++)
-            {
-                _vertices4[i] = Camera.main.WorldToScreenPoint(_vertices[i]);
-            }
-
             SelfManager selfManager = AttachObject.GetComponent<SelfManager>();
             // The object is placed at the pivot corner from GetOffset2M. Combined with the pivot
             // shift baked into the vertices, this puts the panel back at its real position.
@@ -941,6 +934,13 @@ namespace Assets.Scripts.Comm
             // The real opening angle is reapplied only after all the children have been placed in
             // unrotated space.
             VirtualCCHelper.SetLeafRotation(AttachObject, LeafOpenWay, Angle);
+
+            // This overwrites _vertices4 with screen-space positions. It needs Camera.main to
+            // exist, and the positions are only valid for the camera pose at the time of the call.
+            for (int i = 0; i < _vertices.Length; i++)
+            {
+                _vertices4[i] = Camera.main.WorldToScreenPoint(AttachObject.transform.TransformPoint(_vertices[i]));
+            }
         }
     }
 }

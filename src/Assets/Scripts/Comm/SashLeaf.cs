@@ -660,14 +660,6 @@ namespace Assets.Scripts.Comm
 
             currMeshFilter.mesh = newMesh;
 
-            for (int i = 0; i < _vertices.Length; i++)
-            {
-                // The 2D and 3D builders copy local vertices into _vertices4, and this loop
-                // overwrites them with screen-space points from Camera.main. Only the entries of
-                // _vertices are touched, so the arrays must keep the same length.
-                _vertices4[i] = Camera.main.WorldToScreenPoint(_vertices[i]);
-            }
-
             SelfManager manager = AttachObject.GetComponent<SelfManager>();
             // The local position must use the same hinge corner as _leafSelfOffset. The mesh is
             // drawn shifted by -offset and placed at the offset corner, so together they land back
@@ -676,6 +668,14 @@ namespace Assets.Scripts.Comm
             manager.Vertices4World = this.Vertices4World;
             manager.ptNumber = this.Vertices4World.Length;
             manager.Refresh();
+
+            for (int i = 0; i < _vertices.Length; i++)
+            {
+                // The 2D and 3D builders copy local vertices into _vertices4, and this loop
+                // overwrites them with screen-space points from Camera.main. Only the entries of
+                // _vertices are touched, so the arrays must keep the same length.
+                _vertices4[i] = Camera.main.WorldToScreenPoint(AttachObject.transform.TransformPoint(_vertices[i]));
+            }
 
         }
         #endregion
