@@ -664,9 +664,8 @@ namespace Assets.Scripts.Comm
                     {
                         tempList.Add( _secondBarGroup[i] );
                     }
-                    // Starts after pos3 even though it walks _firstBarGroup; pos3 is an index from
-                    // the second loop.
-                    for( int i = pos3 + 1; i < _firstBarGroup.Count; i++ )
+                    // Starts after pos1, the end bar's index in the first loop.
+                    for( int i = pos1 + 1; i < _firstBarGroup.Count; i++ )
                     {
                         tempList.Add( _firstBarGroup[i] );
                     }
