@@ -75,7 +75,15 @@ namespace Assets.Scripts.Comm
         {
             // Two circles are equal when their centres and radii each differ by less than
             // FloatEpsilon. This compares through Vector2, so the centres lose double precision,
-            // and a null operand throws.
+            // and a null operand equals only null.
+            if (ReferenceEquals(left, right))
+            {
+                return true;
+            }
+            if (ReferenceEquals(left, null) || ReferenceEquals(right, null))
+            {
+                return false;
+            }
             if (Vector2.Distance(left.pt,right.pt)< VirtualSunHouseHelper.FloatEpsilon&&Math.Abs(left.r - right.r) < VirtualSunHouseHelper.FloatEpsilon)
             {
                 return true;
