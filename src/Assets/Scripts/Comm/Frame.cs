@@ -837,7 +837,7 @@ namespace Assets.Scripts.Comm
                 }
                 // A vertical bar whose upper end reached the inner face of the top bar is
                 // re-seated so that it ends one frame width below the new top.
-                if (b.P2M.y - offsetX + _frameWidthM - P2MPre.y <= VirtualCCHelper.FloatEpsilon)
+                if (Math.Abs(b.P2M.y - offsetX + _frameWidthM - P2MPre.y) <= VirtualCCHelper.FloatEpsilon)
                 {
                     b.UpdateBar(b.P1M, new Vector2(b.P2M.x, P1M.y + HeightM - _frameWidthM));
                 }
@@ -848,7 +848,7 @@ namespace Assets.Scripts.Comm
                     {
                         b.UpdateSize(new Vector2(b.P1M.x, P1M.y + _frameWidthM), b.P2M);
                     }
-                    if (b.P2M.y - offsetX + _frameWidthM - P2MPre.y <= VirtualCCHelper.FloatEpsilon)
+                    if (Math.Abs(b.P2M.y - offsetX + _frameWidthM - P2MPre.y) <= VirtualCCHelper.FloatEpsilon)
                     {
                         b.UpdateSize(b.P1M, new Vector2(b.P2M.x, P1M.y + HeightM - _frameWidthM));
                     }
