@@ -859,6 +859,7 @@ namespace Assets.Scripts.Comm
             this.arcGlass.ReCal();
 
             // 第二个弧
+            this.InFrameVariableBarList.Clear();
             if (this.SecondArc)
             {
                 // 确保width和height大于零
