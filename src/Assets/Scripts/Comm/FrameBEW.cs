@@ -551,8 +551,8 @@ namespace Assets.Scripts.Comm
                     Vector2 v = (new Vector2(P1M.x + bewWidthM, P1M.y + rightHeightM)) - (new Vector2(P1M.x, P1M.y + leftHeightM));
                     Vector2 v2 = new Vector2(1, 0);
                     float angle = VirtualCCHelper.AngleBetween(v2, v);
-                    // The step below divides by sin of this angle, so a slope angle of zero gives
-                    // no finite x.
+                    // The step below divides by sin of this angle, so with equal heights (angle
+                    // zero) the top end is taken one bar width below the flat top instead.
                     float radian = VirtualCCHelper.ConvertDegreesToRadians(angle);
                     // pt1 is a point on the inner edge of the top bar: it lies on the outer top
                     // line shifted right by barWidth / sin(angle), so the line through it at the
@@ -565,7 +565,7 @@ namespace Assets.Scripts.Comm
                     // intersection with the inner top line is the new top end.
                     Vector2 pt3 = new Vector2(b.P2M.x, 1);
                     Vector2 pt4 = new Vector2(b.P2M.x, 0);
-                    Vector2 pt5 = VirtualCCHelper.GetIntersection(pt1, pt2, pt3, pt4);
+                    Vector2 pt5 = Math.Abs(leftHeightM - rightHeightM) <= VirtualCCHelper.FloatEpsilon ? new Vector2(b.P2M.x, P1M.y + leftHeightM - barWidth) : VirtualCCHelper.GetIntersection(pt1, pt2, pt3, pt4);
                     b.UpdateBar(b.P1M, pt5, angle);
                 }
             });
@@ -583,7 +583,7 @@ namespace Assets.Scripts.Comm
                     Vector2 pt2 = new Vector2((float)(pt1.x + Math.Cos(radian)), (float)(pt1.y + Math.Sin(radian)));
                     Vector2 pt3 = new Vector2(b.P2M.x, 1);
                     Vector2 pt4 = new Vector2(b.P2M.x, 0);
-                    Vector2 pt5 = VirtualCCHelper.GetIntersection(pt1, pt2, pt3, pt4);
+                    Vector2 pt5 = Math.Abs(leftHeightM - rightHeightM) <= VirtualCCHelper.FloatEpsilon ? new Vector2(b.P2M.x, P1M.y + leftHeightM - barWidth) : VirtualCCHelper.GetIntersection(pt1, pt2, pt3, pt4);
                     b.UpdateSize(b.P1M, pt5, angle);
                 }
             });
