@@ -900,16 +900,16 @@ namespace Assets.Scripts.Comm
                     // Example: radius 2 and 30° give about 1.047.
                     Vector2 touvs = (pOut11 - arcCenterPtWorld);
                     float uvs1 = (float)(inRad * VirtualSunHouseHelper.ConvertDegreesToRadians(
-                        VirtualSunHouseHelper.AngleBetween(new Vector2d(outVertices[counts1].x,outVertices[counts1].y) - arcCenterPtWorld, touvs)
+                        VirtualSunHouseHelper.AngleBetween(new Vector2d(outVertices[counts1].x,outVertices[counts1].y) + centerPt - arcCenterPtWorld, touvs)
                         ));
                     float uvs2 = (float)(outRadiusM * VirtualSunHouseHelper.ConvertDegreesToRadians(
-                        VirtualSunHouseHelper.AngleBetween(new Vector2d(outVertices[counts1 + 1].x, outVertices[counts1 + 1].y) - arcCenterPtWorld, touvs)
+                        VirtualSunHouseHelper.AngleBetween(new Vector2d(outVertices[counts1 + 1].x, outVertices[counts1 + 1].y) + centerPt - arcCenterPtWorld, touvs)
                         ));
                     float uvs3 = (float)(outRadiusM * VirtualSunHouseHelper.ConvertDegreesToRadians(
-                        VirtualSunHouseHelper.AngleBetween(new Vector2d(outVertices[counts1+2].x,outVertices[counts1 + 2].y) - arcCenterPtWorld, touvs)
+                        VirtualSunHouseHelper.AngleBetween(new Vector2d(outVertices[counts1+2].x,outVertices[counts1 + 2].y) + centerPt - arcCenterPtWorld, touvs)
                         ));
                     float uvs4 = (float)(inRad * VirtualSunHouseHelper.ConvertDegreesToRadians(
-                        VirtualSunHouseHelper.AngleBetween(new Vector2d(outVertices[counts1 + 3].x, outVertices[counts1 + 3].y) - arcCenterPtWorld, touvs)
+                        VirtualSunHouseHelper.AngleBetween(new Vector2d(outVertices[counts1 + 3].x, outVertices[counts1 + 3].y) + centerPt - arcCenterPtWorld, touvs)
                         ));
                     uvs[counts1] = new Vector2d(1, uvs1);
                     uvs[counts1 + 1] = new Vector2d(0, uvs2);
@@ -995,16 +995,16 @@ namespace Assets.Scripts.Comm
                     outVertices[counts1 + 3] = pOut44 + arcCenterPtWorld - centerPt;
                     Vector2 touvs = (pOut11 - arcCenterPtWorld);
                     float uvs1 = (float)(inRad * VirtualSunHouseHelper.ConvertDegreesToRadians(
-                        VirtualSunHouseHelper.AngleBetween(new Vector2d(outVertices[counts1].x, outVertices[counts1].y) - arcCenterPtWorld, touvs)
+                        VirtualSunHouseHelper.AngleBetween(new Vector2d(outVertices[counts1].x, outVertices[counts1].y) + centerPt - arcCenterPtWorld, touvs)
                         ));
                     float uvs2 = (float)(outRadiusM * VirtualSunHouseHelper.ConvertDegreesToRadians(
-                        VirtualSunHouseHelper.AngleBetween(new Vector2d(outVertices[counts1 + 1].x, outVertices[counts1 + 1].y) - arcCenterPtWorld, touvs)
+                        VirtualSunHouseHelper.AngleBetween(new Vector2d(outVertices[counts1 + 1].x, outVertices[counts1 + 1].y) + centerPt - arcCenterPtWorld, touvs)
                         ));
                     float uvs3 = (float)(outRadiusM * VirtualSunHouseHelper.ConvertDegreesToRadians(
-                        VirtualSunHouseHelper.AngleBetween(new Vector2d(outVertices[counts1 + 2].x, outVertices[counts1 + 2].y) - arcCenterPtWorld, touvs)
+                        VirtualSunHouseHelper.AngleBetween(new Vector2d(outVertices[counts1 + 2].x, outVertices[counts1 + 2].y) + centerPt - arcCenterPtWorld, touvs)
                         ));
                     float uvs4 = (float)(inRad * VirtualSunHouseHelper.ConvertDegreesToRadians(
-                        VirtualSunHouseHelper.AngleBetween(new Vector2d(outVertices[counts1 + 3].x, outVertices[counts1 + 3].y) - arcCenterPtWorld, touvs)
+                        VirtualSunHouseHelper.AngleBetween(new Vector2d(outVertices[counts1 + 3].x, outVertices[counts1 + 3].y) + centerPt - arcCenterPtWorld, touvs)
                         ));
                     uvs[counts1] = new Vector2d(1, uvs1);
                     uvs[counts1 + 1] = new Vector2d(0, uvs2);
