@@ -168,6 +168,31 @@ namespace Assets.Scripts.Comm
                 bottomBar = new Bar(BarPosition.Bottom, _barCutType, P1M,
                     new Vector2((P1M.x + WidthM), P1M.y + _frameWidth), _frameWidth);
             }
+            else
+            {
+                // Cut90: the bottom bar fits between the side bars. StraightH: the side bars sit on the bottom bar.
+                float _sideBottomY = BarJoinType == BarJoinType.StraightH ? P1M.y + _frameWidth : P1M.y;
+                float _bottomInset = BarJoinType == BarJoinType.Cut90 ? _frameWidth : 0f;
+
+                leftBar = new Bar(BarPosition.Left, _barCutType, new Vector2(P1M.x, _sideBottomY),
+                    new Vector2((P1M.x + _frameWidth), P1M.y + HeightM),
+                    _frameWidth, _leftTopslope, TopslopeArea.FrameCA);
+
+                rightBar = new Bar(BarPosition.Right, _barCutType,
+                    new Vector2((P1M.x + WidthM - _frameWidth), _sideBottomY),
+                    new Vector2((P1M.x + WidthM), P1M.y + HeightM),
+                    _frameWidth, _rightTopslope, TopslopeArea.FrameCA);
+
+                topBar = new ArcBar(BarPosition.Top, ArcBarType.Vertical,
+                     new Vector2((P1M.x), P1M.y + HeightM),
+                     new Vector2((P1M.x + WidthM), P1M.y + HeightM),
+                     _frameWidth, _arcHeightM);
+
+                //Bottom Line
+                bottomBar = new Bar(BarPosition.Bottom, _barCutType,
+                    new Vector2(P1M.x + _bottomInset, P1M.y),
+                    new Vector2((P1M.x + WidthM - _bottomInset), P1M.y + _frameWidth), _frameWidth);
+            }
 
 
             // The order left, right, top, bottom is how FrameBarList is filled.
@@ -962,16 +987,16 @@ namespace Assets.Scripts.Comm
                     Vector2 _topVertPt = Vector2.zero;
 
                     bool _topIntOne = VirtualCCHelper.LineInterCircle(
-                       new Vector2(mousePosition.x - _mullionWidthM * 0.5f, mousePosition.y),
-                       new Vector2(mousePosition.x - _mullionWidthM * 0.5f, 100),
+                       new Vector2(_barP1.x, mousePosition.y),
+                       new Vector2(_barP1.x, 100),
                        _topBar.ArcCenterPt + _topBar.CenterPtM,
                        _topBar.InRadius * _topBar.InRadius,
                        ref _topIntP1,
                        ref _topIntP2);
 
                     bool _topIntSecond = VirtualCCHelper.LineInterCircle(
-                         new Vector2(mousePosition.x + _mullionWidthM * 0.5f, mousePosition.y),
-                         new Vector2(mousePosition.x + _mullionWidthM * 0.5f, 100),
+                         new Vector2(_barP2.x, mousePosition.y),
+                         new Vector2(_barP2.x, 100),
                          _topBar.ArcCenterPt + _topBar.CenterPtM,
                          _topBar.InRadius * _topBar.InRadius,
                          ref _topVertPt,
