@@ -528,10 +528,10 @@ namespace Assets.Scripts.Comm
 
 			//玻璃与铝材
 			CCBaseList.ForEach(b => {
-				if (b.P1M.x - (arcInSFrameDis + _mullionWidthM + P1MPre.x) <= VirtualCCHelper.FloatEpsilon) {
+				if (b.P1M.x - (arcInSFrameDisPre + _mullionWidthM + P1MPre.x) <= VirtualCCHelper.FloatEpsilon) {
 					b.UpdateSize(new Vector2(P1M.x + arcInSFrameDis + _mullionWidthM, b.P1M.y), b.P2M);
 				}
-				if (b.P2M.x + arcInSFrameDis + _mullionWidthM - P2MPre.x >= -VirtualCCHelper.FloatEpsilon) {
+				if (b.P2M.x + arcInSFrameDisPre + _mullionWidthM - P2MPre.x >= -VirtualCCHelper.FloatEpsilon) {
 					if (b.TypeName == "Glass") {
 						if (b.VertexArray != null) {
 							List<Vector2> listArray = new List<Vector2>();
