@@ -295,21 +295,21 @@ namespace Assets.Scripts.Comm
                 float arcRadius = Vector2.Distance(arcCenterPt, p3) - _mullionWidthM;
                 List<float> xList = new List<float>();
                 xList.Add(arcPointOne.x);
-                // Candidate x values are the arc's two inner end points plus the x of every
-                // vertical bar in the middle part.
-                VBarList.ForEach(x => { xList.Add(x.P1M.x); });
+                // Candidate x values are the arc's two inner end points plus both edges' x of
+                // every vertical bar in the middle part.
+                VBarList.ForEach(x => { xList.Add(x.P1M.x); xList.Add(x.P2M.x); });
                 xList.Add(arcPointTwo.x);
-                // After sorting, leftX is the last value at or left of the arc's left point and
-                // rightX is the first at or right of its right point, within the float tolerance.
-                // With no bar outside those points, they are the arc points themselves.
+                // After sorting, leftX is the last value at or left of the glass's left edge and
+                // rightX is the first at or right of its right edge, within the float tolerance.
+                // With no bar beside the glass, they are the arc points themselves.
                 xList = xList.OrderBy(x => { return x; }).ToList();
                 float leftX = xList.FindLast(delegate(float x)
                 {
-                    return VirtualCCHelper.FloatEqual(x, arcPointOne.x) || x < arcPointOne.x;
+                    return VirtualCCHelper.FloatEqual(x, stPoint.x) || x < stPoint.x;
                 });
                 float rightX = xList.Find(delegate(float x)
                 {
-                    return VirtualCCHelper.FloatEqual(x, arcPointTwo.x) || x > arcPointTwo.x;
+                    return VirtualCCHelper.FloatEqual(x, enPoint.x) || x > enPoint.x;
                 });
 
                 VBarList.ForEach(x => { xList.Add(x.P1M.x); });
@@ -789,6 +789,12 @@ namespace Assets.Scripts.Comm
             if (bottomObject != this.bottomBar)
             {
                 bottomObject.UpList.Add(leafInLeaf);
+            }
+
+            if (leafInLeaf != null)
+            {
+                leafInLeaf.OwnFrame = this;
+                leafInLeaf.OwnElement = leafInLeaf;
             }
 
             List<Interface.CCBase> retNeibourObjectList = new List<Interface.CCBase>();
