@@ -483,7 +483,7 @@ namespace Assets.Scripts.Comm
             this.arcInBar = new ArcBar(BarPosition.Top, ArcBarType.Vertical,
                 new Vector2(P1M.x + arcInSFrameDis, P1M.y + HeightM + inArcOutYOffset),
                 new Vector2(P1M.x + WidthM - arcInSFrameDis, P1M.y + HeightM + inArcOutYOffset),
-                _mullionWidthM, _arcHeightM + HeightM - arcInSDisM - (P1M.y + HeightM + inArcOutYOffset));
+                _mullionWidthM, _arcHeightM + P1M.y + HeightM - arcInSDisM - (P1M.y + HeightM + inArcOutYOffset));
 
             // 左侧Bar
             this.inLeftBar = new Bar(BarPosition.Left, BarCutType.Cut90,
