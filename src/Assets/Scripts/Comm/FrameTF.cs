@@ -561,8 +561,8 @@ namespace Assets.Scripts.Comm
         /// <summary>
         /// Rebuilds the geometry after P1M, P2M, width1M or the divider count changes. It updates
         /// the existing bars and labels in place, so CalFrame must have run first; otherwise
-        /// bottomBar and the labels are null. The divider bars and panes are appended without
-        /// clearing the lists, so each call adds to what earlier calls left there.
+        /// bottomBar and the labels are null. The divider lists are cleared first, so each call
+        /// rebuilds the divider bars and panes from scratch.
         /// </summary>
         public override void ReCal()
         {
@@ -636,6 +636,9 @@ namespace Assets.Scripts.Comm
             }
 
 
+
+            divideBarList.Clear();
+            divideGlassList.Clear();
 
             // A divideCount of 2 or more adds a vertical mullion from the middle of the inner base
             // up to the apex p4. Only the values 2 and 4 add panes. Any other value of 2 or more
