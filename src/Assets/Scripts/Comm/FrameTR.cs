@@ -214,8 +214,7 @@ namespace Assets.Scripts.Comm
             float horBarCutHalfLength = 0.5f * WidthM;//宽
             float verBarCutHalfLength = 0.5f * HeightM;//高
             // A flat top makes the slope vectors horizontal, and later sin(angle) divisions would
-            // approach zero. In that case nothing is updated, and the labels and wall go stale.
-            if (Math.Abs(_triagnelHeightM) <= VirtualCCHelper.FloatEpsilon) return;
+            // approach zero. In that case ReCalHeight skips its slope clipping.
             Vector2 delta1 = new Vector2(P1M.x + horBarCutHalfLength, P1M.y + HeightM + TriagnelHeightM) - new Vector2(P1M.x, P1M.y + HeightM);
             Vector2 delta2 = new Vector2(P1M.x + WidthM, P1M.y + HeightM) - new Vector2(P1M.x + horBarCutHalfLength, P1M.y + HeightM + TriagnelHeightM);
             Vector2 vSlope = new Vector2(1, 0);
@@ -423,7 +422,7 @@ namespace Assets.Scripts.Comm
             {
                 // Only vertical bars that reached the old eave line are re-clipped to the new
                 // slope. Shorter bars keep their top.
-                if (b.P2M.y >= HeightMPre + P1MPre.y)
+                if (Math.Abs(_triagnelHeightM) > VirtualCCHelper.FloatEpsilon && b.P2M.y >= HeightMPre + P1MPre.y)
                 {
                     // The side is chosen by the top-right x of the bar. A bar that straddles the
                     // centre is clipped against the right slope.
@@ -468,7 +467,7 @@ namespace Assets.Scripts.Comm
             {
                 // The frame width is added so that panes ending under the top bar still count as
                 // reaching the eave.
-                if (b.P2M.y + _frameWidthM >= P1MPre.y + HeightMPre)
+                if (Math.Abs(_triagnelHeightM) > VirtualCCHelper.FloatEpsilon && b.P2M.y + _frameWidthM >= P1MPre.y + HeightMPre)
                 {
                     if (b.P2M.x <= P1M.x + WidthM * 0.5f)
                     {
