@@ -1196,15 +1196,15 @@ namespace Assets.Scripts.Comm
                 }
                 else if (_barJoinType == BarJoinType.StraightH)
                 {
-                    // In this branch the inner upper point is left at zero while the two join
-                    // points are moved. Both are taken from the RightUp corner Pos.
+                    // The outer join point and the inner upper point are both taken from the
+                    // RightUp corner Pos.
                     rightVerJoinOffsetPointM0 = pointM0 + new Vector2(0, -_frameWidthM);
-                    leftVerJoinOffsetPointM1 = pointM0 + new Vector2(-_frameWidthM, -_frameWidthM);
+                    leftOldCornerPointM = pointM0 + new Vector2(-_frameWidthM, -_frameWidthM);
                 }
                 else if (_barJoinType == BarJoinType.None)
                 {
                     rightVerJoinOffsetPointM0 = pointM0 + new Vector2(0, 0);
-                    leftVerJoinOffsetPointM1 = pointM0 + new Vector2(-_frameWidthM, 0);
+                    leftOldCornerPointM = pointM0 + new Vector2(-_frameWidthM, 0);
                 }
                 else
                 {
@@ -1539,7 +1539,7 @@ namespace Assets.Scripts.Comm
                     b.UpdateBar(new Vector2(b.P1M.x, P1M.y + _frameWidthM), b.P2M);
                 }
 
-                if (b.P2M.y - wallHeighOffset + _frameWidthM - P2MPre.y <= VirtualCCHelper.FloatEpsilon)
+                if (System.Math.Abs(b.P2M.y - wallHeighOffset + _frameWidthM - P2MPre.y) <= VirtualCCHelper.FloatEpsilon)
                 {
                     b.UpdateBar(b.P1M, new Vector2(b.P2M.x, P1M.y + HeightM - _frameWidthM));
                 }
@@ -1550,7 +1550,7 @@ namespace Assets.Scripts.Comm
                 {
                     b.UpdateSize(new Vector2(b.P1M.x, P1M.y + _frameWidthM), b.P2M);
                 }
-                if (b.P2M.y - wallHeighOffset + _frameWidthM - P2MPre.y <= VirtualCCHelper.FloatEpsilon)
+                if (System.Math.Abs(b.P2M.y - wallHeighOffset + _frameWidthM - P2MPre.y) <= VirtualCCHelper.FloatEpsilon)
                 {
                     b.UpdateSize(b.P1M, new Vector2(b.P2M.x, P1M.y + HeightM - _frameWidthM));
                 }
@@ -2354,7 +2354,7 @@ namespace Assets.Scripts.Comm
                             }
                             else if (mousePosition.x < leftDownPointM.x + 0.5f * _mullionWidthM)
                             {
-                                return (new AnyBarPtGroup(true, new Vector2(leftDownPointM.x + _mullionWidthM, rightMiddlePointM.y), new Vector2(leftDownPointM.x + 0.5f * _mullionWidthM, leftDownPointM.y),
+                                return (new AnyBarPtGroup(true, new Vector2(leftDownPointM.x + _mullionWidthM, leftDownPointM.y), new Vector2(leftDownPointM.x + 0.5f * _mullionWidthM, leftDownPointM.y),
                                     new Vector2(leftDownPointM.x + _mullionWidthM, leftDownPointM.y), _unfilledCorner.rectangleHBar));
                             }
                             else
@@ -2765,7 +2765,7 @@ namespace Assets.Scripts.Comm
                             else if (mousePosition.x > rightDownPointM.x - 0.5f * _mullionWidthM)
                             {
                                 return (new AnyBarPtGroup(true,
-                                    new Vector2(rightDownPointM.x, leftMiddlePointM.y),
+                                    new Vector2(rightDownPointM.x, rightDownPointM.y),
                                     new Vector2(rightDownPointM.x - 0.5f * _mullionWidthM, rightDownPointM.y),
                                     new Vector2(rightDownPointM.x - _mullionWidthM, rightDownPointM.y), _unfilledCorner.rectangleHBar));
                             }
