@@ -140,11 +140,16 @@ namespace Assets.Scripts.Comm
                     _mesh.triangles = triangles;
                     _mesh.uv = uvs.TransVectorDToVectorArray();
                     _mesh.normals = normals.TransVectorDToVectorArray();
+                    var _oldMesh = _meshFilter.sharedMesh;
                     _meshFilter.mesh = _mesh;
                     var _meshCollider = AttachObject.GetComponent<MeshCollider>();
                     if (_meshCollider != null)
                     {
                         _meshCollider.sharedMesh = _mesh;
+                    }
+                    if (_oldMesh != null && _oldMesh != _mesh)
+                    {
+                        UnityEngine.Object.Destroy(_oldMesh);
                     }
                 }
                 // Vertices are taken as relative to DrawCenterPt3, so the transform carries the
