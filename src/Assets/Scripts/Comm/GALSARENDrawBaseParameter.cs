@@ -17,7 +17,7 @@ namespace Assets.Scripts.Comm
         }
 
         /// <summary>
-        /// FoldableOptions is not copied, so the copy holds null there.
+        /// FoldableOptions is copied into a new array.
         /// </summary>
         public GALSARENDrawBaseParameter(GALSARENDrawBaseParameter galsaRenDrawBaseParameter)
         {
@@ -27,6 +27,7 @@ namespace Assets.Scripts.Comm
             this.MousePos = galsaRenDrawBaseParameter.MousePos;
             this.WorldPosVector = galsaRenDrawBaseParameter.WorldPosVector;
             this.SashType = galsaRenDrawBaseParameter.SashType;
+            this.FoldableOptions = galsaRenDrawBaseParameter.FoldableOptions == null ? null : (int[])galsaRenDrawBaseParameter.FoldableOptions.Clone();
         }
     }
 }
