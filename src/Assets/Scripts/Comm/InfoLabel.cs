@@ -123,13 +123,13 @@ namespace Assets.Scripts.Comm
             {
                 // Upward labels measure from P2M's y, so P2M is expected to be the upper point.
                 float labelOffset = this.P2M3.y + (VirtualCCHelper.InfoLabelBase + (int)_infoType * VirtualCCHelper.InfoLabelWidth);
-                this.LLineArray[0] = this.P1M3 + new Vector3(VirtualCCHelper.InfoLabelLineWidth * 0.5f, 0, zPos);
+                this.LLineArray[0] = new Vector3(P1M3.x + VirtualCCHelper.InfoLabelLineWidth * 0.5f, P2M3.y, zPos);
                 this.LLineArray[1] = new Vector3(P1M3.x + VirtualCCHelper.InfoLabelLineWidth * 0.5f, labelOffset, zPos);
                 this.LLineArray[2] = new Vector3((this.P1M.x + this.P2M.x) * 0.5f - VirtualCCHelper.InfoLabelTextWidth * 0.5f, labelOffset, zPos);
 
                 this.RLineArray[0] = new Vector3((this.P1M.x + this.P2M.x) * 0.5f + VirtualCCHelper.InfoLabelTextWidth * 0.5f, labelOffset, zPos);
                 this.RLineArray[1] = new Vector3(P2M.x - VirtualCCHelper.InfoLabelLineWidth * 0.5f, labelOffset, zPos);
-                this.RLineArray[2] = new Vector3(P2M.x - VirtualCCHelper.InfoLabelLineWidth * 0.5f, this.P1M.y, zPos);
+                this.RLineArray[2] = new Vector3(P2M.x - VirtualCCHelper.InfoLabelLineWidth * 0.5f, this.P2M.y, zPos);
                 CenterPos = new Vector3((this.P1M.x + this.P2M.x) * 0.5f, labelOffset, zPos);
             }
             else if (_infoDir == InfoLabelDirection.VerticalRight)
@@ -150,13 +150,13 @@ namespace Assets.Scripts.Comm
             {
                 float labelOffset = this.P1M3.x - (VirtualCCHelper.InfoLabelBase + (int)_infoType * VirtualCCHelper.InfoLabelWidth);
 
-                this.BLineArray[0] = new Vector3(P2M3.x, P1M3.y + VirtualCCHelper.InfoLabelLineWidth * 0.5f, zPos);
+                this.BLineArray[0] = new Vector3(P1M3.x, P1M3.y + VirtualCCHelper.InfoLabelLineWidth * 0.5f, zPos);
                 this.BLineArray[1] = new Vector3(labelOffset, P1M3.y + VirtualCCHelper.InfoLabelLineWidth * 0.5f, zPos);
                 this.BLineArray[2] = new Vector3(labelOffset, (this.P1M.y + this.P2M.y) * 0.5f - VirtualCCHelper.InfoLabelTextWidth * 0.5f, zPos);
 
                 this.TLineArray[0] = new Vector3(labelOffset, (this.P1M.y + this.P2M.y) * 0.5f + VirtualCCHelper.InfoLabelTextWidth * 0.5f, zPos);
                 this.TLineArray[1] = new Vector3(labelOffset, P2M3.y - VirtualCCHelper.InfoLabelLineWidth * 0.5f, zPos);
-                this.TLineArray[2] = new Vector3(P2M3.x, P2M3.y - VirtualCCHelper.InfoLabelLineWidth * 0.5f, zPos);
+                this.TLineArray[2] = new Vector3(P1M3.x, P2M3.y - VirtualCCHelper.InfoLabelLineWidth * 0.5f, zPos);
                 CenterPos = new Vector3(labelOffset, (this.P1M.y + this.P2M.y) * 0.5f, zPos);
             }
             else
