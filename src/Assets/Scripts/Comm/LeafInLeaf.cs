@@ -58,6 +58,7 @@ namespace Assets.Scripts.Comm
             P1M = p1;
             P2M = p2;
             _leafOpenWay = leafOpenWay;
+            _leafWidthM = 0.5f;
             _leafInLeafOpenMethod = LeafInLeafOpenMethod.LDDoubleOut;
             CalVertices();
             CalFrame();
@@ -70,6 +71,7 @@ namespace Assets.Scripts.Comm
             P2M = p2;
             _leafOpenWay = leafOpenWay;
             _frameJoinType = barJoinType;
+            _leafWidthM = 0.5f;
             _leafInLeafOpenMethod = LeafInLeafOpenMethod.LDDoubleOut;
             CalVertices();
             CalFrame();
@@ -83,6 +85,7 @@ namespace Assets.Scripts.Comm
             _leafOpenWay = leafOpenWay;
             _frameJoinType = barJoinType;
             _angle = angle;
+            _leafWidthM = 0.5f;
             CalVertices();
             CalFrame();
         }
@@ -882,7 +885,7 @@ namespace Assets.Scripts.Comm
                 {
                     var projectBar = AttachObject.transform.GetChild(i).gameObject;
 
-                    projectBar.transform.localPosition = new Vector3(projectBar.transform.localPosition.z, projectBar.transform.localPosition.y,
+                    projectBar.transform.localPosition = new Vector3(projectBar.transform.localPosition.x, projectBar.transform.localPosition.y,
                         VirtualCCHelper.GetZValue(projectBar.name));
                     MeshFilter meshFilter1 = projectBar.GetComponent<MeshFilter>();
                     Mesh mesh1 = new Mesh();
