@@ -193,16 +193,16 @@ namespace Assets.Scripts.Comm
 			var offsetDegreesInP = tempDegreesInP / ptCount;
 
 			// Samples 5 points from the end angle plus 4 steps back down to the end angle, then
-			// appends the exact start point, so the list runs from the start side to the end side.
+			// sets the first to the exact start point, so the list runs from the start side to the end side.
 			for (int i = ptCount; i >= 0; i--)
 			{
 				var hudu = VirtualSunHouseHelper.ConvertDegreesToRadians(tempDegreesEndP + i * offsetDegreesP);
 				var point = new Vector2d(outRadiusM * Math.Cos(hudu), outRadiusM * Math.Sin(hudu));
 				result.Add(point + arcCenterPtWorld);
 			}
-			// Appending the stored start point makes the first and last sampled points match the
+			// Using the stored start point makes the first sampled point match the
 			// frame exactly instead of relying on rounded trigonometry.
-			result.Add(ptStart);
+			result[0] = ptStart;
 
 			return result;
 		}
@@ -259,7 +259,7 @@ namespace Assets.Scripts.Comm
 				var point = new Vector2d(inRadiusM * Math.Cos(hudu), inRadiusM * Math.Sin(hudu));
 				result.Add(point + arcCenterPt);
 			}
-			result.Add(inPtStart);
+			result[0] = inPtStart;
 
 			return result;
 		}
@@ -483,15 +483,15 @@ namespace Assets.Scripts.Comm
 				tmpVectices[index + 2] = p4 + arcCenterPtWorld - centerPt;
 				tmpVectices[index + 3] = p3 + arcCenterPtWorld - centerPt;
 
-				var xxx = new Vector2d(tmpVectices[index].x, tmpVectices[index].y) - arcCenterPtWorld;
+				var xxx = new Vector2d(tmpVectices[index].x, tmpVectices[index].y) + centerPt - arcCenterPtWorld;
 				// The v coordinate is the arc length from the start point (radius × angle), so the
 				// texture repeats by distance instead of stretching per slice.
 				var tmpAngle1 = (float)(inRadiusM * VirtualSunHouseHelper.ConvertDegreesToRadians(VirtualSunHouseHelper.AngleBetween(xxx, ptStart - arcCenterPtWorld)));
-				var xxx2 = new Vector2d(tmpVectices[index + 1].x, tmpVectices[index + 1].y) - arcCenterPtWorld;
+				var xxx2 = new Vector2d(tmpVectices[index + 1].x, tmpVectices[index + 1].y) + centerPt - arcCenterPtWorld;
 				var tmpAngle2 = (float)(outRadiusM * VirtualSunHouseHelper.ConvertDegreesToRadians(VirtualSunHouseHelper.AngleBetween(xxx2, ptStart - arcCenterPtWorld)));
-				var xxx3 = new Vector2d(tmpVectices[index + 2].x, tmpVectices[index + 2].y) - arcCenterPtWorld;
+				var xxx3 = new Vector2d(tmpVectices[index + 2].x, tmpVectices[index + 2].y) + centerPt - arcCenterPtWorld;
 				var tmpAngle3 = (float)(outRadiusM * VirtualSunHouseHelper.ConvertDegreesToRadians(VirtualSunHouseHelper.AngleBetween(xxx3, ptStart - arcCenterPtWorld)));
-				var xxx4 = new Vector2d(tmpVectices[index + 3].x, tmpVectices[index + 3].y) - arcCenterPtWorld;
+				var xxx4 = new Vector2d(tmpVectices[index + 3].x, tmpVectices[index + 3].y) + centerPt - arcCenterPtWorld;
 				var tmpAngle4 = (float)(inRadiusM * VirtualSunHouseHelper.ConvertDegreesToRadians(VirtualSunHouseHelper.AngleBetween(xxx4, ptStart - arcCenterPtWorld)));
 
 				tmpUVs[index] = new Vector2d(1, tmpAngle1);

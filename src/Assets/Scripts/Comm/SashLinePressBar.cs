@@ -185,8 +185,8 @@ namespace Assets.Scripts.Comm
             List<Vector2d> rs = new List<Vector2d>();
             if (IsArcBar())
             {
-                // For an arc the outer side is the sampled arc from the end point back to the
-                // start point, finished with the start point itself.
+                // For an arc the outer side is the sampled arc from the start point to the end
+                // point, begun with the start point itself.
                 var bbb = GetArcBarOutPt();
                 rs.AddRange(bbb);
             }
@@ -233,7 +233,7 @@ namespace Assets.Scripts.Comm
             if (!IsArcBar()) { return null; }
             List<Vector2d> rs = new List<Vector2d>();
             // Four parts give five arc samples, from the end angle plus 4 parts down to the end
-            // angle, then the start point, six points in total.
+            // angle, the first one set to the start point itself.
             int partCount = 4;
             Vector2d pointA = GetOutPosition(startIndex);
             Vector2d pointB = GetOutPosition(endIndex);
@@ -274,7 +274,7 @@ namespace Assets.Scripts.Comm
                 var outSidePt = new Vector2d(outRadiusM * System.Math.Cos(oneRad), outRadiusM * System.Math.Sin(oneRad));
                 rs.Add(outSidePt + arcCenterPtWorld);
             }
-            rs.Add(pointA);
+            rs[0] = pointA;
             return rs;
         }
 
@@ -323,7 +323,7 @@ namespace Assets.Scripts.Comm
                 var inSidePt = new Vector2d(inRadius * System.Math.Cos(oneRad), inRadius * System.Math.Sin(oneRad));
                 rs.Add(inSidePt + arcCenterPtWorld_1);
             }
-            rs.Add(pointA_In);
+            rs[0] = pointA_In;
             return rs;
         }
 
