@@ -118,8 +118,8 @@ namespace Assets.Scripts.Comm
                 Vector2d ptMove3 = VirtualSunHouseHelper.GetLineMovePt(currentPt, nextPt, currentPt, ptMidTemp, flagSmall * outValue);
                 Vector2d ptMove4 = VirtualSunHouseHelper.GetLineMovePt(currentPt, nextPt, nextPt, ptMidTemp, flagSmall * outValue);
 
-                // Tests bar preI and bar tempI. When both are arcs, no branch assigns ptTemp and
-                // the corner is added as the origin.
+                // Tests bar preI and bar tempI. When both are arcs, the corner is where the two
+                // offset circles meet.
                 bool isCurOB = BarList[preI].IsArcBar();
                 bool isPreOB = BarList[tempI].IsArcBar();
 
@@ -140,7 +140,9 @@ namespace Assets.Scripts.Comm
                 {
                     if (isPreOB)
                     {
-
+                        double preR = preHeight > 0.0 ? preArcOutRadiusM + outValue : preArcInRadiusM - outValue;
+                        double curR = currentHeight > 0.0 ? currentArcOutRadiusM + outValue : currentArcInRadiusM - outValue;
+                        ptTemp = GetCircleInterNear(preArcCenter, preR, currentArcCenter, curR, (Vector2d)this.ownFrame.PtOutGroup[tempI]);
                     }
                     else if (preHeight > 0.0)
                     {
@@ -249,7 +251,8 @@ namespace Assets.Scripts.Comm
                         Vector2 ptB = (Vector2)(nextPt - center);
                         float radZA = VirtualSunHouseHelper.CalAngle(VirtualSunHouseHelper.AngleBetween(ptZ, ptA));
                         float radZB = VirtualSunHouseHelper.CalAngle(VirtualSunHouseHelper.AngleBetween(ptZ, ptB));
-                        // This branch sweeps upward from A, with no wrap adjustment.
+                        // This branch sweeps upward from A, keeping the end angle above the start.
+                        if (radZB < radZA) { radZB += 360; }
                         float radRang = Math.Abs(radZA - radZB);
                         float radStep = radRang / ptCount;
 
@@ -276,6 +279,27 @@ namespace Assets.Scripts.Comm
             });
 
         }
+        /// <summary>
+        /// 两圆交点中离near较近的点
+        /// </summary>
+        private Vector2d GetCircleInterNear(Vector2d c1, double r1, Vector2d c2, double r2, Vector2d near)
+        {
+            double d = Vector2d.Distance(c1, c2);
+            if (d < VirtualSunHouseHelper.FloatEpsilon || d > r1 + r2 || d < Math.Abs(r1 - r2))
+            {
+                double dn = Vector2d.Distance(near, c1);
+                return dn > 0.0 ? c1 + (near - c1) * (r1 / dn) : near;
+            }
+            double a = (r1 * r1 - r2 * r2 + d * d) / (2 * d);
+            double h = Math.Sqrt(Math.Max(0.0, r1 * r1 - a * a));
+            Vector2d dir = (c2 - c1) / d;
+            Vector2d mid = c1 + dir * a;
+            Vector2d perp = new Vector2d(-dir.y, dir.x);
+            Vector2d p1 = mid + perp * h;
+            Vector2d p2 = mid - perp * h;
+            return Vector2d.Distance(p1, near) < Vector2d.Distance(p2, near) ? p1 : p2;
+        }
+
         /// <summary>
         /// 叉积
         /// </summary>
