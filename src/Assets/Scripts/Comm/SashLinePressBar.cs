@@ -541,13 +541,13 @@ namespace Assets.Scripts.Comm
                 // V is the arc length from the start point along that edge's own radius, so the
                 // inner and outer edges each carry their true length.
                 Vector2 ok = pointA - arcCenterPtWorld;
-                var localRadians = VirtualSunHouseHelper.AngleBetween((Vector2)(new Vector2d(_vertices[j].x, _vertices[j].y) - arcCenterPtWorld), ok);
+                var localRadians = VirtualSunHouseHelper.AngleBetween((Vector2)(new Vector2d(_vertices[j].x, _vertices[j].y) + centerPt - arcCenterPtWorld), ok);
                 var aa = inRadius * VirtualSunHouseHelper.ConvertDegreesToRadians(localRadians);
-                var localRadians_1 = VirtualSunHouseHelper.AngleBetween((Vector2)(new Vector2d(_vertices[j + 1].x, _vertices[j + 1].y) - arcCenterPtWorld), ok);
+                var localRadians_1 = VirtualSunHouseHelper.AngleBetween((Vector2)(new Vector2d(_vertices[j + 1].x, _vertices[j + 1].y) + centerPt - arcCenterPtWorld), ok);
                 var aa_1 = outRadiusM * VirtualSunHouseHelper.ConvertDegreesToRadians(localRadians_1);
-                var localRadians_2 = VirtualSunHouseHelper.AngleBetween((Vector2)(new Vector2d(_vertices[j + 2].x, _vertices[j + 2].y) - arcCenterPtWorld), ok);
+                var localRadians_2 = VirtualSunHouseHelper.AngleBetween((Vector2)(new Vector2d(_vertices[j + 2].x, _vertices[j + 2].y) + centerPt - arcCenterPtWorld), ok);
                 var aa_2 = outRadiusM * VirtualSunHouseHelper.ConvertDegreesToRadians(localRadians_2);
-                var localRadians_3 = VirtualSunHouseHelper.AngleBetween((Vector2)(new Vector2d(_vertices[j + 3].x, _vertices[j + 3].y) - arcCenterPtWorld), ok);
+                var localRadians_3 = VirtualSunHouseHelper.AngleBetween((Vector2)(new Vector2d(_vertices[j + 3].x, _vertices[j + 3].y) + centerPt - arcCenterPtWorld), ok);
                 var aa_3 = inRadius * VirtualSunHouseHelper.ConvertDegreesToRadians(localRadians_3);
 
                 _uvs[j] = new Vector2(1, (float)aa);
@@ -594,10 +594,10 @@ namespace Assets.Scripts.Comm
                 normals = new Vector3d[vertexCount];
                 triangles = new int[triangle_num];
                 uvs = new Vector2d[vertexCount];
-                // Unlike the straight bar, the arc puts zPos into the vertices, and ReCal adds
-                // zPos again to the object position, so the arc is shifted twice as far.
-                var backCenterPt = new Vector3d(0, 0, zPos - halfZLength);
-                var frontCenterPt = new Vector3d(0, 0, zPos + halfZLength);
+                // As with the straight bar, the box is centred on z = 0 locally and the depth
+                // comes from the object position set in ReCal.
+                var backCenterPt = new Vector3d(0, 0, -halfZLength);
+                var frontCenterPt = new Vector3d(0, 0, halfZLength);
                 for (int i = 0, idx = 0; i < _vertices.Length; i += 4, idx += 24)
                 {
                     vertices[idx] = _vertices[i] + backCenterPt;
