@@ -238,8 +238,9 @@ namespace Assets.Scripts.Comm{
             }
             else
             {
-                // Bars are appended to the existing list and not recalculated in this pass, so a
-                // count change leaves the old bars in place.
+                // The list is rebuilt for the new count and the bars are not recalculated in this
+                // pass.
+                securityBarList.Clear();
                 for (int i = 0; i < securityFrameCount; i++)
                 {
                     Bar securityFrame = new Bar(BarPosition.Horizental, BarCutType.Cut90, GetP1MBySecurityFrameID(i), GetP2MBySecurityFrameID(i), SecurityFrameHeight);
