@@ -229,7 +229,7 @@ public static class VirtualCCHelper
         cosfi /= Math.Sqrt(norm);
 
         if (cosfi >= 1.0) return 0;
-        if (cosfi <= -1.0) return Math.PI;
+        if (cosfi <= -1.0) return 180;
         fi = Math.Acos(cosfi);
         if (180 * fi / Math.PI < 180)
             return 180 * fi / Math.PI;
