@@ -2404,7 +2404,7 @@ namespace Assets.Scripts.Comm
 		/// <param name="_ptArray">Pt array.</param>
 		private static void SetLineRender(string _name, GameObject _targetGameObject, Vector3d[] _ptArray)
 		{
-			var _SLine = _targetGameObject.transform.Find(_name).gameObject;
+			var _SLine = _targetGameObject.transform.Find(_name);
 			if (_SLine == null)
 			{
 				return;
@@ -2443,7 +2443,7 @@ namespace Assets.Scripts.Comm
 		/// <param name="_anyInfoLabel">Any info label.</param>
 		public static void SetLineRenderValue(GameObject _targetGameObject, AnyInfoLabel _anyInfoLabel)
 		{
-			var _CValue = _targetGameObject.transform.Find("CValue").gameObject;
+			var _CValue = _targetGameObject.transform.Find("CValue");
 			if (_CValue == null)
 			{
 				return;
@@ -2471,7 +2471,7 @@ namespace Assets.Scripts.Comm
 		/// <param name="_anyInfoLabel">Any info label.</param>
 		public static void SetLineRenderValue(GameObject _targetGameObject, AnyInfoLabelArcBar _anyInfoLabel)
 		{
-			var _CValue = _targetGameObject.transform.Find("CValue").gameObject;
+			var _CValue = _targetGameObject.transform.Find("CValue");
 			if (_CValue == null)
 			{
 				return;
