@@ -468,8 +468,10 @@ namespace Assets.Scripts.Comm{
             for (int i = 0; i < _vertices.Length; i++)
             {
 
-                // Needs Camera.main; local vertices are projected as if they were world positions.
-                _vertices4[i] = Camera.main.WorldToScreenPoint(_vertices[i]);
+                // Needs Camera.main; local vertices are placed at PosOffset3M under the parent before projection.
+                Transform t = AttachObject.transform;
+                Vector3 local = PosOffset3M + t.localRotation * Vector3.Scale(t.localScale, _vertices[i]);
+                _vertices4[i] = Camera.main.WorldToScreenPoint(t.parent != null ? t.parent.TransformPoint(local) : local);
 
             }
 
