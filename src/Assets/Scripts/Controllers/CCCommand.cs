@@ -131,6 +131,9 @@ internal class UpdateCommand : ICCCmd {
     public void Undo() {
         if (_paramterObj.type == CommandType.Update_Frame) {
             UIFrameParameter p = (UIFrameParameter)_paramterObj;
+            if (p.Frame.AttachObject == null) {
+                p.Frame = VirtualCCHelper.ReleationMap[p.TargetID] as Frame;
+            }
             p.Frame.WallHeightMMPre = p.CurrentData.WallHeightMM;
             p.Frame.WallHeightMM = p.PreData.WallHeightMM;
             p.Frame.P1MMPre = p.CurrentData.P1MM;
