@@ -50,7 +50,8 @@ namespace Assets.Scripts.LanreRel.House
                 var v2 = v[2] - v[0];
                 // Comparing normalized directions exactly means nearly collinear points still
                 // count as independent.
-                var isOne = v1.normalized == v2.normalized || v1.normalized == -v2.normalized;
+                var isOne = v1.normalized == Vector3.zero || v2.normalized == Vector3.zero
+                    || v1.normalized == v2.normalized || v1.normalized == -v2.normalized;
                 if (!isOne)
                 {
                     result.Add(v[0]);
