@@ -216,7 +216,7 @@ namespace Assets.Scripts.LanreRel.House.SweepModel
 
         public Profile DeepCopy()
         {
-            return new Profile(positions,pivot);
+            return new Profile((Vector2[])positions.Clone(),pivot);
         }
     }
 }
