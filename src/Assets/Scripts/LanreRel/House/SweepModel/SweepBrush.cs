@@ -181,8 +181,6 @@ namespace Assets.Scripts.LanreRel.House.SweepModel
                     IntersecPolygon = GetIntersecPolygon(perview, next, sweepPath.Points[pathIndex], GetIntersecNormal(sweepPath.Points[pathIndex], sweepPath.Points[pathIndex - 1], sweepPath.Points[0]));
                     polygons_side = GetSidePolygonsByNode(perview, IntersecPolygon);
 
-                    generatePolygon.AddRange(polygons_side);
-
                     perview = IntersecPolygon;
                     next = startPolygon;
 
@@ -213,6 +211,8 @@ namespace Assets.Scripts.LanreRel.House.SweepModel
 
             //逆时针旋转  
             Vector3 normal = Vector3.Lerp((previous - self).normalized, (next - self).normalized, 0.5f);
+            if (normal == Vector3.zero)
+                return next - self;
 
             // Half the sum of the two unit directions bisects the corner; turning it 90 degrees
             // about the bend axis gives the mitre plane normal. For self at the origin, previous
@@ -222,7 +222,7 @@ namespace Assets.Scripts.LanreRel.House.SweepModel
             normal = q * normal;
 
             // A straight-through point, with previous and next on opposite sides of one line,
-            // gives a zero bisector and so a zero normal.
+            // gives a zero bisector, so the segment direction is returned instead.
             return normal;
         }
 
