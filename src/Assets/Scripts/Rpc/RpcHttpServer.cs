@@ -15,8 +15,14 @@ namespace Assets.Scripts.Rpc
         {
             Debug.Log(p.http_url);
             // This takes the text between the first and second '=': "/?f=a%20b" becomes "a b". A
-            // URL with no '=' throws here.
-            string data = p.http_url.Split("=".ToCharArray())[1];
+            // URL with no '=' gets the not-found answer and queues no event.
+            string[] parts = p.http_url.Split("=".ToCharArray());
+            if (parts.Length < 2)
+            {
+                p.writeFailure();
+                return;
+            }
+            string data = parts[1];
             data = WWW.UnEscapeURL(data);
             Debug.Log(data);
             // Success is written before the event is queued, so it does not mean the frame was
