@@ -35,6 +35,12 @@ namespace UnityEngine
             for (int i = 1; i < values.Length; i++) if (values[i] > m) m = values[i];
             return m;
         }
+        public static float DeltaAngle(float current, float target)
+        {
+            float d = (target - current) % 360f;
+            if (d < 0f) d += 360f;
+            return d > 180f ? d - 360f : d;
+        }
         public static float Ceil(float f) { return (float)Math.Ceiling(f); }
         // Like Unity, halves round to the even neighbour.
         public static float Round(float f) { return (float)Math.Round(f); }

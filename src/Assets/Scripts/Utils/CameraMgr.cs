@@ -28,6 +28,9 @@ namespace Assets.Scripts.Utils
         {
             position = transform.position;
             rotation = transform.rotation;
+            Vector3 euler = transform.localEulerAngles;
+            rotationX = euler.y;
+            rotationY = Mathf.Clamp(-Mathf.DeltaAngle(0f, euler.x), -90, 90);
         }
 
         void Update()
