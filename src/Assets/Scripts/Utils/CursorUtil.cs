@@ -6,7 +6,12 @@ namespace Assets.Scripts.Utils
     class CursorUtil
     {
         [DllImport("user32.dll", EntryPoint = "SetCursorPos")]
-        public static extern int SetCursorPos(float x, float y);
+        private static extern int SetCursorPosNative(int x, int y);
+
+        public static int SetCursorPos(float x, float y)
+        {
+            return SetCursorPosNative((int)x, (int)y);
+        }
 
         /// <summary>
         /// 普通墙的鼠标样式
