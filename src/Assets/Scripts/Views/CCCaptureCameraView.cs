@@ -333,9 +333,9 @@ namespace Assets.Scripts.Views
             TextMesh textMesh = _obj.GetComponentInChildren<TextMesh>();
             if (textMesh != null)
             {
-                // Disables the MeshRenderer on this object itself, even when the TextMesh was
-                // found on a child.
-                MeshRenderer meshR = _obj.GetComponent<MeshRenderer>();
+                // Disables the MeshRenderer on the object that holds the TextMesh, which may be
+                // a child.
+                MeshRenderer meshR = textMesh.GetComponent<MeshRenderer>();
                 if (meshR != null)
                 {
                     meshR.enabled = _value;
