@@ -36,7 +36,7 @@ namespace Assets.Scripts.Views
             String fullPath = _path + fileName; //自定义的创建文件夹
             FileStream fs = new FileStream(fullPath, FileMode.Create);
 
-            string data = null;
+            string data = "";
             for (int i = 0; i < undoList.Count; i++)
             {
                 // Each command becomes one line of the form "<id>---<payload>", in undo order,
