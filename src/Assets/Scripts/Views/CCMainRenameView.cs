@@ -62,6 +62,10 @@ namespace Assets.Scripts.Views
         public void renameItem()
         {
             string newName = nameInputFieldGameObject.GetComponent<InputField>().text;
+            if (string.IsNullOrEmpty(newName))
+            {
+                return;
+            }
             string oldName = mapInfo.MapName;
             string srcPath = VirtualCCHelper.JsonFolderPath + oldName;
             string destPath = VirtualCCHelper.JsonFolderPath + newName;
