@@ -64,7 +64,7 @@ namespace Assets.Scripts.Views
             // The filter is global: the design grid reads VirtualCCHelper.filterStr on its next
             // refresh.
             VirtualCCHelper.filterStr = inputField.text;
-            if (preGameObject != null)
+            if (preGameObject != null && preGameObject.transform.Find("TreeViewButton") != null)
                 preGameObject.transform.Find("TreeViewButton").GetComponent<Image>().color = new Color(1, 1, 1, 1);
             VirtualCCHelper.filterIds = new List<int>();
             DataFilterSignal.Dispatch();
@@ -72,7 +72,7 @@ namespace Assets.Scripts.Views
 
         public void onShowAllButtonClicked()
         {
-            if (preGameObject != null)
+            if (preGameObject != null && preGameObject.transform.Find("TreeViewButton") != null)
                 preGameObject.transform.Find("TreeViewButton").GetComponent<Image>().color = new Color(1, 1, 1, 1);
             VirtualCCHelper.filterIds = new List<int>();
             // Clears both the stored filter and the input box, so the grid and the box stay in
