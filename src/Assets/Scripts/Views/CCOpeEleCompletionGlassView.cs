@@ -37,8 +37,9 @@ namespace Assets.Scripts.Views
 
             GALSARENSingleDrawParameter targetGlassParameter = new GALSARENSingleDrawParameter();
             List<Vector2d> touchPt = new List<Vector2d>();
-            // All frames share one targetGlassParameter, so OwnID ends up as the last AnyFrame
-            // seen even for holes of earlier frames.
+            var batches = new List<KeyValuePair<List<Vector2d>, GALSARENSingleDrawParameter>>();
+            // Each frame's holes are queued with their own copy of targetGlassParameter, so OwnID
+            // matches the AnyFrame that owns the holes.
             foreach (var key in VirtualSunHouseHelper.GALSARENReleationMap)
             {
                 if (key.Value.TypeName == "AnyFrame")
@@ -49,6 +50,7 @@ namespace Assets.Scripts.Views
                         targetGlassParameter.cmdType = type;
                         targetGlassParameter.OwnID = key.Key;
                         targetGlassParameter.MousePos = Input.mousePosition;
+                        touchPt = new List<Vector2d>();
                         ft.HoleInfoGroup.ForEach(hole =>
                         {
                             if (!hole.IsUse)
@@ -61,13 +63,15 @@ namespace Assets.Scripts.Views
                                 touchPt.Add(vect2d);
                             }
                         });
+                        if (touchPt.Count > 0)
+                            batches.Add(new KeyValuePair<List<Vector2d>, GALSARENSingleDrawParameter>(touchPt, new GALSARENSingleDrawParameter(targetGlassParameter)));
                     }
                 }
             }
 
             // No coroutine starts when every hole is already in use.
-            if (touchPt.Count > 0)
-                StartCoroutine(SendGlassSignal(touchPt, targetGlassParameter));
+            if (batches.Count > 0)
+                StartCoroutine(SendGlassBatches(batches));
 
         }
 
@@ -86,6 +90,12 @@ namespace Assets.Scripts.Views
                 ClickSignal.Dispatch(glassParameter);
                 yield return new WaitForSeconds(0.01f);
             }
+        }
+
+        private IEnumerator SendGlassBatches(List<KeyValuePair<List<Vector2d>, GALSARENSingleDrawParameter>> batches)
+        {
+            foreach (var batch in batches)
+                yield return StartCoroutine(SendGlassSignal(batch.Key, batch.Value));
         }
 
     }
