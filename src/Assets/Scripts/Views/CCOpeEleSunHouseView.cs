@@ -22,6 +22,7 @@ namespace Assets.Scripts.Views
 		public strange.extensions.signal.impl.Signal<AnyBaseParameter> FrameClickSignal = new strange.extensions.signal.impl.Signal<AnyBaseParameter>();
 		public strange.extensions.signal.impl.Signal<UIAnyFrameParameter> ClickSignal = new strange.extensions.signal.impl.Signal<UIAnyFrameParameter>();
 		public strange.extensions.signal.impl.Signal SaveSignal = new strange.extensions.signal.impl.Signal();
+		private Coroutine updateSizeRoutine;
 
 		private void Awake()
 		{
@@ -186,11 +187,9 @@ namespace Assets.Scripts.Views
 				{
 					windowDataMgr.ToProcess = 95;
 					UpdateSize();
-					windowDataMgr.ToProcess = 100;
-					// UpdateSize only starts a coroutine, so SaveSignal is dispatched before the
-					// width and height updates have run.
-					SunHouseHelper.IsAddToWindowsStorage = false;
-					SaveSignal.Dispatch();
+					// UpdateSize only starts a coroutine, so SaveSignal is dispatched after that
+					// coroutine has applied the width and height updates.
+					StartCoroutine(SaveAfterUpdateSize());
 				}
 			}
 			catch (Exception e)
@@ -199,12 +198,24 @@ namespace Assets.Scripts.Views
 			}
 		}
 
+		private IEnumerator SaveAfterUpdateSize()
+		{
+			if (updateSizeRoutine != null)
+			{
+				yield return updateSizeRoutine;
+			}
+			windowDataMgr.ToProcess = 100;
+			SunHouseHelper.IsAddToWindowsStorage = false;
+			SaveSignal.Dispatch();
+		}
+
 		/// <summary>
 		/// Parses DesignCCData a second time to read WidthM and HeightM. It stops silently if no
 		/// frame exists or the stored parameter is not an AnyFrameParameter.
 		/// </summary>
 		void UpdateSize()
 		{
+			updateSizeRoutine = null;
 			if (!SunHouseHelper.IsCreateFrameWindowsDB)
 			{
 				return;
@@ -227,7 +238,7 @@ namespace Assets.Scripts.Views
 			{
 				return;
 			}
-			StartCoroutine(UpdateSizeEnumerator(frame, anyFrameParameter.WidthM, anyFrameParameter.HeightM));
+			updateSizeRoutine = StartCoroutine(UpdateSizeEnumerator(frame, anyFrameParameter.WidthM, anyFrameParameter.HeightM));
 		}
 
 		void Update()
