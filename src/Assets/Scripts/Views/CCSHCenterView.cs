@@ -636,7 +636,7 @@ namespace Assets.Scripts.Views
         {
             string path = SunHouseHelper.CCCmdExportPath+SunHouseHelper.ExportName;
             Debug.Log("SunHouse Save Cmd Path:" + path);
-            string cmdAllString = null;
+            string cmdAllString = string.Empty;
             for (int i = 0; i < undoList.Count; i++)
             {
                 cmdAllString += ((undoList[i] as ICmd).GetCmdType() + "---" + (undoList[i] as ICmd).SaveToString());
@@ -1155,6 +1155,7 @@ namespace Assets.Scripts.Views
 
             undoList.Clear();
             redoList.Clear();
+            current = 0;
 
             for (int i = transform.childCount - 1; i >= 0; i--)
             {
