@@ -24,6 +24,7 @@ namespace Assets.Scripts.Views
         private Button _cancelButtom;
         private AnyFoldableLeafGroup _leaf;
         private LeafOpenMethod _leafOpenMethod; 
+        private LeafOpenMethod _originalOpenMethod;
 
         /// <summary>
         /// Uses the same off-screen slide as the other panels, running almost instantly and then
@@ -102,10 +103,9 @@ namespace Assets.Scripts.Views
             UIAnyFoldableLeafParameter folderParameter = new UIAnyFoldableLeafParameter();
             folderParameter.cmdType = type;
             folderParameter.GlassLeaf = _leaf;
-            // Because DoOpenMethodChange already wrote the direction to the leaf, PreData here
-            // holds the same value as CurrentData.
+            // PreData holds the direction the leaf had when the panel was opened.
             folderParameter.CurrentData.leafOpenMethod = _leafOpenMethod;
-            folderParameter.PreData.leafOpenMethod = _leaf.OpenMethod;
+            folderParameter.PreData.leafOpenMethod = _originalOpenMethod;
             // -1 remains the target id when the leaf is not in the relation map; if the leaf
             // appears more than once, the last key found wins.
             folderParameter.TargetID = -1;
@@ -127,12 +127,15 @@ namespace Assets.Scripts.Views
         }
 
         /// <summary>
-        /// Only slides the panel away; any direction change already applied to the leaf stays.
+        /// Restores the leaf's original direction and slides the panel away.
         /// </summary>
         public void OnCancelButtonClick()
         {
             if (!gameObject.activeInHierarchy)
                 return;
+            _leafOpenMethod = _originalOpenMethod;
+            _leaf.OpenMethod = _originalOpenMethod;
+            _leaf.ReCal();
             this.GetComponent<RectTransform>().DOMoveX(Screen.width + this.GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10, 0.5f).OnComplete(() =>
             {
                 background.SetActive(false);
@@ -147,6 +150,7 @@ namespace Assets.Scripts.Views
         {
             _leaf = leaf;
             _leafOpenMethod = _leaf.OpenMethod;
+            _originalOpenMethod = _leaf.OpenMethod;
 
             refreshOptionsStyle();
         }
