@@ -67,11 +67,11 @@ namespace Assets.Scripts.Views {
             // A horizontal bar keeps each end's x and takes the typed value as y; a vertical bar
             // keeps y and takes the value as x. Any other bar type leaves both points at zero.
             if (_bar.BarType == AnyBarType.Horizental) {
-                p1 = _bar.OwnFrame.TransAbsoluteToVector(new Vector2d(_bar.P1M.x, value));
-                p2 = _bar.OwnFrame.TransAbsoluteToVector(new Vector2d(_bar.P2M.x, value));
+                p1 = _bar.OwnFrame.TransAbsoluteToVector(new Vector2d(_bar.P1M.x, value + _bar.OwnFrame.P1M.y));
+                p2 = _bar.OwnFrame.TransAbsoluteToVector(new Vector2d(_bar.P2M.x, value + _bar.OwnFrame.P1M.y));
             } else if (_bar.BarType == AnyBarType.Vertical) {
-                p1 = _bar.OwnFrame.TransAbsoluteToVector(new Vector2d(value, _bar.P1M.y));
-                p2 = _bar.OwnFrame.TransAbsoluteToVector(new Vector2d(value, _bar.P2M.y));
+                p1 = _bar.OwnFrame.TransAbsoluteToVector(new Vector2d(value + _bar.OwnFrame.P1M.x, _bar.P1M.y));
+                p2 = _bar.OwnFrame.TransAbsoluteToVector(new Vector2d(value + _bar.OwnFrame.P1M.x, _bar.P2M.y));
             }
 
             UIAnyBarParameter para = new UIAnyBarParameter();
