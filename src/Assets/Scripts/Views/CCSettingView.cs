@@ -91,6 +91,8 @@ namespace Assets.Scripts.Views
             {
                 dict = VirtualCCHelper.SettingDB.shaShanDict;
             }
+            preItemPrefab1 = null;
+            InitProduce2();
             // dict stays null when sashType is neither glass nor screen, and this loop then
             // throws.
             foreach (KeyValuePair<string, List<GALSARENOpenWayItem>> kvp in dict)
@@ -133,13 +135,11 @@ namespace Assets.Scripts.Views
                 });
                 _item.GetComponentInChildren<Text>().text = dirName + "扇";
                 // Preselects the item matching the last chosen count (2 at first). If no key
-                // matches, the style grid is not rebuilt, and preItemPrefab1 keeps a reference to
-                // an item destroyed above.
+                // matches, no item is highlighted.
                 if (sashType == SashType.GlassSash)
                 {
                     if (int.Parse(dirName) == boShanCount)
                     {
-                        InitProduce2();
                         preItemPrefab1 = _item;
                         preItemPrefab1.GetComponent<Image>().color = new Color(254f / 255, 123f / 255, 79f / 255);
                         preItemPrefab1.GetComponentInChildren<Text>().color = Color.white;
@@ -149,7 +149,6 @@ namespace Assets.Scripts.Views
                 {
                     if (int.Parse(dirName) == shaShanCount)
                     {
-                        InitProduce2();
                         preItemPrefab1 = _item;
                         preItemPrefab1.GetComponent<Image>().color = new Color(254f / 255, 123f / 255, 79f / 255);
                         preItemPrefab1.GetComponentInChildren<Text>().color = Color.white;
