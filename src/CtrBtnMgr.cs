@@ -56,18 +56,19 @@ public class CtrBtnMgr : MonoBehaviour
 
         if (resetConfirmManager != null)
         {
-            // A new handler is added on every call and none is removed, so several reset clicks
-            // mean several handlers run on one confirm.
-            resetConfirmManager.OnResetConfirm += (value) => 
-            {
-                if (value)
-                {
-                    VirtualCCHelper.CmdType = CommandType.None;
-                    CleanData();
-                    VirtualCCHelper.JsonFileName = null;
-                    SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
-                }
-            };
+            resetConfirmManager.OnResetConfirm -= OnResetConfirm;
+            resetConfirmManager.OnResetConfirm += OnResetConfirm;
+        }
+    }
+
+    private void OnResetConfirm(bool value)
+    {
+        if (value)
+        {
+            VirtualCCHelper.CmdType = CommandType.None;
+            CleanData();
+            VirtualCCHelper.JsonFileName = null;
+            SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
         }
     }
 

@@ -289,8 +289,8 @@ namespace Assets.Scripts.Views
 		}
 
 		/// <summary>
-		/// Shows the save dialog and, if the user confirms, switches to 3D and starts the export. A
-		/// handler is added to OnResetConfirm on every call.
+		/// Shows the save dialog and, if the user confirms, switches to 3D and starts the export. The
+		/// handler is attached to OnResetConfirm only once.
 		/// </summary>
 		public void DoThreeD () {
 			if (null == SaveConfirmObject) {
@@ -304,14 +304,16 @@ namespace Assets.Scripts.Views
 				resetConfirmManager = SaveConfirmObject.GetComponent<ResetConfirmManager>();
 			}
 			if (null != resetConfirmManager) {
-				resetConfirmManager.OnResetConfirm += (value) =>
-				{
-					// save progress
-					if (value) {
-						DoThreeMode();
-						StartCoroutine(SaveAndExit());
-					}
-				};
+				resetConfirmManager.OnResetConfirm -= OnSaveConfirm;
+				resetConfirmManager.OnResetConfirm += OnSaveConfirm;
+			}
+		}
+
+		private void OnSaveConfirm (bool value) {
+			// save progress
+			if (value) {
+				DoThreeMode();
+				StartCoroutine(SaveAndExit());
 			}
 		}
 
