@@ -21,6 +21,11 @@ public class CCSHUIAnyGlassSashsView : strange.extensions.mediation.impl.View
     public AnyGlassSashs glass;
 
     private SHCommandType type = SHCommandType.Update_AnyGlassSashs;
+    private bool _closing;
+    private void OnEnable()
+    {
+        _closing = false;
+    }
 
     public UIAnyGlassSashsParameter uiAnyGlassSashsParameter = new UIAnyGlassSashsParameter();
 
@@ -32,11 +37,14 @@ public class CCSHUIAnyGlassSashsView : strange.extensions.mediation.impl.View
     /// </summary>
     public void OnSubmitButtonClick()
     {
+        if (_closing)
+            return;
         uiAnyGlassSashsParameter.cmdType = type;
         uiAnyGlassSashsParameter.AnyGlassSashs = glass;
         uiAnyGlassSashsParameter.HGT = int.Parse(HGT.text);
         uiAnyGlassSashsParameter.VGT = int.Parse(VGT.text);
 
+        _closing = true;
         ClickSignal.Dispatch(uiAnyGlassSashsParameter);
         uiAnyGlassSashsParameter.TargetID = VirtualSunHouseHelper.GetTargetID(glass);
         
@@ -61,6 +69,7 @@ public class CCSHUIAnyGlassSashsView : strange.extensions.mediation.impl.View
     /// </summary>
     public void OnCancelButtonClick()
     {
+        _closing = true;
         GetComponent<RectTransform>().DOMoveX(Screen.width + GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10, 0.5f).OnComplete(delegate
         {
             BackGround.SetActive(false);

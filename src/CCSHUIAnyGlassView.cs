@@ -20,6 +20,11 @@ public class CCSHUIAnyGlassView : strange.extensions.mediation.impl.View
     public AnyGlass glass;
 
     private SHCommandType type = SHCommandType.Update_AnyGlass;
+    private bool _closing;
+    private void OnEnable()
+    {
+        _closing = false;
+    }
     
     public UIAnyGlassParameter uiAnyGlassParameter = new UIAnyGlassParameter();
     
@@ -31,11 +36,14 @@ public class CCSHUIAnyGlassView : strange.extensions.mediation.impl.View
     /// </summary>
     public void OnSubmitButtonClick()
     {
+        if (_closing)
+            return;
         uiAnyGlassParameter.cmdType = type;
         uiAnyGlassParameter.AnyGlass = glass;
         uiAnyGlassParameter.HGT = int.Parse(HGT.text);
         uiAnyGlassParameter.VGT = int.Parse(VGT.text);
 
+        _closing = true;
         ClickSignal.Dispatch(uiAnyGlassParameter);
         uiAnyGlassParameter.TargetID = VirtualSunHouseHelper.GetTargetID(glass);
         
@@ -59,6 +67,7 @@ public class CCSHUIAnyGlassView : strange.extensions.mediation.impl.View
     /// </summary>
     public void OnCancelButtonClick()
     {
+        _closing = true;
         GetComponent<RectTransform>().DOMoveX(Screen.width + GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10, 0.5f).OnComplete(delegate
         {
             BackGround.SetActive(false);

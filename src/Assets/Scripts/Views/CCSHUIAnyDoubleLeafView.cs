@@ -145,6 +145,11 @@ namespace Assets.Scripts.Views
 
 
         private SHCommandType type = SHCommandType.Update_AnyDoubleLeaf;
+        private bool _closing;
+        private void OnEnable()
+        {
+            _closing = false;
+        }
         public Signal<UIAnyDoubleLeafParameter> ClickSignal = new Signal<UIAnyDoubleLeafParameter>();
 
         /// <summary>
@@ -237,7 +242,7 @@ namespace Assets.Scripts.Views
         /// </summary>
         public void OnSubmitButtonClick()
         {
-            if (!gameObject.activeInHierarchy)
+            if (!gameObject.activeInHierarchy || _closing)
                 return;
 
             UIAnyDoubleLeafParameter doubleLeafParameter = new UIAnyDoubleLeafParameter();
@@ -261,6 +266,7 @@ namespace Assets.Scripts.Views
             doubleLeafParameter.CurrentData.VGT = this._doubleLeaf.VGT;
             doubleLeafParameter.TargetID = VirtualSunHouseHelper.GetTargetID(_doubleLeaf);
 
+            _closing = true;
             this.ClickSignal.Dispatch(doubleLeafParameter);
 
             this.GetComponent<RectTransform>().DOMoveX(Screen.width + this.GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10, 0.5f).OnComplete(() =>
@@ -278,6 +284,7 @@ namespace Assets.Scripts.Views
         {
             if (!gameObject.activeInHierarchy)
                 return;
+            _closing = true;
 
             _doubleLeaf.Angle = doubleLeafParameter._angle;
             _doubleLeaf.OpenMethod = doubleLeafParameter._leafOpenMethod;

@@ -52,6 +52,11 @@ namespace Assets.Scripts.Views
         }
 
         private SHCommandType type = SHCommandType.Update_AnyFoldableLeaf;
+        private bool _closing;
+        private void OnEnable()
+        {
+            _closing = false;
+        }
         public Signal<UIAnyFoldableLeafParameter> ClickSignal = new Signal<UIAnyFoldableLeafParameter>();
 
         /// <summary>
@@ -97,7 +102,7 @@ namespace Assets.Scripts.Views
 
         public void OnSubmitButtonClick()
         {
-            if (!gameObject.activeInHierarchy)
+            if (!gameObject.activeInHierarchy || _closing)
                 return;
 
             UIAnyFoldableLeafParameter folderParameter = new UIAnyFoldableLeafParameter();
@@ -117,6 +122,7 @@ namespace Assets.Scripts.Views
                 }
             }
 
+            _closing = true;
             this.ClickSignal.Dispatch(folderParameter);
 
             this.GetComponent<RectTransform>().DOMoveX(Screen.width + this.GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10, 0.5f).OnComplete(() =>
@@ -133,6 +139,7 @@ namespace Assets.Scripts.Views
         {
             if (!gameObject.activeInHierarchy)
                 return;
+            _closing = true;
             _leafOpenMethod = _originalOpenMethod;
             _leaf.OpenMethod = _originalOpenMethod;
             _leaf.ReCal();

@@ -154,6 +154,11 @@ namespace Assets.Scripts.Views
         /// 状态类型
         /// </summary>
         private SHCommandType type = SHCommandType.Update_AnyLeaf;
+        private bool _closing;
+        private void OnEnable()
+        {
+            _closing = false;
+        }
 
         /// <summary>
         /// Carries the submit result to the mediator. It is dispatched only from
@@ -451,7 +456,7 @@ namespace Assets.Scripts.Views
         public void OnSubmitButtonClick()
         {
 
-            if (!this.gameObject.activeInHierarchy)
+            if (!this.gameObject.activeInHierarchy || _closing)
             {
                 return;
             }
@@ -491,6 +496,7 @@ namespace Assets.Scripts.Views
                 }
             }
 
+            _closing = true;
             ClickSignal.Dispatch(parameter);
 
             // The same off-screen position as in Init, over 0.5 s. The shared background is hidden
@@ -514,6 +520,7 @@ namespace Assets.Scripts.Views
             {
                 return;
             }
+            _closing = true;
             _leaf.Angle = leafParameter._angle;
             _leaf.LeafOpenWay = leafParameter._leafOpenWay;
             _leaf.BarJoinType = leafParameter._frameJoinType;

@@ -50,6 +50,10 @@ namespace Assets.Scripts.Views {
         /// 指令类型
         /// </summary>
         private SHCommandType type = SHCommandType.Update_AnyBarList;
+        private bool _closing;
+        private void OnEnable() {
+            _closing = false;
+        }
 
         /// <summary>
         /// 输入框
@@ -121,7 +125,7 @@ namespace Assets.Scripts.Views {
         public void OnSubmitButtonClick() {
             // Submit, cancel and the mediators can all call in. The guard makes a call on a hidden
             // panel do nothing, so the off-screen tween does not run twice.
-            if (!this.gameObject.activeInHierarchy) return;
+            if (!this.gameObject.activeInHierarchy || _closing) return;
 
             List<AnyBarItem> barList = new List<AnyBarItem>();
             // Every bar in the list returned for attachBar is moved by the same offset. A null
@@ -177,6 +181,7 @@ namespace Assets.Scripts.Views {
             UIAnyBarListParameter parameter = new UIAnyBarListParameter();
             parameter.cmdType = type;
             parameter.AnyBarList = barList;
+            _closing = true;
             // The signal is dispatched before the slide-out starts, so the update does not wait
             // for the 0.5 s animation.
             ClickSignal.Dispatch(parameter);
@@ -193,6 +198,7 @@ namespace Assets.Scripts.Views {
         /// </summary>
         public void OnCancelButtonClick() {
             if (!this.gameObject.activeInHierarchy) return;
+            _closing = true;
             this.GetComponent<RectTransform>().DOMoveX(Screen.width + this.GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10, 0.5f).OnComplete(() => {
                 this.backGround.SetActive(false);
                 this.gameObject.SetActive(false);
@@ -365,6 +371,10 @@ namespace Assets.Scripts.Views {
         /// 指令类型
         /// </summary>
         private SHCommandType type = SHCommandType.Update_AnyFrameValue;
+        private bool _closing;
+        private void OnEnable() {
+            _closing = false;
+        }
 
         private string paraName;
 
@@ -414,7 +424,7 @@ namespace Assets.Scripts.Views {
         /// 提交按钮
         /// </summary>
         public void OnSubmitButtonClick() {
-            if (!this.gameObject.activeInHierarchy) return;
+            if (!this.gameObject.activeInHierarchy || _closing) return;
 
             // Both copies are built through the concrete type's copy constructor. The subtype of
             // AnyFrameParameter must therefore have a public constructor that takes one instance
@@ -439,6 +449,7 @@ namespace Assets.Scripts.Views {
             // parameter do not alter the recorded old value.
             parameter.PreData = currentData;
             parameter.CurrentData = postData;
+            _closing = true;
             ClickSignal.Dispatch(parameter);
             this.GetComponent<RectTransform>().DOMoveX(Screen.width + this.GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10, 0.5f).OnComplete(() => {
                 this.backGround.SetActive(false);
@@ -451,6 +462,7 @@ namespace Assets.Scripts.Views {
         /// </summary>
         public void OnCancelButtonClick() {
             if (!this.gameObject.activeInHierarchy) return;
+            _closing = true;
             this.GetComponent<RectTransform>().DOMoveX(Screen.width + this.GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10, 0.5f).OnComplete(() => {
                 this.backGround.SetActive(false);
                 this.gameObject.SetActive(false);

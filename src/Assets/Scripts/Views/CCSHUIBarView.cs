@@ -20,6 +20,10 @@ namespace Assets.Scripts.Views {
         private InputField _barValueInput;
 
         private SHCommandType type = SHCommandType.Update_AnyBar;
+        private bool _closing;
+        private void OnEnable() {
+            _closing = false;
+        }
         public Signal<UIAnyBarParameter> ClickSignal = new Signal<UIAnyBarParameter>();
 
 
@@ -56,7 +60,7 @@ namespace Assets.Scripts.Views {
         public void OnSubmitButtonClick() {
             // Submit also arrives through the return signal, so it is ignored while the panel is
             // hidden.
-            if (!gameObject.activeInHierarchy) {
+            if (!gameObject.activeInHierarchy || _closing) {
                 return;
             }
             Vector2d p1 = Vector2d.zero;
@@ -92,6 +96,7 @@ namespace Assets.Scripts.Views {
             }
 
 
+            _closing = true;
             ClickSignal.Dispatch(para);
 
             // Slides out over 0.5 s and hides the shared background only when the tween completes.
@@ -106,6 +111,7 @@ namespace Assets.Scripts.Views {
             if (!gameObject.activeInHierarchy) {
                 return;
             }
+            _closing = true;
             var rect = GetComponent<RectTransform>().DOMoveX(Screen.width + GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10, 0.5f, false);
             rect.OnComplete(() => {
                 backGround.SetActive(false);

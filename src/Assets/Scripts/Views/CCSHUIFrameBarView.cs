@@ -22,6 +22,10 @@ namespace Assets.Scripts.Views {
         private InputField _barValueInput;
  
         private SHCommandType type = SHCommandType.Update_AnyFrameBar;
+        private bool _closing;
+        private void OnEnable() {
+            _closing = false;
+        }
         public Signal<UIAnyFrameBarParameter> ClickSignal = new Signal<UIAnyFrameBarParameter>();
 
 
@@ -50,7 +54,7 @@ namespace Assets.Scripts.Views {
         }
 
         public void OnSubmitButtonClick() {
-            if (!gameObject.activeInHierarchy) {
+            if (!gameObject.activeInHierarchy || _closing) {
                 return;
             }
             Vector2 p1 = Vector2.zero;
@@ -76,6 +80,7 @@ namespace Assets.Scripts.Views {
             }
             
 
+            _closing = true;
             ClickSignal.Dispatch(para);
 
             var rect = GetComponent<RectTransform>().DOMoveX(Screen.width + GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10, 0.5f, false);
@@ -89,6 +94,7 @@ namespace Assets.Scripts.Views {
             if (!gameObject.activeInHierarchy) {
                 return;
             }
+            _closing = true;
             var rect = GetComponent<RectTransform>().DOMoveX(Screen.width + GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10, 0.5f, false);
             rect.OnComplete(() => {
                 backGround.SetActive(false);

@@ -42,6 +42,10 @@ namespace Assets.Scripts.Views {
 
         private FrameBase frame;
         private SHCommandType type = SHCommandType.Update_AnyPosPoint;
+        private bool _closing;
+        private void OnEnable() {
+            _closing = false;
+        }
         public Signal<UIAnyPosPointParameter> ClickSignal = new Signal<UIAnyPosPointParameter>();
 
 
@@ -75,7 +79,7 @@ namespace Assets.Scripts.Views {
         }
 
         public void OnSubmitButtonClick() {
-            if (!gameObject.activeInHierarchy) {
+            if (!gameObject.activeInHierarchy || _closing) {
                 return;
             }
 
@@ -98,6 +102,7 @@ namespace Assets.Scripts.Views {
             para.CurrentData.PosItemParaList = nowPosItemParaList;
             para.TargetID = VirtualSunHouseHelper.GetTargetID(frame);
 
+            _closing = true;
             ClickSignal.Dispatch(para);
             // The points are hidden and the rows removed before the slide-out, so there are no
             // live handlers when the panel goes away.
@@ -115,6 +120,7 @@ namespace Assets.Scripts.Views {
             if (!gameObject.activeInHierarchy) {
                 return;
             }
+            _closing = true;
             Refresh();
             SetPosPointMode(false);
             CleanUIPosPointItem();

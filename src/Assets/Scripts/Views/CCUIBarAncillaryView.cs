@@ -34,6 +34,11 @@ namespace Assets.Scripts.Views
         private RefBarPos refBarPos;
         private CommandType type = CommandType.Update_Bar;
         private Frame _frm;
+        private bool _closing;
+        private void OnEnable()
+        {
+            _closing = false;
+        }
         List<Bar> HLeftList = new List<Bar>();
         List<Bar> VUpList = new List<Bar>();
         List<Bar> HRightList = new List<Bar>();
@@ -69,7 +74,7 @@ namespace Assets.Scripts.Views
         {
             // Enter and background-click signals reach every panel, so a hidden panel must not act
             // on them.
-            if (!gameObject.activeInHierarchy)
+            if (!gameObject.activeInHierarchy || _closing)
                 return;
             UIBarParameter parameter = new UIBarParameter();
             parameter.type = type;
@@ -108,6 +113,7 @@ namespace Assets.Scripts.Views
                         parameter.TargetID = p.Key;
                     }
             }
+            _closing = true;
             ClickSignal.Dispatch(parameter);
             // Slides the panel fully past the right screen edge in half a second, with a 10-unit
             // margin, and only hides it when the move ends.
@@ -125,6 +131,7 @@ namespace Assets.Scripts.Views
         {
             if (!gameObject.activeInHierarchy)
                 return;
+            _closing = true;
 
             GetComponent<RectTransform>().DOMoveX(Screen.width + GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10.0f, 0.5f)
                 .OnComplete(() =>

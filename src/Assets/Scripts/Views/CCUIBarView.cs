@@ -20,6 +20,10 @@ namespace Assets.Scripts.Views {
         #region prop
 
         private CommandType type = CommandType.Update_Bar;
+        private bool _closing;
+        private void OnEnable() {
+            _closing = false;
+        }
 
         public GameObject JoinTypeGroupObject;
         public GameObject PosGroupObject;
@@ -97,7 +101,7 @@ namespace Assets.Scripts.Views {
         public void OnSubmitButtonClick() {
             // Ignore clicks while the panel is hidden, so a stale click cannot send a second
             // update.
-            if (!gameObject.activeInHierarchy) {
+            if (!gameObject.activeInHierarchy || _closing) {
                 return;
             }
             BarAlign ba = BarAlign.Center;
@@ -155,6 +159,7 @@ namespace Assets.Scripts.Views {
                     }
                 }
             }
+            _closing = true;
             ClickSignal.Dispatch(p);
 
             // 动画 本UI界面滑出屏幕右侧 显示耗时0.5秒
@@ -195,6 +200,7 @@ namespace Assets.Scripts.Views {
             if (!gameObject.activeInHierarchy) {
                 return;
             }
+            _closing = true;
             // 动画 本UI界面滑出屏幕右侧 显示耗时0.5秒
             GetComponent<RectTransform>().DOMoveX(Screen.width + GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10, 0.5f).OnComplete(() => {
                 BackGround.SetActive(false);

@@ -44,7 +44,7 @@ namespace Assets.Scripts.Views
 		{
 			// The mediator also calls this from the return signal, so the guard keeps a hidden
 			// panel from dispatching a command.
-			if (!base.gameObject.activeInHierarchy)
+			if (!base.gameObject.activeInHierarchy || _closing)
 			{
 				return;
 			}
@@ -72,6 +72,7 @@ namespace Assets.Scripts.Views
 					uIBaseSashParameter.TargetID = current.Key;
 				}
 			}
+			_closing = true;
 			ClickSignal.Dispatch(uIBaseSashParameter);
 			_leaf = null;
 			// Slides the panel so its centre sits half its width plus 10 px beyond the right
@@ -90,6 +91,7 @@ namespace Assets.Scripts.Views
 			{
 				return;
 			}
+			_closing = true;
 			// Writes the SetSash snapshot back into the sash, then rebuilds and refreshes it so
 			// the view matches the restored values.
 			_baseSash.Count = baseSashParameter.count;
@@ -167,8 +169,10 @@ namespace Assets.Scripts.Views
 			InitFrameType();
 		}
 
+		private bool _closing;
 		private void OnEnable()
 		{
+			_closing = false;
 			PlayBtn.interactable = true;
 			// SetLeafUI needs a sash, so it is skipped on the first enable, before SetSash has
 			// run.

@@ -34,6 +34,11 @@ namespace Assets.Scripts.Views
 		private CornerBarGroup cornerBarGroup;
 
 		private CommandType type = CommandType.Update_CornerBarGroup;
+		private bool _closing;
+		private void OnEnable()
+		{
+			_closing = false;
+		}
 
 		public Signal<UICornerBarGroupParameter> ClickSignal = new Signal<UICornerBarGroupParameter>();
 
@@ -60,7 +65,7 @@ namespace Assets.Scripts.Views
 		/// </summary>
 		public void OnSubmitButtonClick()
 		{
-			if (!base.gameObject.activeInHierarchy)
+			if (!base.gameObject.activeInHierarchy || _closing)
 			{
 				return;
 			}
@@ -96,6 +101,7 @@ namespace Assets.Scripts.Views
 					uICornerBarGroupParameter.TargetID = key;
 				}
 			}
+			_closing = true;
 			ClickSignal.Dispatch(uICornerBarGroupParameter);
 			base.GetComponent<RectTransform>().DOMoveX(Screen.width + base.GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10f, 0.5f).OnComplete(delegate
 			{
@@ -110,6 +116,7 @@ namespace Assets.Scripts.Views
 			{
 				return;
 			}
+			_closing = true;
 			base.GetComponent<RectTransform>().DOMoveX(Screen.width + base.GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10f, 0.5f).OnComplete(delegate
 			{
 				BackGround.SetActive(false);

@@ -37,6 +37,11 @@ namespace Assets.Scripts.Views
 		private DoubleLeafUIParameter doubleLeafParameter;
 
 		public CommandType type = CommandType.Update_DoubleLeaf;
+		private bool _closing;
+		private void OnEnable()
+		{
+			_closing = false;
+		}
 
 		public Signal<UIDoubleLeafParameter> ClickSignal = new Signal<UIDoubleLeafParameter>();
 
@@ -228,7 +233,7 @@ namespace Assets.Scripts.Views
 
 		public void OnSubmitButtonClick()
 		{
-			if (!base.gameObject.activeInHierarchy)
+			if (!base.gameObject.activeInHierarchy || _closing)
 			{
 				return;
 			}
@@ -254,6 +259,7 @@ namespace Assets.Scripts.Views
 					uIDoubleLeafParameter.TargetID = key;
 				}
 			}
+			_closing = true;
 			ClickSignal.Dispatch(uIDoubleLeafParameter);
 			base.GetComponent<RectTransform>().DOMoveX(Screen.width + base.GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10f, 0.5f).OnComplete(delegate
 			{
@@ -268,6 +274,7 @@ namespace Assets.Scripts.Views
 			{
 				return;
 			}
+			_closing = true;
 			// Restores the snapshot, then ReCal and Refresh. Refresh moves the slider and toggles,
 			// which reapply the rotation through their listeners.
 			_doubleLeaf._angle = doubleLeafParameter._angle;

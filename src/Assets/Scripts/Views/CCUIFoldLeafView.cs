@@ -38,6 +38,11 @@ namespace Assets.Scripts.Views
         private UnityEngine.Object _barPrefab;
         private UnityEngine.Object _glassLeafPrefab;
         public CommandType type = CommandType.Update_FoldLeaf;
+        private bool _closing;
+        private void OnEnable()
+        {
+            _closing = false;
+        }
 
         public Signal<UIFoldLeafParameter> ClickSignal = new Signal<UIFoldLeafParameter>();
         /// <summary>
@@ -332,7 +337,7 @@ namespace Assets.Scripts.Views
         /// </summary>
         public void OnSubmitButtonClick()
         {
-            if (!gameObject.activeInHierarchy)
+            if (!gameObject.activeInHierarchy || _closing)
             {
                 return;
             }
@@ -366,6 +371,7 @@ namespace Assets.Scripts.Views
                     parameter.TargetID = map.Key;
                 }
             }
+            _closing = true;
             ClickSignal.Dispatch(parameter);
             // Slides the panel half its width plus 10 pixels past the right edge over 0.5 s, then
             // hides it and the backdrop.
@@ -388,6 +394,7 @@ namespace Assets.Scripts.Views
             {
                 return;
             }
+            _closing = true;
             _foldLeaf.LeftCount = _foldLeafParameter._leftCount;
             _foldLeaf.RightCount = _foldLeafParameter._rightCount;
             _foldLeaf.ExistJointBar = _foldLeafParameter._existJointBar;

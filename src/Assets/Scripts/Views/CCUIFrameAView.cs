@@ -45,6 +45,11 @@ namespace Assets.Scripts.Views
         private bool arcSecFrame = false;
 
         private CommandType type = CommandType.Update_FrameA;
+        private bool _closing;
+        private void OnEnable()
+        {
+            _closing = false;
+        }
 
         public Signal<UIFrameAParameter> ClickSignal = new Signal<UIFrameAParameter>();
 
@@ -141,7 +146,7 @@ namespace Assets.Scripts.Views
         {
             // Return and background signals reach this method even when the panel is hidden, so an
             // inactive panel must not dispatch or tween.
-            if (!this.gameObject.activeInHierarchy)
+            if (!this.gameObject.activeInHierarchy || _closing)
             {
                 return;
             }
@@ -183,6 +188,7 @@ namespace Assets.Scripts.Views
 
             }
 
+            _closing = true;
             ClickSignal.Dispatch(uiFrameParameter);
 
             // Moves the panel so its centre sits half its width plus 10 px beyond the right screen
@@ -200,6 +206,7 @@ namespace Assets.Scripts.Views
             {
                 return;
             }
+            _closing = true;
 
             this.GetComponent<RectTransform>().DOMoveX(Screen.width + this.GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10, 0.5f).OnComplete(() =>
             {

@@ -32,6 +32,11 @@ namespace Assets.Scripts.Views
 
         public GameObject BackGround;
         private CommandType type = CommandType.Update_Frame;
+        private bool _closing;
+        private void OnEnable()
+        {
+            _closing = false;
+        }
         public Signal<UIFrameParameter> ClickSignal = new Signal<UIFrameParameter>();
 
         internal void Init()
@@ -57,7 +62,7 @@ namespace Assets.Scripts.Views
 
         public void OnSubmitButtonClick()
         {
-            if (!gameObject.activeInHierarchy)
+            if (!gameObject.activeInHierarchy || _closing)
             {
                 return;
             }
@@ -99,6 +104,7 @@ namespace Assets.Scripts.Views
                     parameter.TargetID = map.Key;
                 }
             }
+            _closing = true;
             ClickSignal.Dispatch(parameter);
             GetComponent<RectTransform>()
                 .DOMoveX(Screen.width + GetComponent<RectTransform>().sizeDelta.x * .5f + 10, .5f)
@@ -119,6 +125,7 @@ namespace Assets.Scripts.Views
             {
                 return;
             }
+            _closing = true;
             GetComponent<RectTransform>()
                 .DOMoveX(Screen.width + GetComponent<RectTransform>().sizeDelta.x * .5f + 10, .5f)
                 .OnComplete(() =>

@@ -36,6 +36,11 @@ namespace Assets.Scripts.Views
         public GameObject BackGround;
 
         private CommandType type = CommandType.Update_FrameBEW;
+        private bool _closing;
+        private void OnEnable()
+        {
+            _closing = false;
+        }
 
         public Signal<UIFrameBEWParameter> ClickSignal = new Signal<UIFrameBEWParameter>();
 
@@ -69,7 +74,7 @@ namespace Assets.Scripts.Views
         /// </summary>
         public void OnSubmitButtonClick()
         {
-            if (!this.gameObject.activeInHierarchy)
+            if (!this.gameObject.activeInHierarchy || _closing)
             {
                 return;
             }
@@ -119,6 +124,7 @@ namespace Assets.Scripts.Views
                 }
             }
 
+            _closing = true;
             ClickSignal.Dispatch(uiFrameParameter);
 
             // Same slide-out as cancel: half the panel width plus 10 px past the right edge, with
@@ -136,6 +142,7 @@ namespace Assets.Scripts.Views
             {
                 return;
             }
+            _closing = true;
 
             this.GetComponent<RectTransform>().DOMoveX(Screen.width + this.GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10, 0.5f).OnComplete(() =>
             {

@@ -44,6 +44,11 @@ namespace Assets.Scripts.Views
         public Toggle VDown;
 
         private CommandType type = CommandType.Update_FrameBEW;
+        private bool _closing;
+        private void OnEnable()
+        {
+            _closing = false;
+        }
 
         public Signal<UIFrameBEWParameter> ClickSignal = new Signal<UIFrameBEWParameter>();
 
@@ -74,7 +79,7 @@ namespace Assets.Scripts.Views
 
         public void OnSubmitButtonClick()
         {
-            if (!this.gameObject.activeInHierarchy)
+            if (!this.gameObject.activeInHierarchy || _closing)
             {
                 return;
             }
@@ -198,6 +203,7 @@ namespace Assets.Scripts.Views
                 }
             }
 
+            _closing = true;
             ClickSignal.Dispatch(uiFrameParameter);
 
             this.GetComponent<RectTransform>().DOMoveX(Screen.width + this.GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10, 0.5f).OnComplete(() =>
@@ -213,6 +219,7 @@ namespace Assets.Scripts.Views
             {
                 return;
             }
+            _closing = true;
 
             this.GetComponent<RectTransform>().DOMoveX(Screen.width + this.GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10, 0.5f).OnComplete(() =>
             {

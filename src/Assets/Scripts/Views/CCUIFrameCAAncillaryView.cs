@@ -33,6 +33,11 @@ namespace Assets.Scripts.Views
         private Button _cancelButtom;
 
         protected CommandType type = CommandType.Update_FrameCA;
+        private bool _closing;
+        private void OnEnable()
+        {
+            _closing = false;
+        }
 
         private FrameCA _frame;
 
@@ -72,7 +77,7 @@ namespace Assets.Scripts.Views
         {
             // Shared signals reach every registered panel, so the inactive ones must ignore a
             // submit.
-            if (!gameObject.activeInHierarchy) return;
+            if (!gameObject.activeInHierarchy || _closing) return;
 
             //构造previous values
             float wallheight = _frame.WallHeightMM;
@@ -123,6 +128,7 @@ namespace Assets.Scripts.Views
                         settings.TargetID = pair.Key;
                 }
             }
+            _closing = true;
             ClickSignal.Dispatch(settings);
             // The slide-out goes to half the panel width plus 10 past the right screen edge over
             // 0.5 seconds; the panel and background are hidden only when the tween completes.
@@ -138,6 +144,7 @@ namespace Assets.Scripts.Views
         public void OnCancelButtonClick()
         {
             if (!gameObject.activeInHierarchy) return;
+            _closing = true;
             // Cancel sends nothing and only slides the panel out like submit does.
             GetComponent<RectTransform>().DOMoveX(Screen.width + GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10, 0.5f).OnComplete(() =>
             {

@@ -31,6 +31,11 @@ namespace Assets.Scripts.Views
         private Button _cancelButtom;
 
         protected CommandType type = CommandType.Update_FrameCAS;
+        private bool _closing;
+        private void OnEnable()
+        {
+            _closing = false;
+        }
 
         private FrameCAS _frame;
 
@@ -80,7 +85,7 @@ namespace Assets.Scripts.Views
         public void OnSubmitButtonClick()
         {
             // Ignores submits that come through shared signals while the panel is hidden.
-            if (!gameObject.activeInHierarchy) return;
+            if (!gameObject.activeInHierarchy || _closing) return;
 
             //构造previous values
             float wallheight = _frame.WallHeightMM;
@@ -139,6 +144,7 @@ namespace Assets.Scripts.Views
                         settings.TargetID = pair.Key;
                 }
             }
+            _closing = true;
             ClickSignal.Dispatch(settings);
             // The panel moves off the right edge and is hidden after the 0.5 second tween ends.
             GetComponent<RectTransform>().DOMoveX(Screen.width + GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10, 0.5f).OnComplete(() => {
@@ -153,6 +159,7 @@ namespace Assets.Scripts.Views
         public void OnCancelButtonClick()
         {
             if (!gameObject.activeInHierarchy) return;
+            _closing = true;
             // Closes the panel without sending an update.
             GetComponent<RectTransform>().DOMoveX(Screen.width + GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10, 0.5f).OnComplete(() =>
             {

@@ -35,6 +35,11 @@ namespace Assets.Scripts.Views
         private Button _cancelButtom;
 
         protected CommandType type = CommandType.Update_FrameCAS;
+        private bool _closing;
+        private void OnEnable()
+        {
+            _closing = false;
+        }
 
         private FrameCAS _frame;
 
@@ -96,7 +101,7 @@ namespace Assets.Scripts.Views
         //提交参数，更新当前的框子
         public void OnSubmitButtonClick()
         {
-            if (!gameObject.activeInHierarchy) return;
+            if (!gameObject.activeInHierarchy || _closing) return;
 
             //获取label的值
             BarJoinType _barJoinType = BarJoinType.Straight45;
@@ -184,6 +189,7 @@ namespace Assets.Scripts.Views
                         settings.TargetID = pair.Key;
                 }
             }
+            _closing = true;
             ClickSignal.Dispatch(settings);
             // The panel slides past the right edge and is hidden only after the tween completes.
             GetComponent<RectTransform>().DOMoveX(Screen.width + GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10, 0.5f).OnComplete(() => {
@@ -199,6 +205,7 @@ namespace Assets.Scripts.Views
         {
             // Cancel discards the edits and only slides the panel away.
             if (!gameObject.activeInHierarchy) return;
+            _closing = true;
             GetComponent<RectTransform>().DOMoveX(Screen.width + GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10, 0.5f).OnComplete(() =>
             {
                 BackGround.SetActive(false);

@@ -43,6 +43,11 @@ namespace Assets.Scripts.Views
         public Toggle VUp;
         public Toggle VDown;
 	    protected CommandType type = CommandType.Update_FrameCA;
+	    private bool _closing;
+	    private void OnEnable()
+	    {
+	        _closing = false;
+	    }
 
 
         public Signal<UIFrameCAParameter> ClickSignal = new Signal<UIFrameCAParameter>();
@@ -81,7 +86,7 @@ namespace Assets.Scripts.Views
 	    {
 	        // Return and background clicks reach this method through the mediator even when the
 	        // panel is hidden. This guard stops a second command and a second slide-out.
-	        if (!gameObject.activeInHierarchy)
+	        if (!gameObject.activeInHierarchy || _closing)
 	        {
 	            return;
 	        }
@@ -158,6 +163,7 @@ namespace Assets.Scripts.Views
 	            }
 	        }
 
+            _closing = true;
             // The command is dispatched before the panel slides away, so the frame is updated even
             // while the tween is still running.
             ClickSignal.Dispatch(parameter);
@@ -177,6 +183,7 @@ namespace Assets.Scripts.Views
 	        {
 	            return;
 	        }
+	        _closing = true;
 
 			GetComponent<RectTransform>().DOMoveX(Screen.width + GetComponent<RectTransform>().sizeDelta.x * .5f + 10, 0.5f).OnComplete(() =>
 			{

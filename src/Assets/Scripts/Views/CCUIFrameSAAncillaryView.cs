@@ -33,6 +33,11 @@ namespace Assets.Scripts.Views
         public GameObject BackGround;
 	    public InputField _arcHeightInput;
 	    protected CommandType type = CommandType.Update_FrameSA;
+	    private bool _closing;
+	    private void OnEnable()
+	    {
+	        _closing = false;
+	    }
 
 
         public Signal<UIFrameSAParameter> ClickSignal = new Signal<UIFrameSAParameter>();
@@ -68,6 +73,8 @@ namespace Assets.Scripts.Views
         /// </summary>
         private void OnSubmitButtonClick()
 	    {
+	        if (_closing)
+	            return;
 
             float PreWallHeightMM = _frame.WallHeightMM;
             float PreArcHeightMM = _frame.ArcHeightMM;
@@ -102,6 +109,7 @@ namespace Assets.Scripts.Views
 	            }
 	        }
 
+            _closing = true;
             ClickSignal.Dispatch(parameter);
 
 			GetComponent<RectTransform>().DOMoveX(Screen.width + GetComponent<RectTransform>().sizeDelta.x * .5f + 10, 0.5f).OnComplete(() =>
@@ -113,6 +121,7 @@ namespace Assets.Scripts.Views
 
 	    private void OnCancelButtonClick()
 	    {
+	        _closing = true;
 			GetComponent<RectTransform>().DOMoveX(Screen.width + GetComponent<RectTransform>().sizeDelta.x * .5f + 10, 0.5f).OnComplete(() =>
 			{
             	BackGround.SetActive(false);

@@ -37,6 +37,11 @@ namespace Assets.Scripts.Views
         public GameObject BackGround;
 	    public InputField _arcHeightInput;
 	    protected CommandType type = CommandType.Update_FrameSA;
+	    private bool _closing;
+	    private void OnEnable()
+	    {
+	        _closing = false;
+	    }
 
 
         public Signal<UIFrameSAParameter> ClickSignal = new Signal<UIFrameSAParameter>();
@@ -69,6 +74,8 @@ namespace Assets.Scripts.Views
 
         private void OnSubmitButtonClick()
 	    {
+	        if (_closing)
+	            return;
 	        BarJoinType barJoinType = BarJoinType.Straight45;
 
 	        // The first toggle that is on chooses the join type. With none active, it stays
@@ -130,10 +137,11 @@ namespace Assets.Scripts.Views
 	            }
 	        }
 
+            _closing = true;
             ClickSignal.Dispatch(parameter);
 
-			// The panel is deactivated only after the 0.5-second slide finishes, so a second click
-			// during the slide sends another command.
+			// The panel is deactivated only after the 0.5-second slide finishes; _closing turns away
+			// a second click during the slide.
 			GetComponent<RectTransform>().DOMoveX(Screen.width + GetComponent<RectTransform>().sizeDelta.x * .5f + 10, 0.5f).OnComplete(() =>
 			{
             	BackGround.SetActive(false);
@@ -143,6 +151,7 @@ namespace Assets.Scripts.Views
 
 	    private void OnCancelButtonClick()
 	    {
+	        _closing = true;
 			GetComponent<RectTransform>().DOMoveX(Screen.width + GetComponent<RectTransform>().sizeDelta.x * .5f + 10, 0.5f).OnComplete(() =>
 			{
             	BackGround.SetActive(false);

@@ -26,6 +26,7 @@ namespace Assets.Scripts.Views
 
         private FrameTF _frameTF;
         private CommandType type = CommandType.Update_FrameTF;
+        private bool _closing;
 
         public Signal<UIFrameTFParameter> ClickSignal = new Signal<UIFrameTFParameter>();
         public GameObject BackGround;
@@ -56,6 +57,7 @@ namespace Assets.Scripts.Views
 
         private void OnEnable()
         {
+            _closing = false;
         }
 
         private void InitDivide()
@@ -103,7 +105,7 @@ namespace Assets.Scripts.Views
         {
             // Return and background clicks reach this through the mediator even while the panel is
             // hidden; without this guard a hidden panel would send an update.
-            if (!gameObject.activeInHierarchy)
+            if (!gameObject.activeInHierarchy || _closing)
             {
                 return;
             }
@@ -150,6 +152,7 @@ namespace Assets.Scripts.Views
                 }
             }
             
+           _closing = true;
            ClickSignal.Dispatch(uIFrameTFParameter);
 
             // Slides the panel off the right edge: half its width plus 10 px past the screen, over
@@ -168,6 +171,7 @@ namespace Assets.Scripts.Views
             {
                 return;
             }
+            _closing = true;
             GetComponent<RectTransform>().DOMoveX(Screen.width + GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10f, 0.5f).OnComplete(
                 delegate
                 {

@@ -73,6 +73,11 @@ namespace Assets.Scripts.Views
         private FrameTR _frameTR;
 
         private CommandType type = CommandType.Update_FrameTR;
+        private bool _closing;
+        private void OnEnable()
+        {
+            _closing = false;
+        }
 
         public Signal<UIFrameTRParameter> ClickSignal = new Signal<UIFrameTRParameter>();
         public GameObject BackGround;
@@ -110,7 +115,7 @@ namespace Assets.Scripts.Views
 
         public void OnSubmitButtonClick()
         {
-            if (!gameObject.activeInHierarchy)
+            if (!gameObject.activeInHierarchy || _closing)
             {
                 return;
             }
@@ -188,6 +193,7 @@ namespace Assets.Scripts.Views
                     }
                 }
             }
+            _closing = true;
             ClickSignal.Dispatch(uIFrameTRData);
 
             GetComponent<RectTransform>().DOMoveX(Screen.width + GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10f, 0.5f).OnComplete(
@@ -205,6 +211,7 @@ namespace Assets.Scripts.Views
             {
                 return;
             }
+            _closing = true;
             GetComponent<RectTransform>().DOMoveX(Screen.width + GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10f, 0.5f).OnComplete(
                 delegate
                 {

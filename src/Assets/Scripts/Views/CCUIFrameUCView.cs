@@ -43,6 +43,11 @@ namespace Assets.Scripts.Views
         public GameObject BackGround;
         private UIFrameUCParameter uIFrameUCParameter;
         private CommandType type = CommandType.Update_FrameUC;
+        private bool _closing;
+        private void OnEnable()
+        {
+            _closing = false;
+        }
 
 
 
@@ -291,7 +296,7 @@ namespace Assets.Scripts.Views
         public void OnSubmitButtonClick()
         {
             // Ignores clicks while the panel is hidden or already deactivated.
-            if (!gameObject.activeInHierarchy)
+            if (!gameObject.activeInHierarchy || _closing)
             {
                 return;
             }
@@ -357,13 +362,14 @@ namespace Assets.Scripts.Views
                 }
             }
 
+            _closing = true;
             ClickSignal.Dispatch(uIFrameUCParameter);
 
 
             // Slides the panel fully past the right screen edge: its centre goes to half its width
             // plus 10 pixels beyond Screen.width, over 0.5 seconds. The background and the panel
-            // are only deactivated once the slide completes, so a second click during the slide
-            // still passes the activeInHierarchy check and starts another tween.
+            // are only deactivated once the slide completes; _closing turns away a second click
+            // during the slide.
             GetComponent<RectTransform>().DOMoveX(Screen.width + GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10, 0.5f).OnComplete(() =>
             {
                 BackGround.SetActive(false);
@@ -377,6 +383,7 @@ namespace Assets.Scripts.Views
             {
                 return;
             }
+            _closing = true;
             GetComponent<RectTransform>().DOMoveX(Screen.width + GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10, 0.5f).OnComplete(() =>
             {
                 BackGround.SetActive(false);

@@ -65,6 +65,11 @@ namespace Assets.Scripts.Views
         /// 类型
         /// </summary>
         CommandType type = CommandType.Update_Frame;
+        private bool _closing;
+        private void OnEnable()
+        {
+            _closing = false;
+        }
 
         public GameObject BackGround;
 
@@ -111,7 +116,7 @@ namespace Assets.Scripts.Views
         {
             // The mediator also calls this on the return signal whether or not the panel is shown,
             // so a hidden panel must not dispatch an update.
-            if (!gameObject.activeInHierarchy)
+            if (!gameObject.activeInHierarchy || _closing)
             {
                 return;
             }
@@ -186,6 +191,7 @@ namespace Assets.Scripts.Views
                 }
             }
 
+            _closing = true;
             ClickSignal.Dispatch(parameter);
 
             //运动动画            
@@ -208,6 +214,7 @@ namespace Assets.Scripts.Views
             {
                 return;
             }
+            _closing = true;
 
             //运动动画            
             this.GetComponent<RectTransform>().DOMoveX(Screen.width+this.GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10f, 0.5f).OnComplete(() =>

@@ -58,6 +58,11 @@ namespace Assets.Scripts.Views
         /// 类型
         /// </summary>
         CommandType type = CommandType.Update_Glass;
+        private bool _closing;
+        private void OnEnable()
+        {
+            _closing = false;
+        }
 
         public Signal<UIGlassParameter> ClickSignal = new Signal<UIGlassParameter>();
 
@@ -154,7 +159,7 @@ namespace Assets.Scripts.Views
         public void OnSubmitButtonClick()
         {
             // Guards against the shared return signal while the panel is hidden.
-            if (!gameObject.activeInHierarchy)
+            if (!gameObject.activeInHierarchy || _closing)
             {
                 return;
             }
@@ -179,6 +184,7 @@ namespace Assets.Scripts.Views
                 }
             }
 
+            _closing = true;
             ClickSignal.Dispatch(parameter);
 
             //运动动画            
@@ -199,6 +205,7 @@ namespace Assets.Scripts.Views
             {
                 return;
             }
+            _closing = true;
 
             //运动动画            
             GetComponent<RectTransform>().DOMoveX(Screen.width + GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10f, 0.5f).OnComplete(() =>

@@ -52,6 +52,11 @@ namespace Assets.Scripts.Views
         /// 类型
         /// </summary>
         CommandType type = CommandType.Update_JoinBar;
+        private bool _closing;
+        private void OnEnable()
+        {
+            _closing = false;
+        }
 
         public Signal<UIJoinBarParameter> ClickSignal = new Signal<UIJoinBarParameter>();
 
@@ -83,7 +88,7 @@ namespace Assets.Scripts.Views
         public void OnSubmitButtonClick()
         {
             // The shared return signal calls this even when the panel is hidden.
-            if (!gameObject.activeInHierarchy)
+            if (!gameObject.activeInHierarchy || _closing)
             {
                 return;
             }
@@ -120,6 +125,7 @@ namespace Assets.Scripts.Views
                 }
             }
 
+            _closing = true;
             ClickSignal.Dispatch(parameter);
 
             //运动动画            
@@ -140,6 +146,7 @@ namespace Assets.Scripts.Views
             {
                 return;
             }
+            _closing = true;
 
             //运动动画            
             this.GetComponent<RectTransform>().DOMoveX(Screen.width + this.GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10f, 0.5f).OnComplete(() =>

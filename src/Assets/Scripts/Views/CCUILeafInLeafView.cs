@@ -36,6 +36,11 @@ namespace Assets.Scripts.Views
         private Button _cancelButtom;
 
         private CommandType type = CommandType.Update_GlassLeafInLeaf;
+        private bool _closing;
+        private void OnEnable()
+        {
+            _closing = false;
+        }
         private LeafInLeaf _leafInLeaf = null;
         public Signal<UILeafInLeafParameter> ClickSignal = new Signal<UILeafInLeafParameter>();
         /// <summary>
@@ -468,7 +473,7 @@ namespace Assets.Scripts.Views
         /// </summary>
         public void OnSubmitButtonClick()
         {
-            if (!this.gameObject.activeInHierarchy)
+            if (!this.gameObject.activeInHierarchy || _closing)
             {
                 return;
             }
@@ -504,6 +509,7 @@ namespace Assets.Scripts.Views
                 }
             }
 
+            _closing = true;
             ClickSignal.Dispatch(item);
 
             // Slides the panel just past the right edge of the screen: half its width plus 10
@@ -528,6 +534,7 @@ namespace Assets.Scripts.Views
             {
                 return;
             }
+            _closing = true;
 
             _leafInLeaf.Angle = leafInLeafParameter._angle;
             _leafInLeaf.LeafOpenWay = leafInLeafParameter._leafOpenWay;

@@ -37,6 +37,11 @@ namespace Assets.Scripts.Views
         /// </summary>
         private LeafUIParameter leafParameter;
         private CommandType type = CommandType.Update_GlassLeaf;
+        private bool _closing;
+        private void OnEnable()
+        {
+            _closing = false;
+        }
 
         public strange.extensions.signal.impl.Signal<UIGlassLeafParameter> ClickSignal = new strange.extensions.signal.impl.Signal<UIGlassLeafParameter>();
 
@@ -524,7 +529,7 @@ namespace Assets.Scripts.Views
         /// </summary>
         public void OnSubmitButtonClick()
         {
-            if (!this.gameObject.activeInHierarchy)
+            if (!this.gameObject.activeInHierarchy || _closing)
                 return;
 
             UIGlassLeafParameter data = new UIGlassLeafParameter();
@@ -551,6 +556,7 @@ namespace Assets.Scripts.Views
                         data.TargetID = item.Key;
                 }
             }
+            _closing = true;
             this.ClickSignal.Dispatch(data);
             // The panel slides right until its centre sits half its width plus 10 pixels past the
             // screen's right edge, over 0.5 seconds. For example, with a screen 1920 wide and a
@@ -570,6 +576,7 @@ namespace Assets.Scripts.Views
         {
             if (!this.gameObject.activeInHierarchy)
                 return;
+            _closing = true;
 
             _leaf.Angle = leafParameter._angle;
             _leaf.LeafOpenWay = leafParameter._leafOpenWay;

@@ -34,6 +34,11 @@ namespace Assets.Scripts.Views
         private int count;
 
         private CommandType type = CommandType.Update_SecurityFrame;
+        private bool _closing;
+        private void OnEnable()
+        {
+            _closing = false;
+        }
 
         internal void Init()
         {
@@ -52,7 +57,7 @@ namespace Assets.Scripts.Views
         {
             // Ignores clicks while the panel is hidden or sliding out, so one edit is not sent
             // twice.
-            if (!gameObject.activeInHierarchy)
+            if (!gameObject.activeInHierarchy || _closing)
                 return;
 
             UISecurityFrameParameter parameter = new UISecurityFrameParameter();
@@ -77,6 +82,7 @@ namespace Assets.Scripts.Views
                 }
             }
 
+            _closing = true;
             ClickSignal.Dispatch(parameter);
 
             var pRectTransform = GetComponent<RectTransform>();
@@ -94,6 +100,7 @@ namespace Assets.Scripts.Views
         {
             if (!gameObject.activeInHierarchy)
                 return;
+            _closing = true;
 
             // Puts back the captured count and recalculates, undoing any live preview made while
             // the panel was open.

@@ -43,6 +43,11 @@ namespace Assets.Scripts.Views
         public Toggle RightNoToggle;
 
         private CommandType type = CommandType.Update_Wall;
+        private bool _closing;
+        private void OnEnable()
+        {
+            _closing = false;
+        }
 
         public strange.extensions.signal.impl.Signal<UIWallParameter> ClickSignal = new strange.extensions.signal.impl.Signal<UIWallParameter>();
 
@@ -65,6 +70,8 @@ namespace Assets.Scripts.Views
         /// </summary>
         private void OnSubmitButtonClick()
         {
+            if (_closing)
+                return;
             bool upAttach = false;
             // Every side defaults to not attached when its group has no active toggle.
             bool downAttach = false;
@@ -126,6 +133,7 @@ namespace Assets.Scripts.Views
                 }
             }
 
+            _closing = true;
             ClickSignal.Dispatch(parameter);
 
             var pRectTransform = GetComponent<RectTransform>();
@@ -144,6 +152,7 @@ namespace Assets.Scripts.Views
         /// </summary>
         private void OnCancelButtonClick()
         {
+            _closing = true;
             Refresh();
 
             var pRectTransform = GetComponent<RectTransform>();
