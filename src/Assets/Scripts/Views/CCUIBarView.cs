@@ -226,6 +226,7 @@ namespace Assets.Scripts.Views {
             VUpList.Clear();
             VDownList.Clear();
             VArcList.Clear();
+            barInType = BarInType.InNothing;
             foreach (KeyValuePair<GameObject, CCBase> kvp in VirtualCCHelper.ObjectScript) {
                 // The frame is identified as the script attached to the bar's parent GameObject.
                 if (kvp.Key == _bar.AttachObject.transform.parent.gameObject) {
