@@ -904,6 +904,11 @@ namespace Assets.Scripts.Views
                                 });
                             });
                             break;
+                        // An unmatched four-sash code runs no tween, so the button is enabled
+                        // again at once.
+                        default:
+                            PlayBtn.interactable = true;
+                            break;
                     }
                 }
             }
