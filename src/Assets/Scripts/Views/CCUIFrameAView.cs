@@ -168,10 +168,10 @@ namespace Assets.Scripts.Views
             // gives (700, 450). float.Parse throws on empty or non-numeric text.
             uiFrameParameter.CurrentData.P2MM = uiFrameParameter.CurrentData.P1MM + new Vector2(float.Parse(_widthInput.text), float.Parse(_heightInput.text));
             uiFrameParameter.CurrentData.SecondArc = arcSecFrame;
-            // Both secondary arc fields are parsed with int.Parse even when SecondArc is off, so
-            // they need integer text at all times; text such as "12.5" throws.
-            uiFrameParameter.CurrentData.SArcWidthMM = int.Parse(_arcSWidthInput.text);
-            uiFrameParameter.CurrentData.SArcHeightMM = int.Parse(_arcSHeightInput.text);
+            // Both secondary arc fields are parsed with int.Parse only when SecondArc is on;
+            // otherwise the frame's current values are kept.
+            uiFrameParameter.CurrentData.SArcWidthMM = arcSecFrame ? int.Parse(_arcSWidthInput.text) : _frame.SArcWidthMM;
+            uiFrameParameter.CurrentData.SArcHeightMM = arcSecFrame ? int.Parse(_arcSHeightInput.text) : _frame.SArcHeightMM;
 
 
             // Stays -1 when the frame is not found in ReleationMap; if the frame appears more than
@@ -259,7 +259,7 @@ namespace Assets.Scripts.Views
             ArcSHeightInputObject.SetActive(_frame.SecondArc);
 
             // When SecondArc is off the secondary arc text keeps its old content, which submit
-            // still parses.
+            // does not parse.
             if (_frame.SecondArc)
             {
                 _arcSWidthInput.text = VirtualCCHelper.RoundMM(_frame.SArcWidthMM).ToString(VirtualCCHelper.MMAccuracy);
