@@ -66,8 +66,8 @@ namespace Assets.Scripts.Views
             {
                 return;
             }
-            // The join type sent is always Straight45, whatever the frame had before.
-            var setBarJoinType = BarJoinType.Straight45;
+            // The join type sent is the one the frame already has.
+            var setBarJoinType = _frame.FrameBarJoinType;
             // Read straight from the frame, so the P1 shift below is always zero.
             var wallHeightTemp = _frame.WallHeightMM;
 
