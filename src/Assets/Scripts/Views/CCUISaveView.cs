@@ -443,7 +443,7 @@ namespace Assets.Scripts.Views
         }
 
         /// <summary>
-        /// The new record shares the current CustomerOrderData object rather than a snapshot of it.
+        /// The new record keeps its own copy of the current CustomerOrderData.
         /// </summary>
         private void InitOrder(GALSARENMapInfo mapInfo)
         {
@@ -453,7 +453,7 @@ namespace Assets.Scripts.Views
             localCCOrderInfo.OrderStatus = CCOrderStatus.UnSend;
             localCCOrderInfo.OrderTime = DateTime.Now.ToString();
 
-            localCCOrderInfo.customerOrderData = VirtualCCHelper.CustomerOrderData;
+            localCCOrderInfo.customerOrderData = JsonUtility.FromJson<CustomerOrderData>(JsonUtility.ToJson(VirtualCCHelper.CustomerOrderData));
             localCCOrderInfo.guid = mapInfo.GuidString;
 
             // Contains compares by reference here, and the record was just made, so the test
