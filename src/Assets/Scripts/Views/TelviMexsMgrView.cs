@@ -61,7 +61,7 @@ namespace Assets.Scripts.Views {
         public void onFilterByStrButtonClicked() {
             InputField input = filterStrGameObject.GetComponent<InputField>();
             VirtualCCHelper.filterStr = input.text;
-            if (preGameObject != null) {
+            if (preGameObject != null && preGameObject.transform.Find("TreeViewButton") != null) {
                 preGameObject.transform.Find("TreeViewButton").GetComponent<Image>().color = new Color(1, 1, 1, 1);
             }
             VirtualCCHelper.filterIds = new List<int>();
@@ -72,7 +72,7 @@ namespace Assets.Scripts.Views {
         /// Clears both filters and the input box, then refilters to show everything.
         /// </summary>
         public void onShowAllButtonClicked() {
-            if (preGameObject != null) {
+            if (preGameObject != null && preGameObject.transform.Find("TreeViewButton") != null) {
                 preGameObject.transform.Find("TreeViewButton").GetComponent<Image>().color = new Color(1, 1, 1, 1);
             }
             VirtualCCHelper.filterIds = new List<int>();
