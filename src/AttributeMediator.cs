@@ -325,7 +325,7 @@ public class AttributeMediator : BaseMediator
 
     private void OnUpdateTextDimensionPos(TextDimensionAttributeEvent obj)
     {
-        App.Dispatch(new TextDimensionEvent(TextDimensionEvent.Type.Delete, obj.Bean, obj.IsEditable));
+        App.Dispatch(new TextDimensionEvent(TextDimensionEvent.Type.UpdateTextPos, obj.Bean, obj.IsEditable));
     }
 
     private void OnDeleteTextDimension(TextDimensionAttributeEvent obj)
