@@ -48,7 +48,10 @@ public class AvatarSample : MonoBehaviour
     {
         // 调起系统相册
         _fileName = $"{vName}.png";
-        jo.Call(_openPhotoFunctionName);
+        if (Application.platform == RuntimePlatform.IPhonePlayer)
+            openPhoto(gameObject.name);
+        else
+            jo.Call(_openPhotoFunctionName);
     }
 
 
