@@ -41,16 +41,18 @@ public class CCBlueToothInput : MonoBehaviour
     }
 
     /// <summary>
-    /// The Android call runs on every platform; only the iOS native call is guarded by a platform
-    /// check.
+    /// The Android call and the iOS native call are each guarded by a platform check.
     /// </summary>
     public void onShowBlueToothButtonClicked()
     {
-        using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        if (Application.platform == RuntimePlatform.Android)
         {
-            using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+            using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
-                jo.Call("openLiangChiBao");
+                using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+                {
+                    jo.Call("openLiangChiBao");
+                }
             }
         }
         
@@ -62,16 +64,25 @@ public class CCBlueToothInput : MonoBehaviour
     }
     
     /// <summary>
-    /// Android only path; there is no iOS branch for starting a measurement.
+    /// Starts a measurement through the Android or iOS native code, by platform.
     /// </summary>
     public void onStartMeasureButtonClicked()
     {
-        using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        if (Application.platform == RuntimePlatform.Android)
         {
-            using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+            using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
-                jo.Call("startMeasure");
+                using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+                {
+                    jo.Call("startMeasure");
+                }
             }
+        }
+
+        if (Application.platform == RuntimePlatform.IPhonePlayer)
+        {
+            // iOS
+            startMeasure(gameObject.name);
         }
     }
     
