@@ -97,7 +97,7 @@ public class CCMainOrderListItem : MonoBehaviour
     /// </summary>
     void OnCheckResult(HTTPRequest request, HTTPResponse response)
     {
-        if (response.IsSuccess)
+        if (response != null && response.IsSuccess)
         {
             // Parse errors are only logged, so a malformed reply leaves the row as it was.
             try
@@ -131,7 +131,7 @@ public class CCMainOrderListItem : MonoBehaviour
 
     void OnRequestConfirFinished(HTTPRequest request, HTTPResponse response)
     {
-        if (response.IsSuccess)
+        if (response != null && response.IsSuccess)
         {
             try
             {
@@ -173,7 +173,7 @@ public class CCMainOrderListItem : MonoBehaviour
 
     void OnRequestStatusFinished(HTTPRequest request, HTTPResponse response)
     {
-        if (response.IsSuccess)
+        if (response != null && response.IsSuccess)
         {
             try
             {
