@@ -166,9 +166,12 @@ public class CCOrderDetailItemView : MonoBehaviour
                 if (dropdownThird.options.Count > 0)
                 {
                     dropdownThird.captionText.text = dropdownThird.options[0].text;
-                    // DoDropDownThird is called by hand because changing the options list does not
-                    // raise onValueChanged.
-                    DoDropDownThird(0);
+                    // DoDropDownThird is called by hand when the value is already 0, because
+                    // changing the options list does not raise onValueChanged.
+                    if (dropdownThird.value != 0)
+                        dropdownThird.value = 0;
+                    else
+                        DoDropDownThird(0);
                 }
                 dropdownThird.RefreshShownValue();
 
@@ -216,7 +219,10 @@ public class CCOrderDetailItemView : MonoBehaviour
                 dropdownSecond.captionText.text = dropdownSecond.options[0].text;
                 // The cascade starts from index 0 whatever value the second dropdown held before,
                 // because the old index may not exist in the new option list.
-                DoDropDownSecond(0);
+                if (dropdownSecond.value != 0)
+                    dropdownSecond.value = 0;
+                else
+                    DoDropDownSecond(0);
             }
             dropdownSecond.RefreshShownValue();
 
