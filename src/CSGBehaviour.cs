@@ -10,9 +10,13 @@ public class CSGBehaviour : MonoBehaviour
 
     /// <summary>
     /// A MonoBehaviour constructor runs in ways Unity does not control, and can run more than once.
-    /// Each run creates another GameObject.
+    /// The GameObject is therefore created in Awake, which Unity runs once.
     /// </summary>
     public CSGBehaviour()
+    {
+    }
+
+    private void Awake()
     {
         WinterGarden = new GameObject();
         CSG = WinterGarden.AddComponent<CSGModelBase>();
