@@ -140,6 +140,7 @@ public class CanvasLineBean
 				End = vertexs[j + 1],
 				WallHeight = this.WallHeight,
 				WallThick = this.WallThick,
+				WallCenter = this.WallCenter,
 			};
 			ret.Add(canvasLineBean);
 		}
