@@ -163,9 +163,10 @@ class CustomTextureListView : BaseView
     {
         string url = bean.GetMinUrl();
         string dir = PathManager.CustomTextureMinDir();
+        cell.data = url;
         // The callback can arrive after the cell has been reused for another index, so the image
-        // may land on a different item.
-        ResouceUtil.Instance().LoadTextureByUrl(url, dir, (texture) => { cell._img.texture = new NTexture(texture); });
+        // is only applied while the cell still shows this url.
+        ResouceUtil.Instance().LoadTextureByUrl(url, dir, (texture) => { if (Equals(cell.data, url)) cell._img.texture = new NTexture(texture); });
     }
 
 

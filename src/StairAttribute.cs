@@ -54,9 +54,11 @@ public class StairAttribute
     {
         UIStairMatItem cell = item as UIStairMatItem;
         IMatBean bean = GetMats()[index];
-        ResouceUtil.Instance().LoadTextureByUrl(bean.GetMinUrl(), PathManager.MatMinPath(), (texture) =>
+        string url = bean.GetMinUrl();
+        cell.data = url;
+        ResouceUtil.Instance().LoadTextureByUrl(url, PathManager.MatMinPath(), (texture) =>
         {
-            cell._img.texture = new NTexture(texture);
+            if (Equals(cell.data, url)) cell._img.texture = new NTexture(texture);
         });
         cell.onClick.Clear();
         cell.onClick.Add(() =>
@@ -77,9 +79,11 @@ public class StairAttribute
     {
         UIStairMatItem cell = item as UIStairMatItem;
         IMatBean bean = GetMats()[index];
-        ResouceUtil.Instance().LoadTextureByUrl(bean.GetMinUrl(), PathManager.MatMinPath(), (texture) =>
+        string url = bean.GetMinUrl();
+        cell.data = url;
+        ResouceUtil.Instance().LoadTextureByUrl(url, PathManager.MatMinPath(), (texture) =>
         {
-            cell._img.texture = new NTexture(texture);
+            if (Equals(cell.data, url)) cell._img.texture = new NTexture(texture);
         });
         cell.onClick.Clear();
         cell.onClick.Add(() =>

@@ -153,11 +153,13 @@ public class VTextAttribute
         IMatBean bean = App.Data.MatData.FontList[index];
 
         cell._txtName.text = bean.Name;
-        // The thumbnail loads asynchronously; a recycled cell may receive a texture that belongs
-        // to its previous index.
-        ResouceUtil.Instance().LoadTextureByUrl(bean.GetMinUrl(), PathManager.MatMinPath(), (Texture2D texture) =>
+        // The thumbnail loads asynchronously, so it is applied only while the recycled cell still
+        // shows this url.
+        string url = bean.GetMinUrl();
+        cell.data = url;
+        ResouceUtil.Instance().LoadTextureByUrl(url, PathManager.MatMinPath(), (Texture2D texture) =>
         {
-            cell._img.texture = new NTexture(texture);
+            if (Equals(cell.data, url)) cell._img.texture = new NTexture(texture);
         });
 
         cell._btnFace.onClick.Set(() =>

@@ -96,9 +96,10 @@ public class WindowsList
     {
         string path = SunHouseHelper.CCFileExportPath;
         string url = $"http://records.example/SunHouse/Records/" + name + "." +SunHouseHelper.CCPictureSuffix;
+        cell.data = url;
         ResouceUtil.Instance().LoadTextureByUrl(url, path, (texture) =>
         {
-            cell._img.texture = new NTexture(texture);
+            if (Equals(cell.data, url)) cell._img.texture = new NTexture(texture);
         });
     }
 

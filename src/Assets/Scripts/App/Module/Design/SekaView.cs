@@ -84,10 +84,12 @@ namespace Assets.Scripts.App.Module.Design
         {
             global::Design.UIMatItem cell = (global::Design.UIMatItem)item;
             var bean = _list[index];
+            string url = bean.GetMinUrl();
+            cell.data = url;
             //如果本地缓存有该图片，则读取本地图片。
-            ResouceUtil.Instance().LoadTextureByUrl(bean.GetMinUrl(), PathManager.MatMinPath(), (Texture2D texture) =>
+            ResouceUtil.Instance().LoadTextureByUrl(url, PathManager.MatMinPath(), (Texture2D texture) =>
             {
-                cell._imgload.texture = new NTexture(texture);
+                if (Equals(cell.data, url)) cell._imgload.texture = new NTexture(texture);
             });
             cell._title.text = bean.Name;
             // Handlers are cleared first because virtual cells are reused, and stacked handlers
