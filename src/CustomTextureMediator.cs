@@ -32,7 +32,7 @@ class CustomTextureMediator : BaseMediator {
 		if (obj.CustomTextureBean == CustomTextureView.CustomTextureBean) {
 			// Rotates about the texture's own forward axis, then stores the resulting euler angles
 			// so the bean matches the scene object.
-			CustomTextureView.transform.Rotate (CustomTextureView.transform.forward , obj.Angle);
+			CustomTextureView.transform.Rotate (CustomTextureView.transform.forward , obj.Angle , Space.World);
 			CustomTextureView.CustomTextureBean.SetRation (CustomTextureView.transform.rotation.eulerAngles);
 		}
 	}
