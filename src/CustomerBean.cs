@@ -7,4 +7,8 @@ public class CustomerBean{
     public string Name;
     public string Address;
     public string Tel;
+    // The stored parts, which the edit form is filled with.
+    public string Street;
+    public int ProvinceId;
+    public int CityId;
 }

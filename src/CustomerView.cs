@@ -110,6 +110,10 @@ class CustomerView : BaseView
         var ccv =UIManager<CreateCustomerView>.ShowView();
         ccv._view._txtName.text = bean.Name;
         ccv._view._txtTel.text = bean.Tel;
+        ccv._view._txtAddress.text = bean.Street;
+        ccv._view._boxSheng.selectedIndex = AppModule.GetIns().AddressData.GetShengFenIds().IndexOf(bean.ProvinceId + string.Empty);
+        ccv.OnShnegfenChanged(null);
+        ccv._view._boxShi.selectedIndex = AppModule.GetIns().AddressData.GetShiIds(bean.ProvinceId).IndexOf(bean.CityId + string.Empty);
         // Swaps the create handler for an update handler on the shared save button, so the same
         // form sends a PATCH for this customer.
         ccv._view._btnSave.onClick.Remove(ccv.OnSave);
@@ -178,8 +182,18 @@ class CustomerView : BaseView
     {
         App.ShowWating("请稍等");
         AppModule.GetIns().CustomerData.CustomerBeans.Clear();
-        // Reads the body without a null check; the whole list is replaced by the returned page.
+        // Reads the body only on success; the whole list is replaced by the returned page.
+        if (res == null || !res.IsSuccess)
+        {
+            App.HideWating();
+            return;
+        }
         var root = JsonConvert.DeserializeObject<CustomerServerJson.Root>(res.DataAsText);
+        if (root == null || root.data == null || root.data.data == null)
+        {
+            App.HideWating();
+            return;
+        }
         root.data.data.ForEach(delegate (CustomerServerJson.DataItem itr)
         {
             AppModule.GetIns().CustomerData.CustomerBeans.Add(

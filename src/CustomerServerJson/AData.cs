@@ -44,6 +44,9 @@ public class DataItem
         bean.Tel= tel;
         // Example: province "A", city "B", address "C" gives "ABC" with no separators.
         bean.Address = fullAddress+address;
+        bean.Street = address;
+        bean.ProvinceId = province_id;
+        bean.CityId = city_id;
         bean.Id = id;
         return bean;
     }
