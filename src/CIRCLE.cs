@@ -1,6 +1,7 @@
 using Microsoft.Win32;
 using System.Security.Cryptography;
 using UnityEngine;
+using System.Globalization;
 
 public class CIRCLE : ENTITIES
 {
@@ -30,8 +31,8 @@ public class CIRCLE : ENTITIES
             {
                 // Angle per step is lin times i, so i = 90 gives 1.575 rad, close to a quarter
                 // turn. float.Parse throws if a stored string is not a number.
-                float x = float.Parse(CIRCLE_Point_x) + float.Parse(CIRCLE_Radius) * Mathf.Cos(lin * i);
-                float y = float.Parse(CIRCLE_Point_Y) + float.Parse(CIRCLE_Radius) * Mathf.Sin(lin * i);
+                float x = float.Parse(CIRCLE_Point_x, CultureInfo.InvariantCulture) + float.Parse(CIRCLE_Radius, CultureInfo.InvariantCulture) * Mathf.Cos(lin * i);
+                float y = float.Parse(CIRCLE_Point_Y, CultureInfo.InvariantCulture) + float.Parse(CIRCLE_Radius, CultureInfo.InvariantCulture) * Mathf.Sin(lin * i);
                 // Adds the object's world position, so these points are offset by wherever the
                 // object sits.
                 Line.SetPosition(i, new Vector3(x + gameObject.transform.position.x, y + gameObject.transform.position.y, 0));
@@ -63,8 +64,8 @@ public class CIRCLE : ENTITIES
         Line.SetVertexCount(lan); //设置绘图点的数量
         for (int i = 0; i < lan; ++i)
         {
-            float x = float.Parse(CIRCLE_Point_x) + float.Parse(CIRCLE_Radius) * Mathf.Cos(lin * i);
-            float y = float.Parse(CIRCLE_Point_Y) + float.Parse(CIRCLE_Radius) * Mathf.Sin(lin * i);
+            float x = float.Parse(CIRCLE_Point_x, CultureInfo.InvariantCulture) + float.Parse(CIRCLE_Radius, CultureInfo.InvariantCulture) * Mathf.Cos(lin * i);
+            float y = float.Parse(CIRCLE_Point_Y, CultureInfo.InvariantCulture) + float.Parse(CIRCLE_Radius, CultureInfo.InvariantCulture) * Mathf.Sin(lin * i);
             // Unlike the move version, the object's position is not added here.
             Line.SetPosition(i, new Vector3(x, y, 0));
         }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 //*********************2018年3月22日*********************************//
 //公差与尺寸标注                  //
 public class DIMENSION : ENTITIES
@@ -70,9 +71,8 @@ public class DIMENSION : ENTITIES
         // Angle is in degrees about Z only, so the value text turns in the XY plane and ignores
         // the Z of the definition points.
         text.transform.localEulerAngles = new Vector3(0,0, Angle);
-          // float.Parse throws on an empty or non-numeric measurement, and the parse follows the
-          // current culture, so "12.5" can fail where the decimal separator is a comma.
-          float measurementff  = float.Parse(measurement);//---4月22日-
+          // float.Parse throws on an empty or non-numeric measurement.
+          float measurementff  = float.Parse(measurement, CultureInfo.InvariantCulture);//---4月22日-
         // Always two decimals: a measured 12.345 shows as "12.35" and 7 shows as "7.00".
         text.text = measurementff.ToString("f2");//&&&&&&&&&&&&&&传递值测量值保留两位小数
     }
@@ -81,28 +81,28 @@ public class DIMENSION : ENTITIES
     {
         // Every coordinate field starts as "0" so a dimension that never received a value still
         // parses; an empty string set by the reader would throw here.
-        float Linear_and_angle_pointsINorx = float.Parse(Linear_and_angle_pointsx);//线性或角度点初始点x
-        float Linear_and_angle_pointsINory = float.Parse(Linear_and_angle_pointsY);//线性或角度点初始点y
-        float Linear_and_angle_pointsINorZ = float.Parse(Linear_and_angle_pointsZ);//线性或角度点初始点Z
+        float Linear_and_angle_pointsINorx = float.Parse(Linear_and_angle_pointsx, CultureInfo.InvariantCulture);//线性或角度点初始点x
+        float Linear_and_angle_pointsINory = float.Parse(Linear_and_angle_pointsY, CultureInfo.InvariantCulture);//线性或角度点初始点y
+        float Linear_and_angle_pointsINorZ = float.Parse(Linear_and_angle_pointsZ, CultureInfo.InvariantCulture);//线性或角度点初始点Z
         float Linear_and_angle1_pointsENDx; //线性或角度结束点x
         float Linear_and_angle1_pointsENDy; //线性或角度结束点y
         float Linear_and_angle1_pointsENDZ; //线性或角度结束点Z
-       float Linear_and_angle1_pointsINORx=float.Parse(Definition_Pointx);//线性或角度初始点x
-        float Linear_and_angle1_pointsINORy = float.Parse(Definition_PointY);//线性或角度初始ry
-        float Linear_and_angle1_pointsINORZ = float.Parse(Definition_PointZ);//线性或角度初始Rz
-        float Linear_and_angle1_pointsx = float.Parse(this.Linear_and_angle1_pointsx);//线性或角度1点x
-        float Linear_and_angle1_pointsY = float.Parse(this.Linear_and_angle1_pointsY);//线性或角度1点Y
-        float Linear_and_angle1_pointsZ = float.Parse(this.Linear_and_angle1_pointsZ);//线性或角度1点Z
-        float Text_of_the_midpointxx = float.Parse(Text_of_the_midpointx);//尺寸文字的中点x
-        float Text_of_the_midpointZz = float.Parse(Text_of_the_midpointZ);//尺寸文字的中点Z
-        float Text_of_the_midpointYy = float.Parse(Text_of_the_midpointY);//尺寸文字的中点Y
+       float Linear_and_angle1_pointsINORx=float.Parse(Definition_Pointx, CultureInfo.InvariantCulture);//线性或角度初始点x
+        float Linear_and_angle1_pointsINORy = float.Parse(Definition_PointY, CultureInfo.InvariantCulture);//线性或角度初始ry
+        float Linear_and_angle1_pointsINORZ = float.Parse(Definition_PointZ, CultureInfo.InvariantCulture);//线性或角度初始Rz
+        float Linear_and_angle1_pointsx = float.Parse(this.Linear_and_angle1_pointsx, CultureInfo.InvariantCulture);//线性或角度1点x
+        float Linear_and_angle1_pointsY = float.Parse(this.Linear_and_angle1_pointsY, CultureInfo.InvariantCulture);//线性或角度1点Y
+        float Linear_and_angle1_pointsZ = float.Parse(this.Linear_and_angle1_pointsZ, CultureInfo.InvariantCulture);//线性或角度1点Z
+        float Text_of_the_midpointxx = float.Parse(Text_of_the_midpointx, CultureInfo.InvariantCulture);//尺寸文字的中点x
+        float Text_of_the_midpointZz = float.Parse(Text_of_the_midpointZ, CultureInfo.InvariantCulture);//尺寸文字的中点Z
+        float Text_of_the_midpointYy = float.Parse(Text_of_the_midpointY, CultureInfo.InvariantCulture);//尺寸文字的中点Y
                                                                          //
         Linear_and_angle1_pointsENDx = Linear_and_angle1_pointsINORx - Linear_and_angle1_pointsx + Linear_and_angle_pointsINorx;
         // End point is the first definition point shifted by the offset between the two definition
         // points, e.g. definition x 10, second point x 4, first point x 2 gives 10 - 4 + 2 = 8.
         Linear_and_angle1_pointsENDy = Linear_and_angle1_pointsINORy - Linear_and_angle1_pointsY + Linear_and_angle_pointsINory;
         // The end Z is taken from the text midpoint Z, not from any definition point.
-        Linear_and_angle1_pointsENDZ = float.Parse(Text_of_the_midpointZ) - 0;
+        Linear_and_angle1_pointsENDZ = float.Parse(Text_of_the_midpointZ, CultureInfo.InvariantCulture) - 0;
         //部分控制-------------------------------------------------
         if (Angle_points == string.Empty)
         {
@@ -110,7 +110,7 @@ public class DIMENSION : ENTITIES
             // other non-numeric text still throws.
             Angle_points = "0.0";
         }//
-        float AngleF = float.Parse(Angle_points);//角度
+        float AngleF = float.Parse(Angle_points, CultureInfo.InvariantCulture);//角度
         LineRendererxY(
           Linear_and_angle_pointsINorx,//线性或角度点初始点x
           Linear_and_angle_pointsINory,//线性或角度点初始点y

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 public class ELLIPSE : ENTITIES
 {
 
@@ -63,8 +64,8 @@ public class ELLIPSE : ENTITIES
         if (IsMove == true)
         {
           
-           float X = float.Parse(ELLIPSE_Vertex_x);
-            float Y = float.Parse(ELLIPSE_Vertex_Y);
+           float X = float.Parse(ELLIPSE_Vertex_x, CultureInfo.InvariantCulture);
+            float Y = float.Parse(ELLIPSE_Vertex_Y, CultureInfo.InvariantCulture);
 
             // 绘制椭圆
             for (int i = 0; i < Mathf.Abs(lan); i++)
@@ -85,11 +86,11 @@ public class ELLIPSE : ENTITIES
     //计算椭圆半径并绘制椭圆
     public void V_ELLIPSE_SetRadius()
     {
-        float Contro2IINTx = float.Parse(ELLIPSE_Endpoint_x);//得到【2】【3】控制的数值来自参数设置
-        float Contro2INTY = float.Parse(ELLIPSE_Endpoint_Y);
-        float Cortro5INT = float.Parse(ELLIPSE_RadiusProportion);
-        float Contro10INT = float.Parse(ELLIPSE_Parameter_Start_angle);
-        float Contro11INT = float.Parse(ELLIPSE_Parameter_End_angle);
+        float Contro2IINTx = float.Parse(ELLIPSE_Endpoint_x, CultureInfo.InvariantCulture);//得到【2】【3】控制的数值来自参数设置
+        float Contro2INTY = float.Parse(ELLIPSE_Endpoint_Y, CultureInfo.InvariantCulture);
+        float Cortro5INT = float.Parse(ELLIPSE_RadiusProportion, CultureInfo.InvariantCulture);
+        float Contro10INT = float.Parse(ELLIPSE_Parameter_Start_angle, CultureInfo.InvariantCulture);
+        float Contro11INT = float.Parse(ELLIPSE_Parameter_End_angle, CultureInfo.InvariantCulture);
 
         // The stored parameters are in radians; multiplying by 57.29578 turns them into degrees,
         // e.g. 1.5708 becomes 90.
@@ -128,8 +129,8 @@ public class ELLIPSE : ENTITIES
         // SetPosition writes past the end.
         Line.SetVertexCount(Mathf.Abs(lan));
         // 设置椭圆往X轴正方向平移的距离
-        float X = float.Parse(ELLIPSE_Vertex_x);
-        float Y = float.Parse(ELLIPSE_Vertex_Y);
+        float X = float.Parse(ELLIPSE_Vertex_x, CultureInfo.InvariantCulture);
+        float Y = float.Parse(ELLIPSE_Vertex_Y, CultureInfo.InvariantCulture);
 
         // 绘制椭圆
         for (int i = 0; i < Mathf.Abs(lan); i++)

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class LINE : ENTITIES {
     //--------------------变量成员 第一篇--------------------------
@@ -66,12 +67,12 @@ public class LINE : ENTITIES {
     }
     private void V_Startend()
     {
-        float Line_Start_xs = float.Parse(Line_Start_x);
-        float Line_Start_ys = float.Parse(Line_Start_Y);
-        float Line_Start_zs = float.Parse(Line_Start_Z);
-        float Line_Endpoint_xs = float.Parse(Line_Endpoint_x);
-        float Line_Endpoint_ys = float.Parse(Line_Endpoint_Y);
-        float Line_Endpoint_zs = float.Parse(Line_Endpoint_Z);
+        float Line_Start_xs = float.Parse(Line_Start_x, CultureInfo.InvariantCulture);
+        float Line_Start_ys = float.Parse(Line_Start_Y, CultureInfo.InvariantCulture);
+        float Line_Start_zs = float.Parse(Line_Start_Z, CultureInfo.InvariantCulture);
+        float Line_Endpoint_xs = float.Parse(Line_Endpoint_x, CultureInfo.InvariantCulture);
+        float Line_Endpoint_ys = float.Parse(Line_Endpoint_Y, CultureInfo.InvariantCulture);
+        float Line_Endpoint_zs = float.Parse(Line_Endpoint_Z, CultureInfo.InvariantCulture);
         start = new Vector3(Line_Start_xs, Line_Start_ys, Line_Start_zs);//起点
         end = new Vector3(Line_Endpoint_xs, Line_Endpoint_ys, Line_Endpoint_zs);//终点
     }

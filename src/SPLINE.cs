@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Cubic B-spline entity. Call StarSpine first, then fill SPLINE_Vertex_x/Y with DE control points,
@@ -114,7 +115,7 @@ public class SPLINE : ENTITIES
         // int.Parse throws on empty or non-numeric text.
         df = int.Parse(SPLINE_FitPoints);//插补点
         // Parsed as float and then cast, so "5.0" is accepted and any fraction is truncated.
-        DE = (int)float.Parse(SPLINE_Control_Points);//控制点
+        DE = (int)float.Parse(SPLINE_Control_Points, CultureInfo.InvariantCulture);//控制点
         SPLINE_Vertex_x = new string[DE];
         SPLINE_Vertex_Y = new string[DE];
         SPLINE_Fitting_x = new string[df];
@@ -129,8 +130,8 @@ public class SPLINE : ENTITIES
     {
         for (int i = 0; i < DE; i++)
         {
-            coeffx[i] = float.Parse(SPLINE_x[i]);
-            coeffy[i] = float.Parse(SPLINE_Y[i]);
+            coeffx[i] = float.Parse(SPLINE_x[i], CultureInfo.InvariantCulture);
+            coeffy[i] = float.Parse(SPLINE_Y[i], CultureInfo.InvariantCulture);
         }
     }
 }
