@@ -1,3 +1,5 @@
+using System.Globalization;
+
 namespace DXFReader
 {
     public static class StringExtension
@@ -23,7 +25,7 @@ namespace DXFReader
         public static double ToDouble(this string value)
         {
             double r = 0;
-            double.TryParse(value, out r);
+            double.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out r);
             return r;
         }
     }    
