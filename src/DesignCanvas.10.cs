@@ -699,7 +699,7 @@ partial class DesignCanvas : MonoBehaviour
                         if (targetObject.transform.GetChild(k).gameObject.name == "OpenWay")
                         {
                             GameObject currentGameObject = targetObject.transform.GetChild(k).gameObject;
-                            currentGameObject.transform.localPosition = new Vector3(currentGameObject.transform.localPosition.z, currentGameObject.transform.localPosition.y, VirtualCCHelper.GetZValue(currentGameObject.name));
+                            currentGameObject.transform.localPosition = new Vector3(currentGameObject.transform.localPosition.x, currentGameObject.transform.localPosition.y, VirtualCCHelper.GetZValue(currentGameObject.name));
 
                             
                             MeshFilter meshFilter_1 = currentGameObject.GetComponent<MeshFilter>();

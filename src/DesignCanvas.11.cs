@@ -298,9 +298,9 @@ internal partial class DesignCanvas : MonoBehaviour
                     if (obName == "OpenWay")
                     {
                         GameObject openWayOb = targetObject.transform.GetChild(j).gameObject;
-                        // The new x is taken from the old z, and the new z comes from GetZValue
-                        // keyed by the object's name.
-                        openWayOb.transform.localPosition = new Vector3(openWayOb.transform.localPosition.z, openWayOb.transform.localPosition.y, VirtualCCHelper.GetZValue(openWayOb.name));
+                        // The x is kept, and the new z comes from GetZValue keyed by the object's
+                        // name.
+                        openWayOb.transform.localPosition = new Vector3(openWayOb.transform.localPosition.x, openWayOb.transform.localPosition.y, VirtualCCHelper.GetZValue(openWayOb.name));
                         MeshFilter mfOpenWay = openWayOb.GetComponent<MeshFilter>();
                         Mesh mOpenWay = new Mesh();
                         mOpenWay.vertices = _sashLeaf.OpenWayFrameVertices;

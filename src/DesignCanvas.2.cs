@@ -568,10 +568,9 @@ internal partial class DesignCanvas : MonoBehaviour
                     if (dg.transform.GetChild(j).gameObject.name == "OpenWay")
                     {
                         GameObject openWay = dg.transform.GetChild(j).gameObject;
-                        // The new local X is taken from the current local Z, not X, and Z comes
-                        // from GetZValue keyed by the object's name, which is always "OpenWay"
-                        // inside this branch.
-                        openWay.transform.localPosition = new Vector3(openWay.transform.localPosition.z, openWay.transform.localPosition.y, VirtualCCHelper.GetZValue(openWay.name));
+                        // The local X is kept, and Z comes from GetZValue keyed by the object's
+                        // name, which is always "OpenWay" inside this branch.
+                        openWay.transform.localPosition = new Vector3(openWay.transform.localPosition.x, openWay.transform.localPosition.y, VirtualCCHelper.GetZValue(openWay.name));
                         MeshFilter vbr = openWay.GetComponent<MeshFilter>();
                         Mesh msh2 = new Mesh();
                         msh2.vertices = screenLeaf.OpenWayFrameVertices;

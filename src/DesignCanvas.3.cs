@@ -217,9 +217,9 @@ internal partial class DesignCanvas : MonoBehaviour
                     if (childObject.transform.GetChild(j).gameObject.name == "OpenWay")
                     {
                         GameObject opObj = childObject.transform.GetChild(j).gameObject;
-                        // The new x is taken from the old z. Depth comes from GetZValue keyed by
-                        // the object's name, so every OpenWay mark sits at the same depth.
-                        opObj.transform.localPosition = new Vector3(opObj.transform.localPosition.z, opObj.transform.localPosition.y, VirtualCCHelper.GetZValue(opObj.name));
+                        // The x is kept. Depth comes from GetZValue keyed by the object's name, so
+                        // every OpenWay mark sits at the same depth.
+                        opObj.transform.localPosition = new Vector3(opObj.transform.localPosition.x, opObj.transform.localPosition.y, VirtualCCHelper.GetZValue(opObj.name));
                         MeshFilter opMeshFilter = opObj.GetComponent<MeshFilter>();
 
                         // The mark mesh gets vertices and triangles only. It has no uv or normals,
@@ -450,9 +450,9 @@ internal partial class DesignCanvas : MonoBehaviour
                 if (screenLeaf.transform.GetChild(j).gameObject.name == "OpenWay")
                 {
                     GameObject opObj = screenLeaf.transform.GetChild(j).gameObject;
-                    // The x is taken from the old z, and depth is looked up by name, the same as
-                    // for double-glass marks.
-                    opObj.transform.localPosition = new Vector3(opObj.transform.localPosition.z, opObj.transform.localPosition.y, VirtualCCHelper.GetZValue(opObj.name));
+                    // The x is kept, and depth is looked up by name, the same as for double-glass
+                    // marks.
+                    opObj.transform.localPosition = new Vector3(opObj.transform.localPosition.x, opObj.transform.localPosition.y, VirtualCCHelper.GetZValue(opObj.name));
                     MeshFilter opMeshFilter = opObj.GetComponent<MeshFilter>();
 
                     Mesh mesh1 = new Mesh(); //用来保存Filter数据
@@ -679,9 +679,9 @@ internal partial class DesignCanvas : MonoBehaviour
                 if (leafInLeaf.transform.GetChild(j).gameObject.name == "OpenWay")
                 {
                     GameObject opObj = leafInLeaf.transform.GetChild(j).gameObject;
-                    // The mark is moved the same way as for the other kinds: x from the old z, and
-                    // depth by name.
-                    opObj.transform.localPosition = new Vector3(opObj.transform.localPosition.z, opObj.transform.localPosition.y, VirtualCCHelper.GetZValue(opObj.name));
+                    // The mark is moved the same way as for the other kinds: x kept, and depth by
+                    // name.
+                    opObj.transform.localPosition = new Vector3(opObj.transform.localPosition.x, opObj.transform.localPosition.y, VirtualCCHelper.GetZValue(opObj.name));
                     MeshFilter opMeshFilter = opObj.GetComponent<MeshFilter>();
 
                     Mesh mesh1 = new Mesh(); //用来保存Filter数据

@@ -180,9 +180,9 @@ partial class DesignCanvas : MonoBehaviour {
 				{
 					var childObject=glassLeaf.transform.GetChild(i).gameObject;
 
-					// The new X comes from the old local Z, Y is kept, and Z is replaced by the
-					// depth VirtualCCHelper gives for this object's name.
-					childObject.transform.localPosition = new Vector3(childObject.transform.localPosition.z, childObject.transform.localPosition.y, VirtualCCHelper.GetZValue(childObject.name));
+					// X and Y are kept, and Z is replaced by the depth VirtualCCHelper gives for
+					// this object's name.
+					childObject.transform.localPosition = new Vector3(childObject.transform.localPosition.x, childObject.transform.localPosition.y, VirtualCCHelper.GetZValue(childObject.name));
 
 					MeshFilter openWayMesh = childObject.GetComponent<MeshFilter>();
 					Mesh mh = new Mesh();

@@ -495,10 +495,9 @@ namespace Assets.Scripts.Views
                             if (targetObject.transform.GetChild(j).gameObject.name == "OpenWay")
                             {
                                 var childobj = targetObject.transform.GetChild(j).gameObject;
-                                // The local x is set from the old local z, so the axes are swapped
-                                // on purpose, and z then comes from the helper based on the
+                                // The local x is kept, and z comes from the helper based on the
                                 // object's name, which here is always "OpenWay".
-                                childobj.transform.localPosition = new Vector3(childobj.transform.localPosition.z, childobj.transform.localPosition.y, VirtualCCHelper.GetZValue(childobj.name));
+                                childobj.transform.localPosition = new Vector3(childobj.transform.localPosition.x, childobj.transform.localPosition.y, VirtualCCHelper.GetZValue(childobj.name));
                                 MeshFilter fbFilter = childobj.GetComponent<MeshFilter>();
                                 Mesh fbMesh = new Mesh();
                                 fbMesh.vertices = ScreenLeaf.OpenWayFrameVertices;
