@@ -726,8 +726,6 @@ internal partial class DesignCanvas : MonoBehaviour
 
             UpdateStactReleation(_id,leafInLeaf, leafInLeafValue);            
         }
-
-        UpdateStactReleation(_id,leafInLeaf, leafInLeafValue);
     }
 
     #endregion
