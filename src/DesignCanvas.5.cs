@@ -535,7 +535,7 @@ partial class DesignCanvas : MonoBehaviour
             // here.
             foreach (var item in VirtualCCHelper.ReleationMap)
             {
-                if (item.Value.TypeName == "Frame" || item.Value.TypeName == "FrameBEW" || item.Value.TypeName == "FrameTR" || item.Value.TypeName == "FrameCA" || item.Value.TypeName == "FrameUC")
+                if (item.Value.TypeName == "Frame" || item.Value.TypeName == "FrameBEW" || item.Value.TypeName == "FrameTR" || item.Value.TypeName == "FrameCA" || item.Value.TypeName == "FrameUC" || item.Value.TypeName == "FrameSA")
                 {
                     Frame frm = (item.Value as Frame);
                     if (frm != null)
