@@ -32,6 +32,7 @@ public class DownpipeBean:SunHouseBaseBean
 		Path = path;
 		SetDefaultProfile();
 		Angle = 0;
+		Offset = 0.012f;
 	}
 
     public bool IsPathValid()
