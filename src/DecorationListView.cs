@@ -50,9 +50,8 @@ public class DecorationListView
         UIDecorationItem cell = (UIDecorationItem)item;
         cell._img.texture = new NTexture(listViewItemTextures[index]);
         cell._txt.text = plantNames[index];
-        // The handler is added without Clear, so a reused cell collects handlers, and a click also
-        // runs those from earlier indexes; the last one added sets the final DecorationName.
-        cell.onClick.Add(() =>
+        // The handler replaces the one a reused cell had for an earlier index.
+        cell.onClick.Set(() =>
         {
             IsPreparedForCreate = true;
             DecorationName = listViewItemTextures[index].name;

@@ -47,7 +47,7 @@ public class EnvListView : BaseView
         cell._img.texture = new NTexture(imgEnv[index]);
         cell._txt.text = envNames[index];
         // Each click unloads the current environment model before building the new bean.
-        cell.onClick.Add(() => {
+        cell.onClick.Set(() => {
             EnvironmentModelFactory.UnLoad();
         // Indexes 0 to 2 pick named scenes and index 3 uses the default bean; any other index
         // leaves the previous bean in place.

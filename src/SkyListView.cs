@@ -69,15 +69,15 @@ public class SkyListView : BaseView
 
     private void ItemRenderer(int index, GObject item)
     {
-        // The list is virtual, so items are reused. Each render adds another click handler to the
-        // reused button.
+        // The list is virtual, so items are reused. Each render replaces the reused button's click
+        // handler.
         UIButtonSkyListItem skyBtn = (UIButtonSkyListItem)item;
 
         skyBtn._img.texture = new NTexture(imgSky[index]);
 
         skyBtn._txt.text = skyNames[index];
 
-        skyBtn.onClick.Add(() =>
+        skyBtn.onClick.Set(() =>
         {
             // The current sky is unloaded before the new SkyBean is applied.
             SkyFactory.UnLoad();

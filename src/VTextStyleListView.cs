@@ -38,7 +38,7 @@ public class VTextStyleListView
       var vtItem = (UIVTextStyleItem) item;
       vtItem._img.texture = new NTexture(vtStyleTextures[index]);
       vtItem._txt.text    = vtStyleNames[index];
-      vtItem.onClick.Add(() =>
+      vtItem.onClick.Set(() =>
       {
         CurFontIndex       = index;
         // Set on click and never cleared here; a caller has to reset it once the text has been
