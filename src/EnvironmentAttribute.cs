@@ -38,16 +38,18 @@ public class EnvironmentAttribute
         int rotation = UnitConversion.convertInt(View()._rotation._input.text);
         float scale = UnitConversion.convertFloat(View()._scale._input.text);
 
-        // Out-of-range values only show a message and are still applied.
+        // Out-of-range values show a message and are not applied.
         if (offsetX < -30f || offsetX > 30 || offsetY < -30 || offsetY > 30)
         {
             App.ShowMsg("偏移值不能太大，否则超出屏幕范围(-30m到30m)");
+            return;
         }
         // An empty or zero scale means the current scale is kept.
         if (scale != 0)
             if (scale < 0.1f || scale > 10)
             {
                 App.ShowMsg("缩放值要在0.1到10之间");
+                return;
             }
         // The SmallScene environment moves in the opposite direction to the others.
         if (EnvironmentBean.ID == "SmallScene")
