@@ -71,6 +71,7 @@ public class ExportObj : MonoBehaviour
         // being scanned.
         for (int i = 0; i < childGos.Count; i++)
         {
+            childGos[i].transform.SetParent(null, false);
             Destroy(childGos[i].gameObject);
         }
     }
