@@ -94,6 +94,7 @@ public class FontLoader : MonoBehaviour
             asset.Unload(true);
             asset = null;
         }
+        FlyingText.instance.m_fontData.Remove(data);
 
         return o;
     }
