@@ -162,6 +162,9 @@ public class MatData {
                 OffialMatInfo();
             }
         }
+        else {
+            OffialMatInfo();
+        }
     }
     private void OnOffialFinish(BestHTTP.HTTPRequest req, BestHTTP.HTTPResponse res) {
         if (res != null && res.IsSuccess) {
