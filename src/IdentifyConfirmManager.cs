@@ -65,8 +65,10 @@ public class IdentifyConfirmManager : MonoBehaviour
         CanvasGroup _cgroup = this.gameObject.GetComponent<CanvasGroup>();
         if (_cgroup != null)
         {
+            _cgroup.interactable = false;
             _cgroup.DOFade(0, 0.5f).OnComplete(() =>
             {
+                _cgroup.interactable = true;
                 this.gameObject.SetActive(false);
             });
         }
@@ -90,8 +92,10 @@ public class IdentifyConfirmManager : MonoBehaviour
         CanvasGroup _cgroup = this.gameObject.GetComponent<CanvasGroup>();
         if (_cgroup != null)
         {
+            _cgroup.interactable = false;
             _cgroup.DOFade(0, 0.5f).OnComplete(() =>
             {
+                _cgroup.interactable = true;
                 this.gameObject.SetActive(false);
             });
         }
