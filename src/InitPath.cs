@@ -10,8 +10,8 @@ public class InitPath : MonoBehaviour
 		// Reset before any folder work so nothing later in this method sees a product-loaded flag
 		// left from an earlier run of Awake.
 		VirtualCCHelper.LoadProductFlag = false;
-		// The export folders are set up first and are not among the folders cleared below, so
-		// earlier exports survive a restart.
+		// The export folders are set up first, and set up again after the clearing below, which
+		// may remove them when the LocalDB folder is cleared.
 		this.InitSunHouseFolder();
 		// These VirtualCCHelper folder fields are read before InitAllPath assigns them in this
 		// call, so the clearing acts on whatever the fields hold at this moment. On a first launch
@@ -33,6 +33,7 @@ public class InitPath : MonoBehaviour
 		// InitAllPath runs last, so the folders it creates start empty. Anything DelectDir did not
 		// remove, because a folder was missing or an error stopped it, stays in place.
 		this.InitAllPath();
+		this.InitSunHouseFolder();
 	}
 
 	/// <summary>
@@ -144,7 +145,7 @@ public class InitPath : MonoBehaviour
 			{
 				Directory.CreateDirectory(VirtualCCHelper.HouseCachePath);
 			}
-			VirtualCCHelper.HouseMatPath = str + "/LocalDB/HouseMatMinPath/";
+			VirtualCCHelper.HouseMatPath = str + "/LocalDB/HouseMatPath/";
 			if (!Directory.Exists(VirtualCCHelper.HouseMatPath))
 			{
 				Directory.CreateDirectory(VirtualCCHelper.HouseMatPath);
@@ -255,7 +256,7 @@ public class InitPath : MonoBehaviour
 			{
 				Directory.CreateDirectory(VirtualCCHelper.HouseMatMinPath);
 			}
-			VirtualCCHelper.HouseMatPath = str2 + "/LocalDB/HouseMatMinPath/";
+			VirtualCCHelper.HouseMatPath = str2 + "/LocalDB/HouseMatPath/";
 			if (!Directory.Exists(VirtualCCHelper.HouseMatPath))
 			{
 				Directory.CreateDirectory(VirtualCCHelper.HouseMatPath);
