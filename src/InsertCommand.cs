@@ -64,6 +64,7 @@ public class InsertCommand : BaseCommand
                     }
                 }
               
+                else
                 for (int i = 0; i < sunHouseLiangBeans.Count; i++)
                 {
                     var curLiang = sunHouseLiangBeans[i];
@@ -101,9 +102,9 @@ public class InsertCommand : BaseCommand
                 {
                     insertPlane.SunHouseLiangBeans.Add(rootInsertLiangs[i]);
                 }
-                // The inner face is added, and the source face removed, only when scale is below
-                // 1. At 1 or above, the ring faces are still made, but the original face stays.
-                if (scale < 1)
+                // The source face is removed only when scale is below 1, and the inner face is
+                // added only when scale is also not 0. At 1 or above, the ring faces are still made, but the original face stays.
+                if (scale < 1 && scale != 0)
                     SunHouseBean.Cur().AddPlane(insertPlane);
             }
             //删除源面
