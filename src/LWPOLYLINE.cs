@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 public class LWPOLYLINE : ENTITIES
 {
 
@@ -76,20 +77,20 @@ public class LWPOLYLINE : ENTITIES
                 {
                     // The second source coordinate is placed on world Z with Y at 0, so polylines
                     // lie flat on the XZ plane, unlike lines and ellipses.
-                    Line.SetPosition(i, new Vector3(float.Parse(LwpolyLine_Vertex_x[i])+ transform.position.x, 0, float.Parse(LwpolyLine_Vertex_Y[i])+ transform.position.y));
-                    vertexArray[i] = new Vector3(float.Parse(LwpolyLine_Vertex_x[i]) + transform.position.x, 0, float.Parse(LwpolyLine_Vertex_Y[i]) + transform.position.y);
+                    Line.SetPosition(i, new Vector3(float.Parse(LwpolyLine_Vertex_x[i], CultureInfo.InvariantCulture)+ transform.position.x, 0, float.Parse(LwpolyLine_Vertex_Y[i], CultureInfo.InvariantCulture)+ transform.position.z));
+                    vertexArray[i] = new Vector3(float.Parse(LwpolyLine_Vertex_x[i], CultureInfo.InvariantCulture) + transform.position.x, 0, float.Parse(LwpolyLine_Vertex_Y[i], CultureInfo.InvariantCulture) + transform.position.z);
                 }
             }
             else if (LwpolyLine_The_line_marking == "     1")
             {
                 for (int i = 0; i < int.Parse(LwpolyLine_Vertex); i++)
                 {
-                    Line.SetPosition(i, new Vector3(float.Parse(LwpolyLine_Vertex_x[i]) + transform.position.x, 0, float.Parse(LwpolyLine_Vertex_Y[i]) + transform.position.y));
-                    vertexArray[i] = new Vector3(float.Parse(LwpolyLine_Vertex_x[i]) + transform.position.x, 0, float.Parse(LwpolyLine_Vertex_Y[i]) + transform.position.y);
+                    Line.SetPosition(i, new Vector3(float.Parse(LwpolyLine_Vertex_x[i], CultureInfo.InvariantCulture) + transform.position.x, 0, float.Parse(LwpolyLine_Vertex_Y[i], CultureInfo.InvariantCulture) + transform.position.z));
+                    vertexArray[i] = new Vector3(float.Parse(LwpolyLine_Vertex_x[i], CultureInfo.InvariantCulture) + transform.position.x, 0, float.Parse(LwpolyLine_Vertex_Y[i], CultureInfo.InvariantCulture) + transform.position.z);
                 }
                 // Closes the shape by repeating vertex 0 at index Vertex, the extra slot.
-                Line.SetPosition(int.Parse(LwpolyLine_Vertex), new Vector3(float.Parse(LwpolyLine_Vertex_x[0]) + transform.position.x, 0, float.Parse(LwpolyLine_Vertex_Y[0]) + transform.position.y));
-                vertexArray[int.Parse(LwpolyLine_Vertex)] = new Vector3(float.Parse(LwpolyLine_Vertex_x[0]) + transform.position.x, 0, float.Parse(LwpolyLine_Vertex_Y[0]) + transform.position.y);
+                Line.SetPosition(int.Parse(LwpolyLine_Vertex), new Vector3(float.Parse(LwpolyLine_Vertex_x[0], CultureInfo.InvariantCulture) + transform.position.x, 0, float.Parse(LwpolyLine_Vertex_Y[0], CultureInfo.InvariantCulture) + transform.position.z));
+                vertexArray[int.Parse(LwpolyLine_Vertex)] = new Vector3(float.Parse(LwpolyLine_Vertex_x[0], CultureInfo.InvariantCulture) + transform.position.x, 0, float.Parse(LwpolyLine_Vertex_Y[0], CultureInfo.InvariantCulture) + transform.position.z);
             }
         }
     }
@@ -137,8 +138,8 @@ public class LWPOLYLINE : ENTITIES
             {
                 // Indexes up to the vertex count, so the x and Y arrays must hold at least that
                 // many parsed entries.
-                Line.SetPosition(i, new Vector3(float.Parse(LwpolyLine_Vertex_x[i]),0, float.Parse(LwpolyLine_Vertex_Y[i])));
-                vertexArray[i] = new Vector3(float.Parse(LwpolyLine_Vertex_x[i]), 0,float.Parse(LwpolyLine_Vertex_Y[i]));
+                Line.SetPosition(i, new Vector3(float.Parse(LwpolyLine_Vertex_x[i], CultureInfo.InvariantCulture),0, float.Parse(LwpolyLine_Vertex_Y[i], CultureInfo.InvariantCulture)));
+                vertexArray[i] = new Vector3(float.Parse(LwpolyLine_Vertex_x[i], CultureInfo.InvariantCulture), 0,float.Parse(LwpolyLine_Vertex_Y[i], CultureInfo.InvariantCulture));
             }
         }
         else if (LwpolyLine_The_line_marking == "     1")
@@ -146,11 +147,11 @@ public class LWPOLYLINE : ENTITIES
            
             for (int i = 0; i < int.Parse(LwpolyLine_Vertex); i++)
             {
-                Line.SetPosition(i, new Vector3(float.Parse(LwpolyLine_Vertex_x[i]), 0,float.Parse(LwpolyLine_Vertex_Y[i])));
-                vertexArray[i] = new Vector3(float.Parse(LwpolyLine_Vertex_x[i]), 0, float.Parse(LwpolyLine_Vertex_Y[i]));
+                Line.SetPosition(i, new Vector3(float.Parse(LwpolyLine_Vertex_x[i], CultureInfo.InvariantCulture), 0,float.Parse(LwpolyLine_Vertex_Y[i], CultureInfo.InvariantCulture)));
+                vertexArray[i] = new Vector3(float.Parse(LwpolyLine_Vertex_x[i], CultureInfo.InvariantCulture), 0, float.Parse(LwpolyLine_Vertex_Y[i], CultureInfo.InvariantCulture));
             }
-            Line.SetPosition(int.Parse(LwpolyLine_Vertex), new Vector3(float.Parse(LwpolyLine_Vertex_x[0]), 0,float.Parse(LwpolyLine_Vertex_Y[0])));
-            vertexArray[int.Parse(LwpolyLine_Vertex)] = new Vector3(float.Parse(LwpolyLine_Vertex_x[0]), 0,float.Parse(LwpolyLine_Vertex_Y[0]));
+            Line.SetPosition(int.Parse(LwpolyLine_Vertex), new Vector3(float.Parse(LwpolyLine_Vertex_x[0], CultureInfo.InvariantCulture), 0,float.Parse(LwpolyLine_Vertex_Y[0], CultureInfo.InvariantCulture)));
+            vertexArray[int.Parse(LwpolyLine_Vertex)] = new Vector3(float.Parse(LwpolyLine_Vertex_x[0], CultureInfo.InvariantCulture), 0,float.Parse(LwpolyLine_Vertex_Y[0], CultureInfo.InvariantCulture));
         }
 
     }
