@@ -77,13 +77,16 @@ public class LiangAttribute
         Design.UILiangMatItem cell = (Design.UILiangMatItem)item;
 
         var bean = LiangMatList()[index];
+        var minUrl = bean.GetMinUrl();
+        cell.data = minUrl;
         ResouceUtil.Instance().LoadTextureByUrl(
-            bean.GetMinUrl(),
+            minUrl,
           PathManager.MatMinPath(),
           (texture) =>
           {
-              // The texture loads asynchronously. If the cell has been reused by the time it
-              // arrives, it can show another row's thumbnail.
+              // The texture loads asynchronously. If the cell has been reused for another row by
+              // the time it arrives, the texture is not applied.
+              if (!object.Equals(cell.data, minUrl)) return;
               cell._img.texture = new FairyGUI.NTexture(texture);
           });
 
