@@ -93,6 +93,11 @@ public class LivePhotographView : BaseView
             Screen.orientation = ScreenOrientation.LandscapeLeft;
             // Picture mode switches to SolidColor, so the skybox has to be restored here.
             Camera.main.clearFlags = CameraClearFlags.Skybox;
+            if (webCamTexture != null)
+            {
+                webCamTexture.Stop();
+                UnityEngine.Object.Destroy(webCamTexture);
+            }
             webCamTexture = null;
         });
 
@@ -256,8 +261,8 @@ public class LivePhotographView : BaseView
             Debug.LogError("@@@@@@@@@@@@@@@@@@@IsMobilePlatform");
             try
             {
-              // Success or failure is reported from the permission result as soon as the picker
-              // opens; the texture is applied later in the callback.
+              // A refused permission is reported as failure once the picker call returns; success
+              // is reported in the callback after the texture is applied.
               NativeGallery.Permission permission = NativeGallery.GetImageFromGallery((path) =>
                 {
                    
@@ -274,14 +279,11 @@ public class LivePhotographView : BaseView
                     Camera.main.clearFlags = CameraClearFlags.SolidColor;
                     fit.aspectRatio = ratio;
                     rawImage.texture = texture;
+                    OnLoadSucceed();
                     App.ShowMsg("检测您正在使用移动设备，您可以旋转设备以适配屏幕！");
                 }, "Select a PNG image", "image/png", maxSize);
 
-                if (permission != NativeGallery.Permission.Denied)
-                {
-                    OnLoadSucceed();
-                }
-                else
+                if (permission == NativeGallery.Permission.Denied)
                 {
                     OnLoadFailed();
                 }
