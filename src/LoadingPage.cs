@@ -28,14 +28,15 @@ public class LoadingPage : SingletonBehaviour<LoadingPage>
 
     IEnumerator AsyncLoading(string sceneName, LoadSceneMode mode)
     {
+        Action onComplete = _onComplete;
         _operation = SceneManager.LoadSceneAsync(sceneName, mode);
         yield return _operation;
         // Waits one more frame after the load so objects in the new scene have run Awake and Start
         // before the callback.
         yield return 0;
-        if (_onComplete != null)
+        if (onComplete != null)
         {
-            _onComplete();
+            onComplete();
         }
     }
 }
