@@ -128,7 +128,7 @@ public class LoginIdentify : MonoBehaviour
 		if (Input.GetKeyDown (KeyCode.Return)) {
 			OnButtonClick ();
 		}
-		if (Input.GetKeyDown (KeyCode.RightArrow)) {
+		if (Application.isEditor && Input.GetKeyDown (KeyCode.RightArrow)) {
 			SceneManager.LoadScene (1);
 			return;
 		}
@@ -172,8 +172,8 @@ public class LoginIdentify : MonoBehaviour
 
 		if (Application.internetReachability == NetworkReachability.NotReachable) {
 			//读出保存时已记住的用户名和密码
-			string _localUserName = PlayerPrefs.GetString ("username", "11111");
-			string _localPassword = PlayerPrefs.GetString ("password", "111111");
+			string _localUserName = PlayerPrefs.GetString ("username", string.Empty);
+			string _localPassword = PlayerPrefs.GetString ("password", string.Empty);
 			string _lastLoginTime = PlayerPrefs.GetString ("lastLoginTime", string.Format ("{0:yyyy-MM-dd hh:mm:ss}", System.DateTime.Now));
 
 			//验证上次登陆时间仅限 3天
@@ -192,7 +192,7 @@ public class LoginIdentify : MonoBehaviour
 				return;
 			}
 
-			if (_userField.text == _localUserName && _passwordField.text == _localPassword) {
+			if (!string.IsNullOrEmpty (_localPassword) && _userField.text == _localUserName && _passwordField.text == _localPassword) {
 				//当前登录方式为离线登录，需要缓存一些基本信息
 				VirtualCCHelper.IsOffLineUser = true;
 				//3天内离线可用
@@ -210,7 +210,7 @@ public class LoginIdentify : MonoBehaviour
 
 			try {
 				//ERP
-				string newUrl = string.Format (VirtualCCHelper.LoginToCC, _userField.text, _passwordField.text, "mobilecc");
+				string newUrl = string.Format (VirtualCCHelper.LoginToCC, Uri.EscapeDataString (_userField.text), Uri.EscapeDataString (_passwordField.text), "mobilecc");
 				UnityEngine.Debug.Log ("new url:" + string.Format (VirtualCCHelper.LoginToCC, _userField.text, "***", "mobilecc"));
 
 				HTTPRequest requestUser = new HTTPRequest (new Uri (newUrl), OnRequestFinished);
