@@ -346,9 +346,8 @@ public class MAINDXFREAD : MonoBehaviour
 
                         CreateFrameDXF(frm.leftBar, 0, GetFrameTRAddlength(frm.FrameBarJoinType, frm.QuaDrangleBarJoinType, frm.leftBar._barPosition, dxfPara), dxfPara);
                         CreateFrameDXF(frm.rightBar, 180, GetFrameTRAddlength(frm.FrameBarJoinType, frm.QuaDrangleBarJoinType, frm.rightBar._barPosition, dxfPara), dxfPara);
-                        // The allowance passed here is worked out from the right bar's position,
-                        // not the top bar's.
-                        CreateCCBaseFrameTRBar((FoldingBar)frm.topBar, 270, GetFrameTRAddlength(frm.FrameBarJoinType, frm.QuaDrangleBarJoinType, frm.rightBar._barPosition, dxfPara), dxfPara);
+                        // The allowance passed here is worked out from the top bar's position.
+                        CreateCCBaseFrameTRBar((FoldingBar)frm.topBar, 270, GetFrameTRAddlength(frm.FrameBarJoinType, frm.QuaDrangleBarJoinType, frm.topBar._barPosition, dxfPara), dxfPara);
                         CreateFrameDXF(frm.bottomBar, 90, GetFrameTRAddlength(frm.FrameBarJoinType, frm.QuaDrangleBarJoinType, frm.bottomBar._barPosition, dxfPara), dxfPara);
                         //创建其他物理
                         frm.VBarList.ForEach(x => CreateMullionDXF(x, frm));
@@ -771,14 +770,14 @@ public class MAINDXFREAD : MonoBehaviour
                         frm.VBarInfoList.ForEach(x => SetGameObjectCCBase(x, true));
                         SetGameObjectCCBase(frm.hDownInfoLabel, true);
                         SetGameObjectCCBase(frm.vRightInfoLabel, true);
-                        SetGameObjectCCBase(frm.hDownInfoLabel, true);
+                        SetGameObjectCCBase(frm.hUpInfoLabel, true);
                         SetGameObjectCCBase(frm.vLeftInfoLabel, true);
 
                         frm.HBarInfoList.ForEach(x => SetInfoLineCCBase(x, true));
                         frm.VBarInfoList.ForEach(x => SetInfoLineCCBase(x, true));
                         SetInfoLineCCBase(frm.hDownInfoLabel, true);
                         SetInfoLineCCBase(frm.vRightInfoLabel, true);
-                        SetInfoLineCCBase(frm.hDownInfoLabel, true);
+                        SetInfoLineCCBase(frm.hUpInfoLabel, true);
                         SetInfoLineCCBase(frm.vLeftInfoLabel, true);
                         SetGameObjectCCBase(frm.brickWall, true);
                     }
@@ -2535,6 +2534,14 @@ public class MAINDXFREAD : MonoBehaviour
                 {
                     vertices[_targetGlass.VertexArray.Count + _count] = new Vector3((_targetGlass.Vertices[_count] + _targetGlass.PosOffset3M).x, (_targetGlass.Vertices[_count] + _targetGlass.PosOffset3M).y, 0)
                                     + new Vector3(0f, 0f, _dxfPara.GlassDepthOffsetM);
+                }
+                for (int i = 0; i < _targetGlass.VertexArray.Count; i++)
+                {
+                    Normals[i] = Vector3.back;
+                }
+                for (int i = _targetGlass.VertexArray.Count; i < Normals.Length; i++)
+                {
+                    Normals[i] = Vector3.forward;
                 }
 
                 mesh.vertices = vertices;
