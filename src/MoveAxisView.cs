@@ -85,8 +85,7 @@ public class MoveAxisView : BaseView,IDisposable
     }
 
     /// <summary>
-    /// A drag starts only when the click ray hits a collider under any MoveAxisView, not only this
-    /// one.
+    /// A drag starts only when the click ray hits a collider under this MoveAxisView.
     /// </summary>
     void Logic()
     {
@@ -98,7 +97,7 @@ public class MoveAxisView : BaseView,IDisposable
             if (Physics.Raycast(ray, out hit))
             {
                 MoveAxisView moveaxis = hit.collider.gameObject.GetComponentInParent<MoveAxisView>();
-                if (moveaxis != null)
+                if (moveaxis == this)
                 {
                     Select(true);
 					_select = true;
