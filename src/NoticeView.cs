@@ -13,6 +13,7 @@ internal class NoticeView : BaseView
 {
     UINoticeView _view;
     public static bool HasShowOrganizationNotice = false;
+    static bool _openingOrganizationNotice = false;
     protected override FairyGUI.GComponent GetUIInstance()
     {
 	    return _view;
@@ -27,9 +28,10 @@ internal class NoticeView : BaseView
         _view.sortingOrder = 1000;//确保在最上层
         AddMask(0.4f, true);
         _view._com._btnClose.onClick.Add(CloseView);
-        // Starts the notice request while the view is still being built; the reply later shows or
-        // closes it.
-        ShowAppNotice();
+        // Unless the organization notice is opening the view, starts the notice request while the
+        // view is still being built; the reply later shows or closes it.
+        if (!_openingOrganizationNotice)
+            ShowAppNotice();
         base.Awake();
     }
 
@@ -70,7 +72,16 @@ internal class NoticeView : BaseView
     {
         if (!HasShowOrganizationNotice){
             HasShowOrganizationNotice = true;
-            NoticeView view =UIManager<NoticeView>.ShowView();
+            _openingOrganizationNotice = true;
+            NoticeView view;
+            try
+            {
+                view =UIManager<NoticeView>.ShowView();
+            }
+            finally
+            {
+                _openingOrganizationNotice = false;
+            }
             view.SetContent(content);
         }
     }
