@@ -116,9 +116,8 @@ public class OpCanvasDrag : MonoBehaviour
         Ray ray = DesignScene.instance.CanvasCamera.ScreenPointToRay(Input.mousePosition);
         RaycastHit hit;
         var layer = 1 << AppConstant.Layer.Canvas;
-        // The third argument is the mask bit for the canvas layer, but in this overload it sits in
-        // the distance slot.
-        if (Physics.Raycast(ray, out hit, layer))
+        // The mask bit for the canvas layer is passed after an unlimited distance.
+        if (Physics.Raycast(ray, out hit, Mathf.Infinity, layer))
         {
             var point = new Vector3(hit.point.x, 0, hit.point.z);
             var vertexs = SunHouseBean.Cur().CanvasBean.GetAllVertex();
@@ -148,7 +147,7 @@ public class OpCanvasDrag : MonoBehaviour
         Ray ray = DesignScene.instance.CanvasCamera.ScreenPointToRay(Input.mousePosition);
         RaycastHit hit;
         var layer = 1 << AppConstant.Layer.Canvas;
-        if (Physics.Raycast(ray, out hit, layer))
+        if (Physics.Raycast(ray, out hit, Mathf.Infinity, layer))
         {
             var point = new Vector3(hit.point.x, 0, hit.point.z);
             Vector3 projectionPoint;
@@ -190,7 +189,7 @@ public class OpCanvasDrag : MonoBehaviour
             Ray ray = DesignScene.instance.CanvasCamera.ScreenPointToRay(Input.mousePosition);
             RaycastHit hit;
             var layer = 1 << AppConstant.Layer.Canvas;
-            if (Physics.Raycast(ray, out hit, layer))
+            if (Physics.Raycast(ray, out hit, Mathf.Infinity, layer))
             {
                 var point = new Vector3(hit.point.x, 0, hit.point.z);
                 // Vertices take priority over lines: a line is tested only when no vertex is hit.
