@@ -64,7 +64,7 @@ public class OpCanvasLine : MonoBehaviour
         Ray ray = DesignScene.instance.CanvasCamera.ScreenPointToRay(Input.mousePosition);
         RaycastHit hit;
         var layer = 1 << AppConstant.Layer.Canvas;
-        if (Physics.Raycast(ray, out hit, layer))
+        if (Physics.Raycast(ray, out hit, Mathf.Infinity, layer))
         {
             var point = new Vector3(hit.point.x, 0, hit.point.z);
             var selectLine = SunHouseBean.Cur().CanvasBean.HitLine(point);
