@@ -26,6 +26,7 @@ public class OpCreateWall : MonoBehaviour
         // Start has not run before the first OnEnable, so the list may still be null here.
         if (vertexs != null)
             vertexs.Clear();
+        wallBean = null;
 
     }
 
@@ -147,13 +148,13 @@ public class OpCreateWall : MonoBehaviour
     {
         if (wallBean == null)
         {
-            wallBean = new WallBean(vertexs);
+            wallBean = new WallBean(new List<SunHouseVertexBean>(vertexs));
             App.Dispatch(new WallEvent(WallEvent.Type.Create, wallBean));
         }
         else
         {
-            // The live list is assigned, so the wall shares the list these methods keep changing.
-            wallBean.Path = vertexs;
+            // A copy of the live list is assigned, so the wall does not share the list these methods keep changing.
+            wallBean.Path = new List<SunHouseVertexBean>(vertexs);
             App.Dispatch(new WallEvent(WallEvent.Type.Update, wallBean));
         }
     }
