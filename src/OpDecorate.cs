@@ -246,11 +246,13 @@ public class OpDecorate : MonoBehaviour
     {
         // Each move pushes an entry whose undo action reapplies the stored position through
         // UnMoveDecoration, which pushes the inverse, giving redo.
+        DecorationBean target = curDecoration;
         UndoMethods.UndoRedoManager.Instance().Push<Vector3>(new UndoMethods.UndoRedoOperation<Vector3>(
                  (ori) =>
                  {
+                     curDecoration = target;
                      UnMoveDecoration(ori);
-                 }), pos, "撤销移动");
+                 }), curDecoration.Position, "撤销移动");
         curDecoration.Position = pos;
 
          App.Dispatch(new DecorationEvent(DecorationEvent.Type.UpdatePos, curDecoration));
@@ -263,11 +265,13 @@ public class OpDecorate : MonoBehaviour
     public void UnMoveDecoration(Vector3 pos)
     {
         // Mirror of MoveDecoration: pushing a move entry here lets redo go back the other way.
+        DecorationBean target = curDecoration;
         UndoMethods.UndoRedoManager.Instance().Push<Vector3>(new UndoMethods.UndoRedoOperation<Vector3>(
              (ori) =>
              {
+                 curDecoration = target;
                  MoveDecoration(ori);
-             }), pos, "撤销移动");
+             }), curDecoration.Position, "撤销移动");
         curDecoration.Position = pos;
          App.Dispatch(new DecorationEvent(DecorationEvent.Type.UpdatePos, curDecoration));
 
