@@ -210,10 +210,11 @@ public class OpVText : MonoBehaviour
 
   public void MoveVText(Vector3 pos)
   {
-    var fromC = pos;
+    var target = curVText;
+    var fromC = curVText.Position;
     // MoveVText and UnMoveVText push each other as their undo actions, so every undo registers the
     // matching redo.
-    UndoMethods.UndoRedoManager.Instance().Push(delegate(Vector3 ori) { UnMoveVText(ori); }, fromC, "撤销移动");
+    UndoMethods.UndoRedoManager.Instance().Push(delegate(Vector3 ori) { curVText = target; UnMoveVText(ori); }, fromC, "撤销移动");
 
     curVText.Position = pos;
     App.Dispatch(new VTextEvent(VTextEvent.Type.UpdatePos, curVText));
@@ -221,8 +222,9 @@ public class OpVText : MonoBehaviour
 
   public void UnMoveVText(Vector3 pos)
   {
-    var fromC = pos;
-    UndoMethods.UndoRedoManager.Instance().Push(delegate(Vector3 ori) { MoveVText(ori); }, fromC, "撤销移动");
+    var target = curVText;
+    var fromC = curVText.Position;
+    UndoMethods.UndoRedoManager.Instance().Push(delegate(Vector3 ori) { curVText = target; MoveVText(ori); }, fromC, "撤销移动");
 
     curVText.Position = pos;
     App.Dispatch(new VTextEvent(VTextEvent.Type.UpdatePos, curVText));
