@@ -180,7 +180,10 @@ public class OrderPriceDetailItem : MonoBehaviour
                 // final multiplier, and it is left out of the grid row count.
                 if (attr.label.CompareTo("樘数") == 0)
                 {
-                    tangshu = int.Parse(attr.value);
+                    if (attr.value.Length != 0)
+                    {
+                        tangshu = int.Parse(attr.value);
+                    }
                     hasTangShu = true;
                     continue;
                 }
@@ -188,11 +191,17 @@ public class OrderPriceDetailItem : MonoBehaviour
                 {
                     // Attribute values are divided by 1000. For example, 总宽 1500 and 总高 2000 give
                     // an 面积 of 1.5 * 2 = 3.
-                    width = float.Parse(attr.value) * 0.001f;
+                    if (attr.value.Length != 0)
+                    {
+                        width = float.Parse(attr.value) * 0.001f;
+                    }
                 }
                 else if (attr.label.CompareTo("总高") == 0)
                 {
-                    height = float.Parse(attr.value) * 0.001f;
+                    if (attr.value.Length != 0)
+                    {
+                        height = float.Parse(attr.value) * 0.001f;
+                    }
                 }
                 i++;
 
