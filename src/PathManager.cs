@@ -74,8 +74,8 @@ public class PathManager
     }
 
     public static string StreamingAssetsPath() {
-        // "!assets/" is appended with no slash: a dataPath of "/data/app.apk" gives
-        // "/data/app.apk!assets/".
-        return Application.dataPath + "!assets/";
+        // "!/assets/" is appended: a dataPath of "/data/app.apk" gives
+        // "/data/app.apk!/assets/".
+        return Application.dataPath + "!/assets/";
     }
 }
