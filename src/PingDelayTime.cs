@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.EventSystems;
 
 public class PingDelayTime : MonoBehaviour
 {
@@ -46,9 +47,15 @@ public class PingDelayTime : MonoBehaviour
 
         void Update()
         {
-                if (Input.GetKeyDown(KeyCode.C))
+                if (Input.GetKeyDown(KeyCode.C) && !IsTypingInInputField())
                 {
                         PlayerPrefs.DeleteAll(); ;
                 }
+        }
+
+        private bool IsTypingInInputField()
+        {
+                EventSystem es = EventSystem.current;
+                return es != null && es.currentSelectedGameObject != null && es.currentSelectedGameObject.GetComponent<InputField>() != null;
         }
 }
