@@ -126,9 +126,9 @@ public static class GeometricalIntersection
             {p2.z - p1.z, p4.z - p3.z,  p4.z - p2.z }
         });
 
-        // Equal ranks of the coefficient and augmented matrices mean the system is consistent, so
-        // the lines meet.
-        if (N.Rank() == M.Rank())
+        // Equal full ranks of the coefficient and augmented matrices mean the system has a single
+        // solution, so the lines meet at one point.
+        if (N.Rank() == M.Rank() && N.Rank() == 2)
         {
             // 解出向量
             var R = N.Solve(V);
