@@ -271,6 +271,11 @@ class RecordDetailView : BaseView
     /// </summary>
     private void OnCopy(EventContext context)
     {
+        if (_record.ServerRecordData == null)
+        {
+            App.ShowMsg("复制失败!");
+            return;
+        }
         string guid = System.Guid.NewGuid().ToString(); //新文件名为guid
         string originalName = System.IO.Path.GetFileNameWithoutExtension(_record.Path);//获取原文件名
         string originJsonFilePath = _record.Path + ".json"; //旧文件完整路径
@@ -283,6 +288,8 @@ class RecordDetailView : BaseView
         string originImageFilePath = this._record.Path + ".jpg";
         string newImageFilePath = originImageFilePath.Replace(originalName, guid);
 
+        Action startUpload = null;
+        bool jsonCopied = false;
         //需要检测文件是否存在，不存在则下载json文件
         if (!File.Exists(originJsonFilePath))
         {
@@ -292,13 +299,17 @@ class RecordDetailView : BaseView
                 App.ShowMsg("文件不存在");
             }, name => {
                 File.Copy(originJsonFilePath, newJsonFilePath);
+                startUpload();
             }, null);
         }
         else
         {
             File.Copy(originJsonFilePath, newJsonFilePath);
+            jsonCopied = true;
         }
 
+        startUpload = () =>
+        {
         // The image must already exist locally, or File.Copy throws.
         File.Copy(originImageFilePath, newImageFilePath);
 
@@ -347,6 +358,9 @@ class RecordDetailView : BaseView
                 App.ShowMsg("复制失败!");
             }
         });
+        };
+        if (jsonCopied)
+            startUpload();
 
 
      
@@ -402,9 +416,13 @@ class RecordDetailView : BaseView
     {
         App.ShowDilog("确定删除该记录?此操作无法撤销!",()=>{
 
-            // The delete callback does not check the response, so the record is removed locally
-            // whatever the server returns.
+            // The record is removed locally only after the server accepts the delete.
             var httpReq=	SunHouseHelper.Request(SunHouseHelper.ApiOfUpdateRecord(_record.Id),(req,res)=>{
+                if (res == null || !res.IsSuccess)
+                {
+                    App.ShowMsg("操作失败");
+                    return;
+                }
                 App.Data.RecordData.Records.Remove(_record);
                 App.ShowMsg("删除成功");
                 UIManager<BaseView>.CloseAll();
@@ -471,6 +489,7 @@ class RecordDetailView : BaseView
                     if (response == null)
                     {
                         App.ShowMsg("服务器无任何响应！");
+                        App.HideWating();
                         return;
                     }
                     if (response.IsSuccess)
