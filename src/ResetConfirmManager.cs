@@ -49,6 +49,7 @@ public class ResetConfirmManager : MonoBehaviour
             canvasGroup.DOFade(0f, 0.5f).OnComplete(() =>
             {
                 gameObject.SetActive(false);
+                canvasGroup.alpha = 1f;
             });
         }
         else
@@ -66,6 +67,7 @@ public class ResetConfirmManager : MonoBehaviour
             canvasGroup.DOFade(0f, 0.5f).OnComplete(() =>
             {
                 gameObject.SetActive(false);
+                canvasGroup.alpha = 1f;
             });
         }
         else
