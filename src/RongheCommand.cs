@@ -48,6 +48,7 @@ using UnityEngine;
                     dispatcher.Dispatch(new UpdatePlaneEvent(UpdatePlaneEvent.Type.UpdatePlane, plane));
                 });
                 // The merged beam's create event is sent after the faces have been updated.
+                App.Data.SunHouseData.CurSunHouse.SunHouseLiangBeans.Add(liang);
                 dispatcher.Dispatch(new CreateLiangEvent(CreateLiangEvent.Type.CreateLiang, liang));
             }
         }
