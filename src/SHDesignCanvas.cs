@@ -427,11 +427,11 @@ class SHDesignCanvas : MonoBehaviour
         {
             frame.PosPointList.ForEach(item =>
             {
-                // Position points are parented to the canvas and not to the frame object, so they
-                // are not children of the frame.
+                // Position points are parented to the frame object, so they are removed along with
+                // the frame.
                 var any = Instantiate(_posPointPrefab) as GameObject;
                 any.name = "PosPoint_" + Guid.NewGuid().GetHashCode();
-                any.transform.SetParent(transform);
+                any.transform.SetParent(frameObject.transform);
                 // The point sits on the frame's outer vertex with the same index. PosPointData
                 // receives the frame and that index so the point can later be tied back to that
                 // corner.
