@@ -1094,9 +1094,10 @@ namespace SunHouse.Bean
                     }
                     else
                     {
-                        // The pooled beam is relinked, but textDimensionBean.LiangBean itself is
-                        // not replaced with it. The dimension keeps its own deserialized copy.
+                        // The pooled beam is relinked, and textDimensionBean.LiangBean is
+                        // replaced with it so the dimension shares the pooled instance.
                         RecoveryLiang(bean);
+                        textDimensionBean.LiangBean = bean;
                     }
                 }
                 else if (textDimensionBean.PlaneBean != null)
