@@ -135,7 +135,12 @@ namespace SunHouse.Bean
         public Vector3 GetNowMoveDir()
         {
             // The direction list is rebuilt on every call from the current beams.
-            return GetMoveDirs()[_moveDirIndex];
+            List<Vector3> moveDirs = GetMoveDirs();
+            if (_moveDirIndex >= moveDirs.Count)
+            {
+                _moveDirIndex = 0;
+            }
+            return moveDirs[_moveDirIndex];
         }
 
         public Vector3 GetNextMoveDir()
