@@ -46,9 +46,9 @@ namespace SunHouse.Commnad
                         {
                             ronghePlane.SunHouseLiangBeans.ForEach(b =>
                             {
-                                // Beams shared by both planes are added twice, since only the
-                                // deleted beam is filtered out.
-                                if (b != bean)
+                                // The deleted beam and the other beams shared by both planes
+                                // lie inside the merged plane, so they are left out.
+                                if (b != bean && !planes.TrueForAll(p => p.SunHouseLiangBeans.Contains(b)))
                                 {
                                     planeBean.SunHouseLiangBeans.Add(b);
                                 }
