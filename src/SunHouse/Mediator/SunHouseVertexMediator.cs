@@ -13,6 +13,8 @@ namespace SunHouse.Mediator
     {
         [Inject] public SunHouseVertexView SunHouseVertexView;
 
+        private bool _selectedWithLiang;
+
         public override void Initialize()
         {
             AddContextListener<VertexVisibleEvent>(VertexVisibleEvent.Type.VertexVisible, SetVertexVisible);
@@ -72,14 +74,16 @@ namespace SunHouse.Mediator
                 if (liang.Start == vertex)
                 {
                     SunHouseVertexView.SetSelectLiangStartMaterial();
-                    // Setting Select here means a later drag end also moves this vertex through
-                    // OnMoveEnd.
+                    // Select is set here, but a vertex selected with its beam is not repositioned
+                    // by OnMoveEnd.
                     vertex.Select = true;
+                    _selectedWithLiang = true;
                 }
                 if (liang.End == vertex)
                 {
                     SunHouseVertexView.SetSelectLiangEndMaterial();
                     vertex.Select = true;
+                    _selectedWithLiang = true;
                 }
             }
         }
@@ -87,6 +91,7 @@ namespace SunHouse.Mediator
         private void OnUnSelect(SelectEvent obj)
         {
             var vertex = SunHouseVertexView.SunHouseVertexBean;
+            _selectedWithLiang = false;
             if (vertex.Select)
             {
                 vertex.Select = false;
@@ -96,7 +101,7 @@ namespace SunHouse.Mediator
 
         private void OnMoveEnd(MoveEvent obj)
         {
-            if (SunHouseVertexView.SunHouseVertexBean.Select)
+            if (SunHouseVertexView.SunHouseVertexBean.Select && !_selectedWithLiang)
             {
                 // The vertex is set to the drag's final position, not moved by an offset as beams
                 // and planes are.
@@ -106,6 +111,7 @@ namespace SunHouse.Mediator
 
         private void OnSelect(SelectEvent obj)
         {
+            _selectedWithLiang = false;
             if (obj.SunHouseVertexBean == SunHouseVertexView.SunHouseVertexBean)
             {
                 SunHouseVertexView.SunHouseVertexBean.Select = true;
