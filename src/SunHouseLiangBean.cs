@@ -652,8 +652,11 @@ public class SunHouseLiangBean : SunHouseBaseBean
     public Vector3 GetNowMoveDir()
     {
         List<Vector3> all = GetMoveDirs();
-        // This assumes _moveDirIndex is still within the rebuilt list. It resets only when
-        // advanced through GetNextMoveDir.
+        // If the rebuilt list is shorter than _moveDirIndex, the index resets to 0.
+        if (_moveDirIndex >= all.Count)
+        {
+            _moveDirIndex = 0;
+        }
         return all[_moveDirIndex];
     }
 
