@@ -26,7 +26,7 @@ public class SunHouseOpMediator : BaseMediator
         var current = SunHouseOPView.GetActivitOp();
         // This is an exact type match, so a subclass of OpCustomTexture would not receive the
         // texture.
-        if (current.GetType() == typeof(OpCustomTexture))
+        if (current != null && current.GetType() == typeof(OpCustomTexture))
         {
             ((OpCustomTexture) current)._needAddCustomTextureBean = obj.CustomTextureBean;
             
