@@ -340,10 +340,10 @@ public class SunHousePlaneBean : SunHouseBaseBean
         // At least two corners are required. With fewer, the indexing throws.
         Vector3 outsideNormal = Vector3.Cross(listVer[0].Point - owner, listVer[1].Point - owner).normalized;
         Vector3 center = GameObject.Find("HouseCenter").transform.position;
-        // The comparison measures distance from the normal vectors themselves, not from offset
-        // points, to the house centre. This needs a scene object named HouseCenter, and
+        // The comparison measures distance from points offset along each normal from the face
+        // centre to the house centre. This needs a scene object named HouseCenter, and
         // GameObject.Find returns null without one.
-        return Vector3.Distance(outsideNormal, center) > Vector3.Distance(-outsideNormal, center) ? outsideNormal : -outsideNormal;
+        return Vector3.Distance(owner + outsideNormal, center) > Vector3.Distance(owner - outsideNormal, center) ? outsideNormal : -outsideNormal;
     }
 
 
@@ -971,11 +971,11 @@ public class SunHousePlaneBean : SunHouseBaseBean
         for (int i = 0; i < temp.Count; i++)
         {
             bool Isfind = false;
-            for (int j = i; j < temp.Count; j++)
+            for (int j = i + 1; j < temp.Count; j++)
             {
                 float r = Vector3.Angle(temp[i].HuDir(), temp[j].HuDir());
                 // Arc directions within 4 degrees of each other, or of opposite, count as
-                // parallel. Because j starts at i, the first beam pairs with itself.
+                // parallel. Because j starts after i, a beam is never paired with itself.
                 if (r < 4 || r > 176)
                 {
                     templiang.Add(temp[i]);
@@ -992,8 +992,8 @@ public class SunHousePlaneBean : SunHouseBaseBean
         if (templiang.Count == 2)
         {
 
-            // Only a pair whose arc tops are within 0.03 counts. A beam matched with itself always
-            // passes.
+            // Only a pair whose arc tops are within 0.03 counts. The pair always holds two
+            // different beams.
             if (System.Math.Abs((templiang[1].HuTop - templiang[0].HuTop).Length()) < 0.03f)
             {
                 return true;
@@ -1004,7 +1004,7 @@ public class SunHousePlaneBean : SunHouseBaseBean
     /// <summary>
     /// Rebuilds the list in chain order by repeatedly taking any remaining beam that shares an
     /// endpoint with the tail. If none connects, the chain is reversed and the other end is tried.
-    /// If both ends are dead, a null is appended and later access to it fails.
+    /// If both ends are dead, the first remaining beam is appended and starts a new chain.
     /// </summary>
     public void SortLiangList()  //顺序排序
     {
@@ -1022,11 +1022,23 @@ public class SunHousePlaneBean : SunHouseBaseBean
                 retList.Reverse();
                 next = FindNext(retList[retList.Count - 1]);
             }
+            if (next == null)
+            {
+                next = SunHouseLiangBeans[0];
+            }
             SunHouseLiangBeans.Remove(next);
             retList.Add(next);
         }
 
         SunHouseLiangBeans = retList;
+    }
+
+    private static void RestoreMovedFile(string movedPath, string originalPath)
+    {
+        if (System.IO.File.Exists(movedPath) && !System.IO.File.Exists(originalPath))
+        {
+            System.IO.File.Move(movedPath, originalPath);
+        }
     }
 
     private SunHouseLiangBean FindNext(SunHouseLiangBean sunHouseLiangBean)
@@ -1492,8 +1504,8 @@ public class SunHousePlaneBean : SunHouseBaseBean
             //文件的拷贝问题和文件名字的问题
             try
             {
-                // The moves run in sequence. If one fails, the earlier ones stay moved, the GUID
-                // is not updated, and the old GUID is passed on.
+                // The moves run in sequence. If one fails, the earlier ones are moved back, the
+                // GUID is not updated, and the old GUID is passed on.
                 System.IO.File.Move(previousSunFilePath,sunFilePath);
                 System.IO.File.Move(prefilePath,filePath);
                 System.IO.File.Move(preimagePath,imagePath);
@@ -1508,6 +1520,10 @@ public class SunHousePlaneBean : SunHouseBaseBean
             catch(Exception e)
             {
                 Debug.LogError(e.ToString());
+                RestoreMovedFile(sunFilePath, previousSunFilePath);
+                RestoreMovedFile(filePath, prefilePath);
+                RestoreMovedFile(imagePath, preimagePath);
+                RestoreMovedFile(exCmdFilePath, previousExCmdFilePath);
             }
         }
 
