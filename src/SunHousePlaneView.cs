@@ -328,7 +328,7 @@ public class SunHousePlaneView : BaseView, IDisposable
                 UpdateHuMianWallTexture();
                 UpdateHuMianLiQingWaTexture();
                 UpdateHuMianFloorTexture();
-                UpdateSlantTexture();
+                UpdateHuSlantTexture();
                 // Curved panels never show a detailed model, so any previous one is removed.
                 ClearCCModel();
                 break;
