@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 public class TExT : ENTITIES
@@ -33,14 +34,14 @@ public class TExT : ENTITIES
     }
     private void V_Set_TextLine()
     {
-        // float.Parse uses the current culture and throws on non-numeric text. Every field
+        // float.Parse uses the invariant culture and throws on non-numeric text. Every field
         // defaults to "0", so unset fields place the text at the origin.
-        this.transform.position = new Vector3(float.Parse(Alignment_Pointx), float.Parse(Alignment_PointY), float.Parse(Alignment_PointZ));
+        this.transform.position = new Vector3(float.Parse(Alignment_Pointx, CultureInfo.InvariantCulture), float.Parse(Alignment_PointY, CultureInfo.InvariantCulture), float.Parse(Alignment_PointZ, CultureInfo.InvariantCulture));
         // Text height is used directly as TextMesh.characterSize.
-        Text.characterSize = float.Parse(Text_Height.ToString());
+        Text.characterSize = float.Parse(Text_Height.ToString(), CultureInfo.InvariantCulture);
         Text.text = TExT_Name;
         // Angle is in degrees and is applied about the z axis only.
-        float Text_angle = float.Parse(Rotation_Angle_of_Text);
+        float Text_angle = float.Parse(Rotation_Angle_of_Text, CultureInfo.InvariantCulture);
         this.transform.localEulerAngles = new Vector3(0, 0, Text_angle);
     }
     /// <summary>
