@@ -27,6 +27,7 @@ public class TelviMexItemView : MonoBehaviour {
 
     public GameObject SpriteObject;
     private RawImage spriteImage;
+    private Texture2D loadedTexture;
     private Assets.Scripts.Views.CCMainView mainView;
 
     void OnEnable() {
@@ -36,6 +37,13 @@ public class TelviMexItemView : MonoBehaviour {
     // Update is called once per frame
     void Update() {
 
+    }
+
+    void OnDestroy() {
+        if (loadedTexture != null) {
+            Destroy(loadedTexture);
+            loadedTexture = null;
+        }
     }
 
     /// <summary>
@@ -165,10 +173,18 @@ public class TelviMexItemView : MonoBehaviour {
     /// </summary>
     IEnumerator LoadSprite(RawImage spriteImage, string path) {
         path = @"file://" + VirtualCCHelper.JsonFolderPath + path + ".png";
-        WWW www = new WWW(path);
-        yield return www;
-        if (www != null && string.IsNullOrEmpty(www.error) && www.texture != null) {
-            spriteImage.texture = www.texture;
+        using (WWW www = new WWW(path)) {
+            yield return www;
+            if (www != null && string.IsNullOrEmpty(www.error)) {
+                Texture2D texture = www.texture;
+                if (texture != null) {
+                    if (loadedTexture != null) {
+                        Destroy(loadedTexture);
+                    }
+                    loadedTexture = texture;
+                    spriteImage.texture = texture;
+                }
+            }
         }
     }
 
