@@ -412,7 +412,7 @@ public class UIFrameCreateManager : MonoBehaviour
         _frameParameter.FrmJoinPos = _frameJoinPos;
         _frameParameter.ProductID = productID;
         // DependOnID keeps the value from the previous OK when CalP1Pt returns early, for example
-        // on the first frame.
+        // when frame 0 is missing.
         _frameParameter.DependOnID = _dependOnID;
 
         if (OnFrameSizeDetermined != null)
@@ -538,6 +538,7 @@ public class UIFrameCreateManager : MonoBehaviour
         _p1MM = Vector2.zero;
         if (bFirst == true)
         {
+            _dependOnID = -1;
             return;
         }
         else
