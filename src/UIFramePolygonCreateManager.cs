@@ -72,7 +72,7 @@ public class UIFramePolygonCreateManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (polygonMode == PolygonMode.InsertPt && Input.GetMouseButtonDown(0))
+        if (polygonMode == PolygonMode.InsertPt && Input.GetMouseButtonDown(0) && !VirtualCCHelper.IsOnUGUI())
         {
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             RaycastHit hitInfo;
@@ -139,6 +139,7 @@ public class UIFramePolygonCreateManager : MonoBehaviour
 
     private void DoPosChanged(int arg1, Vector3 arg2)
     {
+        bool closed = ptList.Count > 1 && ptList[0] == ptList[ptList.Count - 1];
         // Ids beyond the list are ignored, but the code below still runs for them.
         if (ptList.Count > arg1)
         {
@@ -146,7 +147,7 @@ public class UIFramePolygonCreateManager : MonoBehaviour
         }
         // On a closed outline the first and last entries are the same point, so moving either one
         // moves both and the outline stays closed.
-        if (arg1 == 0 || arg1 == ptList.Count - 1)
+        if (closed && (arg1 == 0 || arg1 == ptList.Count - 1))
         {
             ptList[0] = arg2;
             ptList[ptList.Count - 1] = arg2;
