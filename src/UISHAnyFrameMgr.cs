@@ -348,9 +348,8 @@ public class UISHAnyFrameMgr : MonoBehaviour
     /// <param name="_button"></param>
     private void DoFastLoadFrame(Button _button)
     {
-        // ResetData also clears the group list and its highlight, so the large panel has to be
-        // rebuilt when it is next opened.
-        ResetData();
+        // Only the parameter rows are cleared; the group list and its highlight stay for the large panel.
+        CleanFrameParas();
         string targetFrameName = string.Empty;
         switch (_button.name)
         {
