@@ -78,8 +78,8 @@ class UpdateCmd : Cmd
             //-为了支持抽象模型操作，保证能拿到bar对象的attachobject
             if (_targetParameter.GlassLeaf.AttachObject == null)
                 _targetParameter.GlassLeaf = (AnyLeaf)VirtualSunHouseHelper.GALSARENReleationMap[_targetParameter.TargetID] as AnyLeaf;
-            // Execute also copies HGT and VGT, while the matching Undo branch restores only the
-            // open way, angle and join type, so glass settings stay at CurrentData after an undo.
+            // Execute copies the open way, angle, join type, HGT and VGT, and the matching Undo
+            // branch restores the same values from PreData.
             _targetParameter.GlassLeaf.LeafOpenWay = _targetParameter.CurrentData.leafOpenWay;
             _targetParameter.GlassLeaf.Angle = _targetParameter.CurrentData.angle;
             _targetParameter.GlassLeaf.BarJoinType = _targetParameter.CurrentData.frameJoinType;
@@ -211,7 +211,7 @@ class UpdateCmd : Cmd
     }
 
     /// <summary>
-    /// Mirrors Execute but applies PreData. There are no branches for foldable leaves, glass or
+    /// Mirrors Execute but applies PreData. There are no branches for glass or
     /// glass sashes, so undoing those update types does nothing.
     /// </summary>
     public override void Undo()
@@ -250,6 +250,19 @@ class UpdateCmd : Cmd
             _targetParameter.GlassLeaf.LeafOpenWay = _targetParameter.PreData.leafOpenWay;
             _targetParameter.GlassLeaf.Angle = _targetParameter.PreData.angle;
             _targetParameter.GlassLeaf.BarJoinType = _targetParameter.PreData.frameJoinType;
+            _targetParameter.GlassLeaf.HGT = _targetParameter.PreData.HGT;
+            _targetParameter.GlassLeaf.VGT = _targetParameter.PreData.VGT;
+            _targetParameter.GlassLeaf.ReCal();
+        }
+        else if (paramter.cmdType == SHCommandType.Update_AnyFoldableLeaf)
+        {
+            UIAnyFoldableLeafParameter _targetParameter = (UIAnyFoldableLeafParameter)paramter;
+            if (_targetParameter.GlassLeaf == null)
+                _targetParameter.GlassLeaf = (AnyFoldableLeafGroup)VirtualSunHouseHelper.GALSARENReleationMap[_targetParameter.TargetID] as AnyFoldableLeafGroup;
+            //-为了支持抽象模型操作，保证能拿到bar对象的attachobject
+            if (_targetParameter.GlassLeaf.AttachObject == null)
+                _targetParameter.GlassLeaf = (AnyFoldableLeafGroup)VirtualSunHouseHelper.GALSARENReleationMap[_targetParameter.TargetID] as AnyFoldableLeafGroup;
+            _targetParameter.GlassLeaf.OpenMethod = _targetParameter.PreData.leafOpenMethod;
             _targetParameter.GlassLeaf.ReCal();
         }
         else if (paramter.cmdType == SHCommandType.Update_AnyPosPoint)
@@ -312,6 +325,8 @@ class UpdateCmd : Cmd
             _targetParameter.DoubleLeaf.OpenMethod = _targetParameter.PreData.leafOpenMethod;
             _targetParameter.DoubleLeaf.Angle = _targetParameter.PreData.angle;
             _targetParameter.DoubleLeaf.BarJoinType = _targetParameter.PreData.frameJoinType;
+            _targetParameter.DoubleLeaf.HGT = _targetParameter.PreData.HGT;
+            _targetParameter.DoubleLeaf.VGT = _targetParameter.PreData.VGT;
             _targetParameter.DoubleLeaf.ReCal();
         }
     }
