@@ -92,10 +92,11 @@ class UpdateCmd_FrameBEW : ICCCmd
             myCmd.FrameBEW.LeftHeightMMPre = myCmd.CurrentData.LeftHeightMM;
             myCmd.FrameBEW.RightHeightMMPre = myCmd.CurrentData.RightHeightMM;
 
-            // Undo restores both join types but leaves HBarInfoMode and VBarInfoMode at the values
-            // Execute set.
+            // Undo restores both join types along with HBarInfoMode and VBarInfoMode.
             myCmd.FrameBEW.FrameBarJoinType = myCmd.PreData.BarJonType;
             myCmd.FrameBEW.QuaDrangleBarJoinType = myCmd.PreData.QuaDrangleBarJoinType;
+            myCmd.FrameBEW.HBarInfoMode = myCmd.PreData.hBarInfoModeEnum;
+            myCmd.FrameBEW.VBarInfoMode = myCmd.PreData.vBarInfoModeEnum;
 
             // ReCal runs after all fields are swapped back, so it rebuilds the frame from a
             // consistent state.
