@@ -61,9 +61,10 @@ internal class UpdateCmd_FrameTF : ICCCmd
             target.Frame.P2MM = target.PreData.P2MM;
             target.Frame.Width1MM = target.PreData.Width1MM;
             target.Frame.DivideCount = target.PreData.DivideCount;
-            // Undo only calls ReCal here; it does not clear or re-add the canvas variables as
-            // Execute does.
+            // Undo clears and re-adds the canvas variables around ReCal as Execute does.
+            VirtualCCHelper.RootGroup.GetComponent<DesignCanvas>().CleanFrameTFVariable(target);
             target.Frame.ReCal();
+            VirtualCCHelper.RootGroup.GetComponent<DesignCanvas>().AddFrameTFVariable(target);
         }
     }
     public virtual string SaveToString()
