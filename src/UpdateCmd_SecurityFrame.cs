@@ -83,7 +83,7 @@ class UpdateCmd_SecurityFrame : ICCCmd
             parameter.SecurityFrame = VirtualCCHelper.ReleationMap[parameter.TargetID] as SecurityFrame;
         }
         VirtualCCHelper.RootGroup.GetComponent<DesignCanvas>().CleanSecurityFrameVariable(parameter.SecurityFrame);
-        parameter.SecurityFrame.SecurityFrameCount = parameter.CurrentData._count;
+        parameter.SecurityFrame.SecurityFrameCount = parameter.PreData._count;
         parameter.SecurityFrame.ReCal();
         VirtualCCHelper.RootGroup.GetComponent<DesignCanvas>().AddSecurityFrameBarVariable(parameter.SecurityFrame);
     }
