@@ -78,9 +78,9 @@ public class XCEditView : BaseView
     var uixcTmpItem = (UIXCTmpItem)item;
     uixcTmpItem._img.texture = new NTexture(xcTextures [index]);
     uixcTmpItem._txt.text    = xcNames [index];
-    // A virtual list reuses item objects, and Add is never cleared here, so a reused item gathers
-    // one handler per render and a single click can run several of them.
-    uixcTmpItem.onClick.Add(() =>
+    // A virtual list reuses item objects, so Set replaces the handler on each render and a single
+    // click runs only the one for the current index.
+    uixcTmpItem.onClick.Set(() =>
     {
       if (liang == null)
       {
@@ -108,7 +108,7 @@ public class XCEditView : BaseView
     var uixcTmpItem = (UIXCTmpItem)item;
     uixcTmpItem._img.texture = new NTexture(rpTextures [index]);
     uixcTmpItem._txt.text    = rpNames [index];
-    uixcTmpItem.onClick.Add(() =>
+    uixcTmpItem.onClick.Set(() =>
     {
       if (liang == null)
       {
