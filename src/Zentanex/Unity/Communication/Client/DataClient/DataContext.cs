@@ -166,6 +166,10 @@ namespace Zentanex.Unity.Communication.Client.DataClient
                         table.Value.AcceptChanges(result.ID);
                     }
                 }
+                else
+                {
+                    this.RaiseError("批量更新失败");
+                }
                 this.locked = false;
             });
         }
