@@ -49,6 +49,8 @@ namespace Zentanex.Unity.Communication.Client.DataClient
             DataServicePackage package = new DataServicePackage();
             package.Command = "CreateDataSet";
             package.CommandText = commandText;
+            package.Result = new ResultInfo();//传递命令参数
+            package.Result.AdditionalData = parameters;
 
             this.currentContext.SendMessage(package, result =>
             {
