@@ -1,5 +1,7 @@
+using System;
 using System.Linq;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace Zentanex.Unity.Communication.Client.DataClient
@@ -51,6 +53,7 @@ namespace Zentanex.Unity.Communication.Client.DataClient
                 if (nBufferLength != 0)
                 {
                     BinaryFormatter formatter = new BinaryFormatter();
+                    formatter.Binder = new ValueBinder();
                     var temp = new byte[nBufferLength];
                     reader.Read(temp, 0, temp.Length);
                     MemoryStream stream = new MemoryStream(temp);
@@ -63,6 +66,7 @@ namespace Zentanex.Unity.Communication.Client.DataClient
                 if (length != 0)
                 {
                     BinaryFormatter formatter = new BinaryFormatter();
+                    formatter.Binder = new ValueBinder();
                     var temp = new byte[length];
                     reader.Read(temp, 0, temp.Length);
                     MemoryStream stream = new MemoryStream(temp);
@@ -118,6 +122,22 @@ namespace Zentanex.Unity.Communication.Client.DataClient
                 buffer = ms.ToArray();
             }
             return buffer;
+        }
+
+        internal sealed class ValueBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName, false);
+                Type element = type != null && type.IsArray ? type.GetElementType() : type;
+                if (element == null || !(element.IsPrimitive || element.IsEnum || element == typeof(string) || element == typeof(decimal)
+                    || element == typeof(DateTime) || element == typeof(TimeSpan) || element == typeof(DateTimeOffset)
+                    || element == typeof(Guid) || element == typeof(DBNull)))
+                {
+                    throw new SerializationException("Type not allowed: " + typeName);
+                }
+                return type;
+            }
         }
     }
 }

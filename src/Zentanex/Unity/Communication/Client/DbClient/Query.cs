@@ -185,6 +185,7 @@ namespace Zentanex.Unity.Communication.Client.DbClient
                 using (MemoryStream m2 = new System.IO.MemoryStream(bytes))
                 {
                     BinaryFormatter formatter = new BinaryFormatter();
+                    formatter.Binder = new DataClient.DataProperty.ValueBinder();
                     this.Value = formatter.Deserialize(m2);
                 }
             }
