@@ -74,6 +74,7 @@ namespace Zentanex.Unity.Communication.Client.DataClient
                 if (length != 0)
                 {
                     BinaryFormatter formatter = new BinaryFormatter();
+                    formatter.Binder = new DataProperty.ValueBinder();
                     var b = new byte[length];
                     reader.Read(b, 0, b.Length);
                     MemoryStream stream = new MemoryStream(b);
@@ -219,9 +220,16 @@ namespace Zentanex.Unity.Communication.Client.DataClient
         public static DataQuery And(DataQuery q1, DataQuery q2)
         {
             //将查询要求整合到同一个DataQuery类中
+            List<QueryData> baseQueries = new List<QueryData>(q1.queries);
             foreach (QueryData queryData in q2.queries)
             {
                 q1.queries.Add(queryData);
+            }
+            foreach (DataQuery alternative in q2.mergedQueries)
+            {
+                DataQuery combined = new DataQuery();
+                combined.queries.AddRange(baseQueries);
+                q1.mergedQueries.Add(And(combined, alternative));
             }
             return q1;
         }
