@@ -301,6 +301,17 @@ namespace SunHouse.Tests
         }
 
         [Fact]
+        public void AnEmptyDrawingIsSaved()
+        {
+            // the top bar's save, confirmed, before anything is drawn: the drawing's file is kept and the message centre tells 保存成功
+            OpenDesigner();
+            Object.FindObjectsOfType<TopCenterMgr>().Single().transform.Find("Save").GetComponent<Button>().onClick.Invoke();
+            Object.FindObjectsOfType<IdentifyConfirmManager>().Single().button_Ok.onClick.Invoke();
+            Assert.True(File.Exists(Path.Combine(VirtualCCHelper.JsonFolderPath, VirtualCCHelper.JsonFileName)));
+            Assert.Contains(".保存成功", Object.FindObjectsOfType<CCMessageCenterView>().Single().TitleGameObject.GetComponentInChildren<Text>().text);
+        }
+
+        [Fact]
         public void ColourCardListsTheSyncedColoursAndAPickSetsTheProfileTexture()
         {
             OpenDesigner();
