@@ -388,5 +388,24 @@ namespace SunHouse.Tests
             TestHost.RunUntil(() => view.CCModel != null && view.CCModel != shown, 200);
             Assert.Equal(quotation, house.Statistics4Baojia());
         }
+
+        [Fact]
+        public void CompletionGlassFillsTheOpeningsOfEachFrame()
+        {
+            // The wall and a second frame (the pop-up's arched shape), each with its one opening empty.
+            var wall = WallFrame();
+            Tool("AnyFrame");
+            Press("GUIAnyFrame/RectTopArc");
+            Transform sizes = GameObject.Find("SunRoomDesign").transform.Find("Canvas/GUIAnyFrame/Paras");
+            foreach (var (name, mm) in new[] { ("L", "2000"), ("H", "2000"), ("h1", "500") })
+                sizes.Find(name).GetComponentInChildren<InputField>().text = mm;
+            Press("GUIAnyFrame/Ok");
+            var arched = VirtualSunHouseHelper.GALSARENReleationMap.Values.OfType<AnyFrame>().Single(f => f != wall);
+            Tool("CompletionGlass");
+            TestHost.RunUntil(() => Drawn(wall).Count + Drawn(arched).Count >= 2, 20);
+            EngineLoop.RunFrames(10);
+            Assert.Equal(new[] { "AnyGlass" }, Drawn(wall).Select(d => d.GetType().Name));
+            Assert.Equal(new[] { "AnyGlass" }, Drawn(arched).Select(d => d.GetType().Name));
+        }
     }
 }
