@@ -192,6 +192,20 @@ namespace SunHouse.Tests
                 ClickAt(tool == "FoldLeaf" ? 1 : 3, 1.5);
             }
             Assert.Equal(new[] { 3, 3 }, Drawn(wall).Select(d => ((AnyFoldableLeafGroup)d).LeafsCount));
+
+            // The first group's panel (a double click on a leaf's bar): opened outward and submitted, then undone, it opens
+            // inward again.
+            var group = (AnyFoldableLeafGroup)Drawn(wall)[0];
+            Assert.Equal(LeafOpenMethod.In, group.OpenMethod);
+            Vector3d leafBar = group.Leafs[1].LeafBarList.Select(b => b.DrawCenterPt3).OrderBy(p => System.Math.Abs(p.y - 1.5)).First();
+            DoubleClickAt(leafBar.x, leafBar.y);
+            var panel = PanelOf("ModiFoldableLeaf").GetComponent<CCSHUIAnyFoldableLeafView>();
+            Assert.True(panel.gameObject.activeSelf);
+            panel.OutBtnImage.GetComponent<Button>().onClick.Invoke();
+            panel.SubmitObject.GetComponent<Button>().onClick.Invoke();
+            Assert.Equal(LeafOpenMethod.Out, group.OpenMethod);
+            Press("Undo");
+            Assert.Equal(LeafOpenMethod.In, group.OpenMethod);
         }
 
         [Fact]
