@@ -59,6 +59,17 @@ namespace SunHouse.Tests
                     TestHost.RunUntil(() => server.Store.Customers.Any(c => c.id == bean.Id && c.name == "王女士"));
                     TestHost.RunUntil(() => App.Data.CustomerData.CustomerBeans.Any(c => c.Name == "王女士"));
 
+                    // Edited again in a fresh form, changing only the phone: the address and the region stay.
+                    int province = stored.province_id, city = stored.city_id;
+                    UIManager<CustomerView>.GetView().onModifyClick(App.Data.CustomerData.CustomerBeans.First(c => c.Id == bean.Id));
+                    form = UIManager<CreateCustomerView>.GetView();
+                    form._view._txtTel.text = "13900000000";
+                    form._view._btnSave.onClick.Call();
+                    TestHost.RunUntil(() => server.Store.Customers.Any(c => c.id == bean.Id && c.tel == "13900000000"));
+                    var edited = server.Store.Customers.Single(c => c.id == bean.Id);
+                    Assert.Equal(("香港东路1号", province, city), (edited.address, edited.province_id, edited.city_id));
+                    TestHost.RunUntil(() => App.Data.CustomerData.CustomerBeans.Any(c => c.Id == bean.Id && c.Tel == "13900000000"));
+
                     // Picked from its row for the new design, whose form names it.
                     var view = (Customer.UICustomerView)UIManager<CustomerView>.GetView().GetInnerView();
                     int row = App.Data.CustomerData.CustomerBeans.FindIndex(c => c.Id == bean.Id);
