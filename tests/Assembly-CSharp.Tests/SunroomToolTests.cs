@@ -226,7 +226,7 @@ namespace SunHouse.Tests
                 house.AddVText(new VTextBean(new[] { top.GetCenterPoint(), Vector3.up }, top.GetCenterPoint(), font));
             }
 
-            Assert.Equal(fonts, FlyingText.instance.m_fontData.Select(f => f.fontName));
+            Assert.Empty(FlyingText.instance.m_fontData);
             Assert.Equal(fonts.Length, Object.FindObjectsOfType<SunHouse.View.VTextView>().Count(v => v.MeshObject.GetComponent<MeshFilter>() != null));
         }
 
@@ -309,6 +309,7 @@ namespace SunHouse.Tests
             Click(top[0].Point);
             Click(foot.Point);
             Assert.Equal(new[] { top[0], foot }, Assert.Single(house.downpipeBeans).Path);
+            Assert.Equal(0.012f, house.downpipeBeans[0].Offset);
         }
 
         /// <summary>
