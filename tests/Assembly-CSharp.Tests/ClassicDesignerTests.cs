@@ -172,6 +172,18 @@ namespace SunHouse.Tests
             var bars = VirtualCCHelper.ReleationMap.Values.OfType<SecurityFrame>().Single();
             Assert.Equal(3, bars.SecurityFrameCount);
             Assert.Equal(3, bars.SecurityBarList.Count);
+
+            // a double click on one of its bars opens its panel: 5 bars submitted, the toolbar's undo brings back the 3
+            var f = bars.SecurityBarList[1].AttachObject.GetComponentInChildren<MeshFilter>();
+            var centre = f.sharedMesh.vertices.Aggregate(Vector3.zero, (s, v) => s + f.transform.TransformPoint(v)) / f.sharedMesh.vertices.Length;
+            DoubleClick(centre.x, centre.y);
+            var securityPanel = Object.FindObjectsOfType<CCUISecurityFrameView>().Single();
+            securityPanel.SecurityFrameCountField.text = "5";
+            securityPanel.SubmitObject.GetComponent<Button>().onClick.Invoke();
+            Assert.Equal(5, bars.SecurityFrameCount);
+            Press<CCOpeEleView>(v => v.type == CommandType.Undo);
+            Assert.Equal(3, bars.SecurityFrameCount);
+            Assert.Equal(3, bars.SecurityBarList.Count);
         }
 
         [Fact]
