@@ -290,6 +290,10 @@ namespace SunHouse.Tests
             var pane = wall.GALSARENDrawList.OfType<AnyGlass>().Single();
             Assert.Equal(2, pane.HGT);
             Assert.Equal(1, pane.VGT);
+            EngineLoop.Tick();
+            var bars = pane.AttachObject.transform.Cast<Transform>().Single(t => t.name.StartsWith("LaceBarGroup-")).Cast<Transform>().ToList();
+            Assert.Equal(3, bars.Count);
+            Assert.All(bars, b => Assert.Equal(4, b.GetComponent<MeshFilter>().mesh.vertices.Length));
 
             // The leaf (a double click on its bar): opened outward to the right, with one glazing bar across.
             var leaf = wall.GALSARENDrawList.OfType<AnyGlassLeaf>().Single();
