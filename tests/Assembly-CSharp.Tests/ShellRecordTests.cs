@@ -98,6 +98,12 @@ namespace SunHouse.Tests
                     view._txtName.inputTextField.onSubmit.Call();
                     TestHost.RunUntil(() => { lock (server.Store.Sync) { return house.name == "北阳台"; } });
                     TestHost.RunUntil(() => list.currentRecords.Any(r => r.Id == house.id && r.Name == "北阳台"));
+
+                    // 我的记录 pressed again while the list shows: the list keeps what it shows until the new one comes.
+                    var screen = (Record.UIRecordView)list.GetInnerView();
+                    screen._btnMyRecord.onClick.Call();
+                    Assert.Equal(screen._listMyRecords.numItems, list.currentRecords.Count);
+                    TestHost.RunUntil(() => list.currentRecords.Any(r => r.Id == house.id));
                 }
                 finally
                 {
