@@ -331,8 +331,11 @@ namespace SunHouse.Tests
             Assert.NotNull(UIManager<LivePhotographView>.GetView().rawImage);
 
             UIManager<ToolView>.GetView()._view._btnSetting.onClick.Call();
-            ((Design.UISettingView)UIManager<Assets.Scripts.App.Module.Home.SettingView>.GetView().GetInnerView())._btnReportPic.onClick.Call();
+            var settings = (Design.UISettingView)UIManager<Assets.Scripts.App.Module.Home.SettingView>.GetView().GetInnerView();
+            settings._btnReportPic.onClick.Call();
             Assert.True(File.Exists(house.ReportPicPath));
+            // The light toggle shows the stored setting.
+            Assert.Equal(App.Data.SettingData.EnableLight, settings._btnLight.selected);
         }
 
         [Fact]
