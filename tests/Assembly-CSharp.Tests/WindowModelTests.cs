@@ -146,6 +146,16 @@ namespace SunHouse.Tests
             Assert.Equal(1.5, vBar.P1M.x, 3);
             Assert.Contains(frame.HoleInfoGroup, h => System.Math.Abs(h.PtList.Max(p => p.x) - 2.95) < 1e-3);
             Assert.Contains(frame.HoleInfoGroup, h => System.Math.Abs(h.PtList.Max(p => p.x) - 1.45) < 1e-3);
+
+            // a three-panel sash refitted by the resize lies as one built at the new size
+            var sashed = Rectangle(2.0, 1.5);
+            var sashs = (AnyGlassSashs)sashed.AddGlassSashs(new Vector3d(0.5, 0.5, 0), SHCommandType.Create_AnyGlassSashs, "00-11-20").ccBase;
+            var wide = new AnyFrameParameter(sashed.AnyFrameParameter);
+            wide.WidthM = 3.0;
+            sashed.AnyFrameParameter = wide;
+            sashed.ReCal();
+            var built = (AnyGlassSashs)Rectangle(3.0, 1.5).AddGlassSashs(new Vector3d(0.5, 0.5, 0), SHCommandType.Create_AnyGlassSashs, "00-11-20").ccBase;
+            AssertPoints(sashs.SashLeafList.Select(l => l.CenterPt), built.SashLeafList.SelectMany(l => new[] { l.CenterPt.x, l.CenterPt.y }).ToArray());
         }
 
         [Fact]
