@@ -60,6 +60,11 @@ namespace SunHouse.Tests
             // area 1.5 m x 2 m = 3 m²: 2400 + 180 + 0 per window, times 3 windows
             Assert.Equal(7740.0, item.getPrice(), 1);
             Assert.Equal("(面积*800)*(1)*(10)*(0.1)(颜色加价)*(2)*(9)*(0.1)(未知项)*(1)*(10)*(0.1)", item.formulaTextGameObject.GetComponent<Text>().text);
+
+            // A design whose size and window count were left empty: no area, one window.
+            design.DesignAttrList = new List<cc_customer_design_attr>() { Attr("总宽", ""), Attr("总高", ""), Attr("颜色加价", "100"), Attr("樘数", "") };
+            item.initItem(new GALSARENMapInfo() { MapName = "w2" }, design, string.Empty, product);
+            Assert.Equal(180.0, item.getPrice(), 1);
         }
 
         /// <summary>
