@@ -64,8 +64,9 @@ namespace Zentanex.Unity.Communication.Client.DbClient
             {
                 bw.Write(this.CommandText);// 命令文本
 
-                bw.Write(this.Parameters.Length);// 参数个数
-                foreach (WDbParameter para in this.Parameters)
+                var parameters = this.Parameters ?? new WDbParameter[0];
+                bw.Write(parameters.Length);// 参数个数
+                foreach (WDbParameter para in parameters)
                 {
                     var bs = para.ToArray();
                     bw.Write(bs.Length);
@@ -163,7 +164,7 @@ namespace Zentanex.Unity.Communication.Client.DbClient
                 {
                     BinaryFormatter formatter = new BinaryFormatter();
 
-                    formatter.Serialize(m2, this.Value);
+                    formatter.Serialize(m2, this.Value ?? System.DBNull.Value);
                     var bytes = m2.ToArray();
                     bw.Write(bytes.Length);
                     bw.Write(bytes, 0, (int)bytes.Length);
