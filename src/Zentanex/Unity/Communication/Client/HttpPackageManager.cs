@@ -42,7 +42,8 @@ namespace Zentanex.Unity.Communication.Client
 					while (responseLine != null) {
 						responseLine = reader.ReadLine();
 						if (responseLine != null) {
-							response.Headers.Add (responseLine.Split (':') [0].ToLower(),responseLine.Split (':') [1]);
+							string[] headerParts = responseLine.Split (new char[] { ':' }, 2);
+							response.Headers [headerParts [0].ToLower()] = headerParts [1];
 						}
 					}
 					int contentLength = int.Parse (response.Headers ["content-length"]);					
