@@ -555,8 +555,8 @@ partial class DesignCanvas : MonoBehaviour
             selfMGR.Vertices4World = glass._vertices4World;
             selfMGR.Vertices4 = glass.Vertices4;
             selfMGR.ptNumber = glass.Vertices4World.Length;
-            // The glass is its own owner here, while bars and labels point to the frame root.
-            selfMGR.OwnGameObject = go;
+            // The glass points to the frame root as its owner, like the bars.
+            selfMGR.OwnGameObject = frameObject;
 
             go.transform.SetParent(frameObject.transform);
 
