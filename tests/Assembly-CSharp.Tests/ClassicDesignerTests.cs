@@ -268,6 +268,13 @@ namespace SunHouse.Tests
             panel.SubmitObject.GetComponent<Button>().onClick.Invoke();
             Assert.Equal(2000f, frame.WidthMM, 1);
             Assert.Equal(1240f, frame.VBarList[0].P1MM.x, 0);
+
+            // an arc frame added on top: a double click on its arc glass opens the arc frame's panel
+            var arc = (FrameA)AddFrame("ArcFrame", 2);
+            var g = arc.ArcGlass.AttachObject.GetComponent<MeshFilter>();
+            var mid = g.sharedMesh.vertices.Aggregate(Vector3.zero, (s, v) => s + g.transform.TransformPoint(v)) / g.sharedMesh.vertices.Length;
+            DoubleClick(mid.x, mid.y);
+            Assert.Single(Object.FindObjectsOfType<CCUIFrameAView>());
         }
 
         [Fact]
