@@ -463,13 +463,13 @@ namespace Assets.Scripts.Comm
                     Vector2 tempSubVector2 = new Vector2(P1M.x + arcInSFrameDis, P1M.y + HeightM + inArcOutYOffset) - new Vector2(P1M.x + _frameWidthM, P1M.y + HeightM + outLeftOffset);
                     Vector2 tempVector2X = new Vector2(1, 0);
                     xAtlineAngle = VirtualCCHelper.AngleBetween(tempVector2X, tempSubVector2);
-                    float temp = VirtualCCHelper.ConvertDegreesToRadians(xAtlineAngle);
+                    float angleInRadians = VirtualCCHelper.ConvertDegreesToRadians(xAtlineAngle);
                     // Moving the sloped line right by w / sin(angle) shifts it one mullion width w
                     // square to itself, giving the bar's inner cut line. For example, w = 0.06 at
                     // 30° moves it 0.12. The angle must not be zero.
-                    Vector2 start2 = new Vector2((float)(P1M.x + _frameWidthM + _mullionWidthM / (Math.Sin(temp))), P1M.y + HeightM + outLeftOffset);
+                    Vector2 start2 = new Vector2((float)(P1M.x + _frameWidthM + _mullionWidthM / (Math.Sin(angleInRadians))), P1M.y + HeightM + outLeftOffset);
                     // A second point one unit along the slope defines the line's direction.
-                    Vector2 end2 = new Vector2((float)(start2.x + Math.Cos(temp)), (float)(start2.y + Math.Sin(temp)));
+                    Vector2 end2 = new Vector2((float)(start2.x + Math.Cos(angleInRadians)), (float)(start2.y + Math.Sin(angleInRadians)));
 
                     // The vertical through the bar's right edge. Its y values 1 and 0 only set its
                     // direction, and the intersection gives the slanted top end.
@@ -542,9 +542,9 @@ namespace Assets.Scripts.Comm
                 Vector2 tempSubVector2 = new Vector2(P1M.x + arcInSFrameDis, P1M.y + HeightM + inArcOutYOffset) - new Vector2(P1M.x + _frameWidthM, P1M.y + HeightM + outLeftOffset);
                 Vector2 tempVector2X = new Vector2(1, 0);
                 xAtlineAngle = VirtualCCHelper.AngleBetween(tempVector2X, tempSubVector2);
-                float temp = VirtualCCHelper.ConvertDegreesToRadians(xAtlineAngle);
-                Vector2 start2 = new Vector2((float)(P1M.x + _frameWidthM + _mullionWidthM / (Math.Sin(temp))), P1M.y + HeightM + outLeftOffset);
-                Vector2 end2 = new Vector2((float)(start2.x + Math.Cos(temp)), (float)(start2.y + Math.Sin(temp)));
+                float angleInRadians = VirtualCCHelper.ConvertDegreesToRadians(xAtlineAngle);
+                Vector2 start2 = new Vector2((float)(P1M.x + _frameWidthM + _mullionWidthM / (Math.Sin(angleInRadians))), P1M.y + HeightM + outLeftOffset);
+                Vector2 end2 = new Vector2((float)(start2.x + Math.Cos(angleInRadians)), (float)(start2.y + Math.Sin(angleInRadians)));
 
                 // The glass is cut where its right edge enenPoint.x meets the offset slope line,
                 // and it stores the slope angle.

@@ -324,15 +324,15 @@ namespace Assets.Scripts.Comm
                     Vector2 xAxis = new Vector2(1.0f, 0);
                     angle = VirtualCCHelper.AngleBetween(xAxis, inArcOuterVector);
 
-                    float angleInRadius = VirtualCCHelper.ConvertDegreesToRadians(angle);
+                    float angleInRadians = VirtualCCHelper.ConvertDegreesToRadians(angle);
                     // Moving the slope line sideways by _mullionWidthM / sin(angle) keeps it
                     // parallel but drops it by one mullion width measured square to the slope. For
                     // example, at 30° and a width of 0.06 the shift is 0.12. The slope must not be
                     // horizontal, because sin(angle) is the divisor here.
-                    Vector2 minPoint = new Vector2((float)(P1M.x + WidthM - _frameWidthM + _mullionWidthM / Math.Sin(angleInRadius)), P1M.y + HeightM + outRightOffset);
+                    Vector2 minPoint = new Vector2((float)(P1M.x + WidthM - _frameWidthM + _mullionWidthM / Math.Sin(angleInRadians)), P1M.y + HeightM + outRightOffset);
                     // A second point one unit along the slope direction, so the lowered slope can
                     // be passed to GetIntersection as a line through two points.
-                    Vector2 tempMinPoint = new Vector2((float)(minPoint.x + Math.Cos(angleInRadius)), (float)(minPoint.y + Math.Sin(angleInRadius)));
+                    Vector2 tempMinPoint = new Vector2((float)(minPoint.x + Math.Cos(angleInRadians)), (float)(minPoint.y + Math.Sin(angleInRadians)));
 
                     // A vertical line at the bar's far side (startPoint.x plus the bar width),
                     // given as two points at y = 1 and y = 0. Cutting at the far side lets the
@@ -406,9 +406,9 @@ namespace Assets.Scripts.Comm
                 Vector2 xAxis = new Vector2(1.0f, 0);
                 angle = VirtualCCHelper.AngleBetween(xAxis, inArcOuterVector);
 
-                float angleInRadius = VirtualCCHelper.ConvertDegreesToRadians(angle);
-                Vector2 minPoint = new Vector2((float)(P1M.x + WidthM - _frameWidthM + _mullionWidthM / Math.Sin(angleInRadius)), P1M.y + HeightM + outRightOffset);
-                Vector2 tempMinPoint = new Vector2((float)(minPoint.x + Math.Cos(angleInRadius)), (float)(minPoint.y + Math.Sin(angleInRadius)));
+                float angleInRadians = VirtualCCHelper.ConvertDegreesToRadians(angle);
+                Vector2 minPoint = new Vector2((float)(P1M.x + WidthM - _frameWidthM + _mullionWidthM / Math.Sin(angleInRadians)), P1M.y + HeightM + outRightOffset);
+                Vector2 tempMinPoint = new Vector2((float)(minPoint.x + Math.Cos(angleInRadians)), (float)(minPoint.y + Math.Sin(angleInRadians)));
 
                 // The vertical line is taken at the pane's right edge, endPoint.x. The pane's
                 // corner then lands on the slope one mullion width below the frame edge.

@@ -594,7 +594,7 @@ namespace Assets.Scripts.Comm
         protected void GetGlassList(ref List<Vector2> glassList, Vector2 arcPt1, Vector2 arcPt2, Vector2 arcPt3,Vector2 leftPt, Vector2 rightPt)
         {
             //分成等分计算的片数
-            int num = 28;
+            int segmentCount = 28;
             Vector2 arcCenterPt = VirtualCCHelper.GetArcCenterPt(arcPt1, arcPt2, arcPt3);
             Vector2 center = new Vector2(0.5f * (P1M.x + P2M.x), P2M.y);
 
@@ -610,7 +610,7 @@ namespace Assets.Scripts.Comm
             // The absolute angle difference is split evenly. For example, 140° over 28 steps gives
             // 5° per step. The sweep starts at angle2 and increases.
             float diffAngle = Math.Abs(angle1 - angle2);
-            float oneAngle = diffAngle / num;
+            float oneAngle = diffAngle / segmentCount;
 
             Vector2 inPt1 = Vector2.zero;
             Vector2 inPt2 = Vector2.zero;
@@ -619,9 +619,9 @@ namespace Assets.Scripts.Comm
             // the chord. The returned flag is not used.
             bool isInterSect = VirtualCCHelper.LineInterCircle(leftPt, rightPt, arcCenterPt, arcRadius * arcRadius, ref inPt1, ref inPt2);
 
-            // Steps go from num down to 1, so vertices run from angle2 + diffAngle back toward
+            // Steps go from segmentCount down to 1, so vertices run from angle2 + diffAngle back toward
             // angle2.
-            for (int i = num; i > 0; i--)
+            for (int i = segmentCount; i > 0; i--)
             {
                 float angle = VirtualCCHelper.ConvertDegreesToRadians(angle2 + i * oneAngle);
                 float angle2Next = VirtualCCHelper.ConvertDegreesToRadians(angle2 + (i - 1) * oneAngle);
@@ -630,7 +630,7 @@ namespace Assets.Scripts.Comm
                 // The first half of the steps snaps to inPt1 and the second half to inPt2. This
                 // assumes the two intersections come back in the order that matches those halves
                 // of the sweep.
-                if (i > 0.5f * num)
+                if (i > 0.5f * segmentCount)
                 {
                     if (pt1.y < HeightM)
                     {
@@ -669,7 +669,7 @@ namespace Assets.Scripts.Comm
         protected void GetGlassPartList(ref List<Vector2> glassList, Vector2 arcPt1, Vector2 arcPt2, Vector2 arcPt3, Vector2 leftPt, Vector2 rightPt,float yPos)
         {
             //分成等分计算的片数
-            int num = 28;
+            int segmentCount = 28;
             Vector2 arcCenterPt = VirtualCCHelper.GetArcCenterPt(arcPt1, arcPt2, arcPt3);
             Vector2 center = new Vector2(0.5f * (P1M.x + P2M.x), P2M.y);
 
@@ -683,13 +683,13 @@ namespace Assets.Scripts.Comm
             float angle2 = VirtualCCHelper.AngleBetween(dirY, dir2);
 
             float diffAngle = Math.Abs(angle1 - angle2);
-            float oneAngle = diffAngle / num;
+            float oneAngle = diffAngle / segmentCount;
 
             // These are set but never read in the loop below.
             Vector2 inPt1 = leftPt ;
             Vector2 inPt2 = rightPt ;
 
-            for (int i = num; i > 0; i--)
+            for (int i = segmentCount; i > 0; i--)
             {
                 float angle = VirtualCCHelper.ConvertDegreesToRadians(angle2 + i * oneAngle);
                 float angle2Next = VirtualCCHelper.ConvertDegreesToRadians(angle2 + (i - 1) * oneAngle);

@@ -848,7 +848,7 @@ namespace Assets.Scripts.Comm
             Vector2 selectedPtLB_ = Vector2.zero;
             Vector2 selectedPtRB_ = Vector2.zero;
             // 先计算左直线和圆交点，再计算右直线和圆交点, 用最大Y值为准
-            bool y1 = VirtualCCHelper.LineInterCircle(
+            bool leftInterRes = VirtualCCHelper.LineInterCircle(
                 new Vector2(P1M.x + _frameWidthM, 100),
                 new Vector2(P1M.x + _frameWidthM, -100),
                 circleCenter,
@@ -862,7 +862,7 @@ namespace Assets.Scripts.Comm
                 selectedPtLB = selectedPtLB_;
                 selectedPtLB_ = tmpvec;
             }
-            bool y2 = VirtualCCHelper.LineInterCircle(
+            bool rightInterRes = VirtualCCHelper.LineInterCircle(
                  new Vector2(P1M.x + WidthM - _frameWidthM, 100),
                  new Vector2(P1M.x + WidthM - _frameWidthM, -100),
                  circleCenter,
@@ -893,11 +893,11 @@ namespace Assets.Scripts.Comm
             // When a vertical line misses the circle, the slopes fall back to flat cuts: 0 degrees
             // on the left and 180 degrees on the right. The offsets keep whatever the vectors
             // gave.
-            if (!y1)
+            if (!leftInterRes)
             {
                 outLeftTopslope = 0;
             }
-            if (!y2)
+            if (!rightInterRes)
             {
                 outRightTopslope = 180;
             }
