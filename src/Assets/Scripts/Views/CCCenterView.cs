@@ -700,8 +700,8 @@ namespace Assets.Scripts.Views
             // The result uses the source's format, so it must be one that SetPixel accepts.
             Texture2D result = new Texture2D(targetWidth, targetHeight, source.format, false);
 
-            float incx = (1.0f / (float)targetWidth);
-            float incy = (1.0f / (float)targetHeight);
+            float incx = (1.0f / targetWidth);
+            float incy = (1.0f / targetHeight);
 
             for (int i = 0; i < result.height; ++i)
             {
@@ -710,7 +710,7 @@ namespace Assets.Scripts.Views
                     // This samples bilinearly at j / width, so the first row and column line up
                     // with the source's left and bottom edges. Sampling is at the pixel corner,
                     // not its centre.
-                    Color newColor = source.GetPixelBilinear((float)j / (float)result.width, (float)i / (float)result.height);
+                    Color newColor = source.GetPixelBilinear((float)j / result.width, (float)i / result.height);
 
                     result.SetPixel(j, i, newColor);
                 }
