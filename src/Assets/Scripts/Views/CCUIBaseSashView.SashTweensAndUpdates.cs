@@ -380,35 +380,35 @@ namespace Assets.Scripts.Views
                             MeshFilter arrowfilter = attachArrow.GetComponent<MeshFilter>();
                             arrowfilter.mesh = sashLeaf.GetArrowMesh();
                             Material material = attachArrow.GetComponent<MeshRenderer>().material;
-                            Texture2D temp = null;
+                            Texture2D arrowTexture = null;
                             if (sashLeaf.LeafOpenWay == LeafOpenWay.LeftPush)
                             {
-                                temp = (Texture2D)Resources.Load("Textures/Arrow/left");
+                                arrowTexture = (Texture2D)Resources.Load("Textures/Arrow/left");
                             }
                             else if (sashLeaf.LeafOpenWay == LeafOpenWay.RigthPush)
                             {
-                                temp = (Texture2D)Resources.Load("Textures/Arrow/right");
+                                arrowTexture = (Texture2D)Resources.Load("Textures/Arrow/right");
                             }
                             else if (sashLeaf.LeafOpenWay == LeafOpenWay.LeftRigthPush)
                             {
-                                temp = (Texture2D)Resources.Load("Textures/Arrow/leftright");
+                                arrowTexture = (Texture2D)Resources.Load("Textures/Arrow/leftright");
                             }
                             else if (sashLeaf.LeafOpenWay == LeafOpenWay.UpPush)
                             {
-                                temp = (Texture2D)Resources.Load("Textures/Arrow/up");
+                                arrowTexture = (Texture2D)Resources.Load("Textures/Arrow/up");
                             }
                             else if (sashLeaf.LeafOpenWay == LeafOpenWay.DownPush)
                             {
-                                temp = (Texture2D)Resources.Load("Textures/Arrow/down");
+                                arrowTexture = (Texture2D)Resources.Load("Textures/Arrow/down");
                             }
                             else if (sashLeaf.LeafOpenWay == LeafOpenWay.UpDownPush)
                             {
-                                temp = (Texture2D)Resources.Load("Textures/Arrow/updown");
+                                arrowTexture = (Texture2D)Resources.Load("Textures/Arrow/updown");
                             }
                             // Open ways with no arrow texture keep the material's default texture.
-                            if (temp != null)
+                            if (arrowTexture != null)
                             {
-                                material.SetTexture("_MainTex", temp);
+                                material.SetTexture("_MainTex", arrowTexture);
 
                             }
                         }
@@ -626,34 +626,34 @@ namespace Assets.Scripts.Views
                         MeshFilter arrowfilter = attachArrow.GetComponent<MeshFilter>();
                         arrowfilter.mesh = SashLeaf.GetArrowMesh();
                         Material material = attachArrow.GetComponent<MeshRenderer>().material;
-                        Texture2D temp = null;
+                        Texture2D arrowTexture = null;
                         if (SashLeaf.LeafOpenWay == LeafOpenWay.LeftPush)
                         {
-                            temp = (Texture2D)Resources.Load("Textures/Arrow/left");
+                            arrowTexture = (Texture2D)Resources.Load("Textures/Arrow/left");
                         }
                         else if (SashLeaf.LeafOpenWay == LeafOpenWay.RigthPush)
                         {
-                            temp = (Texture2D)Resources.Load("Textures/Arrow/right");
+                            arrowTexture = (Texture2D)Resources.Load("Textures/Arrow/right");
                         }
                         else if (SashLeaf.LeafOpenWay == LeafOpenWay.LeftRigthPush)
                         {
-                            temp = (Texture2D)Resources.Load("Textures/Arrow/leftright");
+                            arrowTexture = (Texture2D)Resources.Load("Textures/Arrow/leftright");
                         }
                         else if (SashLeaf.LeafOpenWay == LeafOpenWay.UpPush)
                         {
-                            temp = (Texture2D)Resources.Load("Textures/Arrow/up");
+                            arrowTexture = (Texture2D)Resources.Load("Textures/Arrow/up");
                         }
                         else if (SashLeaf.LeafOpenWay == LeafOpenWay.DownPush)
                         {
-                            temp = (Texture2D)Resources.Load("Textures/Arrow/down");
+                            arrowTexture = (Texture2D)Resources.Load("Textures/Arrow/down");
                         }
                         else if (SashLeaf.LeafOpenWay == LeafOpenWay.UpDownPush)
                         {
-                            temp = (Texture2D)Resources.Load("Textures/Arrow/updown");
+                            arrowTexture = (Texture2D)Resources.Load("Textures/Arrow/updown");
                         }
-                        if (temp != null)
+                        if (arrowTexture != null)
                         {
-                            material.SetTexture("_MainTex", temp);
+                            material.SetTexture("_MainTex", arrowTexture);
                         }
                     }
                     SashLeaf.AttachObject = targetObject;
