@@ -85,7 +85,7 @@ namespace Zentanex.Unity.Communication.Client.DbClient
                         this.DataSet.WriteXml(mem, XmlWriteMode.WriteSchema);
                         var bs = mem.ToArray();
                         bw.Write(bs.Length);
-                        bw.Write(bs, 0, (int)bs.Length);
+                        bw.Write(bs, 0, bs.Length);
                     }
                 }
                 bw.Flush();
@@ -167,7 +167,7 @@ namespace Zentanex.Unity.Communication.Client.DbClient
                     formatter.Serialize(m2, this.Value ?? System.DBNull.Value);
                     var bytes = m2.ToArray();
                     bw.Write(bytes.Length);
-                    bw.Write(bytes, 0, (int)bytes.Length);
+                    bw.Write(bytes, 0, bytes.Length);
                 }
                 bf = ms.ToArray();
             }

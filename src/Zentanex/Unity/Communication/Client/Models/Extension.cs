@@ -64,7 +64,7 @@ namespace Zentanex.Unity.Communication.Client.Models
                 {
                     var item = entity.ToArray();
                     bw.Write(item.Length);
-                    bw.Write(item, 0, (int)item.Length);
+                    bw.Write(item, 0, item.Length);
                 }
 
                 bf = ms.ToArray();
