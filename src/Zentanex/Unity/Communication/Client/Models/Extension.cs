@@ -37,8 +37,7 @@ namespace Zentanex.Unity.Communication.Client.Models
             formatter.Serialize(ms, ds);
             byte[] buffer = ms.ToArray();
             ms.Close();
-            var result = System.Text.Encoding.UTF8.GetBytes(Convert.ToBase64String(buffer));
-            return result;
+            return System.Text.Encoding.UTF8.GetBytes(Convert.ToBase64String(buffer));
         }
 
         public static System.Data.DataSet ToDataSet(this byte[] buffer)
