@@ -16,8 +16,7 @@ class UIManager<TViewT> where TViewT : BaseView {
     public static GameObject Root { get { return GameObject.Find (Stage); } }
 
     public static TViewT GetView () {
-        var client = Root.GetComponent<TViewT> ();
-        return client;
+        return Root.GetComponent<TViewT> ();
     }
     /// <summary>
     /// Only an existing component gets ShowView called. A newly added component is returned without

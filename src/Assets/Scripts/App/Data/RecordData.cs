@@ -22,8 +22,7 @@ namespace Assets.Scripts.App.Data
             if (!System.IO.Directory.Exists(TmpPath)) {
                 System.IO.Directory.CreateDirectory(TmpPath);
             }
-            var FileName = TmpPath + "Record.json";
-            return FileName;
+            return TmpPath + "Record.json";
         }
 
         public void Save() {

@@ -286,8 +286,7 @@ namespace Assets.Scripts.App.Module.Design
             // "\r\n" keep a trailing '\r'. A missing asset gives a null t1 and throws here.
             string t1new = System.Text.Encoding.Default.GetString(t1.bytes);
 
-            string[] t1Type = t1new.Split('\n');
-            return t1Type;
+            return t1new.Split('\n');
         }
     }
 }

@@ -70,8 +70,7 @@ namespace Assets.Scripts.App.Module.Home
 
         public string ImageUrl()
         {
-            string baseUrl = BaseUrl + System.IO.Path.GetFileName(ImagePath());
-            return baseUrl;
+            return BaseUrl + System.IO.Path.GetFileName(ImagePath());
         }
 
         /// <summary>
@@ -88,8 +87,7 @@ namespace Assets.Scripts.App.Module.Home
 
         public string FileUrl()
         {
-            string baseUrl = BaseUrl + System.IO.Path.GetFileName(FilePath());
-            return baseUrl;
+            return BaseUrl + System.IO.Path.GetFileName(FilePath());
         }
 
         public string ShowName()
@@ -159,8 +157,7 @@ namespace Assets.Scripts.App.Module.Home
         {
 
             // Throws if obj is not a RecordBean.
-            int res = ((RecordBean)obj).GetUpdateTime().CompareTo(GetUpdateTime());
-            return res;
+            return ((RecordBean)obj).GetUpdateTime().CompareTo(GetUpdateTime());
         }
     }
 }
