@@ -53,14 +53,12 @@ namespace Assets.Scripts.App.Module.Home
 
 
             _view._btnShowDimension.onClick.Add(() => {
-                bool b = _view._btnShowDimension.selected;
-                App.Dispatch(new LengthDimensionEvent(LengthDimensionEvent.Type.SetVisable, b));
+                App.Dispatch(new LengthDimensionEvent(LengthDimensionEvent.Type.SetVisable, _view._btnShowDimension.selected));
             });
 
 
             _view._btnShowTextDimension.onClick.Add(() => {
-                bool b = _view._btnShowTextDimension.selected;
-                App.Dispatch(new TextDimensionEvent(TextDimensionEvent.Type.SetVisable, b));
+                App.Dispatch(new TextDimensionEvent(TextDimensionEvent.Type.SetVisable, _view._btnShowTextDimension.selected));
             });
 
             // Pages 0 to 2 save the matching preset. Any other page index saves nothing.
@@ -108,18 +106,15 @@ namespace Assets.Scripts.App.Module.Home
         }
 
 		void OnGlassEnv(EventContext context) {
-            bool b = _view._btnGlassEnv.selected;
-            App.Data.SettingData.EnableGlassEnv = b;
+            App.Data.SettingData.EnableGlassEnv = _view._btnGlassEnv.selected;
 		}
 
         void OnShadow(EventContext context) {
-            bool b = _view._btnShadow.selected;
-            App.Data.SettingData.EnableShadow = b;
+            App.Data.SettingData.EnableShadow = _view._btnShadow.selected;
         }
 
         void OnLight(EventContext context) {
-            bool b = _view._btnLight.selected;
-            App.Data.SettingData.EnableLight = b;
+            App.Data.SettingData.EnableLight = _view._btnLight.selected;
         }
 
         /// <summary>
@@ -155,8 +150,7 @@ namespace Assets.Scripts.App.Module.Home
         }
 
         void OnShowCacheTip(EventContext context) {
-            bool b = _view._btnShowCacheTip.selected;
-            App.Data.SettingData.SetShowCacheTip(b);
+            App.Data.SettingData.SetShowCacheTip(_view._btnShowCacheTip.selected);
         }
 
 
