@@ -91,9 +91,7 @@ namespace Assets.Scripts.Views
                     {
                         FrameBase frameBase = item.Value as FrameBase;
 
-                        bool flag2 = frameBase != null && item.Value.CheckIn(Input.mousePosition);
-
-                        if (flag2)
+                        if (frameBase != null && item.Value.CheckIn(Input.mousePosition))
                         {
                             flag = true;
 

@@ -123,9 +123,7 @@ namespace Assets.Scripts.Views
 
                     // The command type is passed to CheckIn, so the frame can apply sash-specific
                     // rules when testing the hit.
-                    bool flag2 = frameBase != null && item.Value.CheckIn(Input.mousePosition, type);
-
-                    if (flag2)
+                    if (frameBase != null && item.Value.CheckIn(Input.mousePosition, type))
                     {
                         flag = true;
 
