@@ -81,7 +81,7 @@ namespace Assets.Scripts.Views
                 {
                     Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 
-                    bool flag = false;
+                    bool clickin = false;
 
                     GALSARENBarParameter galsaRenBarParameter = new GALSARENBarParameter();
 
@@ -93,7 +93,7 @@ namespace Assets.Scripts.Views
 
                         if (frameBase != null && item.Value.CheckIn(Input.mousePosition))
                         {
-                            flag = true;
+                            clickin = true;
 
                             galsaRenBarParameter.cmdType = type;
 
@@ -133,7 +133,7 @@ namespace Assets.Scripts.Views
                         }
                     }
 
-                    if (flag)
+                    if (clickin)
                     {
                         ClickSignal.Dispatch(galsaRenBarParameter);
                     }

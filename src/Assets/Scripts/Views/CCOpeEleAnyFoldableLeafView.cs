@@ -109,7 +109,7 @@ namespace Assets.Scripts.Views
 
             if (Input.GetMouseButtonUp(0))
             {
-                bool flag = false;
+                bool clickin = false;
 
                 GALSARENDrawBaseParameter galsaRenBarParameter = new GALSARENDrawBaseParameter();
 
@@ -125,7 +125,7 @@ namespace Assets.Scripts.Views
                     // rules when testing the hit.
                     if (frameBase != null && item.Value.CheckIn(Input.mousePosition, type))
                     {
-                        flag = true;
+                        clickin = true;
 
                         galsaRenBarParameter.cmdType = type;
 
@@ -145,7 +145,7 @@ namespace Assets.Scripts.Views
                     }
                 }
 
-                if (flag)
+                if (clickin)
                 {
                     ClickSignal.Dispatch(galsaRenBarParameter);
                 }

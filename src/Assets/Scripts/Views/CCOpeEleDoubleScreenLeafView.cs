@@ -73,7 +73,7 @@ namespace Assets.Scripts.Views
 
 				if (Input.GetMouseButtonUp (0)) {
        
-					bool flag = false;
+					bool clickin = false;
 					DoubleLeafParameter para = new DoubleLeafParameter ();
 
 					Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
@@ -83,7 +83,7 @@ namespace Assets.Scripts.Views
 						if (ret.Value.CheckIn (Input.mousePosition)) {
 
 							if (ret.Value is Frame) {
-								flag = true;
+								clickin = true;
 								para.type = type;
 								para.OwnID = ret.Key;
                                 para.OwnFrame = ret.Value as Frame;
@@ -100,7 +100,7 @@ namespace Assets.Scripts.Views
 						}
 					}
 					// No frame hit means no request and the tool stays armed.
-					if (flag) {
+					if (clickin) {
 						ClickSignal.Dispatch (para);
 					}
 				}

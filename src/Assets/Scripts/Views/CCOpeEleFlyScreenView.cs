@@ -71,7 +71,7 @@ namespace Assets.Scripts.Views
 
 				if (Input.GetMouseButtonUp (0)) {
        
-					bool flag = false;
+					bool clickin = false;
 					FlyScreenParameter para = new FlyScreenParameter ();
 					
 					Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
@@ -80,7 +80,7 @@ namespace Assets.Scripts.Views
 						if (ret.Value.CheckIn (Input.mousePosition)) {
 							
 							if (ret.Value is Frame) {
-								flag = true;
+								clickin = true;
 								para.type = type;
 								para.OwnID = ret.Key;
                                 para.OwnFrame = ret.Value as Frame;
@@ -96,7 +96,7 @@ namespace Assets.Scripts.Views
 							}
 						}
 					}
-					if (flag) {
+					if (clickin) {
 						ClickSignal.Dispatch (para);
 					}
 				}
