@@ -179,27 +179,27 @@ namespace Assets.Scripts.Views
 			for (int i = 0; i < componentsInChildren.Length; i++)
 			{
 				Toggle toggle = componentsInChildren[i];
-				bool flag = false;
+				bool isCurrentMethod = false;
 				if (_doubleLeaf._OpenMethod == LeafOpenMethod.In)
 				{
-					flag = ((toggle.gameObject.name == "In") ? true : false);
+					isCurrentMethod = ((toggle.gameObject.name == "In") ? true : false);
 				}
 				else if (_doubleLeaf._OpenMethod == LeafOpenMethod.Out)
 				{
-					flag = ((toggle.gameObject.name == "Out") ? true : false);
+					isCurrentMethod = ((toggle.gameObject.name == "Out") ? true : false);
 				}
 				else if (_doubleLeaf._OpenMethod == LeafOpenMethod.Fixed)
 				{
-					flag = ((toggle.gameObject.name == "Fixed") ? true : false);
+					isCurrentMethod = ((toggle.gameObject.name == "Fixed") ? true : false);
 				}
 				else
 				{
 					// Any open method other than In, Out or Fixed is shown as Fixed.
-					flag = ((toggle.gameObject.name == "Fixed") ? true : false);
+					isCurrentMethod = ((toggle.gameObject.name == "Fixed") ? true : false);
 				}
 				// Only the matching toggle is set on and the rest are left alone. Clearing the
 				// others relies on the toggle group.
-				if (flag)
+				if (isCurrentMethod)
 				{
 					toggle.isOn = true;
 				}
