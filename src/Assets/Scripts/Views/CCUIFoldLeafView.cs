@@ -80,8 +80,8 @@ namespace Assets.Scripts.Views
             }
 
             //打开方式
-            var array = OpenGroupObject.GetComponentsInChildren<Toggle>();
-            foreach (var item in array)
+            var openToggles = OpenGroupObject.GetComponentsInChildren<Toggle>();
+            foreach (var item in openToggles)
             {
                 // Each toggle fires once when it turns off and once when it turns on; the handlers
                 // act only on the turn-on call.
@@ -89,8 +89,8 @@ namespace Assets.Scripts.Views
             }
 
             //边框类型
-            var array1 = FramBarObject.GetComponentsInChildren<Toggle>();
-            foreach (var item in array1)
+            var frameToggles = FramBarObject.GetComponentsInChildren<Toggle>();
+            foreach (var item in frameToggles)
             {
                 item.onValueChanged.AddListener(isOn => { DoFrameTypeJoin(isOn, item.gameObject); });
             }
@@ -452,8 +452,8 @@ namespace Assets.Scripts.Views
         /// </summary>
         private void InitOpenMethod()
         {
-            var array = OpenGroupObject.GetComponentsInChildren<Toggle>();
-            foreach (var item in array)
+            var openToggles = OpenGroupObject.GetComponentsInChildren<Toggle>();
+            foreach (var item in openToggles)
             {
                 bool isCurrentMethod = false;
 
@@ -487,8 +487,8 @@ namespace Assets.Scripts.Views
         /// </summary>
         private void InitFrameType()
         {
-            var array = FramBarObject.GetComponentsInChildren<Toggle>();
-            foreach (var item in array)
+            var frameToggles = FramBarObject.GetComponentsInChildren<Toggle>();
+            foreach (var item in frameToggles)
             {
                 if (item.gameObject.name == "Straight45")
                 {
