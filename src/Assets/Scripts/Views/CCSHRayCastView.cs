@@ -148,8 +148,8 @@ namespace Assets.Scripts.Views
 
 				lineRenderer.sortingOrder = 1;
 
-				Vector3 vector = parentGameObject.transform.localPosition;
-				parentGameObject.transform.localPosition = new Vector3(vector.x, vector.y, VirtualSunHouseHelper.OutLineOffset);
+				Vector3 localPosition = parentGameObject.transform.localPosition;
+				parentGameObject.transform.localPosition = new Vector3(localPosition.x, localPosition.y, VirtualSunHouseHelper.OutLineOffset);
 			}
 
 			foreach (Transform item in parentGameObject.transform)
@@ -177,9 +177,9 @@ namespace Assets.Scripts.Views
 
 				lineRenderer.sortingOrder = 10;
 
-				Vector3 vector = targetObj.transform.localPosition;
+				Vector3 localPosition = targetObj.transform.localPosition;
 
-				targetObj.transform.localPosition = new Vector3(vector.x, vector.y, VirtualSunHouseHelper.OutLineOffsetPop);
+				targetObj.transform.localPosition = new Vector3(localPosition.x, localPosition.y, VirtualSunHouseHelper.OutLineOffsetPop);
 			}
 
 			foreach (Transform item in targetObj.transform)
