@@ -191,7 +191,7 @@ namespace Assets.Scripts.Views {
             }
             UnityEngine.Resources.UnloadUnusedAssets();
             GC.Collect();
-            int num = 0;
+            int itemCount = 0;
             for (int i = VirtualCCHelper.ProjectCategoryInfoData.ProjectCategoryInfoList.Count - 1; i >= 0; i--) {
                 var categoryInfo = VirtualCCHelper.ProjectCategoryInfoData.ProjectCategoryInfoList[i];
                 var item = Instantiate(_itemPrefab) as GameObject;
@@ -268,16 +268,16 @@ namespace Assets.Scripts.Views {
 
                 //初始化选中
                 if (VirtualCCHelper.currentProjectCategory == null) {
-                    if (num == 0) {
+                    if (itemCount == 0) {
                         leftMgrItem.onItemButtonClicked();
                     }
                 } else if (categoryInfo == VirtualCCHelper.currentProjectCategory) {
                     leftMgrItem.onItemButtonClicked();
                 }
-                num++;
+                itemCount++;
             }
             //此时数据为空
-            if (num == 0) {
+            if (itemCount == 0) {
                 preProjectCategoryInfo = null;
                 customInfoGameObject.GetComponent<Text>().text =
                     String.Format("客户信息:{0} {1}", string.Empty, string.Empty);
