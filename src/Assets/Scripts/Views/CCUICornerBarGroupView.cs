@@ -138,9 +138,7 @@ namespace Assets.Scripts.Views
 			// Length is rounded and formatted to MMAccuracy, but wall height and angle use the
 			// default ToString. That default output must still parse back on submit.
 			_heightInput.text = VirtualCCHelper.RoundMM(cornerBarGroup.LengthMM).ToString(VirtualCCHelper.MMAccuracy);
-			InputField wallHeightInput = _wallHeightInput;
-			Vector2 p1MM = cornerBarGroup.P1MM;
-			wallHeightInput.text = p1MM.y.ToString();
+			_wallHeightInput.text = cornerBarGroup.P1MM.y.ToString();
 			_angleInput.text = cornerBarGroup.CornerAngle.ToString();
 		}
 	}
