@@ -249,7 +249,6 @@ namespace Assets.Scripts.Views
                 // shown.
                 if (x.HoleType == 0)
                 {
-                    CircleHole xx = x;
                     var newItem = Instantiate(circleHolePrefab as GameObject) as GameObject;
                     newItem.transform.SetParent(ItemGroup.transform);
                     {
@@ -294,7 +293,7 @@ namespace Assets.Scripts.Views
                             Text t = obj.GetComponent<Text>();
                             if (t != null)
                             {
-                                t.text = "半径:" + VirtualCCHelper.RoundMM(xx.RadiusMM);
+                                t.text = "半径:" + VirtualCCHelper.RoundMM(x.RadiusMM);
                             }
                         }
                     }
@@ -320,7 +319,6 @@ namespace Assets.Scripts.Views
                 var index = rectHoleList.IndexOf(x);
                 if (x.HoleType == 1)
                 {
-                    RectangleHole xx = x;
                     var newItem = Instantiate(rectHolePrefab as GameObject) as GameObject;
                     newItem.transform.SetParent(ItemGroup.transform);
                     {
@@ -363,7 +361,7 @@ namespace Assets.Scripts.Views
                             Text t = obj.GetComponent<Text>();
                             if (t != null)
                             {
-                                t.text = "宽度:" + VirtualCCHelper.RoundMM(xx.WidthMM);
+                                t.text = "宽度:" + VirtualCCHelper.RoundMM(x.WidthMM);
                             }
                         }
                     }
@@ -374,7 +372,7 @@ namespace Assets.Scripts.Views
                             Text t = obj.GetComponent<Text>();
                             if (t != null)
                             {
-                                t.text = "高度:" + VirtualCCHelper.RoundMM(xx.HeightMM);
+                                t.text = "高度:" + VirtualCCHelper.RoundMM(x.HeightMM);
                             }
                         }
                     }
