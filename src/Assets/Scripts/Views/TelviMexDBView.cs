@@ -192,12 +192,11 @@ namespace Assets.Scripts.Views
         /// Builds a design record from the product's order fields. The count is always 1, so "樘数"
         /// is always "1".
         /// </summary>
-        private CustomerDesignData GetDesignData(GALSARENMapInfo x, ProductInfoKS productInfoKS)
+        private CustomerDesignData GetDesignData(GALSARENMapInfo mapInfo, ProductInfoKS productInfoKS)
         {
             CustomerDesignData design = new CustomerDesignData();
             design.id = 10;
-            var info = x;
-            var jsonPath = VirtualCCHelper.JsonFolderPath + "/" + VirtualCCHelper.currentProjectCategory.getSubDirName() + "/" + info.MapName + "CCData";
+            var jsonPath = VirtualCCHelper.JsonFolderPath + "/" + VirtualCCHelper.currentProjectCategory.getSubDirName() + "/" + mapInfo.MapName + "CCData";
             String lines = LoadFile(jsonPath);
 
             design.count = 1;
