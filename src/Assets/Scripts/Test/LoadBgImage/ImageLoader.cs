@@ -36,7 +36,7 @@ namespace Assets.Scripts.Test.LoadBgImage
             yield return www;
             if (www.isDone && www.error == null)
             {
-                texture2D = (Texture2D) www.texture;
+                texture2D = www.texture;
                 Debug.Log(texture2D.width + " " + texture2D.height);
                 var bytes = texture2D.EncodeToPNG();
                 if (OnLoadImgComplete != null)
