@@ -552,7 +552,7 @@ namespace Assets.Scripts.Views
                 var leaf = item.Value as Leaf;
                 if (leaf != null)
                 {
-                    if ((object)leaf == (object)_leaf)
+                    if (leaf == _leaf)
                         data.TargetID = item.Key;
                 }
             }
