@@ -240,8 +240,8 @@ namespace Assets.Scripts.Views
               
             });
 
-            List<int> cmdRelationDescendingList = cmdRelationList.OrderBy(x => x).ToList();
-            cmdRelationDescendingList.ForEach(x => {
+            List<int> cmdRelationAscendingList = cmdRelationList.OrderBy(x => x).ToList();
+            cmdRelationAscendingList.ForEach(x => {
                 ICmd cmd = undoList[x] as ICmd;
                 string nameType = cmd.GetCmdType();
                 
