@@ -672,10 +672,10 @@ namespace Assets.Scripts.Views
             {
                 if(item.Value.TypeName == "AnyFrame")
                 {
-                    var cmd = item.Value as AnyFrame;
-                    if (cmd != null)
+                    var anyFrame = item.Value as AnyFrame;
+                    if (anyFrame != null)
                     {
-                        var gList = cmd.GALSARENDrawList.Where(item2 => item2.TypeName == "AnyGlass").ToList();
+                        var gList = anyFrame.GALSARENDrawList.Where(item2 => item2.TypeName == "AnyGlass").ToList();
                         gList.ForEach(item3 =>
                         {
                             var data = item3 as AnyGlass;
@@ -696,7 +696,7 @@ namespace Assets.Scripts.Views
                         });
 
                         // Every item in HVBarList is cast to MullionBar and priced by MaxLengthM.
-                        cmd.HVBarList.ForEach(item4 =>
+                        anyFrame.HVBarList.ForEach(item4 =>
                         {
                             var barItem = item4 as MullionBar;
                             Quatation_Base dataItem = new Quatation_Base() {
@@ -709,7 +709,7 @@ namespace Assets.Scripts.Views
                         });
 
                         //增加窗型HQB处理
-                        var hqbList = cmd.GALSARENDrawList.Where(item2 => item2.TypeName == "AnyHQB").ToList();
+                        var hqbList = anyFrame.GALSARENDrawList.Where(item2 => item2.TypeName == "AnyHQB").ToList();
                         hqbList.ForEach(item2 =>
                         {
                             var data = item2 as AnyHQB;
@@ -726,7 +726,7 @@ namespace Assets.Scripts.Views
                             }
                         });
 
-                        var wallList = cmd.GALSARENDrawList.Where(item2 => item2.TypeName == "AnyWall").ToList();
+                        var wallList = anyFrame.GALSARENDrawList.Where(item2 => item2.TypeName == "AnyWall").ToList();
                         wallList.ForEach(item2 =>
                         {
                             var data = item2 as AnyWall;
@@ -743,7 +743,7 @@ namespace Assets.Scripts.Views
                             }
                         });
 
-                        var glassLeafs = cmd.GALSARENDrawList.Where(item2 => item2.TypeName == "AnyGlassLeaf").ToList();
+                        var glassLeafs = anyFrame.GALSARENDrawList.Where(item2 => item2.TypeName == "AnyGlassLeaf").ToList();
                         glassLeafs.ForEach(item2 =>
                         {
                             var data = item2 as AnyGlassLeaf;
@@ -760,7 +760,7 @@ namespace Assets.Scripts.Views
                             }
                         });
 
-                        var screenLeaf = cmd.GALSARENDrawList.Where(item2 => item2.TypeName == "AnyScreenLeaf").ToList();
+                        var screenLeaf = anyFrame.GALSARENDrawList.Where(item2 => item2.TypeName == "AnyScreenLeaf").ToList();
                         screenLeaf.ForEach(item2 =>
                         {
                             var data = item2 as AnyScreenLeaf;
@@ -777,7 +777,7 @@ namespace Assets.Scripts.Views
                             }
                         });
 
-                        var glassSashs = cmd.GALSARENDrawList.Where(item2 => item2.TypeName == "AnyGlassSashs").ToList();
+                        var glassSashs = anyFrame.GALSARENDrawList.Where(item2 => item2.TypeName == "AnyGlassSashs").ToList();
                         glassSashs.ForEach(item2 =>
                         {
                             var data = item2 as AnyGlassSashs;
@@ -794,7 +794,7 @@ namespace Assets.Scripts.Views
                             }
                         });
 
-                        var dglassLeafs = cmd.GALSARENDrawList.Where(item2 => item2.TypeName == "AnyDoubleGlassLeaf").ToList();
+                        var dglassLeafs = anyFrame.GALSARENDrawList.Where(item2 => item2.TypeName == "AnyDoubleGlassLeaf").ToList();
                         dglassLeafs.ForEach(item2 =>
                         {
                             var data = item2 as AnyDoubleGlassLeaf;
@@ -811,7 +811,7 @@ namespace Assets.Scripts.Views
                             }
                         });
 
-                        var dscreenLeaf = cmd.GALSARENDrawList.Where(item2 => item2.TypeName == "AnyDoubleScreenLeaf").ToList();
+                        var dscreenLeaf = anyFrame.GALSARENDrawList.Where(item2 => item2.TypeName == "AnyDoubleScreenLeaf").ToList();
                         dscreenLeaf.ForEach(item2 =>
                         {
                             var data = item2 as AnyDoubleScreenLeaf;
@@ -863,11 +863,11 @@ namespace Assets.Scripts.Views
             {
                 if (item.Value.TypeName == "AnyFrame")
                 {
-                    var cmd = item.Value as AnyFrame;
-                    if(cmd != null)
+                    var anyFrame = item.Value as AnyFrame;
+                    if(anyFrame != null)
                     {
                         //保存折叠数据
-                        var foldableList = cmd.GALSARENDrawList.Where(item1 => item1.TypeName == "AnyFoldableLeafGroup").ToList();
+                        var foldableList = anyFrame.GALSARENDrawList.Where(item1 => item1.TypeName == "AnyFoldableLeafGroup").ToList();
                         foldableList.ForEach(item1 =>
                         {
                             AnyFoldableLeafGroup data = item1 as AnyFoldableLeafGroup;
@@ -889,7 +889,7 @@ namespace Assets.Scripts.Views
                             sunHouseData.FoldableList.Add(foldableItem);
                         });
                         //保存平开双面的数据
-                        var glassLeafList = cmd.GALSARENDrawList.Where(item1 => item1.TypeName == "AnyGlassLeaf").ToList();
+                        var glassLeafList = anyFrame.GALSARENDrawList.Where(item1 => item1.TypeName == "AnyGlassLeaf").ToList();
                         glassLeafList.ForEach(item1 =>
                         {
                             Vector3 varEuler = Vector3.zero;
@@ -953,7 +953,7 @@ namespace Assets.Scripts.Views
                             sunHouseData.RotationList.Add(new RotationItem() { ItemName = item1.AttachObject.name, EndRotation = varEuler });
                         });
 
-                        var screenLeafList = cmd.GALSARENDrawList.Where(item1 => item1.TypeName == "AnyScreenLeaf").ToList();
+                        var screenLeafList = anyFrame.GALSARENDrawList.Where(item1 => item1.TypeName == "AnyScreenLeaf").ToList();
                         screenLeafList.ForEach(item1 =>
                         {
                             Vector3 varEuler = Vector3.zero;
@@ -1015,7 +1015,7 @@ namespace Assets.Scripts.Views
                         });
 
                         //保存推拉窗的数据
-                        var glassList = cmd.GALSARENDrawList.Where(item1 => item1.TypeName == "AnyGlassSashs").ToList();
+                        var glassList = anyFrame.GALSARENDrawList.Where(item1 => item1.TypeName == "AnyGlassSashs").ToList();
                         glassList.ForEach(item1 =>
                         {
                             Vector3 varEuler = Vector3.zero;
@@ -1058,7 +1058,7 @@ namespace Assets.Scripts.Views
                             }
                         });
 
-                        var dglassLeafList = cmd.GALSARENDrawList.Where(item1 => item1.TypeName == "AnyDoubleGlassLeaf").ToList();
+                        var dglassLeafList = anyFrame.GALSARENDrawList.Where(item1 => item1.TypeName == "AnyDoubleGlassLeaf").ToList();
                         dglassLeafList.ForEach(item1 =>
                         {
                             AnyDoubleGlassLeaf data = item1 as AnyDoubleGlassLeaf;
@@ -1069,7 +1069,7 @@ namespace Assets.Scripts.Views
                             }                            
                         });
 
-                        var dscreenLeafList = cmd.GALSARENDrawList.Where(item1 => item1.TypeName == "AnyDoubleScreenLeaf").ToList();
+                        var dscreenLeafList = anyFrame.GALSARENDrawList.Where(item1 => item1.TypeName == "AnyDoubleScreenLeaf").ToList();
                         dscreenLeafList.ForEach(item1 =>
                         {
                             AnyDoubleScreenLeaf data = item1 as AnyDoubleScreenLeaf;
