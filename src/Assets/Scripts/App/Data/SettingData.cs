@@ -87,7 +87,7 @@ namespace Assets.Scripts.App.Data
 
         public bool EnableLight
         {
-            get => PlayerPrefsExtension.GetBool(EnableLightKey, true);
+            get => PlayerPrefsExtension.GetBool(EnableLightKey, DefaultLightSet);
             set {
                 PlayerPrefsExtension.SetBool(EnableLightKey, value);
                 if (value) {
