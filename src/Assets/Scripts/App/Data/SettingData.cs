@@ -98,8 +98,8 @@ namespace Assets.Scripts.App.Data
                 }
                 var go = GameObject.Find("Directional light 60");
                 if (go != null) {
-                    var l = go.GetComponent<Light>();
-                    l.enabled = value;
+                    var light = go.GetComponent<Light>();
+                    light.enabled = value;
                 }
             }
         }
