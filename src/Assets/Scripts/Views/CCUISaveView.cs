@@ -107,14 +107,14 @@ namespace Assets.Scripts.Views
             inputFieldAddress = AddressObject.GetComponent<InputField>();
             inputFieldOther = OtherObject.GetComponent<InputField>();
 
-            Button button = SendBtnObj.GetComponent<Button>();
+            Button buttonSend = SendBtnObj.GetComponent<Button>();
             // Offline users can never press Send; DoSend checks the same flag again.
-            button.interactable = VirtualCCHelper.IsOffLineUser ? false : true;
-            button.onClick.AddListener(() => { this.DoSend(); });
-            Button button2 = CancelObj.GetComponent<Button>();
-            button2.onClick.AddListener(() => { this.DoCancel(); });
-            Button button3 = PriceObj.GetComponent<Button>();
-            button3.onClick.AddListener(() => { this.DoPrice(); });
+            buttonSend.interactable = VirtualCCHelper.IsOffLineUser ? false : true;
+            buttonSend.onClick.AddListener(() => { this.DoSend(); });
+            Button buttonCancel = CancelObj.GetComponent<Button>();
+            buttonCancel.onClick.AddListener(() => { this.DoCancel(); });
+            Button buttonPrice = PriceObj.GetComponent<Button>();
+            buttonPrice.onClick.AddListener(() => { this.DoPrice(); });
 
             Button buttonUser = UserObject.GetComponent<Button>();
             buttonUser.onClick.AddListener(DoOpenUser);
