@@ -88,40 +88,40 @@ namespace Assets.Scripts.Views
                 });
             }
 
-            Toggle[] toggles2 = LDDoubleOutRoot.GetComponentsInChildren<Toggle>();
-            for (int i = 0; i < toggles2.Length; i++)
+            Toggle[] outOpenToggles = LDDoubleOutRoot.GetComponentsInChildren<Toggle>();
+            for (int i = 0; i < outOpenToggles.Length; i++)
             {
-                Toggle element = toggles2[i];
+                Toggle element = outOpenToggles[i];
                 element.onValueChanged.AddListener((isOn) =>
                 {
                     DoOutOpenChange(isOn, element.gameObject);
                 });
             }
 
-            Toggle[] toggles3 = DDDoubleInRoot.GetComponentsInChildren<Toggle>();
-            for (int i = 0; i < toggles3.Length; i++)
+            Toggle[] inOpenToggles = DDDoubleInRoot.GetComponentsInChildren<Toggle>();
+            for (int i = 0; i < inOpenToggles.Length; i++)
             {
-                Toggle element = toggles3[i];
+                Toggle element = inOpenToggles[i];
                 element.onValueChanged.AddListener((isOn) =>
                 {
                     DoInOpenChange(isOn, element.gameObject);
                 });
             }
 
-            Toggle[] toggles4 = DDInOutRoot.GetComponentsInChildren<Toggle>();
-            for (int i = 0; i < toggles4.Length; i++)
+            Toggle[] inOutOpenToggles = DDInOutRoot.GetComponentsInChildren<Toggle>();
+            for (int i = 0; i < inOutOpenToggles.Length; i++)
             {
-                Toggle element = toggles4[i];
+                Toggle element = inOutOpenToggles[i];
                 element.onValueChanged.AddListener((isOn) =>
                 {
                     DoInOutOpenChange(isOn, element.gameObject);
                 });
             }
 
-            Toggle[] toggles5 = FrameJoinTypeGroupObject.GetComponentsInChildren<Toggle>();
-            for (int i = 0; i < toggles5.Length; i++)
+            Toggle[] frameJoinToggles = FrameJoinTypeGroupObject.GetComponentsInChildren<Toggle>();
+            for (int i = 0; i < frameJoinToggles.Length; i++)
             {
-                Toggle element = toggles5[i];
+                Toggle element = frameJoinToggles[i];
                 element.onValueChanged.AddListener((isOn) =>
                 {
                     DoFrameTypeJoin(isOn, element.gameObject);
