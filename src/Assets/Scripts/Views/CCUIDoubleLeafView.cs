@@ -68,10 +68,10 @@ namespace Assets.Scripts.Views
 			{
 				_cancelButtom.onClick.AddListener(OnCancelButtonClick);
 			}
-			Toggle[] componentsInChildren = OpenGroupObject.GetComponentsInChildren<Toggle>();
-			for (int i = 0; i < componentsInChildren.Length; i++)
+			Toggle[] openToggles = OpenGroupObject.GetComponentsInChildren<Toggle>();
+			for (int i = 0; i < openToggles.Length; i++)
 			{
-				Toggle item = componentsInChildren[i];
+				Toggle item = openToggles[i];
 				// Each toggle gets its own item variable because it is declared inside the loop,
 				// so every closure reports its own toggle.
 				item.onValueChanged.AddListener(delegate(bool isOn)
@@ -79,10 +79,10 @@ namespace Assets.Scripts.Views
 					DoOpenMethodChange(isOn, item.gameObject);
 				});
 			}
-			Toggle[] componentsInChildren2 = FrameJoinTypeGroupObject.GetComponentsInChildren<Toggle>();
-			for (int j = 0; j < componentsInChildren2.Length; j++)
+			Toggle[] frameJoinToggles = FrameJoinTypeGroupObject.GetComponentsInChildren<Toggle>();
+			for (int j = 0; j < frameJoinToggles.Length; j++)
 			{
-				Toggle item = componentsInChildren2[j];
+				Toggle item = frameJoinToggles[j];
 				item.onValueChanged.AddListener(delegate(bool isOn)
 				{
 					DoFrameTypeJoin(isOn, item.gameObject);
@@ -175,10 +175,10 @@ namespace Assets.Scripts.Views
 		private void InitOpenMethodPanel()
 		{
 			UpdateRotation();
-			Toggle[] componentsInChildren = OpenGroupObject.GetComponentsInChildren<Toggle>();
-			for (int i = 0; i < componentsInChildren.Length; i++)
+			Toggle[] openToggles = OpenGroupObject.GetComponentsInChildren<Toggle>();
+			for (int i = 0; i < openToggles.Length; i++)
 			{
-				Toggle toggle = componentsInChildren[i];
+				Toggle toggle = openToggles[i];
 				bool isCurrentMethod = false;
 				if (_doubleLeaf._OpenMethod == LeafOpenMethod.In)
 				{
@@ -208,10 +208,10 @@ namespace Assets.Scripts.Views
 
 		private void InitFrameType()
 		{
-			Toggle[] componentsInChildren = FrameJoinTypeGroupObject.GetComponentsInChildren<Toggle>();
-			for (int i = 0; i < componentsInChildren.Length; i++)
+			Toggle[] frameJoinToggles = FrameJoinTypeGroupObject.GetComponentsInChildren<Toggle>();
+			for (int i = 0; i < frameJoinToggles.Length; i++)
 			{
-				Toggle toggle = componentsInChildren[i];
+				Toggle toggle = frameJoinToggles[i];
 				if (toggle.gameObject.name == "Straight45")
 				{
 					toggle.isOn = ((_doubleLeaf.BarJoinType == BarJoinType.Straight45) ? true : false);
