@@ -308,8 +308,8 @@ namespace Assets.Scripts.Views
 
                 customerDesignDataObj.JsonContent = content;
 
-                string fullPath1 = VirtualCCHelper.JsonFolderPath + "/" + VirtualCCHelper.currentProjectCategory.getSubDirName() + "/" + item.MapName + ".png";
-                byte[] bytes = LoadImage(fullPath1);
+                string imagePath = VirtualCCHelper.JsonFolderPath + "/" + VirtualCCHelper.currentProjectCategory.getSubDirName() + "/" + item.MapName + ".png";
+                byte[] bytes = LoadImage(imagePath);
                 customerDesignDataObj.ContentImage = bytes;
 
                 customerDesignList.Add(customerDesignDataObj);
@@ -577,8 +577,8 @@ namespace Assets.Scripts.Views
 
                 // The upload takes the "L.png" image, while the price sheet in DoPrice reads the
                 // plain ".png"; a missing file gives a null image rather than an error.
-                string fullPath1 = VirtualCCHelper.JsonFolderPath + "/" + VirtualCCHelper.currentProjectCategory.getSubDirName() + "/" + item.MapName + "L.png";
-                byte[] bytes = LoadImage(fullPath1);
+                string imagePath = VirtualCCHelper.JsonFolderPath + "/" + VirtualCCHelper.currentProjectCategory.getSubDirName() + "/" + item.MapName + "L.png";
+                byte[] bytes = LoadImage(imagePath);
                 customerDesignDataObj.ContentImage = bytes;
 
                 CustomerDesignDataList.Add(customerDesignDataObj);
