@@ -910,10 +910,10 @@ namespace Assets.Scripts.Views
             VirtualCCHelper.type = 1;
             projectGameObject.SetActive(true);
             mapGameObject.SetActive(false);
-            Sprite sprite = Resources.Load("Textures/Main/项目管理（选中@3x", typeof(Sprite)) as Sprite;
-            projectButtonGameObject.GetComponent<Image>().sprite = sprite;
-            Sprite sprite1 = Resources.Load("Textures/Main/图库管理@3x", typeof(Sprite)) as Sprite;
-            mapButtonGameObject.GetComponent<Image>().sprite = sprite1;
+            Sprite projectSprite = Resources.Load("Textures/Main/项目管理（选中@3x", typeof(Sprite)) as Sprite;
+            projectButtonGameObject.GetComponent<Image>().sprite = projectSprite;
+            Sprite mapSprite = Resources.Load("Textures/Main/图库管理@3x", typeof(Sprite)) as Sprite;
+            mapButtonGameObject.GetComponent<Image>().sprite = mapSprite;
 
             // A tab reloads only when nothing is chosen yet or Init asked for a refresh; after the
             // first load, switching tabs keeps the lists as they are.
@@ -932,10 +932,10 @@ namespace Assets.Scripts.Views
             projectGameObject.SetActive(false);
             mapGameObject.SetActive(true);
 
-            Sprite sprite = Resources.Load("Textures/Main/项目管理@3x", typeof(Sprite)) as Sprite;
-            projectButtonGameObject.GetComponent<Image>().sprite = sprite;
-            Sprite sprite1 = Resources.Load("Textures/Main/图库管理（选中@3x", typeof(Sprite)) as Sprite;
-            mapButtonGameObject.GetComponent<Image>().sprite = sprite1;
+            Sprite projectSprite = Resources.Load("Textures/Main/项目管理@3x", typeof(Sprite)) as Sprite;
+            projectButtonGameObject.GetComponent<Image>().sprite = projectSprite;
+            Sprite mapSprite = Resources.Load("Textures/Main/图库管理（选中@3x", typeof(Sprite)) as Sprite;
+            mapButtonGameObject.GetComponent<Image>().sprite = mapSprite;
 
             if (VirtualCCHelper.currentProductCategory == null || needRefreshProduct) {
                 ProductDataLoad.Dispatch();
