@@ -94,10 +94,10 @@ namespace Assets.Scripts.App.Module.Design
             if (_textInput.gameObject.GetComponent<LookAtCamera>() == null)
                 _textInput.gameObject.AddComponent<LookAtCamera>();
 
-            var conent1 = dir.normalized * step + start;
+            var segment1End = dir.normalized * step + start;
 
             //计算长度
-            float length = Vector3.Distance(start, conent1);
+            float length = Vector3.Distance(start, segment1End);
             //计算旋转
             Quaternion rotation = Quaternion.FromToRotation(Vector3.up, _end - _start);
             //调整大小
@@ -111,11 +111,11 @@ namespace Assets.Scripts.App.Module.Design
             _line1.transform.rotation = rotation;
             _line2.transform.rotation = rotation;
 
-            var conent2 = end - dir.normalized * step;
+            var segment2Start = end - dir.normalized * step;
             // Positions use the offset start, so the bars follow the sideways distance applied
             // to the label.
             _line1.transform.position = start + dir.normalized * length / 2;
-            _line2.transform.position = conent2 + dir.normalized * length / 2;
+            _line2.transform.position = segment2Start + dir.normalized * length / 2;
         }
     }
 }
