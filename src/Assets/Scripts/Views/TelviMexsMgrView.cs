@@ -254,9 +254,9 @@ namespace Assets.Scripts.Views {
                 int sendedOrderNum = 0;
                 foreach (var mapInfo in categoryInfo.productList) {
                     GALSARENOrderInfo _orderInfo = null;
-                    foreach (var item1 in VirtualCCHelper.OrderDB.LocalOrderList) {
-                        if (item1.OrderName == mapInfo.MapName) {
-                            _orderInfo = item1;
+                    foreach (var localOrder in VirtualCCHelper.OrderDB.LocalOrderList) {
+                        if (localOrder.OrderName == mapInfo.MapName) {
+                            _orderInfo = localOrder;
                             if (_orderInfo.OrderStatus == CCOrderStatus.SendSuccess)
                                 sendedOrderNum++;
                             break;
