@@ -877,11 +877,11 @@ namespace Assets.Scripts.Views
                             // Width, thickness, open method and left and right counts are
                             // overwritten for each leaf, so the last leaf's values are kept. The
                             // group is assumed to have uniform leaves.
-                            foreach (var item2 in data.Leafs)
+                            foreach (var leaf in data.Leafs)
                             {
-                                foldableItem.LeafItems.Add(item2.AttachObject.name);
-                                foldableItem.LeafWidth = item2.Width;
-                                foldableItem.LeafThickness = item2.Thickness;
+                                foldableItem.LeafItems.Add(leaf.AttachObject.name);
+                                foldableItem.LeafWidth = leaf.Width;
+                                foldableItem.LeafThickness = leaf.Thickness;
                                 foldableItem.LeafOpenMethod = data.OpenMethod;
                                 foldableItem.LeftLeafsCount = data.LeftLeafsCount;
                                 foldableItem.RightLeafsCount = data.RightLeafsCount;
@@ -1040,9 +1040,9 @@ namespace Assets.Scripts.Views
                                     var lstLeafs = data.SashLeafList.Where(sashItem => sashItem.IsGlass && sashItem.AttachObject != null).ToList();
                                     if (lstLeafs != null)
                                     {
-                                        foreach (var item2 in lstLeafs)
+                                        foreach (var leaf in lstLeafs)
                                         {
-                                            sunHouseData.MoveList.Add(new MoveItem() { ItemName = item2.AttachObject.name, XOffset = (float)item2.XOffset });
+                                            sunHouseData.MoveList.Add(new MoveItem() { ItemName = leaf.AttachObject.name, XOffset = (float)leaf.XOffset });
                                         }
                                     }
                                 }
