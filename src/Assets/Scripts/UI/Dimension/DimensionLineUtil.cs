@@ -11,8 +11,8 @@ namespace Assets.Scripts.UI.Dimension
         public static Vector3 GetVerticallineOnLine(Vector3 linePoint1, Vector3 linePoint2, Vector3 point)
         {
             Vector3 hitpoint;
-            Line3 line1 = Line3.CreateFromTwoPoints(linePoint1, linePoint2);
-            float dist1 = Distance.Point3Line3(point, line1, out hitpoint);
+            Line3 line = Line3.CreateFromTwoPoints(linePoint1, linePoint2);
+            Distance.Point3Line3(point, line, out hitpoint);
             return hitpoint - point;
         }
     }
