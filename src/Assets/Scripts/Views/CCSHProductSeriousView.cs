@@ -39,10 +39,10 @@ namespace Assets.Scripts.Views
                 asyncGameObjectSingleton.DestroyObject(group);
                 SunHouseHelper.ProductSerious.ProductSeriousList.ForEach(item =>
                 {
-                    GameObject gameObject = Object.Instantiate(ProductSeriousItemPrefab) as GameObject;
-                    gameObject.transform.SetParent(group.transform);
-                    gameObject.GetComponentInChildren<Text>().text = item.Name;
-                    gameObject.GetComponent<Button>().OnClickAsObservable().Subscribe(__ =>
+                    GameObject itemObject = Object.Instantiate(ProductSeriousItemPrefab) as GameObject;
+                    itemObject.transform.SetParent(group.transform);
+                    itemObject.GetComponentInChildren<Text>().text = item.Name;
+                    itemObject.GetComponent<Button>().OnClickAsObservable().Subscribe(__ =>
                     {
                         // float.Parse uses the current culture and throws on text it cannot read;
                         // both widths are set before the view reloads.

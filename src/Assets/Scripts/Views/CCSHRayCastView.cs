@@ -100,7 +100,7 @@ namespace Assets.Scripts.Views
 					// one part is highlighted at a time.
 					ResetGameObject(rootGameObject);
 
-					GameObject gameObject = hit.transform.gameObject;
+					GameObject selectedObject = hit.transform.gameObject;
 
 					// A child carrying AnyBarSelfMgr passes the selection to its owning object, so
 					// the whole bar is highlighted.
@@ -108,12 +108,12 @@ namespace Assets.Scripts.Views
 
 					if (anyBarSelfMgr != null)
 					{
-						gameObject = anyBarSelfMgr.OwnGameObject;
+						selectedObject = anyBarSelfMgr.OwnGameObject;
 
-						VirtualSunHouseHelper.CurrentGameObject = gameObject;
+						VirtualSunHouseHelper.CurrentGameObject = selectedObject;
 					}
 
-					SetGameObject(gameObject);
+					SetGameObject(selectedObject);
 
 					//自动判断什么类型
 					if (hit.transform.gameObject.name == "BarValue" || hit.transform.gameObject.name == "ArcBarValue" || hit.transform.gameObject.name == "FrameValue")

@@ -195,16 +195,16 @@ namespace Assets.Scripts.Views
             foreach (CCUserInfo item in VirtualCCHelper.UserDB.UserList)
             {
 
-                GameObject gameObject = Instantiate(userPrefab) as GameObject;
-                gameObject.transform.SetParent(UserGroup.transform);
-                gameObject.transform.localScale = Vector3.one;
+                GameObject userRow = Instantiate(userPrefab) as GameObject;
+                userRow.transform.SetParent(UserGroup.transform);
+                userRow.transform.localScale = Vector3.one;
 
-                Button _button = gameObject.GetComponent<Button>();
+                Button _button = userRow.GetComponent<Button>();
 
                 // Each row's lambda holds its own item from the foreach loop.
                 _button.onClick.AddListener(() => { this.DoSelect(_button, item.Id); });
 
-                foreach (Transform itemChild in gameObject.transform)
+                foreach (Transform itemChild in userRow.transform)
                 {
 
                     if (itemChild.gameObject.name == "ID")
@@ -794,12 +794,12 @@ namespace Assets.Scripts.Views
 
             foreach (GALSARENMapInfo mapInfo in selectedMapInfos)
             {
-                GameObject gameObject = Instantiate(_itemPrefab) as GameObject;
-                gameObject.name = "Item-" + mapInfo.MapID;
-                gameObject.transform.SetParent(TargetGroup.transform);
-                gameObject.transform.localScale = Vector3.one;
+                GameObject itemRow = Instantiate(_itemPrefab) as GameObject;
+                itemRow.name = "Item-" + mapInfo.MapID;
+                itemRow.transform.SetParent(TargetGroup.transform);
+                itemRow.transform.localScale = Vector3.one;
 
-                CCOrderDetailItemView ccOrderDetailItemView = gameObject.GetComponent<CCOrderDetailItemView>();
+                CCOrderDetailItemView ccOrderDetailItemView = itemRow.GetComponent<CCOrderDetailItemView>();
                 // Each row reports its product, count and notes by MapID or MapInfo; replacing the
                 // entry keeps just one value per design.
                 ccOrderDetailItemView.onProductInfoKSChanged += delegate (ProductInfoKS productInfoKS)
