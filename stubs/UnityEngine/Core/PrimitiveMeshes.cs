@@ -9,29 +9,29 @@ namespace UnityEngine
     {
         sealed class Builder
         {
-            public readonly List<Vector3> V = new List<Vector3>();
-            public readonly List<Vector3> N = new List<Vector3>();
+            public readonly List<Vector3> Vertices = new List<Vector3>();
+            public readonly List<Vector3> Normals = new List<Vector3>();
             public readonly List<Vector2> UV = new List<Vector2>();
-            public readonly List<int> T = new List<int>();
+            public readonly List<int> Triangles = new List<int>();
 
             public int Add(Vector3 p, Vector3 n, Vector2 uv)
             {
-                V.Add(p); N.Add(n); UV.Add(uv);
-                return V.Count - 1;
+                Vertices.Add(p); Normals.Add(n); UV.Add(uv);
+                return Vertices.Count - 1;
             }
 
             // Adds a triangle whose front faces `outward` (Unity: normal = Cross(b - a, c - a)).
             public void Tri(int a, int b, int c, Vector3 outward)
             {
-                Vector3 n = Vector3.Cross(V[b] - V[a], V[c] - V[a]);
+                Vector3 n = Vector3.Cross(Vertices[b] - Vertices[a], Vertices[c] - Vertices[a]);
                 if (Vector3.Dot(n, outward) < 0f) { int t = b; b = c; c = t; }
-                T.Add(a); T.Add(b); T.Add(c);
+                Triangles.Add(a); Triangles.Add(b); Triangles.Add(c);
             }
 
             // A grid of (cols x rows) cells from corner along u and v, facing n.
             public void Grid(Vector3 corner, Vector3 u, Vector3 v, Vector3 n, int cols, int rows)
             {
-                int start = V.Count;
+                int start = Vertices.Count;
                 for (int j = 0; j <= rows; j++)
                     for (int i = 0; i <= cols; i++)
                         Add(corner + u * ((float)i / cols) + v * ((float)j / rows), n, new Vector2((float)i / cols, (float)j / rows));
@@ -50,10 +50,10 @@ namespace UnityEngine
             {
                 Mesh m = new Mesh();
                 m.name = name;
-                m.vertices = V.ToArray();
-                m.normals = N.ToArray();
+                m.vertices = Vertices.ToArray();
+                m.normals = Normals.ToArray();
                 m.uv = UV.ToArray();
-                m.triangles = T.ToArray();
+                m.triangles = Triangles.ToArray();
                 return m;
             }
         }
@@ -94,7 +94,7 @@ namespace UnityEngine
         // A sphere of the radius; with a stretch, its upper half is raised and its lower half lowered by it (a capsule's ends).
         static void Sphere(Builder b, Vector3 center, float radius, float stretch, int lon, int lat)
         {
-            int start = b.V.Count;
+            int start = b.Vertices.Count;
             for (int j = 0; j <= lat; j++)
             {
                 float theta = Mathf.PI * j / lat;
@@ -111,15 +111,15 @@ namespace UnityEngine
                 for (int i = 0; i < lon; i++)
                 {
                     int a = start + j * (lon + 1) + i, c = a + lon + 1;
-                    if (j != 0) b.Tri(a, a + 1, c + 1, b.N[a] + b.N[a + 1] + b.N[c + 1]);
-                    if (j != lat - 1) b.Tri(a, c + 1, c, b.N[a] + b.N[c + 1] + b.N[c]);
+                    if (j != 0) b.Tri(a, a + 1, c + 1, b.Normals[a] + b.Normals[a + 1] + b.Normals[c + 1]);
+                    if (j != lat - 1) b.Tri(a, c + 1, c, b.Normals[a] + b.Normals[c + 1] + b.Normals[c]);
                 }
             }
         }
 
         static void Cylinder(Builder b, int segments, bool caps)
         {
-            int start = b.V.Count;
+            int start = b.Vertices.Count;
             for (int i = 0; i <= segments; i++)
             {
                 float phi = 2f * Mathf.PI * i / segments;
@@ -130,15 +130,15 @@ namespace UnityEngine
             for (int i = 0; i < segments; i++)
             {
                 int a = start + 2 * i;
-                b.Tri(a, a + 2, a + 1, b.N[a] + b.N[a + 2]);
-                b.Tri(a + 1, a + 2, a + 3, b.N[a] + b.N[a + 2]);
+                b.Tri(a, a + 2, a + 1, b.Normals[a] + b.Normals[a + 2]);
+                b.Tri(a + 1, a + 2, a + 3, b.Normals[a] + b.Normals[a + 2]);
             }
             if (!caps) return;
             foreach (float y in new[] { 1f, -1f })
             {
                 Vector3 n = new Vector3(0f, y, 0f);
                 int center = b.Add(n, n, new Vector2(0.5f, 0.5f));
-                int ring = b.V.Count;
+                int ring = b.Vertices.Count;
                 for (int i = 0; i <= segments; i++)
                 {
                     float phi = 2f * Mathf.PI * i / segments;
