@@ -267,7 +267,7 @@ namespace UnityEngine
                 }
                 if (y is WaitForSeconds ws) c.ResumeTime = Time.time + ws.m_Seconds;
                 c.YieldedInEndOfFrame = s_InEndOfFrame;
-                c.Waiting = y ?? (object)WaitNextFrame;
+                c.Waiting = y ?? WaitNextFrame;
                 return;
             }
         }
