@@ -78,7 +78,7 @@ namespace UnityEngine
             if (type != typeof(GameObject) && !typeof(Component).IsAssignableFrom(type)) return Resources.Load(text, type);
             Transform t = root.transform.Find(text);
             if ((object)t == null) throw new Exception("Prefab " + root.name + " has no child " + text);
-            return type == typeof(GameObject) ? t.gameObject : (object)t.GetComponent(type);
+            return type == typeof(GameObject) ? t.gameObject : t.GetComponent(type);
         }
 
         /// <summary>
