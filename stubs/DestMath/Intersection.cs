@@ -160,8 +160,7 @@ namespace Dest.Math
         /// <summary>Whether the line comes within the circle's radius of its centre.</summary>
         public static bool TestLine2Circle2(ref Line2 line, ref Circle2 circle)
         {
-            Vector2 closest;
-            float dist = PointLine2(circle.Center, line.Origin, line.Direction, out closest);
+            float dist = PointLine2(circle.Center, line.Origin, line.Direction, out _);
             return dist <= circle.Radius + Tol.Zero;
         }
 
