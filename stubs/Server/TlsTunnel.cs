@@ -119,7 +119,7 @@ namespace SunHouse.Server
                 return;
             }
             IDuplexPipe original = ctx.Transport;
-            ctx.Transport = new Pipe2(PipeReader.Create(ssl), PipeWriter.Create(ssl));
+            ctx.Transport = new DuplexPipe(PipeReader.Create(ssl), PipeWriter.Create(ssl));
             try
             {
                 await next(ctx);
@@ -142,9 +142,9 @@ namespace SunHouse.Server
             return null;
         }
 
-        private sealed class Pipe2 : IDuplexPipe
+        private sealed class DuplexPipe : IDuplexPipe
         {
-            public Pipe2(PipeReader input, PipeWriter output)
+            public DuplexPipe(PipeReader input, PipeWriter output)
             {
                 Input = input;
                 Output = output;
