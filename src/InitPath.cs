@@ -62,12 +62,12 @@ public class InitPath : MonoBehaviour
 				FileSystemInfo fileSystemInfo = fileSystemInfos[i];
 				if (fileSystemInfo is DirectoryInfo)
 				{
-					DirectoryInfo directoryInfo2 = new DirectoryInfo(fileSystemInfo.FullName);
-					if (directoryInfo2 != null)
+					DirectoryInfo subDirectoryInfo = new DirectoryInfo(fileSystemInfo.FullName);
+					if (subDirectoryInfo != null)
 					{
 						// Recursive delete removes the whole subtree in one call; a non-recursive
 						// delete would throw on a non-empty subfolder.
-						directoryInfo2.Delete(true);
+						subDirectoryInfo.Delete(true);
 					}
 				}
 				else if (!string.IsNullOrEmpty(fileSystemInfo.FullName))
@@ -97,65 +97,65 @@ public class InitPath : MonoBehaviour
 		{
 			// On desktop the root is the folder that holds the data folder, so the storage sits
 			// beside the install rather than inside it.
-			string str = Application.dataPath;
+			string rootPath = Application.dataPath;
 			// Cuts the last path segment. For example, "C:/Game/App_Data" becomes "C:/Game". Unity
 			// reports dataPath with forward slashes on Windows too, so "/" is the right separator
 			// to search for.
-			str = str.Substring(0, str.LastIndexOf("/"));
-			VirtualCCHelper.JsonFolderPath = str + "/LocalDB/";
+			rootPath = rootPath.Substring(0, rootPath.LastIndexOf("/"));
+			VirtualCCHelper.JsonFolderPath = rootPath + "/LocalDB/";
 			if (!Directory.Exists(VirtualCCHelper.JsonFolderPath))
 			{
 				Directory.CreateDirectory(VirtualCCHelper.JsonFolderPath);
 			}
-			VirtualCCHelper.OrderFolderPath = str + "/OrderDB/";
+			VirtualCCHelper.OrderFolderPath = rootPath + "/OrderDB/";
 			if (!Directory.Exists(VirtualCCHelper.OrderFolderPath))
 			{
 				Directory.CreateDirectory(VirtualCCHelper.OrderFolderPath);
 			}
-			VirtualCCHelper.ConfigFolderPath = str + "/Config/";
+			VirtualCCHelper.ConfigFolderPath = rootPath + "/Config/";
 			if (!Directory.Exists(VirtualCCHelper.ConfigFolderPath))
 			{
 				Directory.CreateDirectory(VirtualCCHelper.ConfigFolderPath);
 			}
 			// The root gets no folder of its own because it is the parent of folders that already
 			// exist.
-			VirtualCCHelper.RootFolderPath = str + "/";
-			VirtualCCHelper.HouseTmpPath = str + "/LocalDB/HouseTmp/";
+			VirtualCCHelper.RootFolderPath = rootPath + "/";
+			VirtualCCHelper.HouseTmpPath = rootPath + "/LocalDB/HouseTmp/";
 			if (!Directory.Exists(VirtualCCHelper.HouseTmpPath))
 			{
 				Directory.CreateDirectory(VirtualCCHelper.HouseTmpPath);
 			}
-			VirtualCCHelper.HouseTmpDownloadPath = str + "/LocalDB/HouseTmpDownloadPath/";
+			VirtualCCHelper.HouseTmpDownloadPath = rootPath + "/LocalDB/HouseTmpDownloadPath/";
 			if (!Directory.Exists(VirtualCCHelper.HouseTmpDownloadPath))
 			{
 				Directory.CreateDirectory(VirtualCCHelper.HouseTmpDownloadPath);
 			}
-			VirtualCCHelper.HouseAddressDir = str + "/LocalDB/HouseAddressDir/";
+			VirtualCCHelper.HouseAddressDir = rootPath + "/LocalDB/HouseAddressDir/";
 			if (!Directory.Exists(VirtualCCHelper.HouseAddressDir))
 			{
 				Directory.CreateDirectory(VirtualCCHelper.HouseAddressDir);
 			}
-			VirtualCCHelper.HouseReportPicPath = str + "/LocalDB/HouseReportPicPath/";
+			VirtualCCHelper.HouseReportPicPath = rootPath + "/LocalDB/HouseReportPicPath/";
 			if (!Directory.Exists(VirtualCCHelper.HouseReportPicPath))
 			{
 				Directory.CreateDirectory(VirtualCCHelper.HouseReportPicPath);
 			}
-			VirtualCCHelper.HouseCachePath = str + "/LocalDB/HouseCachePath/";
+			VirtualCCHelper.HouseCachePath = rootPath + "/LocalDB/HouseCachePath/";
 			if (!Directory.Exists(VirtualCCHelper.HouseCachePath))
 			{
 				Directory.CreateDirectory(VirtualCCHelper.HouseCachePath);
 			}
-			VirtualCCHelper.HouseMatPath = str + "/LocalDB/HouseMatPath/";
+			VirtualCCHelper.HouseMatPath = rootPath + "/LocalDB/HouseMatPath/";
 			if (!Directory.Exists(VirtualCCHelper.HouseMatPath))
 			{
 				Directory.CreateDirectory(VirtualCCHelper.HouseMatPath);
 			}
-			VirtualCCHelper.HouseMatMinPath = str + "/LocalDB/HouseMatMinPath/";
+			VirtualCCHelper.HouseMatMinPath = rootPath + "/LocalDB/HouseMatMinPath/";
 			if (!Directory.Exists(VirtualCCHelper.HouseMatMinPath))
 			{
 				Directory.CreateDirectory(VirtualCCHelper.HouseMatMinPath);
 			}
-			VirtualCCHelper.HouseRealPhotoPath = str + "/LocalDB/HouseRealPhotoPath/";
+			VirtualCCHelper.HouseRealPhotoPath = rootPath + "/LocalDB/HouseRealPhotoPath/";
 			if (!Directory.Exists(VirtualCCHelper.HouseRealPhotoPath))
 			{
 				Directory.CreateDirectory(VirtualCCHelper.HouseRealPhotoPath);
@@ -163,7 +163,7 @@ public class InitPath : MonoBehaviour
 			// Only a file path is stored here. The file is not created, and nothing in this method
 			// writes it; its folder exists from the step above.
 			VirtualCCHelper.HouseAddressFilePath = VirtualCCHelper.HouseAddressDir + "Address.json";
-			VirtualCCHelper.HouseLogoPath = str + "/LocalDB/HouseLogoPath/Logo.png";
+			VirtualCCHelper.HouseLogoPath = rootPath + "/LocalDB/HouseLogoPath/Logo.png";
 			// The logo is stored as a full file path, so its folder comes from GetDirectoryName.
 			// For example, ".../LocalDB/HouseLogoPath/Logo.png" gives ".../LocalDB/HouseLogoPath".
 			string fullPath = Path.GetDirectoryName(VirtualCCHelper.HouseLogoPath);
@@ -171,32 +171,32 @@ public class InitPath : MonoBehaviour
 			{
 				Directory.CreateDirectory(fullPath);
 			}
-			VirtualCCHelper.HouseCustomTexturePath = str + "/LocalDB/HouseCustomTexturePath/";
+			VirtualCCHelper.HouseCustomTexturePath = rootPath + "/LocalDB/HouseCustomTexturePath/";
 			if (!Directory.Exists(VirtualCCHelper.HouseCustomTexturePath))
 			{
 				Directory.CreateDirectory(VirtualCCHelper.HouseCustomTexturePath);
 			}
-			VirtualCCHelper.HouseCustomTextureMinPath = str + "/LocalDB/HouseCustomTextureMinPath/";
+			VirtualCCHelper.HouseCustomTextureMinPath = rootPath + "/LocalDB/HouseCustomTextureMinPath/";
 			if (!Directory.Exists(VirtualCCHelper.HouseCustomTextureMinPath))
 			{
 				Directory.CreateDirectory(VirtualCCHelper.HouseCustomTextureMinPath);
 			}
-			VirtualCCHelper.HouseExportObjPath = str + "/LocalDB/HouseExportObjPath/";
+			VirtualCCHelper.HouseExportObjPath = rootPath + "/LocalDB/HouseExportObjPath/";
 			if (!Directory.Exists(VirtualCCHelper.HouseExportObjPath))
 			{
 				Directory.CreateDirectory(VirtualCCHelper.HouseExportObjPath);
 			}
-			VirtualCCHelper.HouseVtextPath = str + "/LocalDB/HouseVtextPath/";
+			VirtualCCHelper.HouseVtextPath = rootPath + "/LocalDB/HouseVtextPath/";
 			if (!Directory.Exists(VirtualCCHelper.HouseVtextPath))
 			{
 				Directory.CreateDirectory(VirtualCCHelper.HouseVtextPath);
 			}
-			VirtualCCHelper.HouseStreamAssetPath = str + "/LocalDB/HouseStreamAssetPath/";
+			VirtualCCHelper.HouseStreamAssetPath = rootPath + "/LocalDB/HouseStreamAssetPath/";
 			if (!Directory.Exists(VirtualCCHelper.HouseStreamAssetPath))
 			{
 				Directory.CreateDirectory(VirtualCCHelper.HouseStreamAssetPath);
 			}
-			VirtualCCHelper.HouseAdPicPath = str + "/LocalDB/HouseAddPicPath/";
+			VirtualCCHelper.HouseAdPicPath = rootPath + "/LocalDB/HouseAddPicPath/";
 			if (!Directory.Exists(VirtualCCHelper.HouseAdPicPath))
 			{
 				Directory.CreateDirectory(VirtualCCHelper.HouseAdPicPath);
@@ -206,99 +206,99 @@ public class InitPath : MonoBehaviour
 		{
 			// The macOS layout is the same as on Windows, taken relative to the parent of
 			// dataPath.
-			string str2 = Application.dataPath;
+			string rootPath = Application.dataPath;
 			// The same last-segment cut as on Windows. For example, "/Apps/Demo.app/Contents"
 			// becomes "/Apps/Demo.app".
-			str2 = str2.Substring(0, str2.LastIndexOf("/"));
-			VirtualCCHelper.JsonFolderPath = str2 + "/LocalDB/";
+			rootPath = rootPath.Substring(0, rootPath.LastIndexOf("/"));
+			VirtualCCHelper.JsonFolderPath = rootPath + "/LocalDB/";
 			if (!Directory.Exists(VirtualCCHelper.JsonFolderPath))
 			{
 				Directory.CreateDirectory(VirtualCCHelper.JsonFolderPath);
 			}
-			VirtualCCHelper.OrderFolderPath = str2 + "/OrderDB/";
+			VirtualCCHelper.OrderFolderPath = rootPath + "/OrderDB/";
 			if (!Directory.Exists(VirtualCCHelper.OrderFolderPath))
 			{
 				Directory.CreateDirectory(VirtualCCHelper.OrderFolderPath);
 			}
-			VirtualCCHelper.ConfigFolderPath = str2 + "/Config/";
+			VirtualCCHelper.ConfigFolderPath = rootPath + "/Config/";
 			if (!Directory.Exists(VirtualCCHelper.ConfigFolderPath))
 			{
 				Directory.CreateDirectory(VirtualCCHelper.ConfigFolderPath);
 			}
-			VirtualCCHelper.RootFolderPath = str2 + "/";
-			VirtualCCHelper.HouseTmpPath = str2 + "/LocalDB/HouseTmp/";
+			VirtualCCHelper.RootFolderPath = rootPath + "/";
+			VirtualCCHelper.HouseTmpPath = rootPath + "/LocalDB/HouseTmp/";
 			if (!Directory.Exists(VirtualCCHelper.HouseTmpPath))
 			{
 				Directory.CreateDirectory(VirtualCCHelper.HouseTmpPath);
 			}
-			VirtualCCHelper.HouseTmpDownloadPath = str2 + "/LocalDB/HouseTmpDownloadPath/";
+			VirtualCCHelper.HouseTmpDownloadPath = rootPath + "/LocalDB/HouseTmpDownloadPath/";
 			if (!Directory.Exists(VirtualCCHelper.HouseTmpDownloadPath))
 			{
 				Directory.CreateDirectory(VirtualCCHelper.HouseTmpDownloadPath);
 			}
-			VirtualCCHelper.HouseAddressDir = str2 + "/LocalDB/HouseAddressDir/";
+			VirtualCCHelper.HouseAddressDir = rootPath + "/LocalDB/HouseAddressDir/";
 			if (!Directory.Exists(VirtualCCHelper.HouseAddressDir))
 			{
 				Directory.CreateDirectory(VirtualCCHelper.HouseAddressDir);
 			}
-			VirtualCCHelper.HouseReportPicPath = str2 + "/LocalDB/HouseReportPicPath/";
+			VirtualCCHelper.HouseReportPicPath = rootPath + "/LocalDB/HouseReportPicPath/";
 			if (!Directory.Exists(VirtualCCHelper.HouseReportPicPath))
 			{
 				Directory.CreateDirectory(VirtualCCHelper.HouseReportPicPath);
 			}
-			VirtualCCHelper.HouseCachePath = str2 + "/LocalDB/HouseCachePath/";
+			VirtualCCHelper.HouseCachePath = rootPath + "/LocalDB/HouseCachePath/";
 			if (!Directory.Exists(VirtualCCHelper.HouseCachePath))
 			{
 				Directory.CreateDirectory(VirtualCCHelper.HouseCachePath);
 			}
-			VirtualCCHelper.HouseMatMinPath = str2 + "/LocalDB/HouseMatMinPath/";
+			VirtualCCHelper.HouseMatMinPath = rootPath + "/LocalDB/HouseMatMinPath/";
 			if (!Directory.Exists(VirtualCCHelper.HouseMatMinPath))
 			{
 				Directory.CreateDirectory(VirtualCCHelper.HouseMatMinPath);
 			}
-			VirtualCCHelper.HouseMatPath = str2 + "/LocalDB/HouseMatPath/";
+			VirtualCCHelper.HouseMatPath = rootPath + "/LocalDB/HouseMatPath/";
 			if (!Directory.Exists(VirtualCCHelper.HouseMatPath))
 			{
 				Directory.CreateDirectory(VirtualCCHelper.HouseMatPath);
 			}
-			VirtualCCHelper.HouseRealPhotoPath = str2 + "/LocalDB/HouseRealPhotoPath/";
+			VirtualCCHelper.HouseRealPhotoPath = rootPath + "/LocalDB/HouseRealPhotoPath/";
 			if (!Directory.Exists(VirtualCCHelper.HouseRealPhotoPath))
 			{
 				Directory.CreateDirectory(VirtualCCHelper.HouseRealPhotoPath);
 			}
 			VirtualCCHelper.HouseAddressFilePath = VirtualCCHelper.HouseAddressDir + "Address.json";
-			VirtualCCHelper.HouseLogoPath = str2 + "/LocalDB/HouseLogoPath/Logo.png";
-			string fullPath2 = Path.GetDirectoryName(VirtualCCHelper.HouseLogoPath);
-			if (!Directory.Exists(fullPath2))
+			VirtualCCHelper.HouseLogoPath = rootPath + "/LocalDB/HouseLogoPath/Logo.png";
+			string fullPath = Path.GetDirectoryName(VirtualCCHelper.HouseLogoPath);
+			if (!Directory.Exists(fullPath))
 			{
-				Directory.CreateDirectory(fullPath2);
+				Directory.CreateDirectory(fullPath);
 			}
-			VirtualCCHelper.HouseCustomTexturePath = str2 + "/LocalDB/HouseCustomTexturePath/";
+			VirtualCCHelper.HouseCustomTexturePath = rootPath + "/LocalDB/HouseCustomTexturePath/";
 			if (!Directory.Exists(VirtualCCHelper.HouseCustomTexturePath))
 			{
 				Directory.CreateDirectory(VirtualCCHelper.HouseCustomTexturePath);
 			}
-			VirtualCCHelper.HouseCustomTextureMinPath = str2 + "/LocalDB/HouseCustomTextureMinPath/";
+			VirtualCCHelper.HouseCustomTextureMinPath = rootPath + "/LocalDB/HouseCustomTextureMinPath/";
 			if (!Directory.Exists(VirtualCCHelper.HouseCustomTextureMinPath))
 			{
 				Directory.CreateDirectory(VirtualCCHelper.HouseCustomTextureMinPath);
 			}
-			VirtualCCHelper.HouseExportObjPath = str2 + "/LocalDB/HouseExportObjPath/";
+			VirtualCCHelper.HouseExportObjPath = rootPath + "/LocalDB/HouseExportObjPath/";
 			if (!Directory.Exists(VirtualCCHelper.HouseExportObjPath))
 			{
 				Directory.CreateDirectory(VirtualCCHelper.HouseExportObjPath);
 			}
-			VirtualCCHelper.HouseVtextPath = str2 + "/LocalDB/HouseVtextPath/";
+			VirtualCCHelper.HouseVtextPath = rootPath + "/LocalDB/HouseVtextPath/";
 			if (!Directory.Exists(VirtualCCHelper.HouseVtextPath))
 			{
 				Directory.CreateDirectory(VirtualCCHelper.HouseVtextPath);
 			}
-			VirtualCCHelper.HouseStreamAssetPath = str2 + "/LocalDB/HouseStreamAssetPath/";
+			VirtualCCHelper.HouseStreamAssetPath = rootPath + "/LocalDB/HouseStreamAssetPath/";
 			if (!Directory.Exists(VirtualCCHelper.HouseStreamAssetPath))
 			{
 				Directory.CreateDirectory(VirtualCCHelper.HouseStreamAssetPath);
 			}
-			VirtualCCHelper.HouseAdPicPath = str2 + "/LocalDB/HouseAddPicPath/";
+			VirtualCCHelper.HouseAdPicPath = rootPath + "/LocalDB/HouseAddPicPath/";
 			if (!Directory.Exists(VirtualCCHelper.HouseAdPicPath))
 			{
 				Directory.CreateDirectory(VirtualCCHelper.HouseAdPicPath);
@@ -368,10 +368,10 @@ public class InitPath : MonoBehaviour
 			}
 			VirtualCCHelper.HouseAddressFilePath = VirtualCCHelper.HouseAddressDir + "Address.json";
 			VirtualCCHelper.HouseLogoPath = Application.persistentDataPath + "/LocalDB/HouseLogoPath/Logo.png";
-			string fullPath3 = Path.GetDirectoryName(VirtualCCHelper.HouseLogoPath);
-			if (!Directory.Exists(fullPath3))
+			string fullPath = Path.GetDirectoryName(VirtualCCHelper.HouseLogoPath);
+			if (!Directory.Exists(fullPath))
 			{
-				Directory.CreateDirectory(fullPath3);
+				Directory.CreateDirectory(fullPath);
 			}
 			VirtualCCHelper.HouseCustomTexturePath = Application.persistentDataPath + "/LocalDB/HouseCustomTexturePath/";
 			if (!Directory.Exists(VirtualCCHelper.HouseCustomTexturePath))
@@ -463,10 +463,10 @@ public class InitPath : MonoBehaviour
 			VirtualCCHelper.HouseLogoPath = Application.persistentDataPath + "/LocalDB/HouseLogoPath/Logo.png";
 			// The folder for the logo file is created here, but the image itself is written
 			// elsewhere.
-			string fullPath4 = Path.GetDirectoryName(VirtualCCHelper.HouseLogoPath);
-			if (!Directory.Exists(fullPath4))
+			string fullPath = Path.GetDirectoryName(VirtualCCHelper.HouseLogoPath);
+			if (!Directory.Exists(fullPath))
 			{
-				Directory.CreateDirectory(fullPath4);
+				Directory.CreateDirectory(fullPath);
 			}
 			VirtualCCHelper.HouseMatPath = Application.persistentDataPath + "/LocalDB/HouseMatPath/";
 			if (!Directory.Exists(VirtualCCHelper.HouseMatPath))
@@ -517,74 +517,74 @@ public class InitPath : MonoBehaviour
 	{
 		if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.WindowsPlayer)
 		{
-			string str = Application.dataPath;
-			str = str.Substring(0, str.LastIndexOf("/"));
+			string rootPath = Application.dataPath;
+			rootPath = rootPath.Substring(0, rootPath.LastIndexOf("/"));
 			// The command export folder and the file export folder are separate, so one kind of
 			// output never mixes with the other.
-			string str2 = str + "/LocalDB/ExportCCCmd/";
-			if (!Directory.Exists(str2))
+			string exportPath = rootPath + "/LocalDB/ExportCCCmd/";
+			if (!Directory.Exists(exportPath))
 			{
-				Directory.CreateDirectory(str2);
+				Directory.CreateDirectory(exportPath);
 			}
 			// The field is set after the create step. If CreateDirectory throws, the field keeps
 			// its earlier value and Awake stops before any clearing.
-			SunHouseHelper.CCCmdExportPath = str2;
-			str2 = str + "/LocalDB/Export/";
-			if (!Directory.Exists(str2))
+			SunHouseHelper.CCCmdExportPath = exportPath;
+			exportPath = rootPath + "/LocalDB/Export/";
+			if (!Directory.Exists(exportPath))
 			{
-				Directory.CreateDirectory(str2);
+				Directory.CreateDirectory(exportPath);
 			}
-			SunHouseHelper.CCFileExportPath = str2;
+			SunHouseHelper.CCFileExportPath = exportPath;
 		}
 		else if (Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.OSXPlayer)
 		{
-			string str3 = Application.dataPath;
-			str3 = str3.Substring(0, str3.LastIndexOf("/"));
-			string str4 = str3 + "/LocalDB/ExportCCCmd/";
-			if (!Directory.Exists(str4))
+			string rootPath = Application.dataPath;
+			rootPath = rootPath.Substring(0, rootPath.LastIndexOf("/"));
+			string exportPath = rootPath + "/LocalDB/ExportCCCmd/";
+			if (!Directory.Exists(exportPath))
 			{
-				Directory.CreateDirectory(str4);
+				Directory.CreateDirectory(exportPath);
 			}
-			SunHouseHelper.CCCmdExportPath = str4;
-			str4 = str3 + "/LocalDB/Export/";
-			if (!Directory.Exists(str4))
+			SunHouseHelper.CCCmdExportPath = exportPath;
+			exportPath = rootPath + "/LocalDB/Export/";
+			if (!Directory.Exists(exportPath))
 			{
-				Directory.CreateDirectory(str4);
+				Directory.CreateDirectory(exportPath);
 			}
-			SunHouseHelper.CCFileExportPath = str4;
+			SunHouseHelper.CCFileExportPath = exportPath;
 		}
 		else if (Application.platform == RuntimePlatform.Android)
 		{
 			// Read once and reused for both folders, so the two exports share the same root.
 			string persistentDataPath = Application.persistentDataPath;
-			string str5 = persistentDataPath + "/LocalDB/ExportCCCmd/";
-			if (!Directory.Exists(str5))
+			string exportPath = persistentDataPath + "/LocalDB/ExportCCCmd/";
+			if (!Directory.Exists(exportPath))
 			{
-				Directory.CreateDirectory(str5);
+				Directory.CreateDirectory(exportPath);
 			}
-			SunHouseHelper.CCCmdExportPath = str5;
-			str5 = persistentDataPath + "/LocalDB/Export/";
-			if (!Directory.Exists(str5))
+			SunHouseHelper.CCCmdExportPath = exportPath;
+			exportPath = persistentDataPath + "/LocalDB/Export/";
+			if (!Directory.Exists(exportPath))
 			{
-				Directory.CreateDirectory(str5);
+				Directory.CreateDirectory(exportPath);
 			}
-			SunHouseHelper.CCFileExportPath = str5;
+			SunHouseHelper.CCFileExportPath = exportPath;
 		}
 		else if (Application.platform == RuntimePlatform.IPhonePlayer)
 		{
-			string persistentDataPath2 = Application.persistentDataPath;
-			string str6 = persistentDataPath2 + "/LocalDB/ExportCCCmd/";
-			if (!Directory.Exists(str6))
+			string persistentDataPath = Application.persistentDataPath;
+			string exportPath = persistentDataPath + "/LocalDB/ExportCCCmd/";
+			if (!Directory.Exists(exportPath))
 			{
-				Directory.CreateDirectory(str6);
+				Directory.CreateDirectory(exportPath);
 			}
-			SunHouseHelper.CCCmdExportPath = str6;
-			str6 = persistentDataPath2 + "/LocalDB/Export/";
-			if (!Directory.Exists(str6))
+			SunHouseHelper.CCCmdExportPath = exportPath;
+			exportPath = persistentDataPath + "/LocalDB/Export/";
+			if (!Directory.Exists(exportPath))
 			{
-				Directory.CreateDirectory(str6);
+				Directory.CreateDirectory(exportPath);
 			}
-			SunHouseHelper.CCFileExportPath = str6;
+			SunHouseHelper.CCFileExportPath = exportPath;
 		}
 		else if (Application.platform == RuntimePlatform.WebGLPlayer)
 		{
