@@ -52,15 +52,15 @@ public class CameraCommand : BaseCommand
 		{
 			tborbit.enabled = !lockCamera;
 		}
-		DragRecognizer component = Camera.main.gameObject.GetComponent<DragRecognizer>();
-		if (component != null)
+		DragRecognizer dragRecognizer = Camera.main.gameObject.GetComponent<DragRecognizer>();
+		if (dragRecognizer != null)
 		{
-			component.enabled = !lockCamera;
+			dragRecognizer.enabled = !lockCamera;
 		}
-		PinchRecognizer component2 = Camera.main.gameObject.GetComponent<PinchRecognizer>();
-		if (component2 != null)
+		PinchRecognizer pinchRecognizer = Camera.main.gameObject.GetComponent<PinchRecognizer>();
+		if (pinchRecognizer != null)
 		{
-			component2.enabled = !lockCamera;
+			pinchRecognizer.enabled = !lockCamera;
 		}
 	}
 
@@ -72,20 +72,20 @@ public class CameraCommand : BaseCommand
 	{
 		bool rotation = this.CameraEvent.Rotation;
 		float rotationSpeed = this.CameraEvent.RotationSpeed;
-		CameraAround component = Camera.main.GetComponent<CameraAround>();
+		CameraAround cameraAround = Camera.main.GetComponent<CameraAround>();
 		if (rotation)
 		{
-			if (component == null)
+			if (cameraAround == null)
 			{
-				component = Camera.main.gameObject.AddComponent<CameraAround>();
+				cameraAround = Camera.main.gameObject.AddComponent<CameraAround>();
 			}
-			component.enabled = true;
-			component.Speed = rotationSpeed;
+			cameraAround.enabled = true;
+			cameraAround.Speed = rotationSpeed;
 			return;
 		}
-		if (component != null)
+		if (cameraAround != null)
 		{
-			component.enabled = false;
+			cameraAround.enabled = false;
 		}
 	}
 }
