@@ -136,9 +136,9 @@ public class CanvasBean
 	/// </summary>
 	private CanvasVertexBean GetVertexInTouchWhenLockLine(Vector3 point)
 	{
-		float num = Mathf.Abs(point.x - this.LastVertex.Point.x);
-		float num2 = Mathf.Abs(point.z - this.LastVertex.Point.z);
-		if (num > num2)
+		float dx = Mathf.Abs(point.x - this.LastVertex.Point.x);
+		float dz = Mathf.Abs(point.z - this.LastVertex.Point.z);
+		if (dx > dz)
 		{
 			float x = this.GetXAdsorption(point.x, null);
 			float z = this.LastVertex.Point.z;
@@ -172,8 +172,8 @@ public class CanvasBean
 		};
 		vertexs.ForEach(delegate (CanvasVertexBean vertex)
 		{
-			float num = Mathf.Abs(vertex.Point.x - x);
-			if (num < 0.2f)
+			float dx = Mathf.Abs(vertex.Point.x - x);
+			if (dx < 0.2f)
 			{
 				xList.Add(vertex.Point.x);
 			}
@@ -193,8 +193,8 @@ public class CanvasBean
 		};
 		vertexs.ForEach(delegate (CanvasVertexBean vertex)
 		{
-			float num = Mathf.Abs(vertex.Point.z - z);
-			if (num < 0.2f)
+			float dz = Mathf.Abs(vertex.Point.z - z);
+			if (dz < 0.2f)
 			{
 				zList.Add(vertex.Point.z);
 			}
