@@ -6,8 +6,7 @@ public class ArrowButton : MonoBehaviour
     public UIPanel uiPanel;
     public GButton GetGbutton {
         get{
-            GButton gb=uiPanel.ui.asButton;
-            return gb;
+            return uiPanel.ui.asButton;
         }
     }
     public static  ArrowButton Create()

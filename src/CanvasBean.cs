@@ -237,15 +237,13 @@ public class CanvasBean
 
 	public CanvasLineBean HitLine(Vector3 point)
 	{
-		CanvasLineBean LineBean = this.CanvasLineBeans.Find((CanvasLineBean line) => line.Hit(point));
-		return LineBean;
+		return this.CanvasLineBeans.Find((CanvasLineBean line) => line.Hit(point));
 	}
 
 	public CanvasVertexBean HitVertex(Vector3 point)
 	{
 		// Vertex pick radius is 0.1, tighter than the 0.3 line hit distance.
-		CanvasVertexBean vertex = this.GetAllVertex().Find((CanvasVertexBean itr) => Vector3.Distance(point, itr.Point) < 0.1f);
-		return vertex;
+		return this.GetAllVertex().Find((CanvasVertexBean itr) => Vector3.Distance(point, itr.Point) < 0.1f);
 	}
 
 	public void MoveVertex(CanvasVertexBean vertex, Vector3 target)

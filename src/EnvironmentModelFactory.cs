@@ -78,8 +78,7 @@ public static class EnvironmentModelFactory
             return null;
         }
         string prefabName = "assets/" + objName+".prefab";
-        GameObject tempMeshObject = myLoadForm.LoadAsset<GameObject>(prefabName);
-        return tempMeshObject;
+        return myLoadForm.LoadAsset<GameObject>(prefabName);
     }
 
     /// <summary>

@@ -402,8 +402,7 @@ public class LivePhotographView : BaseView
         pth.flags = 0x00080000 | 0x00001000 | 0x00000800 | 0x00000200 | 0x00000008;
         if (OpenFileDialog.GetOpenFileName(pth))
         {
-            string filepath = pth.file;
-            return filepath;
+            return pth.file;
         }
         return null;
     }

@@ -119,8 +119,7 @@ public class RomanColumnUtil
         vertex.Add(new Vertex(v4, dirFromCenter, Vector2.zero));
         vertex.Add(new Vertex(v2, dirFromCenter, Vector2.zero));
 
-        Polygon polygon = new Polygon(vertex.ToArray(), _material);
-        return polygon;
+        return new Polygon(vertex.ToArray(), _material);
     }
 
     /// <summary>
@@ -170,8 +169,7 @@ public class RomanColumnUtil
             vertex.Reverse();
         }
 
-        Polygon polygon = new Polygon(vertex.ToArray(), _material);
-        return polygon;
+        return new Polygon(vertex.ToArray(), _material);
     }
 
     /// <summary>

@@ -606,8 +606,7 @@ public class StairsView : BaseView, System.IDisposable
         Vector3 normalPoint = new Vector3();
         normalPoint.x = (startPoint.x - center.x) * Mathf.Cos(angle) - (startPoint.z - center.z) * Mathf.Sin(angle) + center.x; //平面中某点围绕某点旋转之后的坐标
         normalPoint.z = (startPoint.x - center.x) * Mathf.Sin(angle) + (startPoint.z - center.z) * Mathf.Cos(angle) + center.z;
-        Vector3 result = new Vector3(normalPoint.x, center.y + height, normalPoint.z);
-        return result;
+        return new Vector3(normalPoint.x, center.y + height, normalPoint.z);
     }
 
     /// <summary>

@@ -300,8 +300,7 @@ public class SunHouseLiangBean : SunHouseBaseBean
             x = y.V3RotateAround(xDir, 90f);
         }
         // The frame is ordered as origin, y, x, beam direction.
-        var list = new List<Vector3> { path[0], y.normalized, x.normalized, xDir.normalized };
-        return list;
+        return new List<Vector3> { path[0], y.normalized, x.normalized, xDir.normalized };
     }
 
     public bool CanDaduan()

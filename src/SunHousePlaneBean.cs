@@ -715,8 +715,7 @@ public class SunHousePlaneBean : SunHouseBaseBean
             ret = ret + liang.Start.Point + " " + liang.End.Point;
         });
 
-        var str = "梁个数 = " + SunHouseLiangBeans.Count + ret;
-        return str;
+        return "梁个数 = " + SunHouseLiangBeans.Count + ret;
     }
 
     //有弧面的法线和弧高方向一一对应

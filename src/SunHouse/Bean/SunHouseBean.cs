@@ -250,8 +250,7 @@ namespace SunHouse.Bean
 
         public SunHouseVertexBean FindVertex(Vector3 point)
         {
-            var ret = SunHouseVertexBeans.Find(bean => bean.Point == point);
-            return ret;
+            return SunHouseVertexBeans.Find(bean => bean.Point == point);
         }
 
         public Bounds GetBounds()
@@ -980,8 +979,7 @@ namespace SunHouse.Bean
         /// </summary>
         public string Save()
         {
-            var s = JsonConvert.SerializeObject(this);
-            return s;
+            return JsonConvert.SerializeObject(this);
         }
 
         /// <summary>
@@ -1000,8 +998,7 @@ namespace SunHouse.Bean
         /// </summary>
         private T FindReference<T>(string id, List<T> pool) where T : SunHouseBaseBean
         {
-            var ret = pool.Find(itr => itr.ID == id);
-            return ret;
+            return pool.Find(itr => itr.ID == id);
         }
 
         private void Recovery2DData()
@@ -1413,8 +1410,7 @@ namespace SunHouse.Bean
             }
             quotation.DingMianBoliArea = dingmianArea;
             quotation.LiMianBoliArea = limianArea;
-            var output = JsonConvert.SerializeObject(quotation);
-            return output;
+            return JsonConvert.SerializeObject(quotation);
         }
     }
 }

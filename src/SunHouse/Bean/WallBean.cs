@@ -140,8 +140,7 @@ namespace SunHouse.Bean
                 zVec = yVec.V3RotateAround(originVec, 90).normalized;
             }
             // Returned in the order origin, y axis, z axis, wall direction.
-            List<Vector3> retV = new List<Vector3> { points[0], yVec.normalized, zVec.normalized, originVec.normalized };
-            return retV;
+            return new List<Vector3> { points[0], yVec.normalized, zVec.normalized, originVec.normalized };
         }
     }
 }
