@@ -35,7 +35,7 @@ public class CanvasLineBean
 		{
 			return null;
 		}
-		WallBean ret = new WallBean()
+		return new WallBean()
 		{
 			Start = Start.Point,
 			End = End.Point,
@@ -43,7 +43,6 @@ public class CanvasLineBean
 			Center = WallCenter,
 			Height = WallHeight
 		};
-		return ret;
 	}
 	public bool Contains(Vector3 point)
 	{
@@ -106,8 +105,7 @@ public class CanvasLineBean
 		Vector3 closestPoint;
 		Dest.Math.Segment3 segment = this.GetSegment3();
 		float dist = Dest.Math.Distance.Point3Segment3(ref point, ref segment, out closestPoint);
-		bool flag = this.Contains(closestPoint);
-		return !flag && dist < 0.3f;
+		return !this.Contains(closestPoint) && dist < 0.3f;
 	}
 
 	public bool ProjectInLine(Vector3 point, out Vector3 closestPoint)
