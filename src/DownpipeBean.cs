@@ -95,11 +95,10 @@ public class DownpipeBean:SunHouseBaseBean
 			z = Vector3.Cross(Vector3.up, normalized).normalized;
 		}
 		y = Vector3.Cross(normalized, z);
-		var list = new List<Vector3>()
+		return new List<Vector3>()
 		{
 			xingcai[0] + z*Offset,z,y,normalized
 		};
-        return list;
 	}
 
 	public List<Vector3> GetVector3Path()

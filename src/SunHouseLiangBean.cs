@@ -163,13 +163,12 @@ public class SunHouseLiangBean : SunHouseBaseBean
         // The path runs from the far end of the first arched beam, through this beam's far end, to
         // the far end of the second arched beam. The corner vertex itself is not included.
         List<Vector3> p1 = new List<Vector3> { start.FindOtherVertex(vertex).Point, this.FindOtherVertex(vertex).Point, end.FindOtherVertex(vertex).Point };
-        CustomFlowPathBean ret = new CustomFlowPathBean
+        return new CustomFlowPathBean
         {
             CustomType = CustomFlowPathBean.Type.ZhuangJiaoYuanHu,
             Path = p1,
             Polygon = start.GetLiangPath()
         };
-        return ret;
     }
 
     public void SetHuTop(Vector3 top)
