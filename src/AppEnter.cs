@@ -93,8 +93,8 @@ public class AppEnter : MonoBehaviour
             if (res != null && res.IsSuccess)
             {
                 AppInfo data;
-                var temp = Encoding.UTF8.GetString(res.Data);
-                CCJsonHelper.FromJson<AppInfo>(temp, out data);
+                var json = Encoding.UTF8.GetString(res.Data);
+                CCJsonHelper.FromJson<AppInfo>(json, out data);
                 VirtualCCHelper.appInfo = data.data;             
             }
             else{

@@ -63,8 +63,8 @@ public class AvatarSample : MonoBehaviour
         try
         {
 
-            byte[] aa = System.Convert.FromBase64String(base64);
-            tex.LoadImage(aa);
+            byte[] bytes = System.Convert.FromBase64String(base64);
+            tex.LoadImage(bytes);
 
         }
         catch (Exception e)

@@ -823,8 +823,8 @@ public class CCModificationMgrView : View
             }
             // The grandparent must carry BarAncillaryData, or the next line throws. Its four
             // neighbour bars make up the group that is edited.
-            var temp = parentobj.GetComponent<BarAncillaryData>();
-            BarAncillaryGroup _ancillaryBarCfg = new BarAncillaryGroup(temp.LeftBar, temp.RightBar, temp.TopBar, temp.DownBar);
+            var ancillaryData = parentobj.GetComponent<BarAncillaryData>();
+            BarAncillaryGroup _ancillaryBarCfg = new BarAncillaryGroup(ancillaryData.LeftBar, ancillaryData.RightBar, ancillaryData.TopBar, ancillaryData.DownBar);
             ModiBarAncillary.SetActive(true);
             ModiBarAncillary.GetComponent<RectTransform>().DOMoveX(Screen.width - ModiBarAncillary.GetComponent<RectTransform>().sizeDelta.x * 0.5f, 0.5f).OnComplete(() => {
             });

@@ -51,24 +51,24 @@ public static class EnvironmentModelFactory
     /// <returns></returns>
     public static GameObject Load(string objName)
     {
-        string temp = string.Empty;
+        string basePath = string.Empty;
         // Other platforms leave the base empty, so the path becomes the relative "Scene/" +
         // objName.
         if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.OSXEditor)
         {
-            temp = string.Format("{0}/StreamingAssets/", Application.dataPath) ;
+            basePath = string.Format("{0}/StreamingAssets/", Application.dataPath) ;
         }
         else if (Application.platform == RuntimePlatform.Android)
         {
             Debug.LogError("Android");
-            temp = string.Format("{0}!/assets/", Application.dataPath);
+            basePath = string.Format("{0}!/assets/", Application.dataPath);
         }
         else if (Application.platform == RuntimePlatform.IPhonePlayer)
         {
             Debug.LogError("IOS");
-            temp = string.Format("{0}/Raw/", Application.dataPath);
+            basePath = string.Format("{0}/Raw/", Application.dataPath);
         }
-        string path = temp + "Scene/" + objName;
+        string path = basePath + "Scene/" + objName;
         // A bundle still loaded must be released with UnLoad first; Unity will not load the same
         // bundle twice.
         myLoadForm = AssetBundle.LoadFromFile(path);

@@ -83,11 +83,11 @@ public class OpCanvas : MonoBehaviour
             {
                 bean.LastVertex = vertex;
                 //先把最后一个点添加到集合中  绘制网格
-                List<Vector3> temp = SunHouseBean.Cur().CanvasBean.GetVector3s();
+                List<Vector3> points = SunHouseBean.Cur().CanvasBean.GetVector3s();
                 // The first point has no line yet, so it is added to a copy for the grid preview
                 // only.
-                temp.Add(vertex.Point);
-                App.Dispatch(new CanvasEvent(CanvasEvent.Type.UpdateGrid, temp));
+                points.Add(vertex.Point);
+                App.Dispatch(new CanvasEvent(CanvasEvent.Type.UpdateGrid, points));
             }
             else
             {
