@@ -127,9 +127,9 @@ public class CCBlueToothInput : MonoBehaviour
                 result = result.Substring(0, result.Length - 1);
                 // Parses with the current culture, so a comma decimal locale would read "1.25"
                 // differently.
-                double num = double.Parse(result);
+                double metres = double.Parse(result);
                 // Metres to millimetres, for example "1.25m" becomes 1250.
-                inputfield.text = (num * 1000).ToString();
+                inputfield.text = (metres * 1000).ToString();
                 break;
             }
         }

@@ -278,38 +278,38 @@ public class CCOrderDetailItemView : MonoBehaviour
         InputField cnt = CountInputFieldGameObject.GetComponent<InputField>();
         // int.Parse throws if the count field holds text that is not an integer. The field is set
         // to "1" in initItem.
-        int num = int.Parse(cnt.text);
-        num++;
+        int count = int.Parse(cnt.text);
+        count++;
 
-        cnt.text = num.ToString();
+        cnt.text = count.ToString();
 
         subButtonGameObject.GetComponent<Button>().interactable = true;
 
         if (onCountChanged != null)
         {
-            onCountChanged(num);
+            onCountChanged(count);
         }
     }
 
     public void onSubButtonClicked()
     {
         InputField cnt = CountInputFieldGameObject.GetComponent<InputField>();
-        int num = int.Parse(cnt.text);
+        int count = int.Parse(cnt.text);
         // The count never goes below 1. At 1 the minus button is disabled and the count is left as
         // it is, so no event fires.
-        num--;
+        count--;
 
-        if (num >= 1)
+        if (count >= 1)
         {
-            cnt.text = num.ToString();
+            cnt.text = count.ToString();
 
             if (onCountChanged != null)
             {
-                onCountChanged(num);
+                onCountChanged(count);
             }
         }
 
-        if (num == 1)
+        if (count == 1)
         {
             subButtonGameObject.GetComponent<Button>().interactable = false;
         }
