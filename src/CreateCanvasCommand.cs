@@ -16,8 +16,8 @@ public class CreateCanvasCommand : BaseCommand
 	public override void Execute()
 	{
 		base.Execute();
-		GameObject gameObject = new GameObject("画布");
-		gameObject.AddComponent<CanvasView>();
+		GameObject canvasObject = new GameObject("画布");
+		canvasObject.AddComponent<CanvasView>();
 		SingletonBehaviour<DesignScene>.instance.Activity2DCamera(true);
 		// Deferred one frame so the canvas mediator is registered before the line views request
 		// adding to its root.

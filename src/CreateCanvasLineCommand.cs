@@ -11,10 +11,10 @@ public class CreateCanvasLineCommand : BaseCommand
 	public override void Execute()
 	{
 		base.Execute();
-		GameObject gameObject = new GameObject("线段");
-		CanvasLineView canvasLineView = gameObject.AddComponent<CanvasLineView>();
+		GameObject lineObject = new GameObject("线段");
+		CanvasLineView canvasLineView = lineObject.AddComponent<CanvasLineView>();
 		canvasLineView.CanvasLineBean = this.CanvasLineEvent.CanvasLineBean;
 		canvasLineView.UpdateModel();
-		this.dispatcher.Dispatch(new AddLine2RootEvent(AddLine2RootEvent.Type.AddLine2Root, gameObject));
+		this.dispatcher.Dispatch(new AddLine2RootEvent(AddLine2RootEvent.Type.AddLine2Root, lineObject));
 	}
 }

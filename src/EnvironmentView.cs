@@ -70,12 +70,12 @@ public class EnvironmentView : BaseView, IDisposable
 	internal void ShowDirectX()
 	{
 		Matrix4x4 arrowBtnsTransferMatrixX = this.GetArrowBtnsTransferMatrixX();
-		GameObject gameObject = new GameObject("ButtonEnvX");
-		gameObject.layer = 1;
-		gameObject.transform.position = Vector3.zero;
-		gameObject.transform.rotation = Quaternion.identity;
-		this.arrowX = gameObject;
-		UIPanel uIPanel = gameObject.AddComponent<UIPanel>();
+		GameObject arrow = new GameObject("ButtonEnvX");
+		arrow.layer = 1;
+		arrow.transform.position = Vector3.zero;
+		arrow.transform.rotation = Quaternion.identity;
+		this.arrowX = arrow;
+		UIPanel uIPanel = arrow.AddComponent<UIPanel>();
 		uIPanel.packageName = "Design";
 		uIPanel.componentName = "ButtonEnvX";
 		uIPanel.container.renderMode = RenderMode.WorldSpace;
@@ -83,11 +83,11 @@ public class EnvironmentView : BaseView, IDisposable
 		uIPanel.container.fairyBatching = true;
 		uIPanel.CreateUI();
 		// The panel starts at the origin, so this places it at the matrix translation.
-		gameObject.transform.position = arrowBtnsTransferMatrixX.MultiplyPoint(gameObject.transform.position);
-		gameObject.transform.localScale = Vector3.one * 0.01f;
-		gameObject.transform.rotation = arrowBtnsTransferMatrixX.rotation;
+		arrow.transform.position = arrowBtnsTransferMatrixX.MultiplyPoint(arrow.transform.position);
+		arrow.transform.localScale = Vector3.one * 0.01f;
+		arrow.transform.rotation = arrowBtnsTransferMatrixX.rotation;
 		// Parented after placement so the world pose set above is kept.
-		gameObject.transform.parent = this.model.transform;
+		arrow.transform.parent = this.model.transform;
     }
 	private Matrix4x4 GetArrowBtnsTransferMatrixX()
 	{
@@ -103,22 +103,22 @@ public class EnvironmentView : BaseView, IDisposable
 	internal void ShowDirectZ()
 	{
 		Matrix4x4 arrowBtnsTransferMatrixZ = this.GetArrowBtnsTransferMatrixZ();
-		GameObject gameObject = new GameObject("ButtonEnvY");
-		gameObject.layer = 1;
-		gameObject.transform.position = Vector3.zero;
-		gameObject.transform.rotation = Quaternion.identity;
-		this.arrowY = gameObject;
-		UIPanel uIPanel = gameObject.AddComponent<UIPanel>();
+		GameObject arrow = new GameObject("ButtonEnvY");
+		arrow.layer = 1;
+		arrow.transform.position = Vector3.zero;
+		arrow.transform.rotation = Quaternion.identity;
+		this.arrowY = arrow;
+		UIPanel uIPanel = arrow.AddComponent<UIPanel>();
 		uIPanel.packageName = "Design";
 		uIPanel.componentName = "ButtonEnvY";
 		uIPanel.container.renderMode = RenderMode.WorldSpace;
 		uIPanel.container.renderCamera = (GameObject.Find("3DCamera").GetComponent("Camera") as Camera);
 		uIPanel.container.fairyBatching = true;
 		uIPanel.CreateUI();
-		gameObject.transform.position = arrowBtnsTransferMatrixZ.MultiplyPoint(gameObject.transform.position);
-		gameObject.transform.localScale = Vector3.one * 0.01f;
-		gameObject.transform.rotation = arrowBtnsTransferMatrixZ.rotation;
-		gameObject.transform.parent = this.model.transform;
+		arrow.transform.position = arrowBtnsTransferMatrixZ.MultiplyPoint(arrow.transform.position);
+		arrow.transform.localScale = Vector3.one * 0.01f;
+		arrow.transform.rotation = arrowBtnsTransferMatrixZ.rotation;
+		arrow.transform.parent = this.model.transform;
     }
 
 	private Matrix4x4 GetArrowBtnsTransferMatrixZ()
