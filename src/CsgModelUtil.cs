@@ -398,7 +398,7 @@ public class CsgModelUtil
         {
             UVYList = new List<float>();
             var len = 0.0f;
-            var tmp = new List<float>();
+            var segmentLengths = new List<float>();
             for (int i = 0; i < _list.Count - 1; i++)
             {
                 var v0 = _list[i];
@@ -406,16 +406,15 @@ public class CsgModelUtil
                 // Distance is measured at 1000x scale then scaled back, so the result is the
                 // segment length.
                 var d = Vector3.Distance(v0 * 1000, v1 * 1000) / 1000;
-                tmp.Add(d);
+                segmentLengths.Add(d);
                 len += d;
             }
 
             var y = 0.0f;
-            for (int i = 0; i < tmp.Count; i++)
+            for (int i = 0; i < segmentLengths.Count; i++)
             {
-                y += tmp[i];
-                var v = y;
-                UVYList.Add(v);
+                y += segmentLengths[i];
+                UVYList.Add(y);
             }
 
             // UVYList holds the running length at each path point; for segments 3 and 4 it is 0,
@@ -539,20 +538,20 @@ public class CsgModelUtil
         {
             UVXList = new List<float>();
             var len = 0.0f;
-            var tmp = new List<float>();
+            var segmentLengths = new List<float>();
             for (int i = 0; i < Point3D.Count - 1; i++)
             {
                 var v0 = Point3D[i];
                 var v1 = Point3D[i + 1];
                 var d = Vector3.Distance(v0 * 1000, v1 * 1000) / 1000;
-                tmp.Add(d);
+                segmentLengths.Add(d);
                 len += d;
             }
 
             var x = 0.0f;
-            for (int i = 0; i < tmp.Count; i++)
+            for (int i = 0; i < segmentLengths.Count; i++)
             {
-                x += tmp[i];
+                x += segmentLengths[i];
                 var v = x;
                 // Scaling by 4 repeats the texture four times per unit length across the section,
                 // where the path UVs are not scaled.
