@@ -23,7 +23,7 @@ namespace DXFReader
                 DXFStructure dxfstructure;
 
                 diskfile = new DiskFile(path);
-                dxfstructure = new DXFStructure((ILoader)diskfile);
+                dxfstructure = new DXFStructure(diskfile);
 
                 dxfstructure.Load();//加载dxf变成DXFstructure类
 
