@@ -1187,45 +1187,45 @@ public class MAINDXFREAD : MonoBehaviour
 
         // The slab below runs from the floor at y = 0 up to the frame's bottom corners. When the
         // frame sits at y = 0, GetGameObject returns null and no slab is made.
-        var wallObject = GetGameObject(new Vector3(ptList[0].x, 0f, 0), ptList[0], new Vector3(ptList[3].x, 0f, 0), ptList[3]);
-        if (wallObject != null)
+        var downWall = GetGameObject(new Vector3(ptList[0].x, 0f, 0), ptList[0], new Vector3(ptList[3].x, 0f, 0), ptList[3]);
+        if (downWall != null)
         {
-            wallObject.transform.SetParent(_tmpWallGroup.transform);
-            wallObject.name = "DownWall";
+            downWall.transform.SetParent(_tmpWallGroup.transform);
+            downWall.name = "DownWall";
         }
 
         if (bleft)
         {
-            var wallObject2 = GetGameObject(new Vector3(ptList[0].x - _offset, 0f, 0),
+            var leftWall = GetGameObject(new Vector3(ptList[0].x - _offset, 0f, 0),
                                             new Vector3(ptList[0].x - _offset, ceilingOffset + ceilingHeight, 0),
                                             new Vector3(ptList[0].x, 0, 0),
                                             new Vector3(ptList[0].x, ceilingOffset + ceilingHeight, 0));
-            if (wallObject2 != null)
+            if (leftWall != null)
             {
-                wallObject2.transform.SetParent(_tmpWallGroup.transform);
-                wallObject2.name = "LeftWall";
+                leftWall.transform.SetParent(_tmpWallGroup.transform);
+                leftWall.name = "LeftWall";
             }
         }
         if (bRight)
         {
-            var wallObject3 = GetGameObject(new Vector3(ptList[3].x, 0f, 0),
+            var rightWall = GetGameObject(new Vector3(ptList[3].x, 0f, 0),
                                             new Vector3(ptList[3].x, ceilingOffset + ceilingHeight, 0),
                                             new Vector3(ptList[3].x + _down, 0f, 0),
                                             new Vector3(ptList[3].x + _down, ceilingOffset + ceilingHeight, 0));
-            if (wallObject3 != null)
+            if (rightWall != null)
             {
-                wallObject3.transform.SetParent(_tmpWallGroup.transform);
-                wallObject3.name = "RightWall";
+                rightWall.transform.SetParent(_tmpWallGroup.transform);
+                rightWall.name = "RightWall";
             }
         }
-        var wallObject4 = GetGameObject(new Vector3(ptList[0].x, ptList[1].y, 0),
+        var topWall = GetGameObject(new Vector3(ptList[0].x, ptList[1].y, 0),
                                           new Vector3(ptList[0].x, ceilingOffset + ceilingHeight, 0),
                                           new Vector3(ptList[3].x, ptList[2].y, 0),
                                           new Vector3(ptList[3].x, ceilingOffset + ceilingHeight, 0));
-        if (wallObject4 != null)
+        if (topWall != null)
         {
-            wallObject4.transform.SetParent(_tmpWallGroup.transform);
-            wallObject4.name = "TopWall";
+            topWall.transform.SetParent(_tmpWallGroup.transform);
+            topWall.name = "TopWall";
         }
 
         // The group is parented under this object and recorded, so CloseProfile can remove it.
@@ -1251,54 +1251,54 @@ public class MAINDXFREAD : MonoBehaviour
         float ceilingHeight = 6.0f;
         float ceilingOffset = 0f;
 
-        var wallObject = GetGameObject(new Vector3(ptList[0].x, 0f, 0), ptList[0], new Vector3(ptList[4].x, 0f, 0), ptList[4]);
-        if (wallObject != null)
+        var downWall = GetGameObject(new Vector3(ptList[0].x, 0f, 0), ptList[0], new Vector3(ptList[4].x, 0f, 0), ptList[4]);
+        if (downWall != null)
         {
-            wallObject.transform.SetParent(_tmpWallGroup.transform);
-            wallObject.name = "DownWall";
+            downWall.transform.SetParent(_tmpWallGroup.transform);
+            downWall.name = "DownWall";
         }
 
         if (bleft)
         {
-            var wallObject2 = GetGameObject(new Vector3(ptList[0].x - _offset, 0f, 0),
+            var leftWall = GetGameObject(new Vector3(ptList[0].x - _offset, 0f, 0),
                                             new Vector3(ptList[0].x - _offset, ceilingOffset + ceilingHeight, 0),
                                             new Vector3(ptList[0].x, 0, 0),
                                             new Vector3(ptList[0].x, ceilingOffset + ceilingHeight, 0));
-            if (wallObject2 != null)
+            if (leftWall != null)
             {
-                wallObject2.transform.SetParent(_tmpWallGroup.transform);
-                wallObject2.name = "LeftWall";
+                leftWall.transform.SetParent(_tmpWallGroup.transform);
+                leftWall.name = "LeftWall";
             }
         }
         if (bRight)
         {
-            var wallObject3 = GetGameObject(new Vector3(ptList[4].x, 0f, 0),
+            var rightWall = GetGameObject(new Vector3(ptList[4].x, 0f, 0),
                                             new Vector3(ptList[4].x, ceilingOffset + ceilingHeight, 0),
                                             new Vector3(ptList[4].x + _down, 0f, 0),
                                             new Vector3(ptList[4].x + _down, ceilingOffset + ceilingHeight, 0));
-            if (wallObject3 != null)
+            if (rightWall != null)
             {
-                wallObject3.transform.SetParent(_tmpWallGroup.transform);
-                wallObject3.name = "RightWall";
+                rightWall.transform.SetParent(_tmpWallGroup.transform);
+                rightWall.name = "RightWall";
             }
         }
-        var wallObject4 = GetGameObject(new Vector3(ptList[0].x, ptList[1].y, 0),
+        var topLeftWall = GetGameObject(new Vector3(ptList[0].x, ptList[1].y, 0),
                                           new Vector3(ptList[0].x, ceilingOffset + ceilingHeight, 0),
                                           ptList[2],
                                           new Vector3(ptList[2].x, ceilingOffset + ceilingHeight, 0));
-        if (wallObject4 != null)
+        if (topLeftWall != null)
         {
-            wallObject4.transform.SetParent(_tmpWallGroup.transform);
-            wallObject4.name = "TopLeftWall";
+            topLeftWall.transform.SetParent(_tmpWallGroup.transform);
+            topLeftWall.name = "TopLeftWall";
         }
-        var wallObject5 = GetGameObject(ptList[2],
+        var topRightWall = GetGameObject(ptList[2],
                                          new Vector3(ptList[2].x, ceilingOffset + ceilingHeight, 0),
                                          ptList[3],
                                          new Vector3(ptList[3].x, ceilingOffset + ceilingHeight, 0));
-        if (wallObject5 != null)
+        if (topRightWall != null)
         {
-            wallObject5.transform.SetParent(_tmpWallGroup.transform);
-            wallObject5.name = "TopRightWall";
+            topRightWall.transform.SetParent(_tmpWallGroup.transform);
+            topRightWall.name = "TopRightWall";
         }
         _tmpWallGroup.transform.SetParent(transform);
         _tmpWallGroup.name = "WallGroup";
@@ -1322,42 +1322,42 @@ public class MAINDXFREAD : MonoBehaviour
         float ceilingHeight = 6.0f;
         float ceilingOffset = 0f;
 
-        var wallObject = GetGameObject(new Vector3(ptList[0].x, 0f, 0), ptList[0], new Vector3(ptList[4].x, 0f, 0), ptList[4]);
-        if (wallObject != null)
+        var downWall = GetGameObject(new Vector3(ptList[0].x, 0f, 0), ptList[0], new Vector3(ptList[4].x, 0f, 0), ptList[4]);
+        if (downWall != null)
         {
-            wallObject.transform.SetParent(_tmpWallGroup.transform);
-            wallObject.name = "DownWall";
+            downWall.transform.SetParent(_tmpWallGroup.transform);
+            downWall.name = "DownWall";
         }
 
         if (bleft)
         {
-            var wallObject2 = GetGameObject(new Vector3(ptList[0].x - _offset, 0f, 0),
+            var leftWall = GetGameObject(new Vector3(ptList[0].x - _offset, 0f, 0),
                                             new Vector3(ptList[0].x - _offset, ceilingOffset + ceilingHeight, 0),
                                             new Vector3(ptList[0].x, 0, 0),
                                             new Vector3(ptList[0].x, ceilingOffset + ceilingHeight, 0));
-            if (wallObject2 != null)
+            if (leftWall != null)
             {
-                wallObject2.transform.SetParent(_tmpWallGroup.transform);
-                wallObject2.name = "LeftWall";
+                leftWall.transform.SetParent(_tmpWallGroup.transform);
+                leftWall.name = "LeftWall";
             }
         }
         if (bRight)
         {
-            var wallObject3 = GetGameObject(new Vector3(ptList[4].x, 0f, 0),
+            var rightWall = GetGameObject(new Vector3(ptList[4].x, 0f, 0),
                                             new Vector3(ptList[4].x, ceilingOffset + ceilingHeight, 0),
                                             new Vector3(ptList[4].x + _down, 0f, 0),
                                             new Vector3(ptList[4].x + _down, ceilingOffset + ceilingHeight, 0));
-            if (wallObject3 != null)
+            if (rightWall != null)
             {
-                wallObject3.transform.SetParent(_tmpWallGroup.transform);
-                wallObject3.name = "RightWall";
+                rightWall.transform.SetParent(_tmpWallGroup.transform);
+                rightWall.name = "RightWall";
             }
         }
-        var wallObject4 = GetArcGameObject(ptList, ceilingHeight + ceilingOffset);
-        if (wallObject4 != null)
+        var topWall = GetArcGameObject(ptList, ceilingHeight + ceilingOffset);
+        if (topWall != null)
         {
-            wallObject4.transform.SetParent(_tmpWallGroup.transform);
-            wallObject4.name = "TopWall";
+            topWall.transform.SetParent(_tmpWallGroup.transform);
+            topWall.name = "TopWall";
         }
         _tmpWallGroup.transform.SetParent(transform);
         _tmpWallGroup.name = "WallGroup";
