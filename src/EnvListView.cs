@@ -27,10 +27,10 @@ public class EnvListView : BaseView
 
         imgEnv = Resources.LoadAll<Texture>("Image/SekaList/Scene");
         textAssets = Resources.Load<TextAsset>("Txt/sceneNames");
-        string str = System.Text.Encoding.UTF8.GetString(textAssets.bytes);
+        string namesText = System.Text.Encoding.UTF8.GetString(textAssets.bytes);
         // Names pair with thumbnails by position, so the name file must have at least one line per
         // texture in the folder.
-        envNames = str.Split('\n');
+        envNames = namesText.Split('\n');
         AddMask(0, true); 
         var list = _view._list;
         list.SetVirtual();

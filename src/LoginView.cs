@@ -516,9 +516,9 @@ public class LoginView : BaseView
 
              if (res.IsSuccess)
              {
-                 string str = Encoding.UTF8.GetString(res.Data);
-                 string str2 = Regex.Unescape(str);
-                 System.IO.File.WriteAllText(PathManager.AddressFilePath(), str2);
+                 string json = Encoding.UTF8.GetString(res.Data);
+                 string unescapedJson = Regex.Unescape(json);
+                 System.IO.File.WriteAllText(PathManager.AddressFilePath(), unescapedJson);
                  AddressData addressData = AddressData.Create(PathManager.AddressFilePath());
                  if (addressData == null)
                  {
