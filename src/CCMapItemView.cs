@@ -134,8 +134,8 @@ public class CCMapItemView : MonoBehaviour {
         yield return www;
         if (www != null && string.IsNullOrEmpty(www.error))
         {
-            Texture2D texture1 = www.texture;
-            Sprite sprite = Sprite.Create(texture1, new Rect(0f, 0f, texture1.width, texture1.height), new Vector2(0.5f, 0.5f));
+            Texture2D texture = www.texture;
+            Sprite sprite = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), new Vector2(0.5f, 0.5f));
             if (sprite != null)
             {
                 spriteImage.sprite = sprite;

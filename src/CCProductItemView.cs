@@ -121,8 +121,8 @@ public class CCProductItemView : MonoBehaviour
             path = VirtualCCHelper.JsonFolderPath + path + ".png";
             FileStream files = new FileStream(path, FileMode.Open, FileAccess.Read);
             files.Seek(0, SeekOrigin.Begin);
-            byte[] fileData1 = new byte[files.Length];
-            files.Read(fileData1, 0, (int)files.Length);
+            byte[] fileData = new byte[files.Length];
+            files.Read(fileData, 0, (int)files.Length);
             files.Close();
             files.Dispose();
             files = null;
@@ -131,7 +131,7 @@ public class CCProductItemView : MonoBehaviour
             // The starting size does not matter, because LoadImage resizes the texture to the
             // PNG's own size.
             Texture2D texture = new Texture2D(width1, height1);
-            texture.LoadImage(fileData1);
+            texture.LoadImage(fileData);
             Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
             spriteImage.sprite = sprite;
         }

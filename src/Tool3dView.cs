@@ -67,16 +67,16 @@ public class Tool3dView
                 // The child is turned on so GetComponent can be called on it, then turned off
                 // again once the image is stored.
                 displayObject.gameObject.SetActive(true);
-                RawImage rawImage1 = displayObject.GetComponent<RawImage>();
-                if (rawImage1 == null)
+                RawImage rawImage = displayObject.GetComponent<RawImage>();
+                if (rawImage == null)
                 {
                     Debug.LogError("has not find image renderer");
                     // Leaves the handler early, but the floor and environments set above stay
                     // assigned.
                     return;
                 }
-                view.rawImage = rawImage1;
-                rawImage1.gameObject.SetActive(false);
+                view.rawImage = rawImage;
+                rawImage.gameObject.SetActive(false);
             }
         });
         // Indices 2 to 4 pick design pages 1 to 3. Index 0 dispatches nothing.
@@ -219,10 +219,10 @@ public class Tool3dView
             // A fresh procedural skybox is made on each open and passed to the sun calculation so
             // it can drive the sky. DynamicGI.UpdateEnvironment makes the ambient lighting match
             // the new sky.
-            Material skyboxMaterial1 = new Material(Shader.Find("Skybox/Procedural"));
-            skyboxMaterial1.name = "Skybox";
-            RenderSettings.skybox = skyboxMaterial1;
-            slv.slight.SunLightCalculation.SkyboxMaterial = skyboxMaterial1;
+            Material skyboxMaterial = new Material(Shader.Find("Skybox/Procedural"));
+            skyboxMaterial.name = "Skybox";
+            RenderSettings.skybox = skyboxMaterial;
+            slv.slight.SunLightCalculation.SkyboxMaterial = skyboxMaterial;
             DynamicGI.UpdateEnvironment();
 
             // Like the gyroscope close handler, this is added again on every open.
