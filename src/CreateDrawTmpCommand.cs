@@ -262,11 +262,11 @@ public class CreateDrawTmpCommand : BaseCommand
         }
 
         //将房间定位到地图中间
-        Vector3 target1 = resPoints.GetBounds().center;
-        target1 = new Vector3(target1.x, 0, target1.z);
+        Vector3 center = resPoints.GetBounds().center;
+        center = new Vector3(center.x, 0, center.z);
         for (int i = 0; i < resPoints.Count; i++)
         {
-            resPoints[i] -=  target1;
+            resPoints[i] -=  center;
         }
 
 

@@ -238,15 +238,15 @@ public class RomanColumnUtil
             }
 
             // The cap is built at the base, then a copy is turned over and moved to the top.
-            var gm = CreateGaimao(_btm, _width);
-            gm.name = "下盖帽";
-            gm.transform.parent = _zhuangshiModel.transform;
+            var bottomCap = CreateGaimao(_btm, _width);
+            bottomCap.name = "下盖帽";
+            bottomCap.transform.parent = _zhuangshiModel.transform;
 
-            var gm2 = GameObject.Instantiate(gm);
-            gm2.name = "上盖帽";
-            gm2.transform.parent = _zhuangshiModel.transform;
-            gm2.transform.localRotation = Quaternion.Euler(180, 0, 0);//注意不要用转动了
-            gm2.transform.position = _top; //通过localRotation生成的才是整ecef整体的上下移动，直接通过rotation的会有上下偏移
+            var topCap = GameObject.Instantiate(bottomCap);
+            topCap.name = "上盖帽";
+            topCap.transform.parent = _zhuangshiModel.transform;
+            topCap.transform.localRotation = Quaternion.Euler(180, 0, 0);//注意不要用转动了
+            topCap.transform.position = _top; //通过localRotation生成的才是整ecef整体的上下移动，直接通过rotation的会有上下偏移
 
             _createdZhuangshi = true;
         }
