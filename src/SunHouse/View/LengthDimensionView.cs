@@ -285,11 +285,11 @@ namespace SunHouse.View
             leftArrowLine = new VectorLine("leftArrowDown", new List<UnityEngine.Vector3>(), 2, LineType.Continuous, Joins.Weld);
             rightArrowLine = new VectorLine("leftArrowUp", new List<UnityEngine.Vector3>(), 2, LineType.Continuous, Joins.Weld);
 
-            UnityEngine.GameObject go11 = new UnityEngine.GameObject("text");
+            UnityEngine.GameObject textObject = new UnityEngine.GameObject("text");
 
-            UnityEngine.MeshRenderer meshLable = go11.AddComponent<UnityEngine.MeshRenderer>();
+            UnityEngine.MeshRenderer meshLable = textObject.AddComponent<UnityEngine.MeshRenderer>();
 
-            textInput = go11.AddComponent<UnityEngine.TextMesh>();
+            textInput = textObject.AddComponent<UnityEngine.TextMesh>();
 
 
             // Placeholder text until SetLengthText runs below.
@@ -301,7 +301,7 @@ namespace SunHouse.View
 
             textInput.color = UnityEngine.Color.black;
 
-            UnityEngine.BoxCollider boxCollider = go11.AddComponent<UnityEngine.BoxCollider>();
+            UnityEngine.BoxCollider boxCollider = textObject.AddComponent<UnityEngine.BoxCollider>();
 
             UpdatePos();
 
