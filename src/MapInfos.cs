@@ -97,18 +97,18 @@ public class GALSARENMapInfo
 			folderPath = folderPath + "/" + Assets.Scripts.Comm.VirtualCCHelper.currentProjectCategory.getSubDirName() + "/";
 		}
 		string fullJsonName = folderPath + MapName;
-		string fullJpgName = folderPath + MapName + ".png";
-		string fullJpgLName = folderPath + MapName + "L.png";
+		string fullPngName = folderPath + MapName + ".png";
+		string fullPngLName = folderPath + MapName + "L.png";
 		string fullCCDataName = folderPath + MapName + "CCData";
 		string fullWHDataName = folderPath + MapName + "WHData";
 
 		FileInfo fi = new FileInfo(fullJsonName);
 		fi.Delete();
 
-		FileInfo fi2 = new FileInfo(fullJpgName);
+		FileInfo fi2 = new FileInfo(fullPngName);
 		fi2.Delete();
 
-		FileInfo fi3 = new FileInfo(fullJpgLName);
+		FileInfo fi3 = new FileInfo(fullPngLName);
 		fi3.Delete();
 
 		FileInfo fi4 = new FileInfo(fullCCDataName);
