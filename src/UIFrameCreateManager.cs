@@ -442,20 +442,20 @@ public class UIFrameCreateManager : MonoBehaviour
     /// </summary>
     void CalWidthHeight()
     {
-        GameObject gameObject;
+        GameObject sizePanel;
         if (_frameParameter.FrameType != FrameType.DoorWindow)
         {
             if (bFirst == true)
             {
-                gameObject = Panel_Normal;
+                sizePanel = Panel_Normal;
             }
             else
             {
-                gameObject = Panel_Normal_Other;
+                sizePanel = Panel_Normal_Other;
             }
-            for (int i = 0; i < gameObject.transform.childCount; i++)
+            for (int i = 0; i < sizePanel.transform.childCount; i++)
             {
-                GameObject item = gameObject.transform.GetChild(i).gameObject;
+                GameObject item = sizePanel.transform.GetChild(i).gameObject;
                 if (item.name == "WidthInputField")
                 {
                     _widthMM = float.Parse(item.GetComponent<InputField>().text);
