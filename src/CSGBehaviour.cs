@@ -37,8 +37,8 @@ public class CSGBehaviour : MonoBehaviour
     /// </summary>
     public void CreateCustomBrush(string name, CSGModelBase csg, Polygon[] polygons, CSGMode mode)
     {
-        var gameObject = csg.CreateCustomBrush(polygons);
-        gameObject.name = name;
-        gameObject.GetComponent<PrimitiveBrush>().Mode = mode;
+        var brush = csg.CreateCustomBrush(polygons);
+        brush.name = name;
+        brush.GetComponent<PrimitiveBrush>().Mode = mode;
     }
 }
