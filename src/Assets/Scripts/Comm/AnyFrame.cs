@@ -201,13 +201,13 @@ namespace Assets.Scripts.Comm
       {
         string indexGuid = this.GetHoleIndexByWorldPos(_worldPos);
         if (indexGuid.Equals(string.Empty))
-          Debug.LogError((object) "Cut HoleGroup Error");
+          Debug.LogError("Cut HoleGroup Error");
         HoleInfo holeInfo = this.holeInfoGroup.Find((System.Predicate<HoleInfo>) (item => item.Guid == indexGuid));
         List<List<BarBase>> barBaseLists = CCMathHelper.GetEndCuttingPolygonBarBase(holeInfo.BarList, _mullionBar);
         anyFrame.holeInfoGroup.Remove(holeInfo);
         barBaseLists.ForEach((System.Action<List<BarBase>>) (item => anyFrame.holeInfoGroup.Add(new HoleInfo(item, false))));
         anyFrame.holeInfoGroup.ForEach((System.Action<HoleInfo>) (item => item.ReCal()));
-        Debug.Log((object) ("Hole Count:" + (object) anyFrame.holeInfoGroup.Count));
+        Debug.Log("Hole Count:" + anyFrame.holeInfoGroup.Count);
       }
       if (_mullionBar != null)
       {
@@ -230,7 +230,7 @@ namespace Assets.Scripts.Comm
       Vector2d worldPos = this.TransVectorToAbsolute((Vector2d) _worldPosVector);
       string holeIndexByWorldPos = this.GetHoleIndexByWorldPos(worldPos);
       if (holeIndexByWorldPos == string.Empty)
-        Debug.LogError((object) "Cut HoleGroup Error");
+        Debug.LogError("Cut HoleGroup Error");
       HoleInfo hole = this.holeInfoGroup.Find((System.Predicate<HoleInfo>) (item => item.Guid == holeIndexByWorldPos));
       AnyGlass _mccdrawBase = new AnyGlass(hole.BarList, hole.PtList, hole.PtInPathListGroup, (FrameBase) this);
       if (_cmdType == SHCommandType.Create_AnyGlass)
@@ -264,7 +264,7 @@ namespace Assets.Scripts.Comm
         Vector2d _worldPos = this.TransVectorToAbsolute((Vector2d) _worldPosVector);
         string holeIndexByWorldPos1 = this.holeInfoGroup.Where<HoleInfo>((System.Func<HoleInfo, bool>) (item => VirtualSunHouseHelper.IsInPolygon((Vector2d) VirtualSunHouseHelper.WorldToScrren((UnityEngine.Vector2) _worldPos), VirtualSunHouseHelper.WorldToScrren(item.PtList)))).ToList<HoleInfo>().FirstOrDefault<HoleInfo>().Guid;
         if (holeIndexByWorldPos1 == string.Empty)
-          Debug.LogError((object) "Cut HoleGroup Error");
+          Debug.LogError("Cut HoleGroup Error");
         HoleInfo hole = this.holeInfoGroup.Find((System.Predicate<HoleInfo>) (item => item.Guid == holeIndexByWorldPos1));
         AnyLeaf _mccdrawBase = null;
         if (_commandType == SHCommandType.Create_AnyGlassLeaf)
@@ -305,7 +305,7 @@ namespace Assets.Scripts.Comm
         Vector2d _worldPos = this.TransVectorToAbsolute((Vector2d) _worldPosVector);
         string holeIndexByWorldPos1 = this.holeInfoGroup.Where<HoleInfo>((System.Func<HoleInfo, bool>) (item => VirtualSunHouseHelper.IsInPolygon((Vector2d) VirtualSunHouseHelper.WorldToScrren((UnityEngine.Vector2) _worldPos), VirtualSunHouseHelper.WorldToScrren(item.PtList)))).ToList<HoleInfo>().FirstOrDefault<HoleInfo>().Guid;
         if (holeIndexByWorldPos1 == string.Empty)
-          Debug.LogError((object) "Cut HoleGroup Error");
+          Debug.LogError("Cut HoleGroup Error");
         HoleInfo hole = this.holeInfoGroup.Find((System.Predicate<HoleInfo>) (item => item.Guid == holeIndexByWorldPos1));
         AnyDoubleLeaf _mccdrawBase = null;
         if (_commandType == SHCommandType.Create_AnyDoubleGlassLeaf)
@@ -349,7 +349,7 @@ namespace Assets.Scripts.Comm
         Vector2d _worldPos = this.TransVectorToAbsolute((Vector2d) _worldPosVector);
         string holeIndexByWorldPos1 = this.holeInfoGroup.Where<HoleInfo>((System.Func<HoleInfo, bool>) (item => VirtualSunHouseHelper.IsInPolygon((Vector2d) VirtualSunHouseHelper.WorldToScrren((UnityEngine.Vector2) _worldPos), VirtualSunHouseHelper.WorldToScrren(item.PtList)))).ToList<HoleInfo>().FirstOrDefault<HoleInfo>().Guid;
         if (holeIndexByWorldPos1 == string.Empty)
-          Debug.LogError((object) "Cut HoleGroup Error");
+          Debug.LogError("Cut HoleGroup Error");
         HoleInfo hole = this.holeInfoGroup.Find((System.Predicate<HoleInfo>) (item => item.Guid == holeIndexByWorldPos1));
         AnyFoldableLeafGroup _mccdrawBase = null;
         if (_commandType == SHCommandType.Create_FoldLeaf)
@@ -379,7 +379,7 @@ namespace Assets.Scripts.Comm
       Vector2d vector2d = this.TransVectorToAbsolute((Vector2d) _worldPosVector);
       string holeIndexByWorldPos = this.GetHoleIndexByWorldPos(vector2d);
       if (holeIndexByWorldPos == string.Empty)
-        Debug.LogError((object) "Cut HoleGroup Error");
+        Debug.LogError("Cut HoleGroup Error");
       HoleInfo hole = this.holeInfoGroup.Find((System.Predicate<HoleInfo>) (item => item.Guid == holeIndexByWorldPos));
       AnyWall _mccdrawBase = new AnyWall(hole.BarList, hole.PtList, hole.PtInPathListGroup, (FrameBase) this);
       this.galsarenDrawList.Add((GALSARENDrawBase) _mccdrawBase);
@@ -401,7 +401,7 @@ namespace Assets.Scripts.Comm
       Vector2d vector2d = this.TransVectorToAbsolute((Vector2d) _worldPosVector);
       string holeIndexByWorldPos = this.GetHoleIndexByWorldPos(vector2d);
       if (holeIndexByWorldPos == string.Empty)
-        Debug.LogError((object) "Cut HoleGroup Error");
+        Debug.LogError("Cut HoleGroup Error");
       HoleInfo hole = this.holeInfoGroup.Find((System.Predicate<HoleInfo>) (item => item.Guid == holeIndexByWorldPos));
       AnyTriRoof _mccdrawBase = new AnyTriRoof(hole.BarList, hole.PtList, hole.PtInPathListGroup, (FrameBase) this);
       this.galsarenDrawList.Add((GALSARENDrawBase) _mccdrawBase);
@@ -426,7 +426,7 @@ namespace Assets.Scripts.Comm
       Vector2d worldPos = this.TransVectorToAbsolute((Vector2d) _worldPosVector);
       string holeIndexByWorldPos = this.GetHoleIndexByWorldPos(worldPos);
       if (holeIndexByWorldPos == string.Empty)
-        Debug.LogError((object) "Cut HoleGroup Error");
+        Debug.LogError("Cut HoleGroup Error");
       HoleInfo hole = this.holeInfoGroup.Find((System.Predicate<HoleInfo>) (item => item.Guid == holeIndexByWorldPos));
       Vector2d p1 = Vector2d.zero;
       Vector2d p2 = Vector2d.zero;
@@ -481,7 +481,7 @@ namespace Assets.Scripts.Comm
         Vector2d worldPos = this.TransVectorToAbsolute((Vector2d) _worldPosVector);
         string holeIndexByWorldPos1 = this.holeInfoGroup.Where<HoleInfo>((System.Func<HoleInfo, bool>) (item => VirtualSunHouseHelper.IsInPolygon((Vector2d) VirtualSunHouseHelper.WorldToScrren((UnityEngine.Vector2) worldPos), VirtualSunHouseHelper.WorldToScrren(item.PtList)))).ToList<HoleInfo>().FirstOrDefault<HoleInfo>().Guid;
         if (holeIndexByWorldPos1 == string.Empty)
-          Debug.LogError((object) "Cut HoleGroup Error");
+          Debug.LogError("Cut HoleGroup Error");
         HoleInfo hole = this.holeInfoGroup.Find((System.Predicate<HoleInfo>) (item => item.Guid == holeIndexByWorldPos1));
         AnyGlassSashs anyGlassSashs = new AnyGlassSashs(holeIndexByWorldPos1, (FrameBase) this, this.LeafWidthM);
         anyGlassSashs.SashInfo = _sashInfo;
@@ -581,7 +581,7 @@ namespace Assets.Scripts.Comm
       Vector2d vector2d = this.TransVectorToAbsolute((Vector2d) _worldPosVector);
       string holeIndexByWorldPos = this.GetHoleIndexByWorldPos(vector2d);
       if (holeIndexByWorldPos == string.Empty)
-        Debug.LogError((object) "Cut HoleGroup Error");
+        Debug.LogError("Cut HoleGroup Error");
       HoleInfo hole = this.holeInfoGroup.Find((System.Predicate<HoleInfo>) (item => item.Guid == holeIndexByWorldPos));
       AnyHQB _mccdrawBase = new AnyHQB(holeIndexByWorldPos, (FrameBase) this, 0.1f);
       this.galsarenDrawList.Add((GALSARENDrawBase) _mccdrawBase);
