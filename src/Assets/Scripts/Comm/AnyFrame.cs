@@ -172,10 +172,10 @@ namespace Assets.Scripts.Comm
       Vector2d _worldPos = this.TransVectorToAbsolute((Vector2d) _worldPosVector);
       if (_barPosition == AnyBarType.Horizental)
       {
-        Vector2d vector2dZero1 = Vector2d.zero;
-        Vector2d vector2dZero2 = Vector2d.zero;
-        this.GrowBar(ref vector2dZero1, ref vector2dZero2, out _minBar, out _maxBar, LineBarType.Horizental, (Vector3d) _worldPos);
-        MullionBarPara _mullionBarPara = new MullionBarPara((FrameBase) this, _minBar, _maxBar, AnyBarType.Horizental, (UnityEngine.Vector2) this.TransAbsoluteToVector(vector2dZero1), (UnityEngine.Vector2) this.TransAbsoluteToVector(vector2dZero2), 0.0, this.MullionWidthM);
+        Vector2d p1 = Vector2d.zero;
+        Vector2d p2 = Vector2d.zero;
+        this.GrowBar(ref p1, ref p2, out _minBar, out _maxBar, LineBarType.Horizental, (Vector3d) _worldPos);
+        MullionBarPara _mullionBarPara = new MullionBarPara((FrameBase) this, _minBar, _maxBar, AnyBarType.Horizental, (UnityEngine.Vector2) this.TransAbsoluteToVector(p1), (UnityEngine.Vector2) this.TransAbsoluteToVector(p2), 0.0, this.MullionWidthM);
         _mullionBar = new MullionBar(_mullionBarPara);
         this.HBarList.Add(_mullionBar);
         this.HVBarList.Add(_mullionBar);
@@ -184,10 +184,10 @@ namespace Assets.Scripts.Comm
       }
       else if (_barPosition == AnyBarType.Vertical)
       {
-        Vector2d vector2dZero3 = Vector2d.zero;
-        Vector2d vector2dZero4 = Vector2d.zero;
-        this.GrowBar(ref vector2dZero3, ref vector2dZero4, out _minBar, out _maxBar, LineBarType.Vertical, (Vector3d) _worldPos);
-        MullionBarPara _mullionBarPara = new MullionBarPara((FrameBase) this, _minBar, _maxBar, AnyBarType.Vertical, (UnityEngine.Vector2) this.TransAbsoluteToVector(vector2dZero3), (UnityEngine.Vector2) this.TransAbsoluteToVector(vector2dZero4), 0.0, this.MullionWidthM);
+        Vector2d p1 = Vector2d.zero;
+        Vector2d p2 = Vector2d.zero;
+        this.GrowBar(ref p1, ref p2, out _minBar, out _maxBar, LineBarType.Vertical, (Vector3d) _worldPos);
+        MullionBarPara _mullionBarPara = new MullionBarPara((FrameBase) this, _minBar, _maxBar, AnyBarType.Vertical, (UnityEngine.Vector2) this.TransAbsoluteToVector(p1), (UnityEngine.Vector2) this.TransAbsoluteToVector(p2), 0.0, this.MullionWidthM);
         _mullionBar = new MullionBar(_mullionBarPara);
         this.VBarList.Add(_mullionBar);
         this.HVBarList.Add(_mullionBar);
@@ -376,8 +376,8 @@ namespace Assets.Scripts.Comm
 
     public override GALSARENBaseStruct AddWall(Vector3d _worldPosVector)
     {
-      Vector2d vector2d = this.TransVectorToAbsolute((Vector2d) _worldPosVector);
-      string holeIndexByWorldPos = this.GetHoleIndexByWorldPos(vector2d);
+      Vector2d worldPos = this.TransVectorToAbsolute((Vector2d) _worldPosVector);
+      string holeIndexByWorldPos = this.GetHoleIndexByWorldPos(worldPos);
       if (holeIndexByWorldPos == string.Empty)
         Debug.LogError("Cut HoleGroup Error");
       HoleInfo hole = this.holeInfoGroup.Find((System.Predicate<HoleInfo>) (item => item.Guid == holeIndexByWorldPos));
@@ -398,8 +398,8 @@ namespace Assets.Scripts.Comm
     /// </summary>
     public override GALSARENBaseStruct AddTriRoof(Vector3d _worldPosVector)
     {
-      Vector2d vector2d = this.TransVectorToAbsolute((Vector2d) _worldPosVector);
-      string holeIndexByWorldPos = this.GetHoleIndexByWorldPos(vector2d);
+      Vector2d worldPos = this.TransVectorToAbsolute((Vector2d) _worldPosVector);
+      string holeIndexByWorldPos = this.GetHoleIndexByWorldPos(worldPos);
       if (holeIndexByWorldPos == string.Empty)
         Debug.LogError("Cut HoleGroup Error");
       HoleInfo hole = this.holeInfoGroup.Find((System.Predicate<HoleInfo>) (item => item.Guid == holeIndexByWorldPos));
@@ -578,8 +578,8 @@ namespace Assets.Scripts.Comm
     /// </summary>
     public override GALSARENBaseStruct AddHQB(Vector3d _worldPosVector)
     {
-      Vector2d vector2d = this.TransVectorToAbsolute((Vector2d) _worldPosVector);
-      string holeIndexByWorldPos = this.GetHoleIndexByWorldPos(vector2d);
+      Vector2d worldPos = this.TransVectorToAbsolute((Vector2d) _worldPosVector);
+      string holeIndexByWorldPos = this.GetHoleIndexByWorldPos(worldPos);
       if (holeIndexByWorldPos == string.Empty)
         Debug.LogError("Cut HoleGroup Error");
       HoleInfo hole = this.holeInfoGroup.Find((System.Predicate<HoleInfo>) (item => item.Guid == holeIndexByWorldPos));
@@ -689,18 +689,18 @@ namespace Assets.Scripts.Comm
           list.Add(frameParameter.VectorArray[index]);
         // The list is rotated so the vertex nearest the unit origin comes first while keeping the
         // winding order. Heights are rotated with it so each height stays with its edge.
-        Vector3d vector3d = list.OrderBy<Vector3d, double>((System.Func<Vector3d, double>) (item => Vector3d.Distance(item, Vector3d.zero))).FirstOrDefault<Vector3d>();
-        int num1 = list.IndexOf(vector3d);
-        List<double> doubleList = new List<double>();
-        for (int index = num1; index < length; ++index)
+        Vector3d nearestPt = list.OrderBy<Vector3d, double>((System.Func<Vector3d, double>) (item => Vector3d.Distance(item, Vector3d.zero))).FirstOrDefault<Vector3d>();
+        int startIndex = list.IndexOf(nearestPt);
+        List<double> heightList = new List<double>();
+        for (int index = startIndex; index < length; ++index)
         {
           this.ptVectorGroup.Add(frameParameter.VectorArray[index]);
-          doubleList.Add(frameParameter.HeightArray[index]);
+          heightList.Add(frameParameter.HeightArray[index]);
         }
-        for (int index = 0; index < num1; ++index)
+        for (int index = 0; index < startIndex; ++index)
         {
           this.ptVectorGroup.Add(frameParameter.VectorArray[index]);
-          doubleList.Add(frameParameter.HeightArray[index]);
+          heightList.Add(frameParameter.HeightArray[index]);
         }
         // A vertex is dropped when both edges touching it are straight and it lies on the line
         // through its neighbours, so two collinear edges become one bar. The loop runs backwards
@@ -712,15 +712,15 @@ namespace Assets.Scripts.Comm
           Vector3d p1 = this.ptVectorGroup[index1];
           Vector3d p0 = this.ptVectorGroup[index];
           Vector3d p2 = this.ptVectorGroup[index2];
-          if (System.Math.Abs(doubleList[index1]) < (double) VirtualCCHelper.FloatEpsilon && System.Math.Abs(doubleList[index]) < (double) VirtualCCHelper.FloatEpsilon && CCMathHelper.GetPointIsInLine(p0, p1, p2, 0.001f))
+          if (System.Math.Abs(heightList[index1]) < (double) VirtualCCHelper.FloatEpsilon && System.Math.Abs(heightList[index]) < (double) VirtualCCHelper.FloatEpsilon && CCMathHelper.GetPointIsInLine(p0, p1, p2, 0.001f))
           {
             this.ptVectorGroup.RemoveAt(index);
-            doubleList.RemoveAt(index);
+            heightList.RemoveAt(index);
           }
         }
         List<FrameBar> frameBarGroup = this.frameBarGroup;
         for (int index = 0; index < this.ptVectorGroup.Count; ++index)
-          frameBarGroup.Add(new FrameBar((FrameBase) this, index, index == this.ptVectorGroup.Count - 1 ? 0 : index + 1, doubleList[index], this.FrameWidthM));
+          frameBarGroup.Add(new FrameBar((FrameBase) this, index, index == this.ptVectorGroup.Count - 1 ? 0 : index + 1, heightList[index], this.FrameWidthM));
         return;
       }
       // The shapes from here up to the closing loop only set vertices. Their straight frame bars
@@ -1594,13 +1594,13 @@ namespace Assets.Scripts.Comm
       this.ptInLapEndGroup.Clear();
       for (int index = 0; index < this.PointCount; ++index)
       {
-        Vector3d vector3d = new Vector3d(this.ptVectorGroup[index].x * this.widthM, this.ptVectorGroup[index].y * this.heightM, 0.0) + new Vector3d(this.p1M.x, this.p1M.y, 0.0);
-        this.ptOutGroup.Add(vector3d);
-        this.ptInGroup.Add(vector3d);
-        this.ptOutLapStartGroup.Add(vector3d);
-        this.ptInLapStartGroup.Add(vector3d);
-        this.ptOutLapEndGroup.Add(vector3d);
-        this.ptInLapEndGroup.Add(vector3d);
+        Vector3d ptOut = new Vector3d(this.ptVectorGroup[index].x * this.widthM, this.ptVectorGroup[index].y * this.heightM, 0.0) + new Vector3d(this.p1M.x, this.p1M.y, 0.0);
+        this.ptOutGroup.Add(ptOut);
+        this.ptInGroup.Add(ptOut);
+        this.ptOutLapStartGroup.Add(ptOut);
+        this.ptInLapStartGroup.Add(ptOut);
+        this.ptOutLapEndGroup.Add(ptOut);
+        this.ptInLapEndGroup.Add(ptOut);
       }
     }
 
@@ -1650,7 +1650,7 @@ namespace Assets.Scripts.Comm
         Vector3d p0M2 = this.PtInGroup[index2];
         Vector3d p0M3 = this.PtOutGroup[index2];
         Vector3d p0M4 = this.PtInGroup[index2];
-        bool flag1 = this.FrameBarGroup[index3].IsArcBar();
+        bool prevBarIsArc = this.FrameBarGroup[index3].IsArcBar();
         bool flag2 = this.FrameBarGroup[index5].IsArcBar();
         List<Vector3d> ptOutGroup = this.PtOutGroup;
         List<Vector3d> ptInGroup = this.PtInGroup;
@@ -1659,7 +1659,7 @@ namespace Assets.Scripts.Comm
         PosPointItem posPoint3 = this.PosPointList[index5];
         if ((double) System.Math.Abs(ptOutGroup[index4].x - ptOutGroup[index5].x) < 9.9999997473787516E-06)
         {
-          if (!flag1)
+          if (!prevBarIsArc)
           {
             if (posPoint2.AnyBarJoinType == AnyBarJoinType.StraightH)
             {
@@ -1675,7 +1675,7 @@ namespace Assets.Scripts.Comm
         }
         else if ((double) System.Math.Abs(ptOutGroup[index4].y - ptOutGroup[index5].y) < 9.9999997473787516E-06)
         {
-          if (!flag1)
+          if (!prevBarIsArc)
           {
             if (posPoint2.AnyBarJoinType == AnyBarJoinType.StraightH)
             {
@@ -1689,7 +1689,7 @@ namespace Assets.Scripts.Comm
             }
           }
         }
-        else if (!flag1)
+        else if (!prevBarIsArc)
         {
           if (posPoint2.AnyBarJoinType == AnyBarJoinType.StraightH)
           {
@@ -1718,7 +1718,7 @@ namespace Assets.Scripts.Comm
     /// </summary>
     private Vector2d CalPtIn(int _index)
     {
-      UnityEngine.Vector2 vector2 = UnityEngine.Vector2.zero;
+      UnityEngine.Vector2 ptIn = UnityEngine.Vector2.zero;
       int index1 = _index - 1;
       if (index1 < 0)
         index1 = this.PtOutGroup.Count - 1;
@@ -1732,42 +1732,42 @@ namespace Assets.Scripts.Comm
       Vector2d lineDownPt2 = VirtualSunHouseHelper.GetLineDownPt(p0M1, p0M2, p0M2, this.FrameWidthM);
       Vector2d lineDownPt3 = VirtualSunHouseHelper.GetLineDownPt(p0M2, p0M3, p0M2, this.FrameWidthM);
       Vector2d lineDownPt4 = VirtualSunHouseHelper.GetLineDownPt(p0M2, p0M3, p0M3, this.FrameWidthM);
-      bool flag1 = this.frameBarGroup[index1].IsArcBar();
-      bool flag2 = this.frameBarGroup[_index].IsArcBar();
+      bool prevBarIsArc = this.frameBarGroup[index1].IsArcBar();
+      bool nextBarIsArc = this.frameBarGroup[_index].IsArcBar();
       double heightM1 = this.frameBarGroup[index1].HeightM;
       Vector2d _p = 0.5 * (p0M1 + p0M2);
-      Vector2d vector2d1 = VirtualSunHouseHelper.GetLineUpPt(p0M1, p0M2, _p, heightM1);
-      Vector2d arcCenterPt1 = VirtualSunHouseHelper.GetArcCenterPt(p0M1, vector2d1, p0M2);
-      float num1 = UnityEngine.Vector2.Distance((UnityEngine.Vector2) arcCenterPt1, (UnityEngine.Vector2) vector2d1);
-      double r1 = (double) num1 - this.FrameWidthM;
+      Vector2d arcMidPt1 = VirtualSunHouseHelper.GetLineUpPt(p0M1, p0M2, _p, heightM1);
+      Vector2d arcCenterPt1 = VirtualSunHouseHelper.GetArcCenterPt(p0M1, arcMidPt1, p0M2);
+      float radius1 = UnityEngine.Vector2.Distance((UnityEngine.Vector2) arcCenterPt1, (UnityEngine.Vector2) arcMidPt1);
+      double r1 = (double) radius1 - this.FrameWidthM;
       // For a negative arc height, the rise is increased by the frame width and the arc is rebuilt
       // before its radius is measured.
       if (heightM1 < -(double) VirtualSunHouseHelper.FloatEpsilon)
       {
         Vector2d lineUpPt = VirtualSunHouseHelper.GetLineUpPt(p0M1, p0M2, _p, heightM1 + this.FrameWidthM);
         arcCenterPt1 = VirtualSunHouseHelper.GetArcCenterPt(p0M1, lineUpPt, p0M2);
-        num1 = UnityEngine.Vector2.Distance((UnityEngine.Vector2) arcCenterPt1, (UnityEngine.Vector2) vector2d1);
-        r1 = (double) num1 - this.FrameWidthM;
+        radius1 = UnityEngine.Vector2.Distance((UnityEngine.Vector2) arcCenterPt1, (UnityEngine.Vector2) arcMidPt1);
+        r1 = (double) radius1 - this.FrameWidthM;
       }
       double heightM2 = this.frameBarGroup[_index].HeightM;
       Vector2d _p1 = 0.5 * (p0M2 + p0M3);
-      Vector2d vector2d2 = VirtualSunHouseHelper.GetLineUpPt(p0M2, p0M3, _p1, heightM2);
-      Vector2d arcCenterPt2 = VirtualSunHouseHelper.GetArcCenterPt(p0M2, vector2d2, p0M3);
-      float num3 = UnityEngine.Vector2.Distance((UnityEngine.Vector2) arcCenterPt2, (UnityEngine.Vector2) vector2d2);
-      double r2 = (double) num3 - this.FrameWidthM;
+      Vector2d arcMidPt2 = VirtualSunHouseHelper.GetLineUpPt(p0M2, p0M3, _p1, heightM2);
+      Vector2d arcCenterPt2 = VirtualSunHouseHelper.GetArcCenterPt(p0M2, arcMidPt2, p0M3);
+      float radius2 = UnityEngine.Vector2.Distance((UnityEngine.Vector2) arcCenterPt2, (UnityEngine.Vector2) arcMidPt2);
+      double r2 = (double) radius2 - this.FrameWidthM;
       if (heightM2 < -(double) VirtualSunHouseHelper.FloatEpsilon)
       {
         Vector2d lineUpPt = VirtualSunHouseHelper.GetLineUpPt(p0M2, p0M3, _p1, heightM2 + this.FrameWidthM);
         arcCenterPt2 = VirtualSunHouseHelper.GetArcCenterPt(p0M2, lineUpPt, p0M3);
-        num3 = UnityEngine.Vector2.Distance((UnityEngine.Vector2) arcCenterPt2, (UnityEngine.Vector2) vector2d2);
-        r2 = (double) num3 - this.FrameWidthM;
+        radius2 = UnityEngine.Vector2.Distance((UnityEngine.Vector2) arcCenterPt2, (UnityEngine.Vector2) arcMidPt2);
+        r2 = (double) radius2 - this.FrameWidthM;
       }
       // If both edges are arcs and their offset circles are identical, a line through the corner
       // is intersected with one circle. Otherwise the two circles are intersected. In every case,
       // the intersection nearest the outer corner is taken.
-      if (flag1)
+      if (prevBarIsArc)
       {
-        if (flag2)
+        if (nextBarIsArc)
         {
           Circle circle1 = new Circle(arcCenterPt2, r2);
           Circle circle2 = new Circle(arcCenterPt1, r1);
@@ -1776,45 +1776,45 @@ namespace Assets.Scripts.Comm
             Vector2d p3_1 = Vector2d.zero;
             Vector2d p4 = Vector2d.zero;
             VirtualSunHouseHelper.StraightLineInterCircle(p0M2, circle1.Pt, arcCenterPt1, r1 * r1, ref p3_1, ref p4);
-            vector2 = (UnityEngine.Vector2) (Vector2d.Distance(p3_1, (Vector2d) this.PtOutGroup[_index]) < Vector2d.Distance(p4, (Vector2d) this.PtOutGroup[_index]) ? p3_1 : p4);
+            ptIn = (UnityEngine.Vector2) (Vector2d.Distance(p3_1, (Vector2d) this.PtOutGroup[_index]) < Vector2d.Distance(p4, (Vector2d) this.PtOutGroup[_index]) ? p3_1 : p4);
           }
           else
-            vector2 = VirtualSunHouseHelper.CircleIntersectCircle(circle1, circle2, (Vector2d) this.PtOutGroup[_index]);
+            ptIn = VirtualSunHouseHelper.CircleIntersectCircle(circle1, circle2, (Vector2d) this.PtOutGroup[_index]);
         }
         else
         {
           Vector2d p3 = Vector2d.zero;
           Vector2d p4 = Vector2d.zero;
           VirtualSunHouseHelper.StraightLineInterCircle(lineDownPt4, lineDownPt3, arcCenterPt1, r1 * r1, ref p3, ref p4);
-          vector2 = (UnityEngine.Vector2) (Vector2d.Distance(p3, (Vector2d) this.PtOutGroup[_index]) < Vector2d.Distance(p4, (Vector2d) this.PtOutGroup[_index]) ? p3 : p4);
+          ptIn = (UnityEngine.Vector2) (Vector2d.Distance(p3, (Vector2d) this.PtOutGroup[_index]) < Vector2d.Distance(p4, (Vector2d) this.PtOutGroup[_index]) ? p3 : p4);
           // For a negative arc height, the circle is rebuilt at the full measured radius, and its
           // nearer intersection replaces the one just found.
           if (heightM1 < 0.0)
           {
             Vector2d p3_1 = Vector2d.zero;
             Vector2d p4_1 = Vector2d.zero;
-            VirtualSunHouseHelper.StraightLineInterCircle(lineDownPt4, lineDownPt3, arcCenterPt1, (double) (num1 * num1), ref p3_1, ref p4_1);
-            vector2 = (UnityEngine.Vector2) (Vector2d.Distance(p3_1, (Vector2d) this.PtOutGroup[_index]) < Vector2d.Distance(p4_1, (Vector2d) this.PtOutGroup[_index]) ? p3_1 : p4_1);
+            VirtualSunHouseHelper.StraightLineInterCircle(lineDownPt4, lineDownPt3, arcCenterPt1, (double) (radius1 * radius1), ref p3_1, ref p4_1);
+            ptIn = (UnityEngine.Vector2) (Vector2d.Distance(p3_1, (Vector2d) this.PtOutGroup[_index]) < Vector2d.Distance(p4_1, (Vector2d) this.PtOutGroup[_index]) ? p3_1 : p4_1);
           }
         }
       }
-      else if (flag2)
+      else if (nextBarIsArc)
       {
         Vector2d p3 = Vector2d.zero;
         Vector2d p4 = Vector2d.zero;
         VirtualSunHouseHelper.StraightLineInterCircle(lineDownPt1, lineDownPt2, arcCenterPt2, r2 * r2, ref p3, ref p4);
-        vector2 = (UnityEngine.Vector2) (Vector2d.Distance(p3, (Vector2d) this.PtOutGroup[_index]) < Vector2d.Distance(p4, (Vector2d) this.PtOutGroup[_index]) ? p3 : p4);
+        ptIn = (UnityEngine.Vector2) (Vector2d.Distance(p3, (Vector2d) this.PtOutGroup[_index]) < Vector2d.Distance(p4, (Vector2d) this.PtOutGroup[_index]) ? p3 : p4);
         if (heightM2 < 0.0)
         {
           Vector2d p3_1 = Vector2d.zero;
           Vector2d p4_1 = Vector2d.zero;
-          VirtualSunHouseHelper.StraightLineInterCircle(lineDownPt1, lineDownPt2, arcCenterPt2, (double) (num3 * num3), ref p3_1, ref p4_1);
-          vector2 = (UnityEngine.Vector2) (Vector2d.Distance(p3_1, (Vector2d) this.PtOutGroup[_index]) < Vector2d.Distance(p4_1, (Vector2d) this.PtOutGroup[_index]) ? p3_1 : p4_1);
+          VirtualSunHouseHelper.StraightLineInterCircle(lineDownPt1, lineDownPt2, arcCenterPt2, (double) (radius2 * radius2), ref p3_1, ref p4_1);
+          ptIn = (UnityEngine.Vector2) (Vector2d.Distance(p3_1, (Vector2d) this.PtOutGroup[_index]) < Vector2d.Distance(p4_1, (Vector2d) this.PtOutGroup[_index]) ? p3_1 : p4_1);
         }
       }
       else
-        vector2 = (UnityEngine.Vector2) VirtualSunHouseHelper.GetIntersection(lineDownPt1, lineDownPt2, lineDownPt3, lineDownPt4);
-      return (Vector2d) vector2;
+        ptIn = (UnityEngine.Vector2) VirtualSunHouseHelper.GetIntersection(lineDownPt1, lineDownPt2, lineDownPt3, lineDownPt4);
+      return (Vector2d) ptIn;
     }
 
     /// <summary>
@@ -1853,33 +1853,33 @@ namespace Assets.Scripts.Comm
           barBase2 = (BarBase) list2.First<MullionBar>();
         else
           barBase2 = (BarBase) this.frameBarGroup.Where<FrameBar>((System.Func<FrameBar, bool>) (item => item.IsIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(100.0, worldPos.y)))).ToList<FrameBar>().OrderByDescending<FrameBar, double>((System.Func<FrameBar, double>) (item => item.CenterPt.x)).First<FrameBar>();
-        Vector2d vector2d1 = barBase1.GetIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(-100.0, worldPos.y));
-        Vector2d vector2d2 = barBase2.GetIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(100.0, worldPos.y));
+        Vector2d minPt = barBase1.GetIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(-100.0, worldPos.y));
+        Vector2d maxPt = barBase2.GetIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(100.0, worldPos.y));
         // With auto-snapping on, the new bar takes the y of the closest existing horizontal
         // mullion within BarAdsorptiveValue that lies entirely beyond either end. This lines it up
         // with an existing bar instead of leaving a small offset.
         if (VirtualSunHouseHelper.AutoAdsorptive)
         {
-          MullionBar mullionBar = this.HBarList.Where<MullionBar>((System.Func<MullionBar, bool>) (x => (double) System.Math.Abs(x.P1M.y - worldPos.y) < (double) VirtualSunHouseHelper.ParaConfig.BarAdsorptiveValue && ((double) x.P1M.x - vector2d2.x > -(double) VirtualSunHouseHelper.FloatEpsilon || (double) -VirtualSunHouseHelper.FloatEpsilon < vector2d1.x - (double) x.P2M.x))).OrderBy<MullionBar, double>((System.Func<MullionBar, double>) (x => System.Math.Abs(x.P1M.y - worldPos.y))).FirstOrDefault<MullionBar>();
+          MullionBar mullionBar = this.HBarList.Where<MullionBar>((System.Func<MullionBar, bool>) (x => (double) System.Math.Abs(x.P1M.y - worldPos.y) < (double) VirtualSunHouseHelper.ParaConfig.BarAdsorptiveValue && ((double) x.P1M.x - maxPt.x > -(double) VirtualSunHouseHelper.FloatEpsilon || (double) -VirtualSunHouseHelper.FloatEpsilon < minPt.x - (double) x.P2M.x))).OrderBy<MullionBar, double>((System.Func<MullionBar, double>) (x => System.Math.Abs(x.P1M.y - worldPos.y))).FirstOrDefault<MullionBar>();
           if (mullionBar != null)
-            vector2d1.y = vector2d2.y = mullionBar.P1M.y;
+            minPt.y = maxPt.y = mullionBar.P1M.y;
         }
         // Either end bar can then move both endpoints onto its own snap position. The right-hand
         // bar is checked last, so it wins.
         if (barBase1.IsAdsorptiveRange(new Vector2d(worldPos.x, worldPos.y), new Vector2d(-100.0, worldPos.y)))
         {
-          Vector2d vector2d3 = barBase1.AutoUpdateAdsorptiveRange(new Vector2d(worldPos.x, worldPos.y), new Vector2d(-100.0, worldPos.y));
-          vector2d1.y = vector2d3.y;
-          vector2d2.y = vector2d3.y;
+          Vector2d snapPt = barBase1.AutoUpdateAdsorptiveRange(new Vector2d(worldPos.x, worldPos.y), new Vector2d(-100.0, worldPos.y));
+          minPt.y = snapPt.y;
+          maxPt.y = snapPt.y;
         }
         if (barBase2.IsAdsorptiveRange(new Vector2d(worldPos.x, worldPos.y), new Vector2d(-100.0, worldPos.y)))
         {
-          Vector2d vector2d4 = barBase2.AutoUpdateAdsorptiveRange(new Vector2d(worldPos.x, worldPos.y), new Vector2d(-100.0, worldPos.y));
-          vector2d1.y = vector2d4.y;
-          vector2d2.y = vector2d4.y;
+          Vector2d snapPt = barBase2.AutoUpdateAdsorptiveRange(new Vector2d(worldPos.x, worldPos.y), new Vector2d(-100.0, worldPos.y));
+          minPt.y = snapPt.y;
+          maxPt.y = snapPt.y;
         }
-        p1 = vector2d1;
-        p2 = vector2d2;
+        p1 = minPt;
+        p2 = maxPt;
         minBar = barBase1;
         maxBar = barBase2;
       }
@@ -1906,28 +1906,28 @@ namespace Assets.Scripts.Comm
           barBase4 = (BarBase) list4.First<MullionBar>();
         else
           barBase4 = (BarBase) this.frameBarGroup.Where<FrameBar>((System.Func<FrameBar, bool>) (item => item.IsIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(worldPos.x, 100.0)))).ToList<FrameBar>().OrderByDescending<FrameBar, double>((System.Func<FrameBar, double>) (item => item.CenterPt.y)).FirstOrDefault<FrameBar>();
-        Vector2d _p1 = barBase3.GetIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(worldPos.x, -100.0));
-        Vector2d vector2d = barBase4.GetIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(worldPos.x, 100.0));
+        Vector2d minPt = barBase3.GetIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(worldPos.x, -100.0));
+        Vector2d maxPt = barBase4.GetIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(worldPos.x, 100.0));
         if (VirtualSunHouseHelper.AutoAdsorptive)
         {
-          MullionBar mullionBar = this.vBarList.Where<MullionBar>((System.Func<MullionBar, bool>) (x => (double) System.Math.Abs(x.P1M.x - worldPos.x) < (double) VirtualSunHouseHelper.ParaConfig.BarAdsorptiveValue && ((double) x.P1M.y - vector2d.y > -(double) VirtualSunHouseHelper.FloatEpsilon || (double) _p1.y - (double) x.P2M.y > -(double) VirtualSunHouseHelper.FloatEpsilon))).OrderBy<MullionBar, double>((System.Func<MullionBar, double>) (x => System.Math.Abs(x.P1M.x - worldPos.x))).FirstOrDefault<MullionBar>();
+          MullionBar mullionBar = this.vBarList.Where<MullionBar>((System.Func<MullionBar, bool>) (x => (double) System.Math.Abs(x.P1M.x - worldPos.x) < (double) VirtualSunHouseHelper.ParaConfig.BarAdsorptiveValue && ((double) x.P1M.y - maxPt.y > -(double) VirtualSunHouseHelper.FloatEpsilon || (double) minPt.y - (double) x.P2M.y > -(double) VirtualSunHouseHelper.FloatEpsilon))).OrderBy<MullionBar, double>((System.Func<MullionBar, double>) (x => System.Math.Abs(x.P1M.x - worldPos.x))).FirstOrDefault<MullionBar>();
           if (mullionBar != null)
-            _p1.x = vector2d.x = mullionBar.P1M.x;
+            minPt.x = maxPt.x = mullionBar.P1M.x;
         }
         if (barBase3.IsAdsorptiveRange(new Vector2d(worldPos.x, worldPos.y), new Vector2d(worldPos.x, -100.0)))
         {
-          Vector2d vector2d1 = barBase3.AutoUpdateAdsorptiveRange(new Vector2d(worldPos.x, worldPos.y), new Vector2d(worldPos.x, -100.0));
-          _p1.x = vector2d1.x;
-          vector2d.x = vector2d1.x;
+          Vector2d snapPt = barBase3.AutoUpdateAdsorptiveRange(new Vector2d(worldPos.x, worldPos.y), new Vector2d(worldPos.x, -100.0));
+          minPt.x = snapPt.x;
+          maxPt.x = snapPt.x;
         }
         if (barBase4.IsAdsorptiveRange(new Vector2d(worldPos.x, worldPos.y), new Vector2d(worldPos.x, -100.0)))
         {
-          Vector2d vector2d2 = barBase4.AutoUpdateAdsorptiveRange(new Vector2d(worldPos.x, worldPos.y), new Vector2d(worldPos.x, -100.0));
-          _p1.x = vector2d2.x;
-          vector2d.x = vector2d2.x;
+          Vector2d snapPt = barBase4.AutoUpdateAdsorptiveRange(new Vector2d(worldPos.x, worldPos.y), new Vector2d(worldPos.x, -100.0));
+          minPt.x = snapPt.x;
+          maxPt.x = snapPt.x;
         }
-        p1 = _p1;
-        p2 = vector2d;
+        p1 = minPt;
+        p2 = maxPt;
         minBar = barBase3;
         maxBar = barBase4;
       }
@@ -1953,14 +1953,14 @@ namespace Assets.Scripts.Comm
         barBase2 = (BarBase) list2.First<MullionBar>();
       else
         barBase2 = (BarBase) this.frameBarGroup.Where<FrameBar>((System.Func<FrameBar, bool>) (item => item.IsIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(100.0, worldPos.y)))).ToList<FrameBar>().OrderByDescending<FrameBar, double>((System.Func<FrameBar, double>) (item => item.CenterPt.x)).First<FrameBar>();
-      Vector2d vector2d1 = barBase1.GetIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(-100.0, worldPos.y));
-      Vector2d vector2d2 = barBase2.GetIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(100.0, worldPos.y));
+      Vector2d minPt = barBase1.GetIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(-100.0, worldPos.y));
+      Vector2d maxPt = barBase2.GetIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(100.0, worldPos.y));
       if (!VirtualSunHouseHelper.AutoAdsorptive)
         return;
-      MullionBar mullionBar = this.HBarList.Where<MullionBar>((System.Func<MullionBar, bool>) (x => (double) System.Math.Abs(x.P1M.y - worldPos.y) < (double) VirtualSunHouseHelper.ParaConfig.BarAdsorptiveValue && ((double) x.P1M.x - vector2d2.x > -(double) VirtualSunHouseHelper.FloatEpsilon || (double) -VirtualSunHouseHelper.FloatEpsilon < vector2d1.x - (double) x.P2M.x))).OrderBy<MullionBar, double>((System.Func<MullionBar, double>) (x => System.Math.Abs(x.P1M.y - worldPos.y))).FirstOrDefault<MullionBar>();
+      MullionBar mullionBar = this.HBarList.Where<MullionBar>((System.Func<MullionBar, bool>) (x => (double) System.Math.Abs(x.P1M.y - worldPos.y) < (double) VirtualSunHouseHelper.ParaConfig.BarAdsorptiveValue && ((double) x.P1M.x - maxPt.x > -(double) VirtualSunHouseHelper.FloatEpsilon || (double) -VirtualSunHouseHelper.FloatEpsilon < minPt.x - (double) x.P2M.x))).OrderBy<MullionBar, double>((System.Func<MullionBar, double>) (x => System.Math.Abs(x.P1M.y - worldPos.y))).FirstOrDefault<MullionBar>();
       if (mullionBar == null)
         return;
-      vector2d1.y = vector2d2.y = mullionBar.P1M.y;
+      minPt.y = maxPt.y = mullionBar.P1M.y;
     }
 
     /// <summary>
