@@ -130,8 +130,7 @@ namespace Assets.Scripts.Comm
     {
       for (int index = 0; index < this.PointCount; ++index)
       {
-        Vector3d vector3d = new Vector3d(this.ptVectorGroup[index].x * this.widthM, this.ptVectorGroup[index].y * this.heightM, 0.0) + new Vector3d(this.p1M.x, this.p1M.y, 0.0);
-        this.ptOutGroup[index] = vector3d;
+        this.ptOutGroup[index] = new Vector3d(this.ptVectorGroup[index].x * this.widthM, this.ptVectorGroup[index].y * this.heightM, 0.0) + new Vector3d(this.p1M.x, this.p1M.y, 0.0);
       }
     }
 
@@ -245,8 +244,7 @@ namespace Assets.Scripts.Comm
       hole.IsUse = true;
       hole.GalsarenDrawBase = (GALSARENDrawBase) _mccdrawBase;
       List<GALSARENDrawBase> _releationList = new List<GALSARENDrawBase>();
-      List<BarBase> barList = hole.BarList;
-      barList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
+      hole.BarList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
       _mccdrawBase.OwnFrame = (FrameBase) this;
       _mccdrawBase.OwnElement = _mccdrawBase;
       return new GALSARENBaseStruct(_mccdrawBase, _releationList);
@@ -285,8 +283,7 @@ namespace Assets.Scripts.Comm
         hole.IsUse = true;
         hole.GalsarenDrawBase = (GALSARENDrawBase) _mccdrawBase;
         List<GALSARENDrawBase> _releationList = new List<GALSARENDrawBase>();
-        List<BarBase> barList = hole.BarList;
-        barList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
+        hole.BarList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
         _mccdrawBase.OwnFrame = (FrameBase) this;
         _mccdrawBase.OwnElement = _mccdrawBase;
         return new GALSARENBaseStruct(_mccdrawBase, _releationList);
@@ -326,8 +323,7 @@ namespace Assets.Scripts.Comm
         hole.IsUse = true;
         hole.GalsarenDrawBase = (GALSARENDrawBase) _mccdrawBase;
         List<GALSARENDrawBase> _releationList = new List<GALSARENDrawBase>();
-        List<BarBase> barList = hole.BarList;
-        barList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
+        hole.BarList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
         _mccdrawBase.OwnFrame = (FrameBase) this;
         _mccdrawBase.OwnElement = _mccdrawBase;
         return new GALSARENBaseStruct(_mccdrawBase, _releationList);
@@ -365,8 +361,7 @@ namespace Assets.Scripts.Comm
         hole.IsUse = true;
         hole.GalsarenDrawBase = (GALSARENDrawBase) _mccdrawBase;
         List<GALSARENDrawBase> _releationList = new List<GALSARENDrawBase>();
-        List<BarBase> barList = hole.BarList;
-        barList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
+        hole.BarList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
         _mccdrawBase.OwnFrame = (FrameBase) this;
         _mccdrawBase.OwnElement = _mccdrawBase;
         return new GALSARENBaseStruct(_mccdrawBase, _releationList);
@@ -386,8 +381,7 @@ namespace Assets.Scripts.Comm
       hole.IsUse = true;
       hole.GalsarenDrawBase = (GALSARENDrawBase) _mccdrawBase;
       List<GALSARENDrawBase> _releationList = new List<GALSARENDrawBase>();
-      List<BarBase> barList = hole.BarList;
-      barList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
+      hole.BarList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
       _mccdrawBase.OwnFrame = (FrameBase) this;
       _mccdrawBase.OwnElement = _mccdrawBase;
       return new GALSARENBaseStruct(_mccdrawBase, _releationList);
@@ -408,8 +402,7 @@ namespace Assets.Scripts.Comm
       hole.IsUse = true;
       hole.GalsarenDrawBase = (GALSARENDrawBase) _mccdrawBase;
       List<GALSARENDrawBase> _releationList = new List<GALSARENDrawBase>();
-      List<BarBase> barList = hole.BarList;
-      barList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
+      hole.BarList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
       _mccdrawBase.OwnFrame = (FrameBase) this;
       _mccdrawBase.OwnElement = _mccdrawBase;
       return new GALSARENBaseStruct(_mccdrawBase, _releationList);
@@ -460,8 +453,7 @@ namespace Assets.Scripts.Comm
       hole.IsUse = true;
       hole.GalsarenDrawBase = (GALSARENDrawBase) _mccdrawBase;
       List<GALSARENDrawBase> _releationList = new List<GALSARENDrawBase>();
-      List<BarBase> barList = hole.BarList;
-      barList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
+      hole.BarList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
       _mccdrawBase.OwnFrame = (FrameBase) this;
       _mccdrawBase.OwnElement = _mccdrawBase;
       return new GALSARENBaseStruct(_mccdrawBase, _releationList);
@@ -483,9 +475,8 @@ namespace Assets.Scripts.Comm
         if (holeIndexByWorldPos1 == string.Empty)
           Debug.LogError("Cut HoleGroup Error");
         HoleInfo hole = this.holeInfoGroup.Find((System.Predicate<HoleInfo>) (item => item.Guid == holeIndexByWorldPos1));
-        AnyGlassSashs anyGlassSashs = new AnyGlassSashs(holeIndexByWorldPos1, (FrameBase) this, this.LeafWidthM);
-        anyGlassSashs.SashInfo = _sashInfo;
-        AnyGlassSashs _mccdrawBase = anyGlassSashs;
+        AnyGlassSashs _mccdrawBase = new AnyGlassSashs(holeIndexByWorldPos1, (FrameBase) this, this.LeafWidthM);
+        _mccdrawBase.SashInfo = _sashInfo;
         if (_commandType == SHCommandType.Create_AnySashDoor)
           _mccdrawBase.DrawQuationType = QuationType.SashDoor;
         _mccdrawBase.Cal();
@@ -493,8 +484,7 @@ namespace Assets.Scripts.Comm
         hole.IsUse = true;
         hole.GalsarenDrawBase = (GALSARENDrawBase) _mccdrawBase;
         List<GALSARENDrawBase> _releationList = new List<GALSARENDrawBase>();
-        List<BarBase> barList = hole.BarList;
-        barList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
+        hole.BarList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
         _mccdrawBase.OwnFrame = (FrameBase) this;
         _mccdrawBase.OwnElement = _mccdrawBase;
         return new GALSARENBaseStruct(_mccdrawBase, _releationList);
@@ -566,8 +556,7 @@ namespace Assets.Scripts.Comm
       hole.IsUse = true;
       hole.GalsarenDrawBase = _mccdrawBase;
       List<GALSARENDrawBase> _releationList = new List<GALSARENDrawBase>();
-      List<BarBase> barList = hole.BarList;
-      barList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
+      hole.BarList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
       _mccdrawBase.OwnFrame = (FrameBase) this;
       _mccdrawBase.OwnElement = _mccdrawBase;
       return new GALSARENBaseStruct(_mccdrawBase, _releationList);
@@ -588,8 +577,7 @@ namespace Assets.Scripts.Comm
       hole.IsUse = true;
       hole.GalsarenDrawBase = (GALSARENDrawBase) _mccdrawBase;
       List<GALSARENDrawBase> _releationList = new List<GALSARENDrawBase>();
-      List<BarBase> barList = hole.BarList;
-      barList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
+      hole.BarList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
       _mccdrawBase.OwnFrame = (FrameBase) this;
       _mccdrawBase.OwnElement = _mccdrawBase;
       return new GALSARENBaseStruct(_mccdrawBase, _releationList);
