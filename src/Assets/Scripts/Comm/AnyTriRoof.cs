@@ -48,71 +48,71 @@ namespace Assets.Scripts.Comm
             // Vertices are placed relative to the centre of the point group, not of the outline
             // path.
             this.centerPt = VirtualSunHouseHelper.GetHoleCenter(this.ptList);
-            List<Vector3d> list3 = VirtualSunHouseHelper.TransVectorList2To3(ptOutPathList, this.centerPt);
-            this.vertices = list3.ToArray();
+            List<Vector3d> vertexList = VirtualSunHouseHelper.TransVectorList2To3(ptOutPathList, this.centerPt);
+            this.vertices = vertexList.ToArray();
             // Every 2D vertex faces -Z; UVs are the raw x,y, so texture scale follows metres.
-            this.normals = new Vector3d[list3.Count];
+            this.normals = new Vector3d[vertexList.Count];
             for (int i = 0; i < this.normals.Length; i++)
             {
                 this.normals[i] = new Vector3d(0.0, 0.0, -1.0);
             }
-            this.uvs = new Vector2d[list3.Count];
+            this.uvs = new Vector2d[vertexList.Count];
             List<Vector3d> pointList = this.vertices.ToList<Vector3d>();
             List<int> pointIndexList = new List<int>();
-            List<Vector2d> list6 = new List<Vector2d>();
+            List<Vector2d> uvList = new List<Vector2d>();
             for (int j = 0; j < this.vertices.Length; j++)
             {
                 pointIndexList.Add(j);
-                list6.Add(new Vector2d((double) this.vertices[j].x, (double) this.vertices[j].y));
+                uvList.Add(new Vector2d((double) this.vertices[j].x, (double) this.vertices[j].y));
             }
-            this.uvs = list6.ToArray();
+            this.uvs = uvList.ToArray();
             this.triangles = CCMathHelper.WidelyTriangleIndex(pointList, pointIndexList).ToArray();
             // 3D mode keeps the front face as built and appends a back face: the same outline
             // reversed so its triangles wind the other way.
             if (VirtualSunHouseHelper.GALSARENShowMode == ShowMode.ThreeDMode)
             {
-                Vector3d[] vectordArray = (Vector3d[]) this.vertices.Clone();
-                int[] numArray2 = (int[]) this.triangles.Clone();
-                Vector3d[] vectordArray3 = new Vector3d[vectordArray.Length];
-                Vector2d[] vectordArray4 = new Vector2d[vectordArray.Length];
-                for (int k = 0; k < vectordArray.Length; k++)
+                Vector3d[] frontVertices = (Vector3d[]) this.vertices.Clone();
+                int[] frontTriangles = (int[]) this.triangles.Clone();
+                Vector3d[] frontNormals = new Vector3d[frontVertices.Length];
+                Vector2d[] frontUvs = new Vector2d[frontVertices.Length];
+                for (int k = 0; k < frontVertices.Length; k++)
                 {
-                    vectordArray4[k] = new Vector2d((double) vectordArray[k].x, (double) vectordArray[k].y);
-                    vectordArray3[k] = Vector3d.back;
+                    frontUvs[k] = new Vector2d((double) frontVertices[k].x, (double) frontVertices[k].y);
+                    frontNormals[k] = Vector3d.back;
                     // Front face is pushed to zPos - halfZLength and faces back; the back face
                     // goes to zPos + halfZLength and faces forward.
-                    vectordArray[k] = new Vector3d((double) vectordArray[k].x, (double) vectordArray[k].y, this.zPos - this.halfZLength);
+                    frontVertices[k] = new Vector3d((double) frontVertices[k].x, (double) frontVertices[k].y, this.zPos - this.halfZLength);
                 }
-                List<Vector3d> list7 = this.vertices.ToList<Vector3d>();
-                list7.Reverse();
-                Vector3d[] vectordArray5 = list7.ToArray();
-                List<int> list8 = new List<int>();
-                for (int m = 0; m < vectordArray5.Length; m++)
+                List<Vector3d> backVertexList = this.vertices.ToList<Vector3d>();
+                backVertexList.Reverse();
+                Vector3d[] backVertices = backVertexList.ToArray();
+                List<int> backIndexList = new List<int>();
+                for (int m = 0; m < backVertices.Length; m++)
                 {
-                    list8.Add(m);
+                    backIndexList.Add(m);
                 }
-                this.uvs = list6.ToArray();
-                int[] numArray3 = CCMathHelper.WidelyTriangleIndex(vectordArray5.ToList<Vector3d>(), list8).ToArray();
+                this.uvs = uvList.ToArray();
+                int[] backTriangles = CCMathHelper.WidelyTriangleIndex(backVertices.ToList<Vector3d>(), backIndexList).ToArray();
                 // Back-face indices are shifted by the front vertex count because the two vertex
                 // arrays are concatenated in that order.
-                int length = vectordArray.Length;
-                for (int n = 0; n < numArray3.Length; n++)
+                int length = frontVertices.Length;
+                for (int n = 0; n < backTriangles.Length; n++)
                 {
-                    numArray3[n] += length;
+                    backTriangles[n] += length;
                 }
-                Vector3d[] vectordArray6 = new Vector3d[vectordArray5.Length];
-                Vector2d[] vectordArray7 = new Vector2d[vectordArray5.Length];
-                for (int num8 = 0; num8 < vectordArray5.Length; num8++)
+                Vector3d[] backNormals = new Vector3d[backVertices.Length];
+                Vector2d[] backUvs = new Vector2d[backVertices.Length];
+                for (int i = 0; i < backVertices.Length; i++)
                 {
-                    vectordArray7[num8] = new Vector2d((double) vectordArray5[num8].x, (double) vectordArray5[num8].y);
-                    vectordArray6[num8] = Vector3d.forward;
-                    vectordArray5[num8] = new Vector3d((double) vectordArray5[num8].x, (double) vectordArray5[num8].y, this.zPos + this.halfZLength);
+                    backUvs[i] = new Vector2d((double) backVertices[i].x, (double) backVertices[i].y);
+                    backNormals[i] = Vector3d.forward;
+                    backVertices[i] = new Vector3d((double) backVertices[i].x, (double) backVertices[i].y, this.zPos + this.halfZLength);
                 }
                 // Only the two caps are emitted; no side walls join the outlines.
-                this.vertices = vectordArray.Concat<Vector3d>(vectordArray5).ToArray<Vector3d>();
-                this.triangles = numArray2.Concat<int>(numArray3).ToArray<int>();
-                this.normals = vectordArray3.Concat<Vector3d>(vectordArray6).ToArray<Vector3d>();
-                this.uvs = vectordArray4.Concat<Vector2d>(vectordArray7).ToArray<Vector2d>();
+                this.vertices = frontVertices.Concat<Vector3d>(backVertices).ToArray<Vector3d>();
+                this.triangles = frontTriangles.Concat<int>(backTriangles).ToArray<int>();
+                this.normals = frontNormals.Concat<Vector3d>(backNormals).ToArray<Vector3d>();
+                this.uvs = frontUvs.Concat<Vector2d>(backUvs).ToArray<Vector2d>();
             }
         }
 
