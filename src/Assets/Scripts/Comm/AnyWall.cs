@@ -74,8 +74,7 @@ namespace Assets.Scripts.Comm
                 // The offset is twice the frame width plus a random 1 to 9 mm, e.g. width 0.06
                 // gives 0.121 to 0.129, so overlapping walls get slightly different sizes.
                 ptOutPathList = CCMathHelper.GetPtOutList(this.ptTotalPathList, (double) ((this.ownFrame.FrameWidthM * 2.0) + ((0.001f * UnityEngine.Random.Range(1, 10)))));
-                bool flag = this.ptPathListGroup.Exists(item => (item.Count > 1));
-                if (flag && this.FastQuick)
+                if (this.ptPathListGroup.Exists(item => (item.Count > 1)) && this.FastQuick)
                 {
                     List<BarBase> frameBar = new List<BarBase>();
                     this.OwnFrame.FrameBarGroup.ForEach(delegate (FrameBar item) {
