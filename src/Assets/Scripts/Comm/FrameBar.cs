@@ -823,17 +823,17 @@ namespace Assets.Scripts.Comm
         protected void ReCalVertices_Arc()
         {
             //弧杆 左侧正方向是出，右侧负方向是入
-            int num = 4 * 32;//面上的顶点数
+            int vertexCount = 4 * 32;//面上的顶点数
             // Flat arc: 32 quads × 4 = 128 vertices and 32 × 6 = 192 indices.
-            this.normals = new Vector3d[num];
+            this.normals = new Vector3d[vertexCount];
 
             this.triangles = new int[6 * 32];//扣条
-            this.uvs = new Vector2d[num];//顶点的贴图坐标
+            this.uvs = new Vector2d[vertexCount];//顶点的贴图坐标
 
             #region 做顶部弧形的杆
 
             #region 计算俯视图的贴图映射
-            Vector3d[] outVertices = new Vector3d[num];
+            Vector3d[] outVertices = new Vector3d[vertexCount];
             Vector2d pOut11 = GetOutPosition(startIndex);
             Vector2d pOut22 = GetOutPosition(endIndex);
             Vector2d pIn11 = GetInPosition(startIndex);
@@ -1044,16 +1044,16 @@ namespace Assets.Scripts.Comm
 
                 // 3D arc: 32 segments × 6 faces × 4 vertices = 768 vertices and 32 × 36 = 1152
                 // indices.
-                num = 6 * 32 * 4;//面上的顶点数
-                this.vertices = new Vector3d[num];
-                this.normals = new Vector3d[num];
+                vertexCount = 6 * 32 * 4;//面上的顶点数
+                this.vertices = new Vector3d[vertexCount];
+                this.normals = new Vector3d[vertexCount];
                 this.triangles = new int[6 * 32 * 6];//扣条
 
                 #region 计算立体图的贴图映射
 
 
-                Vector3d[] verticesAll = new Vector3d[num];
-                Vector2d[] uvsAll = new Vector2d[num];
+                Vector3d[] verticesAll = new Vector3d[vertexCount];
+                Vector2d[] uvsAll = new Vector2d[vertexCount];
 
                 // Each flat quad is pushed to zPos - halfZLength for one cap and zPos +
                 // halfZLength for the other.
