@@ -254,9 +254,9 @@ namespace Assets.Scripts.Comm
             {
                 count--;
             }
-            int num = count - 2;
-            List<int> indices = new List<int>( num * 3 );
-            for( int i = 0; i < num; i++ )
+            int triangleCount = count - 2;
+            List<int> indices = new List<int>( triangleCount * 3 );
+            for( int i = 0; i < triangleCount; i++ )
             {
 
                 // Output holds values from indexes, not positions in verts, so a sub-polygon can
@@ -354,8 +354,8 @@ namespace Assets.Scripts.Comm
             verts.ForEach( item => polygonList.Add( (Vector3)item ) );
             List<GraphTraverse<Vector3>.Triangle> list = graphUtils.GetAllTriangles( new List<List<Vector3>>( ) { polygonList }, holeList );
 
-            int num = list.Count * 3;
-            Vector3d[] v3d = new Vector3d[num];
+            int vertexCount = list.Count * 3;
+            Vector3d[] v3d = new Vector3d[vertexCount];
             for( int i = 0; i < v3d.Length; i++ )
             {
                 v3d[i] = new Vector3d( 0, 0, -1 );
@@ -368,9 +368,9 @@ namespace Assets.Scripts.Comm
                 verticesList.Add( (Vector3d)tri.Q2.data );
             } );
             Vector3d[] vertices = verticesList.ToArray( );
-            Vector2d[] n = new Vector2d[num];
-            int[] ns = new int[num];
-            for( int i = 0; i < num; i++ )
+            Vector2d[] n = new Vector2d[vertexCount];
+            int[] ns = new int[vertexCount];
+            for( int i = 0; i < vertexCount; i++ )
             {
                 ns[i] = i; //三角形片片的下标
                 n[i] = (Vector2d)verticesList[i];
