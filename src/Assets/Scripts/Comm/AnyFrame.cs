@@ -1645,7 +1645,7 @@ namespace Assets.Scripts.Comm
         PosPointItem posPoint1 = this.PosPointList[index3];
         PosPointItem posPoint2 = this.PosPointList[index4];
         PosPointItem posPoint3 = this.PosPointList[index5];
-        if ((double) System.Math.Abs(ptOutGroup[index4].x - ptOutGroup[index5].x) < 9.9999997473787516E-06)
+        if (System.Math.Abs(ptOutGroup[index4].x - ptOutGroup[index5].x) < 9.9999997473787516E-06)
         {
           if (!prevBarIsArc)
           {
@@ -1661,7 +1661,7 @@ namespace Assets.Scripts.Comm
             }
           }
         }
-        else if ((double) System.Math.Abs(ptOutGroup[index4].y - ptOutGroup[index5].y) < 9.9999997473787516E-06)
+        else if (System.Math.Abs(ptOutGroup[index4].y - ptOutGroup[index5].y) < 9.9999997473787516E-06)
         {
           if (!prevBarIsArc)
           {
@@ -1826,7 +1826,7 @@ namespace Assets.Scripts.Comm
         BarBase barBase1 = (BarBase) null;
         List<MullionBar> list1 = this.vBarList.Where<MullionBar>((System.Func<MullionBar, bool>) (item =>
         {
-          return (double) item.CenterPt.x < (double) worldPos.x && (double) item.P1M.y < (double) worldPos.y && (double) worldPos.y < (double) item.P2M.y;
+          return item.CenterPt.x < worldPos.x && item.P1M.y < worldPos.y && worldPos.y < item.P2M.y;
         })).OrderByDescending<MullionBar, double>((System.Func<MullionBar, double>) (item => item.CenterPt.x)).ToList<MullionBar>();
         if (list1.Count > 0)
           barBase1 = (BarBase) list1.First<MullionBar>();
@@ -1835,7 +1835,7 @@ namespace Assets.Scripts.Comm
         BarBase barBase2 = (BarBase) null;
         List<MullionBar> list2 = this.vBarList.Where<MullionBar>((System.Func<MullionBar, bool>) (item =>
         {
-          return (double) item.CenterPt.x > (double) worldPos.x && (double) item.P1M.y < (double) worldPos.y && (double) worldPos.y < (double) item.P2M.y;
+          return item.CenterPt.x > worldPos.x && item.P1M.y < worldPos.y && worldPos.y < item.P2M.y;
         })).OrderBy<MullionBar, double>((System.Func<MullionBar, double>) (item => item.CenterPt.x)).ToList<MullionBar>();
         if (list2.Count > 0)
           barBase2 = (BarBase) list2.First<MullionBar>();
@@ -1848,7 +1848,7 @@ namespace Assets.Scripts.Comm
         // with an existing bar instead of leaving a small offset.
         if (VirtualSunHouseHelper.AutoAdsorptive)
         {
-          MullionBar mullionBar = this.HBarList.Where<MullionBar>((System.Func<MullionBar, bool>) (x => (double) System.Math.Abs(x.P1M.y - worldPos.y) < (double) VirtualSunHouseHelper.ParaConfig.BarAdsorptiveValue && ((double) x.P1M.x - maxPt.x > -(double) VirtualSunHouseHelper.FloatEpsilon || (double) -VirtualSunHouseHelper.FloatEpsilon < minPt.x - (double) x.P2M.x))).OrderBy<MullionBar, double>((System.Func<MullionBar, double>) (x => System.Math.Abs(x.P1M.y - worldPos.y))).FirstOrDefault<MullionBar>();
+          MullionBar mullionBar = this.HBarList.Where<MullionBar>((System.Func<MullionBar, bool>) (x => System.Math.Abs(x.P1M.y - worldPos.y) < (double) VirtualSunHouseHelper.ParaConfig.BarAdsorptiveValue && (x.P1M.x - maxPt.x > -(double) VirtualSunHouseHelper.FloatEpsilon || (double) -VirtualSunHouseHelper.FloatEpsilon < minPt.x - x.P2M.x))).OrderBy<MullionBar, double>((System.Func<MullionBar, double>) (x => System.Math.Abs(x.P1M.y - worldPos.y))).FirstOrDefault<MullionBar>();
           if (mullionBar != null)
             minPt.y = maxPt.y = mullionBar.P1M.y;
         }
@@ -1879,7 +1879,7 @@ namespace Assets.Scripts.Comm
         BarBase barBase3 = (BarBase) null;
         List<MullionBar> list3 = this.hBarList.Where<MullionBar>((System.Func<MullionBar, bool>) (item =>
         {
-          return (double) item.CenterPt.y < (double) worldPos.y && (double) item.P1M.x < (double) worldPos.x && (double) worldPos.x < (double) item.P2M.x;
+          return item.CenterPt.y < worldPos.y && item.P1M.x < worldPos.x && worldPos.x < item.P2M.x;
         })).OrderByDescending<MullionBar, double>((System.Func<MullionBar, double>) (item => item.CenterPt.y)).ToList<MullionBar>();
         if (list3.Count > 0)
           barBase3 = (BarBase) list3.First<MullionBar>();
@@ -1888,7 +1888,7 @@ namespace Assets.Scripts.Comm
         BarBase barBase4 = (BarBase) null;
         List<MullionBar> list4 = this.hBarList.Where<MullionBar>((System.Func<MullionBar, bool>) (item =>
         {
-          return (double) item.CenterPt.y > (double) worldPos.y && (double) item.P1M.x < (double) worldPos.x && (double) worldPos.x < (double) item.P2M.x;
+          return item.CenterPt.y > worldPos.y && item.P1M.x < worldPos.x && worldPos.x < item.P2M.x;
         })).OrderBy<MullionBar, double>((System.Func<MullionBar, double>) (item => item.CenterPt.y)).ToList<MullionBar>();
         if (list4.Count > 0)
           barBase4 = (BarBase) list4.First<MullionBar>();
@@ -1898,7 +1898,7 @@ namespace Assets.Scripts.Comm
         Vector2d maxPt = barBase4.GetIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(worldPos.x, 100.0));
         if (VirtualSunHouseHelper.AutoAdsorptive)
         {
-          MullionBar mullionBar = this.vBarList.Where<MullionBar>((System.Func<MullionBar, bool>) (x => (double) System.Math.Abs(x.P1M.x - worldPos.x) < (double) VirtualSunHouseHelper.ParaConfig.BarAdsorptiveValue && ((double) x.P1M.y - maxPt.y > -(double) VirtualSunHouseHelper.FloatEpsilon || (double) minPt.y - (double) x.P2M.y > -(double) VirtualSunHouseHelper.FloatEpsilon))).OrderBy<MullionBar, double>((System.Func<MullionBar, double>) (x => System.Math.Abs(x.P1M.x - worldPos.x))).FirstOrDefault<MullionBar>();
+          MullionBar mullionBar = this.vBarList.Where<MullionBar>((System.Func<MullionBar, bool>) (x => System.Math.Abs(x.P1M.x - worldPos.x) < (double) VirtualSunHouseHelper.ParaConfig.BarAdsorptiveValue && (x.P1M.y - maxPt.y > -(double) VirtualSunHouseHelper.FloatEpsilon || minPt.y - x.P2M.y > -(double) VirtualSunHouseHelper.FloatEpsilon))).OrderBy<MullionBar, double>((System.Func<MullionBar, double>) (x => System.Math.Abs(x.P1M.x - worldPos.x))).FirstOrDefault<MullionBar>();
           if (mullionBar != null)
             minPt.x = maxPt.x = mullionBar.P1M.x;
         }
@@ -1926,7 +1926,7 @@ namespace Assets.Scripts.Comm
       BarBase barBase1 = (BarBase) null;
       List<MullionBar> list1 = this.vBarList.Where<MullionBar>((System.Func<MullionBar, bool>) (item =>
       {
-        return (double) item.CenterPt.x < (double) worldPos.x && (double) item.P1M.y < (double) worldPos.y && (double) worldPos.y < (double) item.P2M.y;
+        return item.CenterPt.x < worldPos.x && item.P1M.y < worldPos.y && worldPos.y < item.P2M.y;
       })).OrderByDescending<MullionBar, double>((System.Func<MullionBar, double>) (item => item.CenterPt.x)).ToList<MullionBar>();
       if (list1.Count > 0)
         barBase1 = (BarBase) list1.First<MullionBar>();
@@ -1935,7 +1935,7 @@ namespace Assets.Scripts.Comm
       BarBase barBase2 = (BarBase) null;
       List<MullionBar> list2 = this.vBarList.Where<MullionBar>((System.Func<MullionBar, bool>) (item =>
       {
-        return (double) item.CenterPt.x > (double) worldPos.x && (double) item.P1M.y < (double) worldPos.y && (double) worldPos.y < (double) item.P2M.y;
+        return item.CenterPt.x > worldPos.x && item.P1M.y < worldPos.y && worldPos.y < item.P2M.y;
       })).OrderBy<MullionBar, double>((System.Func<MullionBar, double>) (item => item.CenterPt.x)).ToList<MullionBar>();
       if (list2.Count > 0)
         barBase2 = (BarBase) list2.First<MullionBar>();
@@ -1945,7 +1945,7 @@ namespace Assets.Scripts.Comm
       Vector2d maxPt = barBase2.GetIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(100.0, worldPos.y));
       if (!VirtualSunHouseHelper.AutoAdsorptive)
         return;
-      MullionBar mullionBar = this.HBarList.Where<MullionBar>((System.Func<MullionBar, bool>) (x => (double) System.Math.Abs(x.P1M.y - worldPos.y) < (double) VirtualSunHouseHelper.ParaConfig.BarAdsorptiveValue && ((double) x.P1M.x - maxPt.x > -(double) VirtualSunHouseHelper.FloatEpsilon || (double) -VirtualSunHouseHelper.FloatEpsilon < minPt.x - (double) x.P2M.x))).OrderBy<MullionBar, double>((System.Func<MullionBar, double>) (x => System.Math.Abs(x.P1M.y - worldPos.y))).FirstOrDefault<MullionBar>();
+      MullionBar mullionBar = this.HBarList.Where<MullionBar>((System.Func<MullionBar, bool>) (x => System.Math.Abs(x.P1M.y - worldPos.y) < (double) VirtualSunHouseHelper.ParaConfig.BarAdsorptiveValue && (x.P1M.x - maxPt.x > -(double) VirtualSunHouseHelper.FloatEpsilon || (double) -VirtualSunHouseHelper.FloatEpsilon < minPt.x - x.P2M.x))).OrderBy<MullionBar, double>((System.Func<MullionBar, double>) (x => System.Math.Abs(x.P1M.y - worldPos.y))).FirstOrDefault<MullionBar>();
       if (mullionBar == null)
         return;
       minPt.y = maxPt.y = mullionBar.P1M.y;
