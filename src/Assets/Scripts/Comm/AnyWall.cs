@@ -105,7 +105,7 @@ namespace Assets.Scripts.Comm
             for (int j = 0; j < this.vertices.Length; j++)
             {
                 pointIndexList.Add(j);
-                uvList.Add(new Vector2d((double) this.vertices[j].x, (double) this.vertices[j].y));
+                uvList.Add(new Vector2d(this.vertices[j].x, this.vertices[j].y));
             }
             this.uvs = uvList.ToArray();
             this.triangles = CCMathHelper.WidelyTriangleIndex(pointList, pointIndexList).ToArray();
@@ -117,11 +117,11 @@ namespace Assets.Scripts.Comm
                 Vector2d[] frontUvs = new Vector2d[frontVertices.Length];
                 for (int k = 0; k < frontVertices.Length; k++)
                 {
-                    frontUvs[k] = new Vector2d((double) frontVertices[k].x, (double) frontVertices[k].y);
+                    frontUvs[k] = new Vector2d(frontVertices[k].x, frontVertices[k].y);
                     frontNormals[k] = Vector3d.back;
                     // Each face depth gets its own random 1 to 9 mm on top of halfZLength, drawn
                     // per vertex, so vertices of one face need not share a z.
-                    frontVertices[k] = new Vector3d((double) frontVertices[k].x, (double) frontVertices[k].y, this.zPos - (this.halfZLength + ((0.001f * UnityEngine.Random.Range(1, 10)))));
+                    frontVertices[k] = new Vector3d(frontVertices[k].x, frontVertices[k].y, this.zPos - (this.halfZLength + ((0.001f * UnityEngine.Random.Range(1, 10)))));
                 }
                 List<Vector3d> backVertexList = this.vertices.ToList<Vector3d>();
                 backVertexList.Reverse();
@@ -144,9 +144,9 @@ namespace Assets.Scripts.Comm
                 Vector2d[] backUvs = new Vector2d[backVertices.Length];
                 for (int i = 0; i < backVertices.Length; i++)
                 {
-                    backUvs[i] = new Vector2d((double) backVertices[i].x, (double) backVertices[i].y);
+                    backUvs[i] = new Vector2d(backVertices[i].x, backVertices[i].y);
                     backNormals[i] = Vector3d.forward;
-                    backVertices[i] = new Vector3d((double) backVertices[i].x, (double) backVertices[i].y, this.zPos + (this.halfZLength + ((0.001f * UnityEngine.Random.Range(1, 10)))));
+                    backVertices[i] = new Vector3d(backVertices[i].x, backVertices[i].y, this.zPos + (this.halfZLength + ((0.001f * UnityEngine.Random.Range(1, 10)))));
                 }
                 this.vertices = frontVertices.Concat<Vector3d>(backVertices).ToArray<Vector3d>();
                 this.triangles = frontTriangles.Concat<int>(backTriangles).ToArray<int>();
