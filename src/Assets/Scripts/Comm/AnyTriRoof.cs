@@ -63,7 +63,7 @@ namespace Assets.Scripts.Comm
             for (int j = 0; j < this.vertices.Length; j++)
             {
                 pointIndexList.Add(j);
-                uvList.Add(new Vector2d((double) this.vertices[j].x, (double) this.vertices[j].y));
+                uvList.Add(new Vector2d(this.vertices[j].x, this.vertices[j].y));
             }
             this.uvs = uvList.ToArray();
             this.triangles = CCMathHelper.WidelyTriangleIndex(pointList, pointIndexList).ToArray();
@@ -77,11 +77,11 @@ namespace Assets.Scripts.Comm
                 Vector2d[] frontUvs = new Vector2d[frontVertices.Length];
                 for (int k = 0; k < frontVertices.Length; k++)
                 {
-                    frontUvs[k] = new Vector2d((double) frontVertices[k].x, (double) frontVertices[k].y);
+                    frontUvs[k] = new Vector2d(frontVertices[k].x, frontVertices[k].y);
                     frontNormals[k] = Vector3d.back;
                     // Front face is pushed to zPos - halfZLength and faces back; the back face
                     // goes to zPos + halfZLength and faces forward.
-                    frontVertices[k] = new Vector3d((double) frontVertices[k].x, (double) frontVertices[k].y, this.zPos - this.halfZLength);
+                    frontVertices[k] = new Vector3d(frontVertices[k].x, frontVertices[k].y, this.zPos - this.halfZLength);
                 }
                 List<Vector3d> backVertexList = this.vertices.ToList<Vector3d>();
                 backVertexList.Reverse();
@@ -104,9 +104,9 @@ namespace Assets.Scripts.Comm
                 Vector2d[] backUvs = new Vector2d[backVertices.Length];
                 for (int i = 0; i < backVertices.Length; i++)
                 {
-                    backUvs[i] = new Vector2d((double) backVertices[i].x, (double) backVertices[i].y);
+                    backUvs[i] = new Vector2d(backVertices[i].x, backVertices[i].y);
                     backNormals[i] = Vector3d.forward;
-                    backVertices[i] = new Vector3d((double) backVertices[i].x, (double) backVertices[i].y, this.zPos + this.halfZLength);
+                    backVertices[i] = new Vector3d(backVertices[i].x, backVertices[i].y, this.zPos + this.halfZLength);
                 }
                 // Only the two caps are emitted; no side walls join the outlines.
                 this.vertices = frontVertices.Concat<Vector3d>(backVertices).ToArray<Vector3d>();
