@@ -1166,8 +1166,8 @@ namespace Assets.Scripts.Comm
                         }
                     }
                 }));
-                _barP1.x = (float)x1Max;
-                _barP2.x = (float)x2Min;
+                _barP1.x = x1Max;
+                _barP2.x = x2Min;
                 _barP1.y = worldPos.y - HalfMullionWidthM;
                 _barP2.y = worldPos.y + HalfMullionWidthM;
                 // When snapping is on, the bar centre jumps to the nearest existing horizontal
@@ -1218,8 +1218,8 @@ namespace Assets.Scripts.Comm
                         }
                     }
                 }));
-                _barP1.y = (float)y1Max;
-                _barP2.y = (float)y2Min;
+                _barP1.y = y1Max;
+                _barP2.y = y2Min;
                 _barP1.x = worldPos.x - HalfMullionWidthM;
                 _barP2.x = worldPos.x + HalfMullionWidthM;
 
@@ -1256,8 +1256,8 @@ namespace Assets.Scripts.Comm
                         x2Min = x.P1M.x < x2Min ? x.P1M.x : x2Min;
                     }
                 }));
-                _barP1.x = (float)x1Max;
-                _barP2.x = (float)x2Min;
+                _barP1.x = x1Max;
+                _barP2.x = x2Min;
                 _barP1.y = worldPos.y - HalfMullionWidthM;
                 _barP2.y = worldPos.y + HalfMullionWidthM;
                 minBar = _attachLeftBar;
@@ -1327,8 +1327,8 @@ namespace Assets.Scripts.Comm
                     }
                 }
             }));
-            _barP1.x = (float)x1Max;
-            _barP2.x = (float)x2Min;
+            _barP1.x = x1Max;
+            _barP2.x = x2Min;
             float y1Max = P1M.y + _frameWidthM;
             // The upper limit for glass is the underside of the top bar rather than P2M.y minus
             // the frame width, so panes grown into the gable start from the bar's lowest edge.
@@ -1358,8 +1358,8 @@ namespace Assets.Scripts.Comm
                     }
                 }
             }));
-            _barP1.y = (float)y1Max;
-            _barP2.y = (float)y2Min;
+            _barP1.y = y1Max;
+            _barP2.y = y2Min;
             leftObj = left;
             rightObj = right;
             upObj = up;
