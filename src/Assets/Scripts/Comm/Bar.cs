@@ -1279,10 +1279,10 @@ namespace Assets.Scripts.Comm
                         // StraightH drops each lower corner straight down by w/cos(θ), which keeps
                         // the perpendicular thickness at w. Example: w=0.06, θ=30°, cos≈0.866
                         // gives 0.0693.
-                        var point0 = new Vector2((float)(_vertices[1].x), _vertices[1].y - (float)(barWidth / Math.Cos(radian)));
+                        var point0 = new Vector2(_vertices[1].x, _vertices[1].y - (float)(barWidth / Math.Cos(radian)));
                         _vertices[0] = point0;
 
-                        var point1 = new Vector2((float)(_vertices[3].x), _vertices[3].y - (float)(barWidth / Math.Cos(radian)));
+                        var point1 = new Vector2(_vertices[3].x, _vertices[3].y - (float)(barWidth / Math.Cos(radian)));
                         _vertices[2] = point1;
                     }
                     else if (_quaDrangleBarJoinType == QuaDrangleBarJoinType.StraightV)
@@ -2452,11 +2452,11 @@ namespace Assets.Scripts.Comm
                     }
                     else if (_quaDrangleBarJoinType == QuaDrangleBarJoinType.StraightH)
                     {
-                        var point0 = new Vector2((float)(_vertices[1].x), _vertices[1].y - (float)(barWidth / Math.Cos(radian)));
+                        var point0 = new Vector2(_vertices[1].x, _vertices[1].y - (float)(barWidth / Math.Cos(radian)));
                         this._vertices[0] = new Vector3(point0.x, point0.y, this._vertices[0].z);
                         this._vertices[6] = new Vector3(point0.x, point0.y, this._vertices[6].z);
 
-                        var point1 = new Vector2((float)(_vertices[3].x), _vertices[3].y - (float)(barWidth / Math.Cos(radian)));
+                        var point1 = new Vector2(_vertices[3].x, _vertices[3].y - (float)(barWidth / Math.Cos(radian)));
                         this._vertices[2] = new Vector3(point1.x, point1.y, this._vertices[2].z);
                         this._vertices[4] = new Vector3(point1.x, point1.y, this._vertices[4].z);
 
@@ -2615,11 +2615,11 @@ namespace Assets.Scripts.Comm
                     }
                     else if (_quaDrangleBarJoinType == QuaDrangleBarJoinType.StraightH)
                     {
-                        var point0 = new Vector2((float)(_vertices[1].x), _vertices[1].y - (float)(barWidth / Math.Cos(radian)));
+                        var point0 = new Vector2(_vertices[1].x, _vertices[1].y - (float)(barWidth / Math.Cos(radian)));
                         this._vertices[0] = new Vector3(point0.x, point0.y, this._vertices[0].z);
                         this._vertices[6] = new Vector3(point0.x, point0.y, this._vertices[6].z);
 
-                        var point1 = new Vector2((float)(_vertices[3].x), _vertices[3].y - (float)(barWidth / Math.Cos(radian)));
+                        var point1 = new Vector2(_vertices[3].x, _vertices[3].y - (float)(barWidth / Math.Cos(radian)));
                         this._vertices[2] = new Vector3(point1.x, point1.y, this._vertices[2].z);
                         this._vertices[4] = new Vector3(point1.x, point1.y, this._vertices[4].z);
 
@@ -2747,11 +2747,11 @@ namespace Assets.Scripts.Comm
                     }
                     else if (_quaDrangleBarJoinType == QuaDrangleBarJoinType.StraightH)
                     {
-                        var point0 = new Vector2((float)(_vertices[1].x), _vertices[1].y - (float)(barWidth / Math.Cos(radian)));
+                        var point0 = new Vector2(_vertices[1].x, _vertices[1].y - (float)(barWidth / Math.Cos(radian)));
                         this._vertices[0] = new Vector3(point0.x, point0.y, this._vertices[0].z);
                         this._vertices[6] = new Vector3(point0.x, point0.y, this._vertices[6].z);
 
-                        var point1 = new Vector2((float)(_vertices[3].x), _vertices[3].y - (float)(barWidth / Math.Cos(radian)));
+                        var point1 = new Vector2(_vertices[3].x, _vertices[3].y - (float)(barWidth / Math.Cos(radian)));
                         this._vertices[2] = new Vector3(point1.x, point1.y, this._vertices[2].z);
                         this._vertices[4] = new Vector3(point1.x, point1.y, this._vertices[4].z);
 
