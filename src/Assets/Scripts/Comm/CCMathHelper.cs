@@ -310,13 +310,13 @@ namespace Assets.Scripts.Comm
                     ilist.RemoveAt( i );
                     if( !IsPointInsidePolygon( verts[i], ilist ) && IsFragementIndex( i, verts ) )
                     {
-                        k = (int)i;
+                        k = i;
                         break;
                     }
                 }
                 else if( list.IndexOf( i ) != -1 && IsFragementIndex( i, verts ) )
                 {
-                    k = (int)i;
+                    k = i;
                     break;
                 }
             }
