@@ -2021,7 +2021,7 @@ namespace Assets.Scripts.Comm
 			// Neighbour indices wrap around, so index 0 pairs with the last corner. Corners and
 			// bars share indexes: bar i runs from corner i to corner i+1, and bar _prv ends at
 			// corner _index.
-			int _prv = ((_index - 1) < 0) ? (int)_holeBarlist.Count - 1 : _index - 1;
+			int _prv = ((_index - 1) < 0) ? _holeBarlist.Count - 1 : _index - 1;
 			int _next = ((_index + 1) >= _holeBarlist.Count) ? 0 : _index + 1;
 			// 将交点组用单位向量偏移
 			Vector2d ptA = _holeIntersectionPtList[_prv];
@@ -2191,7 +2191,7 @@ namespace Assets.Scripts.Comm
 			Vector2 intersectionPt = Vector2.zero;
 			Vector2 holeCenter = VirtualSunHouseHelper.GetHoleCenter(ptOutList);
 
-			int _prv = ((_index - 1) < 0) ? (int)ptOutList.Count - 1 : _index - 1;
+			int _prv = ((_index - 1) < 0) ? ptOutList.Count - 1 : _index - 1;
 			int _next = ((_index + 1) >= ptOutList.Count) ? 0 : _index + 1;
 			// 将交点组用单位向量偏移
 			Vector2 ptA = ptOutList[_prv];
@@ -2294,7 +2294,7 @@ namespace Assets.Scripts.Comm
 			Vector2d intersectionPt = Vector2d.zero;
 			Vector2d holeCenter = VirtualSunHouseHelper.GetHoleCenter(ptOutList);
 
-			int _prv = ((_index - 1) < 0) ? (int)ptOutList.Count - 1 : _index - 1;
+			int _prv = ((_index - 1) < 0) ? ptOutList.Count - 1 : _index - 1;
 			int _next = ((_index + 1) >= ptOutList.Count) ? 0 : _index + 1;
 			// 将交点组用单位向量偏移
 			Vector2 ptA = ptOutList[_prv];
