@@ -2157,7 +2157,7 @@ namespace Assets.Scripts.Comm
 
             // The arc's top point is the chord midpoint raised by the arc height. With the two
             // chord ends it fixes the circle.
-            Vector2d alphaMidPt = (Vector2d)VirtualSunHouseHelper.GetLineUpPt(Pt1, Pt2, alphaCenterPt1, alphaHeight);
+            Vector2d alphaMidPt = VirtualSunHouseHelper.GetLineUpPt(Pt1, Pt2, alphaCenterPt1, alphaHeight);
 
             Vector2d alphaCenterPt = VirtualSunHouseHelper.GetArcCenterPt(Pt1, alphaMidPt, Pt2);
 
@@ -2174,7 +2174,7 @@ namespace Assets.Scripts.Comm
 
             Vector2d betaCenterPt1 = 0.5f * (Pt2 + Pt3);
 
-            Vector2d betaCenterPt = (Vector2d)VirtualSunHouseHelper.GetLineUpPt(Pt2, Pt3, betaCenterPt1, betaHeight);
+            Vector2d betaCenterPt = VirtualSunHouseHelper.GetLineUpPt(Pt2, Pt3, betaCenterPt1, betaHeight);
 
             Vector2d betaMidPt = VirtualSunHouseHelper.GetArcCenterPt(Pt2, betaCenterPt, Pt3);
 
