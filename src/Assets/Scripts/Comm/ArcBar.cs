@@ -241,7 +241,7 @@ namespace Assets.Scripts.Comm
                 float u = (float)i / (n - 1);
                 Vector3 o = outPts[i];
                 Vector3 iv = inPts[i];
-                Vector3 radial = ((Vector2)(outPts[i] - arcCenterPt)).normalized;
+                Vector3 radial = (outPts[i] - arcCenterPt).normalized;
                 SetPair(0, i, o, iv, new Vector3(0, 0, -1), u);
                 SetPair(2 * n, i, o + new Vector3(0, 0, zLength), iv + new Vector3(0, 0, zLength), new Vector3(0, 0, 1), u);
                 SetPair(4 * n, i, o, o + new Vector3(0, 0, zLength), radial, u);
