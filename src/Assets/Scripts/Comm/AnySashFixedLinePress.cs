@@ -54,7 +54,7 @@ namespace Assets.Scripts.Comm
             this.linePressBarList.Add(new SashLinePressBar(this.ownFrame, this.ptOutList, this.ptInList, 1, 2, 0.0, this.lineWidthM, this.zPos, this.halfZLength));
             this.linePressBarList.Add(new SashLinePressBar(this.ownFrame, this.ptOutList, this.ptInList, 2, 3, 0.0, this.lineWidthM, this.zPos, this.halfZLength));
             this.linePressBarList.Add(new SashLinePressBar(this.ownFrame, this.ptOutList, this.ptInList, 3, 0, 0.0, this.lineWidthM, this.zPos, this.halfZLength));
-            this.linePressBarList.ForEach((Action<SashLinePressBar>) (item => item.Cal()));
+            this.linePressBarList.ForEach(item => item.Cal());
         }
 
         /// <summary>
