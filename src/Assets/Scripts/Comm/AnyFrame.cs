@@ -151,8 +151,8 @@ namespace Assets.Scripts.Comm
       MullionBar _targetMullionBar)
     {
       if (_targetMullionBar.BarType == AnyBarType.Horizental)
-        return this.hBarList.Where<MullionBar>((System.Func<MullionBar, bool>) (item => System.Math.Abs(item.P1M.y - _targetMullionBar.P1M.y) < 9.9999997473787516E-06)).ToList<MullionBar>();
-      return _targetMullionBar.BarType == AnyBarType.Vertical ? this.vBarList.Where<MullionBar>((System.Func<MullionBar, bool>) (item => System.Math.Abs(item.P1M.x - _targetMullionBar.P1M.x) < 9.9999997473787516E-06)).ToList<MullionBar>() : (List<MullionBar>) null;
+        return this.hBarList.Where<MullionBar>(item => System.Math.Abs(item.P1M.y - _targetMullionBar.P1M.y) < 9.9999997473787516E-06).ToList<MullionBar>();
+      return _targetMullionBar.BarType == AnyBarType.Vertical ? this.vBarList.Where<MullionBar>(item => System.Math.Abs(item.P1M.x - _targetMullionBar.P1M.x) < 9.9999997473787516E-06).ToList<MullionBar>() : (List<MullionBar>) null;
     }
 
     /// <summary>
@@ -201,11 +201,11 @@ namespace Assets.Scripts.Comm
         string indexGuid = this.GetHoleIndexByWorldPos(_worldPos);
         if (indexGuid.Equals(string.Empty))
           Debug.LogError("Cut HoleGroup Error");
-        HoleInfo holeInfo = this.holeInfoGroup.Find((System.Predicate<HoleInfo>) (item => item.Guid == indexGuid));
+        HoleInfo holeInfo = this.holeInfoGroup.Find(item => item.Guid == indexGuid);
         List<List<BarBase>> barBaseLists = CCMathHelper.GetEndCuttingPolygonBarBase(holeInfo.BarList, _mullionBar);
         anyFrame.holeInfoGroup.Remove(holeInfo);
-        barBaseLists.ForEach((System.Action<List<BarBase>>) (item => anyFrame.holeInfoGroup.Add(new HoleInfo(item, false))));
-        anyFrame.holeInfoGroup.ForEach((System.Action<HoleInfo>) (item => item.ReCal()));
+        barBaseLists.ForEach(item => anyFrame.holeInfoGroup.Add(new HoleInfo(item, false)));
+        anyFrame.holeInfoGroup.ForEach(item => item.ReCal());
         Debug.Log("Hole Count:" + anyFrame.holeInfoGroup.Count);
       }
       if (_mullionBar != null)
@@ -230,7 +230,7 @@ namespace Assets.Scripts.Comm
       string holeIndexByWorldPos = this.GetHoleIndexByWorldPos(worldPos);
       if (holeIndexByWorldPos == string.Empty)
         Debug.LogError("Cut HoleGroup Error");
-      HoleInfo hole = this.holeInfoGroup.Find((System.Predicate<HoleInfo>) (item => item.Guid == holeIndexByWorldPos));
+      HoleInfo hole = this.holeInfoGroup.Find(item => item.Guid == holeIndexByWorldPos);
       AnyGlass _mccdrawBase = new AnyGlass(hole.BarList, hole.PtList, hole.PtInPathListGroup, (FrameBase) this);
       if (_cmdType == SHCommandType.Create_AnyGlass)
         _mccdrawBase.DrawQuationType = QuationType.Glass;
@@ -244,7 +244,7 @@ namespace Assets.Scripts.Comm
       hole.IsUse = true;
       hole.GalsarenDrawBase = (GALSARENDrawBase) _mccdrawBase;
       List<GALSARENDrawBase> _releationList = new List<GALSARENDrawBase>();
-      hole.BarList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
+      hole.BarList.ForEach(item => _releationList.Add((GALSARENDrawBase) item));
       _mccdrawBase.OwnFrame = (FrameBase) this;
       _mccdrawBase.OwnElement = _mccdrawBase;
       return new GALSARENBaseStruct(_mccdrawBase, _releationList);
@@ -260,10 +260,10 @@ namespace Assets.Scripts.Comm
       if (_commandType == SHCommandType.Create_AnyGlassLeaf || _commandType == SHCommandType.Create_AnyScreenLeaf || _commandType == SHCommandType.Create_AnyLeafDoor)
       {
         Vector2d _worldPos = this.TransVectorToAbsolute((Vector2d) _worldPosVector);
-        string holeIndexByWorldPos1 = this.holeInfoGroup.Where<HoleInfo>((System.Func<HoleInfo, bool>) (item => VirtualSunHouseHelper.IsInPolygon((Vector2d) VirtualSunHouseHelper.WorldToScrren((UnityEngine.Vector2) _worldPos), VirtualSunHouseHelper.WorldToScrren(item.PtList)))).ToList<HoleInfo>().FirstOrDefault<HoleInfo>().Guid;
+        string holeIndexByWorldPos1 = this.holeInfoGroup.Where<HoleInfo>(item => VirtualSunHouseHelper.IsInPolygon((Vector2d) VirtualSunHouseHelper.WorldToScrren((UnityEngine.Vector2) _worldPos), VirtualSunHouseHelper.WorldToScrren(item.PtList))).ToList<HoleInfo>().FirstOrDefault<HoleInfo>().Guid;
         if (holeIndexByWorldPos1 == string.Empty)
           Debug.LogError("Cut HoleGroup Error");
-        HoleInfo hole = this.holeInfoGroup.Find((System.Predicate<HoleInfo>) (item => item.Guid == holeIndexByWorldPos1));
+        HoleInfo hole = this.holeInfoGroup.Find(item => item.Guid == holeIndexByWorldPos1);
         AnyLeaf _mccdrawBase = null;
         if (_commandType == SHCommandType.Create_AnyGlassLeaf)
         {
@@ -283,7 +283,7 @@ namespace Assets.Scripts.Comm
         hole.IsUse = true;
         hole.GalsarenDrawBase = (GALSARENDrawBase) _mccdrawBase;
         List<GALSARENDrawBase> _releationList = new List<GALSARENDrawBase>();
-        hole.BarList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
+        hole.BarList.ForEach(item => _releationList.Add((GALSARENDrawBase) item));
         _mccdrawBase.OwnFrame = (FrameBase) this;
         _mccdrawBase.OwnElement = _mccdrawBase;
         return new GALSARENBaseStruct(_mccdrawBase, _releationList);
@@ -300,10 +300,10 @@ namespace Assets.Scripts.Comm
       if (_commandType == SHCommandType.Create_AnyDoubleGlassLeaf || _commandType == SHCommandType.Create_AnyDoubleScreenLeaf || _commandType == SHCommandType.Create_AnyDoubleLeafDoor)
       {
         Vector2d _worldPos = this.TransVectorToAbsolute((Vector2d) _worldPosVector);
-        string holeIndexByWorldPos1 = this.holeInfoGroup.Where<HoleInfo>((System.Func<HoleInfo, bool>) (item => VirtualSunHouseHelper.IsInPolygon((Vector2d) VirtualSunHouseHelper.WorldToScrren((UnityEngine.Vector2) _worldPos), VirtualSunHouseHelper.WorldToScrren(item.PtList)))).ToList<HoleInfo>().FirstOrDefault<HoleInfo>().Guid;
+        string holeIndexByWorldPos1 = this.holeInfoGroup.Where<HoleInfo>(item => VirtualSunHouseHelper.IsInPolygon((Vector2d) VirtualSunHouseHelper.WorldToScrren((UnityEngine.Vector2) _worldPos), VirtualSunHouseHelper.WorldToScrren(item.PtList))).ToList<HoleInfo>().FirstOrDefault<HoleInfo>().Guid;
         if (holeIndexByWorldPos1 == string.Empty)
           Debug.LogError("Cut HoleGroup Error");
-        HoleInfo hole = this.holeInfoGroup.Find((System.Predicate<HoleInfo>) (item => item.Guid == holeIndexByWorldPos1));
+        HoleInfo hole = this.holeInfoGroup.Find(item => item.Guid == holeIndexByWorldPos1);
         AnyDoubleLeaf _mccdrawBase = null;
         if (_commandType == SHCommandType.Create_AnyDoubleGlassLeaf)
         {
@@ -323,7 +323,7 @@ namespace Assets.Scripts.Comm
         hole.IsUse = true;
         hole.GalsarenDrawBase = (GALSARENDrawBase) _mccdrawBase;
         List<GALSARENDrawBase> _releationList = new List<GALSARENDrawBase>();
-        hole.BarList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
+        hole.BarList.ForEach(item => _releationList.Add((GALSARENDrawBase) item));
         _mccdrawBase.OwnFrame = (FrameBase) this;
         _mccdrawBase.OwnElement = _mccdrawBase;
         return new GALSARENBaseStruct(_mccdrawBase, _releationList);
@@ -343,10 +343,10 @@ namespace Assets.Scripts.Comm
       if (_commandType == SHCommandType.Create_FoldLeaf || _commandType == SHCommandType.Create_FoldLeafDoor)
       {
         Vector2d _worldPos = this.TransVectorToAbsolute((Vector2d) _worldPosVector);
-        string holeIndexByWorldPos1 = this.holeInfoGroup.Where<HoleInfo>((System.Func<HoleInfo, bool>) (item => VirtualSunHouseHelper.IsInPolygon((Vector2d) VirtualSunHouseHelper.WorldToScrren((UnityEngine.Vector2) _worldPos), VirtualSunHouseHelper.WorldToScrren(item.PtList)))).ToList<HoleInfo>().FirstOrDefault<HoleInfo>().Guid;
+        string holeIndexByWorldPos1 = this.holeInfoGroup.Where<HoleInfo>(item => VirtualSunHouseHelper.IsInPolygon((Vector2d) VirtualSunHouseHelper.WorldToScrren((UnityEngine.Vector2) _worldPos), VirtualSunHouseHelper.WorldToScrren(item.PtList))).ToList<HoleInfo>().FirstOrDefault<HoleInfo>().Guid;
         if (holeIndexByWorldPos1 == string.Empty)
           Debug.LogError("Cut HoleGroup Error");
-        HoleInfo hole = this.holeInfoGroup.Find((System.Predicate<HoleInfo>) (item => item.Guid == holeIndexByWorldPos1));
+        HoleInfo hole = this.holeInfoGroup.Find(item => item.Guid == holeIndexByWorldPos1);
         AnyFoldableLeafGroup _mccdrawBase = null;
         if (_commandType == SHCommandType.Create_FoldLeaf)
         {
@@ -361,7 +361,7 @@ namespace Assets.Scripts.Comm
         hole.IsUse = true;
         hole.GalsarenDrawBase = (GALSARENDrawBase) _mccdrawBase;
         List<GALSARENDrawBase> _releationList = new List<GALSARENDrawBase>();
-        hole.BarList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
+        hole.BarList.ForEach(item => _releationList.Add((GALSARENDrawBase) item));
         _mccdrawBase.OwnFrame = (FrameBase) this;
         _mccdrawBase.OwnElement = _mccdrawBase;
         return new GALSARENBaseStruct(_mccdrawBase, _releationList);
@@ -375,13 +375,13 @@ namespace Assets.Scripts.Comm
       string holeIndexByWorldPos = this.GetHoleIndexByWorldPos(worldPos);
       if (holeIndexByWorldPos == string.Empty)
         Debug.LogError("Cut HoleGroup Error");
-      HoleInfo hole = this.holeInfoGroup.Find((System.Predicate<HoleInfo>) (item => item.Guid == holeIndexByWorldPos));
+      HoleInfo hole = this.holeInfoGroup.Find(item => item.Guid == holeIndexByWorldPos);
       AnyWall _mccdrawBase = new AnyWall(hole.BarList, hole.PtList, hole.PtInPathListGroup, (FrameBase) this);
       this.galsarenDrawList.Add((GALSARENDrawBase) _mccdrawBase);
       hole.IsUse = true;
       hole.GalsarenDrawBase = (GALSARENDrawBase) _mccdrawBase;
       List<GALSARENDrawBase> _releationList = new List<GALSARENDrawBase>();
-      hole.BarList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
+      hole.BarList.ForEach(item => _releationList.Add((GALSARENDrawBase) item));
       _mccdrawBase.OwnFrame = (FrameBase) this;
       _mccdrawBase.OwnElement = _mccdrawBase;
       return new GALSARENBaseStruct(_mccdrawBase, _releationList);
@@ -396,13 +396,13 @@ namespace Assets.Scripts.Comm
       string holeIndexByWorldPos = this.GetHoleIndexByWorldPos(worldPos);
       if (holeIndexByWorldPos == string.Empty)
         Debug.LogError("Cut HoleGroup Error");
-      HoleInfo hole = this.holeInfoGroup.Find((System.Predicate<HoleInfo>) (item => item.Guid == holeIndexByWorldPos));
+      HoleInfo hole = this.holeInfoGroup.Find(item => item.Guid == holeIndexByWorldPos);
       AnyTriRoof _mccdrawBase = new AnyTriRoof(hole.BarList, hole.PtList, hole.PtInPathListGroup, (FrameBase) this);
       this.galsarenDrawList.Add((GALSARENDrawBase) _mccdrawBase);
       hole.IsUse = true;
       hole.GalsarenDrawBase = (GALSARENDrawBase) _mccdrawBase;
       List<GALSARENDrawBase> _releationList = new List<GALSARENDrawBase>();
-      hole.BarList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
+      hole.BarList.ForEach(item => _releationList.Add((GALSARENDrawBase) item));
       _mccdrawBase.OwnFrame = (FrameBase) this;
       _mccdrawBase.OwnElement = _mccdrawBase;
       return new GALSARENBaseStruct(_mccdrawBase, _releationList);
@@ -420,7 +420,7 @@ namespace Assets.Scripts.Comm
       string holeIndexByWorldPos = this.GetHoleIndexByWorldPos(worldPos);
       if (holeIndexByWorldPos == string.Empty)
         Debug.LogError("Cut HoleGroup Error");
-      HoleInfo hole = this.holeInfoGroup.Find((System.Predicate<HoleInfo>) (item => item.Guid == holeIndexByWorldPos));
+      HoleInfo hole = this.holeInfoGroup.Find(item => item.Guid == holeIndexByWorldPos);
       Vector2d p1 = Vector2d.zero;
       Vector2d p2 = Vector2d.zero;
       BarBase minBar = (BarBase) null;
@@ -453,7 +453,7 @@ namespace Assets.Scripts.Comm
       hole.IsUse = true;
       hole.GalsarenDrawBase = (GALSARENDrawBase) _mccdrawBase;
       List<GALSARENDrawBase> _releationList = new List<GALSARENDrawBase>();
-      hole.BarList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
+      hole.BarList.ForEach(item => _releationList.Add((GALSARENDrawBase) item));
       _mccdrawBase.OwnFrame = (FrameBase) this;
       _mccdrawBase.OwnElement = _mccdrawBase;
       return new GALSARENBaseStruct(_mccdrawBase, _releationList);
@@ -471,10 +471,10 @@ namespace Assets.Scripts.Comm
       if (_commandType == SHCommandType.Create_AnyGlassSashs || _commandType == SHCommandType.Create_AnySashDoor)
       {
         Vector2d worldPos = this.TransVectorToAbsolute((Vector2d) _worldPosVector);
-        string holeIndexByWorldPos1 = this.holeInfoGroup.Where<HoleInfo>((System.Func<HoleInfo, bool>) (item => VirtualSunHouseHelper.IsInPolygon((Vector2d) VirtualSunHouseHelper.WorldToScrren((UnityEngine.Vector2) worldPos), VirtualSunHouseHelper.WorldToScrren(item.PtList)))).ToList<HoleInfo>().FirstOrDefault<HoleInfo>().Guid;
+        string holeIndexByWorldPos1 = this.holeInfoGroup.Where<HoleInfo>(item => VirtualSunHouseHelper.IsInPolygon((Vector2d) VirtualSunHouseHelper.WorldToScrren((UnityEngine.Vector2) worldPos), VirtualSunHouseHelper.WorldToScrren(item.PtList))).ToList<HoleInfo>().FirstOrDefault<HoleInfo>().Guid;
         if (holeIndexByWorldPos1 == string.Empty)
           Debug.LogError("Cut HoleGroup Error");
-        HoleInfo hole = this.holeInfoGroup.Find((System.Predicate<HoleInfo>) (item => item.Guid == holeIndexByWorldPos1));
+        HoleInfo hole = this.holeInfoGroup.Find(item => item.Guid == holeIndexByWorldPos1);
         AnyGlassSashs _mccdrawBase = new AnyGlassSashs(holeIndexByWorldPos1, (FrameBase) this, this.LeafWidthM);
         _mccdrawBase.SashInfo = _sashInfo;
         if (_commandType == SHCommandType.Create_AnySashDoor)
@@ -484,7 +484,7 @@ namespace Assets.Scripts.Comm
         hole.IsUse = true;
         hole.GalsarenDrawBase = (GALSARENDrawBase) _mccdrawBase;
         List<GALSARENDrawBase> _releationList = new List<GALSARENDrawBase>();
-        hole.BarList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
+        hole.BarList.ForEach(item => _releationList.Add((GALSARENDrawBase) item));
         _mccdrawBase.OwnFrame = (FrameBase) this;
         _mccdrawBase.OwnElement = _mccdrawBase;
         return new GALSARENBaseStruct(_mccdrawBase, _releationList);
@@ -556,7 +556,7 @@ namespace Assets.Scripts.Comm
       hole.IsUse = true;
       hole.GalsarenDrawBase = _mccdrawBase;
       List<GALSARENDrawBase> _releationList = new List<GALSARENDrawBase>();
-      hole.BarList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
+      hole.BarList.ForEach(item => _releationList.Add((GALSARENDrawBase) item));
       _mccdrawBase.OwnFrame = (FrameBase) this;
       _mccdrawBase.OwnElement = _mccdrawBase;
       return new GALSARENBaseStruct(_mccdrawBase, _releationList);
@@ -571,13 +571,13 @@ namespace Assets.Scripts.Comm
       string holeIndexByWorldPos = this.GetHoleIndexByWorldPos(worldPos);
       if (holeIndexByWorldPos == string.Empty)
         Debug.LogError("Cut HoleGroup Error");
-      HoleInfo hole = this.holeInfoGroup.Find((System.Predicate<HoleInfo>) (item => item.Guid == holeIndexByWorldPos));
+      HoleInfo hole = this.holeInfoGroup.Find(item => item.Guid == holeIndexByWorldPos);
       AnyHQB _mccdrawBase = new AnyHQB(holeIndexByWorldPos, (FrameBase) this, 0.1f);
       this.galsarenDrawList.Add((GALSARENDrawBase) _mccdrawBase);
       hole.IsUse = true;
       hole.GalsarenDrawBase = (GALSARENDrawBase) _mccdrawBase;
       List<GALSARENDrawBase> _releationList = new List<GALSARENDrawBase>();
-      hole.BarList.ForEach((System.Action<BarBase>) (item => _releationList.Add((GALSARENDrawBase) item)));
+      hole.BarList.ForEach(item => _releationList.Add((GALSARENDrawBase) item));
       _mccdrawBase.OwnFrame = (FrameBase) this;
       _mccdrawBase.OwnElement = _mccdrawBase;
       return new GALSARENBaseStruct(_mccdrawBase, _releationList);
@@ -677,7 +677,7 @@ namespace Assets.Scripts.Comm
           list.Add(frameParameter.VectorArray[index]);
         // The list is rotated so the vertex nearest the unit origin comes first while keeping the
         // winding order. Heights are rotated with it so each height stays with its edge.
-        Vector3d nearestPt = list.OrderBy<Vector3d, double>((System.Func<Vector3d, double>) (item => Vector3d.Distance(item, Vector3d.zero))).FirstOrDefault<Vector3d>();
+        Vector3d nearestPt = list.OrderBy<Vector3d, double>(item => Vector3d.Distance(item, Vector3d.zero)).FirstOrDefault<Vector3d>();
         int startIndex = list.IndexOf(nearestPt);
         List<double> heightList = new List<double>();
         for (int index = startIndex; index < length; ++index)
@@ -1594,9 +1594,9 @@ namespace Assets.Scripts.Comm
 
     private void ReCalListCount() => this.CalListCount();
 
-    private void CalFrameBar() => this.frameBarGroup.ForEach((System.Action<FrameBar>) (item => item.Cal()));
+    private void CalFrameBar() => this.frameBarGroup.ForEach(item => item.Cal());
 
-    private void ReCalFrameBar() => this.frameBarGroup.ForEach((System.Action<FrameBar>) (item => item.ReCal()));
+    private void ReCalFrameBar() => this.frameBarGroup.ForEach(item => item.ReCal());
 
     /// <summary>
     /// The drag handles follow the recalculated outer vertices. PosPointList must have one entry
@@ -1615,9 +1615,9 @@ namespace Assets.Scripts.Comm
     private void CalHole()
     {
       List<BarBase> _frameBar = new List<BarBase>();
-      this.frameBarGroup.ForEach((System.Action<FrameBar>) (item => _frameBar.Add((BarBase) item)));
+      this.frameBarGroup.ForEach(item => _frameBar.Add((BarBase) item));
       this.holeInfoGroup.Add(new HoleInfo(_frameBar, false));
-      this.holeInfoGroup.ForEach((System.Action<HoleInfo>) (item => item.ReCal()));
+      this.holeInfoGroup.ForEach(item => item.ReCal());
     }
 
     /// <summary>
@@ -1824,23 +1824,23 @@ namespace Assets.Scripts.Comm
       if (_barType == LineBarType.Horizental)
       {
         BarBase barBase1 = (BarBase) null;
-        List<MullionBar> list1 = this.vBarList.Where<MullionBar>((System.Func<MullionBar, bool>) (item =>
+        List<MullionBar> list1 = this.vBarList.Where<MullionBar>(item =>
         {
           return item.CenterPt.x < worldPos.x && item.P1M.y < worldPos.y && worldPos.y < item.P2M.y;
-        })).OrderByDescending<MullionBar, double>((System.Func<MullionBar, double>) (item => item.CenterPt.x)).ToList<MullionBar>();
+        }).OrderByDescending<MullionBar, double>(item => item.CenterPt.x).ToList<MullionBar>();
         if (list1.Count > 0)
           barBase1 = (BarBase) list1.First<MullionBar>();
         else
-          barBase1 = (BarBase) this.frameBarGroup.Where<FrameBar>((System.Func<FrameBar, bool>) (item => item.IsIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(-100.0, worldPos.y)))).ToList<FrameBar>().OrderBy<FrameBar, double>((System.Func<FrameBar, double>) (item => item.CenterPt.x)).First<FrameBar>();
+          barBase1 = (BarBase) this.frameBarGroup.Where<FrameBar>(item => item.IsIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(-100.0, worldPos.y))).ToList<FrameBar>().OrderBy<FrameBar, double>(item => item.CenterPt.x).First<FrameBar>();
         BarBase barBase2 = (BarBase) null;
-        List<MullionBar> list2 = this.vBarList.Where<MullionBar>((System.Func<MullionBar, bool>) (item =>
+        List<MullionBar> list2 = this.vBarList.Where<MullionBar>(item =>
         {
           return item.CenterPt.x > worldPos.x && item.P1M.y < worldPos.y && worldPos.y < item.P2M.y;
-        })).OrderBy<MullionBar, double>((System.Func<MullionBar, double>) (item => item.CenterPt.x)).ToList<MullionBar>();
+        }).OrderBy<MullionBar, double>(item => item.CenterPt.x).ToList<MullionBar>();
         if (list2.Count > 0)
           barBase2 = (BarBase) list2.First<MullionBar>();
         else
-          barBase2 = (BarBase) this.frameBarGroup.Where<FrameBar>((System.Func<FrameBar, bool>) (item => item.IsIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(100.0, worldPos.y)))).ToList<FrameBar>().OrderByDescending<FrameBar, double>((System.Func<FrameBar, double>) (item => item.CenterPt.x)).First<FrameBar>();
+          barBase2 = (BarBase) this.frameBarGroup.Where<FrameBar>(item => item.IsIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(100.0, worldPos.y))).ToList<FrameBar>().OrderByDescending<FrameBar, double>(item => item.CenterPt.x).First<FrameBar>();
         Vector2d minPt = barBase1.GetIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(-100.0, worldPos.y));
         Vector2d maxPt = barBase2.GetIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(100.0, worldPos.y));
         // With auto-snapping on, the new bar takes the y of the closest existing horizontal
@@ -1848,7 +1848,7 @@ namespace Assets.Scripts.Comm
         // with an existing bar instead of leaving a small offset.
         if (VirtualSunHouseHelper.AutoAdsorptive)
         {
-          MullionBar mullionBar = this.HBarList.Where<MullionBar>((System.Func<MullionBar, bool>) (x => System.Math.Abs(x.P1M.y - worldPos.y) < (double) VirtualSunHouseHelper.ParaConfig.BarAdsorptiveValue && (x.P1M.x - maxPt.x > -(double) VirtualSunHouseHelper.FloatEpsilon || (double) -VirtualSunHouseHelper.FloatEpsilon < minPt.x - x.P2M.x))).OrderBy<MullionBar, double>((System.Func<MullionBar, double>) (x => System.Math.Abs(x.P1M.y - worldPos.y))).FirstOrDefault<MullionBar>();
+          MullionBar mullionBar = this.HBarList.Where<MullionBar>(x => System.Math.Abs(x.P1M.y - worldPos.y) < (double) VirtualSunHouseHelper.ParaConfig.BarAdsorptiveValue && (x.P1M.x - maxPt.x > -(double) VirtualSunHouseHelper.FloatEpsilon || (double) -VirtualSunHouseHelper.FloatEpsilon < minPt.x - x.P2M.x)).OrderBy<MullionBar, double>(x => System.Math.Abs(x.P1M.y - worldPos.y)).FirstOrDefault<MullionBar>();
           if (mullionBar != null)
             minPt.y = maxPt.y = mullionBar.P1M.y;
         }
@@ -1877,28 +1877,28 @@ namespace Assets.Scripts.Comm
         if (_barType != LineBarType.Vertical)
           return;
         BarBase barBase3 = (BarBase) null;
-        List<MullionBar> list3 = this.hBarList.Where<MullionBar>((System.Func<MullionBar, bool>) (item =>
+        List<MullionBar> list3 = this.hBarList.Where<MullionBar>(item =>
         {
           return item.CenterPt.y < worldPos.y && item.P1M.x < worldPos.x && worldPos.x < item.P2M.x;
-        })).OrderByDescending<MullionBar, double>((System.Func<MullionBar, double>) (item => item.CenterPt.y)).ToList<MullionBar>();
+        }).OrderByDescending<MullionBar, double>(item => item.CenterPt.y).ToList<MullionBar>();
         if (list3.Count > 0)
           barBase3 = (BarBase) list3.First<MullionBar>();
         else
-          barBase3 = (BarBase) this.frameBarGroup.Where<FrameBar>((System.Func<FrameBar, bool>) (item => item.IsIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(worldPos.x, -100.0)))).ToList<FrameBar>().OrderBy<FrameBar, double>((System.Func<FrameBar, double>) (item => item.CenterPt.y)).FirstOrDefault<FrameBar>();
+          barBase3 = (BarBase) this.frameBarGroup.Where<FrameBar>(item => item.IsIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(worldPos.x, -100.0))).ToList<FrameBar>().OrderBy<FrameBar, double>(item => item.CenterPt.y).FirstOrDefault<FrameBar>();
         BarBase barBase4 = (BarBase) null;
-        List<MullionBar> list4 = this.hBarList.Where<MullionBar>((System.Func<MullionBar, bool>) (item =>
+        List<MullionBar> list4 = this.hBarList.Where<MullionBar>(item =>
         {
           return item.CenterPt.y > worldPos.y && item.P1M.x < worldPos.x && worldPos.x < item.P2M.x;
-        })).OrderBy<MullionBar, double>((System.Func<MullionBar, double>) (item => item.CenterPt.y)).ToList<MullionBar>();
+        }).OrderBy<MullionBar, double>(item => item.CenterPt.y).ToList<MullionBar>();
         if (list4.Count > 0)
           barBase4 = (BarBase) list4.First<MullionBar>();
         else
-          barBase4 = (BarBase) this.frameBarGroup.Where<FrameBar>((System.Func<FrameBar, bool>) (item => item.IsIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(worldPos.x, 100.0)))).ToList<FrameBar>().OrderByDescending<FrameBar, double>((System.Func<FrameBar, double>) (item => item.CenterPt.y)).FirstOrDefault<FrameBar>();
+          barBase4 = (BarBase) this.frameBarGroup.Where<FrameBar>(item => item.IsIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(worldPos.x, 100.0))).ToList<FrameBar>().OrderByDescending<FrameBar, double>(item => item.CenterPt.y).FirstOrDefault<FrameBar>();
         Vector2d minPt = barBase3.GetIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(worldPos.x, -100.0));
         Vector2d maxPt = barBase4.GetIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(worldPos.x, 100.0));
         if (VirtualSunHouseHelper.AutoAdsorptive)
         {
-          MullionBar mullionBar = this.vBarList.Where<MullionBar>((System.Func<MullionBar, bool>) (x => System.Math.Abs(x.P1M.x - worldPos.x) < (double) VirtualSunHouseHelper.ParaConfig.BarAdsorptiveValue && (x.P1M.y - maxPt.y > -(double) VirtualSunHouseHelper.FloatEpsilon || minPt.y - x.P2M.y > -(double) VirtualSunHouseHelper.FloatEpsilon))).OrderBy<MullionBar, double>((System.Func<MullionBar, double>) (x => System.Math.Abs(x.P1M.x - worldPos.x))).FirstOrDefault<MullionBar>();
+          MullionBar mullionBar = this.vBarList.Where<MullionBar>(x => System.Math.Abs(x.P1M.x - worldPos.x) < (double) VirtualSunHouseHelper.ParaConfig.BarAdsorptiveValue && (x.P1M.y - maxPt.y > -(double) VirtualSunHouseHelper.FloatEpsilon || minPt.y - x.P2M.y > -(double) VirtualSunHouseHelper.FloatEpsilon)).OrderBy<MullionBar, double>(x => System.Math.Abs(x.P1M.x - worldPos.x)).FirstOrDefault<MullionBar>();
           if (mullionBar != null)
             minPt.x = maxPt.x = mullionBar.P1M.x;
         }
@@ -1924,28 +1924,28 @@ namespace Assets.Scripts.Comm
     private void GrowGlass(ref Vector2d p1, ref Vector2d p2, Vector3d worldPos)
     {
       BarBase barBase1 = (BarBase) null;
-      List<MullionBar> list1 = this.vBarList.Where<MullionBar>((System.Func<MullionBar, bool>) (item =>
+      List<MullionBar> list1 = this.vBarList.Where<MullionBar>(item =>
       {
         return item.CenterPt.x < worldPos.x && item.P1M.y < worldPos.y && worldPos.y < item.P2M.y;
-      })).OrderByDescending<MullionBar, double>((System.Func<MullionBar, double>) (item => item.CenterPt.x)).ToList<MullionBar>();
+      }).OrderByDescending<MullionBar, double>(item => item.CenterPt.x).ToList<MullionBar>();
       if (list1.Count > 0)
         barBase1 = (BarBase) list1.First<MullionBar>();
       else
-        barBase1 = (BarBase) this.frameBarGroup.Where<FrameBar>((System.Func<FrameBar, bool>) (item => item.IsIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(-100.0, worldPos.y)))).ToList<FrameBar>().OrderBy<FrameBar, double>((System.Func<FrameBar, double>) (item => item.CenterPt.x)).First<FrameBar>();
+        barBase1 = (BarBase) this.frameBarGroup.Where<FrameBar>(item => item.IsIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(-100.0, worldPos.y))).ToList<FrameBar>().OrderBy<FrameBar, double>(item => item.CenterPt.x).First<FrameBar>();
       BarBase barBase2 = (BarBase) null;
-      List<MullionBar> list2 = this.vBarList.Where<MullionBar>((System.Func<MullionBar, bool>) (item =>
+      List<MullionBar> list2 = this.vBarList.Where<MullionBar>(item =>
       {
         return item.CenterPt.x > worldPos.x && item.P1M.y < worldPos.y && worldPos.y < item.P2M.y;
-      })).OrderBy<MullionBar, double>((System.Func<MullionBar, double>) (item => item.CenterPt.x)).ToList<MullionBar>();
+      }).OrderBy<MullionBar, double>(item => item.CenterPt.x).ToList<MullionBar>();
       if (list2.Count > 0)
         barBase2 = (BarBase) list2.First<MullionBar>();
       else
-        barBase2 = (BarBase) this.frameBarGroup.Where<FrameBar>((System.Func<FrameBar, bool>) (item => item.IsIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(100.0, worldPos.y)))).ToList<FrameBar>().OrderByDescending<FrameBar, double>((System.Func<FrameBar, double>) (item => item.CenterPt.x)).First<FrameBar>();
+        barBase2 = (BarBase) this.frameBarGroup.Where<FrameBar>(item => item.IsIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(100.0, worldPos.y))).ToList<FrameBar>().OrderByDescending<FrameBar, double>(item => item.CenterPt.x).First<FrameBar>();
       Vector2d minPt = barBase1.GetIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(-100.0, worldPos.y));
       Vector2d maxPt = barBase2.GetIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(100.0, worldPos.y));
       if (!VirtualSunHouseHelper.AutoAdsorptive)
         return;
-      MullionBar mullionBar = this.HBarList.Where<MullionBar>((System.Func<MullionBar, bool>) (x => System.Math.Abs(x.P1M.y - worldPos.y) < (double) VirtualSunHouseHelper.ParaConfig.BarAdsorptiveValue && (x.P1M.x - maxPt.x > -(double) VirtualSunHouseHelper.FloatEpsilon || (double) -VirtualSunHouseHelper.FloatEpsilon < minPt.x - x.P2M.x))).OrderBy<MullionBar, double>((System.Func<MullionBar, double>) (x => System.Math.Abs(x.P1M.y - worldPos.y))).FirstOrDefault<MullionBar>();
+      MullionBar mullionBar = this.HBarList.Where<MullionBar>(x => System.Math.Abs(x.P1M.y - worldPos.y) < (double) VirtualSunHouseHelper.ParaConfig.BarAdsorptiveValue && (x.P1M.x - maxPt.x > -(double) VirtualSunHouseHelper.FloatEpsilon || (double) -VirtualSunHouseHelper.FloatEpsilon < minPt.x - x.P2M.x)).OrderBy<MullionBar, double>(x => System.Math.Abs(x.P1M.y - worldPos.y)).FirstOrDefault<MullionBar>();
       if (mullionBar == null)
         return;
       minPt.y = maxPt.y = mullionBar.P1M.y;
@@ -1957,10 +1957,10 @@ namespace Assets.Scripts.Comm
     /// </summary>
     private void CalLabelInfoLine()
     {
-      double x1 = this.ptOutGroup.Min<Vector3d>((System.Func<Vector3d, double>) (item => item.x));
-      double x2 = this.ptOutGroup.Max<Vector3d>((System.Func<Vector3d, double>) (item => item.x));
-      double y1 = this.ptOutGroup.Min<Vector3d>((System.Func<Vector3d, double>) (item => item.y));
-      double y2 = this.ptOutGroup.Max<Vector3d>((System.Func<Vector3d, double>) (item => item.y));
+      double x1 = this.ptOutGroup.Min<Vector3d>(item => item.x);
+      double x2 = this.ptOutGroup.Max<Vector3d>(item => item.x);
+      double y1 = this.ptOutGroup.Min<Vector3d>(item => item.y);
+      double y2 = this.ptOutGroup.Max<Vector3d>(item => item.y);
       this.vLine = new Line(new UnitPoint(x1, y1), new UnitPoint(x1, y2));
       this.hLine = new Line(new UnitPoint(x1, y1), new UnitPoint(x2, y1));
       if (this.anyInfoVShowMode == AnyInfoLabelDirection.VerticalLeft)
@@ -2407,7 +2407,7 @@ namespace Assets.Scripts.Comm
     /// <summary>
     /// Each arched frame bar gets a label between its outer label points.
     /// </summary>
-    private void CalInfoLabelArcBar() => this.frameBarGroup.ForEach((System.Action<FrameBar>) (item =>
+    private void CalInfoLabelArcBar() => this.frameBarGroup.ForEach(item =>
     {
       if (!item.IsArcBar())
         return;
@@ -2415,7 +2415,7 @@ namespace Assets.Scripts.Comm
       {
         FrameBar = item
       });
-    }));
+    });
 
     /// <summary>
     /// Each mullion's end point is projected onto the dimension line, and the projections are
@@ -2425,10 +2425,10 @@ namespace Assets.Scripts.Comm
     /// </summary>
     private void CalInfoLabelMullionBar()
     {
-      double x1 = this.ptOutGroup.Min<Vector3d>((System.Func<Vector3d, double>) (item => item.x));
-      double x2 = this.ptOutGroup.Max<Vector3d>((System.Func<Vector3d, double>) (item => item.x));
-      double y1 = this.ptOutGroup.Min<Vector3d>((System.Func<Vector3d, double>) (item => item.y));
-      double y2 = this.ptOutGroup.Max<Vector3d>((System.Func<Vector3d, double>) (item => item.y));
+      double x1 = this.ptOutGroup.Min<Vector3d>(item => item.x);
+      double x2 = this.ptOutGroup.Max<Vector3d>(item => item.x);
+      double y1 = this.ptOutGroup.Min<Vector3d>(item => item.y);
+      double y2 = this.ptOutGroup.Max<Vector3d>(item => item.y);
       UnitPoint unitPoint1 = new UnitPoint(x1, y1);
       UnitPoint unitPoint2 = new UnitPoint(x2, y1);
       UnitPoint unitPoint1_1 = new UnitPoint(x1, y1);
@@ -2456,21 +2456,21 @@ namespace Assets.Scripts.Comm
       List<InfoLabelMullionItem> _vProjectctionList1 = new List<InfoLabelMullionItem>();
       List<InfoLabelMullionItem> _hProjectctionList1 = new List<InfoLabelMullionItem>();
       CCMathHelper.AddPoint(ref _vProjectctionList1, unitPoint1_1, (MullionBar) null);
-      this.hBarList.ForEach((System.Action<MullionBar>) (item =>
+      this.hBarList.ForEach(item =>
       {
         UnitPoint projectction = this.vLine.GetProjectction(new UnitPoint((UnityEngine.Vector2) item.P2M));
         CCMathHelper.AddPoint(ref _vProjectctionList1, projectction, item);
-      }));
+      });
       CCMathHelper.AddPoint(ref _vProjectctionList1, unitPoint2_1, (MullionBar) null);
       CCMathHelper.AddPoint(ref _hProjectctionList1, unitPoint1, (MullionBar) null);
-      this.vBarList.ForEach((System.Action<MullionBar>) (item =>
+      this.vBarList.ForEach(item =>
       {
         UnitPoint projectction = this.hLine.GetProjectction(new UnitPoint((UnityEngine.Vector2) item.P2M));
         CCMathHelper.AddPoint(ref _hProjectctionList1, projectction, item);
-      }));
+      });
       CCMathHelper.AddPoint(ref _hProjectctionList1, unitPoint2, (MullionBar) null);
-      List<InfoLabelMullionItem> list1 = _vProjectctionList1.OrderBy<InfoLabelMullionItem, double>((System.Func<InfoLabelMullionItem, double>) (item => item.ProjectPt.Y)).ToList<InfoLabelMullionItem>();
-      List<InfoLabelMullionItem> list2 = _hProjectctionList1.OrderBy<InfoLabelMullionItem, double>((System.Func<InfoLabelMullionItem, double>) (item => item.ProjectPt.X)).ToList<InfoLabelMullionItem>();
+      List<InfoLabelMullionItem> list1 = _vProjectctionList1.OrderBy<InfoLabelMullionItem, double>(item => item.ProjectPt.Y).ToList<InfoLabelMullionItem>();
+      List<InfoLabelMullionItem> list2 = _hProjectctionList1.OrderBy<InfoLabelMullionItem, double>(item => item.ProjectPt.X).ToList<InfoLabelMullionItem>();
       if (list2.Count > 2)
       {
         for (int index = 0; index < list2.Count - 1; ++index)
