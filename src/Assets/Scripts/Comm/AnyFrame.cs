@@ -152,7 +152,7 @@ namespace Assets.Scripts.Comm
     {
       if (_targetMullionBar.BarType == AnyBarType.Horizental)
         return this.hBarList.Where<MullionBar>(item => System.Math.Abs(item.P1M.y - _targetMullionBar.P1M.y) < 9.9999997473787516E-06).ToList<MullionBar>();
-      return _targetMullionBar.BarType == AnyBarType.Vertical ? this.vBarList.Where<MullionBar>(item => System.Math.Abs(item.P1M.x - _targetMullionBar.P1M.x) < 9.9999997473787516E-06).ToList<MullionBar>() : (List<MullionBar>) null;
+      return _targetMullionBar.BarType == AnyBarType.Vertical ? this.vBarList.Where<MullionBar>(item => System.Math.Abs(item.P1M.x - _targetMullionBar.P1M.x) < 9.9999997473787516E-06).ToList<MullionBar>() : null;
     }
 
     /// <summary>
@@ -165,33 +165,33 @@ namespace Assets.Scripts.Comm
       AnyBarType _barPosition)
     {
       AnyFrame anyFrame = this;
-      MullionBar _mullionBar = (MullionBar) null;
-      BarBase _minBar = (BarBase) null;
-      BarBase _maxBar = (BarBase) null;
+      MullionBar _mullionBar = null;
+      BarBase _minBar = null;
+      BarBase _maxBar = null;
       Vector2d _worldPos = this.TransVectorToAbsolute((Vector2d) _worldPosVector);
       if (_barPosition == AnyBarType.Horizental)
       {
         Vector2d p1 = Vector2d.zero;
         Vector2d p2 = Vector2d.zero;
         this.GrowBar(ref p1, ref p2, out _minBar, out _maxBar, LineBarType.Horizental, (Vector3d) _worldPos);
-        MullionBarPara _mullionBarPara = new MullionBarPara((FrameBase) this, _minBar, _maxBar, AnyBarType.Horizental, (UnityEngine.Vector2) this.TransAbsoluteToVector(p1), (UnityEngine.Vector2) this.TransAbsoluteToVector(p2), 0.0, this.MullionWidthM);
+        MullionBarPara _mullionBarPara = new MullionBarPara(this, _minBar, _maxBar, AnyBarType.Horizental, (UnityEngine.Vector2) this.TransAbsoluteToVector(p1), (UnityEngine.Vector2) this.TransAbsoluteToVector(p2), 0.0, this.MullionWidthM);
         _mullionBar = new MullionBar(_mullionBarPara);
         this.HBarList.Add(_mullionBar);
         this.HVBarList.Add(_mullionBar);
-        _minBar.SubMinList.Add((BarBase) _mullionBar);
-        _maxBar.SubMaxList.Add((BarBase) _mullionBar);
+        _minBar.SubMinList.Add(_mullionBar);
+        _maxBar.SubMaxList.Add(_mullionBar);
       }
       else if (_barPosition == AnyBarType.Vertical)
       {
         Vector2d p1 = Vector2d.zero;
         Vector2d p2 = Vector2d.zero;
         this.GrowBar(ref p1, ref p2, out _minBar, out _maxBar, LineBarType.Vertical, (Vector3d) _worldPos);
-        MullionBarPara _mullionBarPara = new MullionBarPara((FrameBase) this, _minBar, _maxBar, AnyBarType.Vertical, (UnityEngine.Vector2) this.TransAbsoluteToVector(p1), (UnityEngine.Vector2) this.TransAbsoluteToVector(p2), 0.0, this.MullionWidthM);
+        MullionBarPara _mullionBarPara = new MullionBarPara(this, _minBar, _maxBar, AnyBarType.Vertical, (UnityEngine.Vector2) this.TransAbsoluteToVector(p1), (UnityEngine.Vector2) this.TransAbsoluteToVector(p2), 0.0, this.MullionWidthM);
         _mullionBar = new MullionBar(_mullionBarPara);
         this.VBarList.Add(_mullionBar);
         this.HVBarList.Add(_mullionBar);
-        _minBar.SubMinList.Add((BarBase) _mullionBar);
-        _maxBar.SubMaxList.Add((BarBase) _mullionBar);
+        _minBar.SubMinList.Add(_mullionBar);
+        _maxBar.SubMaxList.Add(_mullionBar);
       }
       // The hole containing the click is replaced by the polygons produced when the new mullion
       // cuts its bar list. All holes are then recalculated, because their bar lists may share the
@@ -210,13 +210,13 @@ namespace Assets.Scripts.Comm
       }
       if (_mullionBar != null)
       {
-        _mullionBar.OwnFrame = (FrameBase) this;
+        _mullionBar.OwnFrame = this;
         _mullionBar.OwnElement = _mullionBar;
       }
       // The returned relation list holds the two bars the mullion ends on, in min then max order.
       List<GALSARENDrawBase> _releationList = new List<GALSARENDrawBase>();
-      _releationList.Add((GALSARENDrawBase) _minBar);
-      _releationList.Add((GALSARENDrawBase) _maxBar);
+      _releationList.Add(_minBar);
+      _releationList.Add(_maxBar);
       return new GALSARENBaseStruct(_mullionBar, _releationList);
     }
 
@@ -231,7 +231,7 @@ namespace Assets.Scripts.Comm
       if (holeIndexByWorldPos == string.Empty)
         Debug.LogError("Cut HoleGroup Error");
       HoleInfo hole = this.holeInfoGroup.Find(item => item.Guid == holeIndexByWorldPos);
-      AnyGlass _mccdrawBase = new AnyGlass(hole.BarList, hole.PtList, hole.PtInPathListGroup, (FrameBase) this);
+      AnyGlass _mccdrawBase = new AnyGlass(hole.BarList, hole.PtList, hole.PtInPathListGroup, this);
       if (_cmdType == SHCommandType.Create_AnyGlass)
         _mccdrawBase.DrawQuationType = QuationType.Glass;
       else if (_cmdType == SHCommandType.Create_AnyFlyScreen)
@@ -240,12 +240,12 @@ namespace Assets.Scripts.Comm
         _mccdrawBase.DrawQuationType = QuationType.GRB;
       // The hole is marked used and keeps a reference to its filling. The bars bounding it are
       // returned as relations.
-      this.galsarenDrawList.Add((GALSARENDrawBase) _mccdrawBase);
+      this.galsarenDrawList.Add(_mccdrawBase);
       hole.IsUse = true;
-      hole.GalsarenDrawBase = (GALSARENDrawBase) _mccdrawBase;
+      hole.GalsarenDrawBase = _mccdrawBase;
       List<GALSARENDrawBase> _releationList = new List<GALSARENDrawBase>();
-      hole.BarList.ForEach(item => _releationList.Add((GALSARENDrawBase) item));
-      _mccdrawBase.OwnFrame = (FrameBase) this;
+      hole.BarList.ForEach(item => _releationList.Add(item));
+      _mccdrawBase.OwnFrame = this;
       _mccdrawBase.OwnElement = _mccdrawBase;
       return new GALSARENBaseStruct(_mccdrawBase, _releationList);
     }
@@ -267,28 +267,28 @@ namespace Assets.Scripts.Comm
         AnyLeaf _mccdrawBase = null;
         if (_commandType == SHCommandType.Create_AnyGlassLeaf)
         {
-          _mccdrawBase = (AnyLeaf) new AnyGlassLeaf(holeIndexByWorldPos1, (FrameBase) this, this.LeafWidthM);
+          _mccdrawBase = new AnyGlassLeaf(holeIndexByWorldPos1, this, this.LeafWidthM);
         }
         else if (_commandType == SHCommandType.Create_AnyLeafDoor)
         {
-          AnyGlassLeaf anyGlassLeaf = new AnyGlassLeaf(holeIndexByWorldPos1, (FrameBase) this, this.LeafWidthM);
+          AnyGlassLeaf anyGlassLeaf = new AnyGlassLeaf(holeIndexByWorldPos1, this, this.LeafWidthM);
           anyGlassLeaf.DrawQuationType = QuationType.LeafDoor;
-          _mccdrawBase = (AnyLeaf) anyGlassLeaf;
+          _mccdrawBase = anyGlassLeaf;
         }
         else
         {
-          _mccdrawBase = (AnyLeaf) new AnyScreenLeaf(holeIndexByWorldPos1, (FrameBase) this, this.LeafWidthM);
+          _mccdrawBase = new AnyScreenLeaf(holeIndexByWorldPos1, this, this.LeafWidthM);
         }
-        this.galsarenDrawList.Add((GALSARENDrawBase) _mccdrawBase);
+        this.galsarenDrawList.Add(_mccdrawBase);
         hole.IsUse = true;
-        hole.GalsarenDrawBase = (GALSARENDrawBase) _mccdrawBase;
+        hole.GalsarenDrawBase = _mccdrawBase;
         List<GALSARENDrawBase> _releationList = new List<GALSARENDrawBase>();
-        hole.BarList.ForEach(item => _releationList.Add((GALSARENDrawBase) item));
-        _mccdrawBase.OwnFrame = (FrameBase) this;
+        hole.BarList.ForEach(item => _releationList.Add(item));
+        _mccdrawBase.OwnFrame = this;
         _mccdrawBase.OwnElement = _mccdrawBase;
         return new GALSARENBaseStruct(_mccdrawBase, _releationList);
       }
-      return (GALSARENBaseStruct) null;
+      return null;
     }
 
     /// <summary>
@@ -307,28 +307,28 @@ namespace Assets.Scripts.Comm
         AnyDoubleLeaf _mccdrawBase = null;
         if (_commandType == SHCommandType.Create_AnyDoubleGlassLeaf)
         {
-          _mccdrawBase = (AnyDoubleLeaf) new AnyDoubleGlassLeaf(holeIndexByWorldPos1, (FrameBase) this, this.LeafWidthM);
+          _mccdrawBase = new AnyDoubleGlassLeaf(holeIndexByWorldPos1, this, this.LeafWidthM);
         }
         else if (_commandType == SHCommandType.Create_AnyDoubleLeafDoor)
         {
-          AnyDoubleGlassLeaf doubleGlassLeaf = new AnyDoubleGlassLeaf(holeIndexByWorldPos1, (FrameBase) this, this.LeafWidthM);
+          AnyDoubleGlassLeaf doubleGlassLeaf = new AnyDoubleGlassLeaf(holeIndexByWorldPos1, this, this.LeafWidthM);
           doubleGlassLeaf.DrawQuationType = QuationType.DoubleLeafDoor;
-          _mccdrawBase = (AnyDoubleLeaf) doubleGlassLeaf;
+          _mccdrawBase = doubleGlassLeaf;
         }
         else
         {
-          _mccdrawBase = (AnyDoubleLeaf) new AnyDoubleScreenLeaf(holeIndexByWorldPos1, (FrameBase) this, this.LeafWidthM);
+          _mccdrawBase = new AnyDoubleScreenLeaf(holeIndexByWorldPos1, this, this.LeafWidthM);
         }
-        this.galsarenDrawList.Add((GALSARENDrawBase) _mccdrawBase);
+        this.galsarenDrawList.Add(_mccdrawBase);
         hole.IsUse = true;
-        hole.GalsarenDrawBase = (GALSARENDrawBase) _mccdrawBase;
+        hole.GalsarenDrawBase = _mccdrawBase;
         List<GALSARENDrawBase> _releationList = new List<GALSARENDrawBase>();
-        hole.BarList.ForEach(item => _releationList.Add((GALSARENDrawBase) item));
-        _mccdrawBase.OwnFrame = (FrameBase) this;
+        hole.BarList.ForEach(item => _releationList.Add(item));
+        _mccdrawBase.OwnFrame = this;
         _mccdrawBase.OwnElement = _mccdrawBase;
         return new GALSARENBaseStruct(_mccdrawBase, _releationList);
       }
-      return (GALSARENBaseStruct) null;
+      return null;
     }
 
     /// <summary>
@@ -350,23 +350,23 @@ namespace Assets.Scripts.Comm
         AnyFoldableLeafGroup _mccdrawBase = null;
         if (_commandType == SHCommandType.Create_FoldLeaf)
         {
-          _mccdrawBase = new AnyFoldableLeafGroup(holeIndexByWorldPos1, (FrameBase) this, this.LeafWidthM, _foldableOptions[0], _foldableOptions[1], false);
+          _mccdrawBase = new AnyFoldableLeafGroup(holeIndexByWorldPos1, this, this.LeafWidthM, _foldableOptions[0], _foldableOptions[1], false);
         }
         else if (_commandType == SHCommandType.Create_FoldLeafDoor)
         {
-          _mccdrawBase = new AnyFoldableLeafGroup(holeIndexByWorldPos1, (FrameBase) this, this.LeafWidthM, _foldableOptions[0], _foldableOptions[1], true);
+          _mccdrawBase = new AnyFoldableLeafGroup(holeIndexByWorldPos1, this, this.LeafWidthM, _foldableOptions[0], _foldableOptions[1], true);
           _mccdrawBase.DrawQuationType = QuationType.FoldableLeafDoor;
         }
-        this.galsarenDrawList.Add((GALSARENDrawBase) _mccdrawBase);
+        this.galsarenDrawList.Add(_mccdrawBase);
         hole.IsUse = true;
-        hole.GalsarenDrawBase = (GALSARENDrawBase) _mccdrawBase;
+        hole.GalsarenDrawBase = _mccdrawBase;
         List<GALSARENDrawBase> _releationList = new List<GALSARENDrawBase>();
-        hole.BarList.ForEach(item => _releationList.Add((GALSARENDrawBase) item));
-        _mccdrawBase.OwnFrame = (FrameBase) this;
+        hole.BarList.ForEach(item => _releationList.Add(item));
+        _mccdrawBase.OwnFrame = this;
         _mccdrawBase.OwnElement = _mccdrawBase;
         return new GALSARENBaseStruct(_mccdrawBase, _releationList);
       }
-      return (GALSARENBaseStruct) null;
+      return null;
     }
 
     public override GALSARENBaseStruct AddWall(Vector3d _worldPosVector)
@@ -376,13 +376,13 @@ namespace Assets.Scripts.Comm
       if (holeIndexByWorldPos == string.Empty)
         Debug.LogError("Cut HoleGroup Error");
       HoleInfo hole = this.holeInfoGroup.Find(item => item.Guid == holeIndexByWorldPos);
-      AnyWall _mccdrawBase = new AnyWall(hole.BarList, hole.PtList, hole.PtInPathListGroup, (FrameBase) this);
-      this.galsarenDrawList.Add((GALSARENDrawBase) _mccdrawBase);
+      AnyWall _mccdrawBase = new AnyWall(hole.BarList, hole.PtList, hole.PtInPathListGroup, this);
+      this.galsarenDrawList.Add(_mccdrawBase);
       hole.IsUse = true;
-      hole.GalsarenDrawBase = (GALSARENDrawBase) _mccdrawBase;
+      hole.GalsarenDrawBase = _mccdrawBase;
       List<GALSARENDrawBase> _releationList = new List<GALSARENDrawBase>();
-      hole.BarList.ForEach(item => _releationList.Add((GALSARENDrawBase) item));
-      _mccdrawBase.OwnFrame = (FrameBase) this;
+      hole.BarList.ForEach(item => _releationList.Add(item));
+      _mccdrawBase.OwnFrame = this;
       _mccdrawBase.OwnElement = _mccdrawBase;
       return new GALSARENBaseStruct(_mccdrawBase, _releationList);
     }
@@ -397,13 +397,13 @@ namespace Assets.Scripts.Comm
       if (holeIndexByWorldPos == string.Empty)
         Debug.LogError("Cut HoleGroup Error");
       HoleInfo hole = this.holeInfoGroup.Find(item => item.Guid == holeIndexByWorldPos);
-      AnyTriRoof _mccdrawBase = new AnyTriRoof(hole.BarList, hole.PtList, hole.PtInPathListGroup, (FrameBase) this);
-      this.galsarenDrawList.Add((GALSARENDrawBase) _mccdrawBase);
+      AnyTriRoof _mccdrawBase = new AnyTriRoof(hole.BarList, hole.PtList, hole.PtInPathListGroup, this);
+      this.galsarenDrawList.Add(_mccdrawBase);
       hole.IsUse = true;
-      hole.GalsarenDrawBase = (GALSARENDrawBase) _mccdrawBase;
+      hole.GalsarenDrawBase = _mccdrawBase;
       List<GALSARENDrawBase> _releationList = new List<GALSARENDrawBase>();
-      hole.BarList.ForEach(item => _releationList.Add((GALSARENDrawBase) item));
-      _mccdrawBase.OwnFrame = (FrameBase) this;
+      hole.BarList.ForEach(item => _releationList.Add(item));
+      _mccdrawBase.OwnFrame = this;
       _mccdrawBase.OwnElement = _mccdrawBase;
       return new GALSARENBaseStruct(_mccdrawBase, _releationList);
     }
@@ -423,11 +423,11 @@ namespace Assets.Scripts.Comm
       HoleInfo hole = this.holeInfoGroup.Find(item => item.Guid == holeIndexByWorldPos);
       Vector2d p1 = Vector2d.zero;
       Vector2d p2 = Vector2d.zero;
-      BarBase minBar = (BarBase) null;
-      BarBase maxBar = (BarBase) null;
+      BarBase minBar = null;
+      BarBase maxBar = null;
       this.GrowBar(ref p1, ref p2, out minBar, out maxBar, LineBarType.Vertical, (Vector3d) worldPos);
       if (!maxBar.IsArcBar())
-        return (GALSARENBaseStruct) null;
+        return null;
       // Commands other than the three uniform-arc ones leave the part count at 0.
       int _partCount = 0;
       switch (_commandType)
@@ -444,17 +444,17 @@ namespace Assets.Scripts.Comm
       }
       // The arc infill is given its bounding bars and part count before Cal runs, because Cal
       // reads them.
-      AnyArc _mccdrawBase = new AnyArc(hole.BarList, hole.PtList, hole.PtInPathListGroup, this.MullionWidthM, (FrameBase) this);
+      AnyArc _mccdrawBase = new AnyArc(hole.BarList, hole.PtList, hole.PtInPathListGroup, this.MullionWidthM, this);
       _mccdrawBase.MinBar = minBar;
       _mccdrawBase.MaxBar = maxBar;
       _mccdrawBase.PartCount = _partCount;
       _mccdrawBase.Cal();
-      this.galsarenDrawList.Add((GALSARENDrawBase) _mccdrawBase);
+      this.galsarenDrawList.Add(_mccdrawBase);
       hole.IsUse = true;
-      hole.GalsarenDrawBase = (GALSARENDrawBase) _mccdrawBase;
+      hole.GalsarenDrawBase = _mccdrawBase;
       List<GALSARENDrawBase> _releationList = new List<GALSARENDrawBase>();
-      hole.BarList.ForEach(item => _releationList.Add((GALSARENDrawBase) item));
-      _mccdrawBase.OwnFrame = (FrameBase) this;
+      hole.BarList.ForEach(item => _releationList.Add(item));
+      _mccdrawBase.OwnFrame = this;
       _mccdrawBase.OwnElement = _mccdrawBase;
       return new GALSARENBaseStruct(_mccdrawBase, _releationList);
     }
@@ -475,21 +475,21 @@ namespace Assets.Scripts.Comm
         if (holeIndexByWorldPos1 == string.Empty)
           Debug.LogError("Cut HoleGroup Error");
         HoleInfo hole = this.holeInfoGroup.Find(item => item.Guid == holeIndexByWorldPos1);
-        AnyGlassSashs _mccdrawBase = new AnyGlassSashs(holeIndexByWorldPos1, (FrameBase) this, this.LeafWidthM);
+        AnyGlassSashs _mccdrawBase = new AnyGlassSashs(holeIndexByWorldPos1, this, this.LeafWidthM);
         _mccdrawBase.SashInfo = _sashInfo;
         if (_commandType == SHCommandType.Create_AnySashDoor)
           _mccdrawBase.DrawQuationType = QuationType.SashDoor;
         _mccdrawBase.Cal();
-        this.galsarenDrawList.Add((GALSARENDrawBase) _mccdrawBase);
+        this.galsarenDrawList.Add(_mccdrawBase);
         hole.IsUse = true;
-        hole.GalsarenDrawBase = (GALSARENDrawBase) _mccdrawBase;
+        hole.GalsarenDrawBase = _mccdrawBase;
         List<GALSARENDrawBase> _releationList = new List<GALSARENDrawBase>();
-        hole.BarList.ForEach(item => _releationList.Add((GALSARENDrawBase) item));
-        _mccdrawBase.OwnFrame = (FrameBase) this;
+        hole.BarList.ForEach(item => _releationList.Add(item));
+        _mccdrawBase.OwnFrame = this;
         _mccdrawBase.OwnElement = _mccdrawBase;
         return new GALSARENBaseStruct(_mccdrawBase, _releationList);
       }
-      return (GALSARENBaseStruct) null;
+      return null;
     }
 
     /// <summary>
@@ -547,17 +547,17 @@ namespace Assets.Scripts.Comm
       HoleInfo hole = this.holeInfoGroup.FirstOrDefault<HoleInfo>();
       GALSARENDrawBase _mccdrawBase;
       if (type.ToLower() == "glass")
-        _mccdrawBase = (GALSARENDrawBase) new AnyGlass(hole.BarList, hole.PtList, hole.PtInPathListGroup, (FrameBase) this);
+        _mccdrawBase = new AnyGlass(hole.BarList, hole.PtList, hole.PtInPathListGroup, this);
       else if (type.ToLower() == "xgs")
-        _mccdrawBase = (GALSARENDrawBase) new AnyGlass(hole.BarList, hole.PtList, hole.PtInPathListGroup, (FrameBase) this);
+        _mccdrawBase = new AnyGlass(hole.BarList, hole.PtList, hole.PtInPathListGroup, this);
       else
-        _mccdrawBase = (GALSARENDrawBase) new AnyWall(hole.BarList, hole.PtList, hole.PtInPathListGroup, (FrameBase) this, true);
+        _mccdrawBase = new AnyWall(hole.BarList, hole.PtList, hole.PtInPathListGroup, this, true);
       this.galsarenDrawList.Add(_mccdrawBase);
       hole.IsUse = true;
       hole.GalsarenDrawBase = _mccdrawBase;
       List<GALSARENDrawBase> _releationList = new List<GALSARENDrawBase>();
-      hole.BarList.ForEach(item => _releationList.Add((GALSARENDrawBase) item));
-      _mccdrawBase.OwnFrame = (FrameBase) this;
+      hole.BarList.ForEach(item => _releationList.Add(item));
+      _mccdrawBase.OwnFrame = this;
       _mccdrawBase.OwnElement = _mccdrawBase;
       return new GALSARENBaseStruct(_mccdrawBase, _releationList);
     }
@@ -572,13 +572,13 @@ namespace Assets.Scripts.Comm
       if (holeIndexByWorldPos == string.Empty)
         Debug.LogError("Cut HoleGroup Error");
       HoleInfo hole = this.holeInfoGroup.Find(item => item.Guid == holeIndexByWorldPos);
-      AnyHQB _mccdrawBase = new AnyHQB(holeIndexByWorldPos, (FrameBase) this, 0.1f);
-      this.galsarenDrawList.Add((GALSARENDrawBase) _mccdrawBase);
+      AnyHQB _mccdrawBase = new AnyHQB(holeIndexByWorldPos, this, 0.1f);
+      this.galsarenDrawList.Add(_mccdrawBase);
       hole.IsUse = true;
-      hole.GalsarenDrawBase = (GALSARENDrawBase) _mccdrawBase;
+      hole.GalsarenDrawBase = _mccdrawBase;
       List<GALSARENDrawBase> _releationList = new List<GALSARENDrawBase>();
-      hole.BarList.ForEach(item => _releationList.Add((GALSARENDrawBase) item));
-      _mccdrawBase.OwnFrame = (FrameBase) this;
+      hole.BarList.ForEach(item => _releationList.Add(item));
+      _mccdrawBase.OwnFrame = this;
       _mccdrawBase.OwnElement = _mccdrawBase;
       return new GALSARENBaseStruct(_mccdrawBase, _releationList);
     }
@@ -660,10 +660,10 @@ namespace Assets.Scripts.Comm
         this.ptVectorGroup.Add(new Vector3d(0.0, frameParameter.HeightM / System.Math.Max(frameParameter.HeightM, frameParameter.HeightRightM), 0.0));
         this.ptVectorGroup.Add(new Vector3d(1.0, frameParameter.HeightRightM / System.Math.Max(frameParameter.HeightM, frameParameter.HeightRightM), 0.0));
         this.ptVectorGroup.Add(new Vector3d(1.0, 0.0, 0.0));
-        this.frameBarGroup.Add(new FrameBar((FrameBase) this, 0, 1, 0.0, this.FrameWidthM));
-        this.frameBarGroup.Add(new FrameBar((FrameBase) this, 1, 2, frameParameter.ArcHeightM, this.FrameWidthM));
-        this.frameBarGroup.Add(new FrameBar((FrameBase) this, 2, 3, 0.0, this.FrameWidthM));
-        this.frameBarGroup.Add(new FrameBar((FrameBase) this, 3, 0, 0.0, this.FrameWidthM));
+        this.frameBarGroup.Add(new FrameBar(this, 0, 1, 0.0, this.FrameWidthM));
+        this.frameBarGroup.Add(new FrameBar(this, 1, 2, frameParameter.ArcHeightM, this.FrameWidthM));
+        this.frameBarGroup.Add(new FrameBar(this, 2, 3, 0.0, this.FrameWidthM));
+        this.frameBarGroup.Add(new FrameBar(this, 3, 0, 0.0, this.FrameWidthM));
         return;
       }
       if (frameType == AnyFrameType.Custom)
@@ -708,7 +708,7 @@ namespace Assets.Scripts.Comm
         }
         List<FrameBar> frameBarGroup = this.frameBarGroup;
         for (int index = 0; index < this.ptVectorGroup.Count; ++index)
-          frameBarGroup.Add(new FrameBar((FrameBase) this, index, index == this.ptVectorGroup.Count - 1 ? 0 : index + 1, heightList[index], this.FrameWidthM));
+          frameBarGroup.Add(new FrameBar(this, index, index == this.ptVectorGroup.Count - 1 ? 0 : index + 1, heightList[index], this.FrameWidthM));
         return;
       }
       // The shapes from here up to the closing loop only set vertices. Their straight frame bars
@@ -982,9 +982,9 @@ namespace Assets.Scripts.Comm
         this.ptVectorGroup.Add(new Vector3d(0.0, 0.0, 0.0));
         this.ptVectorGroup.Add(new Vector3d(0.0, 1.0, 0.0));
         this.ptVectorGroup.Add(new Vector3d(1.0, 0.0, 0.0));
-        this.frameBarGroup.Add(new FrameBar((FrameBase) this, 0, 1, 0.0, this.FrameWidthM));
-        this.frameBarGroup.Add(new FrameBar((FrameBase) this, 1, 2, ((AnyFrameParameter_QuadrantOnRightUp) anyFrameParameter).R - ((AnyFrameParameter_QuadrantOnRightUp) anyFrameParameter).R * 0.7071067812, this.FrameWidthM));
-        this.frameBarGroup.Add(new FrameBar((FrameBase) this, 2, 0, 0.0, this.FrameWidthM));
+        this.frameBarGroup.Add(new FrameBar(this, 0, 1, 0.0, this.FrameWidthM));
+        this.frameBarGroup.Add(new FrameBar(this, 1, 2, ((AnyFrameParameter_QuadrantOnRightUp) anyFrameParameter).R - ((AnyFrameParameter_QuadrantOnRightUp) anyFrameParameter).R * 0.7071067812, this.FrameWidthM));
+        this.frameBarGroup.Add(new FrameBar(this, 2, 0, 0.0, this.FrameWidthM));
         return;
       }
       if (frameType == AnyFrameType.QuadrantOnRightDown)
@@ -992,9 +992,9 @@ namespace Assets.Scripts.Comm
         this.ptVectorGroup.Add(new Vector3d(0.0, 0.0, 0.0));
         this.ptVectorGroup.Add(new Vector3d(0.0, 1.0, 0.0));
         this.ptVectorGroup.Add(new Vector3d(1.0, 1.0, 0.0));
-        this.frameBarGroup.Add(new FrameBar((FrameBase) this, 0, 1, 0.0, this.FrameWidthM));
-        this.frameBarGroup.Add(new FrameBar((FrameBase) this, 1, 2, 0.0, this.FrameWidthM));
-        this.frameBarGroup.Add(new FrameBar((FrameBase) this, 2, 0, ((AnyFrameParameter_QuadrantOnRightDown) anyFrameParameter).R - ((AnyFrameParameter_QuadrantOnRightDown) anyFrameParameter).R * 0.7071067812, this.FrameWidthM));
+        this.frameBarGroup.Add(new FrameBar(this, 0, 1, 0.0, this.FrameWidthM));
+        this.frameBarGroup.Add(new FrameBar(this, 1, 2, 0.0, this.FrameWidthM));
+        this.frameBarGroup.Add(new FrameBar(this, 2, 0, ((AnyFrameParameter_QuadrantOnRightDown) anyFrameParameter).R - ((AnyFrameParameter_QuadrantOnRightDown) anyFrameParameter).R * 0.7071067812, this.FrameWidthM));
         return;
       }
       if (frameType == AnyFrameType.QuadrantOnLeftUp)
@@ -1002,9 +1002,9 @@ namespace Assets.Scripts.Comm
         this.ptVectorGroup.Add(new Vector3d(0.0, 0.0, 0.0));
         this.ptVectorGroup.Add(new Vector3d(1.0, 1.0, 0.0));
         this.ptVectorGroup.Add(new Vector3d(1.0, 0.0, 0.0));
-        this.frameBarGroup.Add(new FrameBar((FrameBase) this, 0, 1, ((AnyFrameParameter_QuadrantOnLeftUp) anyFrameParameter).R - ((AnyFrameParameter_QuadrantOnLeftUp) anyFrameParameter).R * 0.7071067812, this.FrameWidthM));
-        this.frameBarGroup.Add(new FrameBar((FrameBase) this, 1, 2, 0.0, this.FrameWidthM));
-        this.frameBarGroup.Add(new FrameBar((FrameBase) this, 2, 0, 0.0, this.FrameWidthM));
+        this.frameBarGroup.Add(new FrameBar(this, 0, 1, ((AnyFrameParameter_QuadrantOnLeftUp) anyFrameParameter).R - ((AnyFrameParameter_QuadrantOnLeftUp) anyFrameParameter).R * 0.7071067812, this.FrameWidthM));
+        this.frameBarGroup.Add(new FrameBar(this, 1, 2, 0.0, this.FrameWidthM));
+        this.frameBarGroup.Add(new FrameBar(this, 2, 0, 0.0, this.FrameWidthM));
         return;
       }
       if (frameType == AnyFrameType.QuadrantOnLeftDown)
@@ -1012,9 +1012,9 @@ namespace Assets.Scripts.Comm
         this.ptVectorGroup.Add(new Vector3d(0.0, 1.0, 0.0));
         this.ptVectorGroup.Add(new Vector3d(1.0, 1.0, 0.0));
         this.ptVectorGroup.Add(new Vector3d(1.0, 0.0, 0.0));
-        this.frameBarGroup.Add(new FrameBar((FrameBase) this, 0, 1, 0.0, this.FrameWidthM));
-        this.frameBarGroup.Add(new FrameBar((FrameBase) this, 1, 2, 0.0, this.FrameWidthM));
-        this.frameBarGroup.Add(new FrameBar((FrameBase) this, 2, 0, ((AnyFrameParameter_QuadrantOnLeftDown) anyFrameParameter).R - ((AnyFrameParameter_QuadrantOnLeftDown) anyFrameParameter).R * 0.7071067812, this.FrameWidthM));
+        this.frameBarGroup.Add(new FrameBar(this, 0, 1, 0.0, this.FrameWidthM));
+        this.frameBarGroup.Add(new FrameBar(this, 1, 2, 0.0, this.FrameWidthM));
+        this.frameBarGroup.Add(new FrameBar(this, 2, 0, ((AnyFrameParameter_QuadrantOnLeftDown) anyFrameParameter).R - ((AnyFrameParameter_QuadrantOnLeftDown) anyFrameParameter).R * 0.7071067812, this.FrameWidthM));
         return;
       }
       // Arched shapes build their own bars and return, because the generic loop below would make
@@ -1025,10 +1025,10 @@ namespace Assets.Scripts.Comm
         this.ptVectorGroup.Add(new Vector3d(0.0, 1.0, 0.0));
         this.ptVectorGroup.Add(new Vector3d(1.0, 1.0, 0.0));
         this.ptVectorGroup.Add(new Vector3d(1.0, 0.0, 0.0));
-        this.frameBarGroup.Add(new FrameBar((FrameBase) this, 0, 1, 0.0, this.FrameWidthM));
-        this.frameBarGroup.Add(new FrameBar((FrameBase) this, 1, 2, ((AnyFrameParameter_RectangleTopArc) anyFrameParameter).ArcHeightM, this.FrameWidthM));
-        this.frameBarGroup.Add(new FrameBar((FrameBase) this, 2, 3, 0.0, this.FrameWidthM));
-        this.frameBarGroup.Add(new FrameBar((FrameBase) this, 3, 0, 0.0, this.FrameWidthM));
+        this.frameBarGroup.Add(new FrameBar(this, 0, 1, 0.0, this.FrameWidthM));
+        this.frameBarGroup.Add(new FrameBar(this, 1, 2, ((AnyFrameParameter_RectangleTopArc) anyFrameParameter).ArcHeightM, this.FrameWidthM));
+        this.frameBarGroup.Add(new FrameBar(this, 2, 3, 0.0, this.FrameWidthM));
+        this.frameBarGroup.Add(new FrameBar(this, 3, 0, 0.0, this.FrameWidthM));
         return;
       }
       if (frameType == AnyFrameType.RightTrapeziumOnTopLeftArc)
@@ -1038,10 +1038,10 @@ namespace Assets.Scripts.Comm
         this.ptVectorGroup.Add(new Vector3d(0.0, 1.0, 0.0));
         this.ptVectorGroup.Add(new Vector3d(1.0, frameParameter.H1 / frameParameter.HeightM, 0.0));
         this.ptVectorGroup.Add(new Vector3d(1.0, 0.0, 0.0));
-        this.frameBarGroup.Add(new FrameBar((FrameBase) this, 0, 1, 0.0, this.FrameWidthM));
-        this.frameBarGroup.Add(new FrameBar((FrameBase) this, 1, 2, frameParameter.H2, this.FrameWidthM));
-        this.frameBarGroup.Add(new FrameBar((FrameBase) this, 2, 3, 0.0, this.FrameWidthM));
-        this.frameBarGroup.Add(new FrameBar((FrameBase) this, 3, 0, 0.0, this.FrameWidthM));
+        this.frameBarGroup.Add(new FrameBar(this, 0, 1, 0.0, this.FrameWidthM));
+        this.frameBarGroup.Add(new FrameBar(this, 1, 2, frameParameter.H2, this.FrameWidthM));
+        this.frameBarGroup.Add(new FrameBar(this, 2, 3, 0.0, this.FrameWidthM));
+        this.frameBarGroup.Add(new FrameBar(this, 3, 0, 0.0, this.FrameWidthM));
         return;
       }
       if (frameType == AnyFrameType.RightTrapeziumOnTopRightArc)
@@ -1051,10 +1051,10 @@ namespace Assets.Scripts.Comm
         this.ptVectorGroup.Add(new Vector3d(0.0, frameParameter.H1 / frameParameter.HeightM, 0.0));
         this.ptVectorGroup.Add(new Vector3d(1.0, 1.0, 0.0));
         this.ptVectorGroup.Add(new Vector3d(1.0, 0.0, 0.0));
-        this.frameBarGroup.Add(new FrameBar((FrameBase) this, 0, 1, 0.0, this.FrameWidthM));
-        this.frameBarGroup.Add(new FrameBar((FrameBase) this, 1, 2, frameParameter.H2, this.FrameWidthM));
-        this.frameBarGroup.Add(new FrameBar((FrameBase) this, 2, 3, 0.0, this.FrameWidthM));
-        this.frameBarGroup.Add(new FrameBar((FrameBase) this, 3, 0, 0.0, this.FrameWidthM));
+        this.frameBarGroup.Add(new FrameBar(this, 0, 1, 0.0, this.FrameWidthM));
+        this.frameBarGroup.Add(new FrameBar(this, 1, 2, frameParameter.H2, this.FrameWidthM));
+        this.frameBarGroup.Add(new FrameBar(this, 2, 3, 0.0, this.FrameWidthM));
+        this.frameBarGroup.Add(new FrameBar(this, 3, 0, 0.0, this.FrameWidthM));
         return;
       }
       if (frameType == AnyFrameType.Heptagon)
@@ -1084,9 +1084,9 @@ namespace Assets.Scripts.Comm
       for (int index = 0; index < this.PointCount; ++index)
       {
         if (index == this.PointCount - 1)
-          this.frameBarGroup.Add(new FrameBar((FrameBase) this, index, 0, 0.0, this.FrameWidthM));
+          this.frameBarGroup.Add(new FrameBar(this, index, 0, 0.0, this.FrameWidthM));
         else
-          this.frameBarGroup.Add(new FrameBar((FrameBase) this, index, index + 1, 0.0, this.FrameWidthM));
+          this.frameBarGroup.Add(new FrameBar(this, index, index + 1, 0.0, this.FrameWidthM));
       }
       // This is recomputed because PentagonCC may have replaced heightM above.
       this.p2M = new Vector2d(this.p1M.x + this.widthM, this.p1M.y + this.heightM);
@@ -1615,7 +1615,7 @@ namespace Assets.Scripts.Comm
     private void CalHole()
     {
       List<BarBase> _frameBar = new List<BarBase>();
-      this.frameBarGroup.ForEach(item => _frameBar.Add((BarBase) item));
+      this.frameBarGroup.ForEach(item => _frameBar.Add(item));
       this.holeInfoGroup.Add(new HoleInfo(_frameBar, false));
       this.holeInfoGroup.ForEach(item => item.ReCal());
     }
@@ -1819,28 +1819,28 @@ namespace Assets.Scripts.Comm
       LineBarType _barType,
       Vector3d worldPos)
     {
-      minBar = (BarBase) null;
-      maxBar = (BarBase) null;
+      minBar = null;
+      maxBar = null;
       if (_barType == LineBarType.Horizental)
       {
-        BarBase barBase1 = (BarBase) null;
+        BarBase barBase1 = null;
         List<MullionBar> list1 = this.vBarList.Where<MullionBar>(item =>
         {
           return item.CenterPt.x < worldPos.x && item.P1M.y < worldPos.y && worldPos.y < item.P2M.y;
         }).OrderByDescending<MullionBar, double>(item => item.CenterPt.x).ToList<MullionBar>();
         if (list1.Count > 0)
-          barBase1 = (BarBase) list1.First<MullionBar>();
+          barBase1 = list1.First<MullionBar>();
         else
-          barBase1 = (BarBase) this.frameBarGroup.Where<FrameBar>(item => item.IsIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(-100.0, worldPos.y))).ToList<FrameBar>().OrderBy<FrameBar, double>(item => item.CenterPt.x).First<FrameBar>();
-        BarBase barBase2 = (BarBase) null;
+          barBase1 = this.frameBarGroup.Where<FrameBar>(item => item.IsIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(-100.0, worldPos.y))).ToList<FrameBar>().OrderBy<FrameBar, double>(item => item.CenterPt.x).First<FrameBar>();
+        BarBase barBase2 = null;
         List<MullionBar> list2 = this.vBarList.Where<MullionBar>(item =>
         {
           return item.CenterPt.x > worldPos.x && item.P1M.y < worldPos.y && worldPos.y < item.P2M.y;
         }).OrderBy<MullionBar, double>(item => item.CenterPt.x).ToList<MullionBar>();
         if (list2.Count > 0)
-          barBase2 = (BarBase) list2.First<MullionBar>();
+          barBase2 = list2.First<MullionBar>();
         else
-          barBase2 = (BarBase) this.frameBarGroup.Where<FrameBar>(item => item.IsIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(100.0, worldPos.y))).ToList<FrameBar>().OrderByDescending<FrameBar, double>(item => item.CenterPt.x).First<FrameBar>();
+          barBase2 = this.frameBarGroup.Where<FrameBar>(item => item.IsIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(100.0, worldPos.y))).ToList<FrameBar>().OrderByDescending<FrameBar, double>(item => item.CenterPt.x).First<FrameBar>();
         Vector2d minPt = barBase1.GetIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(-100.0, worldPos.y));
         Vector2d maxPt = barBase2.GetIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(100.0, worldPos.y));
         // With auto-snapping on, the new bar takes the y of the closest existing horizontal
@@ -1876,24 +1876,24 @@ namespace Assets.Scripts.Comm
         // Line bar types other than horizontal and vertical leave both bars null.
         if (_barType != LineBarType.Vertical)
           return;
-        BarBase barBase3 = (BarBase) null;
+        BarBase barBase3 = null;
         List<MullionBar> list3 = this.hBarList.Where<MullionBar>(item =>
         {
           return item.CenterPt.y < worldPos.y && item.P1M.x < worldPos.x && worldPos.x < item.P2M.x;
         }).OrderByDescending<MullionBar, double>(item => item.CenterPt.y).ToList<MullionBar>();
         if (list3.Count > 0)
-          barBase3 = (BarBase) list3.First<MullionBar>();
+          barBase3 = list3.First<MullionBar>();
         else
-          barBase3 = (BarBase) this.frameBarGroup.Where<FrameBar>(item => item.IsIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(worldPos.x, -100.0))).ToList<FrameBar>().OrderBy<FrameBar, double>(item => item.CenterPt.y).FirstOrDefault<FrameBar>();
-        BarBase barBase4 = (BarBase) null;
+          barBase3 = this.frameBarGroup.Where<FrameBar>(item => item.IsIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(worldPos.x, -100.0))).ToList<FrameBar>().OrderBy<FrameBar, double>(item => item.CenterPt.y).FirstOrDefault<FrameBar>();
+        BarBase barBase4 = null;
         List<MullionBar> list4 = this.hBarList.Where<MullionBar>(item =>
         {
           return item.CenterPt.y > worldPos.y && item.P1M.x < worldPos.x && worldPos.x < item.P2M.x;
         }).OrderBy<MullionBar, double>(item => item.CenterPt.y).ToList<MullionBar>();
         if (list4.Count > 0)
-          barBase4 = (BarBase) list4.First<MullionBar>();
+          barBase4 = list4.First<MullionBar>();
         else
-          barBase4 = (BarBase) this.frameBarGroup.Where<FrameBar>(item => item.IsIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(worldPos.x, 100.0))).ToList<FrameBar>().OrderByDescending<FrameBar, double>(item => item.CenterPt.y).FirstOrDefault<FrameBar>();
+          barBase4 = this.frameBarGroup.Where<FrameBar>(item => item.IsIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(worldPos.x, 100.0))).ToList<FrameBar>().OrderByDescending<FrameBar, double>(item => item.CenterPt.y).FirstOrDefault<FrameBar>();
         Vector2d minPt = barBase3.GetIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(worldPos.x, -100.0));
         Vector2d maxPt = barBase4.GetIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(worldPos.x, 100.0));
         if (VirtualSunHouseHelper.AutoAdsorptive)
@@ -1923,24 +1923,24 @@ namespace Assets.Scripts.Comm
 
     private void GrowGlass(ref Vector2d p1, ref Vector2d p2, Vector3d worldPos)
     {
-      BarBase barBase1 = (BarBase) null;
+      BarBase barBase1 = null;
       List<MullionBar> list1 = this.vBarList.Where<MullionBar>(item =>
       {
         return item.CenterPt.x < worldPos.x && item.P1M.y < worldPos.y && worldPos.y < item.P2M.y;
       }).OrderByDescending<MullionBar, double>(item => item.CenterPt.x).ToList<MullionBar>();
       if (list1.Count > 0)
-        barBase1 = (BarBase) list1.First<MullionBar>();
+        barBase1 = list1.First<MullionBar>();
       else
-        barBase1 = (BarBase) this.frameBarGroup.Where<FrameBar>(item => item.IsIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(-100.0, worldPos.y))).ToList<FrameBar>().OrderBy<FrameBar, double>(item => item.CenterPt.x).First<FrameBar>();
-      BarBase barBase2 = (BarBase) null;
+        barBase1 = this.frameBarGroup.Where<FrameBar>(item => item.IsIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(-100.0, worldPos.y))).ToList<FrameBar>().OrderBy<FrameBar, double>(item => item.CenterPt.x).First<FrameBar>();
+      BarBase barBase2 = null;
       List<MullionBar> list2 = this.vBarList.Where<MullionBar>(item =>
       {
         return item.CenterPt.x > worldPos.x && item.P1M.y < worldPos.y && worldPos.y < item.P2M.y;
       }).OrderBy<MullionBar, double>(item => item.CenterPt.x).ToList<MullionBar>();
       if (list2.Count > 0)
-        barBase2 = (BarBase) list2.First<MullionBar>();
+        barBase2 = list2.First<MullionBar>();
       else
-        barBase2 = (BarBase) this.frameBarGroup.Where<FrameBar>(item => item.IsIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(100.0, worldPos.y))).ToList<FrameBar>().OrderByDescending<FrameBar, double>(item => item.CenterPt.x).First<FrameBar>();
+        barBase2 = this.frameBarGroup.Where<FrameBar>(item => item.IsIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(100.0, worldPos.y))).ToList<FrameBar>().OrderByDescending<FrameBar, double>(item => item.CenterPt.x).First<FrameBar>();
       Vector2d minPt = barBase1.GetIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(-100.0, worldPos.y));
       Vector2d maxPt = barBase2.GetIntersection(new Vector2d(worldPos.x, worldPos.y), new Vector2d(100.0, worldPos.y));
       if (!VirtualSunHouseHelper.AutoAdsorptive)
@@ -1984,11 +1984,11 @@ namespace Assets.Scripts.Comm
     /// </summary>
     private void CalInfoLabelFrameBar()
     {
-      AnyInfoLabel anyInfoLabel1 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(this.anyFrameParameter.P1M), this.TransAbsoluteToVector(this.anyFrameParameter.P1M + new Vector2d(this.anyFrameParameter.WidthM, 0.0)), AnyInfoLabelType.Level3, this.anyInfoHShowMode);
+      AnyInfoLabel anyInfoLabel1 = new AnyInfoLabel(this, this.TransAbsoluteToVector(this.anyFrameParameter.P1M), this.TransAbsoluteToVector(this.anyFrameParameter.P1M + new Vector2d(this.anyFrameParameter.WidthM, 0.0)), AnyInfoLabelType.Level3, this.anyInfoHShowMode);
       anyInfoLabel1.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => this.anyFrameParameter.WidthM));
       if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
         this.frameHProjectionInfoLabelList.Add(anyInfoLabel1);
-      AnyInfoLabel anyInfoLabel2 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(this.anyFrameParameter.P1M), this.TransAbsoluteToVector(this.anyFrameParameter.P1M + new Vector2d(0.0, this.anyFrameParameter.HeightM)), AnyInfoLabelType.Level3, this.anyInfoVShowMode);
+      AnyInfoLabel anyInfoLabel2 = new AnyInfoLabel(this, this.TransAbsoluteToVector(this.anyFrameParameter.P1M), this.TransAbsoluteToVector(this.anyFrameParameter.P1M + new Vector2d(0.0, this.anyFrameParameter.HeightM)), AnyInfoLabelType.Level3, this.anyInfoVShowMode);
       anyInfoLabel2.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => this.anyFrameParameter.HeightM));
       if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
         this.frameVProjectionInfoLabelList.Add(anyInfoLabel2);
@@ -1997,7 +1997,7 @@ namespace Assets.Scripts.Comm
       if (this.anyFrameParameter.FrameType == AnyFrameType.MiscellaneousTriangle)
       {
         AnyFrameParameter_MiscellaneousTriangle _framePara = this.anyFrameParameter as AnyFrameParameter_MiscellaneousTriangle;
-        AnyInfoLabel anyInfoLabel3 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L1, 0.0)), AnyInfoLabelType.Level2, this.anyInfoHShowMode);
+        AnyInfoLabel anyInfoLabel3 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L1, 0.0)), AnyInfoLabelType.Level2, this.anyInfoHShowMode);
         anyInfoLabel3.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel3);
@@ -2005,11 +2005,11 @@ namespace Assets.Scripts.Comm
       if (frameType == AnyFrameType.Trapezium)
       {
         AnyFrameParameter_Trapezium _framePara = anyFrameParameter as AnyFrameParameter_Trapezium;
-        AnyInfoLabel anyInfoLabel4 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L1, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
+        AnyInfoLabel anyInfoLabel4 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L1, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
         anyInfoLabel4.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel4);
-        AnyInfoLabel anyInfoLabel5 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(new Vector2d(_framePara.P1M.x + (_framePara.WidthM - _framePara.L2), _framePara.HeightM)), this.TransAbsoluteToVector(new Vector2d(_framePara.P1M.x + _framePara.WidthM, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
+        AnyInfoLabel anyInfoLabel5 = new AnyInfoLabel(this, this.TransAbsoluteToVector(new Vector2d(_framePara.P1M.x + (_framePara.WidthM - _framePara.L2), _framePara.HeightM)), this.TransAbsoluteToVector(new Vector2d(_framePara.P1M.x + _framePara.WidthM, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
         anyInfoLabel5.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L2));
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel5);
@@ -2017,7 +2017,7 @@ namespace Assets.Scripts.Comm
       else if (frameType == AnyFrameType.RightTrapeziumOnRightUp)
       {
         AnyFrameParameter_RightTrapeziumOnRightUp _framePara = anyFrameParameter as AnyFrameParameter_RightTrapeziumOnRightUp;
-        AnyInfoLabel anyInfoLabel6 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L1, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
+        AnyInfoLabel anyInfoLabel6 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L1, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
         anyInfoLabel6.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel6);
@@ -2025,7 +2025,7 @@ namespace Assets.Scripts.Comm
       else if (frameType == AnyFrameType.RightTrapeziumOnRightDown)
       {
         AnyFrameParameter_RightTrapeziumOnRightDown _framePara = anyFrameParameter as AnyFrameParameter_RightTrapeziumOnRightDown;
-        AnyInfoLabel anyInfoLabel7 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L1, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
+        AnyInfoLabel anyInfoLabel7 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L1, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
         anyInfoLabel7.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel7);
@@ -2033,7 +2033,7 @@ namespace Assets.Scripts.Comm
       else if (frameType == AnyFrameType.RightTrapeziumOnLeftUp)
       {
         AnyFrameParameter_RightTrapeziumOnLeftUp _framePara = anyFrameParameter as AnyFrameParameter_RightTrapeziumOnLeftUp;
-        AnyInfoLabel anyInfoLabel8 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM - _framePara.L1, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
+        AnyInfoLabel anyInfoLabel8 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM - _framePara.L1, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
         anyInfoLabel8.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel8);
@@ -2041,7 +2041,7 @@ namespace Assets.Scripts.Comm
       else if (frameType == AnyFrameType.RightTrapeziumOnLeftDown)
       {
         AnyFrameParameter_RightTrapeziumOnLeftDown _framePara = anyFrameParameter as AnyFrameParameter_RightTrapeziumOnLeftDown;
-        AnyInfoLabel anyInfoLabel9 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM - _framePara.L1, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
+        AnyInfoLabel anyInfoLabel9 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM - _framePara.L1, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
         anyInfoLabel9.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel9);
@@ -2049,7 +2049,7 @@ namespace Assets.Scripts.Comm
       else if (frameType == AnyFrameType.RightTrapeziumOnTopLeft)
       {
         AnyFrameParameter_RightTrapeziumOnTopLeft _framePara = anyFrameParameter as AnyFrameParameter_RightTrapeziumOnTopLeft;
-        AnyInfoLabel anyInfoLabel10 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
+        AnyInfoLabel anyInfoLabel10 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
         anyInfoLabel10.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel10);
@@ -2057,7 +2057,7 @@ namespace Assets.Scripts.Comm
       else if (frameType == AnyFrameType.RightTrapeziumOnTopRight)
       {
         AnyFrameParameter_RightTrapeziumOnTopRight _framePara = anyFrameParameter as AnyFrameParameter_RightTrapeziumOnTopRight;
-        AnyInfoLabel anyInfoLabel11 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
+        AnyInfoLabel anyInfoLabel11 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
         anyInfoLabel11.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel11);
@@ -2065,7 +2065,7 @@ namespace Assets.Scripts.Comm
       else if (frameType == AnyFrameType.RightTrapeziumOnBottomLeft)
       {
         AnyFrameParameter_RightTrapeziumOnBottomLeft _framePara = anyFrameParameter as AnyFrameParameter_RightTrapeziumOnBottomLeft;
-        AnyInfoLabel anyInfoLabel12 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM - _framePara.H1)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
+        AnyInfoLabel anyInfoLabel12 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM - _framePara.H1)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
         anyInfoLabel12.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel12);
@@ -2073,7 +2073,7 @@ namespace Assets.Scripts.Comm
       else if (frameType == AnyFrameType.RightTrapeziumOnBottomRight)
       {
         AnyFrameParameter_RightTrapeziumOnBottomRight _framePara = anyFrameParameter as AnyFrameParameter_RightTrapeziumOnBottomRight;
-        AnyInfoLabel anyInfoLabel13 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM - _framePara.H1)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
+        AnyInfoLabel anyInfoLabel13 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM - _framePara.H1)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
         anyInfoLabel13.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel13);
@@ -2081,11 +2081,11 @@ namespace Assets.Scripts.Comm
       if (frameType == AnyFrameType.RightPentagonLeftUp)
       {
         AnyFrameParameter_RightPentagonLeftUp _framePara = anyFrameParameter as AnyFrameParameter_RightPentagonLeftUp;
-        AnyInfoLabel anyInfoLabel14 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L1, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
+        AnyInfoLabel anyInfoLabel14 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L1, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
         anyInfoLabel14.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel14);
-        AnyInfoLabel anyInfoLabel15 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM - _framePara.H1)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
+        AnyInfoLabel anyInfoLabel15 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM - _framePara.H1)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
         anyInfoLabel15.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel15);
@@ -2093,11 +2093,11 @@ namespace Assets.Scripts.Comm
       else if (frameType == AnyFrameType.RightPentagonRightUp)
       {
         AnyFrameParameter_RightPentagonRightUp _framePara = anyFrameParameter as AnyFrameParameter_RightPentagonRightUp;
-        AnyInfoLabel anyInfoLabel16 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM - _framePara.L1, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
+        AnyInfoLabel anyInfoLabel16 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM - _framePara.L1, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
         anyInfoLabel16.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel16);
-        AnyInfoLabel anyInfoLabel17 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM - _framePara.H1)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
+        AnyInfoLabel anyInfoLabel17 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM - _framePara.H1)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
         anyInfoLabel17.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel17);
@@ -2105,11 +2105,11 @@ namespace Assets.Scripts.Comm
       else if (frameType == AnyFrameType.RightPentagonLeftDown)
       {
         AnyFrameParameter_RightPentagonLeftDown _framePara = anyFrameParameter as AnyFrameParameter_RightPentagonLeftDown;
-        AnyInfoLabel anyInfoLabel18 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L1, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
+        AnyInfoLabel anyInfoLabel18 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L1, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
         anyInfoLabel18.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel18);
-        AnyInfoLabel anyInfoLabel19 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
+        AnyInfoLabel anyInfoLabel19 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
         anyInfoLabel19.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel19);
@@ -2117,11 +2117,11 @@ namespace Assets.Scripts.Comm
       else if (frameType == AnyFrameType.RightPentagonRightDown)
       {
         AnyFrameParameter_RightPentagonRightDown _framePara = anyFrameParameter as AnyFrameParameter_RightPentagonRightDown;
-        AnyInfoLabel anyInfoLabel20 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM - _framePara.L1, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
+        AnyInfoLabel anyInfoLabel20 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM - _framePara.L1, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
         anyInfoLabel20.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel20);
-        AnyInfoLabel anyInfoLabel21 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
+        AnyInfoLabel anyInfoLabel21 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
         anyInfoLabel21.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel21);
@@ -2129,15 +2129,15 @@ namespace Assets.Scripts.Comm
       else if (frameType == AnyFrameType.Pentagon)
       {
         AnyFrameParameter_Pentagon _framePara = anyFrameParameter as AnyFrameParameter_Pentagon;
-        AnyInfoLabel anyInfoLabel22 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
+        AnyInfoLabel anyInfoLabel22 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
         anyInfoLabel22.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel22);
-        AnyInfoLabel anyInfoLabel23 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.H2)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
+        AnyInfoLabel anyInfoLabel23 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.H2)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
         anyInfoLabel23.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H2));
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel23);
-        AnyInfoLabel anyInfoLabel24 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L1, 0.0)), AnyInfoLabelType.Level2, this.anyInfoHShowMode);
+        AnyInfoLabel anyInfoLabel24 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L1, 0.0)), AnyInfoLabelType.Level2, this.anyInfoHShowMode);
         anyInfoLabel24.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel24);
@@ -2145,7 +2145,7 @@ namespace Assets.Scripts.Comm
       else if (frameType == AnyFrameType.PentagonCC)
       {
         AnyFrameParameter_PentagonCC _framePara = anyFrameParameter as AnyFrameParameter_PentagonCC;
-        AnyInfoLabel anyInfoLabel25 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
+        AnyInfoLabel anyInfoLabel25 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
         anyInfoLabel25.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel25);
@@ -2153,15 +2153,15 @@ namespace Assets.Scripts.Comm
       else if (frameType == AnyFrameType.PentagonWithStairsOnLeft)
       {
         AnyFrameParameter_PentagonWithStairsOnLeft _framePara = anyFrameParameter as AnyFrameParameter_PentagonWithStairsOnLeft;
-        AnyInfoLabel anyInfoLabel26 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM - _framePara.L1, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
+        AnyInfoLabel anyInfoLabel26 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM - _framePara.L1, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
         anyInfoLabel26.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel26);
-        AnyInfoLabel anyInfoLabel27 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM - _framePara.H1 - _framePara.H2)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM - _framePara.H2)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
+        AnyInfoLabel anyInfoLabel27 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM - _framePara.H1 - _framePara.H2)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM - _framePara.H2)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
         anyInfoLabel27.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel27);
-        AnyInfoLabel anyInfoLabel28 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM - _framePara.H2)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
+        AnyInfoLabel anyInfoLabel28 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM - _framePara.H2)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
         anyInfoLabel28.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H2));
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel28);
@@ -2169,15 +2169,15 @@ namespace Assets.Scripts.Comm
       else if (frameType == AnyFrameType.PentagonWithStairsOnRight)
       {
         AnyFrameParameter_PentagonWithStairsOnRight _framePara = anyFrameParameter as AnyFrameParameter_PentagonWithStairsOnRight;
-        AnyInfoLabel anyInfoLabel29 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L1, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
+        AnyInfoLabel anyInfoLabel29 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L1, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
         anyInfoLabel29.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel29);
-        AnyInfoLabel anyInfoLabel30 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM - _framePara.H1 - _framePara.H2)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM - _framePara.H2)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
+        AnyInfoLabel anyInfoLabel30 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM - _framePara.H1 - _framePara.H2)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM - _framePara.H2)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
         anyInfoLabel30.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel30);
-        AnyInfoLabel anyInfoLabel31 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM - _framePara.H2)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
+        AnyInfoLabel anyInfoLabel31 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM - _framePara.H2)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
         anyInfoLabel31.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H2));
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel31);
@@ -2185,27 +2185,27 @@ namespace Assets.Scripts.Comm
       if (frameType == AnyFrameType.Hexagon)
       {
         AnyFrameParameter_Hexagon _framePara = anyFrameParameter as AnyFrameParameter_Hexagon;
-        AnyInfoLabel anyInfoLabel32 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L1, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
+        AnyInfoLabel anyInfoLabel32 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L1, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
         anyInfoLabel32.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel32);
-        AnyInfoLabel anyInfoLabel33 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM - _framePara.L2, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
+        AnyInfoLabel anyInfoLabel33 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM - _framePara.L2, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
         anyInfoLabel33.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L2));
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel33);
-        AnyInfoLabel anyInfoLabel34 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L4, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
+        AnyInfoLabel anyInfoLabel34 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L4, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
         anyInfoLabel34.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L4));
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel34);
-        AnyInfoLabel anyInfoLabel35 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM - _framePara.L3, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
+        AnyInfoLabel anyInfoLabel35 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM - _framePara.L3, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
         anyInfoLabel35.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L3));
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel35);
-        AnyInfoLabel anyInfoLabel36 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
+        AnyInfoLabel anyInfoLabel36 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
         anyInfoLabel36.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel36);
-        AnyInfoLabel anyInfoLabel37 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.H2)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
+        AnyInfoLabel anyInfoLabel37 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.H2)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
         anyInfoLabel37.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H2));
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel37);
@@ -2213,19 +2213,19 @@ namespace Assets.Scripts.Comm
       else if (frameType == AnyFrameType.RightHexagon)
       {
         AnyFrameParameter_RightHexagon _framePara = anyFrameParameter as AnyFrameParameter_RightHexagon;
-        AnyInfoLabel anyInfoLabel38 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L1, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
+        AnyInfoLabel anyInfoLabel38 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L1, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
         anyInfoLabel38.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel38);
-        AnyInfoLabel anyInfoLabel39 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM - _framePara.L2, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
+        AnyInfoLabel anyInfoLabel39 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM - _framePara.L2, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
         anyInfoLabel39.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L2));
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel39);
-        AnyInfoLabel anyInfoLabel40 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
+        AnyInfoLabel anyInfoLabel40 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
         anyInfoLabel40.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel40);
-        AnyInfoLabel anyInfoLabel41 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.H2)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
+        AnyInfoLabel anyInfoLabel41 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.H2)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
         anyInfoLabel41.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H2));
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel41);
@@ -2233,11 +2233,11 @@ namespace Assets.Scripts.Comm
       else if (frameType == AnyFrameType.HexagonGapLeftUp)
       {
         AnyFrameParameter_HexagonGapLeftUp _framePara = anyFrameParameter as AnyFrameParameter_HexagonGapLeftUp;
-        AnyInfoLabel anyInfoLabel42 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L1, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
+        AnyInfoLabel anyInfoLabel42 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L1, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
         anyInfoLabel42.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel42);
-        AnyInfoLabel anyInfoLabel43 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM - _framePara.H1)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
+        AnyInfoLabel anyInfoLabel43 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM - _framePara.H1)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
         anyInfoLabel43.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel43);
@@ -2245,11 +2245,11 @@ namespace Assets.Scripts.Comm
       else if (frameType == AnyFrameType.HexagonGapRightUp)
       {
         AnyFrameParameter_HexagonGapRightUp _framePara = anyFrameParameter as AnyFrameParameter_HexagonGapRightUp;
-        AnyInfoLabel anyInfoLabel44 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM - _framePara.L1, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
+        AnyInfoLabel anyInfoLabel44 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM - _framePara.L1, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
         anyInfoLabel44.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel44);
-        AnyInfoLabel anyInfoLabel45 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM - _framePara.H1)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
+        AnyInfoLabel anyInfoLabel45 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM - _framePara.H1)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
         anyInfoLabel45.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel45);
@@ -2257,11 +2257,11 @@ namespace Assets.Scripts.Comm
       else if (frameType == AnyFrameType.HexagonGapLeftDown)
       {
         AnyFrameParameter_HexagonGapLeftDown _framePara = anyFrameParameter as AnyFrameParameter_HexagonGapLeftDown;
-        AnyInfoLabel anyInfoLabel46 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L1, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
+        AnyInfoLabel anyInfoLabel46 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L1, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
         anyInfoLabel46.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel46);
-        AnyInfoLabel anyInfoLabel47 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
+        AnyInfoLabel anyInfoLabel47 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
         anyInfoLabel47.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel47);
@@ -2269,11 +2269,11 @@ namespace Assets.Scripts.Comm
       else if (frameType == AnyFrameType.HexagonGapRightDown)
       {
         AnyFrameParameter_HexagonGapRightDown _framePara = anyFrameParameter as AnyFrameParameter_HexagonGapRightDown;
-        AnyInfoLabel anyInfoLabel48 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM - _framePara.L1, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
+        AnyInfoLabel anyInfoLabel48 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM - _framePara.L1, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
         anyInfoLabel48.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel48);
-        AnyInfoLabel anyInfoLabel49 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
+        AnyInfoLabel anyInfoLabel49 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
         anyInfoLabel49.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel49);
@@ -2284,7 +2284,7 @@ namespace Assets.Scripts.Comm
         this.frameHProjectionInfoLabelList.Clear();
         this.frameVProjectionInfoLabelList.Clear();
         AnyFrameParameter_QuadrantOnRightUp _framePara = this.anyFrameParameter as AnyFrameParameter_QuadrantOnRightUp;
-        AnyInfoLabel anyInfoLabel50 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d((double) _framePara.R, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
+        AnyInfoLabel anyInfoLabel50 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d((double) _framePara.R, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
         anyInfoLabel50.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => (double) _framePara.R));
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel50);
@@ -2294,7 +2294,7 @@ namespace Assets.Scripts.Comm
         this.frameHProjectionInfoLabelList.Clear();
         this.frameVProjectionInfoLabelList.Clear();
         AnyFrameParameter_QuadrantOnRightDown _framePara = this.anyFrameParameter as AnyFrameParameter_QuadrantOnRightDown;
-        AnyInfoLabel anyInfoLabel51 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d((double) _framePara.R, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
+        AnyInfoLabel anyInfoLabel51 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d((double) _framePara.R, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
         anyInfoLabel51.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => (double) _framePara.R));
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel51);
@@ -2304,7 +2304,7 @@ namespace Assets.Scripts.Comm
         this.frameHProjectionInfoLabelList.Clear();
         this.frameVProjectionInfoLabelList.Clear();
         AnyFrameParameter_QuadrantOnLeftUp _framePara = this.anyFrameParameter as AnyFrameParameter_QuadrantOnLeftUp;
-        AnyInfoLabel anyInfoLabel52 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d((double) _framePara.R, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
+        AnyInfoLabel anyInfoLabel52 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d((double) _framePara.R, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
         anyInfoLabel52.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => (double) _framePara.R));
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel52);
@@ -2314,7 +2314,7 @@ namespace Assets.Scripts.Comm
         this.frameHProjectionInfoLabelList.Clear();
         this.frameVProjectionInfoLabelList.Clear();
         AnyFrameParameter_QuadrantOnLeftDown _framePara = this.anyFrameParameter as AnyFrameParameter_QuadrantOnLeftDown;
-        AnyInfoLabel anyInfoLabel53 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d((double) _framePara.R, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
+        AnyInfoLabel anyInfoLabel53 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d((double) _framePara.R, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
         anyInfoLabel53.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => (double) _framePara.R));
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel53);
@@ -2322,7 +2322,7 @@ namespace Assets.Scripts.Comm
       if (frameType == AnyFrameType.RightTrapeziumOnTopLeftArc)
       {
         AnyFrameParameter_RightTrapeziumOnTopLeftArc _framePara = anyFrameParameter as AnyFrameParameter_RightTrapeziumOnTopLeftArc;
-        AnyInfoLabel anyInfoLabel54 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
+        AnyInfoLabel anyInfoLabel54 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
         anyInfoLabel54.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel54);
@@ -2330,7 +2330,7 @@ namespace Assets.Scripts.Comm
       else if (frameType == AnyFrameType.RightTrapeziumOnTopRightArc)
       {
         AnyFrameParameter_RightTrapeziumOnTopRightArc _framePara = anyFrameParameter as AnyFrameParameter_RightTrapeziumOnTopRightArc;
-        AnyInfoLabel anyInfoLabel55 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
+        AnyInfoLabel anyInfoLabel55 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
         anyInfoLabel55.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel55);
@@ -2338,31 +2338,31 @@ namespace Assets.Scripts.Comm
       if (frameType == AnyFrameType.Heptagon)
       {
         AnyFrameParameter_Heptagon _framePara = anyFrameParameter as AnyFrameParameter_Heptagon;
-        AnyInfoLabel anyInfoLabel56 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L1, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
+        AnyInfoLabel anyInfoLabel56 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L1, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
         anyInfoLabel56.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel56);
-        AnyInfoLabel anyInfoLabel57 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM - _framePara.L2, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
+        AnyInfoLabel anyInfoLabel57 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM - _framePara.L2, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
         anyInfoLabel57.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L2));
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel57);
-        AnyInfoLabel anyInfoLabel58 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM - _framePara.L3, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
+        AnyInfoLabel anyInfoLabel58 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM - _framePara.L3, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
         anyInfoLabel58.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L3));
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel58);
-        AnyInfoLabel anyInfoLabel59 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
+        AnyInfoLabel anyInfoLabel59 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
         anyInfoLabel59.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel59);
-        AnyInfoLabel anyInfoLabel60 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.H2)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
+        AnyInfoLabel anyInfoLabel60 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.H2)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
         anyInfoLabel60.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H2));
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel60);
-        AnyInfoLabel anyInfoLabel61 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM - _framePara.H3)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
+        AnyInfoLabel anyInfoLabel61 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM - _framePara.H3)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
         anyInfoLabel61.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H3));
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel61);
-        AnyInfoLabel anyInfoLabel62 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM - _framePara.H4)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
+        AnyInfoLabel anyInfoLabel62 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM - _framePara.H4)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
         anyInfoLabel62.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H4));
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel62);
@@ -2370,35 +2370,35 @@ namespace Assets.Scripts.Comm
       if (frameType != AnyFrameType.Octagon)
         return;
       AnyFrameParameter_Octagon _framePara1 = anyFrameParameter as AnyFrameParameter_Octagon;
-      AnyInfoLabel anyInfoLabel63 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(0.0, 0.0)), this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(_framePara1.L1, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
+      AnyInfoLabel anyInfoLabel63 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(0.0, 0.0)), this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(_framePara1.L1, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
       anyInfoLabel63.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara1.L1));
       if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
         this.frameHProjectionInfoLabelList.Add(anyInfoLabel63);
-      AnyInfoLabel anyInfoLabel64 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(_framePara1.WidthM - _framePara1.L2, 0.0)), this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(_framePara1.WidthM, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
+      AnyInfoLabel anyInfoLabel64 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(_framePara1.WidthM - _framePara1.L2, 0.0)), this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(_framePara1.WidthM, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
       anyInfoLabel64.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara1.L2));
       if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
         this.frameHProjectionInfoLabelList.Add(anyInfoLabel64);
-      AnyInfoLabel anyInfoLabel65 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(_framePara1.WidthM - _framePara1.L3, _framePara1.HeightM)), this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(_framePara1.WidthM, _framePara1.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
+      AnyInfoLabel anyInfoLabel65 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(_framePara1.WidthM - _framePara1.L3, _framePara1.HeightM)), this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(_framePara1.WidthM, _framePara1.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
       anyInfoLabel65.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara1.L3));
       if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
         this.frameHProjectionInfoLabelList.Add(anyInfoLabel65);
-      AnyInfoLabel anyInfoLabel66 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(0.0, _framePara1.HeightM)), this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(_framePara1.L4, _framePara1.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
+      AnyInfoLabel anyInfoLabel66 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(0.0, _framePara1.HeightM)), this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(_framePara1.L4, _framePara1.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
       anyInfoLabel66.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara1.L4));
       if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
         this.frameHProjectionInfoLabelList.Add(anyInfoLabel66);
-      AnyInfoLabel anyInfoLabel67 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara1.P1M), this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(0.0, _framePara1.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
+      AnyInfoLabel anyInfoLabel67 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara1.P1M), this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(0.0, _framePara1.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
       anyInfoLabel67.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara1.H1));
       if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
         this.frameVProjectionInfoLabelList.Add(anyInfoLabel67);
-      AnyInfoLabel anyInfoLabel68 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(_framePara1.WidthM, 0.0)), this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(_framePara1.WidthM, _framePara1.H2)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
+      AnyInfoLabel anyInfoLabel68 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(_framePara1.WidthM, 0.0)), this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(_framePara1.WidthM, _framePara1.H2)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
       anyInfoLabel68.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara1.H2));
       if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
         this.frameVProjectionInfoLabelList.Add(anyInfoLabel68);
-      AnyInfoLabel anyInfoLabel69 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(_framePara1.WidthM, _framePara1.HeightM - _framePara1.H3)), this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(_framePara1.WidthM, _framePara1.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
+      AnyInfoLabel anyInfoLabel69 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(_framePara1.WidthM, _framePara1.HeightM - _framePara1.H3)), this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(_framePara1.WidthM, _framePara1.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
       anyInfoLabel69.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara1.H3));
       if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
         this.frameVProjectionInfoLabelList.Add(anyInfoLabel69);
-      AnyInfoLabel anyInfoLabel70 = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(0.0, _framePara1.HeightM - _framePara1.H4)), this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(0.0, _framePara1.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
+      AnyInfoLabel anyInfoLabel70 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(0.0, _framePara1.HeightM - _framePara1.H4)), this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(0.0, _framePara1.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
       anyInfoLabel70.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara1.H4));
       if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
         this.frameVProjectionInfoLabelList.Add(anyInfoLabel70);
@@ -2411,7 +2411,7 @@ namespace Assets.Scripts.Comm
     {
       if (!item.IsArcBar())
         return;
-      this.arcBarInfoLabelList.Add(new AnyInfoLabelArcBar((FrameBase) this, this.TransAbsoluteToVector(item.OutAnyInfoLabelPtStart), this.TransAbsoluteToVector(item.OutAnyInfoLabelPtEnd))
+      this.arcBarInfoLabelList.Add(new AnyInfoLabelArcBar(this, this.TransAbsoluteToVector(item.OutAnyInfoLabelPtStart), this.TransAbsoluteToVector(item.OutAnyInfoLabelPtEnd))
       {
         FrameBar = item
       });
@@ -2455,20 +2455,20 @@ namespace Assets.Scripts.Comm
       }
       List<InfoLabelMullionItem> _vProjectctionList1 = new List<InfoLabelMullionItem>();
       List<InfoLabelMullionItem> _hProjectctionList1 = new List<InfoLabelMullionItem>();
-      CCMathHelper.AddPoint(ref _vProjectctionList1, unitPoint1_1, (MullionBar) null);
+      CCMathHelper.AddPoint(ref _vProjectctionList1, unitPoint1_1, null);
       this.hBarList.ForEach(item =>
       {
         UnitPoint projectction = this.vLine.GetProjectction(new UnitPoint((UnityEngine.Vector2) item.P2M));
         CCMathHelper.AddPoint(ref _vProjectctionList1, projectction, item);
       });
-      CCMathHelper.AddPoint(ref _vProjectctionList1, unitPoint2_1, (MullionBar) null);
-      CCMathHelper.AddPoint(ref _hProjectctionList1, unitPoint1, (MullionBar) null);
+      CCMathHelper.AddPoint(ref _vProjectctionList1, unitPoint2_1, null);
+      CCMathHelper.AddPoint(ref _hProjectctionList1, unitPoint1, null);
       this.vBarList.ForEach(item =>
       {
         UnitPoint projectction = this.hLine.GetProjectction(new UnitPoint((UnityEngine.Vector2) item.P2M));
         CCMathHelper.AddPoint(ref _hProjectctionList1, projectction, item);
       });
-      CCMathHelper.AddPoint(ref _hProjectctionList1, unitPoint2, (MullionBar) null);
+      CCMathHelper.AddPoint(ref _hProjectctionList1, unitPoint2, null);
       List<InfoLabelMullionItem> list1 = _vProjectctionList1.OrderBy<InfoLabelMullionItem, double>(item => item.ProjectPt.Y).ToList<InfoLabelMullionItem>();
       List<InfoLabelMullionItem> list2 = _hProjectctionList1.OrderBy<InfoLabelMullionItem, double>(item => item.ProjectPt.X).ToList<InfoLabelMullionItem>();
       if (list2.Count > 2)
@@ -2477,7 +2477,7 @@ namespace Assets.Scripts.Comm
         {
           Vector2d _value1 = new Vector2d(list2[index].ProjectPt);
           Vector2d _value2 = new Vector2d(list2[index + 1].ProjectPt);
-          AnyInfoLabel anyInfoLabel = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_value1), this.TransAbsoluteToVector(_value2), AnyInfoLabelType.Level1, this.anyInfoHShowMode);
+          AnyInfoLabel anyInfoLabel = new AnyInfoLabel(this, this.TransAbsoluteToVector(_value1), this.TransAbsoluteToVector(_value2), AnyInfoLabelType.Level1, this.anyInfoHShowMode);
           // The end labels carry a null bar, so only mullion ends can be attached.
           anyInfoLabel.AttachMinBar = list2[index].MullionBar;
           anyInfoLabel.AttachMaxBar = list2[index + 1].MullionBar;
@@ -2491,7 +2491,7 @@ namespace Assets.Scripts.Comm
       {
         Vector2d _value3 = new Vector2d(list1[index].ProjectPt);
         Vector2d _value4 = new Vector2d(list1[index + 1].ProjectPt);
-        AnyInfoLabel anyInfoLabel = new AnyInfoLabel((FrameBase) this, this.TransAbsoluteToVector(_value3), this.TransAbsoluteToVector(_value4), AnyInfoLabelType.Level1, this.anyInfoVShowMode);
+        AnyInfoLabel anyInfoLabel = new AnyInfoLabel(this, this.TransAbsoluteToVector(_value3), this.TransAbsoluteToVector(_value4), AnyInfoLabelType.Level1, this.anyInfoVShowMode);
         anyInfoLabel.AttachMinBar = list1[index].MullionBar;
         anyInfoLabel.AttachMaxBar = list1[index + 1].MullionBar;
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
