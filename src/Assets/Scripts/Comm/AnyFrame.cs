@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Linq.Expressions;
 using Assets.Scripts.Comm;
 using UnityEngine;
 
@@ -1985,11 +1984,11 @@ namespace Assets.Scripts.Comm
     private void CalInfoLabelFrameBar()
     {
       AnyInfoLabel anyInfoLabel1 = new AnyInfoLabel(this, this.TransAbsoluteToVector(this.anyFrameParameter.P1M), this.TransAbsoluteToVector(this.anyFrameParameter.P1M + new Vector2d(this.anyFrameParameter.WidthM, 0.0)), AnyInfoLabelType.Level3, this.anyInfoHShowMode);
-      anyInfoLabel1.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => this.anyFrameParameter.WidthM));
+      anyInfoLabel1.ValueName = CCMathHelper.GetVarName<string, double>(p => this.anyFrameParameter.WidthM);
       if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
         this.frameHProjectionInfoLabelList.Add(anyInfoLabel1);
       AnyInfoLabel anyInfoLabel2 = new AnyInfoLabel(this, this.TransAbsoluteToVector(this.anyFrameParameter.P1M), this.TransAbsoluteToVector(this.anyFrameParameter.P1M + new Vector2d(0.0, this.anyFrameParameter.HeightM)), AnyInfoLabelType.Level3, this.anyInfoVShowMode);
-      anyInfoLabel2.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => this.anyFrameParameter.HeightM));
+      anyInfoLabel2.ValueName = CCMathHelper.GetVarName<string, double>(p => this.anyFrameParameter.HeightM);
       if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
         this.frameVProjectionInfoLabelList.Add(anyInfoLabel2);
       AnyFrameParameter anyFrameParameter = this.anyFrameParameter;
@@ -1998,7 +1997,7 @@ namespace Assets.Scripts.Comm
       {
         AnyFrameParameter_MiscellaneousTriangle _framePara = this.anyFrameParameter as AnyFrameParameter_MiscellaneousTriangle;
         AnyInfoLabel anyInfoLabel3 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L1, 0.0)), AnyInfoLabelType.Level2, this.anyInfoHShowMode);
-        anyInfoLabel3.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
+        anyInfoLabel3.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.L1);
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel3);
       }
@@ -2006,11 +2005,11 @@ namespace Assets.Scripts.Comm
       {
         AnyFrameParameter_Trapezium _framePara = anyFrameParameter as AnyFrameParameter_Trapezium;
         AnyInfoLabel anyInfoLabel4 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L1, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
-        anyInfoLabel4.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
+        anyInfoLabel4.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.L1);
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel4);
         AnyInfoLabel anyInfoLabel5 = new AnyInfoLabel(this, this.TransAbsoluteToVector(new Vector2d(_framePara.P1M.x + (_framePara.WidthM - _framePara.L2), _framePara.HeightM)), this.TransAbsoluteToVector(new Vector2d(_framePara.P1M.x + _framePara.WidthM, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
-        anyInfoLabel5.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L2));
+        anyInfoLabel5.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.L2);
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel5);
       }
@@ -2018,7 +2017,7 @@ namespace Assets.Scripts.Comm
       {
         AnyFrameParameter_RightTrapeziumOnRightUp _framePara = anyFrameParameter as AnyFrameParameter_RightTrapeziumOnRightUp;
         AnyInfoLabel anyInfoLabel6 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L1, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
-        anyInfoLabel6.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
+        anyInfoLabel6.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.L1);
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel6);
       }
@@ -2026,7 +2025,7 @@ namespace Assets.Scripts.Comm
       {
         AnyFrameParameter_RightTrapeziumOnRightDown _framePara = anyFrameParameter as AnyFrameParameter_RightTrapeziumOnRightDown;
         AnyInfoLabel anyInfoLabel7 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L1, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
-        anyInfoLabel7.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
+        anyInfoLabel7.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.L1);
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel7);
       }
@@ -2034,7 +2033,7 @@ namespace Assets.Scripts.Comm
       {
         AnyFrameParameter_RightTrapeziumOnLeftUp _framePara = anyFrameParameter as AnyFrameParameter_RightTrapeziumOnLeftUp;
         AnyInfoLabel anyInfoLabel8 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM - _framePara.L1, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
-        anyInfoLabel8.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
+        anyInfoLabel8.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.L1);
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel8);
       }
@@ -2042,7 +2041,7 @@ namespace Assets.Scripts.Comm
       {
         AnyFrameParameter_RightTrapeziumOnLeftDown _framePara = anyFrameParameter as AnyFrameParameter_RightTrapeziumOnLeftDown;
         AnyInfoLabel anyInfoLabel9 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM - _framePara.L1, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
-        anyInfoLabel9.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
+        anyInfoLabel9.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.L1);
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel9);
       }
@@ -2050,7 +2049,7 @@ namespace Assets.Scripts.Comm
       {
         AnyFrameParameter_RightTrapeziumOnTopLeft _framePara = anyFrameParameter as AnyFrameParameter_RightTrapeziumOnTopLeft;
         AnyInfoLabel anyInfoLabel10 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
-        anyInfoLabel10.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
+        anyInfoLabel10.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.H1);
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel10);
       }
@@ -2058,7 +2057,7 @@ namespace Assets.Scripts.Comm
       {
         AnyFrameParameter_RightTrapeziumOnTopRight _framePara = anyFrameParameter as AnyFrameParameter_RightTrapeziumOnTopRight;
         AnyInfoLabel anyInfoLabel11 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
-        anyInfoLabel11.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
+        anyInfoLabel11.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.H1);
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel11);
       }
@@ -2066,7 +2065,7 @@ namespace Assets.Scripts.Comm
       {
         AnyFrameParameter_RightTrapeziumOnBottomLeft _framePara = anyFrameParameter as AnyFrameParameter_RightTrapeziumOnBottomLeft;
         AnyInfoLabel anyInfoLabel12 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM - _framePara.H1)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
-        anyInfoLabel12.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
+        anyInfoLabel12.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.H1);
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel12);
       }
@@ -2074,7 +2073,7 @@ namespace Assets.Scripts.Comm
       {
         AnyFrameParameter_RightTrapeziumOnBottomRight _framePara = anyFrameParameter as AnyFrameParameter_RightTrapeziumOnBottomRight;
         AnyInfoLabel anyInfoLabel13 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM - _framePara.H1)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
-        anyInfoLabel13.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
+        anyInfoLabel13.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.H1);
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel13);
       }
@@ -2082,11 +2081,11 @@ namespace Assets.Scripts.Comm
       {
         AnyFrameParameter_RightPentagonLeftUp _framePara = anyFrameParameter as AnyFrameParameter_RightPentagonLeftUp;
         AnyInfoLabel anyInfoLabel14 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L1, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
-        anyInfoLabel14.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
+        anyInfoLabel14.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.L1);
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel14);
         AnyInfoLabel anyInfoLabel15 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM - _framePara.H1)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
-        anyInfoLabel15.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
+        anyInfoLabel15.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.H1);
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel15);
       }
@@ -2094,11 +2093,11 @@ namespace Assets.Scripts.Comm
       {
         AnyFrameParameter_RightPentagonRightUp _framePara = anyFrameParameter as AnyFrameParameter_RightPentagonRightUp;
         AnyInfoLabel anyInfoLabel16 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM - _framePara.L1, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
-        anyInfoLabel16.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
+        anyInfoLabel16.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.L1);
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel16);
         AnyInfoLabel anyInfoLabel17 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM - _framePara.H1)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
-        anyInfoLabel17.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
+        anyInfoLabel17.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.H1);
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel17);
       }
@@ -2106,11 +2105,11 @@ namespace Assets.Scripts.Comm
       {
         AnyFrameParameter_RightPentagonLeftDown _framePara = anyFrameParameter as AnyFrameParameter_RightPentagonLeftDown;
         AnyInfoLabel anyInfoLabel18 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L1, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
-        anyInfoLabel18.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
+        anyInfoLabel18.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.L1);
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel18);
         AnyInfoLabel anyInfoLabel19 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
-        anyInfoLabel19.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
+        anyInfoLabel19.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.H1);
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel19);
       }
@@ -2118,11 +2117,11 @@ namespace Assets.Scripts.Comm
       {
         AnyFrameParameter_RightPentagonRightDown _framePara = anyFrameParameter as AnyFrameParameter_RightPentagonRightDown;
         AnyInfoLabel anyInfoLabel20 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM - _framePara.L1, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
-        anyInfoLabel20.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
+        anyInfoLabel20.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.L1);
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel20);
         AnyInfoLabel anyInfoLabel21 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
-        anyInfoLabel21.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
+        anyInfoLabel21.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.H1);
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel21);
       }
@@ -2130,15 +2129,15 @@ namespace Assets.Scripts.Comm
       {
         AnyFrameParameter_Pentagon _framePara = anyFrameParameter as AnyFrameParameter_Pentagon;
         AnyInfoLabel anyInfoLabel22 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
-        anyInfoLabel22.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
+        anyInfoLabel22.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.H1);
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel22);
         AnyInfoLabel anyInfoLabel23 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.H2)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
-        anyInfoLabel23.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H2));
+        anyInfoLabel23.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.H2);
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel23);
         AnyInfoLabel anyInfoLabel24 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L1, 0.0)), AnyInfoLabelType.Level2, this.anyInfoHShowMode);
-        anyInfoLabel24.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
+        anyInfoLabel24.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.L1);
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel24);
       }
@@ -2146,7 +2145,7 @@ namespace Assets.Scripts.Comm
       {
         AnyFrameParameter_PentagonCC _framePara = anyFrameParameter as AnyFrameParameter_PentagonCC;
         AnyInfoLabel anyInfoLabel25 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
-        anyInfoLabel25.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
+        anyInfoLabel25.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.H1);
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel25);
       }
@@ -2154,15 +2153,15 @@ namespace Assets.Scripts.Comm
       {
         AnyFrameParameter_PentagonWithStairsOnLeft _framePara = anyFrameParameter as AnyFrameParameter_PentagonWithStairsOnLeft;
         AnyInfoLabel anyInfoLabel26 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM - _framePara.L1, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
-        anyInfoLabel26.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
+        anyInfoLabel26.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.L1);
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel26);
         AnyInfoLabel anyInfoLabel27 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM - _framePara.H1 - _framePara.H2)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM - _framePara.H2)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
-        anyInfoLabel27.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
+        anyInfoLabel27.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.H1);
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel27);
         AnyInfoLabel anyInfoLabel28 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM - _framePara.H2)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
-        anyInfoLabel28.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H2));
+        anyInfoLabel28.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.H2);
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel28);
       }
@@ -2170,15 +2169,15 @@ namespace Assets.Scripts.Comm
       {
         AnyFrameParameter_PentagonWithStairsOnRight _framePara = anyFrameParameter as AnyFrameParameter_PentagonWithStairsOnRight;
         AnyInfoLabel anyInfoLabel29 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L1, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
-        anyInfoLabel29.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
+        anyInfoLabel29.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.L1);
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel29);
         AnyInfoLabel anyInfoLabel30 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM - _framePara.H1 - _framePara.H2)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM - _framePara.H2)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
-        anyInfoLabel30.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
+        anyInfoLabel30.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.H1);
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel30);
         AnyInfoLabel anyInfoLabel31 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM - _framePara.H2)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
-        anyInfoLabel31.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H2));
+        anyInfoLabel31.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.H2);
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel31);
       }
@@ -2186,27 +2185,27 @@ namespace Assets.Scripts.Comm
       {
         AnyFrameParameter_Hexagon _framePara = anyFrameParameter as AnyFrameParameter_Hexagon;
         AnyInfoLabel anyInfoLabel32 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L1, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
-        anyInfoLabel32.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
+        anyInfoLabel32.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.L1);
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel32);
         AnyInfoLabel anyInfoLabel33 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM - _framePara.L2, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
-        anyInfoLabel33.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L2));
+        anyInfoLabel33.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.L2);
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel33);
         AnyInfoLabel anyInfoLabel34 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L4, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
-        anyInfoLabel34.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L4));
+        anyInfoLabel34.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.L4);
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel34);
         AnyInfoLabel anyInfoLabel35 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM - _framePara.L3, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
-        anyInfoLabel35.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L3));
+        anyInfoLabel35.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.L3);
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel35);
         AnyInfoLabel anyInfoLabel36 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
-        anyInfoLabel36.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
+        anyInfoLabel36.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.H1);
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel36);
         AnyInfoLabel anyInfoLabel37 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.H2)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
-        anyInfoLabel37.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H2));
+        anyInfoLabel37.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.H2);
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel37);
       }
@@ -2214,19 +2213,19 @@ namespace Assets.Scripts.Comm
       {
         AnyFrameParameter_RightHexagon _framePara = anyFrameParameter as AnyFrameParameter_RightHexagon;
         AnyInfoLabel anyInfoLabel38 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L1, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
-        anyInfoLabel38.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
+        anyInfoLabel38.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.L1);
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel38);
         AnyInfoLabel anyInfoLabel39 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM - _framePara.L2, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
-        anyInfoLabel39.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L2));
+        anyInfoLabel39.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.L2);
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel39);
         AnyInfoLabel anyInfoLabel40 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
-        anyInfoLabel40.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
+        anyInfoLabel40.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.H1);
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel40);
         AnyInfoLabel anyInfoLabel41 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.H2)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
-        anyInfoLabel41.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H2));
+        anyInfoLabel41.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.H2);
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel41);
       }
@@ -2234,11 +2233,11 @@ namespace Assets.Scripts.Comm
       {
         AnyFrameParameter_HexagonGapLeftUp _framePara = anyFrameParameter as AnyFrameParameter_HexagonGapLeftUp;
         AnyInfoLabel anyInfoLabel42 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L1, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
-        anyInfoLabel42.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
+        anyInfoLabel42.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.L1);
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel42);
         AnyInfoLabel anyInfoLabel43 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM - _framePara.H1)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
-        anyInfoLabel43.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
+        anyInfoLabel43.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.H1);
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel43);
       }
@@ -2246,11 +2245,11 @@ namespace Assets.Scripts.Comm
       {
         AnyFrameParameter_HexagonGapRightUp _framePara = anyFrameParameter as AnyFrameParameter_HexagonGapRightUp;
         AnyInfoLabel anyInfoLabel44 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM - _framePara.L1, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
-        anyInfoLabel44.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
+        anyInfoLabel44.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.L1);
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel44);
         AnyInfoLabel anyInfoLabel45 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM - _framePara.H1)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
-        anyInfoLabel45.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
+        anyInfoLabel45.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.H1);
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel45);
       }
@@ -2258,11 +2257,11 @@ namespace Assets.Scripts.Comm
       {
         AnyFrameParameter_HexagonGapLeftDown _framePara = anyFrameParameter as AnyFrameParameter_HexagonGapLeftDown;
         AnyInfoLabel anyInfoLabel46 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L1, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
-        anyInfoLabel46.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
+        anyInfoLabel46.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.L1);
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel46);
         AnyInfoLabel anyInfoLabel47 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
-        anyInfoLabel47.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
+        anyInfoLabel47.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.H1);
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel47);
       }
@@ -2270,11 +2269,11 @@ namespace Assets.Scripts.Comm
       {
         AnyFrameParameter_HexagonGapRightDown _framePara = anyFrameParameter as AnyFrameParameter_HexagonGapRightDown;
         AnyInfoLabel anyInfoLabel48 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM - _framePara.L1, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
-        anyInfoLabel48.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
+        anyInfoLabel48.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.L1);
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel48);
         AnyInfoLabel anyInfoLabel49 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
-        anyInfoLabel49.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
+        anyInfoLabel49.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.H1);
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel49);
       }
@@ -2285,7 +2284,7 @@ namespace Assets.Scripts.Comm
         this.frameVProjectionInfoLabelList.Clear();
         AnyFrameParameter_QuadrantOnRightUp _framePara = this.anyFrameParameter as AnyFrameParameter_QuadrantOnRightUp;
         AnyInfoLabel anyInfoLabel50 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d((double) _framePara.R, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
-        anyInfoLabel50.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => (double) _framePara.R));
+        anyInfoLabel50.ValueName = CCMathHelper.GetVarName<string, double>(p => (double) _framePara.R);
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel50);
       }
@@ -2295,7 +2294,7 @@ namespace Assets.Scripts.Comm
         this.frameVProjectionInfoLabelList.Clear();
         AnyFrameParameter_QuadrantOnRightDown _framePara = this.anyFrameParameter as AnyFrameParameter_QuadrantOnRightDown;
         AnyInfoLabel anyInfoLabel51 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d((double) _framePara.R, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
-        anyInfoLabel51.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => (double) _framePara.R));
+        anyInfoLabel51.ValueName = CCMathHelper.GetVarName<string, double>(p => (double) _framePara.R);
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel51);
       }
@@ -2305,7 +2304,7 @@ namespace Assets.Scripts.Comm
         this.frameVProjectionInfoLabelList.Clear();
         AnyFrameParameter_QuadrantOnLeftUp _framePara = this.anyFrameParameter as AnyFrameParameter_QuadrantOnLeftUp;
         AnyInfoLabel anyInfoLabel52 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d((double) _framePara.R, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
-        anyInfoLabel52.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => (double) _framePara.R));
+        anyInfoLabel52.ValueName = CCMathHelper.GetVarName<string, double>(p => (double) _framePara.R);
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel52);
       }
@@ -2315,7 +2314,7 @@ namespace Assets.Scripts.Comm
         this.frameVProjectionInfoLabelList.Clear();
         AnyFrameParameter_QuadrantOnLeftDown _framePara = this.anyFrameParameter as AnyFrameParameter_QuadrantOnLeftDown;
         AnyInfoLabel anyInfoLabel53 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d((double) _framePara.R, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
-        anyInfoLabel53.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => (double) _framePara.R));
+        anyInfoLabel53.ValueName = CCMathHelper.GetVarName<string, double>(p => (double) _framePara.R);
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel53);
       }
@@ -2323,7 +2322,7 @@ namespace Assets.Scripts.Comm
       {
         AnyFrameParameter_RightTrapeziumOnTopLeftArc _framePara = anyFrameParameter as AnyFrameParameter_RightTrapeziumOnTopLeftArc;
         AnyInfoLabel anyInfoLabel54 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
-        anyInfoLabel54.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
+        anyInfoLabel54.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.H1);
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel54);
       }
@@ -2331,7 +2330,7 @@ namespace Assets.Scripts.Comm
       {
         AnyFrameParameter_RightTrapeziumOnTopRightArc _framePara = anyFrameParameter as AnyFrameParameter_RightTrapeziumOnTopRightArc;
         AnyInfoLabel anyInfoLabel55 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
-        anyInfoLabel55.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
+        anyInfoLabel55.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.H1);
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel55);
       }
@@ -2339,31 +2338,31 @@ namespace Assets.Scripts.Comm
       {
         AnyFrameParameter_Heptagon _framePara = anyFrameParameter as AnyFrameParameter_Heptagon;
         AnyInfoLabel anyInfoLabel56 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.L1, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
-        anyInfoLabel56.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L1));
+        anyInfoLabel56.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.L1);
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel56);
         AnyInfoLabel anyInfoLabel57 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM - _framePara.L2, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
-        anyInfoLabel57.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L2));
+        anyInfoLabel57.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.L2);
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel57);
         AnyInfoLabel anyInfoLabel58 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM - _framePara.L3, _framePara.HeightM)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
-        anyInfoLabel58.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.L3));
+        anyInfoLabel58.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.L3);
         if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
           this.frameHProjectionInfoLabelList.Add(anyInfoLabel58);
         AnyInfoLabel anyInfoLabel59 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
-        anyInfoLabel59.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H1));
+        anyInfoLabel59.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.H1);
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel59);
         AnyInfoLabel anyInfoLabel60 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, 0.0)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.H2)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
-        anyInfoLabel60.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H2));
+        anyInfoLabel60.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.H2);
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel60);
         AnyInfoLabel anyInfoLabel61 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM - _framePara.H3)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(_framePara.WidthM, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
-        anyInfoLabel61.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H3));
+        anyInfoLabel61.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.H3);
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel61);
         AnyInfoLabel anyInfoLabel62 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM - _framePara.H4)), this.TransAbsoluteToVector(_framePara.P1M + new Vector2d(0.0, _framePara.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
-        anyInfoLabel62.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara.H4));
+        anyInfoLabel62.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara.H4);
         if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
           this.frameVProjectionInfoLabelList.Add(anyInfoLabel62);
       }
@@ -2371,35 +2370,35 @@ namespace Assets.Scripts.Comm
         return;
       AnyFrameParameter_Octagon _framePara1 = anyFrameParameter as AnyFrameParameter_Octagon;
       AnyInfoLabel anyInfoLabel63 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(0.0, 0.0)), this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(_framePara1.L1, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
-      anyInfoLabel63.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara1.L1));
+      anyInfoLabel63.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara1.L1);
       if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
         this.frameHProjectionInfoLabelList.Add(anyInfoLabel63);
       AnyInfoLabel anyInfoLabel64 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(_framePara1.WidthM - _framePara1.L2, 0.0)), this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(_framePara1.WidthM, 0.0)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalDown);
-      anyInfoLabel64.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara1.L2));
+      anyInfoLabel64.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara1.L2);
       if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
         this.frameHProjectionInfoLabelList.Add(anyInfoLabel64);
       AnyInfoLabel anyInfoLabel65 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(_framePara1.WidthM - _framePara1.L3, _framePara1.HeightM)), this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(_framePara1.WidthM, _framePara1.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
-      anyInfoLabel65.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara1.L3));
+      anyInfoLabel65.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara1.L3);
       if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
         this.frameHProjectionInfoLabelList.Add(anyInfoLabel65);
       AnyInfoLabel anyInfoLabel66 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(0.0, _framePara1.HeightM)), this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(_framePara1.L4, _framePara1.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.HorizentalUp);
-      anyInfoLabel66.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara1.L4));
+      anyInfoLabel66.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara1.L4);
       if (this.anyInfoHShowMode != AnyInfoLabelDirection.Default)
         this.frameHProjectionInfoLabelList.Add(anyInfoLabel66);
       AnyInfoLabel anyInfoLabel67 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara1.P1M), this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(0.0, _framePara1.H1)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
-      anyInfoLabel67.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara1.H1));
+      anyInfoLabel67.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara1.H1);
       if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
         this.frameVProjectionInfoLabelList.Add(anyInfoLabel67);
       AnyInfoLabel anyInfoLabel68 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(_framePara1.WidthM, 0.0)), this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(_framePara1.WidthM, _framePara1.H2)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
-      anyInfoLabel68.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara1.H2));
+      anyInfoLabel68.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara1.H2);
       if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
         this.frameVProjectionInfoLabelList.Add(anyInfoLabel68);
       AnyInfoLabel anyInfoLabel69 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(_framePara1.WidthM, _framePara1.HeightM - _framePara1.H3)), this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(_framePara1.WidthM, _framePara1.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalRight);
-      anyInfoLabel69.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara1.H3));
+      anyInfoLabel69.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara1.H3);
       if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
         this.frameVProjectionInfoLabelList.Add(anyInfoLabel69);
       AnyInfoLabel anyInfoLabel70 = new AnyInfoLabel(this, this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(0.0, _framePara1.HeightM - _framePara1.H4)), this.TransAbsoluteToVector(_framePara1.P1M + new Vector2d(0.0, _framePara1.HeightM)), AnyInfoLabelType.Level2, AnyInfoLabelDirection.VerticalLeft);
-      anyInfoLabel70.ValueName = CCMathHelper.GetVarName<string, double>((Expression<System.Func<string, double>>) (p => _framePara1.H4));
+      anyInfoLabel70.ValueName = CCMathHelper.GetVarName<string, double>(p => _framePara1.H4);
       if (this.anyInfoVShowMode != AnyInfoLabelDirection.Default)
         this.frameVProjectionInfoLabelList.Add(anyInfoLabel70);
     }
