@@ -682,20 +682,20 @@ namespace Assets.Scripts.Comm
 
         private void CalVertices3D()
         {
-            int num = 36;
+            int indexCount = 36;
 
             _vertices = new Vector3[24];
             _vertices4 = new Vector3[24];
             _normals = new Vector3[24];
             _vertices4World = new Vector3[24];
 
-            _triangles = new int[num];
+            _triangles = new int[indexCount];
 
             int triIndex = 0, vertIndex = 0;
             // Each pass emits one quad as two triangles, (v, v+1, v+2) and (v+3, v+2, v+1). Six
-            // passes of 4 vertices and 6 indices fill 24 vertices and 36 indices, so num must
+            // passes of 4 vertices and 6 indices fill 24 vertices and 36 indices, so indexCount must
             // equal 24 / 4 * 6.
-            while (triIndex < num)
+            while (triIndex < indexCount)
             {
                 _triangles[triIndex] = vertIndex;
                 _triangles[triIndex + 1] = vertIndex + 1;
