@@ -96,11 +96,11 @@ public class FramesConfig  {
                 item.groupEnum = FrameGroupEnum.FrameOther;
             }
             item.description = ele.GetAttribute("Description");
-            string str = ele.GetAttribute("FrameName");
-            item.frameName = str;
+            string frameName = ele.GetAttribute("FrameName");
+            item.frameName = frameName;
             // Example: "frame_heart" gives ["frame","heart"], so both names become "heart". Empty
             // pieces are dropped, so "a__b" still counts as two parts.
-            string[] arr = str.Split(new string[] { "_" },StringSplitOptions.RemoveEmptyEntries);
+            string[] arr = frameName.Split(new string[] { "_" },StringSplitOptions.RemoveEmptyEntries);
             if(arr.Length == 2)
             {
                 item.frameTypeName = arr[1];
