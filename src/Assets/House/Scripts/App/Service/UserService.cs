@@ -75,9 +75,9 @@ namespace Assets.House.Scripts.App.Service
                 {"password",pwd}
             };
 
-            string str = JsonConvert.SerializeObject(para);
+            string json = JsonConvert.SerializeObject(para);
             string url = BaseService.UCenterApiWeb + "/api/oauth/accessToken";
-            Post(url,head,str,ret);
+            Post(url,head,json,ret);
         }
 
         /// <summary>
