@@ -13,8 +13,7 @@ public class CCJsonHelper
         JsonSerializerSettings set = new JsonSerializerSettings();
         // Null members are left out of the output.
         set.NullValueHandling = NullValueHandling.Ignore;
-        string str = JsonConvert.SerializeObject(t,set);
-        return str;
+        return JsonConvert.SerializeObject(t,set);
     }
 
     public static void FromJson<T>(string data,out T obj)
