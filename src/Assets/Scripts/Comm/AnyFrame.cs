@@ -3,7 +3,6 @@ using System.Linq;
 using Assets.Scripts.Comm;
 using UnityEngine;
 
-#nullable disable
 namespace Assets.Scripts.Comm
 {
   public class AnyFrame : FrameBase
