@@ -64,12 +64,12 @@ namespace Assets.Scripts.Comm
     /// </summary>
     private void SetFrameParameter(AnyFrameParameter value)
     {
-      if (System.Math.Abs(this.anyFrameParameter.WidthM - value.WidthM) > 9.9999997473787516E-06)
+      if (System.Math.Abs(this.anyFrameParameter.WidthM - value.WidthM) > CCMathHelper.FloatEpsilon)
       {
         this.anyFrameParameter.WidthM = value.WidthM;
         this.ReLoadFrameSize();
       }
-      else if (System.Math.Abs(this.anyFrameParameter.HeightM - value.HeightM) > 9.9999997473787516E-06)
+      else if (System.Math.Abs(this.anyFrameParameter.HeightM - value.HeightM) > CCMathHelper.FloatEpsilon)
       {
         this.anyFrameParameter.HeightM = value.HeightM;
         this.ReLoadFrameSize();
@@ -149,8 +149,8 @@ namespace Assets.Scripts.Comm
       MullionBar _targetMullionBar)
     {
       if (_targetMullionBar.BarType == AnyBarType.Horizental)
-        return this.hBarList.Where<MullionBar>(item => System.Math.Abs(item.P1M.y - _targetMullionBar.P1M.y) < 9.9999997473787516E-06).ToList<MullionBar>();
-      return _targetMullionBar.BarType == AnyBarType.Vertical ? this.vBarList.Where<MullionBar>(item => System.Math.Abs(item.P1M.x - _targetMullionBar.P1M.x) < 9.9999997473787516E-06).ToList<MullionBar>() : null;
+        return this.hBarList.Where<MullionBar>(item => System.Math.Abs(item.P1M.y - _targetMullionBar.P1M.y) < CCMathHelper.FloatEpsilon).ToList<MullionBar>();
+      return _targetMullionBar.BarType == AnyBarType.Vertical ? this.vBarList.Where<MullionBar>(item => System.Math.Abs(item.P1M.x - _targetMullionBar.P1M.x) < CCMathHelper.FloatEpsilon).ToList<MullionBar>() : null;
     }
 
     /// <summary>
@@ -1643,7 +1643,7 @@ namespace Assets.Scripts.Comm
         PosPointItem posPoint1 = this.PosPointList[index3];
         PosPointItem posPoint2 = this.PosPointList[index4];
         PosPointItem posPoint3 = this.PosPointList[index5];
-        if (System.Math.Abs(ptOutGroup[index4].x - ptOutGroup[index5].x) < 9.9999997473787516E-06)
+        if (System.Math.Abs(ptOutGroup[index4].x - ptOutGroup[index5].x) < CCMathHelper.FloatEpsilon)
         {
           if (!prevBarIsArc)
           {
@@ -1659,7 +1659,7 @@ namespace Assets.Scripts.Comm
             }
           }
         }
-        else if (System.Math.Abs(ptOutGroup[index4].y - ptOutGroup[index5].y) < 9.9999997473787516E-06)
+        else if (System.Math.Abs(ptOutGroup[index4].y - ptOutGroup[index5].y) < CCMathHelper.FloatEpsilon)
         {
           if (!prevBarIsArc)
           {
