@@ -76,14 +76,14 @@ namespace Assets.Scripts.Comm
 
         public AnyInfoLabelDirection AnyInfoHShowMode
         {
-            get { return anyInfoVShowMode; }
-            set { anyInfoVShowMode = value; }
+            get { return anyInfoHShowMode; }
+            set { anyInfoHShowMode = value; }
         }
 
         public AnyInfoLabelDirection AnyInfoVShowMode
         {
-            get { return anyInfoHShowMode; }
-            set { anyInfoHShowMode = value; }
+            get { return anyInfoVShowMode; }
+            set { anyInfoVShowMode = value; }
         }
 
 
