@@ -41,14 +41,14 @@ namespace Assets.Scripts.Comm
 
     public AnyInfoLabelDirection AnyInfoHShowMode
     {
-      get => this.anyInfoVShowMode;
-      set => this.anyInfoVShowMode = value;
+      get => this.anyInfoHShowMode;
+      set => this.anyInfoHShowMode = value;
     }
 
     public AnyInfoLabelDirection AnyInfoVShowMode
     {
-      get => this.anyInfoHShowMode;
-      set => this.anyInfoHShowMode = value;
+      get => this.anyInfoVShowMode;
+      set => this.anyInfoVShowMode = value;
     }
 
     public override AnyFrameParameter AnyFrameParameter
