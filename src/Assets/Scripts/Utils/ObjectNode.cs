@@ -4,13 +4,13 @@ using System.Collections.Generic;
 namespace Assets.Scripts.Utils
 {
     /// <summary>
-    /// Lists are null until assigned. Triangles holds indices into Vertices.
+    /// Triangles is null until assigned; it holds indices into Vertices.
     /// </summary>
     class ObjectNode
     {
-        public List<Vector2> UV;
-        public List<Vector3> Normals;
-        public List<Vector3> Vertices;
+        public List<Vector2> UV = new List<Vector2>();
+        public List<Vector3> Normals = new List<Vector3>();
+        public List<Vector3> Vertices = new List<Vector3>();
         public List<int> Triangles;//顶点索引
         public string Name;
     }
