@@ -44,6 +44,7 @@ public class WebSocketSimple : MonoBehaviour
 
         if (_wabData.WebSocket == null && GUILayout.Button("Open Web Socket"))
         {
+            _wabData.Address = _address;
             _wabData.OpenWebSocket();
             _text += "Opening Web Socket...\n";
         }
