@@ -57,9 +57,11 @@ namespace Assets.Scripts.Comm
                 {
                     // 将槽口点序列反转，保持与槽点范围起点一致
                     List<Vector2d> sidePtList = originBar[i].GetBarInSidePt( );
-                    // Unlike the Vector2d overload, this one always reverses, whatever the sign of
-                    // HeightM.
-                    sidePtList.Reverse( );
+                    // As in the Vector2d overload, only a positive HeightM reverses the side points.
+                    if( originBar[i].HeightM > 0 )
+                    {
+                        sidePtList.Reverse( );
+                    }
 
                     Vector2 p1 = originPt[i];
                     // The last bar wraps to point 0, so _ptInList needs at least as many points as
