@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
+using System.Runtime.Serialization;
 
 namespace Zentanex.Unity.Communication.Client.Models
 {
@@ -22,6 +23,7 @@ namespace Zentanex.Unity.Communication.Client.Models
         public static Dictionary<string, object> ToDictionary(this byte[] buffer)
         {
             BinaryFormatter formatter = new BinaryFormatter();
+            formatter.Binder = new DataBinder();
             MemoryStream ms = new MemoryStream(buffer);
             var result = formatter.Deserialize(ms) as Dictionary<string, object>;
             ms.Close();
@@ -45,6 +47,7 @@ namespace Zentanex.Unity.Communication.Client.Models
             var rbf = Convert.FromBase64String(System.Text.Encoding.UTF8.GetString(buffer));
             var brt = System.Text.Encoding.UTF8.GetString(rbf);
             BinaryFormatter formatter = new BinaryFormatter();
+            formatter.Binder = new DataBinder();
             MemoryStream ms = new MemoryStream(rbf);
             var result = formatter.Deserialize(ms) as System.Data.DataSet;
             ms.Close();
@@ -91,6 +94,25 @@ namespace Zentanex.Unity.Communication.Client.Models
             }
             return result;
 
+        }
+
+        /// <summary>
+        /// Lets through the dictionary and the data set that ToArray writes, with the parts they are
+        /// made of, and the plain values that DataProperty's binder allows.
+        /// </summary>
+        private sealed class DataBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName, false);
+                if (type == typeof(Dictionary<string, object>) || type == typeof(KeyValuePair<string, object>)
+                    || type == typeof(System.Data.DataSet) || type == typeof(Version)
+                    || (type != null && type.IsGenericType && typeof(IEqualityComparer<string>).IsAssignableFrom(type)))
+                {
+                    return type;
+                }
+                return new Client.DataClient.DataProperty.ValueBinder().BindToType(assemblyName, typeName);
+            }
         }
     }
 }
