@@ -50,10 +50,9 @@ internal class UpdateCmd_Glass : ICCCmd
             if (target.Glass.AttachObject == null)
                 target.Glass = VirtualCCHelper.ReleationMap[target.TargetID] as Glass;
             VirtualCCHelper.RootGroup.GetComponent<DesignCanvas>().CleanGlassHoleVariable(target);
-            // Undo assigns the same lists as Execute; the parameter object holds no separate
-            // previous hole lists.
-            target.Glass.CircleHoleList = target.CircleHoleList;
-            target.Glass.RectHoleList = target.RectHoleList;
+            // Undo gives the glass back the hole lists it had before the edit.
+            target.Glass.CircleHoleList = target.PreCircleHoleList;
+            target.Glass.RectHoleList = target.PreRectHoleList;
             target.Glass.ReCal();
             VirtualCCHelper.RootGroup.GetComponent<DesignCanvas>().AddGlassHoleVariable(target);
         }

@@ -228,7 +228,7 @@ namespace SunHouse.Tests
             EngineLoop.RunFrames(60);
             Assert.Equal(923f, frame.VBarList[0].P1MM.x, 0);
 
-            // the glass's panel: a hole of width "abc" is refused (the hole panel stays open, no row); 200 x 300 at (100, 100) is listed, and submitted the glass has it
+            // the glass's panel: a hole of width "abc" is refused (the hole panel stays open, no row); 200 x 300 at (100, 100) is listed, and submitted the glass has it; undo takes it off
             DoubleClick(0.3f, 0.75f);
             var glassPanel = Object.FindObjectsOfType<CCUIGlassView>().Single();
             glassPanel.AddHoleBtn.onClick.Invoke();
@@ -245,6 +245,8 @@ namespace SunHouse.Tests
             glassPanel.SubmitButton.onClick.Invoke();
             var glass = VirtualCCHelper.ReleationMap.Values.OfType<Glass>().Single();
             Assert.Equal(200f, glass.RectHoleList.Single().WidthMM, 0);
+            Press<CCOpeEleView>(v => v.type == CommandType.Undo);
+            Assert.Empty(glass.RectHoleList);
 
             // the leaf's panel: its opening angle slid to 45 degrees; the sash's: 3 sashes
             DoubleClick(2.25f, 0.75f);

@@ -326,12 +326,14 @@ namespace Assets.Scripts.Comm
     public class UIGlassParameter : BaseParameter
     {
         /// <summary>
-        /// Unlike the other UI records there is no before-and-after pair here: the glass and its
-        /// circular and rectangular hole lists are held directly.
+        /// The glass with its circular and rectangular hole lists after the edit; the Pre lists are
+        /// the glass's own lists before it, which Undo gives back.
         /// </summary>
         public Glass Glass;
         public List<CircleHole> CircleHoleList;
         public List<RectangleHole> RectHoleList;
+        public List<CircleHole> PreCircleHoleList;
+        public List<RectangleHole> PreRectHoleList;
         [SerializeField] public int TargetID; //框ID
     }
 

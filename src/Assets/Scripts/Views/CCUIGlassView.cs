@@ -171,6 +171,8 @@ namespace Assets.Scripts.Views
             // update is left to the command.
             parameter.CircleHoleList = circleHoleList;
             parameter.RectHoleList = rectHoleList;
+            parameter.PreCircleHoleList = glass.CircleHoleList;
+            parameter.PreRectHoleList = glass.RectHoleList;
 
             parameter.TargetID = -1;
             // Stays -1 when the glass is not in ReleationMap; if more than one key maps to it, the
