@@ -418,9 +418,12 @@ namespace Assets.Scripts.Comm
             // The side bars below read outLeftTopslope and outRightTopslope, so the slopes must be
             // computed before the bars are built.
             GetTopslope();
-            if (barCutType == BarCutType.Cut45)
+            // For StraightH the side bars stand on the bottom bar, which runs the full width; the
+            // top arc bar is the same for every join type.
+            float sideBottomY = this.BarJoinType == BarJoinType.StraightH ? P1M.y + frameWidthM : P1M.y;
+            if (barCutType == BarCutType.Cut45 || barCutType == BarCutType.Cut90)
             {
-                this.leftBar = new Bar(BarPosition.Left, barCutType, P1M,
+                this.leftBar = new Bar(BarPosition.Left, barCutType, new Vector2(P1M.x, sideBottomY),
                     new Vector2(
                         P1M.x + frameWidthM,
                         P1M.y + HeightM)
@@ -428,7 +431,7 @@ namespace Assets.Scripts.Comm
                 this.rightBar = new Bar(BarPosition.Right, barCutType,
                     new Vector2(
                         P1M.x + WidthM - frameWidthM,
-                        P1M.y),
+                        sideBottomY),
                     new Vector2(
                         P1M.x + WidthM,
                         P1M.y + HeightM)
@@ -447,8 +450,7 @@ namespace Assets.Scripts.Comm
                              P1M.y + frameWidthM)
                     , frameWidthM);
             }
-            // Only the Cut45 branch assigns the four bars. Otherwise the fields added here are
-            // whatever they held before.
+            // The four bars are built for both cut types, so each one added here is new.
             FrameBarList.Add(leftBar);
             FrameBarList.Add(rightBar);
             FrameBarList.Add(topBar);
