@@ -226,6 +226,11 @@ namespace SunHouse.Tests
                 Press(moveTo.moveToDialogGameObject, "Ok");
                 TestHost.RunUntil(() => Rows(drawings).SequenceEqual(new[] { "g2" }));
                 Assert.Equal("g2-2", VirtualCCHelper.ProductCategoryInfoData.ProductCategoryInfoList[1].productList.Single().MapName);
+                // Reopened on g2, OK with no library picked this time moves nothing
+                Press(Row(drawings, "g2"), "More");
+                Press(Row(drawings, "g2"), "Operation/Move");
+                Press(moveTo.moveToDialogGameObject, "Ok");
+                Assert.Equal("g2", library.productList.Single().MapName);
 
                 // The project imports the drawing: the import dialog lists the first library's drawings, one picked
                 Press(main, "ProjectTab");

@@ -39,11 +39,14 @@ namespace Assets.Scripts.Views
         }
 
         /// <summary>
-        /// mapInfos is kept until OK, and moveToItem walks that same list.
+        /// mapInfos is kept until OK, and moveToItem walks that same list. The target chosen in an
+        /// earlier opening is forgotten, so each opening starts with none.
         /// </summary>
         public void showDialog(List<GALSARENMapInfo> theMapInfos)
         {
             mapInfos = theMapInfos;
+            preProjectCategoryInfo = null;
+            preProductCategoryInfo = null;
             dialogBgGameObject.SetActive(true);
             moveToDialogGameObject.SetActive(true);
             InitProduce();
@@ -151,7 +154,7 @@ namespace Assets.Scripts.Views
         /// For each design, copies the main file and its four companions (.png, L.png, CCData,
         /// WHData) to a free name in the target, then deletes the originals. Every companion must
         /// exist or File.Copy throws, stopping the loop with earlier items already moved. Nothing
-        /// happens until a target category is chosen.
+        /// happens until a target category is chosen in this opening of the dialog.
         /// </summary>
         public void moveToItem()
         {
