@@ -62,9 +62,9 @@ public class CreateRoofParamView : BaseView
 
     protected override void Awake()
     {
-        view = UICreateRoofParamPanel.CreateInstance();
         UIPackage.AddPackage("UI/Design");
         DesignBinder.BindAll();
+        view = UICreateRoofParamPanel.CreateInstance();
         
 
         GRoot.inst.AddChild(view);
