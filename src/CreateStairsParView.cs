@@ -33,9 +33,9 @@ public class CreateStairsParView : BaseView
     /// </summary>
     protected override void Awake()
     {
-        view = UIStairsParam.CreateInstance();
         UIPackage.AddPackage("UI/Design");
         DesignBinder.BindAll();
+        view = UIStairsParam.CreateInstance();
         GRoot.inst.AddChild(view);
         view._stairsCount._input.text = "5";
         view._ScrewCount._input.text = "20";
