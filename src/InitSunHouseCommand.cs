@@ -13,15 +13,15 @@ public class InitSunHouseCommand : BaseCommand
         base.Execute();
         SunHouse.Bean.SunHouseBean sunHouseBean = SunHouse.Bean.SunHouseBean.Cur();
 
-        // Builds the 3D data from the 2D canvas at the given height before the create event is
-        // dispatched.
-        sunHouseBean.InitDataFromCanvasBean(SunHouseEvent.Height);
-
         if (sunHouseBean == null)
         {
             Debug.Log("sunHouseBean = null");
             return;
         }
+
+        // Builds the 3D data from the 2D canvas at the given height before the create event is
+        // dispatched.
+        sunHouseBean.InitDataFromCanvasBean(SunHouseEvent.Height);
         dispatcher.Dispatch(new CreateSunHouseEvent(CreateSunHouseEvent.Type.CreateSunHouse, sunHouseBean));
 
 
