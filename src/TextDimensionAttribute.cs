@@ -71,12 +71,12 @@ public class TextDimensionAttribute
         _parent.dispatcher.Dispatch(new TextDimensionAttributeEvent(TextDimensionAttributeEvent.Type.EditText, bean, type));
     }
     /// <summary>
-    /// Sends the same EditText event as OnEditText; the _OpCtr index tells the mode apart.
+    /// Sends the UpdateTextPos event with the _OpCtr index, for the label to be repositioned.
     /// </summary>
     private void OnUpdatePos()
     {
         int type = View()._OpCtr.selectedIndex;
-        _parent.dispatcher.Dispatch(new TextDimensionAttributeEvent(TextDimensionAttributeEvent.Type.EditText, bean, type));
+        _parent.dispatcher.Dispatch(new TextDimensionAttributeEvent(TextDimensionAttributeEvent.Type.UpdateTextPos, bean, type));
     }
 
     /// <summary>

@@ -228,6 +228,19 @@ namespace SunHouse.Tests
 
             Assert.Empty(FlyingText.instance.m_fontData);
             Assert.Equal(fonts.Length, Object.FindObjectsOfType<SunHouse.View.VTextView>().Count(v => v.MeshObject.GetComponent<MeshFilter>() != null));
+
+            // A text label on the top face, selected: its panel's update-position button leaves the label's text locked, its edit button unlocks it.
+            var label = new TextDimensionBean(top, top.GetCenterPoint() + Vector3.up);
+            house.AddTextDimension(label);
+            EngineLoop.RunFrames(3);
+            App.Dispatch(new SelectEvent(SelectEvent.Type.SelectTextDimension, label));
+            var panel = UIManager<AttributeView>.GetView().View()._textDimension;
+            var input = Object.FindObjectsOfType<SunHouse.View.TextDimensionView>().Single().TextInput;
+            panel._OpCtr.selectedIndex = 1;
+            panel._btnUpdatePos.onClick.Call();
+            Assert.False(input.IsEditable);
+            panel._btnEditText.onClick.Call();
+            Assert.True(input.IsEditable);
         }
 
         /// <summary>
