@@ -277,16 +277,16 @@ public class Tool3dView
         {
             switch (this._view._scrollbar._biaozhuList._BiaozhuCtr.selectedIndex)
             {
-                // Index 1 shows text dimensions and starts LengthDimension; index 2 shows length
+                // Index 1 shows length dimensions and starts LengthDimension; index 2 shows text
                 // dimensions and starts TextDimension. Everything is deselected first.
                 case 1:
                     Assets.Scripts.App.Core.App.Dispatch(new SunHouse.Event.SelectEvent(SunHouse.Event.SelectEvent.Type.UnSelectAll));
-                    Assets.Scripts.App.Core.App.Dispatch(new SunHouse.Event.TextDimensionEvent(SunHouse.Event.TextDimensionEvent.Type.SetVisable, true));
+                    Assets.Scripts.App.Core.App.Dispatch(new SunHouse.Event.LengthDimensionEvent(SunHouse.Event.LengthDimensionEvent.Type.SetVisable, true));
                     Assets.Scripts.App.Core.App.Dispatch(new ActivityOpEvent(ActivityOpEvent.Type.ActivityOp, SunHouseOp.LengthDimension));
                     break;
                 case 2:
                     Assets.Scripts.App.Core.App.Dispatch(new SunHouse.Event.SelectEvent(SunHouse.Event.SelectEvent.Type.UnSelectAll));
-                    Assets.Scripts.App.Core.App.Dispatch(new SunHouse.Event.LengthDimensionEvent(SunHouse.Event.LengthDimensionEvent.Type.SetVisable, true));
+                    Assets.Scripts.App.Core.App.Dispatch(new SunHouse.Event.TextDimensionEvent(SunHouse.Event.TextDimensionEvent.Type.SetVisable, true));
                     Assets.Scripts.App.Core.App.Dispatch(new ActivityOpEvent(ActivityOpEvent.Type.ActivityOp, SunHouseOp.TextDimension));
                     break;
             }

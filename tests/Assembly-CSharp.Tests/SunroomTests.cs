@@ -259,6 +259,11 @@ namespace SunHouse.Tests
             colour.selectedIndex = System.Array.IndexOf(colour.items, "红色");
             colour.onChanged.Call();
             Assert.Equal(Color.red, view.GetComponentInChildren<TextMesh>().color);
+
+            // Hidden (as the settings' toggle hides them), length dimensions show again when entry 1 of the 标注 list starts that tool.
+            App.Dispatch(new SunHouse.Event.LengthDimensionEvent(SunHouse.Event.LengthDimensionEvent.Type.SetVisable, false));
+            UIManager<ToolView>.GetView()._view._tool3d._scrollbar._biaozhuList._BiaozhuCtr.selectedIndex = 1;
+            Assert.True(view.gameObject.activeSelf);
         }
 
         [Fact]
