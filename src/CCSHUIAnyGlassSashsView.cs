@@ -45,8 +45,8 @@ public class CCSHUIAnyGlassSashsView : strange.extensions.mediation.impl.View
         uiAnyGlassSashsParameter.VGT = int.Parse(VGT.text);
 
         _closing = true;
-        ClickSignal.Dispatch(uiAnyGlassSashsParameter);
         uiAnyGlassSashsParameter.TargetID = VirtualSunHouseHelper.GetTargetID(glass);
+        ClickSignal.Dispatch(uiAnyGlassSashsParameter);
         
         // Slides the panel off the right edge. With a centred pivot, Screen.width 1920 and width
         // 400 give x = 2130, fully hidden with 10 px spare. The panel and background hide only
