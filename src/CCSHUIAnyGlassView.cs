@@ -44,8 +44,8 @@ public class CCSHUIAnyGlassView : strange.extensions.mediation.impl.View
         uiAnyGlassParameter.VGT = int.Parse(VGT.text);
 
         _closing = true;
-        ClickSignal.Dispatch(uiAnyGlassParameter);
         uiAnyGlassParameter.TargetID = VirtualSunHouseHelper.GetTargetID(glass);
+        ClickSignal.Dispatch(uiAnyGlassParameter);
         
         // Moves the panel's x past the screen's right edge by half its width plus 10 px, e.g. 1920
         // + 200 + 10 = 2130. Hiding waits for the 0.5 s tween to complete.
