@@ -32,15 +32,19 @@ public class CCSHUIAnyGlassSashsView : strange.extensions.mediation.impl.View
     public Signal<UIAnyGlassSashsParameter> ClickSignal = new Signal<UIAnyGlassSashsParameter>();
 
     /// <summary>
-    /// One parameter object is reused for every submit, so a listener that keeps the reference sees
-    /// later edits. int.Parse throws on empty or non-numeric text, and the panel then stays open.
+    /// Each submit dispatches a new parameter, holding the counts before and after, so a listener that
+    /// keeps it sees no later edits. int.Parse throws on empty or non-numeric text, and the panel then
+    /// stays open.
     /// </summary>
     public void OnSubmitButtonClick()
     {
         if (_closing)
             return;
+        uiAnyGlassSashsParameter = new UIAnyGlassSashsParameter();
         uiAnyGlassSashsParameter.cmdType = type;
         uiAnyGlassSashsParameter.AnyGlassSashs = glass;
+        uiAnyGlassSashsParameter.PreHGT = glass.HGT;
+        uiAnyGlassSashsParameter.PreVGT = glass.VGT;
         uiAnyGlassSashsParameter.HGT = int.Parse(HGT.text);
         uiAnyGlassSashsParameter.VGT = int.Parse(VGT.text);
 

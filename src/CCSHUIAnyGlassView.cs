@@ -31,15 +31,18 @@ public class CCSHUIAnyGlassView : strange.extensions.mediation.impl.View
     public strange.extensions.signal.impl.Signal<UIAnyGlassParameter> ClickSignal = new strange.extensions.signal.impl.Signal<UIAnyGlassParameter>();
 
     /// <summary>
-    /// The same parameter instance is dispatched on every submit. Non-numeric or empty text makes
-    /// int.Parse throw before the dispatch, leaving the panel in place.
+    /// Each submit dispatches a new parameter, holding the glass's counts before and after. Non-numeric
+    /// or empty text makes int.Parse throw before the dispatch, leaving the panel in place.
     /// </summary>
     public void OnSubmitButtonClick()
     {
         if (_closing)
             return;
+        uiAnyGlassParameter = new UIAnyGlassParameter();
         uiAnyGlassParameter.cmdType = type;
         uiAnyGlassParameter.AnyGlass = glass;
+        uiAnyGlassParameter.PreHGT = glass.HGT;
+        uiAnyGlassParameter.PreVGT = glass.VGT;
         uiAnyGlassParameter.HGT = int.Parse(HGT.text);
         uiAnyGlassParameter.VGT = int.Parse(VGT.text);
 

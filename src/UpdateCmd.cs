@@ -184,8 +184,8 @@ class UpdateCmd : Cmd
                     Debug.Log("has find anyglass");
                 }
             }
-            // HGT and VGT are read from the parameter itself, not from a CurrentData snapshot, and
-            // Undo has no glass branch, so this edit cannot be reverted.
+            // HGT and VGT are read from the parameter itself, not from a CurrentData snapshot; Undo
+            // restores PreHGT and PreVGT.
             _targetParameter.AnyGlass.HGT = _targetParameter.HGT;
             _targetParameter.AnyGlass.VGT = _targetParameter.VGT;
             // Cal runs before ReCal; both are called on every glass update.
@@ -211,8 +211,7 @@ class UpdateCmd : Cmd
     }
 
     /// <summary>
-    /// Mirrors Execute but applies PreData. There are no branches for glass or
-    /// glass sashes, so undoing those update types does nothing.
+    /// Mirrors Execute but applies PreData, or PreHGT and PreVGT for glass and glass sashes.
     /// </summary>
     public override void Undo()
     {
@@ -328,6 +327,26 @@ class UpdateCmd : Cmd
             _targetParameter.DoubleLeaf.HGT = _targetParameter.PreData.HGT;
             _targetParameter.DoubleLeaf.VGT = _targetParameter.PreData.VGT;
             _targetParameter.DoubleLeaf.ReCal();
+        }
+        else if (paramter.cmdType == SHCommandType.Update_AnyGlass)
+        {
+            UIAnyGlassParameter _targetParameter = (UIAnyGlassParameter)paramter;
+            if (_targetParameter.AnyGlass == null)
+                _targetParameter.AnyGlass = (AnyGlass)VirtualSunHouseHelper.GALSARENReleationMap[_targetParameter.TargetID] as AnyGlass;
+            _targetParameter.AnyGlass.HGT = _targetParameter.PreHGT;
+            _targetParameter.AnyGlass.VGT = _targetParameter.PreVGT;
+            _targetParameter.AnyGlass.Cal();
+            _targetParameter.AnyGlass.ReCal();
+        }
+        else if (paramter.cmdType == SHCommandType.Update_AnyGlassSashs)
+        {
+            UIAnyGlassSashsParameter _targetParameter = (UIAnyGlassSashsParameter)paramter;
+            if (_targetParameter.AnyGlassSashs == null)
+                _targetParameter.AnyGlassSashs = (AnyGlassSashs)VirtualSunHouseHelper.GALSARENReleationMap[_targetParameter.TargetID] as AnyGlassSashs;
+            _targetParameter.AnyGlassSashs.HGT = _targetParameter.PreHGT;
+            _targetParameter.AnyGlassSashs.VGT = _targetParameter.PreVGT;
+            _targetParameter.AnyGlassSashs.Cal();
+            _targetParameter.AnyGlassSashs.ReCal();
         }
     }
 

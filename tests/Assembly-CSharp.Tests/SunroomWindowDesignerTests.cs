@@ -173,6 +173,18 @@ namespace SunHouse.Tests
             var locks = wall.GALSARENDrawList.SelectMany(d => ((AnyGlassSashs)d).SashLeafList).Where(l => l.AnyLeafLock != null).ToList();
             Assert.NotEmpty(locks);
             Assert.All(locks, l => Assert.NotNull(l.AnyLeafLock.AttachObject));
+
+            // The first sash's panel (a double click on its first leaf's top bar): two glazing bars across, submitted, then undone.
+            var sash = (AnyGlassSashs)wall.GALSARENDrawList[0];
+            Vector3d leafBar = sash.SashLeafList[0].LeafBarList.Select(b => b.DrawCenterPt3).OrderBy(p => -p.y).First();
+            DoubleClickAt(leafBar.x, leafBar.y);
+            var panel = PanelOf("ModiSashsGlass").GetComponent<CCSHUIAnyGlassSashsView>();
+            Assert.True(panel.gameObject.activeSelf);
+            panel.HGT.text = "2";
+            panel.SubmitButton.onClick.Invoke();
+            Assert.Equal(2, sash.HGT);
+            Press("Undo");
+            Assert.Equal(0, sash.HGT);
         }
 
         [Fact]
@@ -294,6 +306,16 @@ namespace SunHouse.Tests
             var bars = pane.AttachObject.transform.Cast<Transform>().Single(t => t.name.StartsWith("LaceBarGroup-")).Cast<Transform>().ToList();
             Assert.Equal(3, bars.Count);
             Assert.All(bars, b => Assert.Equal(4, b.GetComponent<MeshFilter>().mesh.vertices.Length));
+            // Changed again, each undo brings back the counts before its edit; redone, the first edit's.
+            DoubleClickAt(0.4, 1.2);
+            glass.HGT.text = "3";
+            glass.SubmitButton.onClick.Invoke();
+            Press("Undo");
+            Assert.Equal((2, 1), (pane.HGT, pane.VGT));
+            Press("Undo");
+            Assert.Equal((0, 0), (pane.HGT, pane.VGT));
+            Press("Redo");
+            Assert.Equal((2, 1), (pane.HGT, pane.VGT));
 
             // The leaf (a double click on its bar): opened outward to the right, with one glazing bar across.
             var leaf = wall.GALSARENDrawList.OfType<AnyGlassLeaf>().Single();

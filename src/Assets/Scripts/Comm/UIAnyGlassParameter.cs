@@ -20,6 +20,10 @@ namespace Assets.Scripts.Comm
         /// </summary>
       public int VGT;
         /// <summary>
+        /// HGT and VGT before the edit, restored by undo
+        /// </summary>
+      public int PreHGT, PreVGT;
+        /// <summary>
         /// anyGlass
         /// </summary>
       [JsonIgnoreAttribute]

@@ -9,7 +9,7 @@ namespace Assets.Scripts.Comm
     {
         /// <summary>
         /// AnyGlassSashs is excluded from JSON and never set here. After deserialization only HGT,
-        /// VGT, TargetID and base members carry values.
+        /// VGT, PreHGT, PreVGT, TargetID and base members carry values.
         /// </summary>
         public UIAnyGlassSashsParameter()
         {
@@ -25,6 +25,10 @@ namespace Assets.Scripts.Comm
         /// VGT
         /// </summary>
       public int VGT;
+        /// <summary>
+        /// HGT and VGT before the edit, restored by undo
+        /// </summary>
+      public int PreHGT, PreVGT;
         /// <summary>
         /// anyGlass
         /// </summary>
