@@ -292,8 +292,8 @@ namespace Assets.Scripts.Views
         /// </summary>
         public void DoInOpenChange(string _directionValue)
         {
-            // Turns the slider component back on. Note that the Fixed branch of
-            // InitOpenMethodPanel sets interactable to false, not enabled.
+            // Turns the slider component back on; Refresh below unlocks it, as InitOpenMethodPanel
+            // sets interactable for the chosen opening.
             _angleValue.enabled = true;
 
             string s = _directionValue.ToLower();
@@ -637,7 +637,7 @@ namespace Assets.Scripts.Views
             {
                 InGroup.SetActive(true);
                 OutGroup.SetActive(false);
-
+                _angleValue.interactable = true;
 
                 InBtnImage.color = selectColor;
             }
@@ -645,7 +645,7 @@ namespace Assets.Scripts.Views
             {
                 InGroup.SetActive(false);
                 OutGroup.SetActive(true);
-
+                _angleValue.interactable = true;
 
                 OutBtnImage.color = selectColor;
             }
@@ -655,8 +655,7 @@ namespace Assets.Scripts.Views
                 // stored angle survives a later change to an opening type.
                 _angleText.text = "0";
                 _angleValue.value = 0;
-                // Interactable is never set back to true in the code shown, so after a fixed leaf
-                // the slider stays locked even for opening leaves.
+                // The In and Out branches set interactable back to true for an opening leaf.
                 _angleValue.interactable = false;
                 VirtualSunHouseHelper.SetLeafRotation(_leaf.AttachObject, _leaf.LeafOpenWay, 0);
                 InGroup.SetActive(false);
