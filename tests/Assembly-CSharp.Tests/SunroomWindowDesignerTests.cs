@@ -328,6 +328,12 @@ namespace SunHouse.Tests
             leafPanel.SubmitObject.GetComponent<Button>().onClick.Invoke();
             Assert.Equal(LeafOpenWay.OutwardRight, leaf.LeafOpenWay);
             Assert.Equal(1, leaf.HGT);
+            // Changed again and undone, it keeps its glazing bar.
+            DoubleClickAt(leaf.LeafBarList[0].DrawCenterPt3.x, leaf.LeafBarList[0].DrawCenterPt3.y);
+            leafPanel.VGTInput.text = "1";
+            leafPanel.SubmitObject.GetComponent<Button>().onClick.Invoke();
+            Press("Undo");
+            Assert.Equal((1, 0), (leaf.HGT, leaf.VGT));
 
             // The frame's first corner: its join made straight across.
             Vector3d corner = wall.PtOutGroup[0];

@@ -469,6 +469,8 @@ namespace Assets.Scripts.Views
             parameter.PreData.angle = leafParameter._angle;
             parameter.PreData.leafOpenWay = leafParameter._leafOpenWay;
             parameter.PreData.frameJoinType = leafParameter._frameJoinType;
+            parameter.PreData.HGT = leafParameter._hgt;
+            parameter.PreData.VGT = leafParameter._vgt;
 
 
             parameter.CurrentData.angle = _leaf.Angle;
