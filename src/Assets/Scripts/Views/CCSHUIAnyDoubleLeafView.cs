@@ -253,6 +253,8 @@ namespace Assets.Scripts.Views
             doubleLeafParameter.PreData.angle = this.doubleLeafParameter._angle;
             doubleLeafParameter.PreData.leafOpenMethod = this.doubleLeafParameter._leafOpenMethod;
             doubleLeafParameter.PreData.frameJoinType = this.doubleLeafParameter._frameJoinType;
+            doubleLeafParameter.PreData.HGT = this.doubleLeafParameter.HGT;
+            doubleLeafParameter.PreData.VGT = this.doubleLeafParameter.VGT;
 
             doubleLeafParameter.CurrentData.angle = this._doubleLeaf.Angle;
             doubleLeafParameter.CurrentData.leafOpenMethod = this._doubleLeaf.OpenMethod;
