@@ -330,7 +330,8 @@ namespace SunHouse.Tests
             Press("Redo");
             Assert.Equal((2, 1), (pane.HGT, pane.VGT));
 
-            // The leaf (a double click on its bar): opened outward to the right, with one glazing bar across.
+            // The leaf (a double click on its bar): opened outward to the right, with one glazing bar across;
+            // a count up that is no number is refused, and the leaf keeps its counts.
             var leaf = wall.GALSARENDrawList.OfType<AnyGlassLeaf>().Single();
             DoubleClickAt(leaf.LeafBarList[0].DrawCenterPt3.x, leaf.LeafBarList[0].DrawCenterPt3.y);
             var leafPanel = PanelOf("ModiLeaf").GetComponent<CCSHUIAnyLeafView>();
@@ -338,6 +339,10 @@ namespace SunHouse.Tests
             leafPanel.OutBtnImage.GetComponent<Button>().onClick.Invoke();
             leafPanel.OutRightImage.GetComponent<Button>().onClick.Invoke();
             leafPanel.HGTInput.text = "1";
+            leafPanel.VGTInput.text = "none";
+            Assert.Throws<System.FormatException>(() => leafPanel.SubmitObject.GetComponent<Button>().onClick.Invoke());
+            Assert.Equal((0, 0), (leaf.HGT, leaf.VGT));
+            leafPanel.VGTInput.text = "0";
             leafPanel.SubmitObject.GetComponent<Button>().onClick.Invoke();
             Assert.Equal(LeafOpenWay.OutwardRight, leaf.LeafOpenWay);
             Assert.Equal(1, leaf.HGT);

@@ -479,9 +479,10 @@ namespace Assets.Scripts.Views
 
             // The gap values are written to the leaf only at submit time, after the before and
             // after angle data has been filled in. Empty or non-numeric text throws
-            // FormatException, and in that case no signal is sent.
-            _leaf.HGT = int.Parse(HGTInput.text);
-            _leaf.VGT = int.Parse(VGTInput.text);
+            // FormatException before either is written, and in that case no signal is sent.
+            int hgt = int.Parse(HGTInput.text), vgt = int.Parse(VGTInput.text);
+            _leaf.HGT = hgt;
+            _leaf.VGT = vgt;
 
             parameter.CurrentData.HGT = _leaf.HGT;
             parameter.CurrentData.VGT = _leaf.VGT;
