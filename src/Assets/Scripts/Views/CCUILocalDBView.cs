@@ -25,8 +25,8 @@ namespace Assets.Scripts.Views
 
         void Awake()
         {
-            // Any failure here is only logged, and the buttons after the failing step get no
-            // listeners.
+            // A failure loading the prefab or making the folders is only logged; the buttons get
+            // their listeners either way.
             try
             {
                 _itemPrefab = Resources.Load("Prefab/UI/Item", typeof(GameObject));
@@ -97,17 +97,17 @@ namespace Assets.Scripts.Views
                     if (!System.IO.Directory.Exists(VirtualCCHelper.ConfigFolderPath))
                         System.IO.Directory.CreateDirectory(VirtualCCHelper.ConfigFolderPath);
                 }
-
-                var _loadBtn = LoadBtnObj.GetComponent<Button>();
-                _loadBtn.onClick.AddListener(() => { DoLoadFile(_loadBtn); });
-
-                var _cancelBtn = CancelObj.GetComponent<Button>();
-                _cancelBtn.onClick.AddListener(() => { DoCancel(); });
             }
             catch (Exception ex)
             {
                 Debug.Log(ex.ToString());
             }
+
+            var _loadBtn = LoadBtnObj.GetComponent<Button>();
+            _loadBtn.onClick.AddListener(() => { DoLoadFile(_loadBtn); });
+
+            var _cancelBtn = CancelObj.GetComponent<Button>();
+            _cancelBtn.onClick.AddListener(() => { DoCancel(); });
         }
 
         internal void Init()
