@@ -153,8 +153,9 @@ namespace Assets.Scripts.Views
         /// <summary>
         /// For each design, copies the main file and its four companions (.png, L.png, CCData,
         /// WHData) to a free name in the target, then deletes the originals. Every companion must
-        /// exist or File.Copy throws, stopping the loop with earlier items already moved. Nothing
-        /// happens until a target category is chosen in this opening of the dialog.
+        /// exist or File.Copy throws, stopping the loop with earlier items already moved; those are
+        /// still synced and reloaded. Nothing happens until a target category is chosen in this
+        /// opening of the dialog.
         /// </summary>
         public void moveToItem()
         {
@@ -163,103 +164,114 @@ namespace Assets.Scripts.Views
                 if (this.preProjectCategoryInfo != null)
                 {
 
-                    foreach (GALSARENMapInfo mapInfo in mapInfos)
+                    try
                     {
-                        /*保存到指定目录*/
-                        string name = mapInfo.MapName;
-                        // Project designs live in a subfolder per project under JsonFolderPath.
-                        string oldPath = VirtualCCHelper.JsonFolderPath + VirtualCCHelper.currentProjectCategory.getSubDirName() + "/" + name;
-
-                        string preProjectId = preProjectCategoryInfo.getSubDirName();
-                        // A free name is picked so existing files in the target folder are never
-                        // overwritten, since File.Copy without overwrite throws on an existing
-                        // file.
-                        string availableName = getAvailableName(VirtualCCHelper.JsonFolderPath + preProjectId + "/", name);
-                        string path = VirtualCCHelper.JsonFolderPath + preProjectId + "/" + availableName;
-                        string dirName = VirtualCCHelper.JsonFolderPath + preProjectId + "/";
-                        // The target project's folder is created on first use.
-                        if (!Directory.Exists(dirName))
+                        foreach (GALSARENMapInfo mapInfo in mapInfos)
                         {
-                            Directory.CreateDirectory(dirName);
+                            /*保存到指定目录*/
+                            string name = mapInfo.MapName;
+                            // Project designs live in a subfolder per project under JsonFolderPath.
+                            string oldPath = VirtualCCHelper.JsonFolderPath + VirtualCCHelper.currentProjectCategory.getSubDirName() + "/" + name;
+
+                            string preProjectId = preProjectCategoryInfo.getSubDirName();
+                            // A free name is picked so existing files in the target folder are never
+                            // overwritten, since File.Copy without overwrite throws on an existing
+                            // file.
+                            string availableName = getAvailableName(VirtualCCHelper.JsonFolderPath + preProjectId + "/", name);
+                            string path = VirtualCCHelper.JsonFolderPath + preProjectId + "/" + availableName;
+                            string dirName = VirtualCCHelper.JsonFolderPath + preProjectId + "/";
+                            // The target project's folder is created on first use.
+                            if (!Directory.Exists(dirName))
+                            {
+                                Directory.CreateDirectory(dirName);
+                            }
+
+                            File.Copy(oldPath, path);
+                            File.Copy(oldPath + ".png", path + ".png");
+                            File.Copy(oldPath + "L.png", path + "L.png");
+                            File.Copy(oldPath + "CCData", path + "CCData");
+                            File.Copy(oldPath + "WHData", path + "WHData");
+                            //删除相关文件
+                            string file_path = oldPath;
+                            string image_path = oldPath + ".png";
+                            string image_path1 = oldPath + "L.png";
+                            string data_path = oldPath + "CCData";
+                            string whdata_path = oldPath + "WHData";
+                            FileInfo t = new FileInfo(file_path);
+                            t.Delete();
+                            FileInfo t1 = new FileInfo(image_path);
+                            t1.Delete();
+                            FileInfo t2 = new FileInfo(image_path1);
+                            t2.Delete();
+                            FileInfo t3 = new FileInfo(data_path);
+                            t3.Delete();
+                            FileInfo t4 = new FileInfo(whdata_path);
+                            t4.Delete();
+                            // The in-memory record takes the new name, so it matches the copied files.
+                            mapInfo.MapName = availableName;
+                            VirtualCCHelper.currentProjectCategory.productList.Remove(mapInfo);
+                            mapInfo.MapID = GALSARENMapInfo.NextMapID(this.preProjectCategoryInfo.productList);
+                            this.preProjectCategoryInfo.productList.Add(mapInfo);
                         }
-
-                        File.Copy(oldPath, path);
-                        File.Copy(oldPath + ".png", path + ".png");
-                        File.Copy(oldPath + "L.png", path + "L.png");
-                        File.Copy(oldPath + "CCData", path + "CCData");
-                        File.Copy(oldPath + "WHData", path + "WHData");
-                        //删除相关文件
-                        string file_path = oldPath;
-                        string image_path = oldPath + ".png";
-                        string image_path1 = oldPath + "L.png";
-                        string data_path = oldPath + "CCData";
-                        string whdata_path = oldPath + "WHData";
-                        FileInfo t = new FileInfo(file_path);
-                        t.Delete();
-                        FileInfo t1 = new FileInfo(image_path);
-                        t1.Delete();
-                        FileInfo t2 = new FileInfo(image_path1);
-                        t2.Delete();
-                        FileInfo t3 = new FileInfo(data_path);
-                        t3.Delete();
-                        FileInfo t4 = new FileInfo(whdata_path);
-                        t4.Delete();
-                        // The in-memory record takes the new name, so it matches the copied files.
-                        mapInfo.MapName = availableName;
-                        VirtualCCHelper.currentProjectCategory.productList.Remove(mapInfo);
-                        mapInfo.MapID = GALSARENMapInfo.NextMapID(this.preProjectCategoryInfo.productList);
-                        this.preProjectCategoryInfo.productList.Add(mapInfo);
                     }
-
-                    // The category data is synced and a reload signal is dispatched once, after
-                    // all items are moved.
-                    VirtualCCHelper.ProjectCategoryInfoData.SyncProjectCategory();
-                    ms_Main_ProjectDataLoad.Dispatch();
+                    finally
+                    {
+                        // The category data is synced and a reload signal is dispatched once, after
+                        // the items are moved, also when a copy throws partway through.
+                        VirtualCCHelper.ProjectCategoryInfoData.SyncProjectCategory();
+                        ms_Main_ProjectDataLoad.Dispatch();
+                    }
                 }
             }
             else if (VirtualCCHelper.type == 2)
             {
                 if (this.preProductCategoryInfo != null)
                 {
-                    foreach (GALSARENMapInfo mapInfo in mapInfos)
+                    try
                     {
-                        /*保存到指定目录*/
-                        string name = mapInfo.MapName;
-                        // Products share one flat folder, so a move renames the files in place and
-                        // changes only which category lists the record.
-                        string oldPath = VirtualCCHelper.JsonFolderPath + name;
+                        foreach (GALSARENMapInfo mapInfo in mapInfos)
+                        {
+                            /*保存到指定目录*/
+                            string name = mapInfo.MapName;
+                            // Products share one flat folder, so a move renames the files in place and
+                            // changes only which category lists the record.
+                            string oldPath = VirtualCCHelper.JsonFolderPath + name;
 
-                        string availableName = getAvailableName(VirtualCCHelper.JsonFolderPath, name);
-                        string path = VirtualCCHelper.JsonFolderPath + availableName;
+                            string availableName = getAvailableName(VirtualCCHelper.JsonFolderPath, name);
+                            string path = VirtualCCHelper.JsonFolderPath + availableName;
 
-                        File.Copy(oldPath, path);
-                        File.Copy(oldPath + ".png", path + ".png");
-                        File.Copy(oldPath + "L.png", path + "L.png");
-                        File.Copy(oldPath + "CCData", path + "CCData");
-                        File.Copy(oldPath + "WHData", path + "WHData");
-                        //删除相关文件
-                        string file_path = oldPath;
-                        string image_path = oldPath + ".png";
-                        string image_path1 = oldPath + "L.png";
-                        string data_path = oldPath + "CCData";
-                        string whdata_path = oldPath + "WHData";
-                        FileInfo t = new FileInfo(file_path);
-                        t.Delete();
-                        FileInfo t1 = new FileInfo(image_path);
-                        t1.Delete();
-                        FileInfo t2 = new FileInfo(image_path1);
-                        t2.Delete();
-                        FileInfo t3 = new FileInfo(data_path);
-                        t3.Delete();
-                        FileInfo t4 = new FileInfo(whdata_path);
-                        t4.Delete();
-                        mapInfo.MapName = availableName;
-                        VirtualCCHelper.currentProductCategory.productList.Remove(mapInfo);
-                        mapInfo.MapID = GALSARENMapInfo.NextMapID(this.preProductCategoryInfo.productList);
-                        this.preProductCategoryInfo.productList.Add(mapInfo);
+                            File.Copy(oldPath, path);
+                            File.Copy(oldPath + ".png", path + ".png");
+                            File.Copy(oldPath + "L.png", path + "L.png");
+                            File.Copy(oldPath + "CCData", path + "CCData");
+                            File.Copy(oldPath + "WHData", path + "WHData");
+                            //删除相关文件
+                            string file_path = oldPath;
+                            string image_path = oldPath + ".png";
+                            string image_path1 = oldPath + "L.png";
+                            string data_path = oldPath + "CCData";
+                            string whdata_path = oldPath + "WHData";
+                            FileInfo t = new FileInfo(file_path);
+                            t.Delete();
+                            FileInfo t1 = new FileInfo(image_path);
+                            t1.Delete();
+                            FileInfo t2 = new FileInfo(image_path1);
+                            t2.Delete();
+                            FileInfo t3 = new FileInfo(data_path);
+                            t3.Delete();
+                            FileInfo t4 = new FileInfo(whdata_path);
+                            t4.Delete();
+                            mapInfo.MapName = availableName;
+                            VirtualCCHelper.currentProductCategory.productList.Remove(mapInfo);
+                            mapInfo.MapID = GALSARENMapInfo.NextMapID(this.preProductCategoryInfo.productList);
+                            this.preProductCategoryInfo.productList.Add(mapInfo);
+                        }
                     }
-                    VirtualCCHelper.ProductCategoryInfoData.SyncProductCategory();
-                    ms_Main_DataLoad.Dispatch();
+                    finally
+                    {
+                        VirtualCCHelper.ProductCategoryInfoData.SyncProductCategory();
+                        ms_Main_DataLoad.Dispatch();
+                    }
                 }
             }
         }
