@@ -151,15 +151,18 @@ namespace SunHouse.Tests
             Assert.Equal(QuationType.LeafDoor, wall.GALSARENDrawList[4].DrawQuationType);
             Assert.Equal(QuationType.DoubleLeafDoor, wall.GALSARENDrawList[5].DrawQuationType);
 
-            // The double leaf's panel (a double click on its top bar): a glazing bar across, then one up, undone.
+            // The double leaf's panel (a double click on its top bar): a count up that is no number is refused and
+            // changes nothing; then a glazing bar across, then one up, undone.
             var doubleLeaf = (AnyDoubleLeaf)wall.GALSARENDrawList[2];
             var panel = PanelOf("ModiDoubleLeaf").GetComponent<CCSHUIAnyDoubleLeafView>();
-            foreach (string vgt in new[] { "0", "1" })
+            foreach (string vgt in new[] { "none", "0", "1" })
             {
                 Vector3d bar = doubleLeaf.LeftLeaf.LeafBarList.Select(b => b.DrawCenterPt3).OrderBy(p => -p.y).First();
                 DoubleClickAt(bar.x, bar.y);
                 (panel.HGT.text, panel.VGT.text) = ("1", vgt);
-                panel.SubmitObject.GetComponent<Button>().onClick.Invoke();
+                if (vgt != "none") panel.SubmitObject.GetComponent<Button>().onClick.Invoke();
+                else Assert.Throws<System.FormatException>(() => panel.SubmitObject.GetComponent<Button>().onClick.Invoke());
+                Assert.Equal(vgt == "none" ? 0 : 1, doubleLeaf.HGT);
             }
             Press("Undo");
             Assert.Equal((1, 0), (doubleLeaf.HGT, doubleLeaf.VGT));

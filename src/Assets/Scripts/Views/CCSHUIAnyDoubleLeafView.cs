@@ -261,9 +261,10 @@ namespace Assets.Scripts.Views
             doubleLeafParameter.CurrentData.frameJoinType = this._doubleLeaf.BarJoinType;
 
             // The gap fields are written to the leaf only on submit. int.Parse throws if a field
-            // is empty or not an integer.
-            _doubleLeaf.HGT = int.Parse(HGT.text);
-            _doubleLeaf.VGT = int.Parse(VGT.text);
+            // is empty or not an integer, before either is written.
+            int hgt = int.Parse(HGT.text), vgt = int.Parse(VGT.text);
+            _doubleLeaf.HGT = hgt;
+            _doubleLeaf.VGT = vgt;
             doubleLeafParameter.CurrentData.HGT = this._doubleLeaf.HGT;
             doubleLeafParameter.CurrentData.VGT = this._doubleLeaf.VGT;
             doubleLeafParameter.TargetID = VirtualSunHouseHelper.GetTargetID(_doubleLeaf);
