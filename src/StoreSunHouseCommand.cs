@@ -191,6 +191,7 @@ public class StoreSunHouseCommand : BaseCommand
     private void UploadFiles(List<string> paths, bool isNew, HouseSave houseSave, RecordBean record)
     {
         ErrorCodeList.Clear();
+        houseSave.CCUrls.Clear();
         App.ShowWating($"正在保存{0}%");
         List<string> uploadedFiles = new List<string>();
         for (int i = 0; i < paths.Count; i++)

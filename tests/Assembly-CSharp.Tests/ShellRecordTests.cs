@@ -153,6 +153,26 @@ namespace SunHouse.Tests
             }
         }
 
+        /// <summary>
+        /// A new design drawn as a 4 x 3 m plan (each canvas line's view needs a prefab, so the
+        /// outline goes into the canvas bean as the drawing tools join it), its 3D frame made at 3 m
+        /// (生成3d框架), ready for the save button of the toolbar the DesignScene showed.
+        /// </summary>
+        private static SunHouse.Bean.SunHouseBean FramedDesign()
+        {
+            var house = TestHost.NewDesign();
+            var canvas = house.CanvasBean;
+            var corners = new[] { new Vector3(-2f, 0, 1.5f), new Vector3(2f, 0, 1.5f), new Vector3(2f, 0, -1.5f), new Vector3(-2f, 0, -1.5f) };
+            for (int i = 0; i < corners.Length; i++)
+            {
+                canvas.CanvasLineBeans.Add(new CanvasLineBean { Start = canvas.GetOrCreateVertex(corners[i]), End = canvas.GetOrCreateVertex(corners[(i + 1) % corners.Length]) });
+            }
+            App.Dispatch(new SunHouseEvent(SunHouseEvent.Type.Init, 3f));
+            TestHost.RunUntil(() => UnityEngine.Object.FindObjectsOfType<SunHouse.View.SunHouseView>().Length == 1, 60);
+            EngineLoop.RunFrames(60);
+            return house;
+        }
+
         [Fact]
         public void DealerSavesTheDesignAsARecordWithItsQuotation()
         {
@@ -169,20 +189,7 @@ namespace SunHouse.Tests
                     int before = server.Store.Houses.Count;
                     TestHost.StartAsDealer(server, "shell-record-save-");
 
-                    // A new design drawn as a 4 x 3 m plan (each canvas line's view needs a prefab, so the
-                    // outline goes into the canvas bean as the drawing tools join it).
-                    var house = TestHost.NewDesign();
-                    var canvas = house.CanvasBean;
-                    var corners = new[] { new Vector3(-2f, 0, 1.5f), new Vector3(2f, 0, 1.5f), new Vector3(2f, 0, -1.5f), new Vector3(-2f, 0, -1.5f) };
-                    for (int i = 0; i < corners.Length; i++)
-                    {
-                        canvas.CanvasLineBeans.Add(new CanvasLineBean { Start = canvas.GetOrCreateVertex(corners[i]), End = canvas.GetOrCreateVertex(corners[(i + 1) % corners.Length]) });
-                    }
-
-                    // 生成3d框架 at 3 m, then the save button of the toolbar the DesignScene showed.
-                    App.Dispatch(new SunHouseEvent(SunHouseEvent.Type.Init, 3f));
-                    TestHost.RunUntil(() => UnityEngine.Object.FindObjectsOfType<SunHouse.View.SunHouseView>().Length == 1, 60);
-                    EngineLoop.RunFrames(60);
+                    var house = FramedDesign();
                     string quotation = house.Statistics4Baojia();
                     // Windows of 4 and of 5 vertexes drawn in the CC designer this session, kept for the template library.
                     string window = "win-" + Guid.NewGuid().ToString("N"), pentagon = "win-" + Guid.NewGuid().ToString("N");
@@ -221,6 +228,68 @@ namespace SunHouse.Tests
                 finally
                 {
                     SunHouseHelper.WindowsDic.Clear();
+                    EngineLoop.Reset();
+                    TestHost.UseProxy(null);
+                }
+            }
+        }
+
+        [Fact]
+        public void ASaveWhoseUploadFailsOnceSendsEachResourceOnce()
+        {
+            using (ServerApp server = ServerApp.Start(0))
+            {
+                TestHost.UseProxy("http://127.0.0.1:" + server.Port);
+                Application.LogCallback back = null;
+                try
+                {
+                    lock (server.Store.Sync)
+                    {
+                        server.Store.Buckets.Add("example-bucket");
+                    }
+                    TestHost.StartAsDealer(server, "shell-record-retry-");
+                    var house = FramedDesign();
+                    UIManager<Assets.Scripts.App.Module.Design.ToolView>.GetView()._view._btnSave.onClick.Call();
+
+                    // The exported model is in the cloud; then the bucket is away (the network drops) until the
+                    // first file of the save has failed (as its log tells), and the save tries its files again.
+                    TestHost.RunUntil(() => house.ExportNames != null);
+                    var exports = house.ExportNames.Select(n => "/" + Path.GetFileName(n)).ToList();
+                    Func<bool> exported = () => { lock (server.Store.Sync) { return exports.All(n => server.Store.Files.Keys.Any(k => k.StartsWith("/SunHouse/Export/") && k.EndsWith(n))); } };
+                    for (int i = 0; i < 2000 && !exported(); i++)
+                    {
+                        System.Threading.Thread.Sleep(5);
+                    }
+                    Assert.True(exported());
+                    lock (server.Store.Sync)
+                    {
+                        server.Store.Buckets.Remove("example-bucket");
+                    }
+                    back = (text, trace, type) =>
+                    {
+                        if (text.StartsWith("Check object Exist failed."))
+                        {
+                            lock (server.Store.Sync)
+                            {
+                                server.Store.Buckets.Add("example-bucket");
+                            }
+                        }
+                    };
+                    Application.logMessageReceived += back;
+
+                    // The record names the report picture once, as uploaded.
+                    TestHost.RunUntil(() => { lock (server.Store.Sync) { return server.Store.Houses.Any(h => h.name == house.Name); } }, 3000);
+                    House saved;
+                    lock (server.Store.Sync)
+                    {
+                        saved = server.Store.Houses.Last();
+                    }
+                    var content = JsonConvert.DeserializeObject<HouseSave>(saved.content);
+                    Assert.Equal(new[] { "http://example-bucket.oss-cn-qingdao.aliyuncs.com/SunHouse/Records/" + Path.GetFileName(content.ReportInfo.Pages[0].ImageUrl) }, content.CCUrls);
+                }
+                finally
+                {
+                    Application.logMessageReceived -= back;
                     EngineLoop.Reset();
                     TestHost.UseProxy(null);
                 }
