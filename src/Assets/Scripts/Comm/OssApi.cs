@@ -94,6 +94,10 @@ namespace Assets.Scripts.Comm
         /// sets it, so the "async" call still blocks its caller.
         /// </summary>
         static AutoResetEvent _event = new AutoResetEvent(false);
+        /// <summary>
+        /// Set by PutObjectCallback once EndPutObject has ended without error; AsyncPutObject returns it.
+        /// </summary>
+        static bool _putSucceeded;
 
         /// <summary>
         /// 上传OSS 委托  
@@ -111,7 +115,8 @@ namespace Assets.Scripts.Comm
         /// <param name="file"></param>
         /// <param name="key"></param>
         /// <param name="i"></param>
-        public void AsyncPutObject(string file, string key, string i)
+        /// <returns>whether the upload succeeded</returns>
+        public bool AsyncPutObject(string file, string key, string i)
         {
             // If BeginPutObject throws, the callback never runs and WaitOne is never reached, so
             // the thread is not left waiting.
@@ -120,16 +125,19 @@ namespace Assets.Scripts.Comm
                 var metadata = new ObjectMetadata();
                 metadata.CacheControl = "No-Cache";
                 metadata.ContentType = "text/html";
+                _putSucceeded = false;
 
                 // i is passed as the async state and handed back as the event argument, so
                 // subscribers can tell which upload finished.
                 IAsyncResult result = client.BeginPutObject(Bucket, key, file, metadata, new AsyncCallback(PutObjectCallback), i);
 
                 _event.WaitOne();
+                return _putSucceeded;
             }
             catch (Exception ex)
             {
                 Console.WriteLine("Put object failed, {0}", ex.Message);
+                return false;
             }
         }
 
@@ -139,6 +147,7 @@ namespace Assets.Scripts.Comm
             {
                 // End the operation. 
                 var result = client.EndPutObject(ar);
+                _putSucceeded = true;
                 Debug.Log("User Parameter:" + ar.AsyncState);
                 Debug.Log("Put object succeeded"); 
                 //调用委托回调
