@@ -114,6 +114,38 @@ namespace SunHouse.Tests
         }
 
         [Fact]
+        public void RecordScreenLetsGoOfTheWaitingViewWhenTheServerDoesNotAnswer()
+        {
+            using (ServerApp server = ServerApp.Start(0))
+            {
+                TestHost.UseProxy("http://127.0.0.1:" + server.Port);
+                try
+                {
+                    TestHost.StartAsDealer(server, "shell-records-noanswer-");
+                    // The server is gone when the record screen asks for the count of friends' records.
+                    var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+                    probe.Start();
+                    int deadPort = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+                    probe.Stop();
+                    TestHost.UseProxy("http://127.0.0.1:" + deadPort);
+                    TestHost.OpenRecords();
+                    TestHost.RunUntil(() =>
+                    {
+                        var msg = UIManager<Assets.Scripts.App.Module.Tips.MsgView>.GetView();
+                        return msg != null && ((Tips.UIMsgView)msg.GetInnerView())._txtContent.text == "服务器未响应";
+                    });
+                    // The screen is not left behind the waiting view.
+                    Assert.Null(UIManager<Assets.Scripts.App.Module.Tips.WattingView>.GetView());
+                }
+                finally
+                {
+                    EngineLoop.Reset();
+                    TestHost.UseProxy(null);
+                }
+            }
+        }
+
+        [Fact]
         public void DealerSharesARecordAsQrCodeAndDeletesIt()
         {
             using (ServerApp server = ServerApp.Start(0))

@@ -367,6 +367,7 @@ namespace Assets.Scripts.App.Module.Home
                 if (q == null)
                 {
                     App.ShowMsg("服务器未响应");
+                    App.HideWating();
                     return;
                 }
 
@@ -383,6 +384,7 @@ namespace Assets.Scripts.App.Module.Home
                 else
                 {
                     App.ShowMsg("获取好友发送的订单数量失败");
+                    App.HideWating();
                     Debug.LogError(q.StatusCode);
                 }
             };
@@ -405,6 +407,7 @@ namespace Assets.Scripts.App.Module.Home
                     else
                     {
                         App.ShowMsg("未能拉取经销商图库数量");
+                        App.HideWating();
                         if (q != null) Debug.LogError(q.StatusCode);
                     }
                 };
