@@ -49,13 +49,15 @@ public class JsonKShowVectorData {
     }
 
     /// <summary>
-    /// The _archArea argument is never stored, and the other lists stay null.
+    /// barArea and archArea take the given mullions and arch area; the other lists stay null.
     /// </summary>
     public JsonKShowVectorData(List<string> _mullions,JsonKShowSetting _setting, JsonKShowArchArea _archArea)
     {
         barArea = _mullions;
 
         setting = _setting;
+
+        archArea = _archArea;
     }
 
 }
