@@ -380,11 +380,12 @@ namespace Assets.Scripts.Comm
                     // The containment test converts both the point and the hole outline to screen
                     // coordinates first.
                     return VirtualSunHouseHelper.IsInPolygon(VirtualSunHouseHelper.WorldToScrren((Vector2)translateWorldPos), VirtualSunHouseHelper.WorldToScrren(item.PtList));
-                }).ToList().FirstOrDefault().Guid;
+                }).ToList().FirstOrDefault()?.Guid ?? string.Empty;
 
                 if (indexGuid == string.Empty)
                 {
                     Debug.LogError("Cut HoleGroup Error");
+                    return null;
                 }
                 HoleInfo holeInfo = holeInfoGroup.Find(item => item.Guid == indexGuid);
 
@@ -437,11 +438,12 @@ namespace Assets.Scripts.Comm
                 string indexGuid = holeInfoGroup.Where(item =>
                 {
                     return VirtualSunHouseHelper.IsInPolygon(VirtualSunHouseHelper.WorldToScrren((Vector2)translateWorldPos), VirtualSunHouseHelper.WorldToScrren(item.PtList));
-                }).ToList().FirstOrDefault().Guid;
+                }).ToList().FirstOrDefault()?.Guid ?? string.Empty;
 
                 if (indexGuid == string.Empty)
                 {
                     Debug.LogError("Cut HoleGroup Error");
+                    return null;
                 }
                 HoleInfo holeInfo = holeInfoGroup.Find(item => item.Guid == indexGuid);
 
@@ -560,11 +562,12 @@ namespace Assets.Scripts.Comm
                 string indexGuid = holeInfoGroup.Where(item =>
                 {
                     return VirtualSunHouseHelper.IsInPolygon(VirtualSunHouseHelper.WorldToScrren((Vector2)translateWorldPos), VirtualSunHouseHelper.WorldToScrren(item.PtList));
-                }).ToList().FirstOrDefault().Guid;
+                }).ToList().FirstOrDefault()?.Guid ?? string.Empty;
 
                 if (indexGuid == string.Empty)
                 {
                     Debug.LogError("Cut HoleGroup Error");
+                    return null;
                 }
                 HoleInfo holeInfo = holeInfoGroup.Find(item => item.Guid == indexGuid);
 
