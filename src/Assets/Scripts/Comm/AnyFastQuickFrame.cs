@@ -340,6 +340,7 @@ namespace Assets.Scripts.Comm
             if (indexGuid == string.Empty)
             {
                 Debug.LogError("Cut HoleGroup Error");
+                return null;
             }
 
             HoleInfo holeInfo = holeInfoGroup.Find(item => item.Guid == indexGuid);
@@ -493,6 +494,7 @@ namespace Assets.Scripts.Comm
             if (indexGuid == string.Empty)
             {
                 Debug.LogError("Cut HoleGroup Error");
+                return null;
             }
             HoleInfo holeInfo = holeInfoGroup.Find(item => item.Guid == indexGuid);
 
@@ -527,6 +529,7 @@ namespace Assets.Scripts.Comm
             if (indexGuid == string.Empty)
             {
                 Debug.LogError("Cut HoleGroup Error");
+                return null;
             }
             HoleInfo holeInfo = holeInfoGroup.Find(item => item.Guid == indexGuid);
 
@@ -737,6 +740,7 @@ namespace Assets.Scripts.Comm
             if (indexGuid == string.Empty)
             {
                 Debug.LogError("Cut HoleGroup Error");
+                return null;
             }
             HoleInfo holeInfo = holeInfoGroup.Find(item => item.Guid == indexGuid);
 
