@@ -288,11 +288,13 @@ namespace Assets.Scripts.Comm
             {
                 //找到交点。
                 string indexGuid = GetHoleIndexByWorldPos(TranPos);
-                // An empty guid is only logged. The code goes on, and Find then returns no hole
-                // for that guid.
+                // An empty guid means the point is in no hole: the bar added above is taken off
+                // again and nothing is placed.
                 if (indexGuid.Equals(string.Empty))
                 {
                     Debug.LogError("Cut HoleGroup Error");
+                    DelBar(mullionBarAdd);
+                    return null;
                 }
                 HoleInfo holeInfo = holeInfoGroup.Find(item => item.Guid == indexGuid);
 
