@@ -530,8 +530,8 @@ public class UIFrameCreateManager : MonoBehaviour
     /// <summary>
     /// Computes the new frame's lower-left start point in mm. It is (0,0) for the first frame. Left
     /// and Right joins are placed against the full horizontal extent of all connected frames, at y
-    /// 0. Top joins sit on the touched frame, or on frame 0 when nothing is touched. Bottom leaves
-    /// (0,0).
+    /// 0. Top joins sit on the touched frame, or on frame 0 when nothing is touched. Bottom joins
+    /// sit under the leftmost frame.
     /// </summary>
     void CalP1Pt()
     {
@@ -599,8 +599,7 @@ public class UIFrameCreateManager : MonoBehaviour
             }
             else
             {
-                // Bottom depends on the leftmost frame, and no start point case below handles
-                // Bottom.
+                // Bottom depends on the leftmost frame, and the new frame is placed under it.
                 _dependOnID = VirtualCCHelper.GetIDByCCGameObject(first.AttachObject);
             }
             switch (_frameJoinType)
@@ -622,6 +621,10 @@ public class UIFrameCreateManager : MonoBehaviour
                         {
                             _p1MM = _ccbase2.P1MM + new Vector2(0, _ccbase2.HeightMM + VirtualCCHelper.JoinBarWidthMM);
                         }
+                        else if (_frameJoinPos == FrameJoinPos.Bottom)
+                        {
+                            _p1MM = first.P1MM - new Vector2(0, _heightMM + VirtualCCHelper.JoinBarWidthMM);
+                        }
 
                     }
                     break;
@@ -639,6 +642,10 @@ public class UIFrameCreateManager : MonoBehaviour
                         {
                             _p1MM = _ccbase2.P1MM + new Vector2(0, _ccbase2.HeightMM);
                         }
+                        else if (_frameJoinPos == FrameJoinPos.Bottom)
+                        {
+                            _p1MM = first.P1MM - new Vector2(0, _heightMM);
+                        }
                     }
                     break;
                 case FrameJoinType.MiddleInFrame:
@@ -654,6 +661,10 @@ public class UIFrameCreateManager : MonoBehaviour
                         else if (_frameJoinPos == FrameJoinPos.Top)
                         {
                             _p1MM = _ccbase2.P1MM + new Vector2(0, _ccbase2.HeightMM);
+                        }
+                        else if (_frameJoinPos == FrameJoinPos.Bottom)
+                        {
+                            _p1MM = first.P1MM - new Vector2(0, _heightMM);
                         }
                     }
                     break;
@@ -673,6 +684,10 @@ public class UIFrameCreateManager : MonoBehaviour
                         {
                             _p1MM = _ccbase2.P1MM + new Vector2(0, _ccbase2.HeightMM + (VirtualCCHelper.AroundCornerHeadWidthMM + VirtualCCHelper.AroundCornerSideWidthMM));
                         }
+                        else if (_frameJoinPos == FrameJoinPos.Bottom)
+                        {
+                            _p1MM = first.P1MM - new Vector2(0, _heightMM + (VirtualCCHelper.AroundCornerHeadWidthMM + VirtualCCHelper.AroundCornerSideWidthMM));
+                        }
                     }
                     break;
                 case FrameJoinType.WithFrameCorner:
@@ -688,6 +703,10 @@ public class UIFrameCreateManager : MonoBehaviour
                         else if (_frameJoinPos == FrameJoinPos.Top)
                         {
                             _p1MM = _ccbase2.P1MM + new Vector2(0, _ccbase2.HeightMM);
+                        }
+                        else if (_frameJoinPos == FrameJoinPos.Bottom)
+                        {
+                            _p1MM = first.P1MM - new Vector2(0, _heightMM);
                         }
                     }
                     break;

@@ -68,12 +68,12 @@ namespace SunHouse.Tests
         public void FramesOfEachTypeJoinedOnEachSide()
         {
             OpenDesigner();
-            // the sizes start at 1500 x 1500; sides 0 右, 1 左, 2 上, 3 下 (下 has no place of its own in the panel: the origin)
+            // the sizes start at 1500 x 1500; sides 0 右, 1 左, 2 上, 3 下 (下 under the leftmost frame of the bottom row)
             var first = AddFrame("Normal", 0);
             Assert.Equal(new Vector2(0, 0), first.P1MM);
             Assert.Equal(1500f, first.WidthMM);
             var added = new[] { ("UnfilledCorner", 0, "FrameUC", 1500, 0), ("DoorWindow", 1, "Frame", -1500, 0), ("SeparationArc", 2, "FrameSA", 0, 1500),
-                ("TriangleRoof", 3, "FrameTR", 0, 0), ("BevelEdgeWindow", 0, "FrameBEW", 3000, 0), ("ConjoinedArc", 1, "FrameCA", -3000, 0),
+                ("TriangleRoof", 3, "FrameTR", -1500, -1500), ("BevelEdgeWindow", 0, "FrameBEW", 3000, 0), ("ConjoinedArc", 1, "FrameCA", -3000, 0),
                 ("ConjoinedArcSecond", 0, "FrameCAS", 4500, 0), ("ArcFrame", 2, "FrameA", 0, 1500), ("TriangleFrame", 2, "FrameTF", 0, 1500) };
             foreach (var (type, side, typeName, x, y) in added)
             {
