@@ -258,9 +258,12 @@ namespace Assets.Scripts.Comm
       if (_commandType == SHCommandType.Create_AnyGlassLeaf || _commandType == SHCommandType.Create_AnyScreenLeaf || _commandType == SHCommandType.Create_AnyLeafDoor)
       {
         Vector2d _worldPos = this.TransVectorToAbsolute((Vector2d) _worldPosVector);
-        string holeIndexByWorldPos1 = this.holeInfoGroup.Where<HoleInfo>(item => VirtualSunHouseHelper.IsInPolygon((Vector2d) VirtualSunHouseHelper.WorldToScrren((UnityEngine.Vector2) _worldPos), VirtualSunHouseHelper.WorldToScrren(item.PtList))).ToList<HoleInfo>().FirstOrDefault<HoleInfo>().Guid;
+        string holeIndexByWorldPos1 = this.holeInfoGroup.Where<HoleInfo>(item => VirtualSunHouseHelper.IsInPolygon((Vector2d) VirtualSunHouseHelper.WorldToScrren((UnityEngine.Vector2) _worldPos), VirtualSunHouseHelper.WorldToScrren(item.PtList))).ToList<HoleInfo>().FirstOrDefault<HoleInfo>()?.Guid ?? string.Empty;
         if (holeIndexByWorldPos1 == string.Empty)
+        {
           Debug.LogError("Cut HoleGroup Error");
+          return null;
+        }
         HoleInfo hole = this.holeInfoGroup.Find(item => item.Guid == holeIndexByWorldPos1);
         AnyLeaf _mccdrawBase = null;
         if (_commandType == SHCommandType.Create_AnyGlassLeaf)
@@ -298,9 +301,12 @@ namespace Assets.Scripts.Comm
       if (_commandType == SHCommandType.Create_AnyDoubleGlassLeaf || _commandType == SHCommandType.Create_AnyDoubleScreenLeaf || _commandType == SHCommandType.Create_AnyDoubleLeafDoor)
       {
         Vector2d _worldPos = this.TransVectorToAbsolute((Vector2d) _worldPosVector);
-        string holeIndexByWorldPos1 = this.holeInfoGroup.Where<HoleInfo>(item => VirtualSunHouseHelper.IsInPolygon((Vector2d) VirtualSunHouseHelper.WorldToScrren((UnityEngine.Vector2) _worldPos), VirtualSunHouseHelper.WorldToScrren(item.PtList))).ToList<HoleInfo>().FirstOrDefault<HoleInfo>().Guid;
+        string holeIndexByWorldPos1 = this.holeInfoGroup.Where<HoleInfo>(item => VirtualSunHouseHelper.IsInPolygon((Vector2d) VirtualSunHouseHelper.WorldToScrren((UnityEngine.Vector2) _worldPos), VirtualSunHouseHelper.WorldToScrren(item.PtList))).ToList<HoleInfo>().FirstOrDefault<HoleInfo>()?.Guid ?? string.Empty;
         if (holeIndexByWorldPos1 == string.Empty)
+        {
           Debug.LogError("Cut HoleGroup Error");
+          return null;
+        }
         HoleInfo hole = this.holeInfoGroup.Find(item => item.Guid == holeIndexByWorldPos1);
         AnyDoubleLeaf _mccdrawBase = null;
         if (_commandType == SHCommandType.Create_AnyDoubleGlassLeaf)
@@ -341,9 +347,12 @@ namespace Assets.Scripts.Comm
       if (_commandType == SHCommandType.Create_FoldLeaf || _commandType == SHCommandType.Create_FoldLeafDoor)
       {
         Vector2d _worldPos = this.TransVectorToAbsolute((Vector2d) _worldPosVector);
-        string holeIndexByWorldPos1 = this.holeInfoGroup.Where<HoleInfo>(item => VirtualSunHouseHelper.IsInPolygon((Vector2d) VirtualSunHouseHelper.WorldToScrren((UnityEngine.Vector2) _worldPos), VirtualSunHouseHelper.WorldToScrren(item.PtList))).ToList<HoleInfo>().FirstOrDefault<HoleInfo>().Guid;
+        string holeIndexByWorldPos1 = this.holeInfoGroup.Where<HoleInfo>(item => VirtualSunHouseHelper.IsInPolygon((Vector2d) VirtualSunHouseHelper.WorldToScrren((UnityEngine.Vector2) _worldPos), VirtualSunHouseHelper.WorldToScrren(item.PtList))).ToList<HoleInfo>().FirstOrDefault<HoleInfo>()?.Guid ?? string.Empty;
         if (holeIndexByWorldPos1 == string.Empty)
+        {
           Debug.LogError("Cut HoleGroup Error");
+          return null;
+        }
         HoleInfo hole = this.holeInfoGroup.Find(item => item.Guid == holeIndexByWorldPos1);
         AnyFoldableLeafGroup _mccdrawBase = null;
         if (_commandType == SHCommandType.Create_FoldLeaf)
@@ -469,9 +478,12 @@ namespace Assets.Scripts.Comm
       if (_commandType == SHCommandType.Create_AnyGlassSashs || _commandType == SHCommandType.Create_AnySashDoor)
       {
         Vector2d worldPos = this.TransVectorToAbsolute((Vector2d) _worldPosVector);
-        string holeIndexByWorldPos1 = this.holeInfoGroup.Where<HoleInfo>(item => VirtualSunHouseHelper.IsInPolygon((Vector2d) VirtualSunHouseHelper.WorldToScrren((UnityEngine.Vector2) worldPos), VirtualSunHouseHelper.WorldToScrren(item.PtList))).ToList<HoleInfo>().FirstOrDefault<HoleInfo>().Guid;
+        string holeIndexByWorldPos1 = this.holeInfoGroup.Where<HoleInfo>(item => VirtualSunHouseHelper.IsInPolygon((Vector2d) VirtualSunHouseHelper.WorldToScrren((UnityEngine.Vector2) worldPos), VirtualSunHouseHelper.WorldToScrren(item.PtList))).ToList<HoleInfo>().FirstOrDefault<HoleInfo>()?.Guid ?? string.Empty;
         if (holeIndexByWorldPos1 == string.Empty)
+        {
           Debug.LogError("Cut HoleGroup Error");
+          return null;
+        }
         HoleInfo hole = this.holeInfoGroup.Find(item => item.Guid == holeIndexByWorldPos1);
         AnyGlassSashs _mccdrawBase = new AnyGlassSashs(holeIndexByWorldPos1, this, this.LeafWidthM);
         _mccdrawBase.SashInfo = _sashInfo;
