@@ -227,7 +227,10 @@ namespace Assets.Scripts.Comm
       Vector2d worldPos = this.TransVectorToAbsolute((Vector2d) _worldPosVector);
       string holeIndexByWorldPos = this.GetHoleIndexByWorldPos(worldPos);
       if (holeIndexByWorldPos == string.Empty)
+      {
         Debug.LogError("Cut HoleGroup Error");
+        return null;
+      }
       HoleInfo hole = this.holeInfoGroup.Find(item => item.Guid == holeIndexByWorldPos);
       AnyGlass _mccdrawBase = new AnyGlass(hole.BarList, hole.PtList, hole.PtInPathListGroup, this);
       if (_cmdType == SHCommandType.Create_AnyGlass)
@@ -381,7 +384,10 @@ namespace Assets.Scripts.Comm
       Vector2d worldPos = this.TransVectorToAbsolute((Vector2d) _worldPosVector);
       string holeIndexByWorldPos = this.GetHoleIndexByWorldPos(worldPos);
       if (holeIndexByWorldPos == string.Empty)
+      {
         Debug.LogError("Cut HoleGroup Error");
+        return null;
+      }
       HoleInfo hole = this.holeInfoGroup.Find(item => item.Guid == holeIndexByWorldPos);
       AnyWall _mccdrawBase = new AnyWall(hole.BarList, hole.PtList, hole.PtInPathListGroup, this);
       this.galsarenDrawList.Add(_mccdrawBase);
@@ -402,7 +408,10 @@ namespace Assets.Scripts.Comm
       Vector2d worldPos = this.TransVectorToAbsolute((Vector2d) _worldPosVector);
       string holeIndexByWorldPos = this.GetHoleIndexByWorldPos(worldPos);
       if (holeIndexByWorldPos == string.Empty)
+      {
         Debug.LogError("Cut HoleGroup Error");
+        return null;
+      }
       HoleInfo hole = this.holeInfoGroup.Find(item => item.Guid == holeIndexByWorldPos);
       AnyTriRoof _mccdrawBase = new AnyTriRoof(hole.BarList, hole.PtList, hole.PtInPathListGroup, this);
       this.galsarenDrawList.Add(_mccdrawBase);
@@ -426,7 +435,10 @@ namespace Assets.Scripts.Comm
       Vector2d worldPos = this.TransVectorToAbsolute((Vector2d) _worldPosVector);
       string holeIndexByWorldPos = this.GetHoleIndexByWorldPos(worldPos);
       if (holeIndexByWorldPos == string.Empty)
+      {
         Debug.LogError("Cut HoleGroup Error");
+        return null;
+      }
       HoleInfo hole = this.holeInfoGroup.Find(item => item.Guid == holeIndexByWorldPos);
       Vector2d p1 = Vector2d.zero;
       Vector2d p2 = Vector2d.zero;
@@ -580,7 +592,10 @@ namespace Assets.Scripts.Comm
       Vector2d worldPos = this.TransVectorToAbsolute((Vector2d) _worldPosVector);
       string holeIndexByWorldPos = this.GetHoleIndexByWorldPos(worldPos);
       if (holeIndexByWorldPos == string.Empty)
+      {
         Debug.LogError("Cut HoleGroup Error");
+        return null;
+      }
       HoleInfo hole = this.holeInfoGroup.Find(item => item.Guid == holeIndexByWorldPos);
       AnyHQB _mccdrawBase = new AnyHQB(holeIndexByWorldPos, this, 0.1f);
       this.galsarenDrawList.Add(_mccdrawBase);
