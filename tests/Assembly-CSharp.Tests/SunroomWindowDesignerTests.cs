@@ -129,6 +129,15 @@ namespace SunHouse.Tests
         public void EachFillToolFillsTheOpeningClicked()
         {
             var wall = WallFrame();
+            // Clicks on the frame's left bar (inside its outer edge, in no opening) with a mullion and a fill tool place nothing and throw nothing.
+            var thrown = new List<string>();
+            Application.LogCallback log = (message, stack, type) => { if (type == LogType.Exception) thrown.Add(message); };
+            Application.logMessageReceived += log;
+            Place("HBar", 0.02, 1.5);
+            Place("Glass", 0.02, 1.5);
+            Application.logMessageReceived -= log;
+            Assert.Empty(thrown);
+            Assert.Empty(wall.HBarList);
             Place("VBar", 0.8, 1.5, 1.6, 1.5, 2.4, 1.5, 3.2, 1.5);
             Place("Glass", 0.4, 1.5);
             Place("FlyScreen", 1.2, 1.5);

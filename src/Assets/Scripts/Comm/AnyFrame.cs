@@ -193,12 +193,16 @@ namespace Assets.Scripts.Comm
       }
       // The hole containing the click is replaced by the polygons produced when the new mullion
       // cuts its bar list. All holes are then recalculated, because their bar lists may share the
-      // new bar. A failed lookup is only logged.
+      // new bar. A click in no hole takes the new bar off again and places nothing.
       if (_mullionBar != null)
       {
         string indexGuid = this.GetHoleIndexByWorldPos(_worldPos);
         if (indexGuid.Equals(string.Empty))
+        {
           Debug.LogError("Cut HoleGroup Error");
+          this.DelBar(_mullionBar);
+          return null;
+        }
         HoleInfo holeInfo = this.holeInfoGroup.Find(item => item.Guid == indexGuid);
         List<List<BarBase>> barBaseLists = CCMathHelper.GetEndCuttingPolygonBarBase(holeInfo.BarList, _mullionBar);
         anyFrame.holeInfoGroup.Remove(holeInfo);
